@@ -1,0 +1,48 @@
+using System.ComponentModel.DataAnnotations;
+using System.Web.Mvc;
+using Evsano.API.Projects;
+using A4Survey.ValidationAttributes;
+
+namespace A4Survey.Areas.Project.Models
+{
+  /// <summary>
+  /// Settings for a manual questionnaire synchronization.
+  /// </summary>
+  public class SynchronizeQuestionnaireAdvancedModel
+  {
+    public int ProjectId { get; set; }
+
+    public int ModuleId { get; set; }
+
+    public int QuestionnaireId { get; set; }
+
+  public SynchronizationMode Mode { get; set; }
+
+    public string QuestionIdsDescription { get; set; }
+
+    /// <summary>
+    /// QuestionIds is required only for the two modes that work on a chosen set of questions.
+    /// </summary>
+    [RequiredWhen("Mode", SynchronizationMode.UpdateSelectedQuestions, SynchronizationMode.UpdateUnselectedQuestions)]
+    public string QuestionIds { get; set; }
+
+    /// <summary>
+    /// Builds the mode dropdown, keyed by the enum's integer value so the post binds back to Mode.
+    /// </summary>
+    public SelectList SynchronizationModeSelectList
+    {
+      get
+      {
+        return new SelectList(
+          new[]
+                    {
+												new { Value = (int)SynchronizationMode.SynchronizeNewQuestions,  Label = Resources.Labels.SynchronizeNewQuestions },
+                                               new { Value = (int)SynchronizationMode.UpdateExistingQuestions, Label = Resources.Labels.UpdateExistingQuestions },
+                        new { Value = (int)SynchronizationMode.UpdateSelectedQuestions, Label = Resources.Labels.UpdateSelectedQuestions },
+                        new { Value = (int)SynchronizationMode.UpdateUnselectedQuestions, Label = Resources.Labels.UpdateUnselectedQuestions },
+                    }, "Value", "Label"
+        );
+      }
+    }
+  }
+}

@@ -1,0 +1,14 @@
+using Evsano.Data.DataScience;
+using Evsano.DataScience;
+using Evsano.Framework;
+
+namespace A4Survey.Areas.Survey.Analyze.Models
+{
+    public class OpenEndAnalysisModel
+    {
+        /// <summary>
+        /// Variable list held as one string rather than a collection.
+        /// </summary>
+        public string EnabledVariables { get; set; }
+    }
+}

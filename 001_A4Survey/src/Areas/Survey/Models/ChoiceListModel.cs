@@ -1,0 +1,262 @@
+using System.Linq;
+using Evsano.API.Entities;
+using Evsano.API.SAT;
+using System.Web.Mvc.Html;
+using Evsano.Framework.Configuration;
+using Evsano.Resources;
+using Torrira.SAT.DAL.Entities;
+using MelviVio.Web.Controls.Grids;
+
+namespace A4Survey.Areas.Survey.Models
+{
+    /// <summary>
+    /// Choice list editor model: decides inline or large-list editing, which columns show, and
+    /// which question shares the list.
+    /// </summary>
+    public class ChoiceListModel
+    {
+        public ChoiceListModel(IQuestionnaireContext context, IVariable variable, IQuestionType questionType, string language, bool useLargeListEditor = false, IQuestion question = null)
+        {
+            var choices = variable?.ChoiceList;
+
+            var subTypeName = questionType.Name;
+            var qTypeGroupName = questionType.QuestionTypeGroup.Name;
+
+            // Lists longer than this setting (200 when not configured) switch to the large-list
+            // editor, and then no inline content is built.
+            var maxRow = (int)ConfigManager.ApplicationConfig.GetInt("ChoiceListMaxRowCountForInlineEdit", 200);
+            // A null variable or a variable without a choice list counts as 0 choices.
+            ChoiceCount = choices?.Choices.Count() ?? 0;
+            UseLargeListDisplay = useLargeListEditor || ChoiceCount > maxRow;
+            // Respondent language and time zone lists have no choice logic.
+            SupportChoiceLogic = !(subTypeName == SystemQuestionTypes.RespondentLanguage || subTypeName == SystemQuestionTypes.RespondentTimeZone);
+
+            ChoiceDisplay = new ChoiceListChoiceDisplay(context, questionType, qTypeGroupName);
+            ChoiceListContent = UseLargeListDisplay ? null : new ChoiceListContentModel(choices, language, SupportChoiceLogic, ChoiceDisplay);
+
+            // When the context says defaults are not rendered for this type, the Default flag is
+            // cleared on the listed choices; ToList only forces the Select to run. Whether this
+            // persists depends on Choices returning the same objects on each enumeration.
+            if (ChoiceListContent != null && !context.ShouldRenderDefaultChoice(questionType))
+            {
+                ChoiceListContent.Choices.Where(c => c.Default).Select(c =>
+                {
+                    c.Default = false;
+                    return c;
+                }).ToList();
+            }
+
+            DataVariable = variable != null ? variable.Id.ToString() : string.Empty;
+            DisplayHeader = true;
+            DisplayImportLink = true;
+            SharedChoicesEnabled = subTypeName != SystemQuestionTypes.CardSort || subTypeName != SystemQuestionTypes.Carrousel;
+            AllowMultipleSelection = !(subTypeName == SystemQuestionTypes.RadioButton
+                || subTypeName == SystemQuestionTypes.DropDownList
+                || subTypeName == SystemQuestionTypes.ImageAreaEvaluator
+                || subTypeName == SystemQuestionTypes.TextHighlighter
+                || subTypeName == SystemQuestionTypes.HeatMap);
+            string questionName = string.Empty;
+            // If choices is not null then variable was not null, so variable.QuestionId is safe
+            // here.
+            if (choices != null)
+            {
+                // Any variable of another question using the same list means the list is shared;
+                // that variable's name is shown for the "same as" link.
+                var variablequestion = choices.Variables.FirstOrDefault(v => v.QuestionId != variable.QuestionId);
+                if (variablequestion != null)
+                {
+                    questionName = variablequestion.Name;
+                }
+            }
+            // 0 stands for no choice list.
+            UseSameAs = new UseSameAsModel(choices?.Id ?? 0, questionName);
+            if (subTypeName == SystemQuestionTypes.Carrousel)
+            {
+                // An unset or Default carrousel answer type becomes Image.
+                ChoiceListAnswerType = question?.GetSetting<ColumnType>("CarrouselChoiceListAnswerType") is ColumnType cType && cType != ColumnType.Default
+                    ? cType
+                    : ColumnType.Image;
+            }
+            QuestionType = subTypeName;
+        }
+
+        public ChoiceListContentModel ChoiceListContent { get; set; }
+        public UseSameAsModel UseSameAs { get; set; }
+        public ChoiceListChoiceDisplay ChoiceDisplay { get; set; }
+        public bool DisplayHeader { get; set; }
+        public bool DisplayImportLink { get; set; }
+        public bool SharedChoicesEnabled { get; set; }
+        public bool AllowMultipleSelection { get; set; }
+        public string DataVariable { get; set; }
+        public bool UseLargeListDisplay { get; set; }
+        public int ChoiceCount { get; set; }
+        public bool SupportChoiceLogic { get; set; }
+        public ColumnType ChoiceListAnswerType { get; set; }
+        public string QuestionType { get; set; }
+    }
+
+    /// <summary>
+    /// Column visibility for the choice list grid, worked out from question type name and type
+    /// group name.
+    /// </summary>
+    public class ChoiceListChoiceDisplay
+    {
+        /// <summary>
+        /// Only UseS2 is set here; every column flag stays false.
+        /// </summary>
+        public ChoiceListChoiceDisplay(IQuestionnaireContext context)
+        {
+            UseS2 = context?.UseS2 ?? false;
+        }
+
+
+        public ChoiceListChoiceDisplay(IQuestionnaireContext context, IQuestionType qType, string qTypeGroup)
+        {
+            var subTypeName = qType.Name;
+            DisplayIndexColumn = subTypeName == SystemQuestionTypes.ImageAreaSelector;
+            DisplayAvailableChoiceColumn = qTypeGroup == "SystemTypes";
+            // The default column also obeys ShouldRenderDefaultChoice, the same check the list
+            // model uses to clear default flags.
+            DisplayDefaultColumn = qTypeGroup != "TextTypes"
+                && subTypeName != SystemQuestionTypes.CardSort
+                && subTypeName != SystemQuestionTypes.Carrousel
+                && subTypeName != SystemQuestionTypes.DragDropRanking
+                && subTypeName != SystemQuestionTypes.NumericRanking
+                && context.ShouldRenderDefaultChoice(qType)
+                && subTypeName != SystemQuestionTypes.TextHighlighter
+                && subTypeName != SystemQuestionTypes.HeatMap;
+            DisplayExclusiveColumn = subTypeName == SystemQuestionTypes.CheckBox
+                || subTypeName == SystemQuestionTypes.OpenEndAnswer
+                || subTypeName == SystemQuestionTypes.ImageAreaSelector
+                || subTypeName == SystemQuestionTypes.ImageSelector;
+            DisplayFixedColumn = qTypeGroup != "TextTypes"
+                && subTypeName != SystemQuestionTypes.ImageAreaEvaluator
+                && subTypeName != SystemQuestionTypes.ImageAreaSelector
+                && subTypeName != SystemQuestionTypes.Slider
+                && subTypeName != SystemQuestionTypes.TextHighlighter
+                && subTypeName != SystemQuestionTypes.HeatMap;
+            DisplayHeaderColumn = qTypeGroup != "TextTypes"
+                && subTypeName != SystemQuestionTypes.ImageAreaEvaluator
+                && subTypeName != SystemQuestionTypes.ImageAreaSelector
+                && subTypeName != SystemQuestionTypes.CardSort
+                && subTypeName != SystemQuestionTypes.DragDropRanking
+                && subTypeName != SystemQuestionTypes.DrillDown
+                && subTypeName != SystemQuestionTypes.ImageSelector
+                && subTypeName != SystemQuestionTypes.DropDownList
+                && subTypeName != SystemQuestionTypes.Carrousel
+                && subTypeName != SystemQuestionTypes.AutoComplete
+                && subTypeName != SystemQuestionTypes.Slider
+                && subTypeName != SystemQuestionTypes.TextHighlighter
+                && subTypeName != SystemQuestionTypes.HeatMap;
+            DisplayImageColumn = subTypeName == SystemQuestionTypes.ImageSelector
+                || subTypeName == SystemQuestionTypes.DragDropRanking
+                || subTypeName == SystemQuestionTypes.Slider;
+            DisplayColorColumn = subTypeName == SystemQuestionTypes.CardSort
+                || subTypeName == SystemQuestionTypes.Carrousel
+                || subTypeName == SystemQuestionTypes.ImageAreaSelector
+                || subTypeName == SystemQuestionTypes.ImageAreaEvaluator
+                || subTypeName == SystemQuestionTypes.TextHighlighter
+                || subTypeName == SystemQuestionTypes.HeatMap;
+            // && binds tighter than ||, so DrillDown shows the open end column whatever its group
+            // is; the other exclusions apply only inside ChoiceTypes.
+            DisplayOpenEndColumn = qTypeGroup == "ChoiceTypes"
+                && subTypeName != SystemQuestionTypes.ImageAreaSelector
+                && subTypeName != SystemQuestionTypes.Slider
+                && subTypeName != SystemQuestionTypes.AutoComplete
+                || subTypeName == SystemQuestionTypes.DrillDown;
+            // DrillDown and drop-down lists show the open end column without its "display when"
+            // column.
+            DisplayOpenEndDisplayWhenColumn = DisplayOpenEndColumn && subTypeName != SystemQuestionTypes.DrillDown && subTypeName != SystemQuestionTypes.DropDownList;
+            DispalyChoiceGridAnswerTypeOption = subTypeName == SystemQuestionTypes.Carrousel;
+            QuestionType = subTypeName;
+            UseS2 = context?.UseS2 ?? false;
+        }
+
+        public bool DisplayIndexColumn { get; set; }
+        public bool DisplayAvailableChoiceColumn { get; set; }
+        public bool DisplayDefaultColumn { get; set; }
+        public bool DisplayExclusiveColumn { get; set; }
+        public bool DisplayFixedColumn { get; set; }
+        public bool DisplayHeaderColumn { get; set; }
+        public bool DisplayImageColumn { get; set; }
+        public bool DisplayColorColumn { get; set; }
+        public bool DisplayOpenEndColumn { get; set; }
+        public bool DisplayOpenEndDisplayWhenColumn { get; set; }
+        public bool DispalyChoiceGridAnswerTypeOption { get; set; }
+        public string QuestionType { get; set; }
+        public bool UseS2 { get; set; }
+    }
+
+    public class ChoiceListContentModel
+    {
+        public ChoiceListContentModel(IChoiceList choiceList, string language, bool supportChoiceLogic, ChoiceListChoiceDisplay choiceDisplay)
+        {
+            // Only entries of the concrete Choice type are kept, sorted by Position; a null list
+            // gives an empty sequence.
+            Choices = choiceList == null ?
+                Enumerable.Empty<IChoice>() : choiceList.Choices.OfType<Choice>().OrderBy(x => x.Position);
+            Language = language;
+            SupportChoiceLogic = supportChoiceLogic;
+            ChoiceDisplay = choiceDisplay;
+        }
+        public System.Collections.Generic.IEnumerable<IChoice> Choices { get; set; }
+        public string Language { get; set; }
+        public bool SupportChoiceLogic { get; set; }
+        public ChoiceListChoiceDisplay ChoiceDisplay { get; set; }
+        public string ChoiceListType { get; set; }
+    }
+
+    public class ChoiceListRowModel
+    {
+        public ChoiceListRowModel(IChoice choice, int rowIndex, string language, bool supportChoiceLogic, ChoiceListChoiceDisplay choiceDisplay)
+        {
+            Choice = choice;
+            RowIndex = rowIndex;
+            Language = language;
+            SupportChoiceLogic = supportChoiceLogic;
+            // A choice with no value after the first row is shown as a header. When no display
+            // settings are given, headers are allowed.
+            Header = string.IsNullOrEmpty(Choice.Value) && rowIndex > 0 && (choiceDisplay?.DisplayHeaderColumn ?? true);
+            UseS2 = choiceDisplay?.UseS2 ?? false;
+        }
+        public IChoice Choice { get; set; }
+        public int RowIndex { get; set; }
+        public string Language { get; set; }
+        public bool Header { get; }
+        public bool SupportChoiceLogic { get; private set; }
+        public bool UseS2 { get; set; }
+    }
+
+    public class UseSameAsModel
+    {
+        public UseSameAsModel(int choiceListId, string sharedQuestion)
+        {
+            ChoiceListId = choiceListId;
+            SharedChoiceListQuestion = sharedQuestion;
+        }
+        public int ChoiceListId { get; set; }
+        public string SharedChoiceListQuestion { get; set; }
+    }
+
+    /// <summary>
+    /// Slider range and default are kept as the stored strings, not parsed.
+    /// </summary>
+    public class ContinuousVariableModel
+    {
+        public ContinuousVariableModel(IQuestionnaireContext context, IQuestion question)
+        {
+            DefaultValue = question.GetSetting<string>("DefaultValue");
+            MaxValue = question.GetSetting<string>("MaxValue");
+            MinValue = question.GetSetting<string>("MinValue");
+            StepValue = question.GetSetting<string>("StepValue");
+            // context is dereferenced without a null check, unlike ChoiceListChoiceDisplay.
+            UseS2 = context.UseS2;
+        }
+
+        public string DefaultValue { get; set; }
+        public string MaxValue { get; set; }
+        public string MinValue { get; set; }
+        public string StepValue { get; set; }
+        public bool UseS2 { get; set; }
+    }
+}

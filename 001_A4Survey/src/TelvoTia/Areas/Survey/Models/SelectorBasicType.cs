@@ -1,0 +1,44 @@
+using Evsano.API.Entities;
+using Evsano.API.Enums;
+using Evsano.API.Enums.Client;
+using Evsano.API.Enums.Security;
+using Evsano.API.SAT;
+using Evsano.API.SurveyEngine.Load;
+using Evsano.API.SurveyEngine.Parser;
+using Evsano.API.SurveyEngine.Preview;
+using Evsano.BLL.SurveyEngine.Load;
+using Evsano.BLL.SurveyEngine.PreView.Modes;
+using Evsano.Data;
+using Evsano.Resources;
+using TelvoTia.Helpers;
+using TelvoTia.HtmlHelpers.Controls;
+using TelvoTia.StateManagement;
+using Evsano.Model.SurveyEngine.Preview.Serializers;
+
+namespace TelvoTia.Areas.Survey.Models
+{
+    /// <summary>
+    /// One entry in the question type selector: id, icon class, label and a beta marker.
+    /// </summary>
+    public class SelectorBasicType
+    {
+        /// <summary>
+        /// Beta marking is opt-in, so existing callers get non-beta entries.
+        /// </summary>
+        public SelectorBasicType(int id, string imgClass, string label, bool isBetaQuestion = false)
+        {
+            Id = id;
+            ImageClass = imgClass;
+            Label = label;
+            IsBetaQuestion = isBetaQuestion;
+        }
+
+        public int Id { get; set; }
+
+        public string ImageClass { get; set; }
+
+        public string Label { get; set; }
+
+        public bool IsBetaQuestion { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+namespace Evsano.API.DTO.AdvancedAnalytics
+{
+    /// <summary>
+    /// Members have implicit values by position, so adding in the middle shifts stored values.
+    /// </summary>
+    public enum DashboardStatus
+    {
+        Completed,
+        InProgress,
+        Error,
+        UpdateInProgress,
+        NotCreated,
+        RealTimeSAError,
+        BatchUpdateError,
+        UpdateError,
+        BatchUpdateInProgress,
+    
+      
+    }
+}

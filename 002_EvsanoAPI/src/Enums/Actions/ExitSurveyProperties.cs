@@ -1,0 +1,11 @@
+namespace Evsano.API.Enums.Actions
+{
+    /// <summary>
+    /// Names the settings an exit-survey action can carry.
+    /// </summary>
+    public enum ExitSurveyProperties
+    {
+        Status,
+        ExitUrl
+    }
+}

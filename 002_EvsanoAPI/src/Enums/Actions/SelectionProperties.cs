@@ -1,0 +1,12 @@
+namespace Evsano.API.Enums.Actions
+{
+    /// <summary>
+    /// Stored as a byte; members take their declaration order.
+    /// </summary>
+    public enum SelectionProperties : byte
+    {
+        JSONDefinition,
+        AffectedRow,
+        SelectionCount
+    }
+}

@@ -1,0 +1,11 @@
+namespace Evsano.API.Enums.Actions
+{
+    /// <summary>
+    /// Names the settings a set-panelist-data action can carry.
+    /// </summary>
+    public enum SetPanelistDataProperties
+    {
+        PanelId,
+        JSONDefinition
+    }
+}

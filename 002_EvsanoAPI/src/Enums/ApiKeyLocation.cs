@@ -1,0 +1,11 @@
+namespace Evsano.API.Enums
+{
+    /// <summary>
+    /// Where an API key is sent; implicit values from zero.
+    /// </summary>
+    public enum ApiKeyLocation
+    {
+        QueryParams,
+        Header
+    }
+}

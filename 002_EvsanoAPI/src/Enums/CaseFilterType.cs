@@ -1,0 +1,14 @@
+namespace Evsano.API.Enums
+{
+    /// <summary>
+    /// Case filter, implicitly numbered, with All first.
+    /// </summary>
+    public enum CaseFilterType
+    {
+        All,
+        Completed,
+        NotCompleted,
+        Used,
+        Unused
+    }
+}

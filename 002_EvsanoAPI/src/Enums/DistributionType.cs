@@ -1,0 +1,15 @@
+namespace Evsano.API.Enums
+{
+    /// <summary>
+    /// Channel stored as a byte; Email is zero.
+    /// </summary>
+    public enum DistributionType : byte
+    {
+        Email = 0,
+        EmailReminder = 1,
+        PopUp = 2,
+        Facebook = 3,
+        Twitter = 4,
+        SMS = 5
+    }
+}

@@ -1,0 +1,12 @@
+namespace Evsano.API.Enums
+{
+    /// <summary>
+    /// Recipient selection mode stored as a byte.
+    /// </summary>
+    public enum EmailInvitationRecipientType : byte
+    {
+        Addresses = 0,
+        RecipientLists = 1,
+        RespondentFilter = 2
+    }
+}

@@ -1,0 +1,14 @@
+namespace Evsano.API.Enums
+{
+    /// <summary>
+    /// Filter on e-mail send and bounce state.
+    /// </summary>
+    public enum EmailStatus : byte
+    {
+        All = 0,
+        NoMailSent = 1,
+        AtLeastOneMailSent = 2,
+        Bounced = 3,
+        NotBounced = 4
+    }
+}

@@ -1,0 +1,12 @@
+namespace Evsano.API.Enums
+{
+    /// <summary>
+    /// Exclusion filter. None is zero.
+    /// </summary>
+    public enum ExclusionListType
+    {
+        None = 0,
+        NotInExclusionList = 1,
+        InExclusionList = 2
+    }
+}

@@ -1,0 +1,13 @@
+namespace Evsano.API.Enums
+{
+    /// <summary>
+    /// Open-end placement in grids; adds Row beyond OpenEndType.
+    /// </summary>
+    public enum GridOpenEndType : byte
+    {
+        None = 0,
+        Below = 1,
+        Right = 2,
+        Row = 3
+    }
+}

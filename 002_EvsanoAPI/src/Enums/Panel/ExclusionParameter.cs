@@ -1,0 +1,12 @@
+namespace Evsano.API.Enums.Panel
+{
+    /// <summary>
+    /// Stored as a byte; values follow declaration order.
+    /// </summary>
+    public enum ExclusionParameter : byte
+    {
+        ExcludePanelistsInSample,
+        PanelistWithoutConfirmationDate,
+        PanelistWithConfirmationDate
+    }
+}

@@ -1,0 +1,10 @@
+namespace Evsano.API.Enums.Portal
+{
+    /// <summary>
+    /// Portal-level permissions.
+    /// </summary>
+    public enum PortalPermissions
+    {
+        PIIAccess
+    }
+}

@@ -1,0 +1,13 @@
+namespace Evsano.API.Enums
+{
+    public enum QuestionActionBranchingType
+    {
+        /// <summary>
+        /// The values start at 1; the first two go forward and the last two go backward.
+        /// </summary>
+        ForwardAbsolute = 1,
+        ForwardRelative = 2,
+        BackwardAbsolute = 3,
+        BackwardRelative = 4
+    }
+}

@@ -1,0 +1,25 @@
+namespace Evsano.API.Enums
+{
+	public enum QuestionActionType
+	{
+		/// <summary>
+		/// The values are implicit from zero, so inserting a member shifts every later stored
+		/// number.
+		/// </summary>
+		BranchTo,
+		ComputeVariable,
+		ExitSurvey,
+		SendEmail,
+		SetLoopRow,
+		SetVariableValue,
+		Selection,
+		SetPanelistData,
+		ExecuteSQL,
+		PanelistReward,
+		ResumeLastSession,
+		CreatePanelist,
+		MobileAudioRecording,
+		ExecUrl,
+		ParseTextVariable
+	}
+}

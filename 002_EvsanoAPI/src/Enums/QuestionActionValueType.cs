@@ -1,0 +1,12 @@
+namespace Evsano.API.Enums
+{
+	public enum QuestionActionValueType : byte
+	{
+		/// <summary>
+		/// Absolute is zero, so a default value means a literal value, not a variable or a formula.
+		/// </summary>
+		Absolute = 0,
+		Variable = 1,
+		Formula = 2
+	}
+}

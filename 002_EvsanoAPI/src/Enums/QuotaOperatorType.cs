@@ -1,0 +1,15 @@
+namespace Evsano.API.Enums
+{
+    public enum QuotaOperatorType : byte
+    {
+        /// <summary>
+        /// These values are the same as the first six members of OperatorType.
+        /// </summary>
+        Equals = 1,
+        DifferentThan = 2,
+        LessThan = 3,
+        MoreThan = 4,
+        LessThanOrEqual = 5,
+        MoreThanOrEqual = 6
+    }
+}

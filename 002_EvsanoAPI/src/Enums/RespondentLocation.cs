@@ -1,0 +1,12 @@
+namespace Evsano.API.Enums
+{
+    public enum RespondentLocation : byte
+    {
+        /// <summary>
+        /// All is 255, the byte maximum, as in RespondentAssignment.
+        /// </summary>
+        Server = 0,
+        Device = 1,
+        All = 255
+    }
+}

@@ -1,0 +1,12 @@
+namespace Evsano.API.Enums
+{
+    public enum ScheduleType
+    {
+        /// <summary>
+        /// NotScheduled is zero, so a default value means no schedule.
+        /// </summary>
+        NotScheduled = 0,
+        Scheduled = 1,
+        ExecuteNow = 2
+    }
+}

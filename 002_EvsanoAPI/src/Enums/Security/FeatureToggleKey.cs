@@ -1,0 +1,34 @@
+namespace Evsano.API.Enums.Security
+{
+    /// <summary>
+    /// No explicit values, so inserting a member renumbers every later key.
+    /// </summary>
+    public enum FeatureToggleKey
+    {
+        EnableTorriraAudience,
+        EnableWordImport,
+        EnableTorriraIntelligence,
+        EnableAutoTranslate,
+        EnableEnhancedDistributionStatuses,
+        EnableMfa,
+        /// <summary>
+        /// Disable keys switch behaviour off when set, unlike the Enable keys.
+        /// </summary>
+        DisableMfaCodeEncryption,
+        EnablePanelistTraceability,
+        EnableTextHighlighter,
+        EnableMailjetSMS,
+        EnableSurveyTemplates,
+        EnableHeatMap,
+        EnableCarrousel,
+        DisableAccessibilityInS2, //Disable Survey Simulator ADA Compliance
+        EnableEditSurveyTemplates,
+        EnableThemeEditorMod,
+        EnableSFCustomIntegration,
+        EnableDefaultNewLookAndFeel,
+        EnforceAntiForgeryValidation,
+        AllowInactiveSession,
+        EnableTorriraSmsHub,
+        EnableLookUpTableUpgrades
+    }
+}

@@ -1,0 +1,20 @@
+namespace Evsano.API.Enums.Security
+{
+    /// <summary>
+    /// Explicit numbers, so reordering keeps stored values.
+    /// </summary>
+    public enum ObjectTypes
+    {
+        Feature = 1,
+        Project = 2,
+        Questionnaire = 3,
+        EmailInvitation = 4,
+        Report = 5,
+        ReportFolder = 6,
+        MiningProject = 7,
+        MiningProjectFolder = 8,
+        Panel = 9,
+        Library = 10,
+        AdvancedAnalytics = 11
+    }
+}

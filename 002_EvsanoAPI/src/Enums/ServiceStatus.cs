@@ -1,0 +1,11 @@
+namespace Evsano.API.Enums
+{
+    public enum ServiceStatus
+    {
+        /// <summary>
+        /// Online is zero, so a default status reads as Online.
+        /// </summary>
+        Online = 0,
+        Offline = 1
+    }
+}

@@ -1,0 +1,16 @@
+namespace Evsano.API.Enums
+{
+    public enum TaskStatus : byte
+    {
+        /// <summary>
+        /// NotScheduled is zero, so a default task reads as not yet scheduled.
+        /// </summary>
+        NotScheduled = 0,
+        Pending = 1,
+        Running = 2,
+        Stopped = 3,
+        Completed = 4,
+        Failed = 5,
+        PendingTest = 6
+    }
+}

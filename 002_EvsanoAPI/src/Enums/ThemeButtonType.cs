@@ -1,0 +1,11 @@
+namespace Evsano.API.Enums
+{
+	public enum ThemeButtonType : byte
+	{
+		/// <summary>
+		/// The values start at 1, so zero is neither Button nor Image.
+		/// </summary>
+		Button = 1,
+		Image = 2
+	}
+}

@@ -1,0 +1,11 @@
+namespace Evsano.API.Enums
+{
+    public enum TranslationMessageType
+    {
+        /// <summary>
+        /// SystemDefault is zero, so a default message is the system one.
+        /// </summary>
+        SystemDefault = 0,
+		UserDefined = 1
+	}
+}

@@ -1,0 +1,13 @@
+namespace Evsano.API.Enums
+{
+    public enum VariableType : byte
+    {
+        /// <summary>
+        /// Discrete is zero, so a default variable is discrete.
+        /// </summary>
+        Discrete = 0,
+        Continuous = 1,
+        Computed = 2,
+        System = 3
+    }
+}

@@ -1,0 +1,76 @@
+namespace Evsano.API.MultiMode
+{
+    #region System
+
+    #endregion
+
+    #region Libraries
+
+    #endregion
+
+    #region Application
+
+    #endregion
+
+    /// <summary>
+    /// An enumeration for Object Type
+    /// </summary>
+    public enum ObjectType
+    {
+        /// <summary>
+        /// Numbering jumps on purpose: explicit values reset the count at 46 and 61.
+        /// </summary>
+        Unknown = 0,
+        CATI = 1,
+        USM_CC_MACHINE = 2,
+        USM_CC_PHONE_TEMPLATE, //address book.
+        USM_CC_PROJECT,
+        USM_CC_QUESTIONNAIRE,
+        USM_CC_REPORT, //inbound proj.
+        USM_CC_SCHEDULE,
+        USM_CC_STORE, //data store.
+        USM_CC_USER,
+        USM_CC_SYSTEM_SERVER_CTNR,
+        USM_CC_SYSTEM_SERVER,
+        USM_CC_CONTEXT_CTNR,
+        USM_CC_CONTEXT,
+        USM_CC_PROJECT_CTNR,
+        USM_CC_USERS_CTNR,
+        USM_CC_SCHEDULE_CTNR,
+        USM_CC_REPORT_CTNR,
+        USM_CC_QUESTIONNAIRE_CTNR,
+        USM_CC_PHONE_TEMPLATE_CTNR,
+        USM_CC_MACHINE_CTNR,
+        USM_CC_STORE_CTNR,
+        USM_CC_SETTINGS_CTNR,
+        USM_CC_SYSTEM_CONFIG_CNTR,
+        USM_CC_SYSTEM_CONFIG,
+        USM_CC_CCW_FEATURES,
+        /// <summary>
+        /// Members after REPORT2 run on from 46 (REPORT2_CTNR is 47), so values 28 to 45 are
+        /// unused.
+        /// </summary>
+        USM_CC_REPORT2 = 46,
+        USM_CC_REPORT2_CTNR,
+        USM_CC_QUESTIONNAIRE_LIBRARY,
+        USM_QLIB_QUESTION,
+        USM_QLIB_CHOICELIST,
+        USM_QLIB_JAVASCRIPT,
+        USM_QLIB_INCLUDE,
+        /// <summary>
+        /// Counting restarts at 61; LONGTABLE_MANAGER is 61 and INTERVIEWER_ASSIGNMENT ends at 72.
+        /// </summary>
+        USM_CC_LONGTABLE_MANAGER = 61,
+        USM_CC_CAPI,
+        USM_CC_REPORT2QPRINT,
+        USM_CC_REPORT2_CALLRESULT,
+        USM_CC_REPORT2_CROSSTAB,
+        USM_CC_REPORT2_QUOTAS,
+        USM_CC_REPORT2_MONITORING,
+        USM_CC_REPORT2_OPENEND,
+        USM_CC_REPORT2_PAUSETIME,
+        USM_CC_REPORT2_CAPITRACKING,
+        USM_CC_REPORT2_CALLINBOUND,
+        USM_CC_INTERVIEWER_ASSIGNMENT
+    };
+}

@@ -1,0 +1,34 @@
+namespace Evsano.API.Panel.Enums.SurveyAssignmentFilterConditionTypes
+{
+    /// <summary>
+    /// Numbered from 0 in order; AtLeast and AtMost take a count.
+    /// </summary>
+    public enum SurveyCondtionType
+    {
+        Any,
+        AtLeast,
+        AtMost, // at most [x%] number of surveys
+        AnySelected,
+        AllSelected
+    }
+
+    /// <summary>
+    /// None is 0 and means no status condition.
+    /// </summary>
+    public enum PanelistSurveyStatusType
+    {
+        None,
+        HasNotStarted,
+        HasStarted,
+        HasCompleted
+    }
+
+    /// <summary>
+    /// Is is 0 and IsNot is 1.
+    /// </summary>
+    public enum LinkedConditionType
+    {
+        Is,
+        IsNot
+    }
+}

@@ -1,0 +1,38 @@
+#region using
+#endregion
+
+namespace Evsano.API.Panel
+{
+    #region System
+
+    #endregion
+
+    #region Libraries
+
+    #endregion
+
+    #region Application
+
+    #endregion
+
+    /// <summary>
+    /// Panelist status.
+    /// </summary>
+    public enum PanelistStatus : byte
+    {
+        /// <summary>
+        /// Commited is 0, so a default status reads as committed.
+        /// </summary>
+        Commited = 0x0,
+        Unprocessed,
+        Valid,
+        Error,
+        FileDuplicate,
+        PanelDuplicate,
+        Inactive,
+        /// <summary>
+        /// EmailActivationRequired is the last value, 7.
+        /// </summary>
+        EmailActivationRequired
+    }
+}

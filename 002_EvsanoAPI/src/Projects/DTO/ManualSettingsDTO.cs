@@ -1,0 +1,7 @@
+namespace Evsano.API.Projects.DTO
+{
+    public class ManualSettingsDTO
+    {
+        public string OriginatingCallerIdAlias { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Evsano.API.Projects.DTO
+{
+    public class ModuleSettingsDTO
+    {
+        public int IdleTimeout { get; set; }
+        public int SimultaneousConnections { get; set; }
+    }
+}

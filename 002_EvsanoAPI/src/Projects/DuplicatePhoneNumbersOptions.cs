@@ -1,0 +1,27 @@
+namespace Evsano.API.Projects
+{
+    #region System
+
+    #endregion
+
+    #region Libraries
+
+    #endregion
+
+    #region Application
+
+    #endregion
+
+    /// <summary>
+    /// Describes what to do with duplicate phone numbers on import.
+    /// </summary>
+    public enum DuplicatePhoneNumbersOptions
+    {
+        /// <summary>
+        /// Ignore is 0, the default.
+        /// </summary>
+        Ignore = 0,
+        Allow,
+        Abort
+    }
+}

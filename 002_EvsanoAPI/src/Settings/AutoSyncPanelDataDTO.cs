@@ -1,0 +1,8 @@
+namespace Evsano.API.Settings
+{
+    public class AutoSyncPanelDataDTO
+    {
+        public bool IsEnabled { get; set; }
+        public string Filter { get; set; }
+    }
+}

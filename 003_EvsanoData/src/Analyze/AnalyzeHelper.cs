@@ -1,0 +1,9 @@
+namespace Evsano.Data.Analyze
+{
+    /// <summary>
+    /// Empty internal class with no members.
+    /// </summary>
+    class AnalyzeHelper
+    {
+    }
+}

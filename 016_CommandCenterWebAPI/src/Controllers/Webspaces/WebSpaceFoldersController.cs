@@ -1,0 +1,6 @@
+namespace CommandCenter.WebAPI.Controllers.Webspaces
+{
+    public class WebSpaceFoldersController : BaseApiController
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using System.Net;
+using System.Net.Http;
+
+using Evsano.Framework.Security;
+
+using CommandCenter.WebAPI.Filters;
+
+using DirectoryServer.DirSrvCDLL;
+
+namespace CommandCenter.WebAPI.Controllers.Webspaces
+{
+    public class WebSpaceStartController : BaseApiController
+    {
+        // PUT api/<controller>/5
+        [AuthorizeSecurityRole(SecurityRole.Client)]
+        [AuthorizeObject("webspaceId", "START_STOP")]
+        public HttpResponseMessage Put(int webspaceId)
+        {
+            CurrentIdentity.DirectoryServerClient.SetItemState((uint)webspaceId, ItemState.START_GROUP);
+            return Request.CreateResponse(HttpStatusCode.OK);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using NLog;
+using System;
+using Torrira.Utilities.Validation;
+
+namespace Torrira.Diagnostic
+{
+    /// <summary>
+    /// A queued log entry whose Execute writes it out later; Anonymize can be applied before that.
+    /// </summary>
+    public interface ILoggerQueueItem
+    {
+        void Execute();
+        string Message { get; }
+        Exception Exception { get; }
+        void Anonymize();
+    }
+}

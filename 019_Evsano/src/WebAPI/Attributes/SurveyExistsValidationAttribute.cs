@@ -1,0 +1,45 @@
+using Evsano.Data;
+using System;
+
+using System.ComponentModel.DataAnnotations;
+using System.Web.Http;
+
+namespace Evsano.WebAPI.Attributes
+{
+    /// <summary>
+    /// Checks if the survey Id exists.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Parameter, AllowMultiple = false)]
+    public class SurveyExistsValidationAttribute : ValidationAttribute
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="SurveyExistsValidationAttribute"/> class.
+        /// </summary>
+        public SurveyExistsValidationAttribute() : base("The field {0} must be an existing survey Id.")
+        {
+        }
+
+        /// <summary>
+        /// Validates the specified value with respect to the current validation attribute.
+        /// </summary>
+        /// <param name="value">The value to validate.</param>
+        /// <param name="validationContext"></param>
+        /// <returns>True if the value is valid; otherwise, false.</returns>
+        protected override ValidationResult IsValid(object value, ValidationContext validationContext)
+        {
+            // Only int values are checked; null or any other type passes, so a Required attribute
+            // is needed to force a value.
+            if (value is Int32)
+            {
+                int surveyId = (int)value;
+                if (!DataContext.Current.Survey.SurveyExists(surveyId))
+                {
+                    // The message names the field by its display name, not by the rejected id.
+                    return new ValidationResult(string.Format(ErrorMessageString, validationContext.DisplayName));
+                }
+            }
+
+            return ValidationResult.Success;
+        }
+    }
+}

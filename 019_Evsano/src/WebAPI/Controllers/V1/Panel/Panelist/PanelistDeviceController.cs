@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using Evsano.WebAPI.Helpers;
+using Evsano.WebAPI.Filters;
+using Evsano.Data;
+using Evsano.Data.Facades;
+using Evsano.Data.Methods;
+using Evsano.Framework.Logging;
+using Evsano.Model;
+using Evsano.Model.EvsanoDatabase;
+using Evsano.API.Panelist;
+using Evsano.API.WebAPI.Definition.Panel.Panelist;
+using Evsano.API.WebAPI.Results;
+using System.Web.Http;
+using Evsano.API.Panel.EventArgumentDTO;
+using System.Web.Http.Description;
+using System.Linq;
+using Evsano.Utilities.GenericClasses;
+using Evsano.Utilities;
+using Evsano.API.Enums;
+
+namespace Evsano.WebAPI.Controllers.V1.Panel.Panelist
+{
+    [ApiExplorerSettings(IgnoreApi = true)]
+    public class PanelistDeviceController : BaseApiController
+    {
+        private DeviceUserFacade deviceUserFacade;
+        public PanelistDeviceController()
+        {
+            deviceUserFacade = DataContext.Current.DeviceUser;
+        }
+
+        [HttpGet]
+        [MasterEndPoint]
+        public DeviceRegistrationResult Registration(string deviceId, string email, bool resend = false)
+        {
+            DeviceRegistrationResult result = new DeviceRegistrationResult();
+
+            try
+            {
+                DeviceUser deviceUser = deviceUserFacade.DeviceRegistration(deviceId, email);
+                if (deviceUser == null)
+                {
+                    string activationCode = Helper.GenerateRandomKey(8, true, "");
+                    deviceUserFacade.CreateDeviceRegistration(deviceId, email, activationCode);
+                    EmailHelper.SendEmailForDeviceRegistration(activationCode, deviceId, email);
+                    result.registrationStatus = DeviceRegistrationCode.SUCCESS;
+                }
+                else
+                {
+                    if (deviceUser.Status == 0)
+                    {
+                        if (resend)
+                        {
+                            EmailHelper.SendEmailForDeviceRegistration(deviceUser.ActivationCode, deviceId, email);
+                            result.registrationStatus = DeviceRegistrationCode.SUCCESS;
+                        }
+                        else
+                        {
+                            result.registrationStatus = DeviceRegistrationCode.ALREADY_REGISTERED;
+                        }
+                    }
+                    else
+                    {
+                        result.registrationStatus = DeviceRegistrationCode.EXISTS;
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                result.registrationStatus = DeviceRegistrationCode.ERROR;
+            }
+            return result;
+        }
+
+        [HttpGet]
+        [MasterEndPoint]
+        public DeviceConfirmationResult Confirmation(string activationCode, string deviceId, string email)
+        {
+            DeviceConfirmationResult result = new DeviceConfirmationResult() 
+            {
+                registrationStatus = DeviceConfirmationCode.ERROR
+            };
+            if (deviceUserFacade.ActivateDeviceRegistration(deviceId, email, activationCode))
+            {
+                result.registrationStatus = DeviceConfirmationCode.SUCCESS;
+                deviceUserFacade.RetrievePlatformAssociations(email, deviceId);
+            }
+            return result;
+        }
+
+        [HttpGet]
+        [MasterEndPoint]
+        public PanelistAssociationResult Associations(string deviceId, string email)
+        {
+            IEnumerable<API.Panel.PanelistAssociationDTO> associations = deviceUserFacade.GetDeviceAssociations(deviceId, email);
+            PanelistAssociationResult result = new PanelistAssociationResult()
+            {
+                associations = associations.Select(p => new PanelistAssociation()
+                {
+                    PanelId = p.PanelId,
+                    ClientId = p.ClientId,
+                    Platform = p.Platform,
+                    Email = p.Email,
+                    PanelistId = p.PanelistId,
+                    APIKey = p.APIKey,
+                })
+            };
+            return result;
+        }
+    }
+}

@@ -1,0 +1,35 @@
+namespace ASP
+{
+    using System.Web;
+    using System.Web.Mvc;
+    using System.Web.Mvc.Ajax;
+    using System.Web.Mvc.Html;
+    using System.Web.Routing;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.WebPages;
+    
+    public class _Page_Areas_Reporting_Views__ViewStart_cshtml : System.Web.Mvc.ViewStartPage
+    {
+        public _Page_Areas_Reporting_Views__ViewStart_cshtml()
+        {
+        }
+        
+        protected global_asax ApplicationInstance
+        {
+            get
+            {
+                // The cast throws if the running application object is not a global_asax.
+                return ((global_asax)(Context.ApplicationInstance));
+            }
+        }
+        public override void Execute()
+        {
+  
+    // Applies to every view under Areas/Reporting/Views; a view that sets its own Layout overrides
+    // this, and setting null renders without the shared frame.
+    Layout = "~/Areas/Reporting/Views/Shared/_Layout.cshtml";
+
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Torrira.WordImport.Security.Encryption
+{
+    internal interface IEncryptionKeyProvider
+    {
+        string Get128BytesKey(string keyBase);
+    }
+}

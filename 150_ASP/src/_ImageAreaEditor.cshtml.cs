@@ -1,0 +1,90 @@
+using System.Data.SqlTypes;
+using System.Web;
+using A4Survey.Areas.Survey.Models;
+using System.Web.Mvc;
+using System.Web.WebPages;
+using Resources;
+using System.Web.Mvc.Html;
+
+namespace ASP {
+    #line 1 "..\..\Areas\Survey\Views\Questionnaire\EditorsStructure\ImageAreaEditor.cshtml"
+    using Evsano.Resources;
+    
+    #line default
+    #line hidden
+    
+    #line 2 "..\..\Areas\Survey\Views\Questionnaire\EditorsStructure\ImageAreaEditor.cshtml"
+    using A4Survey.Areas.Survey.Models;
+    
+    #line default
+    #line hidden
+    using System.Web;
+    using System.Web.Mvc;
+    using System.Web.Mvc.Ajax;
+    using System.Web.Mvc.Html;
+    using System.Web.Optimization;
+    using System.Web.Routing;
+    using System.Web.Security;
+    using System.Web.UI;
+    using WebMatrix.Data;
+    
+    #line 4 "..\..\Areas\Survey\Views\Questionnaire\EditorsStructure\ImageAreaEditor.cshtml"
+    using A4Survey;
+    
+    #line default
+    #line hidden
+    
+    
+    
+    
+    
+    
+    /// <summary>
+    /// Structure fragment for image area questions. It shows the answer limits and then the image
+    /// address.
+    /// </summary>
+    public class _Page_Areas_Survey_Views_Questionnaire_EditorsStructure__ImageAreaEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.ImageAreaQuestionModel> {
+        public _Page_Areas_Survey_Views_Questionnaire_EditorsStructure__ImageAreaEditor_cshtml() {
+        }
+        protected global_asax ApplicationInstance {
+            get {
+                return ((global_asax)(Context.ApplicationInstance));
+            }
+        }
+        public override void Execute() {
+
+            
+            #line 10 "..\..\Areas\Survey\Views\Questionnaire\EditorsStructure\ImageAreaEditor.cshtml"
+// The limits are read straight off the model, not from MinMaxSettings. Model must be non-null.
+Write(QuestionnaireStructureHelper.RenderSetValueRow(Resources.Labels.MinRequiredAnswers, Model.MinRequiredAnswers));
+
+            
+            #line default
+            #line hidden
+WriteLiteral("\r\n");
+
+
+            
+            #line 11 "..\..\Areas\Survey\Views\Questionnaire\EditorsStructure\ImageAreaEditor.cshtml"
+// The maximum comes after the minimum; nothing here checks that the minimum is not above the
+// maximum.
+Write(QuestionnaireStructureHelper.RenderSetValueRow(Resources.Labels.MaxAllowedAnswers, Model.MaxAllowedAnswers));
+
+            
+            #line default
+            #line hidden
+WriteLiteral("\r\n");
+
+
+            
+            #line 12 "..\..\Areas\Survey\Views\Questionnaire\EditorsStructure\ImageAreaEditor.cshtml"
+// Both Selector and Selector.Media must be non-null, or this row throws after the limit rows are
+// already written.
+Write(QuestionnaireStructureHelper.RenderSetValueRow(Resources.Labels.ImageUrl, Model.Selector.Media.ImageURL));
+
+            
+            #line default
+            #line hidden
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Web.Mvc;
+
+namespace ASP
+{
+    public class _Page_Areas_Panel_Views__ViewStart_cshtml : ViewStartPage
+    {
+        public _Page_Areas_Panel_Views__ViewStart_cshtml()
+        {
+        }
+
+        protected global_asax ApplicationInstance
+        {
+            get
+            {
+                return ((global_asax)(this.Context.ApplicationInstance));
+            }
+        }
+
+        public override void Execute()
+        {
+            // Runs before each view in this area; a view that sets its own Layout overrides this.
+            Layout = "~/Areas/Panel/Views/Shared/_Layout.cshtml";
+        }
+    }
+}

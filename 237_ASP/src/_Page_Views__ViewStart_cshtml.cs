@@ -1,0 +1,44 @@
+#pragma warning disable 1591
+
+namespace ASP
+{
+    using System.Web;
+    using System.Web.Helpers;
+    using System.Web.Mvc;
+    using System.Web.Mvc.Ajax;
+    using System.Web.Mvc.Html;
+    using System.Web.Optimization;
+    using System.Web.Routing;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.WebPages;
+    using System.Web.UI.WebControls;
+    using Home;
+    using Microsoft.AspNet.Identity;
+    using Microsoft.AspNet.Identity.EntityFramework;
+    using Microsoft.AspNet.Identity.Owin;
+    using Microsoft.Owin.Security;
+    using Home.Models;
+    
+    [System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "3.0.0.0")]
+    [System.Web.WebPages.PageVirtualPathAttribute("~/Home/Views/_ViewStart.cshtml")]
+    public class _Page_Views__ViewStart_cshtml : System.Web.Mvc.ViewStartPage
+    {
+        public _Page_Views__ViewStart_cshtml()
+        {
+        }
+        protected global::global_asax ApplicationInstance
+        {
+            get
+            {
+                return ((global::global_asax)(Context.ApplicationInstance));
+            }
+        }
+        public override void Execute()
+        {
+    Layout = "~/Home/Views/Shared/_Layout.cshtml";
+        }
+    }
+}
+#pragma warning restore 1591

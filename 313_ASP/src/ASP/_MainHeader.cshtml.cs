@@ -1,0 +1,49 @@
+#pragma warning disable 1591
+
+namespace ASP
+{
+    #line hidden
+using System.Web;
+using System.Web.Helpers;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.WebPages;
+    using System.Web.Mvc;
+    using System.Web.Mvc.Ajax;
+    using System.Web.Mvc.Html;
+    using System.Web.Optimization;
+    using System.Web.Routing;
+    
+    #line 1 "..\..\Areas\Diagnostics\Views\Shared\_MainHeader.cshtml"
+    using A4Survey.StateManagement;
+    
+    #line default
+    #line hidden
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.WebPages.Razor", "5.2.8.0")]
+    [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Diagnostics/Views/Shared/_MainHeader.cshtml")]
+    public class _Page_Areas_Diagnostics_Views_Shared__MainHeader_cshtml : System.Web.Mvc.WebViewPage<object>
+    {
+        public _Page_Areas_Diagnostics_Views_Shared__MainHeader_cshtml()
+        {
+        }
+        protected global_asax ApplicationInstance
+        {
+            get
+            {
+                return ((global_asax)(Context.ApplicationInstance));
+            }
+        }
+        public override void Execute()
+        {
+            
+            #line 3 "..\..\Areas\Diagnostics\Views\Shared\_MainHeader.cshtml"
+Write(System.Web.Mvc.Html.PageHeaderHelper.RenderPageHeader(Html, A4Survey.StateManagement.Context.Current.Session));
+
+            
+            #line default
+            #line hidden
+        }
+    }
+}
+#pragma warning restore 1591

@@ -1,0 +1,43 @@
+#pragma warning disable 1591
+
+namespace ASP
+{
+    using System.Web;
+    using System.Web.Helpers;
+    using System.Web.Mvc;
+    using System.Web.Mvc.Ajax;
+    using System.Web.Mvc.Html;
+    using System.Web.Optimization;
+    using System.Web.Routing;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.WebPages;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.WebPages.Razor", "3.0.0.0")]
+    [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Diagnostics/Views/_ViewStart.cshtml")]
+    public class _Page_Areas_Diagnostics_Views__ViewStart_cshtml : System.Web.Mvc.ViewStartPage
+    {
+        public _Page_Areas_Diagnostics_Views__ViewStart_cshtml()
+        {
+        }
+        protected global_asax ApplicationInstance
+        {
+            get
+            {
+                return ((global_asax)(this.Context.ApplicationInstance));
+            }
+        }
+        public override void Execute()
+        {
+            
+            #line 1 "..\..\Areas\Diagnostics\Views\_ViewStart.cshtml"
+  
+    Layout = "~/Areas/Diagnostics/Views/Shared/_Layout.cshtml";
+
+            
+            #line default
+            #line hidden
+        }
+    }
+}
+#pragma warning restore 1591

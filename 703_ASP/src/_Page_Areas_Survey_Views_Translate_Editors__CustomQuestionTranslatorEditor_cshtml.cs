@@ -1,0 +1,18 @@
+using A4Survey.Areas.Survey.Translate.Models;
+using System.Web.Mvc;
+using System.Web.Mvc.Html;
+
+namespace ASP
+{
+    public class _Page_Areas_Survey_Views_Translate_Editors__CustomQuestionTranslatorEditor_cshtml : WebViewPage<BasicQuestionTranslatorEditorModel>
+    {
+        public override void Execute()
+        {
+            // General Settings
+            Html.RenderPartial("Editors/Translators/_GeneralSettingsTranslator", new GeneralSettingsTranslator(Model.Question, Model.BaseTranslateModel));
+
+            // Settings
+            Html.RenderPartial("Editors/Translators/_SettingsTranslator", new SettingsTranslatorModel(Model.Question, Model.BaseTranslateModel, null));
+        }
+    }
+}

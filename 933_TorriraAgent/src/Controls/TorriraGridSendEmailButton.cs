@@ -1,0 +1,15 @@
+using System.ComponentModel;
+
+namespace Torrira.Agent.Controls
+{
+    public class TorriraGridSendEmailButton : TorriraGridImageButton
+    {
+        [Bindable(false), DefaultValue("")]
+        public int ParentRowId
+        {
+            // Casting a missing entry to int throws, so ParentRowId must be set before it is read.
+            get { return (int)ViewState[this.ClientID + "_ParentRowId"]; }
+            set { ViewState[this.ClientID + "_ParentRowId"] = value; }
+        }
+    }
+}

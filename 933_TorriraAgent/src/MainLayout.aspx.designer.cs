@@ -1,0 +1,7 @@
+namespace Torrira.Agent
+{
+    public partial class MainLayout
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Torrira.Configuration
+{
+    public interface IConfigService: IConfiguration
+    {
+        void Invalidate();
+    }
+}

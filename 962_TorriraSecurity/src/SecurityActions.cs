@@ -1,0 +1,12 @@
+namespace Torrira.Security
+{
+    public enum SecurityActions
+    {
+        VISIBLE,
+        READ,
+        CREATE,
+        MODIFY,
+        DELETE,
+        CUSTOMIZE
+    }
+}

@@ -1,0 +1,7 @@
+namespace Torrira.SurveyEngine.Debuggers.AnswerDebuggerControls
+{
+    public partial class MatrixDisplayControl
+    {
+        protected System.Web.UI.WebControls.Repeater MatrixRepeater;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Torrira.SurveyEngine.Debuggers.AnswerDebuggerControls
+{
+    public partial class MentionDisplayControl
+    {
+        protected System.Web.UI.WebControls.Repeater MentionRepeater;
+    }
+}

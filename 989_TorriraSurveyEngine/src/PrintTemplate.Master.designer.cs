@@ -1,0 +1,11 @@
+namespace Torrira.SurveyEngine
+{
+    public partial class PrintTemplate
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form2;
+
+        protected global::Torrira.SurveyEngine.UserControls.SurveyEngineInformation SEInformationControl;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl MainPageDiv;
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using Torrira.SurveyEngine.Web;
+
+namespace Torrira.SurveyEngine.UserControls
+{
+	/// <summary>
+	/// Content area for question blocks; the caller supplies the markup.
+	/// </summary>
+	public class QuestionBlockContainer : UserControl, IContentControl
+	{
+        protected HtmlGenericControl QuestionBlockContainerDiv;
+		protected void Page_Load(object sender, EventArgs e)
+		{
+		}
+		public void SetHtml(string html)
+		{
+			QuestionBlockContainerDiv.InnerHtml = html;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Torrira.SurveyEngine.UserControls
+{
+    public partial class SkipLink
+    {
+        protected System.Web.UI.WebControls.Label SkipLinkLabel;
+    }
+}

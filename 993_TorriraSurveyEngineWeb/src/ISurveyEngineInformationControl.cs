@@ -1,0 +1,10 @@
+namespace Torrira.SurveyEngine.Web
+{
+    public interface ISurveyEngineInformationControl : IPageDefinitionControl
+    {
+        /// <summary>
+        /// Exposes the language the page renders in, while CurrentPage is settable only.
+        /// </summary>
+        string RenderLanguage { get; }
+    }
+}
