@@ -8,6 +8,7 @@ namespace Torrira.Common.DataAccessLayer
 	public enum VxDbType
 	{
 		Undefined = 0,
+		None = Undefined,
 		Sql = 1,
 		Oracle = 2,
 		Access = 3
