@@ -282,7 +282,7 @@ namespace Torrira.Service
 					}
 				}
 
-				dbClient = new VxDbClient(VxDbType.SqlServer, connectionString);
+				dbClient = new VxDbClient(VxDbType.Sql, connectionString);
 
 				DataSet dataset = dbClient.ExecuteQuery("SELECT * FROM " + TABLE_NAME + " WHERE Active=1");
 				if (dataset.Tables.Count > 0)

@@ -28,7 +28,7 @@ namespace Torrira.Service
 				_configSQL = new Configuration(configPath);
 				_sqlConnectionString = _configSQL.GetString("SessionSQLConnectionString");
 				VxDbClient client = new VxDbClient();
-				VxDbConnection connection = new VxDbConnection(VxDbType.SqlServer, _sqlConnectionString);
+				VxDbConnection connection = new VxDbConnection(VxDbType.Sql, _sqlConnectionString);
 				client.ConnectionString = connection.ConnectionString;
 				return client;
 			}
