@@ -1,8 +1,5 @@
 using System.Data;
 using System.Web;
-using Torrira.DTS.Configuration;
-using Torrira.DTS.Configuration.Core;
-using _Vx = Vx_Common;
 
 namespace Torrira.DTS.Adaptor
 {

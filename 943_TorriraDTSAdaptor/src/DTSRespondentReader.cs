@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using Torrira.DTS.Configuration;
-using Torrira.DTS.Configuration.Core;
-using _Vx = Vx_Common;
 using Torrira.Business.Questionnaire;
 
 namespace Torrira.DTS.Adaptor

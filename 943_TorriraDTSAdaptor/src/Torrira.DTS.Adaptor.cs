@@ -8,18 +8,8 @@ namespace Torrira.DTS.Adaptor
     using System.Xml.XPath;
     using System.Data.SqlClient;
     using System.Collections.Generic;
-    using Torrira.Logging;
     using Torrira.Common;
     using Torrira.Common.Logging;
-    using Torrira.DAL.BaseDAL.CRUD;
-    using Torrira.Business.Classes;
-    using Torrira.DTS.Configuration;
-    using Torrira.DTS.Configuration.SessionWrapperDTS;
-    using Torrira.Exceptions;
-    using Torrira.DTS.Adaptor.Extensions;
-    using Torrira.Project.Clients;
-    using Torrira.Common.TorriraDLM;
-    using Torrira.Common.TorriraDLM.RSSearch;
     using Torrira.DTS.Adaptor.DtsRespondentXmlReader.Extensions;
     using Torrira.DTS.Adaptor.DtsRespondentXmlReader;
 
@@ -305,6 +295,9 @@ namespace Torrira.DTS.Adaptor.DtsRespondentXmlReader
 
 namespace Torrira.DTS.Adaptor.DtsRespondentXmlReader
 {
+    using System;
+    using System.Collections.Generic;
+
     /// <summary>
     /// respondent in dtsXmlReader
     /// can be add to a query
@@ -520,6 +513,8 @@ namespace Torrira.DTS.Adaptor.DtsRespondentXmlReader
 
 namespace Torrira.DTS.Adaptor.DtsRespondentXmlReader
 {
+    using System.Collections.Generic;
+
     /// <summary>
     /// Define a question in dts xml context
     /// </summary>

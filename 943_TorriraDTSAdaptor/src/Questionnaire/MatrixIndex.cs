@@ -1,0 +1,123 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Torrira.Business.Questionnaire
+{
+    /// <summary>
+    /// Index of a matrix cell: up to four 1-based levels packed into one number, four decimal
+    /// digits per level with level 1 most significant (levels 2, 3 give 20003). This is the
+    /// rpsmatrix value of a response.
+    /// </summary>
+    public class MatrixIndex
+    {
+        private const long LevelMaxValue = 10000;
+        private readonly int[] levelValues;
+        private readonly int[] levelLengths;
+
+        public MatrixIndex(int[] _levelValues, int[] _levelLengths = null)
+        {
+            if (_levelValues == null || _levelValues.Length == 0 || _levelValues.Length > 4)
+            {
+                throw new ArgumentException("A matrix index has one to four levels.", "_levelValues");
+            }
+            levelValues = (int[])_levelValues.Clone();
+            levelLengths = _levelLengths == null ? new int[_levelValues.Length] : (int[])_levelLengths.Clone();
+        }
+
+        public long Value
+        {
+            get { return levelValues.Aggregate(0L, (value, level) => value * LevelMaxValue + level); }
+        }
+
+        public int LevelCount
+        {
+            get { return levelValues.Length; }
+        }
+
+        /// <summary>
+        /// 1-based level value; a level beyond <see cref="LevelCount"/> reads as 0.
+        /// </summary>
+        public int GetLevelValue(int _level)
+        {
+            return _level >= 1 && _level <= levelValues.Length ? levelValues[_level - 1] : 0;
+        }
+
+        public int GetLevelLength(int _level)
+        {
+            return _level >= 1 && _level <= levelLengths.Length ? levelLengths[_level - 1] : 0;
+        }
+
+        /// <summary>
+        /// Levels joined by '-', e.g. "2-3".
+        /// </summary>
+        public override string ToString()
+        {
+            return string.Join("-", levelValues);
+        }
+
+        /// <summary>
+        /// With _prefixEachLevel each level is preceded by the prefix ("R2R3"); otherwise the
+        /// prefix comes once before "2-3".
+        /// </summary>
+        public string ToString(string _prefix, bool _prefixEachLevel)
+        {
+            if (!_prefixEachLevel)
+            {
+                return _prefix + ToString();
+            }
+            return string.Concat(levelValues.Select(level => _prefix + level));
+        }
+    }
+
+    /// <summary>
+    /// Every cell index of a question, last level varying fastest. A question that is no matrix
+    /// has one index, 1.
+    /// </summary>
+    public class MatrixList : IEnumerable
+    {
+        private readonly List<MatrixIndex> list = new List<MatrixIndex>();
+
+        public MatrixList(DBQuestion _question)
+            : this(_question.MatrixLength > 0 ? _question.MatrixLengths : new int[] { 1 })
+        {
+        }
+
+        public MatrixList(int[] _levelLengths)
+        {
+            Generate(new int[_levelLengths.Length], 0, _levelLengths);
+        }
+
+        private void Generate(int[] _values, int _level, int[] _levelLengths)
+        {
+            for (int i = 1; i <= _levelLengths[_level]; i++)
+            {
+                _values[_level] = i;
+                if (_level + 1 < _levelLengths.Length)
+                {
+                    Generate(_values, _level + 1, _levelLengths);
+                }
+                else
+                {
+                    list.Add(new MatrixIndex(_values, _levelLengths));
+                }
+            }
+        }
+
+        public int Count
+        {
+            get { return list.Count; }
+        }
+
+        public MatrixIndex this[int _index]
+        {
+            get { return list[_index]; }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return list.GetEnumerator();
+        }
+    }
+}
