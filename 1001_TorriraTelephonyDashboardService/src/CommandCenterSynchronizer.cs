@@ -140,12 +140,12 @@ public class CommandCenterSynchronizer : BackgroundService
 
         foreach (var project in projects.Where(p => p.FolderId == folder.Id))
         {
-            // Closed modules are left out; a project with no remaining modules is not added.
-            var consoleNodes = modules.Where(m => m.ParentId == project.Id).Where(m => m.Status != Core.Enums.ProjectState.CLOSE).Select(m => new Node
+            // Stopped (closed) modules are left out; a project with no remaining modules is not added.
+            var consoleNodes = modules.Where(m => m.ParentId == project.Id).Where(m => m.Status != Core.Enums.ProjectState.Stopped).Select(m => new Node
             {
                 Id = m.Id,
                 Name = m.Name,
-                Type = Core.Enums.NodeType.Console,
+                Type = Core.Enums.NodeType.Module,
             });
 
             // consoleNodes is a deferred query, so Count and ToList each enumerate the modules

@@ -29,9 +29,9 @@ public class ElementsAggregator : IElementsAggregator
             destination.Elements.AddOrUpdate(element, value, (k, v) => value);
         }
 
-        // NumberServerId is taken only from Command Center events and only when positive, so a
+        // NumberServerId is taken only from number-server events and only when positive, so a
         // zero never clears a known id.
-        if (source.Source == EventSource.Command_Center && source.NumberServerId > 0)
+        if (source.Source == EventSource.Number && source.NumberServerId > 0)
         {
             destination.NumberServerId = source.NumberServerId;
         }

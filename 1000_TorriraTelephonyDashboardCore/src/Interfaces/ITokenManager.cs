@@ -15,8 +15,8 @@ namespace Torrira.Telephony.Dashboard.Core.Interfaces
 
         /// <summary>
         /// validateLifetime defaults to true. Passing false lets a principal be read from an
-        /// expired token.
+        /// expired token. isHMAC selects the key shared with the portal instead of the dashboard's own.
         /// </summary>
-        ClaimsPrincipal GetPrincipalFromToken(string token, string issuer, bool validateLifetime = true);
+        ClaimsPrincipal GetPrincipalFromToken(string token, string issuer, bool validateLifetime = true, bool isHMAC = false);
     }
 }

@@ -43,8 +43,8 @@ namespace Torrira.Telephony.Dashboard.Services.Caches
         public IEnumerable<EventData> GetUpdated(DateTime lastUpdate)
         {
             // The comparison is >=, so events stamped exactly at lastUpdate are returned again on
-            // the next poll. Events of type None are never returned.
-            return prontoEvents.Where(e => e.Type != EventType.None && e.Updated >= lastUpdate);
+            // the next poll. Events of type Unknown are never returned.
+            return prontoEvents.Where(e => e.Type != EventType.Unknown && e.Updated >= lastUpdate);
         }
 
         /// <inheritdoc/>
@@ -95,7 +95,7 @@ namespace Torrira.Telephony.Dashboard.Services.Caches
         {
             var dependencies = eventData.Type switch
             {
-                EventType.Project => GetProjectDependencies(eventData),
+                EventType.Module => GetProjectDependencies(eventData),
                 EventType.Line => GetLineDependencies(eventData),
                 EventType.Agent => GetAgentDependencies(eventData),
                 _ => Enumerable.Empty<EventData>()
@@ -107,13 +107,13 @@ namespace Torrira.Telephony.Dashboard.Services.Caches
 
         private IEnumerable<EventData> GetProjectDependencies(EventData cachedEvent)
         {
-            // This matches any CommandCenter-sourced event with this id, regardless of server or
+            // This matches any number-server event with this id, regardless of server or
             // type.
             int numberServerId = helper.GetElementValue<int>(cachedEvent, "MODULE.CASEPROVIDERID");
             if (numberServerId > 0)
             {
                 yield return prontoEvents
-                    .FirstOrDefault(x => x.Source == EventSource.CommandCenter && x.Id == numberServerId);
+                    .FirstOrDefault(x => x.Source == EventSource.Number && x.Id == numberServerId);
             }
         }
 
@@ -123,7 +123,7 @@ namespace Torrira.Telephony.Dashboard.Services.Caches
             // Ids of zero or less are treated as no link.
             if (projectID > 0)
             {
-                yield return GetEventData(cachedEvent.ProntoServerId, EventType.Project, projectID);
+                yield return GetEventData(cachedEvent.ProntoServerId, EventType.Module, projectID);
             }
             int agentID = helper.GetElementValue<int>(cachedEvent, "LINE.AGENTNO");
             if (agentID > 0)
@@ -137,7 +137,7 @@ namespace Torrira.Telephony.Dashboard.Services.Caches
             int projectID = helper.GetElementValue<int>(cachedEvent, "AGENT.PROJECTID");
             if (projectID > 0)
             {
-                yield return GetEventData(cachedEvent.ProntoServerId, EventType.Project, projectID);
+                yield return GetEventData(cachedEvent.ProntoServerId, EventType.Module, projectID);
             }
         }
 
@@ -146,7 +146,7 @@ namespace Torrira.Telephony.Dashboard.Services.Caches
             var dependents = Enumerable.Empty<EventData>();
             switch (eventData.Type)
             {
-                case EventType.Project:
+                case EventType.Module:
                     dependents = GetProjectDependents(eventData);
                     break;
                 case EventType.Number:

@@ -28,9 +28,9 @@ public class EventDataAgentItemMapper : IMapper<EventData, AgentItem>
         var callTime = callStartTime > 0 ? currentTime - callStartTime : 0;
         var state = (AgentState)this.helper.GetElementValue<int>(source, "AGENT.STATE");
         // An agent counts as inactive only when the AGENT.~ element is present and the state is
-        // LOGOUT.
+        // NotUsed (logged out).
         var inactive = this.helper.GetElementValue<string>(source, "AGENT.~") != null
-            && state == AgentState.LOGOUT;
+            && state == AgentState.NotUsed;
 
         return new AgentItem
         {

@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using Torrira.Telephony.Dashboard.Core.Caching.Base;
 using Torrira.Telephony.Dashboard.Core.Interfaces;
 using Torrira.Telephony.Dashboard.Core.Interfaces.Caching;
 using Torrira.Telephony.Dashboard.Core.Model.API;

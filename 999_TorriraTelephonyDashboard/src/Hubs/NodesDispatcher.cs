@@ -1,5 +1,4 @@
 using Microsoft.AspNetCore.SignalR;
-using Torrira.Telephony.Dashboard.Core.Caching.Base;
 using Torrira.Telephony.Dashboard.Core.Interfaces;
 using Torrira.Telephony.Dashboard.Core.Interfaces.Caching;
 using Torrira.Telephony.Dashboard.Core.Model.API;

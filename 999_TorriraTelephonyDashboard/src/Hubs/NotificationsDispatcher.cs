@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Options;
 using Torrira.Telephony.Dashboard.Core;
-using Torrira.Telephony.Dashboard.Core.Caching.Base;
 using Torrira.Telephony.Dashboard.Core.Interfaces;
 using Torrira.Telephony.Dashboard.Core.Interfaces.Caching;
 using Torrira.Telephony.Dashboard.Core.Model;
