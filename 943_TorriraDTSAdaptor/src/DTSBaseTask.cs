@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using Torrira.Business.Questionnaire;
 using Torrira.Data;
 
 namespace Torrira.DTS.Adaptor
@@ -18,9 +17,12 @@ namespace Torrira.DTS.Adaptor
         protected DTSTaskObserver observer;
 
         /// <summary>
-        /// File format handled by the task, as shown to the user.
+        /// File format handled by the task, as shown to the user; empty unless the task names one.
         /// </summary>
-        public abstract string SupportedFormat { get; }
+        public virtual string SupportedFormat
+        {
+            get { return string.Empty; }
+        }
 
         /// <summary>
         /// Keeps the configuration and the observer of the current run. A null observer (preview)

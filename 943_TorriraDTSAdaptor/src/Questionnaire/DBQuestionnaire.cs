@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
-namespace Torrira.Business.Questionnaire
+namespace Torrira.Data
 {
     /// <summary>
     /// A project's questionnaire as the DTS adaptors read it: its questions in questionnaire
@@ -160,6 +160,15 @@ namespace Torrira.Business.Questionnaire
         public string GetChoiceLabel(int _choiceIndex, string _language)
         {
             return GetLabel(choices[_choiceIndex - 1].Labels, _language);
+        }
+
+        /// <summary>
+        /// Label of the choice with this code, or null when the question has no such code.
+        /// </summary>
+        public string GetChoiceLabel(string _code, string _language)
+        {
+            DBChoice choice = choices.FirstOrDefault(c => c.Code == _code);
+            return choice == null ? null : GetLabel(choice.Labels, _language);
         }
 
         public string GetLongLabel(string _language)

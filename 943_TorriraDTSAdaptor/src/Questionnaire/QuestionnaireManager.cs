@@ -3,7 +3,6 @@ using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using Torrira.Business.Questionnaire;
 
 namespace Torrira.Data
 {
