@@ -5,7 +5,6 @@ using System.Text;
 using Torrira.Business.Questionnaire;
 using Torrira.Data;
 using Torrira.DTS.Adaptor;
-using Zennerio.Interfaces;
 using Torrira.Common;
 
 namespace Torrira.DTS.Adaptor.SEQ

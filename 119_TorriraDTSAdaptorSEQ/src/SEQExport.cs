@@ -4,7 +4,6 @@ using System.Text;
 using System.Collections;
 using Torrira.Data;
 using Torrira.Common;
-using Zennerio.Interfaces;
 
 namespace Torrira.DTS.Adaptor.SEQ
 {

@@ -164,5 +164,9 @@ namespace Torrira.DTS.Adaptor
         public string OutputFileName { get; set; } = string.Empty;
         public string OutputFileFormat { get; set; } = string.Empty;
         public bool IsExportGenerateOutputFile { get; set; }
+        /// <summary>
+        /// SEQ question numbers go up by 1 instead of 10.
+        /// </summary>
+        public bool UseSEQSequentialNumbering { get; set; }
     }
 }

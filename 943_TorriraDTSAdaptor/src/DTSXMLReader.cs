@@ -74,7 +74,8 @@ namespace Torrira.DTS.Adaptor.DtsRespondentXmlReader
             Error,
             Success = Finished,
             OK = Finished,
-            Completed = Finished
+            Completed = Finished,
+            Terminated = Finished
         }
 
         private readonly string sourceFileName;

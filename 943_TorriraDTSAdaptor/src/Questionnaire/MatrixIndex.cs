@@ -51,6 +51,31 @@ namespace Torrira.Business.Questionnaire
         }
 
         /// <summary>
+        /// Number of cells of the matrix: the product of the level lengths.
+        /// </summary>
+        public int FullLength
+        {
+            get { return levelLengths.Aggregate(1, (length, level) => length * level); }
+        }
+
+        /// <summary>
+        /// 1-based position of the cell, last level varying fastest: with lengths 2 and 3, the
+        /// cell 2-3 is at 6.
+        /// </summary>
+        public int Position
+        {
+            get
+            {
+                int position = 0;
+                for (int i = 0; i < levelValues.Length; i++)
+                {
+                    position = position * levelLengths[i] + levelValues[i] - 1;
+                }
+                return position + 1;
+            }
+        }
+
+        /// <summary>
         /// Levels joined by '-', e.g. "2-3".
         /// </summary>
         public override string ToString()
