@@ -14,5 +14,7 @@ namespace Torrira.Common.Collections
         object GetValue(object key, object defaultvalue);
         int GetIntValue(object key, int defaultvalue);
         string GetStringValue(object key, string defaultvalue);
+        int IndexOfKey(object key);
+        void SetByIndex(int index, object value);
     }
 }

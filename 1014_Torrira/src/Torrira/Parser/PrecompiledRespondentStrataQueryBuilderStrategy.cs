@@ -27,7 +27,7 @@ namespace Torrira.Parser
         {
             // Uses the precompiled id query instead of the base one so only respondents in the
             // prepared set are recounted.
-            return this.RespondentFilterGenerator.BuildPrecompiledRespondentIdsQuery(this.ProjectNameWithUnderscore, this.ParsingResult);
+            return this.RespondentFilterGenerator.BuildPrecompiledRespondentIdsQuery(this.ProjectNameWithUnderscore, this.ParsingResult, null, false);
         }
     }
 }

@@ -698,7 +698,7 @@ namespace Torrira.Parser
                 }
                 switch (parameters.CyclePhoneNumber)
                 {
-                    case RespondentFilterParameters.CyclePhoneNumberEnum.OnlyCycled:
+                    case RespondentFilterParameters.CyclePhoneNumberEnum.Enabled:
                         q2 = Tools.ConcatSqlCondition(q2, "CyclePhoneNumber = 1");
                         break;
                     case RespondentFilterParameters.CyclePhoneNumberEnum.Disabled:
@@ -1342,7 +1342,7 @@ namespace Torrira.Parser
                 }
                 switch (parameters.CyclePhoneNumber)
                 {
-                    case RespondentFilterParameters.CyclePhoneNumberEnum.OnlyCycled:
+                    case RespondentFilterParameters.CyclePhoneNumberEnum.Enabled:
                         q2 = Tools.ConcatSqlCondition(q2, "CyclePhoneNumber = 1");
                         break;
                     case RespondentFilterParameters.CyclePhoneNumberEnum.Disabled:

@@ -35,7 +35,7 @@ namespace Torrira.Parser
 
         public virtual string BuildRespondentsQuery()
         {
-            return this.RespondentFilterGenerator.buildRespondentIdsQuery(this.ProjectNameWithUnderscore, this.ParsingResult);
+            return this.RespondentFilterGenerator.buildRespondentIdsQuery(this.ProjectNameWithUnderscore, this.ParsingResult, null, false);
         }
 
         public virtual string BuildTempStratumJoin()

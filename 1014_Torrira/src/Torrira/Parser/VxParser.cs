@@ -27,9 +27,8 @@ namespace Torrira.Parser
 	                                                      VxToken choice,
 	                                                      VxExternalRecognition rec);
 
-	public delegate bool ResolveQuestionChoicesDelegate(VxParser parser,
-	                                             VxToken question,
-	                                             VxExternalRecognition rec);
+	public delegate void ResolveQuestionChoicesDelegate(string _questionAlias,
+	                                             System.Collections.ArrayList _codelist);
 
 	public delegate void QuestionChoiceRangeRecognizedDelegate(VxParser parser,
 		VxToken   _question,
