@@ -6,7 +6,7 @@ using uLegacyParser.Units;
 
 namespace uLegacyParser
 {
-	internal class EParserException : Exception
+	internal partial class EParserException : Exception
 	{ 
 		/// <summary>
 		/// No constructor sets these; both stay 0 unless assigned after construction.

@@ -10,7 +10,7 @@ namespace  uLegacyParser
 	/// <summary>
 	/// Function evaluated row by row; the base versions reset the accumulator to 0.
 	/// </summary>
-	internal class TFonctionMatrice : TFonction
+	internal partial class TFonctionMatrice : TFonction
 	{
 
 		/// <summary>

@@ -192,6 +192,7 @@ namespace uLegacyParser
     {
         internal string FText;
         internal TParseurPile FPile;
+        internal TIzuParseur leParseur;
         internal TStringList FQuestions;
         internal TStringList FVariablesAutonomes;
         internal string FErreur;
@@ -216,7 +217,7 @@ namespace uLegacyParser
             if (LesQuestions == null || i <= 0 || i > FNQuestions)
                 Result = "";
             else
-                Result = (LesQuestions[i].Valeur.Data ?? "");
+                Result = (LesQuestions[i].Valeur.ToString());
             return Result;
         }
 
@@ -262,7 +263,7 @@ namespace uLegacyParser
                 {
                     element = FPile[i];
                     if (element is TQuestion)
-                        if (LesQuestions.IndexOf(SysUtils.UpperCase(element.Valeur.Data ?? "")) < 0)
+                        if (LesQuestions.IndexOf(SysUtils.UpperCase(element.Valeur.ToString())) < 0)
                         {
                             ++Result;
                             TQuestion question = (TQuestion)element;
@@ -730,7 +731,7 @@ namespace uLegacyParser
             for (i = FPile.laPile.Count - 1; i >= 0; i += -1)
             {
                 element = FPile.laPile[i] as TElementSyntaxique;
-                result += TObjectHelper.ClassName(element.ClassType()) + "(" + element.Priorite.ToString() + "," + (element.Valeur.Data ?? "") + ")" + "\r\n";
+                result += TObjectHelper.ClassName(element.ClassType()) + "(" + element.Priorite.ToString() + "," + (element.Valeur.ToString()) + ")" + "\r\n";
             }
             return result;
         }
