@@ -17,10 +17,8 @@ using System.Xml.Serialization;
 using Microsoft.Web.Administration;
 using Microsoft.Win32;
 using NLog;
-using Torrira.ConfigMigrationExternal;
 using Torrira.Installer.EnvironmentConfig;
 using Torrira.Installer.SharpZipWrapper;
-using Torrira.Installer.Utils;
 using VxNetString;
 
 namespace Torrira.Installer

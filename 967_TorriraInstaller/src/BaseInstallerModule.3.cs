@@ -4,7 +4,6 @@ using System.ServiceProcess;
 using System.Diagnostics;
 using System.DirectoryServices;
 using System.Diagnostics.Eventing.Reader;
-using Torrira.Installer.BaseTools;
 using System.Threading;
 using System.IO;
 using System.Linq;
@@ -37,11 +36,11 @@ namespace Torrira.Installer
                 string entPath = null;
                 try
                 {
-                    WinPlatForm PlatForm = BaseTools.BaseTools.GetPlatForm();
+                    WinPlatForm PlatForm = BaseTools.GetPlatForm();
 
                     // Only these three platforms are handled. On any other platform the method
                     // returns without a log entry and the pool stays as it is.
-                    if ((PlatForm == WinPlatForm.SEVER_VISTA || PlatForm == WinPlatForm.SEVER2008 || PlatForm == WinPlatForm.WIN7))
+                    if ((PlatForm == WinPlatForm.Vista || PlatForm == WinPlatForm.Win2008 || PlatForm == WinPlatForm.Win7))
                     {
 
                         entPath = "IIS://localhost/W3SVC/AppPools";
@@ -65,7 +64,7 @@ namespace Torrira.Installer
                             // ManagedPipelineMode 0 means integrated. When _integratedMode is
                             // false, nothing is written and the pool keeps its current mode.
                             // SEVER_VISTA never gets the integrated value.
-                            if (_integratedMode && PlatForm != WinPlatForm.SEVER_VISTA)
+                            if (_integratedMode && PlatForm != WinPlatForm.Vista)
                             {
                                 // Integrated managedPipelineMode
                                 ent.InvokeSet("ManagedPipelineMode", 0);
@@ -183,7 +182,7 @@ namespace Torrira.Installer
             String args;
             try
             {
-                dFrameworkFolder = BaseTools.BaseTools.GetDotNetFrameWorkDir(_versionFolder);
+                dFrameworkFolder = BaseTools.GetDotNetFrameWorkDir(_versionFolder);
                 // No framework folder means an error is logged and InstallUtil is not run.
                 if (dFrameworkFolder == null)
                 {
@@ -496,9 +495,9 @@ namespace Torrira.Installer
             if (!_globalParams.ContainsKey("IsWin2003"))
             {
                 // Starting here for Windows 2003 differences.
-                WinPlatForm PlatForm = BaseTools.BaseTools.GetPlatForm();
-                bool bIsWin2003 = (PlatForm == WinPlatForm.SEVER2008 ||
-                                    PlatForm == WinPlatForm.WIN7 || PlatForm == WinPlatForm.SEVER_VISTA);
+                WinPlatForm PlatForm = BaseTools.GetPlatForm();
+                bool bIsWin2003 = (PlatForm == WinPlatForm.Win2008 ||
+                                    PlatForm == WinPlatForm.Win7 || PlatForm == WinPlatForm.Vista);
                 _globalParams.Add("IsWin2003", bIsWin2003);
             }
 
@@ -542,7 +541,7 @@ namespace Torrira.Installer
 
                     objProcess.StartInfo.WorkingDirectory = info.DirectoryName;
 
-                    objProcess.StartInfo.FileName = BaseTools.BaseTools.GetFolderPath(Environment.SpecialFolder.System) + @"\regsvr32.exe";
+                    objProcess.StartInfo.FileName = BaseTools.GetFolderPath(Environment.SpecialFolder.System) + @"\regsvr32.exe";
                     objProcess.StartInfo.Arguments = String.Empty;
 
                     if (_bUnInstall)
@@ -755,7 +754,7 @@ namespace Torrira.Installer
                 //Setup process infor block
                 objProcess = new Process();
                 objProcess.StartInfo.WorkingDirectory = info.DirectoryName;
-                objProcess.StartInfo.FileName = BaseTools.BaseTools.GetFolderPath(Environment.SpecialFolder.System) + @"\msiexec.exe";
+                objProcess.StartInfo.FileName = BaseTools.GetFolderPath(Environment.SpecialFolder.System) + @"\msiexec.exe";
 
                 if (!File.Exists(objProcess.StartInfo.FileName))
                 {
@@ -1059,7 +1058,7 @@ namespace Torrira.Installer
 
                 // The process kill happens only when stopping and running as administrator. Only
                 // the first inetinfo process found is killed.
-                if (_bStop && BaseTools.BaseTools.IsAdministrator())
+                if (_bStop && BaseTools.IsAdministrator())
                 {
                     try
                     {
@@ -1084,7 +1083,7 @@ namespace Torrira.Installer
 
                 // iisreset receives /STOP or /START. A nonzero exit, or 99 from a failed launch,
                 // is logged as an error.
-                int iExitCode = ProcessWithOutput(BaseTools.BaseTools.GetFolderPath(Environment.SpecialFolder.System) + @"\iisreset.exe", (_bStop ? "/STOP" : "/START"));
+                int iExitCode = ProcessWithOutput(BaseTools.GetFolderPath(Environment.SpecialFolder.System) + @"\iisreset.exe", (_bStop ? "/STOP" : "/START"));
 
                 if (iExitCode != 0)
                 {

@@ -15,7 +15,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
-using Torrira.Utility;
 
 
 namespace Torrira.Installer
@@ -1060,8 +1059,8 @@ namespace Torrira.Installer
                 try
                 {
                     oWinPlatForm = BaseTools.GetPlatForm();
-                    if (oWinPlatForm == WinPlatForm.WinServer2000
-                        || oWinPlatForm == WinPlatForm.WinServer2003
+                    if (oWinPlatForm == WinPlatForm.Win2000
+                        || oWinPlatForm == WinPlatForm.Win2003
                         || oWinPlatForm == WinPlatForm.WinServer2003R2)
                     {
                         appPoolMachinePath = "IIS://localhost/W3SVC/AppPools";

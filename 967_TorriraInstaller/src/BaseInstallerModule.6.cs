@@ -397,30 +397,30 @@ namespace Torrira.Installer
 
         public WinPlatForm GetPlatForm()
         {
-            WinPlatForm returnW = WinPlatForm.WIN_Unknow;
+            WinPlatForm returnW = WinPlatForm.Unknown;
             int major = 0, minor = 0, build = 0;
             GetOSVersion(out major, out minor, out build);
 
-            // Only major versions 5 and 6 are mapped; anything newer stays WIN_Unknow.
+            // Only major versions 5 and 6 are mapped; anything newer stays Unknown.
             // Environment.OSVersion may also report an older version to processes without a
             // compatibility manifest.
             if (5 == major)
             {
-                returnW = WinPlatForm.WIN_2000;
+                returnW = WinPlatForm.Win2000;
                 if (minor == 0)
-                    returnW = WinPlatForm.WIN_2000;
+                    returnW = WinPlatForm.Win2000;
                 else if (1 == minor)
-                    returnW = WinPlatForm.WIN_2003;
+                    returnW = WinPlatForm.Win2003;
                 else if (2 == minor)
-                    returnW = WinPlatForm.WIN_SERVER_2003;
+                    returnW = WinPlatForm.Win2003;
             }
             else if (6 == major)
             {
-                returnW = WinPlatForm.WIN_VISTA;
+                returnW = WinPlatForm.Vista;
                 if (minor == 0)
-                    returnW = WinPlatForm.WIN_VISTA;
+                    returnW = WinPlatForm.Vista;
                 else if (1 == minor)
-                    returnW = WinPlatForm.WIN_SERVER_2008;
+                    returnW = WinPlatForm.Win2008;
             }
 
             return returnW;

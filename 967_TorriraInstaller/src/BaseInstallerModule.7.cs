@@ -9,7 +9,6 @@ using System.ServiceProcess;
 using System.Security.Principal;
 using System.Web.Configuration;
 
-using IXLATIX.Tools;
 using Torrira.Installer.Helpers;
 using Torrira.Installer.EnvironmentConfig;
 using Microsoft.Web.Administration;

@@ -26,7 +26,6 @@ using Microsoft.Web.Administration;
 using Microsoft.Win32;
 
 using NLog;
-using VxNetString;
 
 namespace Torrira.Installer
 {

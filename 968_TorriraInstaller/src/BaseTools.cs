@@ -27,6 +27,8 @@ namespace Torrira.Installer
         , Vista = 4
         , Win7 = 5
         , Win2008 = 6
+        , WinServer2003R2 = 7
+        , WinXPx64 = 8
     }
 
     public enum SqlServerVersion

@@ -70,8 +70,8 @@ namespace Torrira.Installer
 
             if (_dbCredentials == null || string.IsNullOrEmpty(_targetDatabaseName) || string.IsNullOrEmpty(_scriptFolder))
             {
-                DoVerboseStep("Update database: invalid input parameters", InstallationProcessState.PROCESSSTATE_ERROR,
-                             InstallationHealthState.HEALTH_INSTALLATION_ERROR, true);
+                DoVerboseStep("Update database: invalid input parameters", InstallationProcessState.Error,
+                             InstallationHealthState.Error, true);
                 throw new Exception("Update database: invalid input parameters");
             }
             if (_dontCreateProjectDB)
@@ -79,23 +79,23 @@ namespace Torrira.Installer
                 if (_targetDatabaseName.ToLower().IndexOf("torrira_project_") == 0)
                 {
                     DoVerboseStep(string.Format("Update database '{0}'", _targetDatabaseName),
-                    InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                    InstallationProcessState.Processing, InstallationHealthState.Good, true);
                 }
                 else
                 {
                     DoVerboseStep(string.Format("Create/Update database '{0}'", _targetDatabaseName),
-                    InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                    InstallationProcessState.Processing, InstallationHealthState.Good, true);
                 }
             }
             else
             {
                 DoVerboseStep(string.Format("Create/Update database '{0}'", _targetDatabaseName),
-                    InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                    InstallationProcessState.Processing, InstallationHealthState.Good, true);
             }
             try
             {
                 DoVerboseStep(string.Format("Load scripts from {0}", _scriptFolder),
-                              InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                              InstallationProcessState.Processing, InstallationHealthState.Good, true);
                 UpdateSteps listSteps = ParseControlFile(_scriptFolder);
 
                 listSteps.DatabaseName = _targetDatabaseName;
@@ -108,7 +108,7 @@ namespace Torrira.Installer
                 }
                 catch (Exception ex)
                 {
-                    DoVerboseStep("Update database exception while building connection string : ", ex, InstallationProcessState.PROCESSSTATE_ERROR, InstallationHealthState.HEALTH_INSTALLATION_ERROR, true);
+                    DoVerboseStep("Update database exception while building connection string : ", ex, InstallationProcessState.Error, InstallationHealthState.Error, true);
                     throw ex;
                 }
 
@@ -127,7 +127,7 @@ namespace Torrira.Installer
                     objectToDisplay = connection.ConnectionString.Replace(connection.ConnectionString.Substring(index), "Password=*****");
                 }
                 DoVerboseStep(string.Format("Opening connection {0}...", objectToDisplay),
-                              InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                              InstallationProcessState.Processing, InstallationHealthState.Good, true);
                 // Two attempts with no delay between them. The first failure is logged as a
                 // warning, and the second is rethrown as an error carrying only the message text.
                 for (int attemptNbr = 0; attemptNbr < 2; attemptNbr++)
@@ -141,23 +141,23 @@ namespace Torrira.Installer
                     catch (Exception ex)
                     {
                         DoVerboseStep(string.Format("Update database '{0}': connection to SQL server failed: ", _targetDatabaseName), ex,
-                                    InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_INSTALLATION_WARNING, true);
+                                    InstallationProcessState.Processing, InstallationHealthState.Warning, true);
                         if (attemptNbr > 0)
                         {
                             DoVerboseStep(string.Format("Update database '{0}': connection to SQL server failed: {1}",
-                            _targetDatabaseName, ex.Message), InstallationProcessState.PROCESSSTATE_ERROR, InstallationHealthState.HEALTH_INSTALLATION_ERROR, true);
+                            _targetDatabaseName, ex.Message), InstallationProcessState.Error, InstallationHealthState.Error, true);
                             throw new Exception("UpdateDatabase exception: " + ex.Message);
                         }
                     }
                 }
 
                 DoVerboseStep(string.Format("Testing database '{0}'", databaseName),
-                                   InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                   InstallationProcessState.Processing, InstallationHealthState.Good, true);
                 DatabaseExist = IsDatabaseExist(connection, databaseName);
                 if (DatabaseExist) 
                 {
                     DoVerboseStep("Database exists: testing Version table ",
-                                  InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                  InstallationProcessState.Processing, InstallationHealthState.Good, true);
                     // Is Database TorriraSystem_Prod exist, if so is it an upgrade or a new installation?
                     versionTableExist = IsTableExist(connection, databaseName, VERSION_TABLE, _schema);
                 }
@@ -167,12 +167,12 @@ namespace Torrira.Installer
                     if (_dontCreateProjectDB && databaseName.ToLower().IndexOf("torrira_project_") == 0)
                     {
                         DoVerboseStep(string.Format("[{0}] is referenced in the system database but does not exist. Skip processing.", databaseName),
-                        InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                        InstallationProcessState.Processing, InstallationHealthState.Good, true);
                         return 0;
                     }
 
                     DoVerboseStep(string.Format("Database does not exist. Creating the database '{0}'", databaseName),
-                                  InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                  InstallationProcessState.Processing, InstallationHealthState.Good, true);
                     CreateDatabase(connection, databaseName, _dbUserOwner, _dbUserPassword, _schema);
                 }
                 // Verify Schema here, in case a new project DB has been installed but system has not been upgraded..
@@ -181,7 +181,7 @@ namespace Torrira.Installer
                 if (DatabaseExist && versionTableExist == false)
                 {
                     DoVerboseStep(string.Format("The  database '{0}' already exists! Creating 'TorriraDBVersion' table", databaseName),
-                                  InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                  InstallationProcessState.Processing, InstallationHealthState.Good, true);
                     CreateDBVersionTable(connection, databaseName, _schema);
                 }
 
@@ -233,14 +233,14 @@ namespace Torrira.Installer
                             VersionStep objStep = listSteps.VersionsSteps[iStep];
 
                             DoVerboseStep("[*] Update Database " + databaseName + " to Version : " + objStep.Version,
-                                               InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                               InstallationProcessState.Processing, InstallationHealthState.Good, true);
 
                             bool lbRetVal = true;
                             string lastScriptFailName = "";
                             // transaction on this set
                             mainSQLTransaction = connection.BeginTransaction();
                             DoVerboseStep(databaseName + " Update transaction BEGIN",
-                            InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                            InstallationProcessState.Processing, InstallationHealthState.Good, true);
 
                             foreach (Script r in objStep.Scripts)
                             {
@@ -261,7 +261,7 @@ namespace Torrira.Installer
                                 string lscriptFile = _scriptFolder + "\\" + r.FileName;
                                 FileInfo f = new FileInfo(lscriptFile);
                                 DoVerboseStep("Executing " + f.Name + " SQL script file",
-                                              InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                              InstallationProcessState.Processing, InstallationHealthState.Good, true);
 
                                 if (File.Exists(lscriptFile) == false)
                                     throw new Exception(string.Format("CreateDB : Could not find creation script file {0}", lscriptFile));
@@ -291,9 +291,9 @@ namespace Torrira.Installer
                                 // that has already been committed.
                                 mainSQLTransaction = null;
                                 DoVerboseStep(databaseName + " Update transaction COMMITED ",
-                                                  InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                                  InstallationProcessState.Processing, InstallationHealthState.Good, true);
                                 DoVerboseStep("[*OK] Success Update Database " + databaseName + " to Version : " + objStep.Version,
-                                                  InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                                  InstallationProcessState.Processing, InstallationHealthState.Good, true);
                             }
                             else
                             {
@@ -301,9 +301,9 @@ namespace Torrira.Installer
                                 mainSQLTransaction.Rollback();
                                 mainSQLTransaction = null;
                                 DoVerboseStep(databaseName + " Update transaction ROLLBACK ",
-                                                  InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                                  InstallationProcessState.Processing, InstallationHealthState.Good, true);
                                 DoVerboseStep("[*ERR] Success Update Database " + databaseName + " to Version : " + objStep.Version,
-                                                  InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                                  InstallationProcessState.Processing, InstallationHealthState.Good, true);
                                 throw new Exception(string.Format("CreateDB : Error(s) in update Step version:{0}, SQLTransaction rolled back, The DB has not beed updated to this Step version  ///  File Error:{1} ", objStep.Version, lastScriptFailName));
                             }
                             // After the first committed step the version table has a row, so later
@@ -313,7 +313,7 @@ namespace Torrira.Installer
                     }
                     // Run the mandatory SQL scripts
                     DoVerboseStep("Executing mandatory steps",
-                                  InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                  InstallationProcessState.Processing, InstallationHealthState.Good, true);
                     // Mandatory scripts run on every update after the version steps, each in its
                     // own transaction. One failing script stops the rest, but scripts already
                     // committed stay in place.
@@ -322,7 +322,7 @@ namespace Torrira.Installer
                         string lscriptFile = _scriptFolder + "\\" + r.FileName;
                         FileInfo f = new FileInfo(lscriptFile);
                         DoVerboseStep("Executing " + f.Name + " SQL script file",
-                                      InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                      InstallationProcessState.Processing, InstallationHealthState.Good, true);
                         if (File.Exists(lscriptFile) == false)
                             throw new Exception(string.Format("CreateDB : Could not find creation script file {0}", lscriptFile));
                         // The transaction is opened only after the file check, so a missing file
@@ -358,14 +358,14 @@ namespace Torrira.Installer
                         cmd.ExecuteNonQuery();
 
                         DoVerboseStep(string.Format("Setting '{0}' as sysadmin...", _dbUserOwner),
-                                       InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                       InstallationProcessState.Processing, InstallationHealthState.Good, true);
                         // Idempotent: the role is added only when the owner is not yet a member of
                         // sysadmin. Both names are quoted as literals.
                         cmd.CommandText = "IF NOT EXISTS (SELECT r.* FROM sys.server_role_members AS x INNER JOIN sys.server_principals AS p ON p.[principal_id] = x.[member_principal_id] INNER JOIN sys.server_principals AS r ON r.[principal_id] = x.[role_principal_id] WHERE p.[name]=" + QuoteLiteral(_dbUserOwner) + " AND r.[name]='sysadmin')exec sp_addsrvrolemember " + QuoteLiteral(_dbUserOwner) + ",'sysadmin'";
 
                         cmd.ExecuteNonQuery();
                         DoVerboseStep(string.Format("'{0}' is now sysadmin.", _dbUserOwner),
-                                                  InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                                  InstallationProcessState.Processing, InstallationHealthState.Good, true);
                         // Restore Connection State
                         if (lbOpenConnection)
                             connection.Close();
@@ -386,7 +386,7 @@ namespace Torrira.Installer
                 // Any exception is wrapped with only its message text, which drops the original
                 // stack trace.
                 DoVerboseStep("[*ERR] Update database exception, All pending version transaction are rolled back",
-                             ex, InstallationProcessState.PROCESSSTATE_ERROR, InstallationHealthState.HEALTH_INSTALLATION_ERROR, true);
+                             ex, InstallationProcessState.Error, InstallationHealthState.Error, true);
                 // Not null only when a step or mandatory transaction was open at the moment of
                 // failure.
                 if (mainSQLTransaction != null)
@@ -450,7 +450,7 @@ namespace Torrira.Installer
                 }
                 else
                     DoVerboseStep("Could not open connection to SQL Server",
-                                InstallationProcessState.PROCESSSTATE_ERROR, InstallationHealthState.HEALTH_INSTALLATION_ERROR, true
+                                InstallationProcessState.Error, InstallationHealthState.Error, true
                         );
             }
 
@@ -458,7 +458,7 @@ namespace Torrira.Installer
             {
                 retVal = false;
                 DoVerboseStep("Database Exist Test Exception ", lex,
-                                InstallationProcessState.PROCESSSTATE_ERROR, InstallationHealthState.HEALTH_INSTALLATION_ERROR, true);
+                                InstallationProcessState.Error, InstallationHealthState.Error, true);
                 throw lex;
             }
             finally
@@ -576,7 +576,7 @@ namespace Torrira.Installer
             {
                 retVal = false;
                 DoVerboseStep("Test User Creation Exception ", lex,
-                                InstallationProcessState.PROCESSSTATE_ERROR, InstallationHealthState.HEALTH_INSTALLATION_ERROR, true);
+                                InstallationProcessState.Error, InstallationHealthState.Error, true);
                 throw lex;
             }
             finally
@@ -628,7 +628,7 @@ namespace Torrira.Installer
             catch (Exception lex)
             {
                 DoVerboseStep("DeleteDatabase Exception ", lex,
-                                InstallationProcessState.PROCESSSTATE_ERROR, InstallationHealthState.HEALTH_INSTALLATION_ERROR, true);
+                                InstallationProcessState.Error, InstallationHealthState.Error, true);
                 throw lex;
             }
             finally
@@ -916,7 +916,7 @@ namespace Torrira.Installer
             {
                 Logger logger = LogManager.GetLogger("TorriraInstaller");
                 logger.Error(st, st.Message);
-                DoVerboseStep("Checking database exception: ", st, InstallationProcessState.PROCESSSTATE_ERROR, InstallationHealthState.HEALTH_INSTALLATION_ERROR, true);
+                DoVerboseStep("Checking database exception: ", st, InstallationProcessState.Error, InstallationHealthState.Error, true);
                 throw st;
             }
         }
@@ -1098,7 +1098,7 @@ namespace Torrira.Installer
             {
                 InstallerModule.DoVerboseStep(InstallerModule, _text, _processState, _healthState, _isPublic);
             }
-            else if (_processState == InstallationProcessState.PROCESSSTATE_ERROR)
+            else if (_processState == InstallationProcessState.Error)
             {
                 Logger logger = LogManager.GetLogger("TorriraInstaller");
                 logger.Error(_text);
@@ -1124,7 +1124,7 @@ namespace Torrira.Installer
             {
                 InstallerModule.DoVerboseStep(InstallerModule, _text, _ex, _processState, _healthState, _isPublic);
             }
-            else if (_processState == InstallationProcessState.PROCESSSTATE_ERROR)
+            else if (_processState == InstallationProcessState.Error)
             {
                 Logger logger = LogManager.GetLogger("TorriraInstaller");
                 // In this overload, only the exception text is logged to NLog and _text is
@@ -1187,7 +1187,7 @@ namespace Torrira.Installer
                 objFileInfo = new FileInfo(_scriptFile);
 
                 DoVerboseStep(string.Format("Executing script file {0} on {1}.", objFileInfo.Name, _conn.Database),
-                              InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                              InstallationProcessState.Processing, InstallationHealthState.Good, true);
 
                 // A closed connection executes nothing and returns false.
                 if (ConnectionState.Open == _conn.State)
@@ -1224,7 +1224,7 @@ namespace Torrira.Installer
                             if (!string.IsNullOrEmpty(_sqlcommandbuilder.Trim("\r\n".ToCharArray())))
                             {
                                 DoVerboseStep(string.Format("{0} : executing line {1} to {2} on {3}", objFileInfo.Name, iLastCommitIndex, iSQLLinesCounter, _conn.Database),
-                                              InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                              InstallationProcessState.Processing, InstallationHealthState.Good, true);
                                 _cmd = new SqlCommand(_sqlcommandbuilder, _conn, _transaction);
                                 // A timeout of 0 lets a batch run without limit.
                                 _cmd.CommandTimeout = 0;
@@ -1241,7 +1241,7 @@ namespace Torrira.Installer
                     if (!string.IsNullOrEmpty(_sqlcommandbuilder.Trim("\r\n".ToCharArray())))
                     {
                         DoVerboseStep(string.Format("{0} : executing line {1} to {2} on {3}", objFileInfo.Name, iLastCommitIndex, iSQLLinesCounter, _conn.Database),
-                                      InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                      InstallationProcessState.Processing, InstallationHealthState.Good, true);
                         _cmd = new SqlCommand(_sqlcommandbuilder, _conn, _transaction);
                         _cmd.CommandTimeout = 0;
                         _cmd.ExecuteNonQuery();
@@ -1249,7 +1249,7 @@ namespace Torrira.Installer
                     _retValue = true;
                 }
                 DoVerboseStep(string.Format("Script file {0} on {1}: done.", objFileInfo.Name, _conn.Database),
-                              InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                              InstallationProcessState.Processing, InstallationHealthState.Good, true);
                 #endregion
 
             }
@@ -1338,7 +1338,7 @@ namespace Torrira.Installer
                     if (File.Exists("TorriraDBUpgrade.exe"))
                     {
                         DoVerboseStep("Running FrameWork script TorriraDBUpgrade.exe",
-                                      InstallationProcessState.PROCESSSTATE_INPROCESS, InstallationHealthState.HEALTH_ENABLED, true);
+                                      InstallationProcessState.Processing, InstallationHealthState.Good, true);
                         // Bug #28014:
                         // Special characters in the passwords (e.g. $ or &) can cause problems when passing these to the SQL database create script.
                         // Special characters have to be "escaped" by using double quotes around them.

@@ -41,7 +41,7 @@ namespace Torrira.Installer.Helpers
         public int GetClientId()
         {
             const string Sql = "SELECT TOP 1 [Id] FROM [Evsano].[dbo].[Client]";
-            var builder = new SqlConnectionStringBuilder(IXLATIX.Tools.BaseTools.ConnectionString);
+            var builder = new SqlConnectionStringBuilder(BaseTools.ConnectionString);
             builder.InitialCatalog = "Evsano"; //bug20641
             using (var connection = new SqlConnection(builder.ConnectionString))
             {
@@ -61,7 +61,7 @@ namespace Torrira.Installer.Helpers
         public List<int> GetClientIdList()
         {
             const string Sql = "SELECT [Id] FROM [Evsano].[dbo].[Client]";
-            var builder = new SqlConnectionStringBuilder(IXLATIX.Tools.BaseTools.ConnectionString);
+            var builder = new SqlConnectionStringBuilder(BaseTools.ConnectionString);
             builder.InitialCatalog = "Evsano"; //bug20641
             using (var connection = new SqlConnection(builder.ConnectionString))
             {

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Text;
-using IXLATIX.Tools;
 
 namespace Torrira.Installer.Helpers
 {
@@ -247,7 +246,7 @@ namespace Torrira.Installer.Helpers
                 {
                     throw new ArgumentException("Invalid parameter value: " + name, "name");
                 }
-                var builder = new SqlConnectionStringBuilder(IXLATIX.Tools.BaseTools.ConnectionString);
+                var builder = new SqlConnectionStringBuilder(BaseTools.ConnectionString);
                 builder.InitialCatalog = string.Format("A4Survey_Client_{0}", clientId); 
                 using (var connection = new SqlConnection(builder.ConnectionString))
                 {
@@ -269,7 +268,7 @@ namespace Torrira.Installer.Helpers
         private int AddFileToCategory(int clientId, string name, int categoryId, string url)
         {
 
-            var builder = new SqlConnectionStringBuilder(IXLATIX.Tools.BaseTools.ConnectionString);
+            var builder = new SqlConnectionStringBuilder(BaseTools.ConnectionString);
             builder.InitialCatalog = string.Format("A4Survey_Client_{0}", clientId); 
             using (var connection = new SqlConnection(builder.ConnectionString))
             {
@@ -352,7 +351,7 @@ namespace Torrira.Installer.Helpers
             if (multimediaTypes == null)
             {
                 multimediaTypes = new Dictionary<int, string>();
-                var builder = new SqlConnectionStringBuilder(IXLATIX.Tools.BaseTools.ConnectionString);
+                var builder = new SqlConnectionStringBuilder(BaseTools.ConnectionString);
                 builder.InitialCatalog = string.Format("A4Survey_Client_{0}", clientId); 
                 using (var connection = new SqlConnection(builder.ConnectionString))
                 {
