@@ -1,4 +1,4 @@
-using DirSrvCDLL;
+using static DirectoryServer.DirSrvCDLL;
 
 namespace DirectoryServer
 {

@@ -8,7 +8,7 @@ namespace DirectoryServer
     /// error-text helpers. Every struct here must match the native layout field for field, because
     /// the marshaller copies by position and not by name.
     /// </summary>
-    public class DirSrvCDLL
+    public partial class DirSrvCDLL
     {
         /// <summary>
         /// Pack = 8 is stated explicitly. Changing it, or reordering the two fields, moves the flag

@@ -11,9 +11,8 @@ using System.Text;
 using Torrira.Common;
 using Torrira.Common.Collections;
 using Torrira.Common.DataAccessLayer;
-using Torrira.Common.Exceptions;
 using Torrira.Common.Logging;
-using DrameVio;
+using Torrira.Common.Exceptions;
 using Torrira.Errors.DirectoryServer;
 
 namespace DirectoryServer
@@ -98,7 +97,7 @@ namespace DirectoryServer
 		/// <summary>
 		/// This is the unfiltered shortcut: no page type, no text and no state filter.
 		/// </summary>
-		VoxDataList GetDataListFromItemID(uint baseItemID, uint itemType, uint itemKind, bool subfolders)
+		public VoxDataList GetDataListFromItemID(uint baseItemID, uint itemType, uint itemKind, bool subfolders)
 		{
 			return GetDataListFromItemID(baseItemID, itemType, itemKind, subfolders, 0);
 		}
@@ -5214,7 +5213,7 @@ namespace DirectoryServer
 				}
 			}
             
-            return new VxDbClient(VxDbType.SqlServer, SQLCnxString);
+            return new VxDbClient(VxDbType.Sql, SQLCnxString);
 		}
 
 		/// <summary>
@@ -5231,7 +5230,7 @@ namespace DirectoryServer
 				{
 					VxDbClient dbClientInstance = CreateSystemDbClient();
                     DataSet dataSet = dbClientInstance.ExecuteStoredProc(SP_GETAVAILABLELANGUAGE, new VxDbParameter[]{
-						new VxDbParameter(VxDbType.SqlServer, "@projectId", 0)});
+						new VxDbParameter(VxDbType.Sql, "@projectId", 0)});
 					m_languages = dataSet.Tables[0];
 				}
 
@@ -5705,7 +5704,7 @@ namespace DirectoryServer
 		{
 			VxDbClient dbClientInstance = CreateSystemDbClient();
 			DataSet dataSet = dbClientInstance.ExecuteQuery("select distinct o.parentid from tbltask t inner join tblobjects o on o.k_id = t.projectid where taskclassname=@className OR @className=''", new VxDbParameter[]{
-					new VxDbParameter(VxDbType.SqlServer, "@className", taskType)});
+					new VxDbParameter(VxDbType.Sql, "@className", taskType)});
 			return dataSet.Tables[0].Rows.OfType<DataRow>().Select(k => (k[0] is System.DBNull) ? 0 : (uint)Convert.ToUInt64(k[0])).ToArray();
 		}
 

@@ -7,7 +7,6 @@ using Torrira.Common.Collections;
 using Torrira.Common.DataAccessLayer;
 using Vx_Common;
 using System.Runtime.Caching;
-using Torrira.Common.Exception;
 using Torrira.Common.Logging;
 
 namespace DirectoryServer

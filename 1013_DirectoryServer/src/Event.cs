@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using DirectoryServer;
 using Torrira.Common;
+using Logging = Torrira.Common.Logging;
 using System.Runtime.InteropServices;
 
 namespace DirectoryServer

@@ -1,4 +1,4 @@
-using DirSrvCDLL;
+using static DirectoryServer.DirSrvCDLL;
 using System;
 using System.Runtime.InteropServices;
 using Torrira.Common.Collections;

@@ -1,4 +1,4 @@
-using DirSrvCDLL;
+using static DirectoryServer.DirSrvCDLL;
 using System.Runtime.InteropServices;
 
 namespace DirectoryServer

@@ -12,7 +12,7 @@ namespace DirectoryServer
 	/// </summary>
 	[Serializable]
 	[ClassInterface(ClassInterfaceType.None)]
-	public class VxInterviewerField :
+	public partial class VxInterviewerField :
 		VxProject,
 		IVxInterviewerField
 	{
@@ -208,7 +208,7 @@ namespace DirectoryServer
 						string rstr = "";
 
 						// Set the new values for the standard fields
-						dirsrvclient.SetStringItemPageField(id,PAGEKIND_PROJECT,"Replication.Enabled", Torrira.Common.String.Tools.BoolToNumericString(replicationEnabled));
+						dirsrvclient.SetStringItemPageField(id,PAGEKIND_PROJECT,"Replication.Enabled", (replicationEnabled ? "1" : "0"));
 
 						// A null replication server is stored as id 0. Load reads 0 back as no
 						// server.

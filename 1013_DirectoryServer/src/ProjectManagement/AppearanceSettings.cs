@@ -5,7 +5,6 @@ using Torrira.Common.Logging;
 
 using Torrira.Common.DataAccessLayer;
 
-using Torrira.Common.Exception;
 
 using Torrira.Common.Collections;
 

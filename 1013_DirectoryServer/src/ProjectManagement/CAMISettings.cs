@@ -1,6 +1,5 @@
 using System;
 using Torrira.Common.Collections;
-using Torrira.Common.ResourcesAnalyzer;
 
 namespace DirectoryServer.ProjectManagement
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Torrira.Common.Collections;
-using Torrira.Common.ResourcesAnalyzer;
 
 namespace DirectoryServer.ProjectManagement
 {

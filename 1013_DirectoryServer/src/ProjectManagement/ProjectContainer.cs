@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Runtime.InteropServices;
-using DirectoryServer.Contracts;
 using Torrira.Common.Collections;
 using Torrira.Common.DataAccessLayer;
 using Torrira.Common.Logging;
@@ -223,7 +222,7 @@ namespace DirectoryServer.ProjectManagement
             VxDbClient vxclient = null;
             try
             {
-                vxclient = new VxDbClient(VxDbType.SQLServer, _dirSrvC.GetProjectConnectionString((int)_interviewerProjId));
+                vxclient = new VxDbClient(VxDbType.Sql, _dirSrvC.GetProjectConnectionString((int)_interviewerProjId));
                 version = vxclient.RetrieveScalar(string.Format("SELECT MAX([Version]) FROM [Torrira_Project_{0}].[dbo].[TorriraDbVersion]", _interviewerProjId)).ToString();
             }
             catch (Exception e)
@@ -297,7 +296,7 @@ namespace DirectoryServer.ProjectManagement
                 string dbName = "Torrira_Project_" + Database.ID.ToString();
 
                 string connection = server.SqlServer.GetConnectionString("master", true);
-                VxDbClient vxClient = new VxDbClient(VxDbType.SQLServer, connection);
+                VxDbClient vxClient = new VxDbClient(VxDbType.Sql, connection);
                 vxClient.ExecuteNonQuery($"IF DB_ID('{dbName}') IS NOT NULL ALTER DATABASE {dbName} SET SINGLE_USER WITH ROLLBACK IMMEDIATE");
                 vxClient.ExecuteQuery($"IF DB_ID('{dbName}') IS NOT NULL DROP DATABASE {dbName}");
             }
@@ -645,7 +644,7 @@ namespace DirectoryServer.ProjectManagement
                 try
                 {
 
-                    db = new VxDbClient(VxDbType.SQLServer, dirsrvclient.SqlConnectionString);
+                    db = new VxDbClient(VxDbType.Sql, dirsrvclient.SqlConnectionString);
 
                     object temp = db.RetrieveScalar(query);
                     if (temp != null)

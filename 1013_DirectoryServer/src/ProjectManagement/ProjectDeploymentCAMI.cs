@@ -1,4 +1,3 @@
-using DirectoryServer.Contracts;
 using System;
 using Torrira.Common.Collections;
 

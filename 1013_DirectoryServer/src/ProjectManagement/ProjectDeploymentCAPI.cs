@@ -34,7 +34,7 @@ namespace DirectoryServer.ProjectManagement
             Name = project.Name;
             ID = project.ID;
 
-            properties = project.GetPageProperties(Kind);
+            properties = (SortedListEx)project.GetPageProperties(Kind);
 
             // Edits go to this clone, which is built over the properties read above. GetSettings
             // still hands out those properties as they were read.

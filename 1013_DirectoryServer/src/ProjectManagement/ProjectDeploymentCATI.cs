@@ -37,7 +37,7 @@ namespace DirectoryServer.ProjectManagement
 
             PageType = this.Project.GetPageType(this.Kind);
 
-            properties = this.Project.GetPageProperties(this.Kind);
+            properties = (SortedListEx)this.Project.GetPageProperties(this.Kind);
 
             // The settings object and the SearchQuestion below are both built over this same
             // properties list.
@@ -122,7 +122,7 @@ namespace DirectoryServer.ProjectManagement
             DirectoryServerClient dirSrvC = this.ProjectContainer.GetDirectoryServerClient();
 
             // Rereads the page properties on every call and replaces _localSettings with them.
-            _localSettings = this.Project.GetPageProperties(this.Kind);
+            _localSettings = (SortedListEx)this.Project.GetPageProperties(this.Kind);
 
             // A missing count reads as "0" and yields an empty array. A non-numeric count makes
             // Convert.ToInt32 throw FormatException. Missing indexes within the count are skipped,
@@ -191,7 +191,7 @@ namespace DirectoryServer.ProjectManagement
                 this.EraseSettingsWithinTrans(_dirSrvC, _pageId, this.Kind, new string[] { _searchQuestionFilter });
 
                 // Retreive the modified properties
-                _localSettings = this.Project.GetPageProperties(this.Kind);
+                _localSettings = (SortedListEx)this.Project.GetPageProperties(this.Kind);
             }
             finally
             {

@@ -31,7 +31,7 @@ namespace DirectoryServer.ProjectManagement
             Name = project.Name;
             ID = project.ID;
 
-            properties = project.GetPageProperties(Kind);
+            properties = (SortedListEx)project.GetPageProperties(Kind);
 
             // Edits go to this clone. GetSettings keeps returning the properties read here.
             deploymentSettings = (CAWIDeploymentSettings)(new CAWIDeploymentSettings(properties).Clone());

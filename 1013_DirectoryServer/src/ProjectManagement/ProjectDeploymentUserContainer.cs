@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Net.Sockets;
-using Torrira.Logging;
-using Torrira.Exceptions;
-using DirSrvCDLL;
+using static DirectoryServer.DirSrvCDLL;
 using DirectoryServer.ProjectManagement.Module.Pronto;
+using Torrira.Common.Collections;
 using Torrira.Errors.DirectoryServer;
 
 namespace DirectoryServer.ProjectManagement

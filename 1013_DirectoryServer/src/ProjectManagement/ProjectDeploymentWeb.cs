@@ -1,10 +1,7 @@
 using System;
-using DirectoryServer.Configuration;
-using DirSrvCDLL;
+using static DirectoryServer.DirSrvCDLL;
 using System.Net.Sockets;
 using Torrira.Common.Collections;
-using Torrira.Logging;
-using Torrira.Exceptions;
 
 namespace DirectoryServer.ProjectManagement
 {

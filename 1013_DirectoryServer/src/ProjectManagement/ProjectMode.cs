@@ -1,7 +1,6 @@
 using System;
 using Torrira.Common.Logging;
 using System.Linq;
-using Torrira.Common.Exception;
 
 namespace DirectoryServer.ProjectManagement
 {

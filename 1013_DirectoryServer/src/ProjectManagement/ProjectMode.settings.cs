@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Torrira.Common.Collections;
-using Torrira.Common.ExceptionHandler;
 
 namespace DirectoryServer.ProjectManagement
 {

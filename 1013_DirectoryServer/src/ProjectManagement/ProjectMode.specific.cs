@@ -1,7 +1,6 @@
 namespace DirectoryServer.ProjectManagement
 {
     using Torrira.Common.Collections;
-    using Torrira.Common.ExceptionHandler;
 
     /// <summary>
     /// Project mode for case-server deployments. Project-wide case server settings sit on the

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using DirectoryServer.Contracts;
 using Torrira.Common.Collections;
 
 namespace DirectoryServer.ProjectManagement

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Torrira.Common.Collections;
 using DirectoryServer.ProjectManagement.Module.Pronto;
-using Torrira.Common.Exception;
 using Torrira.Common.Logging;
 using System.Data;
 using DirectoryServer.ProjectManagement.Module;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using Vx_Common;
 using DirectoryServer.ProjectManagement.Module;
-using DirectoryServer.ProjectManagement.Module.Interviewer;
 using DirectoryServer.ProjectManagement.Module.Pronto;
 using DirectoryServer.ProjectManagement.Module.System;
 using Torrira.Common.Collections;

@@ -20,7 +20,7 @@ namespace DirectoryServer.ProjectManagement.Module.Pronto
 		public Hybrid(ProjectContainer _projectContainer, uint _prontoProjectId):base(_projectContainer,_prontoProjectId,(uint)Project_PageKind.ConfigurationPage)
         {
             // Get the Hybrid Properties
-            SortedListEx deploymentSorted = t;
+            SortedListEx deploymentSorted = pageProperties;
             // Cloned so the module keeps its own copy of the deployment settings.
             deploymentSettings = (HybridDeploymentSettings)new HybridDeploymentSettings(deploymentSorted).Clone();
 

@@ -14,7 +14,7 @@ namespace DirectoryServer.ProjectManagement.Module.Pronto
         public IVR(ProjectContainer _projectContainer, uint _prontoProjectId, uint pageKind = (uint)Project_PageKind.ConfigurationPage)
             : base(_projectContainer, _prontoProjectId, pageKind)
         {
-            SortedListEx deploymentSorted = t;
+            SortedListEx deploymentSorted = pageProperties;
             // Cloned so the module keeps its own copy; the page kind defaults to the configuration
             // page.
             deploymentSettings = (IvrDeploymentSettings)new IvrDeploymentSettings(deploymentSorted).Clone();

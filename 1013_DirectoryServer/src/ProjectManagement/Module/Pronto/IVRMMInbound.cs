@@ -16,7 +16,7 @@ namespace DirectoryServer.ProjectManagement.Module.Pronto
             : base(_projectContainer, _prontoProjectId, pageKind)
         {
             // Get the IvrMM Properties
-            SortedListEx deploymentSorted = t;
+            SortedListEx deploymentSorted = pageProperties;
             // Cloned so the module keeps its own copy of the deployment settings.
             deploymentSettings = (InIvrmmDeploymentSettings)new InIvrmmDeploymentSettings(deploymentSorted).Clone();
 

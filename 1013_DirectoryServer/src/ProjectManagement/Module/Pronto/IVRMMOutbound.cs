@@ -16,7 +16,7 @@ namespace DirectoryServer.ProjectManagement.Module.Pronto
             base(_projectContainer,_prontoProjectId,(uint)Project_PageKind.ConfigurationPage)
         {
             // Get the IvrMM Properties
-            SortedListEx deploymentSorted = t;
+            SortedListEx deploymentSorted = pageProperties;
             // Cloned so the module keeps its own copy of the deployment settings.
             deploymentSettings = (OutIvrmmDeploymentSettings)new OutIvrmmDeploymentSettings(deploymentSorted).Clone();
 

@@ -20,7 +20,7 @@ namespace DirectoryServer.ProjectManagement.Module.Pronto
 		public Manual(ProjectContainer _projectContainer, uint _prontoProjectId):base(_projectContainer,_prontoProjectId,(uint)Project_PageKind.ManualDeploymentPage)
         {
             // Get the Manual Properties
-            SortedListEx deploymentSorted = t;
+            SortedListEx deploymentSorted = pageProperties;
             // Cloned so the module keeps its own copy of the deployment settings.
             deploymentSettings = (ManualDeploymentSettings)new ManualDeploymentSettings(deploymentSorted).Clone();
 

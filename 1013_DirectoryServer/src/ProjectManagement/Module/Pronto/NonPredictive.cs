@@ -19,7 +19,7 @@ namespace DirectoryServer.ProjectManagement.Module.Pronto
 		public NonPredictive(ProjectContainer _projectContainer, uint _prontoProjectId):base(_projectContainer,_prontoProjectId,(uint)Project_PageKind.ConfigurationPage)
         {
             // Get the NonPredictive Properties
-            SortedListEx deploymentSorted = t;
+            SortedListEx deploymentSorted = pageProperties;
             // Cloned so the module keeps its own copy of the deployment settings.
             deploymentSettings = (NonPredictiveDeploymentSettings)new NonPredictiveDeploymentSettings( deploymentSorted ).Clone();
 

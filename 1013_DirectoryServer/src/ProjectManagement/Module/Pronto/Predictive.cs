@@ -20,7 +20,7 @@ namespace DirectoryServer.ProjectManagement.Module.Pronto
 		public Predictive(ProjectContainer _projectContainer, uint _prontoProjectId):base(_projectContainer,_prontoProjectId,(uint)Project_PageKind.ConfigurationPage)
         {
             // Get the Predictive Properties
-            SortedListEx deploymentSorted = t;
+            SortedListEx deploymentSorted = pageProperties;
             // The second constructor argument is passed as false; the settings are cloned.
             deploymentSettings = (PredictiveDeploymentSettings)new PredictiveDeploymentSettings( deploymentSorted, false ).Clone();
 

@@ -15,7 +15,7 @@ namespace DirectoryServer.ProjectManagement.Module.Pronto
         public Preview(ProjectContainer _projectContainer, uint _prontoProjectId)
             : base(_projectContainer, _prontoProjectId, (uint)Project_PageKind.ConfigurationPage)
         {
-            SortedListEx deploymentSorted = t;
+            SortedListEx deploymentSorted = pageProperties;
             // Cloned so the module keeps its own copy of the deployment settings.
             deploymentSettings = (PreviewDeploymentSettings)new PreviewDeploymentSettings(deploymentSorted).Clone();
         }

@@ -21,7 +21,7 @@ namespace DirectoryServer.ProjectManagement.Module.System
         #region Constructor
         public Blend(ProjectContainer _projectContainer, uint _prontoProjectId):base(_projectContainer, _prontoProjectId)
         {
-            SortedListEx deploymentSorted = t;
+            SortedListEx deploymentSorted = pageProperties;
 
             // The settings are cloned, so this module keeps its own copy apart from the source
             // properties.

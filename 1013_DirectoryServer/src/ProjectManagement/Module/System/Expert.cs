@@ -23,7 +23,7 @@ namespace DirectoryServer.ProjectManagement.Module.System
         public Expert(ProjectContainer _projectContainer, uint _prontoProjectId)
             : base(_projectContainer, _prontoProjectId)
         {
-            SortedListEx deploymentSorted = t;
+            SortedListEx deploymentSorted = pageProperties;
 
             // The settings are cloned, so this module keeps its own copy apart from the source
             // properties.

@@ -23,7 +23,7 @@ namespace DirectoryServer.ProjectManagement.Module.System
         public Monitoring(SystemProjectGroup _systemContainer, uint _prontoProjectId)
             : base(_systemContainer, _prontoProjectId)
         {        
-            SortedListEx deploymentSorted = t;
+            SortedListEx deploymentSorted = pageProperties;
           
             // The settings are cloned, so this module keeps its own copy apart from the source
             // properties.

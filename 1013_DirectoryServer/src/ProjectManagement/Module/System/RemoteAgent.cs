@@ -23,7 +23,7 @@ namespace DirectoryServer.ProjectManagement.Module.System
         public RemoteAgent(SystemProjectGroup _systemContainer, uint _prontoProjectId)
             : base(_systemContainer, _prontoProjectId)
         {        
-            SortedListEx deploymentSorted = t;
+            SortedListEx deploymentSorted = pageProperties;
           
             // Cloned; this module has no user container, unlike the blend, expert and monitoring
             // modules.
