@@ -34,7 +34,7 @@ namespace Torrira.Service
         {
             VxLogger.Instance.LogDebug($"SessionsDefinition.GetActiveSessionDataSetFromCache Starting for user {_context}/{_userName}");
 
-            VxDbClient client = new VxDbClient(VxDbType.Mssql, systemDatabase);
+            VxDbClient client = new VxDbClient(VxDbType.Sql, systemDatabase);
 
             // The project ids are joined into one comma-separated string for @ProjectIds. For
             // example, {3, 7, 12} becomes "3,7,12". A null or empty array gives "".
@@ -53,7 +53,7 @@ namespace Torrira.Service
 
             VxLogger.Instance.LogDebug($"SessionsDefinition.GetActiveSessionDataSetFromCache Before calling sp_IntWeb_GetActiveSessions");
 
-            var ds = client.ExecuteStoredProc("sp_IntWeb_GetActiveSessions", new VxDbParameter(VxDbType.Mssql, "@UserName", _userName), new VxDbParameter(VxDbType.Mssql, "@ContextName", _context), new VxDbParameter(VxDbType.Mssql, "@ProjectIds", strModuleIds));
+            var ds = client.ExecuteStoredProc("sp_IntWeb_GetActiveSessions", new[] { new VxDbParameter(VxDbType.Sql, "@UserName", _userName), new VxDbParameter(VxDbType.Sql, "@ContextName", _context), new VxDbParameter(VxDbType.Sql, "@ProjectIds", strModuleIds) });
             VxLogger.Instance.LogDebug($"SessionsDefinition.GetActiveSessionDataSetFromCache Starting for user {_context}/{_userName}");
 
             foreach (DataRow dr in ds.Tables[0].Rows)

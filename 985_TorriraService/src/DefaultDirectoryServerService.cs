@@ -23,11 +23,11 @@ namespace Torrira.Service
             DisposeSystemDirectoryServer();
         }
 
-        public override void Startup(string name, Configuration.IConfiguration configuration)
+        public override void Startup(string name, IConfiguration configuration)
         {
             base.Startup(name, configuration);
 
-            this.NamingAddress = ((Configuration.IConfiguration)ConfigService.Instance).GetString("namingAddress");
+            this.NamingAddress = ((IConfiguration)ConfigService.Instance).GetString("namingAddress");
             VxLogger.Instance.LogMessage("NamingServiceAddress = " + this.NamingAddress);
         }
 
