@@ -276,9 +276,9 @@ namespace Torrira.ProntoEventClient
 
 			~Loader()
 			{
-				// An empty address marks a failed load, and in that case there is nothing to
+				// An empty address marks a failed load, and a null one no load at all; then there is nothing to
 				// unload.
-				if (namingServiceAddress != "")
+				if (!string.IsNullOrEmpty(namingServiceAddress))
 				{
 					ProntoEventCDLL.PSE_UnloadDll();
 				}

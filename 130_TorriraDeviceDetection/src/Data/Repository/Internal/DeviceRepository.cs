@@ -5,7 +5,6 @@ using System.IO.Compression;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Microsoft.VisualBasic.FileIO;
-using Torrira.DeviceDetection.Core;
 using Torrira.DeviceDetection.Core.Interfaces;
 using Torrira.DeviceDetection.Core.Model;
 

@@ -1,0 +1,14 @@
+using System.Text.RegularExpressions;
+
+namespace Torrira.DeviceDetection.Core.Model
+{
+    /// <summary>An operating system version and the expression that finds it in a user agent.</summary>
+    public class Os
+    {
+        public string Name { get; set; }
+        public string Version { get; set; }
+        public string CommonName { get; set; }
+        public Regex DetectionRegex { get; set; }
+        public int Priority { get; set; }
+    }
+}
