@@ -59,8 +59,9 @@ services.AddOptions<JwtBearerOptions>(JwtBearerDefaults.AuthenticationScheme).Co
         }
     };
 });
-services.AddControllers();
-services.AddSignalR();
+// Newtonsoft writes each item by its own type, so module, line, ACD and agent items keep their fields.
+services.AddControllers().AddNewtonsoftJson();
+services.AddSignalR().AddNewtonsoftJsonProtocol();
 services.AddSingleton<IUserIdProvider, UserIdProvider>();
 services.AddHostedService<CommandCenterSynchronizer>();
 services.AddHostedService<EventsDispatcher>();

@@ -53,7 +53,9 @@ public class NotificationsDispatcher : BackgroundService
     {
         try
         {
-            var notifications = cache.GetAll();
+            // Taken once: the cache hands each notification out a single time, so a second
+            // enumeration (Any, then the send) would find the first one gone.
+            var notifications = cache.GetAll().ToArray();
             if (notifications.Any())
             {
                 await hub.Clients.All.SendAsync("notifications", notifications);
