@@ -70,7 +70,7 @@ namespace Torrira.Service
 			// fails here.
 			if(server == null) VxLogger.Instance.LogMessage("DefaultInternationalService : No Primary Sql Server available.");
 			
-			_resManager = new ResourceManager(server);
+			_resManager = new ResourceManager(new object[] { server });
 			
 			SqlConnection sqlC = new SqlConnection();
 			// The connection is built but not opened here; DateConversion owns it for the
@@ -180,7 +180,7 @@ namespace Torrira.Service
 
 		public double GetTimeZoneGMTBias(int _timeZone)
 		{
-			TimeZoneInfo timeZoneInfo = dateConversion.GetTimeZoneInfo(_timeZone);
+			Torrira.Database.TimeZoneInfo timeZoneInfo = dateConversion.GetTimeZoneInfo(_timeZone);
 			if (timeZoneInfo == null)
 			{
 				// An unknown time zone yields a bias of 0, meaning UTC.

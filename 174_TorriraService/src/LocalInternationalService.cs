@@ -34,7 +34,7 @@ namespace Torrira.Service
 				db.ConnectionString = configuration.GetString(CONFIG_ENTRY_NAME, "");
 
 				_timeZones = null;
-				_resManager = new ResourceManager(db.ConnectionString);
+				_resManager = new ResourceManager(new object[] { db.ConnectionString });
 			}
 			catch (Exception e)
 			{
