@@ -30,7 +30,7 @@ namespace Torrira.USM
             this.USMConnectionString = usmConnectionString;
             this.ReportingConnectionString = reportingConnectionString;
             this.VICConnectionString = vicConnectionString;
-            this.dbClient = new VxDbClient(VxDbType.SqlServer, this.USMConnectionString);
+            this.dbClient = new VxDbClient(VxDbType.Sql, this.USMConnectionString);
 
             if (this.dbClient.TestConnection() == false)
             {

@@ -78,7 +78,7 @@ namespace Torrira.UnifiedSecurity.Client
 			
 			try
 			{	
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
 				if(dbClient != null)
 				{
 					dsTemp = dbClient.ExecuteQuery("SELECT * FROM [USM_Context] WHERE [ContextId]=" + _Id.ToString());
@@ -126,11 +126,11 @@ namespace Torrira.UnifiedSecurity.Client
 
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
 				ds = dbClient.ExecuteStoredProc("[USM_GetUserByName2]", 
 					new VxDbParameter[]	{
-						new VxDbParameter(VxDbType.MSSQL, "@ContextId", (Int64)_contextId),
-						new VxDbParameter(VxDbType.MSSQL, "@UserName", _userName)});
+						new VxDbParameter(VxDbType.Sql, "@ContextId", (Int64)_contextId),
+						new VxDbParameter(VxDbType.Sql, "@UserName", _userName)});
 
 				if(ds.Tables[0].Rows.Count == 1)
 				{
@@ -213,16 +213,16 @@ namespace Torrira.UnifiedSecurity.Client
 
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
-				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.MSSQL, "@retValue", retVal);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
+				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.Sql, "@retValue", retVal);
 				VxDbParameter[] arguments = 
 					new VxDbParameter[]{
-						new VxDbParameter(VxDbType.MSSQL, "@ProductName", _productName),
-						new VxDbParameter(VxDbType.MSSQL, "@Hierarchy", _upperHierarchy),
-						new VxDbParameter(VxDbType.MSSQL, "@UserName", _userName),
-						new VxDbParameter(VxDbType.MSSQL, "@ActionCode", _permissionCode),
-						new VxDbParameter(VxDbType.MSSQL, "@ActionObjectTypeName", _objectType),
-						new VxDbParameter(VxDbType.MSSQL, "@separator", ","),
+						new VxDbParameter(VxDbType.Sql, "@ProductName", _productName),
+						new VxDbParameter(VxDbType.Sql, "@Hierarchy", _upperHierarchy),
+						new VxDbParameter(VxDbType.Sql, "@UserName", _userName),
+						new VxDbParameter(VxDbType.Sql, "@ActionCode", _permissionCode),
+						new VxDbParameter(VxDbType.Sql, "@ActionObjectTypeName", _objectType),
+						new VxDbParameter(VxDbType.Sql, "@separator", ","),
 						Arg_RetVal
 					};
 				Arg_RetVal.Direction = System.Data.ParameterDirection.Output;
@@ -264,17 +264,17 @@ namespace Torrira.UnifiedSecurity.Client
 
             try
             {
-                dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
-                VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.MSSQL, "@retValue", retVal);
+                dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
+                VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.Sql, "@retValue", retVal);
                 VxDbParameter[] arguments =
                     new VxDbParameter[]{
-                        new VxDbParameter(VxDbType.MSSQL, "@ContextName", _contextName),
-                        new VxDbParameter(VxDbType.MSSQL, "@ProductName", _productName),
-                        new VxDbParameter(VxDbType.MSSQL, "@Hierarchy", _upperHierarchy),
-                        new VxDbParameter(VxDbType.MSSQL, "@UserName", _userName),
-                        new VxDbParameter(VxDbType.MSSQL, "@ActionCode", _permissionCode),
-                        new VxDbParameter(VxDbType.MSSQL, "@ActionObjectTypeName", _objectType),
-                        new VxDbParameter(VxDbType.MSSQL, "@separator", ","),
+                        new VxDbParameter(VxDbType.Sql, "@ContextName", _contextName),
+                        new VxDbParameter(VxDbType.Sql, "@ProductName", _productName),
+                        new VxDbParameter(VxDbType.Sql, "@Hierarchy", _upperHierarchy),
+                        new VxDbParameter(VxDbType.Sql, "@UserName", _userName),
+                        new VxDbParameter(VxDbType.Sql, "@ActionCode", _permissionCode),
+                        new VxDbParameter(VxDbType.Sql, "@ActionObjectTypeName", _objectType),
+                        new VxDbParameter(VxDbType.Sql, "@separator", ","),
                         Arg_RetVal
                     };
                 Arg_RetVal.Direction = System.Data.ParameterDirection.Output;
@@ -318,15 +318,15 @@ namespace Torrira.UnifiedSecurity.Client
 
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL,	this.connectionString);
+				dbClient = new VxDbClient(VxDbType.Sql,	this.connectionString);
 				VxDbParameter [] arguments = 
 					new VxDbParameter[]{
-						new VxDbParameter(VxDbType.MSSQL, "@ProductName", _productName),
-						new VxDbParameter(VxDbType.MSSQL, "@Hierarchy", _upperHierarchy),
-						new VxDbParameter(VxDbType.MSSQL, "@separator", ","),
-						new VxDbParameter(VxDbType.MSSQL, "@UserName", _userName),
-						new VxDbParameter(VxDbType.MSSQL, "@ActionCode", _permissionCode),
-						new VxDbParameter(VxDbType.MSSQL, "@TargetObjectTypeName", _objectType)
+						new VxDbParameter(VxDbType.Sql, "@ProductName", _productName),
+						new VxDbParameter(VxDbType.Sql, "@Hierarchy", _upperHierarchy),
+						new VxDbParameter(VxDbType.Sql, "@separator", ","),
+						new VxDbParameter(VxDbType.Sql, "@UserName", _userName),
+						new VxDbParameter(VxDbType.Sql, "@ActionCode", _permissionCode),
+						new VxDbParameter(VxDbType.Sql, "@TargetObjectTypeName", _objectType)
 						};
 
 				ds = dbClient.ExecuteStoredProc("[USM_GetObjectsForPermission]", arguments);
@@ -369,14 +369,14 @@ namespace Torrira.UnifiedSecurity.Client
 
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL,	this.connectionString);
+				dbClient = new VxDbClient(VxDbType.Sql,	this.connectionString);
 				VxDbParameter [] arguments = 
 					new VxDbParameter[]{
-						new VxDbParameter(VxDbType.MSSQL, "@ProductName", _productName),
-						new VxDbParameter(VxDbType.MSSQL, "@Hierarchy", _upperHierarchy),
-						new VxDbParameter(VxDbType.MSSQL, "@separator", ","),
-						new VxDbParameter(VxDbType.MSSQL, "@UserName", _userName),
-						new VxDbParameter(VxDbType.MSSQL, "@TargetObjectTypeName", _objectType)
+						new VxDbParameter(VxDbType.Sql, "@ProductName", _productName),
+						new VxDbParameter(VxDbType.Sql, "@Hierarchy", _upperHierarchy),
+						new VxDbParameter(VxDbType.Sql, "@separator", ","),
+						new VxDbParameter(VxDbType.Sql, "@UserName", _userName),
+						new VxDbParameter(VxDbType.Sql, "@TargetObjectTypeName", _objectType)
 					};
 
 				ds = dbClient.ExecuteStoredProc("[USM_GetPermissionsForObject]", arguments);
@@ -422,13 +422,13 @@ namespace Torrira.UnifiedSecurity.Client
 
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
-				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.MSSQL, "@retValue", retVal);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
+				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.Sql, "@retValue", retVal);
 				VxDbParameter[] arguments = 
 					new VxDbParameter[]{
-						new VxDbParameter(VxDbType.MSSQL, "@ProductName", _productName),
-						new VxDbParameter(VxDbType.MSSQL, "@UserName", _userName),
-						new VxDbParameter(VxDbType.MSSQL, "@Password", _userPassword),
+						new VxDbParameter(VxDbType.Sql, "@ProductName", _productName),
+						new VxDbParameter(VxDbType.Sql, "@UserName", _userName),
+						new VxDbParameter(VxDbType.Sql, "@Password", _userPassword),
 						Arg_RetVal
 					};
 				Arg_RetVal.Direction = System.Data.ParameterDirection.Output;
@@ -460,12 +460,12 @@ namespace Torrira.UnifiedSecurity.Client
 
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
-				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.MSSQL, "@CanUse", retVal);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
+				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.Sql, "@CanUse", retVal);
 				VxDbParameter[] arguments = 
 					new VxDbParameter[]	{
-											new VxDbParameter(VxDbType.MSSQL, "@ProductName", _productName),
-											new VxDbParameter(VxDbType.MSSQL, "@UserName", _userName),
+											new VxDbParameter(VxDbType.Sql, "@ProductName", _productName),
+											new VxDbParameter(VxDbType.Sql, "@UserName", _userName),
 											Arg_RetVal};
 				Arg_RetVal.Direction = System.Data.ParameterDirection.Output;
 				dbClient.ExecuteNonQueryStoredProc("[USM_CanUserUseProduct]",arguments);
@@ -497,13 +497,13 @@ namespace Torrira.UnifiedSecurity.Client
 
             try
             {
-                dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
-                VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.MSSQL, "@CanUse", retVal);
+                dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
+                VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.Sql, "@CanUse", retVal);
                 VxDbParameter[] arguments = 
 					new VxDbParameter[]	{
-                                            new VxDbParameter(VxDbType.MSSQL, "@ContextId", (Int64)_contextId),
-											new VxDbParameter(VxDbType.MSSQL, "@ProductName", _productName),
-											new VxDbParameter(VxDbType.MSSQL, "@UserName", _userName),
+                                            new VxDbParameter(VxDbType.Sql, "@ContextId", (Int64)_contextId),
+											new VxDbParameter(VxDbType.Sql, "@ProductName", _productName),
+											new VxDbParameter(VxDbType.Sql, "@UserName", _userName),
 											Arg_RetVal};
                 Arg_RetVal.Direction = System.Data.ParameterDirection.Output;
                 dbClient.ExecuteNonQueryStoredProc("[USM_CanUserUseProduct2]", arguments);
@@ -536,16 +536,16 @@ namespace Torrira.UnifiedSecurity.Client
 
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
 
 				DESEncrypt(_oldPassword, out encryptedOldPwd);
 				DESEncrypt(_newPassword, out encryptedNewPwd);
 
-				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.MSSQL, "@retVal", rVal);
+				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.Sql, "@retVal", rVal);
 				VxDbParameter[] arguments = 
-					new VxDbParameter[] {new VxDbParameter(VxDbType.MSSQL, "@UserName", _userName),
-											new VxDbParameter(VxDbType.MSSQL, "@OldPassword", encryptedOldPwd),
-											new VxDbParameter(VxDbType.MSSQL, "@NewPassword", encryptedNewPwd),
+					new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@UserName", _userName),
+											new VxDbParameter(VxDbType.Sql, "@OldPassword", encryptedOldPwd),
+											new VxDbParameter(VxDbType.Sql, "@NewPassword", encryptedNewPwd),
 											Arg_RetVal};
 				Arg_RetVal.Direction = System.Data.ParameterDirection.Output;
 				dbClient.ExecuteNonQueryStoredProc("[USM_ChangeUserPassword]",arguments);
@@ -577,7 +577,7 @@ namespace Torrira.UnifiedSecurity.Client
 
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
 
 				string resultMessage = string.Empty;
 
@@ -588,13 +588,13 @@ namespace Torrira.UnifiedSecurity.Client
 				DESEncrypt(_oldPassword, out encryptedOldPwd);
 				DESEncrypt(_newPassword, out encryptedNewPwd);
 
-				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.MSSQL, "@retVal", rVal);
+				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.Sql, "@retVal", rVal);
 				VxDbParameter[] arguments = 
 					new VxDbParameter[] {	
-											new VxDbParameter(VxDbType.MSSQL, "@ContextName", _contextName),
-											new VxDbParameter(VxDbType.MSSQL, "@UserName", _userName),
-											new VxDbParameter(VxDbType.MSSQL, "@OldPassword", encryptedOldPwd),
-											new VxDbParameter(VxDbType.MSSQL, "@NewPassword", encryptedNewPwd),	
+											new VxDbParameter(VxDbType.Sql, "@ContextName", _contextName),
+											new VxDbParameter(VxDbType.Sql, "@UserName", _userName),
+											new VxDbParameter(VxDbType.Sql, "@OldPassword", encryptedOldPwd),
+											new VxDbParameter(VxDbType.Sql, "@NewPassword", encryptedNewPwd),	
 											Arg_RetVal};
 
 				Arg_RetVal.Direction = System.Data.ParameterDirection.Output;
@@ -625,13 +625,13 @@ namespace Torrira.UnifiedSecurity.Client
 
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
-				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.MSSQL, "@Cnt", retVal);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
+				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.Sql, "@Cnt", retVal);
 				VxDbParameter[] arguments = 
 					new VxDbParameter[]{
-										new VxDbParameter(VxDbType.MSSQL, "@ContextId", (Int64)_contextId),
-										new VxDbParameter(VxDbType.MSSQL, "@ProductId", (Int64)_productId),
-										new VxDbParameter(VxDbType.MSSQL, "@UserId", (Int64)_userId),
+										new VxDbParameter(VxDbType.Sql, "@ContextId", (Int64)_contextId),
+										new VxDbParameter(VxDbType.Sql, "@ProductId", (Int64)_productId),
+										new VxDbParameter(VxDbType.Sql, "@UserId", (Int64)_userId),
 										Arg_RetVal};
 
 				Arg_RetVal.Direction = System.Data.ParameterDirection.Output;
@@ -664,13 +664,13 @@ namespace Torrira.UnifiedSecurity.Client
 
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
-				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.MSSQL, "@Cnt", retVal);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
+				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.Sql, "@Cnt", retVal);
 				VxDbParameter[] arguments = 
 					new VxDbParameter[]{
-										   new VxDbParameter(VxDbType.MSSQL, "@ContextName", _context),
-										   new VxDbParameter(VxDbType.MSSQL, "@ProductName", _product),
-										   new VxDbParameter(VxDbType.MSSQL, "@UserName", _user),
+										   new VxDbParameter(VxDbType.Sql, "@ContextName", _context),
+										   new VxDbParameter(VxDbType.Sql, "@ProductName", _product),
+										   new VxDbParameter(VxDbType.Sql, "@UserName", _user),
 										   Arg_RetVal
 									   };
 
@@ -851,14 +851,14 @@ namespace Torrira.UnifiedSecurity.Client
 
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
 				VxDbParameter[] arguments = 
 					new VxDbParameter[]{
-										   new VxDbParameter(VxDbType.MSSQL, "@ContextId", (Int64)_contextId),
-										   new VxDbParameter(VxDbType.MSSQL, "@UserName", _userName),
-										   new VxDbParameter(VxDbType.MSSQL, "@ActionCode", _permission),
-										   new VxDbParameter(VxDbType.MSSQL, "@ActionObjectType", _targetType),
-										   new VxDbParameter(VxDbType.MSSQL, "@NbRoles", iNbGrpRoles)
+										   new VxDbParameter(VxDbType.Sql, "@ContextId", (Int64)_contextId),
+										   new VxDbParameter(VxDbType.Sql, "@UserName", _userName),
+										   new VxDbParameter(VxDbType.Sql, "@ActionCode", _permission),
+										   new VxDbParameter(VxDbType.Sql, "@ActionObjectType", _targetType),
+										   new VxDbParameter(VxDbType.Sql, "@NbRoles", iNbGrpRoles)
 									   };
 				arguments[4].Direction = System.Data.ParameterDirection.Output;
 				rsTemp = dbClient.ExecuteStoredProc("[USM_GetAllObjectsForPermission]", arguments);
@@ -970,7 +970,7 @@ namespace Torrira.UnifiedSecurity.Client
 				if(_dbClient == null)
 				{
 					bCreateDbClient = false;
-					_dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
+					_dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
 				}
 
 				ds = _dbClient.ExecuteQuery("SELECT * FROM [USM_Context] WHERE [ContextName]='" + (_contextName ?? string.Empty).Replace("'", "''") + "'");
@@ -1085,15 +1085,15 @@ namespace Torrira.UnifiedSecurity.Client
 			VxDbClient dbClient = null;
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
 
-				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.MSSQL, "@retVal", rVal);
+				VxDbParameter Arg_RetVal = new VxDbParameter(VxDbType.Sql, "@retVal", rVal);
 				VxDbParameter[] arguments = 
 					new VxDbParameter[] {	
-											new VxDbParameter(VxDbType.MSSQL, "@ContextName", _contextName),
-											new VxDbParameter(VxDbType.MSSQL, "@UserName", _userName),
-											new VxDbParameter(VxDbType.MSSQL, "@ChangeNextLogon", _changePasswordAtNextLogon ? 1 : 0),
-											new VxDbParameter(VxDbType.MSSQL, "@PasswordNeverExpires", _passwordNeverExpires? 1 : 0),
+											new VxDbParameter(VxDbType.Sql, "@ContextName", _contextName),
+											new VxDbParameter(VxDbType.Sql, "@UserName", _userName),
+											new VxDbParameter(VxDbType.Sql, "@ChangeNextLogon", _changePasswordAtNextLogon ? 1 : 0),
+											new VxDbParameter(VxDbType.Sql, "@PasswordNeverExpires", _passwordNeverExpires? 1 : 0),
 											Arg_RetVal};
 
 				Arg_RetVal.Direction = System.Data.ParameterDirection.Output;
@@ -1126,7 +1126,7 @@ namespace Torrira.UnifiedSecurity.Client
 			
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
 				ds = dbClient.ExecuteQuery("SELECT * FROM [USM_Context] WHERE [ContextName]='" + (_contextName ?? string.Empty).Replace("'", "''") + "'");
 				if(ds == null || ds.Tables[0].Rows.Count == 0)
 				{
@@ -1223,7 +1223,7 @@ namespace Torrira.UnifiedSecurity.Client
 			_userPassword = string.Empty;
 			try
 			{
-				dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
+				dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
 				sQuery = string.Format("SELECT u.[Password] FROM [tblPages] AS pg " +
 					"INNER JOIN [USM_User] AS u ON u.[UserId] = CAST (pg.[StaticValue] AS bigint) " +
 					"WHERE pg.[k_Id]={0} AND pg.[Name]='USMId'",
@@ -1276,7 +1276,7 @@ namespace Torrira.UnifiedSecurity.Client
 
             try
             {
-                dbClient = new VxDbClient(VxDbType.MSSQL, this.connectionString);
+                dbClient = new VxDbClient(VxDbType.Sql, this.connectionString);
                 ds = dbClient.ExecuteQuery("SELECT * FROM [USM_Context] WHERE [ContextName]='" + (_contextName ?? string.Empty).Replace("'", "''") + "'");
             }
             catch (Exception ex)

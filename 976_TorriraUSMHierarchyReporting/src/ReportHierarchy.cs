@@ -11,7 +11,7 @@ namespace Torrira.USM.Hierarchy.Reporting
 	/// Serves report groups and reports as tree nodes. Group and report keys carry an "RPT_" prefix
 	/// before the numeric id, and any other key is taken as a container id.
 	/// </summary>
-	public class ReportHierarchy : IHierarchyInterface
+	public partial class ReportHierarchy : IHierarchyInterface
 	{
 		private Torrira.Common.DataAccessLayer.VxDbClient dbClient;
 		private Logger logger = LogManager.GetLogger("ReportingHierarchy");
@@ -19,7 +19,7 @@ namespace Torrira.USM.Hierarchy.Reporting
 		public ReportHierarchy(string reportingConnectionString)
 		{
 			logger.Debug("ReportHierarchy()");
-			dbClient = new VxDbClient(VxDbType.MSSQL, reportingConnectionString);
+			dbClient = new VxDbClient(VxDbType.Sql, reportingConnectionString);
 			if (!dbClient.TestConnection())
 			{
 				VxLogger.Instance.LogError("CCHierarchy: Could not access application DB.");
@@ -33,9 +33,9 @@ namespace Torrira.USM.Hierarchy.Reporting
 			logger.Debug("GetGroups()");
 
 			DataSet ds = dbClient.ExecuteStoredProc("RPT_sp_GetReportGroup"
-				, new VxDbParameter(VxDbType.MSSQL, "@vcLanguageId", "EN")
-				, new VxDbParameter(VxDbType.MSSQL, "@nvcFilter", _filter)
-				);
+				, new[] { new VxDbParameter(VxDbType.Sql, "@vcLanguageId", "EN")
+				, new VxDbParameter(VxDbType.Sql, "@nvcFilter", _filter)
+				 });
 
 			logger.Debug("GetGroups returned " + ds.Tables[0].Rows.Count.ToString() + " rows.");
 
@@ -47,9 +47,9 @@ namespace Torrira.USM.Hierarchy.Reporting
 			logger.Debug("GetReports(_filter=" + _filter + ")");
 
 			DataSet ds = dbClient.ExecuteStoredProc("RPT_sp_GetReport"
-				, new VxDbParameter(VxDbType.MSSQL, "@vcLanguageId", "EN")
-				, new VxDbParameter(VxDbType.MSSQL, "@nvcFilter", _filter)
-				);
+				, new[] { new VxDbParameter(VxDbType.Sql, "@vcLanguageId", "EN")
+				, new VxDbParameter(VxDbType.Sql, "@nvcFilter", _filter)
+				 });
 
 			logger.Debug("GetReports returned " + ds.Tables[0].Rows.Count.ToString() + " rows.");
 
