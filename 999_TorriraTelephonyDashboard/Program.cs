@@ -2,6 +2,7 @@
 // the Command Center synchronizer, with the services they ask for.
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.AspNetCore.SignalR;
+using Torrira.ProntoEventClient;
 using Torrira.Telephony.Dashboard.Core;
 using Torrira.Telephony.Dashboard.Core.Interfaces;
 using Torrira.Telephony.Dashboard.Core.Interfaces.Caching;
@@ -39,6 +40,8 @@ services.AddSingleton<IRefreshTokenService, RefreshTokenService>();
 services.AddSingleton<TokenManager>();
 services.AddSingleton<ITokenManager>(sp => sp.GetRequiredService<TokenManager>());
 services.AddSingleton<IAuthenticationHelper, AuthenticationHelper>();
+services.AddSingleton<IClientsRepository<ProntoEventClient>, ClientsRepository<ProntoEventClient>>();
+services.AddSingleton<IProntoEventEventDataMapper<ProntoEventClient.Event, EventData>, ProntoEventDataMapper>();
 // One client for the whole process, so the working context set at start goes with every call.
 services.AddSingleton<ICommandCenterService>(sp => ActivatorUtilities.CreateInstance<CommandCenterService>(sp, new HttpClient()));
 
@@ -64,6 +67,7 @@ services.AddControllers().AddNewtonsoftJson();
 services.AddSignalR().AddNewtonsoftJsonProtocol();
 services.AddSingleton<IUserIdProvider, UserIdProvider>();
 services.AddHostedService<CommandCenterSynchronizer>();
+services.AddHostedService<ProntoEventsSynchronizer>();
 services.AddHostedService<EventsDispatcher>();
 services.AddHostedService<NodesDispatcher>();
 services.AddHostedService<NotificationsDispatcher>();

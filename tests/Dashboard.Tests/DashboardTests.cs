@@ -13,6 +13,7 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.IdentityModel.Tokens;
 using Newtonsoft.Json.Linq;
+using Torrira.ProntoEventClient;
 using Torrira.Telephony.Dashboard.Core;
 using Torrira.Telephony.Dashboard.Core.Enums;
 using Torrira.Telephony.Dashboard.Core.Interfaces;
@@ -244,7 +245,12 @@ public class HubTests : IClassFixture<DashboardFixture>
         connection.On<System.Text.Json.JsonElement>("eventsArrived", e => events.TrySetResult(JArray.Parse(e.GetRawText())));
         connection.On<System.Text.Json.JsonElement>("nodes", e => nodes.TrySetResult(JArray.Parse(e.GetRawText())));
 
-        fixture.Get<IEventsCache>().Add(DashboardTests.Event(EventType.ACD, 9, ("ACD.DIRSRVITEM.NAME", "Inbound"), ("ACD.TOTALCALL", "20"), ("ACD.TOTALDROP", "5")));
+        // An ACD event as the Pronto event client hands it on, through the program's mapper and cache.
+        var prontoEvent = new ProntoEventClient.Event { StructType = ProntoEventClient.PSE_STRUCT_ACD, Index = 9, ProntoId = 1 };
+        prontoEvent.ElementList.AddRange(new[] { ("ACD.DIRSRVITEM.NAME", "Inbound"), ("ACD.TOTALCALL", "20"), ("ACD.TOTALDROP", "5") }
+            .Select(e => new ProntoEventClient.EventElement(new ProntoEventCDLL.PSE_NAME_VALUE_STRUCT { Name = e.Item1, Value = e.Item2 })));
+        var mapper = fixture.Get<IProntoEventEventDataMapper<ProntoEventClient.Event, EventData>>();
+        fixture.Get<IEventsCache>().Add(mapper.Map(prontoEvent, ProntoEventClient.PRONTO_SERVER));
         Assert.Contains(await Within(events), i => (int)i["id"] == 9 && (decimal)i["dropRate"] == 0.25m);
 
         fixture.Get<INodesCache>().Update(new[] { new Torrira.Telephony.Dashboard.Core.Model.API.Node { Id = 1, Name = "Pushed" } });
