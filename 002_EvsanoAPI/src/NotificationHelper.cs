@@ -1,5 +1,4 @@
 using Evsano.API.Enums.Client;
-using Evsano.API.Helpers;
 using Evsano.Resources;
 using System;
 using System.Collections.Generic;

@@ -21,6 +21,11 @@ namespace Evsano.Resources
 
     public static class TypeTranslator
     {
+        public static string Translate<T>(T value)
+        {
+            return global::Resources.TypeTranslator.Translate(value);
+        }
+
         public static string TranslateEnum<T>(T value)
         {
             return global::Resources.TypeTranslator.TranslateEnum(value);

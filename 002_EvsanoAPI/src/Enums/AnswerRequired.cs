@@ -8,6 +8,8 @@ namespace Evsano.API.Enums
         Yes = 1,
         No = 0,
         SoftPrompt = 2,
-        UniquePrompt = 3
+        UniquePrompt = 3,
+        Mandatory = Yes,
+        MandatoryExceptSoftChoice = 4
     }
 }

@@ -10,6 +10,7 @@ namespace Evsano.API.Enums
         PopUp = 2,
         Facebook = 3,
         Twitter = 4,
-        SMS = 5
+        SMS = 5,
+        Weblink = 6
     }
 }

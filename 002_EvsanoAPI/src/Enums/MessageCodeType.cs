@@ -83,6 +83,13 @@ namespace Evsano.API.Enums
         InvalidQuestionnaireNoQuestionFound     = 40001,
         InvalidQuestionnaireInfiniteLoop        = 40002,
         SurveyIsLoading                         = 50000,
-        ErrorMessageNotFound                    = 60000
+        ErrorMessageNotFound                    = 60000,
+        Standard                                = 70000,
+        Err_Other                               = 70001,
+        Err_Response                            = 70002,
+        Err_Option_Required                     = 70003,
+        Err_Logic                               = 70004,
+        Err_PageFailure                         = 70005,
+        Notification                            = 70006
     }
 }

@@ -18,6 +18,10 @@ namespace Evsano.API.Enums
         In = 11,
         NotIn = 12,
         Like = 13,
-        NotLike = 14
+        NotLike = 14,
+        IsJoinedInTimeRange = 15,
+        IsNotJoinedInTimeRange = 16,
+        InGroup = 17,
+        NotInGroup = 18
     }
 }

@@ -8,6 +8,8 @@ namespace Evsano.API.Enums
         Code = 0,
 		Text = 1,
 		PlainText = 2,
-		SecuredTemporaryVariable = 3
+		SecuredTemporaryVariable = 3,
+		Constant = 4,
+		Question = 5
 	}
 }

@@ -6,6 +6,7 @@ namespace Evsano.API.Enums
 		/// The values start at 1, so zero is not a defined structure.
 		/// </summary>
 		Variable = 1,
-		Respondent = 2
+		Respondent = 2,
+		RespondentId = Respondent
 	}
 }

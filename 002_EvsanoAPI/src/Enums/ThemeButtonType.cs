@@ -6,6 +6,7 @@ namespace Evsano.API.Enums
 		/// The values start at 1, so zero is neither Button nor Image.
 		/// </summary>
 		Button = 1,
-		Image = 2
+		Image = 2,
+		StyleWithImageForSelection = 3
 	}
 }

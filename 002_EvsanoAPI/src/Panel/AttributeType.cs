@@ -24,6 +24,9 @@ namespace Evsano.API.Panel
 		Numeric,
 		Boolean,
 		Date,
-		Picklist
+		Picklist,
+		PII,
+		String = Text,
+		DateTime = Date
 	}
 }

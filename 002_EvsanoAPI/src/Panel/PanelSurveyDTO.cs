@@ -24,7 +24,7 @@ namespace Evsano.API.Panel
         /// A null code maps to DispositionCode.Empty. Other ints are cast without a range check, so
         /// an undefined value passes through as a number.
         /// </summary>
-        public Enums.DispositionCode DispositionCodeValue => DispositionCode.HasValue ? (Enums.DispositionCode)DispositionCode.Value : Enums.DispositionCode.Empty;
+        public Evsano.API.Enums.DispositionCode DispositionCodeValue => DispositionCode.HasValue ? (Evsano.API.Enums.DispositionCode)DispositionCode.Value : Evsano.API.Enums.DispositionCode.Empty;
         public DateTime? LastAccessed { get; set; }
         [DataTableSearchable]
         public int SampleId { get; set; }

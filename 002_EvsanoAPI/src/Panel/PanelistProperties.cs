@@ -1,4 +1,3 @@
-using Evsano.API.Reporting.DTO;
 using System;
 
 namespace Evsano.API.Panel

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.API.Extensions;
 
 namespace Evsano.API.Responses
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Evsano.API.Entities;
-using Evsano.Identity;
 
 namespace Evsano.API.SAT
 {

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.API.SAT.Commands;
 
 #endregion
 

@@ -2,7 +2,6 @@ using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Exceptions;
 using Evsano.API.Library;
-using Evsano.API.SurveyEngine.Parser;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

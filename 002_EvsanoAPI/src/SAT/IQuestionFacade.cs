@@ -3,7 +3,6 @@ using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Library;
 using Evsano.API.Logging;
-using Evsano.Diagnostics;
 using Evsano.Model.ClientDatabase;
 using Evsano.Model.SAT.Enums;
 using System;

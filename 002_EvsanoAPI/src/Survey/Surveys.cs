@@ -5,7 +5,6 @@ using System.Linq;
 using Evsano.API.Client.DTO;
 using Evsano.API.DTO;
 using Evsano.API.Enums;
-using Evsano.API.Resources;
 
 namespace Evsano.API.Survey
 {

@@ -1,7 +1,6 @@
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Settings;
-using Evsano.Identity;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,6 +7,8 @@ namespace Evsano.API.Analyze.Enums
     {
         All,
 
+        None = All,
+
         Completed,
 
         DropOut,

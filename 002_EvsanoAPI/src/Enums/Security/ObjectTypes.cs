@@ -5,6 +5,7 @@ namespace Evsano.API.Enums.Security
     /// </summary>
     public enum ObjectTypes
     {
+        System = 0,
         Feature = 1,
         Project = 2,
         Questionnaire = 3,

@@ -1,6 +1,5 @@
 using Evsano.API.Projects.DTO;
 using Evsano.API.Enums.Client;
-using Evsano.API.TorriraAudience.DTO;
 using Newtonsoft.Json;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;

@@ -1,6 +1,4 @@
 using Evsano.API;
-using Evsano.API.Common.Interface;
-using Evsano.API.Utility;
 using Evsano.Resources;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

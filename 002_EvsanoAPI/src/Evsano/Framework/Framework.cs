@@ -28,6 +28,7 @@ namespace Evsano.Framework
     public enum SSO
     {
         None = 0,
-        SAML = 1
+        SAML = 1,
+        SAML_2_0 = 2
     }
 }

@@ -40,7 +40,7 @@ namespace Evsano.API.Exceptions.SurveyEngine
         {
             get
             {
-                return Evsano.API.Exceptions.Resources.Exceptions.QuestionnaireNoQuestionFound;
+                return Evsano.Resources.Exceptions.QuestionnaireNoQuestionFound;
             }
         }
     }

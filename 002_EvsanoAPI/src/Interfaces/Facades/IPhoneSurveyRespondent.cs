@@ -1,6 +1,4 @@
 using Evsano.API.Enums.CallBacks;
-using Evsano.API.Stats;
-using Evsano.Framework.DataEntities;
 using System;
 
 namespace Evsano.API.Interfaces.Facades

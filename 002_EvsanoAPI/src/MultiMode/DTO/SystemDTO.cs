@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Web;
-using Acuity.Classes;
 using System.Globalization;
 
 namespace Evsano.API.MultiMode.DTO

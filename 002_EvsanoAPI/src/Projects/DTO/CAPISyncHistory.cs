@@ -1,5 +1,4 @@
 using Evsano.API.DTO;
-using Evsano.API.Sync;
 namespace Evsano.API.Projects.DTO
 {
 	/// <summary>

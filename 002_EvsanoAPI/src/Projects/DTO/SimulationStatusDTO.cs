@@ -1,4 +1,3 @@
-using Evsano.API.Simulator;
 using System.Runtime.Serialization;
 
 namespace Evsano.API.Projects.DTO

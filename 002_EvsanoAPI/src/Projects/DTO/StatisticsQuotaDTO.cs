@@ -2,7 +2,6 @@ using Evsano.API.DTO;
 using Evsano.API.Enums;
 using System;
 using System.Runtime.Serialization;
-using Evsano.API.BusinessLogic;
 using Evsano.Resources;
 
 namespace Evsano.API.Projects.DTO

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Web;
-using Evsano.API.Resources;
+using Evsano.Resources;
 
 namespace Evsano.API.Projects.DTO
 {

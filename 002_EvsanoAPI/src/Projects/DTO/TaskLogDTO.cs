@@ -55,6 +55,6 @@ namespace Evsano.API.Projects.DTO
         /// Translated when serialized; the raw status is also sent in Status.
         /// </summary>
         [DataMember]
-        public string StatusLabel => Evsano.API.Resources.TypeTranslator.Translate(Status);
+        public string StatusLabel => Evsano.Resources.TypeTranslator.Translate(Status);
     }
 }

@@ -24,11 +24,11 @@ namespace Evsano.API.Survey.Reporting
         /// Derived from Type on every read and never stored; null when Type does not parse as an
         /// enum name or number.
         /// </summary>
-        public GALVONIXReportType? TypeEnum
+        public CommandCenterReportType? TypeEnum
         {
             get
             {
-                GALVONIXReportType reportType;
+                CommandCenterReportType reportType;
                 if (!Enum.TryParse(Type, out reportType))
                     return null;
 

@@ -7,10 +7,8 @@ namespace Torrira.StateManagement
 
     using Torrira.Util;
     using System.Web.Security.AntiXss;
-    using Torrira.CommandCenter.Objects;
     using System.Collections.Concurrent;
 using Torrira.Globalization;
-using Torrira.Framework.Url;
 
     /// <summary>
     /// This class provides storage of session data access behind an abstract storage device

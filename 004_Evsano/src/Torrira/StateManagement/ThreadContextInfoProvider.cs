@@ -2,8 +2,6 @@ namespace Torrira.StateManagement
 {
     using System.Linq;
     using System.Threading;
-    using Torrira.API.Core;
-    using Torrira.Framework.Security;
     using Evsano.Framework.Security;
 
     /// <summary>

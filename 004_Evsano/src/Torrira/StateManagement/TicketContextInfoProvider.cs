@@ -4,7 +4,6 @@ namespace Torrira.StateManagement
     using System.Net.Http.Headers;
     using System.Web;
     using Evsano.Framework.Security;
-    using Torrira.Framework.Security;
 
     /// <summary>
     /// This class provides information associated with the current authenticated thread

@@ -1,6 +1,5 @@
 using Evsano.API.DTO;
 using Evsano.API.Enums.Client;
-using Evsano.API.Helpers;
 using Evsano.Data.Security;
 using System;
 

@@ -1,5 +1,4 @@
 using Evsano.API.Enums.Client;
-using Evsano.API.Helpers;
 
 namespace Evsano.Data.Licensing {
     /// <summary>

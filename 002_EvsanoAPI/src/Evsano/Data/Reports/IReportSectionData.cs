@@ -1,4 +1,3 @@
-using Evsano.Data.Reports.Configuration.Section;
 
 namespace Evsano.Data.Reports
 {

@@ -16,11 +16,11 @@ namespace Evsano.API.WebAPI.Definition.Questionnaire
 
         public IDictionary<string, object> Settings { get; set; }
 
-        public IEnumerable<Question.Question> Questions { get; set; }
+        public IEnumerable<Question> Questions { get; set; }
 
         public IEnumerable<Randomization> Randomizations { get; set; }
 
-        public Theme.Theme Theme { get; set; }
+        public Theme Theme { get; set; }
 
         public string SkipLogic { get; set; }
 

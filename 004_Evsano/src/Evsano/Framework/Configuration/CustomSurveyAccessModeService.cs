@@ -1,7 +1,6 @@
 using Evsano.API.CustomSurveyAccessMode;
 using System;
 using System.Text;
-using VeracodeAttributes;
 using Torrira.Diagnostic;
 using System.Reflection;
 

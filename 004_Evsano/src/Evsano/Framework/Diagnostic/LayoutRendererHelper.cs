@@ -1,6 +1,5 @@
 using System.Web;
 using NLog.LayoutRenderers;
-using Evsano.API.Extensions;
 
 namespace Evsano.Framework.Diagnostic
 {

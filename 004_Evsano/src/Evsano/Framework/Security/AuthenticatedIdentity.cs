@@ -1,4 +1,3 @@
-using Evsano.API.Constants;
 using System;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Web.Security.AntiXss;
 using Evsano.API.Enums;
-using Evsano.API.Extensions;
 using Evsano.API.Panel;
 
 

@@ -3,9 +3,6 @@ using Evsano.API.Enums.Client;
 using Evsano.API.MultiMode;
 using Evsano.API.MultiMode.DTO;
 using Evsano.API.Projects.DTO;
-using Evsano.API.SnapSurvey.DTO;
-using Evsano.API.Survey.Extensions;
-using Evsano.API.Survey.Scripting;
 using Evsano.API.Security;
 using System.Collections.Generic;
 

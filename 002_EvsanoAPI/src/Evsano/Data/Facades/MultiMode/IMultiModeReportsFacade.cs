@@ -4,6 +4,7 @@ using Evsano.API.MultiMode;
 using Evsano.API.MultiMode.DTO;
 using Evsano.API.Survey.Reporting;
 using System.Collections.Generic;
+using ReportDTO = Evsano.API.MultiMode.DTO.ReportDTO;
 
 namespace Evsano.Data.Facades.MultiMode
 {

@@ -5,6 +5,7 @@ using Evsano.API.MultiMode.DTO;
 using Evsano.API.Projects;
 using Evsano.API.Projects.DTO;
 using A4S = Evsano.API.Projects;
+using RoleDTO = Evsano.API.Projects.DTO.RoleDTO;
 
 
 namespace Evsano.Data.Facades.Project

@@ -1,4 +1,3 @@
-using Evsano.API.Enums.SurveyEngine;
 using Evsano.API.Interfaces;
 using Evsano.Framework.Interfaces.Diagnostics.SurveyEngine;
 

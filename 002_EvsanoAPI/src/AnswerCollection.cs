@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using Evsano.API.Enums;
+
+namespace Evsano.API
+{
+    /// <summary>
+    /// A respondent's answers, keyed by variable name and then by matrix.
+    /// </summary>
+    [System.Serializable]
+    public class AnswerCollection : Dictionary<string, Dictionary<int, Answer>>
+    {
+        /// <summary>
+        /// Adds the answer under its variable name and matrix; an answer already there for the same
+        /// variable and matrix is replaced.
+        /// </summary>
+        public void Add(Answer answer)
+        {
+            Dictionary<int, Answer> byMatrix;
+            if (!TryGetValue(answer.VariableName, out byMatrix))
+            {
+                byMatrix = new Dictionary<int, Answer>();
+                Add(answer.VariableName, byMatrix);
+            }
+            byMatrix[answer.Matrix] = answer;
+        }
+    }
+
+    /// <summary>
+    /// The mentions of an answer, keyed by mention number starting at 1.
+    /// </summary>
+    [System.Serializable]
+    public class AnswerMentionCollection : SortedDictionary<int, Mention>
+    {
+        /// <summary>True when one of the mentions holds this value (a choice code).</summary>
+        public bool HasMentionValue(string value)
+        {
+            foreach (Mention mention in Values)
+            {
+                if (mention != null && mention.Value == value)
+                    return true;
+            }
+            return false;
+        }
+    }
+
+    public static class AnswerFactory
+    {
+        /// <summary>An answer of the variable, in the given matrix, with no mention yet.</summary>
+        public static Answer CreateEmptyAnswer(Entities.IVariable variable, int matrix = 0)
+        {
+            return new Answer(variable.Id, variable.Name, matrix, variable.IsSecuredTemporaryVariable);
+        }
+    }
+
+    /// <summary>
+    /// An answer that the survey engine fills itself (language, time zone, email, phone, appointment).
+    /// </summary>
+    [System.Serializable]
+    public class SystemAnswer : Answer
+    {
+        public SystemAnswer(int variableId, string variableName, int matrix)
+            : base(variableId, variableName, matrix)
+        {
+        }
+
+        public SystemAnswer(int variableId, string variableName, int matrix, SystemAnswerType type)
+            : base(variableId, variableName, matrix)
+        {
+            Type = type;
+        }
+
+        public SystemAnswer(int variableId, string variableName, SystemAnswerType type, int matrix, string value)
+            : this(variableId, variableName, matrix, type)
+        {
+            AddMention(value);
+        }
+
+        public SystemAnswerType Type { get; set; }
+    }
+
+    /// <summary>
+    /// An error found when an answer is validated: its message code, the message and the values
+    /// the message is formatted with. A soft prompt asks the respondent to confirm an incomplete answer.
+    /// </summary>
+    [System.Serializable]
+    public class AnswerError
+    {
+        public AnswerError(Enums.MessageCodeType code)
+            : this(code, null, null)
+        {
+        }
+
+        public AnswerError(Enums.MessageCodeType code, string message, IDictionary<string, object> parameters)
+        {
+            Code = code;
+            Message = message;
+            Parameters = parameters ?? new Dictionary<string, object>();
+        }
+
+        public AnswerError(Enums.MessageCodeType code, string questionName, bool isSoftPrompt, bool isNew)
+            : this(code, null, null)
+        {
+            QuestionName = questionName;
+            IsSoftPrompt = isSoftPrompt;
+            IsNew = isNew;
+        }
+
+        public Enums.MessageCodeType Code { get; set; }
+
+        public string Message { get; set; }
+
+        public IDictionary<string, object> Parameters { get; private set; }
+
+        public string QuestionName { get; set; }
+
+        public bool IsSoftPrompt { get; set; }
+
+        public bool IsNew { get; set; }
+    }
+}
