@@ -198,7 +198,7 @@ namespace Torrira.Data.Reporting
 				connectionString = projectToConnectionString[_projectId];
 			}
 
-			VxDbClient dbClient = new VxDbClient(VxDbType.SqlServer, connectionString, VxDbClient.VxDbClientIsolationLevel.ReadUncommitted);
+			VxDbClient dbClient = new VxDbClient(VxDbType.Sql, connectionString, VxDbClient.VxDbClientIsolationLevel.ReadUncommitted);
 			int timeout = ReportingConfigServices.ConfigService.GetInt("SqlQueryTimeOutInSeconds", 600); // seconds
 			dbClient.CommandTimeout = timeout;
 			return dbClient;
@@ -222,7 +222,7 @@ namespace Torrira.Data.Reporting
 			string serverUser = (string)_sqlServerInfo.Tables[0].Rows[0]["UserName"];
 			// The stored password is encrypted and is decrypted only when the connection string is
 			// built.
-			string serverPassord = VxNetString.Util.Decrypt((string)_sqlServerInfo.Tables[0].Rows[0]["Password"]);
+			string serverPassord = VxNetString.Util.Method_2((string)_sqlServerInfo.Tables[0].Rows[0]["Password"], false);
 			return string.Format(connectionStringFormat, serverHostName, initialCatalog, serverUser, serverPassord);
 
 		}
@@ -263,7 +263,7 @@ namespace Torrira.Data.Reporting
 				connectionString = projectToMasterConnectionString[_projectId];
 			}
 
-			VxDbClient dbClient = new VxDbClient(VxDbType.SqlServer, connectionString, VxDbClient.VxDbClientIsolationLevel.ReadUncommitted);
+			VxDbClient dbClient = new VxDbClient(VxDbType.Sql, connectionString, VxDbClient.VxDbClientIsolationLevel.ReadUncommitted);
 			int timeout = ReportingConfigServices.ConfigService.GetInt("SqlQueryTimeOutInSeconds", 600); // seconds
 			dbClient.CommandTimeout = timeout;
 			return dbClient;
@@ -282,7 +282,7 @@ namespace Torrira.Data.Reporting
 			}
 
 			string serverUser = (string)_sqlServerInfo.Tables[0].Rows[0]["UserName"];
-			string serverPassord = VxNetString.Util.Decrypt((string)_sqlServerInfo.Tables[0].Rows[0]["Password"]);
+			string serverPassord = VxNetString.Util.Method_2((string)_sqlServerInfo.Tables[0].Rows[0]["Password"], false);
 			return string.Format(connectionStringFormat, serverHostName, serverUser, serverPassord);
 
 		}
@@ -327,7 +327,7 @@ namespace Torrira.Data.Reporting
 				}
 
 				VxDbClient dbClient = new VxDbClient(VxDbClient.VxDbClientIsolationLevel.ReadUncommitted);
-				VxDbConnection connection = new VxDbConnection(VxDbType.SqlServer, connectionString);
+				VxDbConnection connection = new VxDbConnection(VxDbType.Sql, connectionString);
 				dbClient.ConnectionString = connection.ConnectionString;
 
 				int timeout = ReportingConfigServices.ConfigService.GetInt("SqlQueryTimeOutInSeconds", 600); // seconds

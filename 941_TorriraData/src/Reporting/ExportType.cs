@@ -17,14 +17,14 @@ namespace Torrira.Data.Reporting
 
         public void Update(string _name)
         {            
-            DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_UpdateExportType", new VxDbParameter("@iId", this.Id), new VxDbParameter("@nvcName", _name));            
+            DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_UpdateExportType", new VxDbParameter[] {new VxDbParameter("@iId", this.Id), new VxDbParameter("@nvcName", _name)});            
         }
 
         protected override void LoadFromDatabase()
         {
             // Reached only when no cached row was passed in; assumes exactly one matching row, and
             // Rows[0] throws if the id is gone.
-            System.Data.DataSet dataSet = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetExportTypes", new VxDbParameter("@nvcFilter", "RF_ExportType.ExportTypeId=" + this.Id.ToString()));
+            System.Data.DataSet dataSet = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetExportTypes", new VxDbParameter[] {new VxDbParameter("@nvcFilter", "RF_ExportType.ExportTypeId=" + this.Id.ToString())});
             this.Name = dataSet.Tables[0].Rows[0]["ExportTypeName"].ToString();
         }
     }

@@ -28,7 +28,7 @@ namespace Torrira.Data.Reporting
             {
                 // An empty filter fetches every export type, so the whole table lands in the
                 // session cache.
-                DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetExportTypes", new VxDbParameter("@nvcFilter", ""));
+                DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetExportTypes", new VxDbParameter[] {new VxDbParameter("@nvcFilter", "")});
                 // GetObject selects from Tables[0], but the name is set so the cached table has a
                 // stable name.
                 ds.Tables[0].TableName = tableName;
@@ -48,7 +48,7 @@ namespace Torrira.Data.Reporting
             int newid = 0;
             VxDbParameter param1 = new VxDbParameter("@iNewId", newid);
             param1.Direction = ParameterDirection.Output;
-            DbClient.ExecuteNonQueryStoredProc("RPT_sp_CreateExportType", new VxDbParameter("@nvcName", _name), param1);
+            DbClient.ExecuteNonQueryStoredProc("RPT_sp_CreateExportType", new VxDbParameter[] {new VxDbParameter("@nvcName", _name), param1});
             // The id comes back only through the output parameter, read after the call completes.
             ExportType theobject = GetObject((int)param1.Value);
             return theobject;

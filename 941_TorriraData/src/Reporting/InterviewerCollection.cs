@@ -1,4 +1,3 @@
-using Vx_DirSrvClientX;
 using Torrira.Common.DataAccessLayer;
 using System;
 using System.Collections.Generic;
@@ -158,7 +157,7 @@ namespace Torrira.Data.Reporting
                     DirectoryServer.DirectoryItem __t = Manager.DirectoryServerClient.GetItem(_id);
                     // Only references of the user group type are listed; other directory items
                     // under the project are skipped.
-                    if (__t.Type == (uint)DirectoryServer.DirectoryItemType.UserGroup)
+                    if (__t.Type == DirectoryServer.VxItemType.TYPE_USERGROUP)
                     {
                         DataRow dr = dt.NewRow();
                         dr["ID"] = __t.ID.ToString();
@@ -220,7 +219,7 @@ namespace Torrira.Data.Reporting
 
                 // Every item that is not a user is treated as an alias and resolved through its
                 // reference.
-                if (itemType == (uint)DirectoryServer.DirectoryItemType.User)//user
+                if (itemType == DirectoryServer.VxItemType.TYPE_USER)//user
                 {
                     newRow["ID"] = _id.ToString();
                     newRow["Name"] = dr["Name"].ToString();
@@ -437,8 +436,8 @@ namespace Torrira.Data.Reporting
             using (VxDbClient sysCM = DbConnection.CreateTorriraSystemDbClient())
             {
                 DataSet ds = sysCM.ExecuteQuery("EXEC [dbo].[sp_GetAppendedInterviewers] @projectIds, @unknownAgent",
-                    IdListVxDbParameter.Create("@projectIds", _projectIds),
-                    new VxDbParameter(VxDbType.String, "@unknownAgent", Manager.SessionInformationProvider.Translate("UnknownAgent")));
+                    new VxDbParameter[] {IdListVxDbParameter.Create("@projectIds", _projectIds),
+                    new VxDbParameter(VxDbType.Sql, "@unknownAgent", Manager.SessionInformationProvider.Translate("UnknownAgent"))});
 
                 sysCM.CloseConnection();
 
@@ -495,7 +494,7 @@ namespace Torrira.Data.Reporting
                 queryString.AppendLine("       INNER JOIN[tblObjects] AS RCH WITH (NOLOCK)     ON  RCH.[k_Id] = AL.[Alias_Id] ");
                 queryString.AppendLine("       LEFT JOIN [tblAgents] AS AG WITH (NOLOCK)       ON  AG.[k_Id] = RCH.[k_Id] ");
                 queryString.AppendLine("                                                       AND ltrim(rtrim(isnull(AG.firstname,'') + isnull(AG.lastName,''))) <> '' ");
-                queryString.AppendLine("       WHERE MODCH.[ParentId] = " + _projectId.ToString() + " AND RCH.[Type] = " + (uint)DirectoryServer.DirectoryItemType.User + " ");
+                queryString.AppendLine("       WHERE MODCH.[ParentId] = " + _projectId.ToString() + " AND RCH.[Type] = " + DirectoryServer.VxItemType.TYPE_USER + " ");
                 queryString.AppendLine(" ");
                 // Users reached through a group are added only when a direct assignment has not
                 // already inserted them, via the left join on TI with TI.ID null.
@@ -517,7 +516,7 @@ namespace Torrira.Data.Reporting
                 // Every insert after the first skips IDs already in this project's temp table, so
                 // each ID is stored once per project.
                 queryString.AppendLine("       LEFT JOIN #Interviewers" + projectCounter.ToString() + " TI WITH (NOLOCK)        ON  TI.ID = RU.[k_Id] ");
-                queryString.AppendLine("       WHERE MODCH.[ParentId] = " + _projectId.ToString() + " AND RCH.[Type]=" + (uint)DirectoryServer.DirectoryItemType.UserGroup + " ");
+                queryString.AppendLine("       WHERE MODCH.[ParentId] = " + _projectId.ToString() + " AND RCH.[Type]=" + DirectoryServer.VxItemType.TYPE_USERGROUP + " ");
                 queryString.AppendLine("       AND TI.ID is null ");
 
                 currProjectDB = DbConnection.GetProjectFullDbName(_projectId);

@@ -13,7 +13,6 @@ using System.Web.SessionState;
 using System.Runtime.Caching; // requires .NET 4.0+
 
 using Torrira.Common.DataAccessLayer;
-using Torrira.Reporting.Hierarchy;
 using NLog;
 using Torrira.UnifiedSecurity.Client;
 using Torrira.Service;
@@ -205,7 +204,7 @@ namespace Torrira.Data.Reporting
             string permissionCacheKey = GetCurrentCacheKey("SecurityPermissionCache", username, context);
             string hierarchyCacheKey = GetCurrentCacheKey("SecurityHierarchyCache", username, context);
 
-            ObjectCache memoryCache = MemoryCache.Default;
+            System.Runtime.Caching.ObjectCache memoryCache = MemoryCache.Default;
 
             // we remove the permission cache and the hierarchy cache for that (user,context couple)
             memoryCache.Remove(permissionCacheKey);
@@ -516,13 +515,13 @@ namespace Torrira.Data.Reporting
 
                 if (hierarchyCache == null)
                 {
-                    return Torrira.Reporting.Hierarchy.Object.BuildHierarchy(_objectTypeName, _objectKey);
+                    return Object.BuildHierarchy(_objectTypeName, _objectKey);
                 }
 
                 string cacheKey = hierarchyCache.Contains(_objectTypeName, _objectKey);
                 if (cacheKey == null)
                 {
-                    string hierarchy = Torrira.Reporting.Hierarchy.Object.BuildHierarchy(_objectTypeName, _objectKey);
+                    string hierarchy = Object.BuildHierarchy(_objectTypeName, _objectKey);
 
                     // The hierarchy is built outside the lock, so concurrent callers may both
                     // build it. The check under the lock keeps a single add.
@@ -865,7 +864,7 @@ namespace Torrira.Data.Reporting
         {
             try
             {
-                DataSet _hasUpgradeDataSet = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_StudyDWHasUpgrade", new VxDbParameter(VxDbType.NVarChar, "@nvcDWName", _studyDWName), new VxDbParameter(VxDbType.NVarChar, "@iUpgradeNumber", _upgradeNumber));
+                DataSet _hasUpgradeDataSet = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_StudyDWHasUpgrade", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@nvcDWName", _studyDWName), new VxDbParameter(VxDbType.Sql, "@iUpgradeNumber", _upgradeNumber)});
                 return _hasUpgradeDataSet.Tables[0].Rows.Count > 0 && (int)_hasUpgradeDataSet.Tables[0].Rows[0]["HasUpgrade"] != 0;
             }
             catch (Exception e)
@@ -885,7 +884,7 @@ namespace Torrira.Data.Reporting
         /// This is the shared MemoryCache.Default, so the "ReportGroups" key lives alongside every
         /// other entry in the process, including the project DB lists keyed by server name.
         /// </summary>
-        private static ObjectCache cachedReportGroups = MemoryCache.Default;
+        private static System.Runtime.Caching.ObjectCache cachedReportGroups = MemoryCache.Default;
         private static object cachedReportGroupsLock = new object();
 
         /// <summary>
@@ -923,7 +922,7 @@ namespace Torrira.Data.Reporting
             CacheItemPolicy _cachePolicy = new CacheItemPolicy();
             _cachePolicy.SlidingExpiration = TimeSpan.FromSeconds(lifeInSeconds);
             // ObjectCache.Add leaves an existing entry in place and returns false.
-            cachedReportGroups.Add("ReportGroups", Torrira.Reporting.Hierarchy.Object.GetReportGroups(), _cachePolicy);
+            cachedReportGroups.Add("ReportGroups", Object.GetReportGroups(), _cachePolicy);
         }
 
 
@@ -1018,7 +1017,7 @@ namespace Torrira.Data.Reporting
             }
         }
 
-        public static ProjectGroupCollection ProjectGroups
+        public static QuestionnaireGroupCollection ProjectGroups
         {
             get
             {
@@ -1371,10 +1370,10 @@ namespace Torrira.Data.Reporting
         {
             int _sessionId = 0;
             VxDbClient _DbClient = DbConnection.CreateReportingTempDbClient();
-            VxDbParameter PksessionId = new VxDbParameter(VxDbType.NVarChar, "@SessionId", _sessionId);
+            VxDbParameter PksessionId = new VxDbParameter(VxDbType.Sql, "@SessionId", _sessionId);
             PksessionId.Direction = ParameterDirection.Output;
             _DbClient.ExecuteNonQueryStoredProc("RPT_sp_AddReportingSession",
-                new VxDbParameter(VxDbType.NVarChar, "@UserId", _userId), PksessionId);
+                new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@UserId", _userId), PksessionId});
             // The session id comes back through the output parameter of the stored procedure.
             _sessionId = Convert.ToInt32(PksessionId.Value);
 
@@ -1421,7 +1420,7 @@ namespace Torrira.Data.Reporting
                 DateTime initialStart = DateTime.Now;
                 ReportLog.Logger.Trace("Session temp table cleanup Started : " + initialStart.ToString());
 
-                DbConnection.CreateReportingTempDbClient().ExecuteNonQueryStoredProc("RPT_sp_CleanSessionTempTables", new VxDbParameter(VxDbType.NVarChar, "@SessionId", _reportSessionId));
+                DbConnection.CreateReportingTempDbClient().ExecuteNonQueryStoredProc("RPT_sp_CleanSessionTempTables", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@SessionId", _reportSessionId)});
 
                 TimeSpan ts = DateTime.Now - initialStart;
                 ReportLog.Logger.Trace("End of Session temp table cleanup : " + ts.ToString());
@@ -1914,7 +1913,7 @@ namespace Torrira.Data.Reporting
         private static InterviewerCollection interviewerCollection = new InterviewerCollection();
         private static QuestionnaireCollection questionnaireCollection = new QuestionnaireCollection();
         private static ProjectCollection projectCollection = new ProjectCollection();
-        private static ProjectGroupCollection projectGroupCollection = new ProjectGroupCollection();
+        private static QuestionnaireGroupCollection projectGroupCollection = new QuestionnaireGroupCollection();
         private static UserCollection userCollection = new UserCollection();
         private static UserSessionCollection userSessionCollection = new UserSessionCollection();
         private static ExportTypeCollection exportTypeCollection = new ExportTypeCollection();
@@ -1933,7 +1932,7 @@ namespace Torrira.Data.Reporting
         /// </summary>
         private static int currentLanguageId = 1;
 
-        private static ObjectCache cachedProjectDB = MemoryCache.Default;
+        private static System.Runtime.Caching.ObjectCache cachedProjectDB = MemoryCache.Default;
         private static object cachedProjectDBLock = new object();
 
         #endregion

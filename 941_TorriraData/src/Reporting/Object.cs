@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.OleDb;
-using Torrira.Reporting.Hierarchy;
 using Torrira.USM.Hierarchy.Reporting;
 using Torrira.USM.ApplicationHierarchy;
 

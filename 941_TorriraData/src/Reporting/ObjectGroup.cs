@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using Torrira.Common.DataAccessLayer;
-using Torrira.Data.Statistics;
 
 namespace Torrira.Data.Reporting
 {
@@ -30,8 +29,8 @@ namespace Torrira.Data.Reporting
             get
             {
                 DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetObjectGroup",
-                    new VxDbParameter(VxDbType.String, "@vcLanguageId", Manager.CurrentDataLanguage),
-                    new VxDbParameter(VxDbType.String, "@nvcFilter", ""));
+                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                    new VxDbParameter(VxDbType.Sql, "@nvcFilter", "")});
                 ds.Tables[0].TableName = tableName;
                 return ds;
             }
@@ -45,16 +44,16 @@ namespace Torrira.Data.Reporting
             VxDbClient db = DbConnection.CreateReportingDbClient();
 
             int id = 0;
-            VxDbParameter parameter = new VxDbParameter(VxDbType.Int, "@iNewId", id);
+            VxDbParameter parameter = new VxDbParameter(VxDbType.Sql, "@iNewId", id);
             parameter.Direction = ParameterDirection.Output;
             db.ExecuteNonQueryStoredProc("RPT_sp_CreateObjectGroup",
-                new VxDbParameter(VxDbType.Int, "@iReportId", _reportId ),
-                new VxDbParameter(VxDbType.Int, "@iObjectTypeId", _objectTypeId ),
-                new VxDbParameter(VxDbType.Int, "@iNumber", _number ),
-                new VxDbParameter(VxDbType.String, "@nvcName", _name),
-                new VxDbParameter(VxDbType.String, "@nvcModifiedBy", Manager.CurrentUser),
-                new VxDbParameter(VxDbType.String, "@vcLanguageId",  Manager.CurrentDataLanguage),
-                parameter);
+                new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", _reportId ),
+                new VxDbParameter(VxDbType.Sql, "@iObjectTypeId", _objectTypeId ),
+                new VxDbParameter(VxDbType.Sql, "@iNumber", _number ),
+                new VxDbParameter(VxDbType.Sql, "@nvcName", _name),
+                new VxDbParameter(VxDbType.Sql, "@nvcModifiedBy", Manager.CurrentUser),
+                new VxDbParameter(VxDbType.Sql, "@vcLanguageId",  Manager.CurrentDataLanguage),
+                parameter});
 
             return GetObject( (int)parameter.Value );
         }
@@ -69,7 +68,7 @@ namespace Torrira.Data.Reporting
                 return;
             }
             VxDbClient db = DbConnection.CreateReportingDbClient();
-            db.ExecuteStoredProc("RPT_sp_DeleteObjectGroup", new VxDbParameter(VxDbType.Int, "@iId", _objectId));
+            db.ExecuteStoredProc("RPT_sp_DeleteObjectGroup", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iId", _objectId)});
         }
 
         /// <summary>
@@ -198,11 +197,11 @@ namespace Torrira.Data.Reporting
             }
             VxDbClient db = DbConnection.CreateReportingDbClient();
             db.ExecuteStoredProc("RPT_sp_UpdateObjectGroup",
-                new VxDbParameter(VxDbType.Int, "@iObjectGroupId", Id ),
-                new VxDbParameter(VxDbType.Int, "@iNumber", _number ),
-                new VxDbParameter(VxDbType.String, "@nvcName", _name),
-                new VxDbParameter(VxDbType.String, "@nvcModifiedBy", Manager.CurrentUser),
-                new VxDbParameter(VxDbType.String, "@vcLanguageId", Language));
+                new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iObjectGroupId", Id ),
+                new VxDbParameter(VxDbType.Sql, "@iNumber", _number ),
+                new VxDbParameter(VxDbType.Sql, "@nvcName", _name),
+                new VxDbParameter(VxDbType.Sql, "@nvcModifiedBy", Manager.CurrentUser),
+                new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language)});
         }
         public ReportObject AddReportObject(string _value, string _text)
         {
@@ -235,7 +234,7 @@ namespace Torrira.Data.Reporting
             {
                 Dictionary<int, string> stats = new Dictionary<int, string>();
                 DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetObjectGroupStatistics",
-                    new VxDbParameter(VxDbType.Int, "@iObjectGroupId", Id), new VxDbParameter( VxDbType.String, "@vcLanguageId",  Manager.CurrentDataLanguage));
+                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iObjectGroupId", Id), new VxDbParameter( VxDbType.Sql, "@vcLanguageId",  Manager.CurrentDataLanguage)});
 
                 foreach ( DataRow row in ds.Tables[0].Rows)
                 {
@@ -250,12 +249,12 @@ namespace Torrira.Data.Reporting
         public void ClearStatistics()
         {
             VxDbClient db = DbConnection.CreateReportingDbClient();
-            db.ExecuteStoredProc("RPT_sp_ClearStatisticFromObjectGroup", new VxDbParameter( VxDbType.Int, "@iObjectGroupId", Id ) );
+            db.ExecuteStoredProc("RPT_sp_ClearStatisticFromObjectGroup", new VxDbParameter[] {new VxDbParameter( VxDbType.Sql, "@iObjectGroupId", Id ) });
         }
         public void AssignStatistic(int _statisticId)
         {
             VxDbClient db = DbConnection.CreateReportingDbClient();
-            db.ExecuteStoredProc("RPT_sp_AssignStatisticToObjectGroup", new VxDbParameter(VxDbType.Int, "@iObjectGroupId", Id), new VxDbParameter(VxDbType.Int, "@iStatisticId", _statisticId));
+            db.ExecuteStoredProc("RPT_sp_AssignStatisticToObjectGroup", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iObjectGroupId", Id), new VxDbParameter(VxDbType.Sql, "@iStatisticId", _statisticId)});
         }
         /// <summary>
         /// Queries in this group's own Language and skips Id 0. The group must exist, or Rows[0]
@@ -268,8 +267,8 @@ namespace Torrira.Data.Reporting
                 return;
             }
             DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetObjectGroup",
-                new VxDbParameter(VxDbType.String, "@vcLanguageId", Language),
-                new VxDbParameter(VxDbType.String, "@nvcFilter", "ObjectGroupId = " + Id.ToString()));
+                new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language),
+                new VxDbParameter(VxDbType.Sql, "@nvcFilter", "ObjectGroupId = " + Id.ToString())});
             Values = base.ConvertDataRow( ds.Tables[0].Rows[0] );
         }
     }

@@ -18,7 +18,7 @@ namespace Torrira.Data.Reporting
             try
             {
                 db = DbConnection.CreateTorriraSystemDbClient();
-                object oRes = db.RetrieveScalar(query, new VxDbParameter(VxDbType.Int, "@ProjectID", _projectId), new VxDbParameter(VxDbType.Int, "@FilterID", _filterId));
+                object oRes = db.RetrieveScalar(query, new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@ProjectID", _projectId), new VxDbParameter(VxDbType.Sql, "@FilterID", _filterId)});
                 if (oRes != null && oRes != DBNull.Value)
                 {
                     return oRes.ToString();

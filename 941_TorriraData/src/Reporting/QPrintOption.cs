@@ -28,8 +28,8 @@ namespace Torrira.Data.Reporting
             get
             {
                 DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetQPrintOption",
-                    new VxDbParameter(VxDbType.String, "@vcLanguageId", Manager.CurrentDataLanguage),
-                    new VxDbParameter(VxDbType.String, "@nvcFilter", ""));
+                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                    new VxDbParameter(VxDbType.Sql, "@nvcFilter", "")});
                 ds.Tables[0].TableName = tableName;
                 return ds;
             }
@@ -118,8 +118,8 @@ namespace Torrira.Data.Reporting
                 return;
             }
             DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetQPrintOption",
-                new VxDbParameter(VxDbType.String, "@vcLanguageId", Language),
-                new VxDbParameter(VxDbType.String, "@nvcFilter", "OptionId = " + Id.ToString()));
+                new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language),
+                new VxDbParameter(VxDbType.Sql, "@nvcFilter", "OptionId = " + Id.ToString())});
             Values = base.ConvertDataRow( ds.Tables[0].Rows[0] );
         }
 

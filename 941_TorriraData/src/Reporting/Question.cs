@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data;
-using Torrira.Utilities;
 using Torrira.Common.DataAccessLayer;
 
 namespace Torrira.Data.Reporting
@@ -42,8 +41,8 @@ namespace Torrira.Data.Reporting
                     "AND (Alias = @Alias) ";
 
                 VxDbClient dbconnection = DbConnection.CreateTorriraSystemDbClient();
-                var queryParams = new VxDbParameter[] { new VxDbParameter(VxDbType.Integer, "@QuestionnaireId", questionnaireId),
-                                          new VxDbParameter(VxDbType.Integer, "@Alias", Alias)};
+                var queryParams = new VxDbParameter[] { new VxDbParameter(VxDbType.Sql, "@QuestionnaireId", questionnaireId),
+                                          new VxDbParameter(VxDbType.Sql, "@Alias", Alias)};
                 DataSet queryRes = dbconnection.ExecuteQuery(strSql, queryParams);
 
                 if (queryRes.Tables[0].Rows.Count > 0)
@@ -115,8 +114,8 @@ namespace Torrira.Data.Reporting
                     "AND   Question.Alias = QuestionCode.Alias  " +
                     "WHERE     (Question.Questionnaire = @QuestionnaireId) " +
                     "AND (Question.Alias = @Alias) and Atto=1  order by QuestionCode.Position";
-                var queryParams = new VxDbParameter[] { new VxDbParameter(VxDbType.Integer, "@QuestionnaireId", questionnaireId),
-                                          new VxDbParameter(VxDbType.Integer, "@Alias", Alias)};
+                var queryParams = new VxDbParameter[] { new VxDbParameter(VxDbType.Sql, "@QuestionnaireId", questionnaireId),
+                                          new VxDbParameter(VxDbType.Sql, "@Alias", Alias)};
 
                 return DbConnection.CreateTorriraSystemDbClient().ExecuteQuery(strSql, queryParams).Tables[0];
             }
@@ -125,8 +124,8 @@ namespace Torrira.Data.Reporting
         private void LoadChoicesLabels()
         {
             VxDbClient dbconnection = DbConnection.CreateTorriraSystemDbClient();
-            var queryParams = new VxDbParameter[] { new VxDbParameter(VxDbType.Integer, "@QuestionnaireId", questionnaireId),
-                                          new VxDbParameter(VxDbType.Integer, "@Alias", Alias)};
+            var queryParams = new VxDbParameter[] { new VxDbParameter(VxDbType.Sql, "@QuestionnaireId", questionnaireId),
+                                          new VxDbParameter(VxDbType.Sql, "@Alias", Alias)};
             DataSet ds = dbconnection.ExecuteStoredProc("sp_GetQuestionChoiceLabels", queryParams);
             // Constraints are switched off before the table is handed out so a later PrimaryKey or
             // Find does not fail on a constraint check of the stored procedure's result.
@@ -157,8 +156,8 @@ namespace Torrira.Data.Reporting
                     "AND   Question.Alias = QuestionCode.Alias  " +
                     "WHERE     (Question.Questionnaire = @QuestionnaireId) " +
                     "AND (Question.Alias = @Alias)  order by QuestionCode.Position";
-          var queryParams = new VxDbParameter[] { new VxDbParameter(VxDbType.Integer, "@QuestionnaireId", questionnaireId),
-                                          new VxDbParameter(VxDbType.Integer, "@Alias", Alias)};
+          var queryParams = new VxDbParameter[] { new VxDbParameter(VxDbType.Sql, "@QuestionnaireId", questionnaireId),
+                                          new VxDbParameter(VxDbType.Sql, "@Alias", Alias)};
           VxDbClient dbconnection = DbConnection.CreateTorriraSystemDbClient();
           choices = dbconnection.ExecuteQuery(strSql, queryParams).Tables[0];
           dbconnection.CloseConnection();

@@ -199,8 +199,8 @@ namespace Torrira.Data.Reporting
                                    "ORDER BY Position";
                     DataSet ds = dbClient.ExecuteQuery(
                                     query,
-                                    new VxDbParameter(VxDbType.Int, "@Id", this.Id)
-                                 );
+                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@Id", this.Id)
+                                 });
                     if (ds != null && ds.Tables.Count > 0)
                     {
                         ReportLog.Logger.Trace("Questionnaire: DiscreteQuestions Get done. ");
@@ -244,8 +244,8 @@ namespace Torrira.Data.Reporting
 
                     DataSet ds = dbClient.ExecuteQuery(
                                     query,
-                                    new VxDbParameter(VxDbType.Int, "@Id", this.Id)
-                                 );
+                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@Id", this.Id)
+                                 });
                     if (ds != null && ds.Tables.Count > 0)
                     {
                         ReportLog.Logger.Trace("Questionnaire: OpenEndQuestions Get done.");
@@ -449,8 +449,8 @@ namespace Torrira.Data.Reporting
 
                 VxDataReader res = dbClient.ExecuteReader(
                     query,
-                    new VxDbParameter(VxDbType.Int, "@Id", this.Id)
-                );
+                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@Id", this.Id)
+                });
 
                 while (res.Read())
                 { 

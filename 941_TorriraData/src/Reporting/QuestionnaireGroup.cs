@@ -1,10 +1,7 @@
 using System;
 using System.Globalization;
 using System.Data;
-using Torrira.Utilities;
 using Torrira.Common.DataAccessLayer;
-using Torrira.ApplicationFramework;
-using Torrira.ApplicationFramework.Configuration;
 using System.Collections.Generic;
 
 namespace Torrira.Data.Reporting
@@ -36,7 +33,7 @@ namespace Torrira.Data.Reporting
             ReportLog.Logger.Trace("QuestionnaireGroup ObjectDataSet Started! ");
 
             DateTime time = DateTime.Now;
-            DataTable details = Manager.DirectoryServerClient.GetGroups((uint)0, (uint)NodeType.Questionnaire, true).GetDataTable();
+            DataTable details = Manager.DirectoryServerClient.GetGroups((uint)0, DirectoryServer.DSItemType.Questionnaire, true).GetDataTable();
             // Rows whose parent is not in the returned set get a null ParentId so they act as
             // roots instead of pointing at a missing group.
             foreach (DataRow _dr in details.Select())

@@ -22,7 +22,20 @@ namespace Torrira.Data.Reporting
             CrossTab,
             CapiTracking,
             PauseTime,
-            CallInbound
+            CallInbound,
+            // Types the report builders and pages name besides the ones above.
+            Audit,
+            CallTimeDistribution,
+            CrossTable,
+            DailyTracking,
+            Frequency,
+            InboundCalls,
+            Interviewer,
+            MonitoringDetail,
+            QPrint,
+            Summary,
+            Time,
+            TimeSlice
         }
 
         public enum DateFilter
@@ -31,7 +44,8 @@ namespace Torrira.Data.Reporting
             CurrentDay,
             CurrentWeek,
             CurrentMonth,
-            All
+            All,
+            AllDates
         }
 
         public enum RespondentFilters
@@ -40,7 +54,8 @@ namespace Torrira.Data.Reporting
             Completed,
             Incomplete,
             Touched,
-            Untouched
+            Untouched,
+            None
         }
 
         private CultureInfo cultureInfo = null;
@@ -109,8 +124,8 @@ namespace Torrira.Data.Reporting
             get 
             {
                 DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetReportRequest",
-                                                                        new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Language),
-                                                                        new VxDbParameter(VxDbType.VarChar, "@nvcFilter", "ReportId = " + Id));
+                                                                        new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language),
+                                                                        new VxDbParameter(VxDbType.Sql, "@nvcFilter", "ReportId = " + Id)});
 
                 if (ds.Tables[0].Rows.Count > 0)
                     return ds.Tables[0].Rows[0]["ReportRequest"] as string;
@@ -259,32 +274,32 @@ namespace Torrira.Data.Reporting
         public void AssignProject(int _projectId)
         {
             DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_AssignProjectToReport",
-                                                                    new VxDbParameter(VxDbType.VarChar, "@iReportId", Id),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@iProjectId", _projectId));
+                                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", Id),
+                                                                    new VxDbParameter(VxDbType.Sql, "@iProjectId", _projectId)});
         }
 
         public void SetDateFilterOption(string _filterOption)
         {
             if (_filterOption == null) _filterOption = "";
             DbConnection.CreateReportingDbClient().ExecuteNonQueryStoredProc("RPT_sp_SetReportDateFilterOption",
-                                                                    new VxDbParameter(VxDbType.VarChar, "@iReportId", Id),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcFilterOption", _filterOption));
+                                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", Id),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcFilterOption", _filterOption)});
         }
 
         public void SetInterviewerFilter(string _filter)
         {
             if (_filter == null) _filter = "";
             DbConnection.CreateReportingDbClient().ExecuteNonQueryStoredProc("RPT_sp_SetReportInterviewerFilter",
-                                                                    new VxDbParameter(VxDbType.VarChar, "@iReportId", Id),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcFilter", _filter));
+                                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", Id),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcFilter", _filter)});
         }
 
         public void SetResultCodeFilter(string _filter)
         {
             if (_filter == null) _filter = "";
             DbConnection.CreateReportingDbClient().ExecuteNonQueryStoredProc("RPT_sp_SetReportResultCodeFilter",
-                                                                    new VxDbParameter(VxDbType.VarChar, "@iReportId", Id),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcFilter", _filter));
+                                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", Id),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcFilter", _filter)});
         }
 
         public void SetDateTimeFilter(string _startDateFilter, string _endDateFilter, string _startTimeFilter, string _endTimeFilter)
@@ -294,57 +309,57 @@ namespace Torrira.Data.Reporting
             if (_startTimeFilter == null) _startTimeFilter = "";
             if (_endTimeFilter == null) _endTimeFilter = "";
             DbConnection.CreateReportingDbClient().ExecuteNonQueryStoredProc("RPT_sp_SetReportDateTimeFilter",
-                                                                    new VxDbParameter(VxDbType.VarChar, "@iReportId", Id),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcStartDateFilter", _startDateFilter),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcEndDateFilter", _endDateFilter),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcStartTimeFilter", _startTimeFilter),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcEndTimeFilter", _endTimeFilter));
+                                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", Id),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcStartDateFilter", _startDateFilter),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcEndDateFilter", _endDateFilter),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcStartTimeFilter", _startTimeFilter),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcEndTimeFilter", _endTimeFilter)});
         }
 
         public void SetReportTotalFilter(bool _hasTotalFilterH, bool _hasTotalFilterV, bool _hasGrandTotalFilter)
         {
             DbConnection.CreateReportingDbClient().ExecuteNonQueryStoredProc("RPT_sp_SetReportTotalFilter",
-                                                                    new VxDbParameter(VxDbType.VarChar, "@iReportId", Id),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcHasTotalFilterHorizontal", _hasTotalFilterH),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcHasTotalFilterVertical", _hasTotalFilterV),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcHasGrandTotalFilter", _hasGrandTotalFilter));
+                                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", Id),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcHasTotalFilterHorizontal", _hasTotalFilterH),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcHasTotalFilterVertical", _hasTotalFilterV),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcHasGrandTotalFilter", _hasGrandTotalFilter)});
         }
 
         public void SetRespondentFilter(string _filter)
         {
             if (_filter == null) _filter = RespondentFilters.All.ToString();
             DbConnection.CreateReportingDbClient().ExecuteNonQueryStoredProc("RPT_sp_SetReportRespondentFilter",
-                                                                    new VxDbParameter(VxDbType.VarChar, "@iReportId", Id),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcRepondentFilter", _filter));
+                                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", Id),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcRepondentFilter", _filter)});
         }
 
         public void SetEquationFilter(string _filter)
         {
             if (_filter == null) _filter = "";
             DbConnection.CreateReportingDbClient().ExecuteNonQueryStoredProc("RPT_sp_SetReportEquationFilter",
-                                                                    new VxDbParameter(VxDbType.VarChar, "@iReportId", Id),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcFilter", _filter));
+                                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", Id),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcFilter", _filter)});
         }
 
         public void SetReportDisplayOptions(bool _hasEmptyLines, bool _hasDateFilter, bool _hasTimeFilter, bool _hasRespondentsFilter, bool _hasVerticalStatistics, bool _hasGroupByInterviewers, bool _hasGroupByProject, int _decimal, string _roundOption)
         {
             DbConnection.CreateReportingDbClient().ExecuteNonQueryStoredProc("RPT_sp_SetReportDisplayOptions",
-                                                                    new VxDbParameter(VxDbType.VarChar, "@iReportId", Id),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcHasEmptyLines", _hasEmptyLines),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcHasDateFilter", _hasDateFilter),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcHasTimeFilter", _hasTimeFilter),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcHasRespondentsFilter", _hasRespondentsFilter),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcHasVerticalStatistics", _hasVerticalStatistics),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcHasGroupByInterviewers", _hasGroupByInterviewers),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcHasGroupByProject", _hasGroupByProject),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcDecimal", _decimal),
-                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcRoundOption", _roundOption));
+                                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", Id),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcHasEmptyLines", _hasEmptyLines),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcHasDateFilter", _hasDateFilter),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcHasTimeFilter", _hasTimeFilter),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcHasRespondentsFilter", _hasRespondentsFilter),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcHasVerticalStatistics", _hasVerticalStatistics),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcHasGroupByInterviewers", _hasGroupByInterviewers),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcHasGroupByProject", _hasGroupByProject),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcDecimal", _decimal),
+                                                                    new VxDbParameter(VxDbType.Sql, "@nvcRoundOption", _roundOption)});
         }
 
         public void ClearProjects()
         {
             DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_ClearProjectsFromReport",
-                                                                    new VxDbParameter(VxDbType.VarChar, "@iReportId", Id));
+                                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", Id)});
         }
 
         public ObjectGroup ObjectGroup
@@ -431,13 +446,13 @@ namespace Torrira.Data.Reporting
             if (Manager.Reports.DataSet.Tables[0].Select(filter).Length > 0) throw new Exception(Manager.Translate("SaveErrorReportNameAlreadyExists"));
 
             DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_UpdateReport",
-                                                                        new VxDbParameter(VxDbType.VarChar, "@iReportId", Id),
-                                                                        new VxDbParameter(VxDbType.VarChar, "@nvcName", _name),
-                                                                        new VxDbParameter(VxDbType.VarChar, "@nvcTitle", _title),
-                                                                        new VxDbParameter(VxDbType.VarChar, "@nvcDescription", _description),
-                                                                        new VxDbParameter(VxDbType.VarChar, "@nvcRequest", _request),
-                                                                        new VxDbParameter(VxDbType.VarChar, "@nvcModifiedBy", _modifiedBy),
-                                                                        new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Language));
+                                                                        new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", Id),
+                                                                        new VxDbParameter(VxDbType.Sql, "@nvcName", _name),
+                                                                        new VxDbParameter(VxDbType.Sql, "@nvcTitle", _title),
+                                                                        new VxDbParameter(VxDbType.Sql, "@nvcDescription", _description),
+                                                                        new VxDbParameter(VxDbType.Sql, "@nvcRequest", _request),
+                                                                        new VxDbParameter(VxDbType.Sql, "@nvcModifiedBy", _modifiedBy),
+                                                                        new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language)});
             Manager.Reports.FlushCaching();
         }
 
@@ -445,8 +460,8 @@ namespace Torrira.Data.Reporting
         {
             if (Id == 0) return;
             DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetReport",
-                                                                                    new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Language),
-                                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcFilter", "ReportId = " + Id));
+                                                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language),
+                                                                                    new VxDbParameter(VxDbType.Sql, "@nvcFilter", "ReportId = " + Id)});
 
             ds.Tables[0].Rows[0]["ReportTitle"] = HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["ReportTitle"]);
             ds.Tables[0].Rows[0]["ReportDescription"] = HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["ReportDescription"]);

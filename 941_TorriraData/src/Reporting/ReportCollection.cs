@@ -16,7 +16,7 @@ namespace Torrira.Data.Reporting
         internal ReportCollection()
         { }
 
-        protected override object CreateInstance(int _id, DataRow _dataRow)
+        protected override Object CreateInstance(int _id, DataRow _dataRow)
         {
             return new Report(_id, _dataRow);
         }
@@ -56,8 +56,8 @@ namespace Torrira.Data.Reporting
                     filter += " and ReportCCReports2ContainerId=" + Manager.CurrentCCReports2ContainerId;
 
                 DataSet ds = db.ExecuteStoredProc("RPT_sp_GetReport",
-                                                            new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                            new VxDbParameter(VxDbType.VarChar, "@nvcFilter", filter));
+                                                            new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                            new VxDbParameter(VxDbType.Sql, "@nvcFilter", filter)});
                 ds.Tables[0].TableName = tableName;
                 // In portal mode the visibility filter is skipped, so every non-personal report in
                 // the container is returned.
@@ -94,8 +94,8 @@ namespace Torrira.Data.Reporting
                 filter += " AND ReportCCReports2ContainerId=" + Manager.CurrentCCReports2ContainerId;
 
             DataSet ds = db.ExecuteStoredProc("RPT_sp_GetReport",
-                                                        new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                        new VxDbParameter(VxDbType.VarChar, "@nvcFilter", filter));
+                                                        new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                        new VxDbParameter(VxDbType.Sql, "@nvcFilter", filter)});
             ds.Tables[0].TableName = tableName;
             Manager.ApplyVisibleSecurity(ds, SecurityObjectType, "ReportId", "", true);
             foreach (DataRow r in ds.Tables[0].Rows)
@@ -134,8 +134,8 @@ namespace Torrira.Data.Reporting
                 string filter = "ReportId = " + _id;
 
                 DataSet ds = db.ExecuteStoredProc("RPT_sp_GetReport",
-                                                            new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                            new VxDbParameter(VxDbType.VarChar, "@nvcFilter", filter));
+                                                            new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                            new VxDbParameter(VxDbType.Sql, "@nvcFilter", filter)});
                 ds.Tables[0].TableName = tableName;
                 foreach (DataRow r in ds.Tables[0].Rows)
                 {
@@ -192,23 +192,23 @@ namespace Torrira.Data.Reporting
             int id = 0;
             // The stored procedure sets the new id through this output parameter, which is read
             // after the call.
-            VxDbParameter vxDbNewId = new VxDbParameter(VxDbType.VarChar, "@iNewId", id);
+            VxDbParameter vxDbNewId = new VxDbParameter(VxDbType.Sql, "@iNewId", id);
             vxDbNewId.Direction = ParameterDirection.Output;
 
             db.ExecuteNonQueryStoredProc("RPT_sp_CreateReport",
-                                                    new VxDbParameter(VxDbType.VarChar, "@iReportGroupId", _reportGroupId),
-                                                    new VxDbParameter(VxDbType.VarChar, "@nvcName", _name),
-                                                    new VxDbParameter(VxDbType.VarChar, "@nvcTitle", _title),
-                                                    new VxDbParameter(VxDbType.VarChar, "@nvcDescription", _description),
-                                                    new VxDbParameter(VxDbType.VarChar, "@nvcModifiedBy", _modifiedBy),
-                                                    new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                    new VxDbParameter(VxDbType.VarChar, "@nvcDateFilterOption", _dateFilterOption),
-                                                    new VxDbParameter(VxDbType.VarChar, "@nvcType", _type.ToString()),
-                                                    new VxDbParameter(VxDbType.VarChar, "@nvcReportRequest", _request),
-                                                    new VxDbParameter(VxDbType.VarChar, "@iPortalUserOwnerId", _portalUserId),
-                                                    new VxDbParameter(VxDbType.VarChar, "@iPortalId", _portalId),
-                                                    new VxDbParameter(VxDbType.VarChar, "@nvcCCReports2ContainerId", Manager.CurrentCCReports2ContainerId.ToString()),
-                                                    vxDbNewId);
+                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportGroupId", _reportGroupId),
+                                                    new VxDbParameter(VxDbType.Sql, "@nvcName", _name),
+                                                    new VxDbParameter(VxDbType.Sql, "@nvcTitle", _title),
+                                                    new VxDbParameter(VxDbType.Sql, "@nvcDescription", _description),
+                                                    new VxDbParameter(VxDbType.Sql, "@nvcModifiedBy", _modifiedBy),
+                                                    new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                    new VxDbParameter(VxDbType.Sql, "@nvcDateFilterOption", _dateFilterOption),
+                                                    new VxDbParameter(VxDbType.Sql, "@nvcType", _type.ToString()),
+                                                    new VxDbParameter(VxDbType.Sql, "@nvcReportRequest", _request),
+                                                    new VxDbParameter(VxDbType.Sql, "@iPortalUserOwnerId", _portalUserId),
+                                                    new VxDbParameter(VxDbType.Sql, "@iPortalId", _portalId),
+                                                    new VxDbParameter(VxDbType.Sql, "@nvcCCReports2ContainerId", Manager.CurrentCCReports2ContainerId.ToString()),
+                                                    vxDbNewId});
 
             // Loaded through GetObject, so the new report is looked up in this collection by
             // ReportId.
@@ -226,7 +226,7 @@ namespace Torrira.Data.Reporting
                 throw new Exception(Manager.Translate("InsufficientRights"));
 
             DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_DeleteReport",
-                                                            new VxDbParameter(VxDbType.VarChar, "@iId", _objectId));
+                                                            new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iId", _objectId)});
         }
         public void Undelete(int _reportGroupId)
         {
@@ -235,7 +235,7 @@ namespace Torrira.Data.Reporting
             if (_reportGroupId == 0)
                 return;
             DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_UndeleteReport",
-                                                            new VxDbParameter(VxDbType.VarChar, "@iId", _reportGroupId));
+                                                            new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iId", _reportGroupId)});
             FlushCaching();
         }
 
@@ -254,8 +254,8 @@ namespace Torrira.Data.Reporting
             VxDbClient db = DbConnection.CreateReportingDbClient();
 
             DataSet folders = db.ExecuteStoredProc("RPT_sp_GetReportFoldersForTree",
-                                                            new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", _language),
-                                                            new VxDbParameter(VxDbType.VarChar, "@nvcFilter", folderFilter));
+                                                            new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", _language),
+                                                            new VxDbParameter(VxDbType.Sql, "@nvcFilter", folderFilter)});
 
             folders.Tables[0].TableName = "ReportTree";
 
@@ -275,8 +275,8 @@ namespace Torrira.Data.Reporting
             filter += " AND ReportPortalUserOwnerId = 0 ";
 
             DataSet ds = db.ExecuteStoredProc("RPT_sp_GetReportsForTree",
-                                                            new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", _language),
-                                                            new VxDbParameter(VxDbType.VarChar, "@nvcFilter", filter));
+                                                            new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", _language),
+                                                            new VxDbParameter(VxDbType.Sql, "@nvcFilter", filter)});
             ds.Tables[0].TableName = "ReportTree";
 
             Manager.ApplyVisibleSecurity(ds, SecurityObjectType, "Id", "Type", true);

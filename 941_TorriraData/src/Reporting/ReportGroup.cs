@@ -42,8 +42,8 @@ namespace Torrira.Data.Reporting
                     filter = "";
                 }
 
-                DataSet ds = dbClient.ExecuteStoredProc("RPT_sp_GetReportGroup", new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                                         new VxDbParameter(VxDbType.VarChar, "@nvcFilter", filter));
+                DataSet ds = dbClient.ExecuteStoredProc("RPT_sp_GetReportGroup", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                                         new VxDbParameter(VxDbType.Sql, "@nvcFilter", filter)});
                 ds.Tables[0].TableName = tableName;
 
                 Manager.ApplyVisibleSecurity(ds, SecurityObjectType, "ReportGroupId");
@@ -73,8 +73,8 @@ namespace Torrira.Data.Reporting
                 VxDbClient dbClient = DbConnection.CreateReportingDbClient();
                 string filter = "ReportGroupId = " + _id;
 
-                DataSet ds = dbClient.ExecuteStoredProc("RPT_sp_GetReportGroup", new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                                             new VxDbParameter(VxDbType.VarChar, "@nvcFilter", filter));
+                DataSet ds = dbClient.ExecuteStoredProc("RPT_sp_GetReportGroup", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                                             new VxDbParameter(VxDbType.Sql, "@nvcFilter", filter)});
                 ds.Tables[0].TableName = tableName;
                 DataRow dr = null;
 
@@ -117,14 +117,14 @@ namespace Torrira.Data.Reporting
                 parentGroupId = DBNull.Value;
             }
 
-            VxDbParameter retValue = new VxDbParameter(VxDbType.VarChar, "@iNewId", id);
+            VxDbParameter retValue = new VxDbParameter(VxDbType.Sql, "@iNewId", id);
             retValue.Direction = ParameterDirection.Output;
-            dbClient.ExecuteNonQueryStoredProc("RPT_sp_CreateReportGroup", new VxDbParameter(VxDbType.VarChar, "@nvcName", _name),
-                                                                            new VxDbParameter(VxDbType.VarChar, "@iOwnerGroupId", parentGroupId),
-                                                                            new VxDbParameter(VxDbType.VarChar, "@nvcModifiedBy", Manager.CurrentUser),
-                                                                            new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                                            new VxDbParameter(VxDbType.VarChar, "@nvcCCReports2ContainerId", Manager.CurrentCCReports2ContainerId.ToString()),
-                                                                            retValue);
+            dbClient.ExecuteNonQueryStoredProc("RPT_sp_CreateReportGroup", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@nvcName", _name),
+                                                                            new VxDbParameter(VxDbType.Sql, "@iOwnerGroupId", parentGroupId),
+                                                                            new VxDbParameter(VxDbType.Sql, "@nvcModifiedBy", Manager.CurrentUser),
+                                                                            new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                                            new VxDbParameter(VxDbType.Sql, "@nvcCCReports2ContainerId", Manager.CurrentCCReports2ContainerId.ToString()),
+                                                                            retValue});
       
             return GetObject((int)retValue.Value);
         }
@@ -135,14 +135,14 @@ namespace Torrira.Data.Reporting
 
             if (!Manager.HasPermission(SecurityObjectType, _objectId.ToString(), Manager.SecurityAction.DELETE)) throw new Exception("InsufficientRights");
 
-            DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_DeleteReportGroup", new VxDbParameter(VxDbType.VarChar, "@iId", _objectId));
+            DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_DeleteReportGroup", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iId", _objectId)});
         }
 
         public void Undelete(int _reportGroupId)
         {
             if (_reportGroupId == 0) return;
 
-            DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_UndeleteReportGroup", new VxDbParameter(VxDbType.VarChar, "@iId", _reportGroupId));
+            DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_UndeleteReportGroup", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iId", _reportGroupId)});
             FlushCaching();
         }
 
@@ -218,10 +218,10 @@ namespace Torrira.Data.Reporting
                     _name = _name.Substring(0, i_idx - 1);
             }
             DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_UpdateReportGroup",
-                                                                        new VxDbParameter(VxDbType.VarChar, "@iReportGroupId", Id),
-                                                                        new VxDbParameter(VxDbType.VarChar, "@nvcName", _name),
-                                                                        new VxDbParameter(VxDbType.VarChar, "@nvcModifiedBy", Manager.CurrentUser),
-                                                                        new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Language));
+                                                                        new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportGroupId", Id),
+                                                                        new VxDbParameter(VxDbType.Sql, "@nvcName", _name),
+                                                                        new VxDbParameter(VxDbType.Sql, "@nvcModifiedBy", Manager.CurrentUser),
+                                                                        new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language)});
             Manager.GetCollection("ReportGroupCollection").FlushCaching();
         }
 
@@ -229,8 +229,8 @@ namespace Torrira.Data.Reporting
         {
             if (Id == 0) return;
             DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetReportGroup",
-                                                                                    new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Language),
-                                                                                    new VxDbParameter(VxDbType.VarChar, "@nvcFilter", "ReportGroupId = " + Id));
+                                                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language),
+                                                                                    new VxDbParameter(VxDbType.Sql, "@nvcFilter", "ReportGroupId = " + Id)});
 
             ds.Tables[0].Rows[0]["ReportGroupName"] = HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["ReportGroupName"]);
             Values = ConvertDataRow(ds.Tables[0].Rows[0]);

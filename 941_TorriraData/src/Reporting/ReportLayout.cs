@@ -77,8 +77,8 @@ namespace Torrira.Data.Reporting
 
                 VxDbClient client = DbConnection.CreateReportingDbClient();
                 
-                DataSet ds = client.ExecuteStoredProc("RPT_sp_GetReportLayoutRowTypes", new VxDbParameter(VxDbType.Int, "@iReportLayoutId", Id),
-                                                    new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage));
+                DataSet ds = client.ExecuteStoredProc("RPT_sp_GetReportLayoutRowTypes", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportLayoutId", Id),
+                                                    new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage)});
                 foreach (DataRow row in ds.Tables[0].Rows)
                 {
                     // Dictionary.Add throws if the procedure returns the same ObjectTypeId twice.
@@ -99,8 +99,8 @@ namespace Torrira.Data.Reporting
 
                 VxDbClient client = DbConnection.CreateReportingDbClient();
                 
-                DataSet ds = client.ExecuteStoredProc("RPT_sp_GetReportLayoutColumnTypes", new VxDbParameter(VxDbType.Int, "@iReportLayoutId", Id),
-                                                    new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage));
+                DataSet ds = client.ExecuteStoredProc("RPT_sp_GetReportLayoutColumnTypes", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportLayoutId", Id),
+                                                    new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage)});
                 foreach (DataRow row in ds.Tables[0].Rows)
                 {
                     // Same rule as for row types: a duplicate ObjectTypeId throws.
@@ -116,7 +116,7 @@ namespace Torrira.Data.Reporting
         public void ClearRowTypes()
         {
             VxDbClient client = DbConnection.CreateReportingDbClient();
-            client.ExecuteStoredProc("RPT_sp_ClearObjectTypeFromLayoutRows", new VxDbParameter(VxDbType.Int, "@iReportLayoutId", this.Id));
+            client.ExecuteStoredProc("RPT_sp_ClearObjectTypeFromLayoutRows", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportLayoutId", this.Id)});
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace Torrira.Data.Reporting
         public void ClearColumnsTypes()
         {
             VxDbClient client = DbConnection.CreateReportingDbClient();
-            client.ExecuteStoredProc("RPT_sp_ClearObjectTypeFromLayoutColumns", new VxDbParameter(VxDbType.Int, "@iReportLayoutId", this.Id));
+            client.ExecuteStoredProc("RPT_sp_ClearObjectTypeFromLayoutColumns", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportLayoutId", this.Id)});
         }
 
         /// <summary>
@@ -135,8 +135,8 @@ namespace Torrira.Data.Reporting
         public void AssignRowType(int _objectTypeId)
         {
             VxDbClient client = DbConnection.CreateReportingDbClient();
-            client.ExecuteStoredProc("RPT_sp_AssignObjectTypeToLayoutRows", new VxDbParameter(VxDbType.Int, "@iReportLayoutId", this.Id),
-                                                    new VxDbParameter(VxDbType.Int, "@iObjectTypeId", _objectTypeId));
+            client.ExecuteStoredProc("RPT_sp_AssignObjectTypeToLayoutRows", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportLayoutId", this.Id),
+                                                    new VxDbParameter(VxDbType.Sql, "@iObjectTypeId", _objectTypeId)});
         }
 
         /// <summary>
@@ -146,8 +146,8 @@ namespace Torrira.Data.Reporting
         public void AssignColumnType(int _objectTypeId)
         {
             VxDbClient client = DbConnection.CreateReportingDbClient();
-            client.ExecuteStoredProc("RPT_sp_AssignObjectTypeToLayoutColumns", new VxDbParameter(VxDbType.Int, "@iReportLayoutId", this.Id),
-                                                    new VxDbParameter(VxDbType.Int, "@iObjectTypeId", _objectTypeId));
+            client.ExecuteStoredProc("RPT_sp_AssignObjectTypeToLayoutColumns", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportLayoutId", this.Id),
+                                                    new VxDbParameter(VxDbType.Sql, "@iObjectTypeId", _objectTypeId)});
         }
 
         public void Update(string _name,string _modifiedBy)
@@ -157,10 +157,10 @@ namespace Torrira.Data.Reporting
                 return;
 
             VxDbClient client = DbConnection.CreateReportingDbClient();
-            client.ExecuteStoredProc("RPT_sp_UpdateReportLayout", new VxDbParameter(VxDbType.Int, "@iReportLayoutId", Id),
-                                     new VxDbParameter(VxDbType.nVarChar, "@nvcName", _name),
-                                     new VxDbParameter(VxDbType.nVarChar, "@nvcModifiedBy", _modifiedBy),
-                                     new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Language));                
+            client.ExecuteStoredProc("RPT_sp_UpdateReportLayout", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportLayoutId", Id),
+                                     new VxDbParameter(VxDbType.Sql, "@nvcName", _name),
+                                     new VxDbParameter(VxDbType.Sql, "@nvcModifiedBy", _modifiedBy),
+                                     new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language)});                
         }
 
         protected override void LoadFromDatabase()
@@ -171,8 +171,8 @@ namespace Torrira.Data.Reporting
 
             VxDbClient client = DbConnection.CreateReportingDbClient();
             DataSet ds = client.ExecuteStoredProc("RPT_sp_GetReportLayout", 
-                                                    new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Language),
-                                                    new VxDbParameter(VxDbType.nVarChar, "@nvcFilter", "ReportLayoutId = " + Id.ToString()));
+                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language),
+                                                    new VxDbParameter(VxDbType.Sql, "@nvcFilter", "ReportLayoutId = " + Id.ToString())});
 			// Throws if the filter matches no row; only the first row is used when several match.
 			Values = ConvertDataRow((DataRow) ds.Tables[0].Rows[0]);
         }

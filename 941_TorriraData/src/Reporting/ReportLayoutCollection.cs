@@ -27,8 +27,8 @@ namespace Torrira.Data.Reporting
 			{
                 // An empty filter asks the procedure for every layout, in the current data
                 // language.
-                DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetReportLayout", new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                                                           new VxDbParameter(VxDbType.nVarChar, "@nvcFilter", ""));
+                DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetReportLayout", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                                                           new VxDbParameter(VxDbType.Sql, "@nvcFilter", "")});
                 
 				// The table is renamed so the base collection and callers can find it as
 				// "ReportLayout".
@@ -54,8 +54,8 @@ namespace Torrira.Data.Reporting
                 VxDbClient client = DbConnection.CreateReportingDbClient();
                 string condition = "ReportLayoutId = " + _id.ToString();
                 DataSet ds = client.ExecuteStoredProc("RPT_sp_GetReportLayout",
-                                                        new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                        new VxDbParameter(VxDbType.nVarChar, "@nvcFilter", condition));
+                                                        new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                        new VxDbParameter(VxDbType.Sql, "@nvcFilter", condition)});
                 
                 ds.Tables[0].TableName = tableName;
                 DataRow _dataRow = null;
@@ -80,11 +80,11 @@ namespace Torrira.Data.Reporting
             VxDbClient client = DbConnection.CreateReportingDbClient();
 			int iNewId=0;
 			// Output parameter; the procedure fills it with the id of the inserted layout.
-			VxDbParameter newId=new VxDbParameter(VxDbType.Int,"@iNewId",iNewId);	
+			VxDbParameter newId=new VxDbParameter(VxDbType.Sql,"@iNewId",iNewId);	
 			newId.Direction=ParameterDirection.Output;
-			client.ExecuteNonQueryStoredProc("RPT_sp_CreateReportLayout", new VxDbParameter(VxDbType.nVarChar, "@nvcName", _name),
-                                              new VxDbParameter(VxDbType.nVarChar, "@nvcModifiedBy", _modifiedBy),new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                newId);
+			client.ExecuteNonQueryStoredProc("RPT_sp_CreateReportLayout", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@nvcName", _name),
+                                              new VxDbParameter(VxDbType.Sql, "@nvcModifiedBy", _modifiedBy),new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                newId});
 			
 			// The cast assumes the procedure always sets the new id; a null output value throws
 			// here.
@@ -97,7 +97,7 @@ namespace Torrira.Data.Reporting
 			if (_objectId != 0)
             {
                 VxDbClient client = DbConnection.CreateReportingDbClient();
-                client.ExecuteStoredProc("RPT_sp_DeleteReportLayout", new VxDbParameter(VxDbType.Int, "@iId", _objectId));
+                client.ExecuteStoredProc("RPT_sp_DeleteReportLayout", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iId", _objectId)});
 			}
 		}
 	}

@@ -64,16 +64,16 @@ namespace Torrira.Data.Reporting
         public void Update(string _name)
         {
             VxDbClient client = DbConnection.CreateReportingDbClient();
-            client.ExecuteStoredProc("RPT_sp_UpdateReportObject", new VxDbParameter(VxDbType.Int, "@iId", Id),
-                                                new VxDbParameter(VxDbType.nVarChar, "@nvcName", _name));
+            client.ExecuteStoredProc("RPT_sp_UpdateReportObject", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iId", Id),
+                                                new VxDbParameter(VxDbType.Sql, "@nvcName", _name)});
         }
 
         protected override void LoadFromDatabase()
         {
             // The filter names the table, as in "ReportObject.ReportObjectId=12"; unlike the other
             // types there is no guard against id zero.
-            DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetReportObject", new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                                                        new VxDbParameter(VxDbType.nVarChar, "@nvcFilter", "ReportObject.ReportObjectId=" + Id.ToString()));
+            DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetReportObject", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                                                        new VxDbParameter(VxDbType.Sql, "@nvcFilter", "ReportObject.ReportObjectId=" + Id.ToString())});
             // Throws if no row matches.
             Values = ConvertDataRow(ds.Tables[0].Rows[0]);
 

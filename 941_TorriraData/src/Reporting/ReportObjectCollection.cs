@@ -28,8 +28,8 @@ namespace Torrira.Data.Reporting
 			{
                 // The table keeps the name the procedure returns, unlike the layout and project
                 // collections.
-                return DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetReportObject", new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                                                    new VxDbParameter(VxDbType.nVarChar, "@nvcFilter", ""));
+                return DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetReportObject", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                                                    new VxDbParameter(VxDbType.Sql, "@nvcFilter", "")});
 			}
 		}
 
@@ -65,13 +65,13 @@ namespace Torrira.Data.Reporting
         {
             VxDbClient client = DbConnection.CreateReportingDbClient();
             int iNewId = 0;
-            VxDbParameter newId = new VxDbParameter(VxDbType.Int, "@iNewId", iNewId);
+            VxDbParameter newId = new VxDbParameter(VxDbType.Sql, "@iNewId", iNewId);
             newId.Direction = ParameterDirection.Output;
-            client.ExecuteNonQueryStoredProc("RPT_sp_CreateReportObject", new VxDbParameter(VxDbType.Int, "@iObjectGroupId", _objectGroupId),
-                                              new VxDbParameter(VxDbType.Int, "@iObjectTypeId", _objectTypeId),
-                                              new VxDbParameter(VxDbType.nVarChar, "@nvcObjectValue", _value),
-                                              new VxDbParameter(VxDbType.nVarChar, "@nvcObjectText", _text),
-                                              newId);
+            client.ExecuteNonQueryStoredProc("RPT_sp_CreateReportObject", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iObjectGroupId", _objectGroupId),
+                                              new VxDbParameter(VxDbType.Sql, "@iObjectTypeId", _objectTypeId),
+                                              new VxDbParameter(VxDbType.Sql, "@nvcObjectValue", _value),
+                                              new VxDbParameter(VxDbType.Sql, "@nvcObjectText", _text),
+                                              newId});
 
             // Pass false to skip the lookup of the new row when the caller does not need it.
             if (_returnObject)
@@ -108,7 +108,7 @@ namespace Torrira.Data.Reporting
         {
             // Deletes every report object in the group in one procedure call.
             DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_ClearReportObjectInObjectGroup", 
-                                                new VxDbParameter(VxDbType.Int, "@iObjectGroupId", _groupId));
+                                                new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iObjectGroupId", _groupId)});
         }
 		
 	}

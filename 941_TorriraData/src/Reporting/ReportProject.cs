@@ -70,7 +70,7 @@ namespace Torrira.Data.Reporting
                 return;
 
             VxDbClient client = DbConnection.CreateReportingDbClient();
-            client.ExecuteStoredProc("RPT_sp_UpdateReportProject", new VxDbParameter(VxDbType.Int, "@iReportProjectId", Id), new VxDbParameter(VxDbType.Int, "@iReportId", _ReportId), new VxDbParameter(VxDbType.Int, "@iProjectId", _ProjectId), new VxDbParameter(VxDbType.DateTime, "@dtModifiedDate", _modifiedDate), new VxDbParameter(VxDbType.nVarChar, "@nvcModifiedBy", _modifiedBy), new VxDbParameter(VxDbType.Bit, "@bitIsDeleted", _deleted), new VxDbParameter(VxDbType.DateTime, "@dtDeletedDate", _deletedDate), new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Language));
+            client.ExecuteStoredProc("RPT_sp_UpdateReportProject", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportProjectId", Id), new VxDbParameter(VxDbType.Sql, "@iReportId", _ReportId), new VxDbParameter(VxDbType.Sql, "@iProjectId", _ProjectId), new VxDbParameter(VxDbType.Sql, "@dtModifiedDate", _modifiedDate), new VxDbParameter(VxDbType.Sql, "@nvcModifiedBy", _modifiedBy), new VxDbParameter(VxDbType.Sql, "@bitIsDeleted", _deleted), new VxDbParameter(VxDbType.Sql, "@dtDeletedDate", _deletedDate), new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language)});
         }
 
         protected override void LoadFromDatabase()
@@ -81,8 +81,8 @@ namespace Torrira.Data.Reporting
 
             VxDbClient client = DbConnection.CreateReportingDbClient();
             DataSet ds = client.ExecuteStoredProc("RPT_sp_GetReportProject", 
-                                                    new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Language),
-                                                    new VxDbParameter(VxDbType.nVarChar, "@nvcFilter", "ReportProjectId = " + Id.ToString()));
+                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language),
+                                                    new VxDbParameter(VxDbType.Sql, "@nvcFilter", "ReportProjectId = " + Id.ToString())});
 			// Throws if the filter matches no row.
 			Values = ConvertDataRow((DataRow) ds.Tables[0].Rows[0]);
         }

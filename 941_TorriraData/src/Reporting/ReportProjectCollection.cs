@@ -24,8 +24,8 @@ namespace Torrira.Data.Reporting
         {
             get
             {
-                DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetReportProject", new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                                                           new VxDbParameter(VxDbType.nVarChar, "@nvcFilter", ""));
+                DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetReportProject", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                                                           new VxDbParameter(VxDbType.Sql, "@nvcFilter", "")});
 
                 // Renamed so the table is found as "ReportProject".
                 ds.Tables[0].TableName = tableName;
@@ -42,12 +42,12 @@ namespace Torrira.Data.Reporting
         {
             VxDbClient client = DbConnection.CreateReportingDbClient();
             int iNewId = 0;
-            VxDbParameter newId = new VxDbParameter(VxDbType.Int, "@iNewId", iNewId);
+            VxDbParameter newId = new VxDbParameter(VxDbType.Sql, "@iNewId", iNewId);
             newId.Direction = ParameterDirection.Output;
             // The deleted flag and deleted date are sent as given; the date is passed even when
             // _deleted is false.
-            client.ExecuteNonQueryStoredProc("RPT_sp_CreateReportProject", new VxDbParameter(VxDbType.Int, "@iReportId", _ReportId), new VxDbParameter(VxDbType.Int, "@iProjectId", _ProjectId), new VxDbParameter(VxDbType.DateTime, "@dtModifiedDate", _modifiedDate), new VxDbParameter(VxDbType.nVarChar, "@nvcModifiedBy", _modifiedBy), new VxDbParameter(VxDbType.Bit, "@bitIsDeleted", _deleted), new VxDbParameter(VxDbType.DateTime, "@dtDeletedDate", _deletedDate), new VxDbParameter(VxDbType.VarChar, "@vcLanguageId", Manager.CurrentDataLanguage),
-                                                 newId);
+            client.ExecuteNonQueryStoredProc("RPT_sp_CreateReportProject", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iReportId", _ReportId), new VxDbParameter(VxDbType.Sql, "@iProjectId", _ProjectId), new VxDbParameter(VxDbType.Sql, "@dtModifiedDate", _modifiedDate), new VxDbParameter(VxDbType.Sql, "@nvcModifiedBy", _modifiedBy), new VxDbParameter(VxDbType.Sql, "@bitIsDeleted", _deleted), new VxDbParameter(VxDbType.Sql, "@dtDeletedDate", _deletedDate), new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                 newId});
 
             // The cast assumes the procedure always sets the new id.
             return this.GetObject((int)newId.Value);
@@ -59,7 +59,7 @@ namespace Torrira.Data.Reporting
             if (_objectId != 0)
             {
                 VxDbClient client = DbConnection.CreateReportingDbClient();
-                client.ExecuteStoredProc("RPT_sp_DeleteReportProject", new VxDbParameter(VxDbType.Int, "@iId", _objectId));
+                client.ExecuteStoredProc("RPT_sp_DeleteReportProject", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iId", _objectId)});
             }
         }
     }

@@ -25,8 +25,8 @@ namespace Torrira.Data.Reporting
 			get
 			{
 				DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetStatistic",
-					new VxDbParameter(VxDbType.SqlServer, "@vcLanguageId", Manager.CurrentDataLanguage),
-					new VxDbParameter(VxDbType.SqlServer, "@nvcFilter", ""));
+					new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+					new VxDbParameter(VxDbType.Sql, "@nvcFilter", "")});
 
 				// Renamed so the base collection can find the table by this name rather than the
 				// default "Table".
@@ -55,8 +55,8 @@ namespace Torrira.Data.Reporting
 				// "StatisticId = <digits>".
 				string filter = "StatisticId = " + _id;
 				DataSet ds = dbClient.ExecuteStoredProc("RPT_sp_GetStatistic",
-					new VxDbParameter(VxDbType.SqlServer, "@vcLanguageId", Manager.CurrentDataLanguage),
-					new VxDbParameter(VxDbType.SqlServer, "@nvcFilter", filter));
+					new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+					new VxDbParameter(VxDbType.Sql, "@nvcFilter", filter)});
 
 				ds.Tables[0].TableName = tableName;
 
@@ -81,14 +81,14 @@ namespace Torrira.Data.Reporting
 			int iNewId = 0;
 			// The value 0 is only the initial value. The procedure overwrites it, and the cast
 			// below assumes it returns a non-null int.
-			VxDbParameter outParam = new VxDbParameter(VxDbType.SqlServer, "@iNewId", iNewId);
+			VxDbParameter outParam = new VxDbParameter(VxDbType.Sql, "@iNewId", iNewId);
 			outParam.Direction = ParameterDirection.Output;
 
 			dbClient.ExecuteNonQueryStoredProc("RPT_sp_CreateStatistic",
-				new VxDbParameter(VxDbType.SqlServer, "@nvcName", _name),
-				new VxDbParameter(VxDbType.SqlServer, "@nvcFormula", _formula),
-				new VxDbParameter(VxDbType.SqlServer, "@vcLanguageId", Manager.CurrentDataLanguage),
-				outParam);
+				new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@nvcName", _name),
+				new VxDbParameter(VxDbType.Sql, "@nvcFormula", _formula),
+				new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+				outParam});
 
 			// The new object is fetched through the cached collection rather than built here, so
 			// it carries whatever the procedure stored for the current language.
@@ -103,7 +103,7 @@ namespace Torrira.Data.Reporting
 
 			VxDbClient dbClient = DbConnection.CreateReportingDbClient();
 			dbClient.ExecuteStoredProc("RPT_sp_DeleteStatistic",
-				new VxDbParameter(VxDbType.SqlServer, "@iId", _objectId));
+				new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iId", _objectId)});
 		}
 	}
 
@@ -183,13 +183,13 @@ namespace Torrira.Data.Reporting
 
 			VxDbClient dbClient = DbConnection.CreateReportingDbClient();
 			dbClient.ExecuteStoredProc("RPT_sp_UpdateStatistic",
-				new VxDbParameter(VxDbType.SqlServer, "@iStatisticId", this.Id),
-				new VxDbParameter(VxDbType.SqlServer, "@nvcName", _name),
-				new VxDbParameter(VxDbType.SqlServer, "@nvcReportName", _reportName),
-				new VxDbParameter(VxDbType.SqlServer, "@nvcFormula", _formula),
-				new VxDbParameter(VxDbType.SqlServer, "@nvcHorizontalTotalFormula", _horizontalTotalFormula),
-				new VxDbParameter(VxDbType.SqlServer, "@nvcVerticalTotalFormula", _verticalTotalFormula),
-				new VxDbParameter(VxDbType.SqlServer, "@vcLanguageId", Language));
+				new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iStatisticId", this.Id),
+				new VxDbParameter(VxDbType.Sql, "@nvcName", _name),
+				new VxDbParameter(VxDbType.Sql, "@nvcReportName", _reportName),
+				new VxDbParameter(VxDbType.Sql, "@nvcFormula", _formula),
+				new VxDbParameter(VxDbType.Sql, "@nvcHorizontalTotalFormula", _horizontalTotalFormula),
+				new VxDbParameter(VxDbType.Sql, "@nvcVerticalTotalFormula", _verticalTotalFormula),
+				new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language)});
 		}
 
 		protected override void LoadFromDatabase()
@@ -198,8 +198,8 @@ namespace Torrira.Data.Reporting
 				return;
 
 			DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetStatistic",
-				new VxDbParameter(VxDbType.SqlServer, "@vcLanguageId", Language),
-				new VxDbParameter(VxDbType.SqlServer, "@nvcFilter", "StatisticId = " + Id));
+				new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Language),
+				new VxDbParameter(VxDbType.Sql, "@nvcFilter", "StatisticId = " + Id)});
 
 			// Assumes the filter matches a row; if none does, Rows[0] throws.
 			Values = ConvertDataRow(ds.Tables[0].Rows[0]);

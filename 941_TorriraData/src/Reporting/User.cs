@@ -35,11 +35,11 @@ namespace Torrira.Data.Reporting
 
         public void UpdateUserLastLogin()
         {
-            DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_UpdateUserLastLogin", new VxDbParameter("@iUSMId", this.USMId));
+            DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_UpdateUserLastLogin", new VxDbParameter[] {new VxDbParameter("@iUSMId", this.USMId)});
         }
         protected override void LoadFromDatabase()
         {
-            System.Data.DataSet dataSet = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetUsers", new VxDbParameter("@nvcFilter", "UserId = " + this.Id.ToString()));
+            System.Data.DataSet dataSet = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetUsers", new VxDbParameter[] {new VxDbParameter("@nvcFilter", "UserId = " + this.Id.ToString())});
             // With no matching row the fields keep their defaults: USMId 0 and DateTime.MinValue
             // dates.
             if (dataSet.Tables[0].Rows.Count > 0)

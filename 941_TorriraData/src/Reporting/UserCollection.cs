@@ -27,7 +27,7 @@ namespace Torrira.Data.Reporting
         {
             get
             {
-                DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetUsers", new VxDbParameter("@nvcFilter", ""));
+                DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetUsers", new VxDbParameter[] {new VxDbParameter("@nvcFilter", "")});
                 ds.Tables[0].TableName = tableName;
                 return ds;
             }
@@ -38,7 +38,7 @@ namespace Torrira.Data.Reporting
             User user = null;
             // The filter is built by concatenating a long, so only digits reach the stored
             // procedure text.
-            DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetUsers", new VxDbParameter("@nvcFilter", "UserUSMId = " + _usmId.ToString()));
+            DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetUsers", new VxDbParameter[] {new VxDbParameter("@nvcFilter", "UserUSMId = " + _usmId.ToString())});
             // Returns null when no user has this USM id, rather than throwing.
             if (ds.Tables[0].Rows.Count > 0)
             {
@@ -61,7 +61,7 @@ namespace Torrira.Data.Reporting
             int newid = 0;
             VxDbParameter param1 = new VxDbParameter("@iNewId", newid);
             param1.Direction = ParameterDirection.Output;
-            DbClient.ExecuteStoredProc("RPT_sp_CreateUser", new VxDbParameter("@iUSMId", _usmId), new VxDbParameter("@nvcUSMName", _usmName), param1);
+            DbClient.ExecuteStoredProc("RPT_sp_CreateUser", new VxDbParameter[] {new VxDbParameter("@iUSMId", _usmId), new VxDbParameter("@nvcUSMName", _usmName), param1});
             // The new id is read from the output parameter after the procedure has run.
             User theobject = GetObject((int) param1.Value, "UserId") as User;
             return theobject;
@@ -84,7 +84,7 @@ namespace Torrira.Data.Reporting
 
         public void UpdateUserLastLogin(long _usmId)
         {            
-            DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_UpdateUserLastLogin", new VxDbParameter("@iUSMId", _usmId));           
+            DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_UpdateUserLastLogin", new VxDbParameter[] {new VxDbParameter("@iUSMId", _usmId)});           
         }
     }
 }

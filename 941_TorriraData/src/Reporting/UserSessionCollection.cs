@@ -28,7 +28,7 @@ namespace Torrira.Data.Reporting
 				DateTime t1 = DateTime.Now;
 
 				DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetUserSessions",
-					new VxDbParameter(VxDbType.SqlServer, "@nvcFilter", ""));
+					new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@nvcFilter", "")});
 				ds.Tables[0].TableName = tableName;
 
 				ReportLog.Logger.Trace("UserSessionCollection.DataSet duration: " + Manager.GetEllapsedTimeString(t1));
@@ -44,13 +44,13 @@ namespace Torrira.Data.Reporting
 			VxDbClient dbClient = DbConnection.CreateReportingDbClient();
 
 			int iNewId = 0;
-			VxDbParameter outParam = new VxDbParameter(VxDbType.SqlServer, "@iNewId", iNewId);
+			VxDbParameter outParam = new VxDbParameter(VxDbType.Sql, "@iNewId", iNewId);
 			outParam.Direction = ParameterDirection.Output;
 
 			dbClient.ExecuteStoredProc("RPT_sp_CreateUserSession",
-				new VxDbParameter(VxDbType.SqlServer, "@iUSMId", _usmId),
-				new VxDbParameter(VxDbType.SqlServer, "@nvcApplicationName", _applicationName.ToString()),
-				outParam);
+				new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iUSMId", _usmId),
+				new VxDbParameter(VxDbType.Sql, "@nvcApplicationName", _applicationName.ToString()),
+				outParam});
 
 			ReportLog.Logger.Trace("UserSessionCollection.CreateUserSession duration: " + Manager.GetEllapsedTimeString(t1));
 			// Looks the session up through the base collection by its new id. The cast assumes the
@@ -66,7 +66,7 @@ namespace Torrira.Data.Reporting
 			DateTime t1 = DateTime.Now;
 
 			DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetUserActionTypes",
-				new VxDbParameter(VxDbType.SqlServer, "@nvcFilter", ""));
+				new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@nvcFilter", "")});
 
 			ReportLog.Logger.Trace("UserSessionCollection.GetUserActionTypes duration: " + Manager.GetEllapsedTimeString(t1));
 			return ds;
@@ -85,7 +85,7 @@ namespace Torrira.Data.Reporting
 			int.TryParse(_id, out actionTypeId);
 
 			DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetUserActionTypes",
-				new VxDbParameter(VxDbType.SqlServer, "@nvcFilter", "UserActionTypeId = " + actionTypeId));
+				new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@nvcFilter", "UserActionTypeId = " + actionTypeId)});
 
 			if (ds.Tables[0].Rows.Count > 0)
 				return ds.Tables[0].Rows[0];
@@ -138,7 +138,7 @@ namespace Torrira.Data.Reporting
 			DateTime t1 = DateTime.Now;
 
 			DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetUserSessions",
-				new VxDbParameter(VxDbType.SqlServer, "@nvcFilter", ("UserSessionId = " + Id)));
+				new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@nvcFilter", ("UserSessionId = " + Id))});
 
 			if (ds.Tables[0].Rows.Count > 0)
 			{
@@ -161,7 +161,7 @@ namespace Torrira.Data.Reporting
 			DateTime t1 = DateTime.Now;
 
 			DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_UpdateUserSessionLogout",
-				new VxDbParameter(VxDbType.SqlServer, "@iUserSessionId", Id));
+				new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iUserSessionId", Id)});
 			// Set from the local clock after the call; it may differ from the time the database
 			// records.
 			_logoutDate = DateTime.Now;
@@ -202,17 +202,17 @@ namespace Torrira.Data.Reporting
 			VxDbClient dbClient = DbConnection.CreateReportingDbClient();
 
 			int iNewId = 0;
-			VxDbParameter outParam = new VxDbParameter(VxDbType.SqlServer, "@iNewId", iNewId);
+			VxDbParameter outParam = new VxDbParameter(VxDbType.Sql, "@iNewId", iNewId);
 			outParam.Direction = ParameterDirection.Output;
 
 			dbClient.ExecuteStoredProc("RPT_sp_AddUserAction",
-				new VxDbParameter(VxDbType.SqlServer, "@iUserSessionId", Id),
-				new VxDbParameter(VxDbType.SqlServer, "@iUserActionTypeId", _userActionTypeId),
-				new VxDbParameter(VxDbType.SqlServer, "@iObjectId", _objectId),
-				new VxDbParameter(VxDbType.SqlServer, "@iUserActionElapsedTime", _userActionElapsedTime),
-				new VxDbParameter(VxDbType.SqlServer, "@bUserActionSucceeded", _userActionSucceeded),
-				new VxDbParameter(VxDbType.SqlServer, "@iParentUserActionId", _parentUserActionId),
-				outParam);
+				new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iUserSessionId", Id),
+				new VxDbParameter(VxDbType.Sql, "@iUserActionTypeId", _userActionTypeId),
+				new VxDbParameter(VxDbType.Sql, "@iObjectId", _objectId),
+				new VxDbParameter(VxDbType.Sql, "@iUserActionElapsedTime", _userActionElapsedTime),
+				new VxDbParameter(VxDbType.Sql, "@bUserActionSucceeded", _userActionSucceeded),
+				new VxDbParameter(VxDbType.Sql, "@iParentUserActionId", _parentUserActionId),
+				outParam});
 
 			ReportLog.Logger.Trace("UserSession.AddUserAction duration: " + Manager.GetEllapsedTimeString(t1));
 			// Returns the new action id, which can be passed as the parent id of later actions.

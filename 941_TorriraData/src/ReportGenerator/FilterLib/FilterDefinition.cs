@@ -82,7 +82,7 @@ namespace Torrira.Data.ReportGenerator.FilterLib
         protected void FillCollectionTable(DataSet dataset, string tablename, WhereConditionStringCollection collection)
         {
             for (int i = 0; i < collection.Count(); i++)
-                AddCollectionValue(dataset, tablename, collection.GetValue(i));
+                AddCollectionValue(dataset, tablename, collection.Values[i]);
         }
         
 
@@ -105,7 +105,7 @@ namespace Torrira.Data.ReportGenerator.FilterLib
 
             // Absent date and time fields are set to this shared empty value, which the Has...Info
             // checks in ToString rely on.
-            DateTime NullDateTime = Tools.EmptyDateTime();
+            DateTime NullDateTime = Torrira.Common.DateAndTime.Tools.EmptyDateTime();
             this.LastCallDateTime.SetStartDate(Convert.ToDateTime(GetFilterInformation(dataset, "LastCallStartDate", NullDateTime)));
             this.LastCallDateTime.SetEndDate(Convert.ToDateTime(GetFilterInformation(dataset, "LastCallEndDate", NullDateTime)));
             this.LastCallDateTime.SetStartTime(Convert.ToDateTime(GetFilterInformation(dataset, "LastCallStartTime", NullDateTime)));
@@ -367,7 +367,7 @@ namespace Torrira.Data.ReportGenerator.FilterLib
             if (sb.Length == 0)
             {
                 // Should not be empty if we strictly conform to the format
-                sb.AppendLine("##CaseType##: ##filter_" + CaseEnumeration.All.ToString() + "##");
+                sb.AppendLine("##CaseType##: ##filter_" + CaseEnumeration.all.ToString() + "##");
             }
             return sb.ToString();
         }

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+using Torrira.Common.DataAccessLayer;
+
+namespace Torrira.Data.Reporting
+{
+    /// <summary>
+    /// A project (questionnaire) that reports are run on; its name is filled from the directory
+    /// server by the callers.
+    /// </summary>
+    [Serializable]
+    public class Project : Object
+    {
+        internal Project(int _id, DataRow _dataRow) : base(_id, _dataRow)
+        {
+            if (Values != null && Values.ContainsKey("Name") && Values["Name"] != DBNull.Value)
+            {
+                Name = Values["Name"].ToString();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The projects the current directory server user sees (Id, ParentId, Name), and the projects
+    /// assigned to each report.
+    /// </summary>
+    [Serializable]
+    public class ProjectCollection : Collection
+    {
+        private const string tableName = "Project";
+
+        internal ProjectCollection() { }
+
+        protected override Object CreateInstance(int _id, DataRow _dataRow)
+        {
+            return new Project(_id, _dataRow);
+        }
+
+        protected override DataSet ObjectDataSet
+        {
+            get
+            {
+                // Like the project groups, there is nothing to list without a directory client.
+                if (Manager.DirectoryServerClient == null)
+                {
+                    return null;
+                }
+                DataTable details = Manager.DirectoryServerClient.GetProjects().GetDataTable();
+                details.TableName = tableName;
+                DataSet ds = new DataSet();
+                ds.Tables.Add(details);
+                return ds;
+            }
+        }
+
+        public Project GetProject(int _id)
+        {
+            return GetObject(_id, "Id") as Project;
+        }
+
+        /// <summary>
+        /// Visible projects by id, with their names.
+        /// </summary>
+        public Dictionary<uint, string> Dictionary
+        {
+            get
+            {
+                Dictionary<uint, string> projects = new Dictionary<uint, string>();
+                DataSet ds = DataSet;
+                if (ds != null && ds.Tables.Count > 0)
+                {
+                    foreach (DataRow row in ds.Tables[0].Rows)
+                    {
+                        projects[Convert.ToUInt32(row["Id"])] = row["Name"].ToString();
+                    }
+                }
+                return projects;
+            }
+        }
+
+        /// <summary>
+        /// Ids of the projects assigned to a report that are not deleted.
+        /// </summary>
+        public List<int> GetIds(int _reportId)
+        {
+            List<int> ids = new List<int>();
+            DataSet ds = DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetReportProject",
+                                                    new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@vcLanguageId", Manager.CurrentDataLanguage),
+                                                    new VxDbParameter(VxDbType.Sql, "@nvcFilter", "IsDeleted = 0 AND ReportId = " + _reportId.ToString())});
+            foreach (DataRow row in ds.Tables[0].Rows)
+            {
+                ids.Add(Convert.ToInt32(row["ProjectId"]));
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// The projects assigned to a report.
+        /// </summary>
+        public List<Project> Get(Report _report)
+        {
+            List<Project> projects = new List<Project>();
+            foreach (int id in GetIds(_report.Id))
+            {
+                projects.Add(GetProject(id));
+            }
+            return projects;
+        }
+    }
+}
