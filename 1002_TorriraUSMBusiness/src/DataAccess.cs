@@ -33,7 +33,7 @@ namespace Torrira.USM.Business
                 //Get the connection string from the configuration
                 string csr = ConfigService.Instance.GetString("UsmDB");
 
-                dbClient = new VxDbClient(VxDbType.MSSQLSERVER, csr);
+                dbClient = new VxDbClient(VxDbType.Sql, csr);
             }
             catch (Exception _e)
             {

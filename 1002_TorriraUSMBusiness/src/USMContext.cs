@@ -592,10 +592,10 @@ namespace Torrira.USM.Business
                     long lCtxId = 0;
                     long lProdId = 0;
 
-                    VxDbParameter param0 = new VxDbParameter(VxDbType.Varchar, "@ContextName", _contextName);
-                    VxDbParameter param1 = new VxDbParameter(VxDbType.Varchar, "@ProductName", _productName);
-                    VxDbParameter param2 = new VxDbParameter(VxDbType.Varchar, "@ctxId", lCtxId);
-                    VxDbParameter param3 = new VxDbParameter(VxDbType.Varchar, "@prodId", lProdId);
+                    VxDbParameter param0 = new VxDbParameter(VxDbType.Sql, "@ContextName", _contextName);
+                    VxDbParameter param1 = new VxDbParameter(VxDbType.Sql, "@ProductName", _productName);
+                    VxDbParameter param2 = new VxDbParameter(VxDbType.Sql, "@ctxId", lCtxId);
+                    VxDbParameter param3 = new VxDbParameter(VxDbType.Sql, "@prodId", lProdId);
 
                     // out parameters
                     param2.Direction = ParameterDirection.Output;
@@ -628,8 +628,8 @@ namespace Torrira.USM.Business
                         else if (0 == string.Compare(_productName, "Panel Management", true))
                         {
                             dbClient.ExecuteNonQueryStoredProc(@"USM_InitNewPanelContext", new VxDbParameter[] { 
-                                new VxDbParameter(VxDbType.Varchar, "@ContextId", (int)lCtxId),
-                                new VxDbParameter(VxDbType.Varchar, "@ProdId", (int)lProdId)
+                                new VxDbParameter(VxDbType.Sql, "@ContextId", (int)lCtxId),
+                                new VxDbParameter(VxDbType.Sql, "@ProdId", (int)lProdId)
                             });
                         }
                     }

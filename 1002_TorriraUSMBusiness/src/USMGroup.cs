@@ -37,8 +37,8 @@ namespace Torrira.USM.Business
 				dbClient			= DataAccess.CreateDbClient();
 				if (dbClient != null)
 				{
-                    VxDbParameter prodUse = new VxDbParameter(VxDbType.Default, "@ProductName", _selectedProduct);
-                    ds = dbClient.ExecuteStoredProc("[USM_GetGroupsAndUsers]", prodUse);
+                    VxDbParameter prodUse = new VxDbParameter(VxDbType.Sql, "@ProductName", _selectedProduct);
+                    ds = dbClient.ExecuteStoredProc("[USM_GetGroupsAndUsers]", new[] { prodUse });
 
 					// Binds each group row to its member rows by GroupId, so callers can walk from
 					// a group to its users. If the procedure returns fewer than two tables, or
@@ -208,8 +208,8 @@ namespace Torrira.USM.Business
 					// An unchecked cast: ids above long.MaxValue become negative. For example,
 					// 2^63 turns into -2^63.
 					long id = (long)_groupId;
-					VxDbParameter groupID	= new VxDbParameter(VxDbType.Default, "@GroupId", id);
-					ds = dbClient.ExecuteStoredProc("[USM_GetGroupUsers]", groupID);
+					VxDbParameter groupID	= new VxDbParameter(VxDbType.Sql, "@GroupId", id);
+					ds = dbClient.ExecuteStoredProc("[USM_GetGroupUsers]", new[] { groupID });
 				}
 			}
 			catch (Exception exc)
@@ -263,9 +263,9 @@ namespace Torrira.USM.Business
 					// GetGroupUsers.
 					long id = (long)_groupId;
 					long ctxId = (long)_contextId;
-					VxDbParameter groupID	= new VxDbParameter(VxDbType.Default, "@GroupId", id);
-					VxDbParameter ctxtId = new VxDbParameter(VxDbType.Default, "@ContextId", ctxId);
-					ds = dbClient.ExecuteStoredProc("[USM_GetNotGroupUsers]", groupID, ctxtId);
+					VxDbParameter groupID	= new VxDbParameter(VxDbType.Sql, "@GroupId", id);
+					VxDbParameter ctxtId = new VxDbParameter(VxDbType.Sql, "@ContextId", ctxId);
+					ds = dbClient.ExecuteStoredProc("[USM_GetNotGroupUsers]", new[] { groupID, ctxtId });
 				}
 			}
 			catch (Exception exc)
@@ -549,12 +549,12 @@ namespace Torrira.USM.Business
 					// id is read back from prms[4] after the call.
 					long newId = 0;
 					VxDbParameter[] prms = new VxDbParameter[5];
-					prms[0]	= new VxDbParameter(VxDbType.Default, "@CtxId", (long)_contextId);
-					prms[1]	= new VxDbParameter(VxDbType.Default, "@ProdId", (long)_prodId);
-					prms[2]	= new VxDbParameter(VxDbType.Default, "@GroupName", _groupName);
+					prms[0]	= new VxDbParameter(VxDbType.Sql, "@CtxId", (long)_contextId);
+					prms[1]	= new VxDbParameter(VxDbType.Sql, "@ProdId", (long)_prodId);
+					prms[2]	= new VxDbParameter(VxDbType.Sql, "@GroupName", _groupName);
 					// Groups created here are never system groups.
-					prms[3]	= new VxDbParameter(VxDbType.Default, "@SystemGroup", false);
-					prms[4]	= new VxDbParameter(VxDbType.Default, "@retId", newId);
+					prms[3]	= new VxDbParameter(VxDbType.Sql, "@SystemGroup", false);
+					prms[4]	= new VxDbParameter(VxDbType.Sql, "@retId", newId);
 					prms[4].Direction = System.Data.ParameterDirection.Output;
 
 					dbClient.ExecuteNonQueryStoredProc("[USM_AddUserGroup2]", prms);
@@ -850,8 +850,8 @@ namespace Torrira.USM.Business
 				if (dbClient  != null)
 				{
 					VxDbParameter[] prms = new VxDbParameter[2];
-					prms[0]	= new VxDbParameter(VxDbType.Default, "@ContextId", (long)_contextId);
-					prms[1]	= new VxDbParameter(VxDbType.Default, "@ProductId", (long)_productId);
+					prms[0]	= new VxDbParameter(VxDbType.Sql, "@ContextId", (long)_contextId);
+					prms[1]	= new VxDbParameter(VxDbType.Sql, "@ProductId", (long)_productId);
 					ds = dbClient.ExecuteStoredProc("[USM_GetGroupsOfProduct2]", prms);
 				}
 			}
@@ -900,8 +900,8 @@ namespace Torrira.USM.Business
 				{
 					// Uses the same unchecked ulong-to-long cast as in GetGroupUsers.
 					long id = (long)_groupId;
-					VxDbParameter groupID	= new VxDbParameter(VxDbType.Default, "@GroupId", id);
-					ds = dbClient.ExecuteStoredProc("[USM_getGroupIdRoles]", groupID);
+					VxDbParameter groupID	= new VxDbParameter(VxDbType.Sql, "@GroupId", id);
+					ds = dbClient.ExecuteStoredProc("[USM_getGroupIdRoles]", new[] { groupID });
 				}
 			}
 			catch (Exception exc)
@@ -953,11 +953,11 @@ namespace Torrira.USM.Business
 				{
 					long id = (long)_groupId;
 					long prId = (long)_prodId;
-					VxDbParameter groupID	= new VxDbParameter(VxDbType.Default, "@GroupId", id);
-					VxDbParameter prodID = new VxDbParameter(VxDbType.Default, "@ProdId", prId);
+					VxDbParameter groupID	= new VxDbParameter(VxDbType.Sql, "@GroupId", id);
+					VxDbParameter prodID = new VxDbParameter(VxDbType.Sql, "@ProdId", prId);
 					// The product parameter is passed first, the reverse of this method's argument
 					// order. Both parameters are named, so the binding relies on those names.
-					ds = dbClient.ExecuteStoredProc("[USM_GetNotGroupIdRoles]", prodID, groupID);
+					ds = dbClient.ExecuteStoredProc("[USM_GetNotGroupIdRoles]", new[] { prodID, groupID });
 				}
 			}
 			catch (Exception exc)

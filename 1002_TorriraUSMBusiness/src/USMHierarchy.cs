@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Torrira.USM.ApplicationHierarchy;
-using Torrira.USM.CCHierarchy;
 using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
@@ -62,7 +61,7 @@ namespace Torrira.USM.Business
                 _client = DataAccess.CreateDbClient();
                 if (_client != null)
                 {
-                    VxDbParameter _productNameParam = new VxDbParameter(VxDbType.Text, "@ProductName", _product);
+                    VxDbParameter _productNameParam = new VxDbParameter(VxDbType.Sql, "@ProductName", _product);
                     dsResult = _client.ExecuteStoredProc("[USM_GetPermissionsAndObjects]", new VxDbParameter[] { _productNameParam });
                 }
             }

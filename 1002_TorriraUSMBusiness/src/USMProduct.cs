@@ -109,8 +109,8 @@ namespace Torrira.USM.Business
                 _client = DataAccess.CreateDbClient();
                 if (_client != null)
                 {
-                    VxDbParameter _productNameParam = new VxDbParameter(VxDbType.Text, "@ProductName", _productName);
-                    VxDbParameter _objectTypeNameParam = new VxDbParameter(VxDbType.Text, "@TypeName", _objectTypeName);
+                    VxDbParameter _productNameParam = new VxDbParameter(VxDbType.Sql, "@ProductName", _productName);
+                    VxDbParameter _objectTypeNameParam = new VxDbParameter(VxDbType.Sql, "@TypeName", _objectTypeName);
                     dsResult = _client.ExecuteStoredProc("[USM_GetActionsForType]", new VxDbParameter[] { _productNameParam, _objectTypeNameParam });
                 }
             }
@@ -152,8 +152,8 @@ namespace Torrira.USM.Business
                 if (_client != null)
                 {
                     result = _client.RetrieveScalar("exec USM_GetObjectTypeId @ProductName,@TypeName", new VxDbParameter[] {
-                            new VxDbParameter(VxDbType.Text, "@ProductName", _productName), 
-                            new VxDbParameter(VxDbType.Text, "@TypeName", _objectTypeName) 
+                            new VxDbParameter(VxDbType.Sql, "@ProductName", _productName), 
+                            new VxDbParameter(VxDbType.Sql, "@TypeName", _objectTypeName) 
                         });
                 }
             }

@@ -40,11 +40,11 @@ namespace Torrira.USM.Business
                 {
                     long retValue = 0;
                     VxDbParameter[] parameters = new VxDbParameter[]{
-					    new VxDbParameter(VxDbType.Long, "@ctxId",   (long)_contextId ),
-					    new VxDbParameter(VxDbType.Long, "@prodId",   (long)_prodId ),
-					    new VxDbParameter(VxDbType.Long, "@RoleName",   (string)_RoleName ),
- 					    new VxDbParameter(VxDbType.Long, "@SystemRole",   (bool)false ),
-					    new VxDbParameter(VxDbType.Long, "@retId",  retValue ),
+					    new VxDbParameter(VxDbType.Sql, "@ctxId",   (long)_contextId ),
+					    new VxDbParameter(VxDbType.Sql, "@prodId",   (long)_prodId ),
+					    new VxDbParameter(VxDbType.Sql, "@RoleName",   (string)_RoleName ),
+ 					    new VxDbParameter(VxDbType.Sql, "@SystemRole",   (bool)false ),
+					    new VxDbParameter(VxDbType.Sql, "@retId",  retValue ),
 				    };
 
                     parameters[4].Direction = ParameterDirection.Output;
@@ -205,8 +205,8 @@ namespace Torrira.USM.Business
                 if (client != null)
                 {
                     VxDbParameter[] parameters = new VxDbParameter[]{
-					    new VxDbParameter(VxDbType.Long, "@OriginalRoleId",   (long)_OriginalRoleId ),
-					    new VxDbParameter(VxDbType.Long, "@CloneRoleId",  (long)_CloneRoleId )
+					    new VxDbParameter(VxDbType.Sql, "@OriginalRoleId",   (long)_OriginalRoleId ),
+					    new VxDbParameter(VxDbType.Sql, "@CloneRoleId",  (long)_CloneRoleId )
 				    };
 
                     client.ExecuteStoredProc("[USM_DuplicateRole]", parameters);
@@ -262,8 +262,8 @@ namespace Torrira.USM.Business
                 if (client != null)
                 {
                     VxDbParameter[] parameters = new VxDbParameter[]{
-					    new VxDbParameter(VxDbType.Long, "@ContextId", (long)_contextId),
-					    new VxDbParameter(VxDbType.Long, "@ProductId", (long)_prodId)
+					    new VxDbParameter(VxDbType.Sql, "@ContextId", (long)_contextId),
+					    new VxDbParameter(VxDbType.Sql, "@ProductId", (long)_prodId)
 				    };
 
                     ds = client.ExecuteStoredProc("[USM_GetRolesOfProduct2]", parameters);
@@ -305,9 +305,9 @@ namespace Torrira.USM.Business
                 if (client != null)
                 {
                     VxDbParameter[] parameters = new VxDbParameter[]{
-					    new VxDbParameter(VxDbType.Long, "@iRoleId",   (long)_roleId ),
-					    new VxDbParameter(VxDbType.Long, "@Hierarchy",   (string)_objectHierarchy ),
-					    new VxDbParameter(VxDbType.Long, "@separator",   ",")
+					    new VxDbParameter(VxDbType.Sql, "@iRoleId",   (long)_roleId ),
+					    new VxDbParameter(VxDbType.Sql, "@Hierarchy",   (string)_objectHierarchy ),
+					    new VxDbParameter(VxDbType.Sql, "@separator",   ",")
 				    };
 
                     ds = client.ExecuteStoredProc("USM_GetObjectExplicitPermissions", parameters);
@@ -355,9 +355,9 @@ namespace Torrira.USM.Business
                 if (client != null)
                 {
                     VxDbParameter[] parameters = new VxDbParameter[]{
-					    new VxDbParameter(VxDbType.Long, "@OwnerObjectTypeName",   (string)_ObjectType ),
-					    new VxDbParameter(VxDbType.Long, "@OwnerObjectKey",   (string)_objectKey ),
-					    new VxDbParameter(VxDbType.Long, "@ActionCode",   (string)_actionCode )
+					    new VxDbParameter(VxDbType.Sql, "@OwnerObjectTypeName",   (string)_ObjectType ),
+					    new VxDbParameter(VxDbType.Sql, "@OwnerObjectKey",   (string)_objectKey ),
+					    new VxDbParameter(VxDbType.Sql, "@ActionCode",   (string)_actionCode )
 				    };
 
                     ds = client.ExecuteStoredProc("[USM_GetObjectExplicitRoles]", parameters);
@@ -482,9 +482,9 @@ namespace Torrira.USM.Business
                 if (client != null)
                 {
                     VxDbParameter[] parameters = new VxDbParameter[]{
-					    new VxDbParameter(VxDbType.Long, "@roleId",   (long)_roleId ),
-					    new VxDbParameter(VxDbType.Long, "@Hierarchy",   (string)_hierarchy ),
-					    new VxDbParameter(VxDbType.Long, "@separator",   _separator )
+					    new VxDbParameter(VxDbType.Sql, "@roleId",   (long)_roleId ),
+					    new VxDbParameter(VxDbType.Sql, "@Hierarchy",   (string)_hierarchy ),
+					    new VxDbParameter(VxDbType.Sql, "@separator",   _separator )
 				    };
 
                     ds = client.ExecuteStoredProc("[USM_GetRoleActions]", parameters);
@@ -644,9 +644,9 @@ namespace Torrira.USM.Business
                 if (client != null)
                 {
                     VxDbParameter[] parameters = new VxDbParameter[]{
-					    new VxDbParameter(VxDbType.Long, "@RoleId",   (long)_roleId ),
-					    new VxDbParameter(VxDbType.Long, "@OwnerObjectTypeName",   (string)_ObjectType ),
-					    new VxDbParameter(VxDbType.Long, "@OwnerObjectKey",   (string)_objectKey )
+					    new VxDbParameter(VxDbType.Sql, "@RoleId",   (long)_roleId ),
+					    new VxDbParameter(VxDbType.Sql, "@OwnerObjectTypeName",   (string)_ObjectType ),
+					    new VxDbParameter(VxDbType.Sql, "@OwnerObjectKey",   (string)_objectKey )
 				    };
 
                     ds = client.ExecuteStoredProc("[USM_GetRoleExplicitActions]", parameters);
@@ -693,7 +693,7 @@ namespace Torrira.USM.Business
                 if (client != null)
                 {
                     VxDbParameter[] parameters = new VxDbParameter[]{
-					    new VxDbParameter(VxDbType.Long, "@ProductName",   (string)_selectedProduct )
+					    new VxDbParameter(VxDbType.Sql, "@ProductName",   (string)_selectedProduct )
 				    };
 
                     ds = client.ExecuteStoredProc("[USM_GetTypesAndActions]", parameters);
@@ -743,13 +743,13 @@ namespace Torrira.USM.Business
                 {
                     int retValue = 0;
                     VxDbParameter[] parameters = new VxDbParameter[]{
-					    new VxDbParameter(VxDbType.Long, "@ProductName", (string)_productName ),
-					    new VxDbParameter(VxDbType.Long, "@Hierarchy", (string)_hierarchy ),
-					    new VxDbParameter(VxDbType.Long, "@RoleId",   (long)_roleId ),
-					    new VxDbParameter(VxDbType.Long, "@ActionCode",   (string)_actionCode ),
-					    new VxDbParameter(VxDbType.Long, "@ActionObjectTypeName",   (string)_actionObjectTypeName ),
-					    new VxDbParameter(VxDbType.Long, "@separator",   (string)_separator ),
-					    new VxDbParameter(VxDbType.Long, "@retValue",  retValue )
+					    new VxDbParameter(VxDbType.Sql, "@ProductName", (string)_productName ),
+					    new VxDbParameter(VxDbType.Sql, "@Hierarchy", (string)_hierarchy ),
+					    new VxDbParameter(VxDbType.Sql, "@RoleId",   (long)_roleId ),
+					    new VxDbParameter(VxDbType.Sql, "@ActionCode",   (string)_actionCode ),
+					    new VxDbParameter(VxDbType.Sql, "@ActionObjectTypeName",   (string)_actionObjectTypeName ),
+					    new VxDbParameter(VxDbType.Sql, "@separator",   (string)_separator ),
+					    new VxDbParameter(VxDbType.Sql, "@retValue",  retValue )
 				    };
 
                     parameters[6].Direction = ParameterDirection.Output;
@@ -988,7 +988,7 @@ namespace Torrira.USM.Business
                 if (client != null)
                 {
                     long retValue = (long)_USMRoleId;
-                    VxDbParameter paramRoleId = new VxDbParameter(VxDbType.Long, "@RoleId", retValue);
+                    VxDbParameter paramRoleId = new VxDbParameter(VxDbType.Sql, "@RoleId", retValue);
                     ds = client.ExecuteStoredProc("[USM_GetGroupsHavingRole]",new VxDbParameter[]{paramRoleId});
                 }
             }

@@ -31,8 +31,8 @@ namespace Torrira.USM.Business
 				dbClient = DataAccess.CreateDbClient();
 				if (dbClient != null)
 				{
-					VxDbParameter param = new VxDbParameter(VxDbType.DbString,"@UserName", _name);
-					ds = dbClient.ExecuteStoredProc("[USM_GetUserByName]",param);
+					VxDbParameter param = new VxDbParameter(VxDbType.Sql,"@UserName", _name);
+					ds = dbClient.ExecuteStoredProc("[USM_GetUserByName]", new[] { param });
 					if (ds.Tables[0].Rows.Count == 1)
 					{
 						string pwd = ds.Tables[0].Rows[0]["Password"].ToString();
@@ -47,9 +47,9 @@ namespace Torrira.USM.Business
                             UserSession.Language = lang;
 
 							VxDbParameter[] paraml = new VxDbParameter[3];
-							paraml[0] = new VxDbParameter(VxDbType.DbString, "@ProductName", _product);
-							paraml[1] = new VxDbParameter(VxDbType.DbString, "@UserName", _name);
-							paraml[2] = new VxDbParameter(VxDbType.DbString, "@CanUse", count);
+							paraml[0] = new VxDbParameter(VxDbType.Sql, "@ProductName", _product);
+							paraml[1] = new VxDbParameter(VxDbType.Sql, "@UserName", _name);
+							paraml[2] = new VxDbParameter(VxDbType.Sql, "@CanUse", count);
 							paraml[2].Direction = ParameterDirection.Output;
 							dbClient.ExecuteNonQueryStoredProc("[USM_CanUserUseProduct]", paraml);
 
@@ -107,12 +107,12 @@ namespace Torrira.USM.Business
 				if (dbClient != null)
 				{
 					VxDbParameter[] param = new VxDbParameter[2];
-					param[0] = new VxDbParameter(VxDbType.DbString, "@ContextId", (long)_contextId);
-					param[1] = new VxDbParameter(VxDbType.DbString, "@UserName", _name);
+					param[0] = new VxDbParameter(VxDbType.Sql, "@ContextId", (long)_contextId);
+					param[1] = new VxDbParameter(VxDbType.Sql, "@UserName", _name);
 					ds = dbClient.ExecuteStoredProc("[USM_GetUserByName2]", param);
 					if (ds.Tables[0].Rows.Count == 0 && _contextId != 0)
 					{
-						param[0] = new VxDbParameter(VxDbType.DbString, "@ContextId", 0);
+						param[0] = new VxDbParameter(VxDbType.Sql, "@ContextId", 0);
 						ds = dbClient.ExecuteStoredProc("[USM_GetUserByName2]", param);
 						if (ds.Tables[0].Rows.Count == 1)
 						{
@@ -148,10 +148,10 @@ namespace Torrira.USM.Business
 										{
 											int count = 0;
 											param = new VxDbParameter[4];
-											param[0] = new VxDbParameter(VxDbType.DbString, "@ContextId", (long)_contextId);
-											param[1] = new VxDbParameter(VxDbType.DbString, "@ProductId", (long)_productId);
-											param[2] = new VxDbParameter(VxDbType.DbString, "@UserId", ds.Tables[0].Rows[0]["UserId"]);
-											param[3] = new VxDbParameter(VxDbType.DbString, "@Cnt", count);
+											param[0] = new VxDbParameter(VxDbType.Sql, "@ContextId", (long)_contextId);
+											param[1] = new VxDbParameter(VxDbType.Sql, "@ProductId", (long)_productId);
+											param[2] = new VxDbParameter(VxDbType.Sql, "@UserId", ds.Tables[0].Rows[0]["UserId"]);
+											param[3] = new VxDbParameter(VxDbType.Sql, "@Cnt", count);
 											param[3].Direction = ParameterDirection.Output;
 											dbClient.ExecuteNonQueryStoredProc("[USM_IsUserAdministrator2]", param);
 
@@ -190,10 +190,10 @@ namespace Torrira.USM.Business
 								{
 									int count = 0;
 									param = new VxDbParameter[4];
-									param[0] = new VxDbParameter(VxDbType.DbString, "@ContextId", (long)_contextId);
-									param[1] = new VxDbParameter(VxDbType.DbString, "@ProductId", (long)_productId);
-									param[2] = new VxDbParameter(VxDbType.DbString, "@UserId", ds.Tables[0].Rows[0]["UserId"]);
-									param[3] = new VxDbParameter(VxDbType.DbString, "@Cnt", count);
+									param[0] = new VxDbParameter(VxDbType.Sql, "@ContextId", (long)_contextId);
+									param[1] = new VxDbParameter(VxDbType.Sql, "@ProductId", (long)_productId);
+									param[2] = new VxDbParameter(VxDbType.Sql, "@UserId", ds.Tables[0].Rows[0]["UserId"]);
+									param[3] = new VxDbParameter(VxDbType.Sql, "@Cnt", count);
 									param[3].Direction = ParameterDirection.Output;
 									dbClient.ExecuteNonQueryStoredProc("[USM_IsUserAdministrator2]", param);
 
@@ -372,8 +372,8 @@ namespace Torrira.USM.Business
 				{
 
 					VxDbParameter[] param = new VxDbParameter[2];
-					param[0] = new VxDbParameter(VxDbType.DbString, "@ContextId", (long)_contextId);
-					param[1] = new VxDbParameter(VxDbType.DbString, "@ProdId", (long)_prodId);
+					param[0] = new VxDbParameter(VxDbType.Sql, "@ContextId", (long)_contextId);
+					param[1] = new VxDbParameter(VxDbType.Sql, "@ProdId", (long)_prodId);
 
 					ds = dbClient.ExecuteStoredProc("[USM_GetUsersWithProductUse2]", param);
 				}
@@ -412,8 +412,8 @@ namespace Torrira.USM.Business
 				dbClient = DataAccess.CreateDbClient();
 				if (dbClient != null)
 				{
-					VxDbParameter param = new VxDbParameter(VxDbType.DbString, "@UserId", (long)_userId);
-					ds = dbClient.ExecuteStoredProc("[USM_GetUserById]", param);
+					VxDbParameter param = new VxDbParameter(VxDbType.Sql, "@UserId", (long)_userId);
+					ds = dbClient.ExecuteStoredProc("[USM_GetUserById]", new[] { param });
 					if (ds.Tables[0].Rows.Count == 1)
 					{
 						string pwd = ds.Tables[0].Rows[0]["Password"].ToString();
@@ -651,17 +651,17 @@ namespace Torrira.USM.Business
 
 					long newId = 0;
 					VxDbParameter[] param = new VxDbParameter[10];
-					param[0] = new VxDbParameter(VxDbType.DbString, "@UserName", _userName);
-					param[1] = new VxDbParameter(VxDbType.DbString, "@Password", pwd);
-					param[2] = new VxDbParameter(VxDbType.DbString, "@UserLanguage", _userLang);
-					param[3] = new VxDbParameter(VxDbType.DbString, "@SystemUser", 0);
-					param[4] = new VxDbParameter(VxDbType.DbString, "@ContextId", (long)_contextId);
-					param[5] = new VxDbParameter(VxDbType.DbString, "@USMUserId", 0);
-					param[6] = new VxDbParameter(VxDbType.DbString, "@PasswordNeverExpires", (_passwordNeverExpires == true ? 1 : 0));
-					param[7] = new VxDbParameter(VxDbType.DbString, "@retId", newId);
+					param[0] = new VxDbParameter(VxDbType.Sql, "@UserName", _userName);
+					param[1] = new VxDbParameter(VxDbType.Sql, "@Password", pwd);
+					param[2] = new VxDbParameter(VxDbType.Sql, "@UserLanguage", _userLang);
+					param[3] = new VxDbParameter(VxDbType.Sql, "@SystemUser", 0);
+					param[4] = new VxDbParameter(VxDbType.Sql, "@ContextId", (long)_contextId);
+					param[5] = new VxDbParameter(VxDbType.Sql, "@USMUserId", 0);
+					param[6] = new VxDbParameter(VxDbType.Sql, "@PasswordNeverExpires", (_passwordNeverExpires == true ? 1 : 0));
+					param[7] = new VxDbParameter(VxDbType.Sql, "@retId", newId);
 					param[7].Direction = ParameterDirection.Output;
-					param[8] = new VxDbParameter(VxDbType.DbString, "@Trusted", (_trusted == true ? 1 : 0));
-					param[9] = new VxDbParameter(VxDbType.DbString, "@Domain", (_trusted == true ? _domain : ""));
+					param[8] = new VxDbParameter(VxDbType.Sql, "@Trusted", (_trusted == true ? 1 : 0));
+					param[9] = new VxDbParameter(VxDbType.Sql, "@Domain", (_trusted == true ? _domain : ""));
 
 					dbClient.ExecuteNonQueryStoredProc("[USM_AddUser2]", param);
 
@@ -796,9 +796,9 @@ namespace Torrira.USM.Business
 					{
 						int count = 0;
 						VxDbParameter[] param = new VxDbParameter[3];
-						param[0] = new VxDbParameter(VxDbType.DbString, "@UserId", _userId);
-						param[1] = new VxDbParameter(VxDbType.DbString, "@ProdId", _pProdId);
-						param[2] = new VxDbParameter(VxDbType.DbString, "@Deleted", count);
+						param[0] = new VxDbParameter(VxDbType.Sql, "@UserId", _userId);
+						param[1] = new VxDbParameter(VxDbType.Sql, "@ProdId", _pProdId);
+						param[2] = new VxDbParameter(VxDbType.Sql, "@Deleted", count);
 						param[2].Direction = ParameterDirection.Output;
 						dbClient.ExecuteNonQueryStoredProc("[USM_DeleteUser]", param);
 						if (!int.TryParse(param[2].Value.ToString(), out count))
@@ -1268,8 +1268,8 @@ namespace Torrira.USM.Business
 					}
 					query += _userIds[j];
 				}
-				p = new VxDbParameter(VxDbType.DbString, "@Cmd", query);
-				usersDs = dbClient.ExecuteQuery("EXEC ('SELECT * FROM [USM_User]WHERE [UserId] IN (' + @Cmd + ')')", p);
+				p = new VxDbParameter(VxDbType.Sql, "@Cmd", query);
+				usersDs = dbClient.ExecuteQuery("EXEC ('SELECT * FROM [USM_User]WHERE [UserId] IN (' + @Cmd + ')')", new[] { p });
 				query = string.Empty;
  
 				// now insert new users
@@ -1489,8 +1489,8 @@ namespace Torrira.USM.Business
 						language += "00";
 					}
 					VxDbParameter[] parameters = new VxDbParameter[2];
-					parameters[0] = new VxDbParameter(VxDbType.DbString, "@usmUserId", (long)_userId);
-					parameters[1] = new VxDbParameter(VxDbType.DbString, "@Language", language);
+					parameters[0] = new VxDbParameter(VxDbType.Sql, "@usmUserId", (long)_userId);
+					parameters[1] = new VxDbParameter(VxDbType.Sql, "@Language", language);
 					returnDS = dbClient.ExecuteStoredProc("USM_GetUserTreePermissionList", parameters);
 				}
 			}
@@ -1544,11 +1544,11 @@ namespace Torrira.USM.Business
 						language += "00";
 					}
 					VxDbParameter[] parameters = new VxDbParameter[5];
-					parameters[0] = new VxDbParameter(VxDbType.DbString, "@usmUserId", (long)_userId);
-					parameters[1] = new VxDbParameter(VxDbType.DbString, "@ObjId", (long)_objectId);
-					parameters[2] = new VxDbParameter(VxDbType.DbString, "@Language", language);
-					parameters[3] = new VxDbParameter(VxDbType.DbString, "@SourceId", _objectType == (int)Torrira.USM.Model.ObjectType.APPSPACE || _objectType == (int)Torrira.USM.Model.ObjectType.EXPORTSCHEDULE ? 2 : 1);
-					parameters[4] = new VxDbParameter(VxDbType.DbString, "@ObjType", _objectType);
+					parameters[0] = new VxDbParameter(VxDbType.Sql, "@usmUserId", (long)_userId);
+					parameters[1] = new VxDbParameter(VxDbType.Sql, "@ObjId", (long)_objectId);
+					parameters[2] = new VxDbParameter(VxDbType.Sql, "@Language", language);
+					parameters[3] = new VxDbParameter(VxDbType.Sql, "@SourceId", _objectType == (int)Torrira.USM.Model.ObjectType.APPSPACE || _objectType == (int)Torrira.USM.Model.ObjectType.EXPORTSCHEDULE ? 2 : 1);
+					parameters[4] = new VxDbParameter(VxDbType.Sql, "@ObjType", _objectType);
 
 					returnDS = dbClient.ExecuteStoredProc("USM_GetUserTreePermissionListForObject", parameters);
 				}
@@ -1595,10 +1595,10 @@ namespace Torrira.USM.Business
 				{
 					int count = 0;
 					VxDbParameter[] param = new VxDbParameter[4];
-					param[0] = new VxDbParameter(VxDbType.DbString, "@ContextId", contextId);
-					param[1] = new VxDbParameter(VxDbType.DbString, "@ProductId", productId);
-					param[2] = new VxDbParameter(VxDbType.DbString, "@UserId", userId);
-					param[3] = new VxDbParameter(VxDbType.DbString, "@Cnt", count);
+					param[0] = new VxDbParameter(VxDbType.Sql, "@ContextId", contextId);
+					param[1] = new VxDbParameter(VxDbType.Sql, "@ProductId", productId);
+					param[2] = new VxDbParameter(VxDbType.Sql, "@UserId", userId);
+					param[3] = new VxDbParameter(VxDbType.Sql, "@Cnt", count);
 					param[3].Direction = ParameterDirection.Output;
 					dbClient.ExecuteNonQueryStoredProc("[USM_IsUserAdministrator2]", param);
 
@@ -1747,8 +1747,8 @@ namespace Torrira.USM.Business
 					string pwd = string.Empty;
 					string currentPwd = string.Empty;
 					VxDbParameter[] param = new VxDbParameter[2];
-					param[0] = new VxDbParameter(VxDbType.DbString, "@ContextName", _contextName);
-					param[1] = new VxDbParameter(VxDbType.DbString, "@UserName", _userName);
+					param[0] = new VxDbParameter(VxDbType.Sql, "@ContextName", _contextName);
+					param[1] = new VxDbParameter(VxDbType.Sql, "@UserName", _userName);
 					ds = dbClient.ExecuteStoredProc("[USM_GetUserByNames]", param);
 					if (ds.Tables[0].Rows.Count == 0)
 					{

@@ -281,7 +281,7 @@ namespace Torrira.USM.Business
                 dbClient = DataAccess.CreateDbClient();
                 if (dbClient != null)
                 {
-                    ds = dbClient.ExecuteStoredProc("USM_GetSupportedLanguages");
+                    ds = dbClient.ExecuteStoredProc("USM_GetSupportedLanguages", new VxDbParameter[0]);
                 }
             }
             catch (Exception ex)

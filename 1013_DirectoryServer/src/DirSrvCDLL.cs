@@ -425,7 +425,13 @@ namespace DirectoryServer
             VXD_STATE_UNKNOWN = 0,
             VXD_ITEM_STOP = 0x1,
             VXD_ITEM_PAUSED = 0x2,
-            VXD_ITEM_ACTIVE = 0x3
+            VXD_ITEM_ACTIVE = 0x3,
+            // Names the other parts of the suite give the same states.
+            Stopped = VXD_ITEM_STOP, INACTIVE = VXD_ITEM_STOP, Idle = VXD_ITEM_STOP,
+            Paused = VXD_ITEM_PAUSED, Susp = VXD_ITEM_PAUSED,
+            Active = VXD_ITEM_ACTIVE, ACTIVE = VXD_ITEM_ACTIVE, Used = VXD_ITEM_ACTIVE, DEPLOYED = VXD_ITEM_ACTIVE,
+            // The state an item is put in while it is being modified.
+            Modification = 0x4, STATE_MODIFY = Modification
         };
 
         public const string VX_RESERVED_USERLIST = "_Reserved_Torrira_Users_PG_1963_";

@@ -202,6 +202,21 @@ namespace DirectoryServer
         public const uint WindowsPhoneTemplate = DirSrvCDLL.KIND_PHONE_TEMPLATE;
     }
 
+    public enum DirItemType : uint
+    {
+        Group = DirSrvCDLL.VXD_ITEM_GROUP,
+        GenericAlias = DirSrvCDLL.VXD_ITEM_ALIAS,
+        User = DirSrvCDLL.VXD_ITEM_USER,
+        Context = DirSrvCDLL.VXD_ITEM_COMPANY,
+    }
+
+    /// <summary>Page kinds the USM bridge stores the USM ids in.</summary>
+    public enum PageType : uint
+    {
+        DirSrvUserListPage = DirSrvCDLL.KIND_USER_LIST_RIGHTS,
+        DirSrvCustomPage = DirSrvCDLL.KIND_USER,
+    }
+
     public static class DSTypePage
     {
         public const uint VXD_SINGLE_TYPE_PAGE = 1;
@@ -229,6 +244,21 @@ namespace DirectoryServer
         {
             VXE_ITEM_NAME_ALREADY_EXIST = VXD_ER_ITEM_NAME_ALREADY_EXIST,
             VXE_SECURITY_SESSION_NOT_AVAILABLE = VXD_ER_INVALID_SESSION,
+        }
+
+        /// <summary>Item types by the names the USM bridge gives them.</summary>
+        public enum Types : uint
+        {
+            C_BAS = VXD_ITEM_GROUP,
+            A_USR = VXD_ITEM_USER,
+            C_LST = VXD_ITEM_USER_LIST,
+            C_DMN = VXD_ITEM_COMPANY,
+        }
+
+        /// <summary>The VXD_BASE_ITEM_ENUM entries DS_GetBaseItemId is asked for by name.</summary>
+        public enum BaseItemId : uint
+        {
+            Administrator = VXD_BASE_ITEM_ENUM.VXD_SYSTEM_USER_ADMINISTRATOR,
         }
 
         /// <summary>DSC_FIELD.ModifType values.</summary>

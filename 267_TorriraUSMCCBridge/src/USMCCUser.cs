@@ -166,7 +166,7 @@ namespace Torrira.USMCC.Bridge
                                 // The stored password is passed through Util.ReverseString before
                                 // it reaches the directory. AddUserInternal does the same, so both
                                 // paths must change together.
-                                user.Password = Util.ReverseString(row["Password"].ToString(), true);
+                                user.Password = Util.Method_2(row["Password"].ToString(), true);
                                 // Flags are stored as bytes 0 or 1. Convert.ToBoolean throws on a
                                 // DBNull column, which ends in the catch.
                                 user.NeverExpirePsw = (byte)((Convert.ToBoolean(row["PasswordNeverExpires"]) == false) ? 0 : 1);
@@ -424,7 +424,7 @@ namespace Torrira.USMCC.Bridge
                             VxUser user = new VxUser();
                             user.Load(_dirsrvc, UserDirSrvId);
                             user.Language = dtUser.Rows[0]["UserLanguage"].ToString().ToLower();
-                            user.Password = Util.ReverseString(dtUser.Rows[0]["Password"].ToString(), true);
+                            user.Password = Util.Method_2(dtUser.Rows[0]["Password"].ToString(), true);
                             user.Trusted= (byte)((Convert.ToBoolean(dtUser.Rows[0]["Trusted"]) == false) ? 0 : 1);
                             user.LDAPdomain = dtUser.Rows[0]["Domain"].ToString().ToLower();
                             
