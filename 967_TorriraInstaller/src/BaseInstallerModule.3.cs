@@ -63,7 +63,7 @@ namespace Torrira.Installer
 
                             // ManagedPipelineMode 0 means integrated. When _integratedMode is
                             // false, nothing is written and the pool keeps its current mode.
-                            // SEVER_VISTA never gets the integrated value.
+                            // Vista never gets the integrated value.
                             if (_integratedMode && PlatForm != WinPlatForm.Vista)
                             {
                                 // Integrated managedPipelineMode
