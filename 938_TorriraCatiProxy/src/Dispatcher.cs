@@ -291,7 +291,7 @@ namespace Torrira.CatiProxy
         {
              Tag tag = new Tag(message.getUserContextId());
        
-            if (message.Status() == ErrorContext.FAILURE)
+            if (message.Status() == Core.errorclass.failStatus)
             {
                 Reply(message);
                 return;
@@ -406,7 +406,7 @@ namespace Torrira.CatiProxy
 
                     m_Logger._warning("{0}Dispacher.Send> Moniroing service is not connected to peer system {1}..  the command {2} for request id {3} is rejected",
                                           tag.getTag(), m_socket.getPeerName(), request.getCmdName(), request.Id());
-                    request.Status(ErrorContext.FAILURE);
+                    request.Status(Core.errorclass.failStatus);
                     request.Reason("SOCKET.DISCONNECTED");
                     return request;
                 }
@@ -424,13 +424,13 @@ namespace Torrira.CatiProxy
                     // a registered agent.
                     if (source == null)
                     {
-                        request.Reason(ErrorContext.FAILURE, "AGENT.NOT.REGISTER");
+                        request.Reason(Core.errorclass.failStatus, "AGENT.NOT.REGISTER");
                         return request;
                     }
                    var response = source.Wait(iRequestTimeout);
                    if (response == null)
                     {
-                        request.Reason(ErrorContext.FAILURE, source._error());
+                        request.Reason(Core.errorclass.failStatus, source._error());
                         return request;
                     }
                     return response;

@@ -2,7 +2,6 @@ using System.Linq;
 using Torrira.CatiProxy.Parameter;
 using Torrira.CatiProxy.AudioMonitoring;
 using Torrira.CatiProxy.Frame;
-using Torrira.CatiProxy.Interface;
 
 namespace Torrira.CatiProxy.AudioMonitoring
 {

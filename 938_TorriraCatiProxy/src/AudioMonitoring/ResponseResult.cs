@@ -1,7 +1,6 @@
 using Torrira.CatiProxy.Parameter;
 using Torrira.CatiProxy.AudioMonitoring;
 using Torrira.CatiProxy.Frame;
-using Torrira.CatiProxy.Interface;
 
 namespace Torrira.CatiProxy.AudioMonitoring 
 {

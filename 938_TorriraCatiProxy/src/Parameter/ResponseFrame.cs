@@ -19,7 +19,7 @@ namespace Torrira.CatiProxy.Parameter
         /// there overrides the outer type, and the agent id there is used only when the outer
         /// agent-id is absent.
         /// </summary>
-        public ResponseFrame(string szBody) : base("ResponseFrame", Core.Queue.QueueSystemId.RESPONSE)
+        public ResponseFrame(string szBody) : base("ResponseFrame", Frame.UserFrameId.response)
         {
             m_szMessage = szBody;
             m_szStatus  = "OK";

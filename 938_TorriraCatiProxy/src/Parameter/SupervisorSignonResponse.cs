@@ -1,5 +1,4 @@
 using System.Xml;
-using Torrira.CatiProxy.Interface;
 using Torrira.CatiProxy.AudioMonitoring;
 
 namespace Torrira.CatiProxy.Parameter

@@ -7,7 +7,6 @@ using Torrira.CatiProxy.Core.Queue;
 using Torrira.CatiProxy.Core.Network;
 using Torrira.CatiProxy.Core.Trace;
 using Torrira.CatiProxy.Parameter;
-using Torrira.CatiProxy.Global;
 using Torrira.CatiProxy.Frame;
 
 
@@ -290,20 +289,20 @@ namespace Torrira.CatiProxy.Core.Network
 
             if (isStopped() == true)
             {
-                Message.Reason(FRAMESTAUTS.ABORTED, "SERVICE.STOPPED");
+                Message.Reason(errorclass.serviceStoppedStatus, "SERVICE.STOPPED");
                 m_Logger._warning("{0}TorriraSocket.Send>  The service has been stopped ... {1}.{2} request is ignored.", t.getTag(), Message.Name(), Message.Id());
                 return false;
             }
 
             if (isPeerConnected() == false)
             {
-                Message.Reason(FRAMESTAUTS.FAILED, "SOCKET.DISCONNECTED");
+                Message.Reason(errorclass.failStatus, "SOCKET.DISCONNECTED");
                 m_Logger._warning("{0}TorriraSocket.Send> We are not connected on the peer system {1} ... {2} request is ignored.",
                     t.getTag(), m_hSocket.getPeerLocation(), Message.Name());
                 return false;
             }
 
-            Message.Status(FRAMESTAUTS.QUEUED);
+            Message.Status(errorclass.inprogressStatus);
             m_Logger._debug("{0}TorriraSocket.Send> Queuing {1} request for peer {2}... id.{3}", t.getTag(),
                 Message.getCmdName(), m_hSocket.getPeerLocation(), Message.Id());
             m_SendingQueue.Push(Message);
@@ -556,7 +555,7 @@ namespace Torrira.CatiProxy.Core.Network
                 return;
             }
 
-            message.Reason(FRAMESTAUTS.FAILED, szReason);
+            message.Reason(errorclass.failStatus, szReason);
             m_CallBackReceiver.Receive(message);
 
         }

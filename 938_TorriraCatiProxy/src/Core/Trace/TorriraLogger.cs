@@ -1,7 +1,6 @@
 using System;
 
 using Torrira.CatiProxy.Core.Trace;
-using Torrira.CatiProxy.Global;
 using NLog;
 
 namespace Torrira.CatiProxy.Core.Trace
@@ -28,11 +27,17 @@ namespace Torrira.CatiProxy.Core.Trace
         private Object m_Lock = new Object();
         Logger m_NLogLogger = null;
 
+        public TorriraLogger(String szClassName)
+            : this(szClassName, null)
+        {
+        }
+
         public TorriraLogger(String szClassName, String szPrefix)
         {
             try
             {
                 this.m_szClassName = szClassName;
+                this.m_szPrefix = szPrefix;
                 this.m_NLogLogger = NLog.LogManager.GetLogger(szClassName);
             }
             catch (Exception ex)
