@@ -26,11 +26,11 @@ namespace Torrira.Task
 		Int32 _userTimeZone)
 		{
             // Client is built per call from the given connection string.
-            VxDbClient vdb = new VxDbClient(VxDbType.SQLSERVER,  _connectionString);
+            VxDbClient vdb = new VxDbClient(VxDbType.Sql,  _connectionString);
 			VxDbParameter[] databaseParameterArray = new VxDbParameter[]
 				{
-					new VxDbParameter(VxDbType.SQLSERVER, "@projectId", _projectId),
-					new VxDbParameter(VxDbType.SQLSERVER, "@userTimeZone", _userTimeZone),
+					new VxDbParameter(VxDbType.Sql, "@projectId", _projectId),
+					new VxDbParameter(VxDbType.Sql, "@userTimeZone", _userTimeZone),
 				};
 
 			return vdb.ExecuteStoredProc

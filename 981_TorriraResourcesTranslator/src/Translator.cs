@@ -192,7 +192,7 @@ namespace Torrira.Resources.Translator
 				{
 					//Recuperer la valeur dans la BD
 					string command = string.Format("SELECT [ResourceValue] FROM [LinguisticResources] WHERE [LanguageID]='{0}' AND [ResourceName]='{1}'", _language.Replace("'", "''"), _ressourceName.Replace("'", "''"));
-					vtcnx = new VxDbClient(VxDbType.Sql2000, cnxString);
+					vtcnx = new VxDbClient(VxDbType.Sql, cnxString);
 					object val = vtcnx.RetrieveScalar(command);
 
 					if (val != null && val != DBNull.Value)
@@ -213,7 +213,7 @@ namespace Torrira.Resources.Translator
 						else
 						{
 							command = string.Format("SELECT [ResourceValue] FROM [LinguisticResources] WHERE [LanguageID]='{0}' AND [ResourceName]='{1}'", _language, _ressourceName.Replace("'", "''"));
-							vtcnx = new VxDbClient(VxDbType.Sql2000, cnxString);
+							vtcnx = new VxDbClient(VxDbType.Sql, cnxString);
 							val = vtcnx.RetrieveScalar(command);
 
 							if (val != null && val != DBNull.Value)
