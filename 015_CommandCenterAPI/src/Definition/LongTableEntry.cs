@@ -1,5 +1,3 @@
-using Error = CommandCenter.API.Attributes.ErrorAttribute;
-using Optional = CommandCenter.API.Attributes.OptionalAttribute;
 using System.Runtime.Serialization;
 using Torrira.Data;
 

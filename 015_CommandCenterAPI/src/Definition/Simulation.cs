@@ -1,6 +1,3 @@
-using Error = CommandCenter.API.Attributes.ErrorAttribute;
-using Validator = CommandCenter.API.Attributes.ValidatorAttribute;
-using Optional = CommandCenter.API.Attributes.OptionalAttribute;
 
 using System.Runtime.Serialization;
 using CommandCenter.API.Attributes;

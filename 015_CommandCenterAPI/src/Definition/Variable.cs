@@ -1,6 +1,4 @@
-using CommandCenter.Core.Helpers;
 
-using Vx_Common.App_Code.BLL;
 
 using System.Collections.Generic;
 using System.Runtime.Serialization;

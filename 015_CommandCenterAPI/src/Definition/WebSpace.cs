@@ -1,9 +1,7 @@
 using CommandCenter.API.Attributes;
-using CommandCenter.Core.Helpers;
 
 using System.Runtime.Serialization;
 
-using Vx_Common.App_Code.BLL;
 
 namespace CommandCenter.API.Definition
 {

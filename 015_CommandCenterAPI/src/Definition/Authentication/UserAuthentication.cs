@@ -1,4 +1,3 @@
-using CommandCenter.API.Utilities;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 

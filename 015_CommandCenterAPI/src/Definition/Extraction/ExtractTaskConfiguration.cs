@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using global::System.Collections.Generic;
 using System.Runtime.Serialization;
 using CommandCenter.API.Definition.CasesFilter;
 
@@ -17,7 +17,7 @@ namespace CommandCenter.API.Definition.Extraction
         /// for ints, false for flags, null for strings, filters and lists.
         /// </summary>
         [DataMember]
-        public System.Guid TaskId { get; set; }
+        public global::System.Guid TaskId { get; set; }
 
         [DataMember]
         public string TaskName { get; set; }

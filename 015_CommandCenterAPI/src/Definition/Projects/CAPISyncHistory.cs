@@ -13,7 +13,7 @@ namespace CommandCenter.API.Definition.Projects
         public string LogId { get; set; }
 
         [DataMember]
-        public System.DateTime StartDate { get; set; }
+        public global::System.DateTime StartDate { get; set; }
 
         [DataMember]
         public string ProjectName { get; set; }

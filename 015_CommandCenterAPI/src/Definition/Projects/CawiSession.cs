@@ -28,10 +28,10 @@ namespace CommandCenter.API.Definition.Projects
         public string LastQuestion { get; set; }
 
         [DataMember]
-        public System.DateTime LoginTime { get; set; }
+        public global::System.DateTime LoginTime { get; set; }
 
         [DataMember]
-        public System.DateTime? LogoutTime { get; set; }
+        public global::System.DateTime? LogoutTime { get; set; }
     }
 
 }

@@ -1,5 +1,3 @@
-using CommandCenter.API.Interfaces;
-using CommandCenter.API.Utils;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 

@@ -1,5 +1,3 @@
-using CommandCenter.API.Interfaces;
-using CommandCenter.API.Utils;
 using System.Runtime.Serialization;
 
 namespace CommandCenter.API.Definition.Projects

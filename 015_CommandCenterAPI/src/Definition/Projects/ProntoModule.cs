@@ -1,6 +1,4 @@
 using CommandCenter.API.Enums;
-using CommandCenter.API.Interfaces;
-using CommandCenter.API.Utils;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

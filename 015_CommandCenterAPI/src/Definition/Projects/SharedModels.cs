@@ -1,7 +1,5 @@
 using CommandCenter.API.Attributes;
 using CommandCenter.API.Enums;
-using CommandCenter.API.Interfaces;
-using CommandCenter.API.Utils;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -354,7 +352,7 @@ namespace CommandCenter.API.Definition.Projects
         public string SurveyName { get; set; }
 
         [DataMember]
-        public Torrira.Business.SurveyStatus SurveyStatus { get; set; }
+        public Evsano.API.Enums.SurveyStatus SurveyStatus { get; set; }
 
         [DataMember]
         public bool SynchronizeQuotas { get; set; }

@@ -28,10 +28,10 @@ namespace CommandCenter.API.Definition.Projects
         public string Server { get; set; }
 
         [DataMember]
-        public System.DateTime? DateStart { get; set; }
+        public global::System.DateTime? DateStart { get; set; }
 
         [DataMember]
-        public System.DateTime? DateEnd { get; set; }
+        public global::System.DateTime? DateEnd { get; set; }
 
         [DataMember]
         public bool? Success { get; set; }

@@ -98,7 +98,7 @@ namespace CommandCenter.API.Definition.Quotas
         [DataMember] 
         public int StatusValue => (int)Status;
         [DataMember]
-        public System.DateTime? LastUpdate { get; set; }
+        public global::System.DateTime? LastUpdate { get; set; }
         [DataMember, DataTableSearchable]
         public string Schedule { get; set; }
         [DataMember]
@@ -123,7 +123,7 @@ namespace CommandCenter.API.Definition.Quotas
         [DataMember]
         public int ModifiedBy { get; set; }
         [DataMember]
-        public System.DateTime ModifiedDate { get; set; }
+        public global::System.DateTime ModifiedDate { get; set; }
 
         [DataMember]
         public int RoleId { get; set; }

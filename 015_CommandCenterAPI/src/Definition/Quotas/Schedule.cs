@@ -89,7 +89,7 @@ namespace CommandCenter.API.Definition.Quotas
         [DataMember]
         public PatchActions Action { get; set; }
         [DataMember]
-        public System.Collections.Generic.IEnumerable<int> Ids { get; set; }
+        public global::System.Collections.Generic.IEnumerable<int> Ids { get; set; }
     }
 
 }

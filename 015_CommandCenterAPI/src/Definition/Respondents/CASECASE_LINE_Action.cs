@@ -1,7 +1,6 @@
 using CommandCenter.API.Definition.CasesFilter;
 using System;
 using System.Runtime.Serialization;
-using Typed = Networking.RemoteProcedureCall.TypedDataRecord;
 
 namespace CommandCenter.API.Definition.Respondents
 {

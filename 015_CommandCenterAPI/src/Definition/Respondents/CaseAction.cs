@@ -1,9 +1,7 @@
 using CommandCenter.API.Attributes;
 using CommandCenter.API.Definition.CasesFilter;
-using Networking.RemoteProcedureCall;
 using System;
 using System.Runtime.Serialization;
-using Typed = Networking.RemoteProcedureCall.TypedDataRecord;
 
 namespace CommandCenter.API.Definition.Respondents
 {

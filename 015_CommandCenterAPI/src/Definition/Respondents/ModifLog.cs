@@ -2,7 +2,6 @@ using CommandCenter.API.Attributes;
 using CommandCenter.API.Enums;
 using System;
 using System.Runtime.Serialization;
-using Typed = Networking.RemoteProcedureCall.TypedDataRecord;
 
 namespace CommandCenter.API.Definition.Respondents
 {

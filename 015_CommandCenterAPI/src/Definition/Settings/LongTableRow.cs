@@ -112,7 +112,7 @@ namespace CommandCenter.API.Definition.Settings
     /// objects, so the casts here are the only type check.
     /// </summary>
     [DataContract]
-    public class LongTableRowDict : System.Collections.DictionaryBase
+    public class LongTableRowDict : global::System.Collections.DictionaryBase
     {
         /// <summary>
         /// The getter casts the stored object to string; reading a key that is absent throws, as
@@ -130,9 +130,9 @@ namespace CommandCenter.API.Definition.Settings
         /// Keys and Values are live views of the inner table, not copies, so changes made later
         /// show through.
         /// </summary>
-        public System.Collections.ICollection Keys => Dictionary.Keys;
+        public global::System.Collections.ICollection Keys => Dictionary.Keys;
 
-        public System.Collections.ICollection Values => Dictionary.Values;
+        public global::System.Collections.ICollection Values => Dictionary.Values;
 
         public void Add(string key, string value)
         {

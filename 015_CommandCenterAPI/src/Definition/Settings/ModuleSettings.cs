@@ -74,7 +74,7 @@ namespace CommandCenter.API.Definition.Settings
         /// </summary>
         [DataMember]
         [Description("Messaging Contacts Ids")]
-        public System.Collections.Generic.IEnumerable<InterviewerAppointment> InterviewerAppointmentColumns { get; set; }
+        public global::System.Collections.Generic.IEnumerable<InterviewerAppointment> InterviewerAppointmentColumns { get; set; }
         [DataMember]
         public QuotaEnforcementRuleType QuotasEnforcementRule { get; set; }
     }

@@ -1,6 +1,5 @@
 using System;
-using Torrira.Business;
-using Torrira.Business.Enums;
+using Evsano.API.Enums;
 
 namespace CommandCenter.API.Definition.System
 {

@@ -1,8 +1,6 @@
 using System.Runtime.Serialization;
 using System.Web;
-using Vx_Common.App_Code.BLL;
 using CommandCenter.API.Attributes;
-using CommandCenter.Core.Helpers;
 
 namespace CommandCenter.API.Definition.WorkStations
 {
