@@ -1,6 +1,5 @@
 using Torrira.Resources.Translator;
 using Torrira.Service;
-using Torrira.Service.Framework;
 using System;
 using System.Collections;
 using System.Collections.Generic;
