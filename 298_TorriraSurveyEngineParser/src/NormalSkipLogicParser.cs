@@ -111,7 +111,7 @@ namespace Torrira.SurveyEngine.Parser {
                     for (int i = 0; i < innerConditionCount; i++) {
                         // Operators are matched case-insensitively against ConditionType; the Null
                         // member is excluded even though the regex cannot produce it.
-                        if (Enum.TryParse(conditionMatch.Groups[RESULT_OPERATOR].Captures[i].Value, true, out ConditionType _operator) && _operator != ConditionType.Null) {
+                        if (Enum.TryParse(conditionMatch.Groups[RESULT_OPERATOR].Captures[i].Value, true, out ConditionType _operator) && _operator != ConditionType.Empty) {
                             PushExpression(_expressionStack, _conditionGenerator(int.Parse(conditionMatch.Groups[RESULT_RIGHT_CONDITION_ID].Captures[i].Value)), _operator);
                         } else {
                             throw new InvalidProgramException();

@@ -21,7 +21,7 @@ namespace Torrira.SurveyEngine.Parser {
 
         public bool CanSkipCodeValidation() {
             // Numeric and long open-end answers are not checked against a choice list.
-            return variable.VariableTypeEnum == VariableType.Numeric || variable.VariableTypeEnum == VariableType.OpenEndLong;
+            return variable.VariableTypeEnum == VariableType.Continuous || variable.VariableTypeEnum == VariableType.OpenEndLong;
         }
 
         public int GetAnswerMaxLength() {

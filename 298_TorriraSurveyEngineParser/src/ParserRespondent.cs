@@ -6,7 +6,6 @@ using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.SurveyEngine;
 using MISAREN.ExpressionParser;
-using uLegacyParser = Torrira.Legacy.Parser;
 
 namespace Torrira.SurveyEngine.Parser
 {
@@ -113,7 +112,7 @@ namespace Torrira.SurveyEngine.Parser
             }
 
             //get numeric value if this is a numeric/mn/sgrid variable
-            if (variable.DataTypeEnum == VariableDataType.Int || variable.VariableTypeEnum == VariableType.MultiNumerical)
+            if (variable.DataTypeEnum == VariableDataType.Numeric || variable.VariableTypeEnum == VariableType.MultiNumerical)
             {
                 // Invariant culture with thousands and trailing sign allowed, so "1,234" becomes
                 // 1234 and "5-" becomes -5; values that do not parse fall through unchanged.

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Torrira.Diagnostic;
-using Torrira.Legacy.Parser;
 using MISAREN.ExpressionParser;
 using uLegacyParser;
 
@@ -191,14 +190,14 @@ namespace Torrira.SurveyEngine.Parser
             {
                 var condition = (EvaluatableSkipLogicCondition)expression;
 
-                if (condition.Operator == OperatorType.OpNotContain)
+                if (condition.Operator == OperatorType.DoesNotContain)
                 {
-                    return $"NOT ({GenerateExists(condition.ConditionId, condition.VariableName, condition.DataType, OperatorType.OpContain, condition.ComparedValue)})";
+                    return $"NOT ({GenerateExists(condition.ConditionId, condition.VariableName, condition.DataType, OperatorType.Contains, condition.ComparedValue)})";
                 }
 
-                if (condition.Operator == OperatorType.OpDoesNotEqual)
+                if (condition.Operator == OperatorType.DifferentThan)
                 {
-                    return $"NOT ({GenerateExists(condition.ConditionId, condition.VariableName, condition.DataType, OperatorType.OpEquals, condition.ComparedValue)})";
+                    return $"NOT ({GenerateExists(condition.ConditionId, condition.VariableName, condition.DataType, OperatorType.Equals, condition.ComparedValue)})";
                 }
 
                 return GenerateExists(condition.ConditionId, condition.VariableName, condition.DataType, condition.Operator, condition.ComparedValue);
@@ -214,7 +213,7 @@ namespace Torrira.SurveyEngine.Parser
             CurrentConditionVariableName = variableName;
             string partialCondition = GeneratePartialConditionCustom!=null? GeneratePartialConditionCustom(): GeneratePartialCondition(op, $"{VariableTableSubQueryPrefix}.{ValueFieldName}", comparedValue);
 
-            return string.Format("{0} EXISTS (SELECT NULL FROM {2} AS {1} WITH(NOLOCK) WHERE {3} AND {4} )", (doNotExists ?? op == OperatorType.OpExists) ? "NOT" : "",
+            return string.Format("{0} EXISTS (SELECT NULL FROM {2} AS {1} WITH(NOLOCK) WHERE {3} AND {4} )", (doNotExists ?? op == OperatorType.Empty) ? "NOT" : "",
                 VariableTableSubQueryPrefix,
                 VariableTableName,
                 GetVariableTableCondition(conditionId),
@@ -227,17 +226,17 @@ namespace Torrira.SurveyEngine.Parser
 
             switch (op)
             {
-                case OperatorType.OpEquals:
+                case OperatorType.Equals:
                     return $"{valueFieldName} = N'{comparedValue}'";
-                case OperatorType.OpDoesNotEqual:
+                case OperatorType.DifferentThan:
                     return $"{valueFieldName} <> N'{comparedValue}'";
-                case OperatorType.OpIsLessThan:
+                case OperatorType.LessThan:
                     return $"{valueFieldName} < N'{comparedValue}'";
-                case OperatorType.OpIsLessThanOrEqualTo:
+                case OperatorType.LessThanOrEqual:
                     return $"{valueFieldName} <= N'{comparedValue}'";
-                case OperatorType.OpIsGreaterThan:
+                case OperatorType.MoreThan:
                     return $"{valueFieldName} > N'{comparedValue}'";
-                case OperatorType.OpIsGreaterThanOrEqualTo:
+                case OperatorType.MoreThanOrEqual:
                     return $"{valueFieldName} >= N'{comparedValue}'";
             }
 
@@ -250,32 +249,32 @@ namespace Torrira.SurveyEngine.Parser
 
             switch (op)
             {
-                case OperatorType.OpContain:
+                case OperatorType.Contains:
                     return $"CHARINDEX(N'{comparedValue}', {valueFieldName}) != 0";
-                case OperatorType.OpNotContain:
+                case OperatorType.DoesNotContain:
                     return $"CHARINDEX(N'{comparedValue}', {valueFieldName}) == 0";
-                case OperatorType.OpEquals:
+                case OperatorType.Equals:
                     return $"{valueFieldName} = N'{comparedValue}'";
-                case OperatorType.OpDoesNotEqual:
+                case OperatorType.DifferentThan:
                     return $"{valueFieldName} <> N'{comparedValue}'";
-                case OperatorType.OpIsLessThan:
-                case OperatorType.OpIsGreaterThan:
-                case OperatorType.OpIsLessThanOrEqualTo:
-                case OperatorType.OpIsGreaterThanOrEqualTo:
+                case OperatorType.LessThan:
+                case OperatorType.MoreThan:
+                case OperatorType.LessThanOrEqual:
+                case OperatorType.MoreThanOrEqual:
                     decimal val;
                     bool isNumber = Decimal.TryParse(comparedValue, out val);
                     return $"CASE WHEN ISNUMERIC(LTRIM(RTRIM({valueFieldName})))=1 AND LTRIM(RTRIM({valueFieldName})) NOT LIKE '%[^0123456789.-]%' THEN CAST(LTRIM(RTRIM({valueFieldName})) AS FLOAT) ELSE null END {op.GetSQLOperator()} {(isNumber ? val.ToString() : "null")}";
-                case OperatorType.OpExists:
+                case OperatorType.Empty:
                     return $"ISNULL({valueFieldName}, '') != ''";
-                case OperatorType.OpDoesNotExist:
+                case OperatorType.NotEmpty:
                     return $"ISNULL({valueFieldName}, '') != ''";
-                case OperatorType.OpIncluded:
+                case OperatorType.In:
                     return $"{valueFieldName} IN ({GetValueList(comparedValue)})";
-                case OperatorType.OpExcluded:
+                case OperatorType.NotIn:
                     return $"{valueFieldName} NOT IN ({GetValueList(comparedValue)})";
-                case OperatorType.OpLike:
+                case OperatorType.Like:
                     return $"{valueFieldName} LIKE N'{comparedValue}'";
-                case OperatorType.OpNotLike:
+                case OperatorType.NotLike:
                     return $"{valueFieldName} NOT LIKE N'{comparedValue}'";
             }
 
@@ -288,29 +287,29 @@ namespace Torrira.SurveyEngine.Parser
 
             switch (op)
             {
-                case OperatorType.OpContain:
+                case OperatorType.Contains:
                     return $"CHARINDEX(N'{comparedValue}', {valueFieldName}) != 0";
-                case OperatorType.OpNotContain:
+                case OperatorType.DoesNotContain:
                     return $"CHARINDEX(N'{comparedValue}', {valueFieldName}) == 0";
-                case OperatorType.OpEquals:
+                case OperatorType.Equals:
                     return $"ISDATE({valueFieldName}) = 1 AND CAST(N'{comparedValue}' AS DATE) = CAST({valueFieldName} AS DATE) ";
-                case OperatorType.OpDoesNotEqual:
+                case OperatorType.DifferentThan:
                     return $"ISDATE({valueFieldName}) = 1 AND CAST(N'{comparedValue}' AS DATE) != CAST({valueFieldName} AS DATE) ";
-                case OperatorType.OpIsLessThan:
+                case OperatorType.LessThan:
                     return $"ISDATE({valueFieldName}) = 1 AND CAST(N'{comparedValue}' AS DATE) < CAST({valueFieldName} AS DATE) ";
-                case OperatorType.OpIsLessThanOrEqualTo:
+                case OperatorType.LessThanOrEqual:
                     return $"ISDATE({valueFieldName}) = 1 AND CAST(N'{comparedValue}' AS DATE) <= CAST({valueFieldName} AS DATE) ";
-                case OperatorType.OpIsGreaterThan:
+                case OperatorType.MoreThan:
                     return $"ISDATE({valueFieldName}) = 1 AND CAST(N'{comparedValue}' AS DATE) > CAST({valueFieldName} AS DATE) ";
-                case OperatorType.OpIsGreaterThanOrEqualTo:
+                case OperatorType.MoreThanOrEqual:
                     return $"ISDATE({valueFieldName}) = 1 AND CAST(N'{comparedValue}' AS DATE) >= CAST({valueFieldName} AS DATE) ";
-                case OperatorType.OpExists:
+                case OperatorType.Empty:
                     return $"ISNULL({valueFieldName}, '') != ''";
-                case OperatorType.OpDoesNotExist:
+                case OperatorType.NotEmpty:
                     return $"ISNULL({valueFieldName}, '') != ''";
-                case OperatorType.OpLike:
+                case OperatorType.Like:
                     return $"ISDATE({valueFieldName}) = 1 AND CONVERT(varchar(25), {valueFieldName}, 126) LIKE N'{comparedValue}'";
-                case OperatorType.OpNotLike:
+                case OperatorType.NotLike:
                     return $"ISDATE({valueFieldName}) = 1 AND CONVERT(varchar(25), {valueFieldName}, 126) NOT LIKE N'{comparedValue}'";
             }
 
@@ -423,25 +422,25 @@ namespace Torrira.SurveyEngine.Parser
             {
                 switch (Operator)
                 {
-                    case OperatorType.OpExists:
+                    case OperatorType.Empty:
                         return $"{VariableName} IS EMPTY";
-                    case OperatorType.OpDoesNotExist:
+                    case OperatorType.NotEmpty:
                         return $"{VariableName} IS NOT EMPTY";
-                    case OperatorType.OpContain:
+                    case OperatorType.Contains:
                         return $"{VariableName} CONTAINS {ComparedValue}";
-                    case OperatorType.OpNotContain:
+                    case OperatorType.DoesNotContain:
                         return $"{VariableName} DOES NOT CONTAIN {ComparedValue}";
-                    case OperatorType.OpEquals:
+                    case OperatorType.Equals:
                         return $"{VariableName} = {ComparedValue}";
-                    case OperatorType.OpDoesNotEqual:
+                    case OperatorType.DifferentThan:
                         return $"{VariableName} != {ComparedValue}";
-                    case OperatorType.OpIsLessThan:
+                    case OperatorType.LessThan:
                         return $"{VariableName} < {ComparedValue}";
-                    case OperatorType.OpIsLessThanOrEqualTo:
+                    case OperatorType.LessThanOrEqual:
                         return $"{VariableName} <= {ComparedValue}";
-                    case OperatorType.OpIsGreaterThan:
+                    case OperatorType.MoreThan:
                         return $"{VariableName} > {ComparedValue}";
-                    case OperatorType.OpIsGreaterThanOrEqualTo:
+                    case OperatorType.MoreThanOrEqual:
                         return $"{VariableName} >= {ComparedValue}";
                 }
                 return $"{VariableName} {Operator.ToString()} {ComparedValue}";
@@ -475,14 +474,14 @@ namespace Torrira.SurveyEngine.Parser
 
             if (answer == null)
             {
-                return Operator == OperatorType.OpExists || Operator == OperatorType.OpNotContain;
+                return Operator == OperatorType.Empty || Operator == OperatorType.DoesNotContain;
             }
 
             switch (Operator)
             {
-                case OperatorType.OpExists: //is empty
+                case OperatorType.Empty: //is empty
                     return answer.IsEmpty;
-                case OperatorType.OpDoesNotExist: //is not empty
+                case OperatorType.NotEmpty: //is not empty
                     return !answer.IsEmpty;
                 default:
                     IEnumerable<Mention> mentions = answer.GetMentions(); 
@@ -497,41 +496,41 @@ namespace Torrira.SurveyEngine.Parser
 
                         switch (Operator)
                         {
-                            case OperatorType.OpContain:
+                            case OperatorType.Contains:
                                 skipLogicMatch = (skipLogicMatch ?? false) ||
                                 (!string.IsNullOrEmpty(ComparedValue) &&
                                 (mention.Value ?? string.Empty).IndexOf(ComparedValue, StringComparison.CurrentCultureIgnoreCase) >= 0);
                                 break;
-                            case OperatorType.OpNotContain:
+                            case OperatorType.DoesNotContain:
                                 skipLogicMatch = (skipLogicMatch ?? true) &&
                                 (string.IsNullOrEmpty(ComparedValue) ? !string.IsNullOrEmpty(mention.Value) :
                                 (mention.Value ?? string.Empty).IndexOf(ComparedValue, StringComparison.CurrentCultureIgnoreCase) < 0);
                                 break;
-                            case OperatorType.OpEquals:
+                            case OperatorType.Equals:
                                 skipLogicMatch = (skipLogicMatch ?? false) ||
                                     (numberComparison == null ?
                                     (mention.Value ?? string.Empty).Equals((ComparedValue ?? string.Empty), StringComparison.CurrentCultureIgnoreCase) :
                                     numberComparison == 0);
                                 break;
-                            case OperatorType.OpDoesNotEqual:
+                            case OperatorType.DifferentThan:
                                 skipLogicMatch = (skipLogicMatch ?? true) &&
                                     (numberComparison == null ?
                                     !(mention.Value ?? string.Empty).Equals((ComparedValue ?? string.Empty), StringComparison.CurrentCultureIgnoreCase) :
                                     numberComparison != 0);
                                 break;
-                            case OperatorType.OpIsLessThan:
+                            case OperatorType.LessThan:
                                 skipLogicMatch = (skipLogicMatch ?? false) ||
                                     (numberComparison == null ? false : numberComparison < 0);
                                 break;
-                            case OperatorType.OpIsLessThanOrEqualTo:
+                            case OperatorType.LessThanOrEqual:
                                 skipLogicMatch = (skipLogicMatch ?? false) ||
                                     (numberComparison == null ? false : numberComparison <= 0);
                                 break;
-                            case OperatorType.OpIsGreaterThan:
+                            case OperatorType.MoreThan:
                                 skipLogicMatch = (skipLogicMatch ?? false) ||
                                     (numberComparison == null ? false : numberComparison > 0);
                                 break;
-                            case OperatorType.OpIsGreaterThanOrEqualTo:
+                            case OperatorType.MoreThanOrEqual:
                                 skipLogicMatch = (skipLogicMatch ?? false) ||
                                     (numberComparison == null ? false : numberComparison >= 0);
                                 break;

@@ -8,6 +8,7 @@ using Evsano.API;
 using Torrira.DeviceDetection.Core.Converter;
 using Torrira.DeviceDetection.Core.Interfaces;
 using Torrira.DeviceDetection.Core.Model;
+using Device = Torrira.DeviceDetection.Core.Model.Device;
 
 namespace Torrira.DeviceDetection.Services
 {
@@ -75,8 +76,8 @@ public class DeviceDetectionService
 				case DeviceOS.Windows:
 					device = cache.GetDevice("Generic Windows PC");
 					break;
-				case DeviceOS.Mac10:
-				case DeviceOS.Mac11:
+				case DeviceOS.Mac_OS:
+				case DeviceOS.Mac_OS_X:
 					device = cache.GetDevice("Generic Macintosh");
 					break;
 			}
