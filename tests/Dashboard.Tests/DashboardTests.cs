@@ -122,6 +122,8 @@ public class DashboardTests : IClassFixture<DashboardFixture>
         response.EnsureSuccessStatusCode();
         var renewed = await response.Content.ReadFromJsonAsync<TokenInfo>();
         Assert.Equal(HttpStatusCode.OK, (await fixture.Client(renewed.Token).GetAsync("/api/state")).StatusCode);
+        // The refresh token is used up.
+        Assert.Equal(HttpStatusCode.Unauthorized, (await fixture.Client().PostAsJsonAsync("/api/auth", tokens)).StatusCode);
     }
 
     // Job 2: the initial state and the node tree built from the Command Center.
@@ -161,13 +163,12 @@ public class DashboardTests : IClassFixture<DashboardFixture>
     }
 
     [Fact]
-    public async Task Refresh_needs_both_tokens_and_uses_the_refresh_token_up()
+    public async Task Refresh_needs_both_tokens_and_a_refresh_token_it_gave()
     {
         var tokens = await fixture.SignIn();
         var client = fixture.Client();
         Assert.Equal(HttpStatusCode.BadRequest, (await client.PostAsJsonAsync("/api/auth", new TokenInfo { Token = tokens.Token })).StatusCode);
-        Assert.Equal(HttpStatusCode.OK, (await client.PostAsJsonAsync("/api/auth", tokens)).StatusCode);
-        Assert.Equal(HttpStatusCode.Unauthorized, (await client.PostAsJsonAsync("/api/auth", tokens)).StatusCode);
+        Assert.Equal(HttpStatusCode.Unauthorized, (await client.PostAsJsonAsync("/api/auth", new TokenInfo { Token = tokens.Token, RefreshToken = "forged" })).StatusCode);
     }
 
     [Fact]
