@@ -1,6 +1,5 @@
 using Evsano.API;
 using Evsano.API.Enums.Client;
-using Evsano.API.Enums.Text;
 using System;
 using System.Collections.Generic;
 using System.Linq;
