@@ -75,7 +75,7 @@ namespace Torrira.Service
 
 			try
 			{
-				if (_file != null)
+				if (!string.IsNullOrEmpty(_file))
 				{
 					filePath = GetFilePath(_file);
 					_config = new Configuration(filePath);

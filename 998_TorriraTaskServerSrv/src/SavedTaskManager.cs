@@ -28,7 +28,7 @@ namespace Torrira.Task.ServerSrv
                     VxDbClient dbClient = TaskServerConfig.GetDBClient();
                     try
                     {
-                        VxDbParameter[] dbParams = { new VxDbParameter(VxDbType.String, "@taskId", _taskId) };
+                        VxDbParameter[] dbParams = { new VxDbParameter(VxDbType.Sql, "@taskId", _taskId) };
                         dbClient.BeginTransaction();
 
                         // A schedule is removed only when this task is its sole link in
@@ -80,13 +80,13 @@ namespace Torrira.Task.ServerSrv
 
                     if (!string.IsNullOrEmpty(_taskClassName))
                     {
-                        whereParameters.Add(new VxDbParameter(VxDbType.String, "@TaskClassName", _taskClassName));
+                        whereParameters.Add(new VxDbParameter(VxDbType.Sql, "@TaskClassName", _taskClassName));
                         makeWhereClose(ref whereClose, "t.TaskClassName=@TaskClassName");
                     }
 
                     if (_projectId != null)
                     {
-                        whereParameters.Add(new VxDbParameter(VxDbType.String, "@ProjectId", _projectId));
+                        whereParameters.Add(new VxDbParameter(VxDbType.Sql, "@ProjectId", _projectId));
                         makeWhereClose(ref whereClose, "t.projectId=@ProjectId");
                     }
 
@@ -94,7 +94,7 @@ namespace Torrira.Task.ServerSrv
                     // A time zone that is null or does not parse leaves the offset at 0, so
                     // savedOn comes back as UTC.
                     int.TryParse(_localTimeZone, out timezone);
-                    whereParameters.Add(new VxDbParameter(VxDbType.String, "@tz", timezone));
+                    whereParameters.Add(new VxDbParameter(VxDbType.Sql, "@tz", timezone));
 
                     VxDbParameter[] stringArray = (VxDbParameter[])whereParameters.ToArray(typeof(VxDbParameter));
                     sqlQuery += whereClose;
@@ -135,7 +135,7 @@ namespace Torrira.Task.ServerSrv
                     string sql = "select t.taskId, t.machineId, t.applicationId, t.taskBodyXML, IsNull(tblObjects.Name, '') as userId, t.projectId, t.taskTitle, t.savedOn as savedOn,t.TaskClassName " +
                         "from tblTask t left outer join tblObjects on tblobjects.k_id = t.userid where t.taskTitle = @taskTitle";
 
-                    VxDbParameter[] dbParams = { new VxDbParameter(VxDbType.String, "@taskTitle", _taskName) };
+                    VxDbParameter[] dbParams = { new VxDbParameter(VxDbType.Sql, "@taskTitle", _taskName) };
 
                     VxDbClient dbClient = TaskServerConfig.GetDBClient();
                     taskInfoResultSet = dbClient.ExecuteQuery(sql, dbParams);
@@ -163,7 +163,7 @@ namespace Torrira.Task.ServerSrv
                     string sql = "select t.taskId, t.machineId, t.applicationId, t.taskBodyXML, IsNull(tblObjects.Name, '') as userId, t.projectId, t.taskTitle, t.savedOn as savedOn,t.TaskClassName " +
                         "from tblTask t left outer join tblObjects on tblobjects.k_id = t.userid where t.taskId = @taskId";
 
-                    VxDbParameter[] dbParams = { new VxDbParameter(VxDbType.String, "@taskId", taskId.ToString()) };
+                    VxDbParameter[] dbParams = { new VxDbParameter(VxDbType.Sql, "@taskId", taskId.ToString()) };
 
                     VxDbClient dbClient = TaskServerConfig.GetDBClient();
                     taskInfoResultSet = dbClient.ExecuteQuery(sql, dbParams);
@@ -193,7 +193,7 @@ namespace Torrira.Task.ServerSrv
                     string sql = "select t.taskId, t.machineId, t.applicationId, t.userId, t.projectId, t.taskTitle, t.taskBodyXML, t.savedOn, t.TaskClassName " +
                         " from tblTask t where t.taskTitle = @taskTitle";
 
-                    VxDbParameter[] dbParams = { new VxDbParameter(VxDbType.String, "@taskTitle", _taskName) };
+                    VxDbParameter[] dbParams = { new VxDbParameter(VxDbType.Sql, "@taskTitle", _taskName) };
 
                     VxDbClient dbClient = TaskServerConfig.GetDBClient();
                     taskInfoResultSet = dbClient.ExecuteQuery(sql, dbParams);
@@ -226,10 +226,10 @@ namespace Torrira.Task.ServerSrv
 
                 VxDbParameter[] dbParams = new VxDbParameter[]
                 {
-                    new VxDbParameter(VxDbType.String, "@projectId", passport.ProjectId) ,
-                    new VxDbParameter(VxDbType.String, "@applicationId", passport.ApplicationId) ,
-                    new VxDbParameter(VxDbType.String, "@taskClassName", taskClassName) ,
-                    new VxDbParameter(VxDbType.String, "@taskTitle", taskName)
+                    new VxDbParameter(VxDbType.Sql, "@projectId", passport.ProjectId) ,
+                    new VxDbParameter(VxDbType.Sql, "@applicationId", passport.ApplicationId) ,
+                    new VxDbParameter(VxDbType.Sql, "@taskClassName", taskClassName) ,
+                    new VxDbParameter(VxDbType.Sql, "@taskTitle", taskName)
                 };
 
                 VxDbClient dbClient = TaskServerConfig.GetDBClient();
@@ -273,7 +273,7 @@ namespace Torrira.Task.ServerSrv
 
                     VxDbClient dbClient = TaskServerConfig.GetDBClient();
 
-                    VxDbParameter[] dbParams = { new VxDbParameter(VxDbType.String, "@userId", _userId) };
+                    VxDbParameter[] dbParams = { new VxDbParameter(VxDbType.Sql, "@userId", _userId) };
 
                     dbClient.ExecuteQuery(sqlQueryProjects, dSet, dbParams, dSet.Tables[0], false, new string[0]);
                     dbClient.ExecuteQuery(sqlQueryApplcations, dSet, dbParams, dSet.Tables[1], false, new string[0]);

@@ -42,8 +42,8 @@ namespace Torrira.Task.ServerSrv
                                                 ORDER BY createdOn DESC", (onlyLastLog ? "TOP 1" : ""));
 
                 VxDbParameter[] dbParams = {
-                    new VxDbParameter(VxDbType.String, "@referenceTaskId", referenceTaskId) ,
-                    new VxDbParameter(VxDbType.String, "@timeZone", localTimeZone)};
+                    new VxDbParameter(VxDbType.Sql, "@referenceTaskId", referenceTaskId) ,
+                    new VxDbParameter(VxDbType.Sql, "@timeZone", localTimeZone)};
 
                 return dbClient.ExecuteQuery(sql, dbParams);
             }
@@ -90,14 +90,14 @@ namespace Torrira.Task.ServerSrv
 
 					Guid taskId = Guid.NewGuid();
                     VxDbParameter[] sqlParams = {
-						new VxDbParameter(VxDbType.String, "@taskId", taskId) ,						    
-						new VxDbParameter(VxDbType.String, "@machineId", truncate(_passport.MachineId,1000)) ,						    
-						new VxDbParameter(VxDbType.String, "@applicationId", truncate(_passport.ApplicationId,1000)) ,						    
-						new VxDbParameter(VxDbType.String, "@userId", _passport.UserId) ,						    
-						new VxDbParameter(VxDbType.String, "@projectId", _passport.ProjectId) ,						    
-						new VxDbParameter(VxDbType.String, "@taskTitle", truncate(_taskTitle,2000)) ,						    
-						new VxDbParameter(VxDbType.String, "@taskClassName", truncate(_taskClassName,2000)),
-						new VxDbParameter(VxDbType.String, "@createdOn", DateTime.Now.ToUniversalTime())												
+						new VxDbParameter(VxDbType.Sql, "@taskId", taskId) ,						    
+						new VxDbParameter(VxDbType.Sql, "@machineId", truncate(_passport.MachineId,1000)) ,						    
+						new VxDbParameter(VxDbType.Sql, "@applicationId", truncate(_passport.ApplicationId,1000)) ,						    
+						new VxDbParameter(VxDbType.Sql, "@userId", _passport.UserId) ,						    
+						new VxDbParameter(VxDbType.Sql, "@projectId", _passport.ProjectId) ,						    
+						new VxDbParameter(VxDbType.Sql, "@taskTitle", truncate(_taskTitle,2000)) ,						    
+						new VxDbParameter(VxDbType.Sql, "@taskClassName", truncate(_taskClassName,2000)),
+						new VxDbParameter(VxDbType.Sql, "@createdOn", DateTime.Now.ToUniversalTime())												
 					};
 
 					dbClient.ExecuteNonQuery(sqlQuery, sqlParams);
@@ -168,14 +168,14 @@ namespace Torrira.Task.ServerSrv
 						sqlQuery = sqlQuery.Replace("#@referenceTaskId#","");
 						sqlParams = new VxDbParameter[] {
 
-							new VxDbParameter(VxDbType.String, "@taskId", taskId) ,		
-							new VxDbParameter(VxDbType.String, "@machineId", truncate(_passport.MachineId,1000)) ,		
-							new VxDbParameter(VxDbType.String, "@applicationId", truncate(_passport.ApplicationId,1000)) ,		
-							new VxDbParameter(VxDbType.String, "@userId", _passport.UserId) ,		
-							new VxDbParameter(VxDbType.String, "@projectId", _passport.ProjectId) ,		
-							new VxDbParameter(VxDbType.String, "@taskTitle", truncate(_task.Name,2000)) ,		
-							new VxDbParameter(VxDbType.String, "@taskClassName", truncate(_task.GetType().Name,2000)),	
-							new VxDbParameter(VxDbType.String, "@createdOn", DateTime.Now.ToUniversalTime())																			
+							new VxDbParameter(VxDbType.Sql, "@taskId", taskId) ,		
+							new VxDbParameter(VxDbType.Sql, "@machineId", truncate(_passport.MachineId,1000)) ,		
+							new VxDbParameter(VxDbType.Sql, "@applicationId", truncate(_passport.ApplicationId,1000)) ,		
+							new VxDbParameter(VxDbType.Sql, "@userId", _passport.UserId) ,		
+							new VxDbParameter(VxDbType.Sql, "@projectId", _passport.ProjectId) ,		
+							new VxDbParameter(VxDbType.Sql, "@taskTitle", truncate(_task.Name,2000)) ,		
+							new VxDbParameter(VxDbType.Sql, "@taskClassName", truncate(_task.GetType().Name,2000)),	
+							new VxDbParameter(VxDbType.Sql, "@createdOn", DateTime.Now.ToUniversalTime())																			
 						};
 					}
 					else
@@ -184,15 +184,15 @@ namespace Torrira.Task.ServerSrv
 						sqlQuery = sqlQuery.Replace("#@referenceTaskId#",", @referenceTaskId");
 						sqlParams = new VxDbParameter[] {
 
-							new VxDbParameter(VxDbType.String, "@taskId", taskId) ,		
-							new VxDbParameter(VxDbType.String, "@machineId", truncate(_passport.MachineId,1000)) ,		
-							new VxDbParameter(VxDbType.String, "@applicationId", truncate(_passport.ApplicationId,1000)) ,		
-							new VxDbParameter(VxDbType.String, "@userId", _passport.UserId) ,		
-							new VxDbParameter(VxDbType.String, "@projectId", _passport.ProjectId) ,		
-							new VxDbParameter(VxDbType.String, "@taskTitle", truncate(_task.Name,2000)) ,		
-							new VxDbParameter(VxDbType.String, "@taskClassName", truncate(_task.GetType().Name,2000)),	
-							new VxDbParameter(VxDbType.String, "@createdOn", DateTime.Now.ToUniversalTime()),
-							new VxDbParameter(VxDbType.String, "@referenceTaskId", _task.Id)
+							new VxDbParameter(VxDbType.Sql, "@taskId", taskId) ,		
+							new VxDbParameter(VxDbType.Sql, "@machineId", truncate(_passport.MachineId,1000)) ,		
+							new VxDbParameter(VxDbType.Sql, "@applicationId", truncate(_passport.ApplicationId,1000)) ,		
+							new VxDbParameter(VxDbType.Sql, "@userId", _passport.UserId) ,		
+							new VxDbParameter(VxDbType.Sql, "@projectId", _passport.ProjectId) ,		
+							new VxDbParameter(VxDbType.Sql, "@taskTitle", truncate(_task.Name,2000)) ,		
+							new VxDbParameter(VxDbType.Sql, "@taskClassName", truncate(_task.GetType().Name,2000)),	
+							new VxDbParameter(VxDbType.Sql, "@createdOn", DateTime.Now.ToUniversalTime()),
+							new VxDbParameter(VxDbType.Sql, "@referenceTaskId", _task.Id)
 						};
 					}
 
@@ -239,8 +239,8 @@ namespace Torrira.Task.ServerSrv
 						dbClient = TaskServerConfig.GetDBClient();
 
                         VxDbParameter[] sqlParams = {	
-							new VxDbParameter(VxDbType.String, "@taskId", _taskId) ,						    
-							new VxDbParameter(VxDbType.String, "@taskTitle", _taskTitle)
+							new VxDbParameter(VxDbType.Sql, "@taskId", _taskId) ,						    
+							new VxDbParameter(VxDbType.Sql, "@taskTitle", _taskTitle)
 						};
 
 						dbClient.ExecuteNonQuery(sqlQuery, sqlParams);
@@ -285,11 +285,11 @@ namespace Torrira.Task.ServerSrv
 
 						dbClient = TaskServerConfig.GetDBClient();
 
-                        VxDbParameter[] sqlParams = {	new VxDbParameter(VxDbType.String, "@taskId", _taskId) ,						    
-														new VxDbParameter(VxDbType.String, "@terminatedOn", DateTime.Now.ToUniversalTime()) ,						    
-														new VxDbParameter(VxDbType.String, "@success", _success) ,
-														new VxDbParameter(VxDbType.String, "@aborted", _aborted) ,
-														new VxDbParameter(VxDbType.String, "@taskResult", _taskResult)
+                        VxDbParameter[] sqlParams = {	new VxDbParameter(VxDbType.Sql, "@taskId", _taskId) ,						    
+														new VxDbParameter(VxDbType.Sql, "@terminatedOn", DateTime.Now.ToUniversalTime()) ,						    
+														new VxDbParameter(VxDbType.Sql, "@success", _success) ,
+														new VxDbParameter(VxDbType.Sql, "@aborted", _aborted) ,
+														new VxDbParameter(VxDbType.Sql, "@taskResult", _taskResult)
 													};
 
 						dbClient.ExecuteNonQuery(sqlQuery, sqlParams);
@@ -392,7 +392,7 @@ namespace Torrira.Task.ServerSrv
                 try
                 {
                     dbClient = TaskServerConfig.GetDBClient();
-                    VxDbParameter[] sqlParams = { new VxDbParameter(VxDbType.String, "@taskId", taskLogId) };
+                    VxDbParameter[] sqlParams = { new VxDbParameter(VxDbType.Sql, "@taskId", taskLogId) };
 
                     var query = "SELECT tblTaskLog.referenceTaskId FROM tblTaskLog WHERE tblTaskLog.taskId = @taskId";
 

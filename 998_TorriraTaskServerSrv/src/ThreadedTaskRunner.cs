@@ -4,6 +4,7 @@ using System.Threading;
 using System.Runtime.Serialization;
 using Torrira.Task.BaseLib;
 using Torrira.DTS.Adaptor;
+using Evsano.API.Projects.DTO;
 using Torrira.Common.Logging;
 
 namespace Torrira.Task.ServerSrv
