@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Data;
 using Torrira.Data.Reporting;
-using Torrira.Framework.Globalization;
 using Torrira.Resources.ResourceManager;
 using System.Globalization;
 using System.Web;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data;
 using Torrira.Common.Collections;
-using Torrira.Data.Context;
 
 namespace Torrira.Reporting
 {

@@ -6,7 +6,7 @@ using System.Data;
 using Torrira.Data.Reporting;
 using System.Text.RegularExpressions;
 using Torrira.Reporting.GenericReportRequest.xml;
-using Torrira.Reporting.ReportRenderer.ReportGrid;
+using static Torrira.Reporting.ReportRenderer.ReportGrid;
 
 namespace Torrira.Reporting
 {

@@ -7,14 +7,18 @@ using System.Linq;
 using System.Resources;
 using Torrira.Common.Collections;
 using Torrira.Common.DateAndTime;
-using Torrira.Common.Exceptions;
-using Torrira.Common.FilterLib;
+using Torrira.Data.ReportGenerator.FilterLib;
 using Torrira.Common.Sql;
 using Torrira.Data.Reporting;
 using Torrira.Globalization;
 using Torrira.Parser;
 using Torrira.Reporting.GenericReportRequest.xml;
 using Torrira.Reporting.ReportRenderer;
+using ResourceManager = Torrira.Globalization.ResourceManager;
+using ExceptionTracer = Torrira.Common.Exceptions.ExceptionTracer;
+using Project = Torrira.Reporting.GenericReportRequest.xml.Project;
+using Interviewer = Torrira.Reporting.GenericReportRequest.xml.Interviewer;
+using ProjectFilters = Torrira.Data.Reporting.ProjectFilters;
 
 namespace Torrira.Reporting
 {
@@ -22,7 +26,7 @@ namespace Torrira.Reporting
     /// Serializable, but the parse result is not serialized and is null after deserialization.
     /// </summary>
     [Serializable]
-    public class GenericReport : IGenericReport
+    public class GenericReport
     {
         protected int projectIndex;
         protected FilterDefinition filterDefinition;
@@ -35,6 +39,7 @@ namespace Torrira.Reporting
         protected Hashtable questionbyAlias = new Hashtable();
         protected string languageCode = "01";
         protected string reportLanguage = "en";
+        protected string ReportLanguage { get { return reportLanguage; } }
         protected CultureInfo c = new CultureInfo("en-CA");
         protected int timeZoneId = 13;
         protected int projectId = 197;
@@ -467,23 +472,23 @@ namespace Torrira.Reporting
                 switch (config.CaseFilter.caseStatus)
                 {
                     case caseFilterStatus.All:
-                        _filter.RespondentCase = RespondentFilterParameters.CaseEnumeration.All;
+                        _filter.RespondentCase = RespondentFilterParameters.CaseEnumeration.all;
                         break;
 
                     case caseFilterStatus.Completed:
-                        _filter.RespondentCase = RespondentFilterParameters.CaseEnumeration.Completed;
+                        _filter.RespondentCase = RespondentFilterParameters.CaseEnumeration.completed;
                         break;
 
                     case caseFilterStatus.NotCompleted:
-                        _filter.RespondentCase = RespondentFilterParameters.CaseEnumeration.NotCompleted;
+                        _filter.RespondentCase = RespondentFilterParameters.CaseEnumeration.notCompleted;
                         break;
 
                     case caseFilterStatus.Used:
-                        _filter.RespondentCase = RespondentFilterParameters.CaseEnumeration.Used;
+                        _filter.RespondentCase = RespondentFilterParameters.CaseEnumeration.used;
                         break;
 
                     case caseFilterStatus.NotUsed:
-                        _filter.RespondentCase = RespondentFilterParameters.CaseEnumeration.Unused;
+                        _filter.RespondentCase = RespondentFilterParameters.CaseEnumeration.unused;
                         break;
                 }
             }
@@ -1066,7 +1071,7 @@ namespace Torrira.Reporting
                     // The start date is used only when the filter has a start date and a non-empty
                     // end date.
                     if ((filterDefinition.LastCallDateTime.StartDate() != DateTime.MinValue)
-                        && (filterDefinition.LastCallDateTime.EndDate() != Tools.EmptyDateTime()))
+                        && (filterDefinition.LastCallDateTime.EndDate() != Torrira.Common.DateAndTime.Tools.EmptyDateTime()))
                     {
                         minDate = filterDefinition.LastCallDateTime.StartDate();
                     }
@@ -1079,7 +1084,7 @@ namespace Torrira.Reporting
                 else if (filterDefinition != null)
                 {
                     if ((filterDefinition.LastCallDateTime.EndDate() != DateTime.MinValue)
-                        && (filterDefinition.LastCallDateTime.EndDate() != Tools.EmptyDateTime()))
+                        && (filterDefinition.LastCallDateTime.EndDate() != Torrira.Common.DateAndTime.Tools.EmptyDateTime()))
                     {
                         maxDate = filterDefinition.LastCallDateTime.EndDate();
                     }

@@ -8,6 +8,9 @@ using Torrira.Data.Reporting;
 using Torrira.Reporting.GenericReportRequest.xml;
 using Torrira.Reporting.ReportRenderer;
 using Report = Torrira.Reporting.GenericReportRequest.xml.Report;
+using ObjectGroup = Torrira.Reporting.GenericReportRequest.xml.ObjectGroup;
+using ReportObject = Torrira.Reporting.GenericReportRequest.xml.ReportObject;
+using Project = Torrira.Reporting.GenericReportRequest.xml.Project;
 
 namespace Torrira.Reporting
 {
@@ -332,7 +335,7 @@ namespace Torrira.Reporting
         {
             string pdfHtmlSource = GenerateHTML();
 
-            PrintablePdfRenderer pdfRenderer = ReportRendererFactory.GetRenderer(ReportRendererFactory.RenderType.PDF_P) as PrintablePdfRenderer;
+            PrintablePdfRenderer pdfRenderer = ReportRendererFactory.GetRenderer(ReportRendererFactory.RenderType.PRINTABLE_VERSION) as PrintablePdfRenderer;
 
             if (pdfRenderer != null)
                 return pdfRenderer.BuildReport(pdfHtmlSource);
@@ -348,7 +351,7 @@ namespace Torrira.Reporting
 
             if (finalReportMatrix != null)
             {
-                PrintablePdfRenderer pdfRenderer = ReportRendererFactory.GetRenderer(ReportRendererFactory.RenderType.PDF_P) as PrintablePdfRenderer;
+                PrintablePdfRenderer pdfRenderer = ReportRendererFactory.GetRenderer(ReportRendererFactory.RenderType.PRINTABLE_VERSION) as PrintablePdfRenderer;
 
                 if (pdfRenderer != null)
                 {
@@ -796,13 +799,13 @@ namespace Torrira.Reporting
             }
             else if (_report.reportType == Data.Reporting.Report.ReportTypes.OpenEnd.ToString())
             {
-                if (_report.Layout.groupByType == GroupByType.Respondent)
+                if (_report.Layout.groupByType == groupBy.Respondent)
                 {
                     OpenEnd.OpenEndHelper openEndHelper = new OpenEnd.OpenEndHelper(xmlReportConfig, language, 0, false, timeZoneId);
 
                     // Only the respondents on the current index page are listed, using the layout
                     // page size.
-                    string[] list = openEndHelper.GetRespondentPage(xmlReportConfig.OpenEnds.indexPageIndex, xmlReportConfig.Layout.pageSize);
+                    string[] list = openEndHelper.GetRespondentPage(xmlReportConfig.OpenEnds.indexPageIndex, xmlReportConfig.Layout.pageSize).ToArray();
 
                     foreach (string item in list)
                     {

@@ -5,14 +5,16 @@ using System.Web;
 using System.Collections;
 using System.Text.RegularExpressions;
 
-using Torrira.Utilities;
 using Torrira.Data.Reporting;
-using Torrira.Data.Patterns;
 using Torrira.Reporting.GenericReportRequest.xml;
 
 using Report = Torrira.Reporting.GenericReportRequest.xml.Report;
 using Project = Torrira.Reporting.GenericReportRequest.xml.Project;
 using DataReport = Torrira.Data.Reporting.Report;
+using ObjectGroup = Torrira.Reporting.GenericReportRequest.xml.ObjectGroup;
+using ObjectGroupCollection = Torrira.Reporting.GenericReportRequest.xml.ObjectGroupCollection;
+using ReportObject = Torrira.Reporting.GenericReportRequest.xml.ReportObject;
+using Statistic = Torrira.Reporting.GenericReportRequest.xml.Statistic;
 
 namespace Torrira.Reporting
 {
@@ -106,7 +108,7 @@ namespace Torrira.Reporting
         }
 
         /// <summary />
-        public static void AddProject(int _projectId, string _projectName, ReportRequest _reportRequest)
+        public static void AddProject(int _projectId, string _projectName, GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             // No duplicate check, so adding the same project id twice gives two entries.
             Project tempProject = _reportRequest.Report.Projects.Add(new Project());
@@ -115,7 +117,7 @@ namespace Torrira.Reporting
         }
 
         /// <summary />
-        public static void RemoveProject(int _projectId, ReportRequest _reportRequest)
+        public static void RemoveProject(int _projectId, GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             // Removes only the first project with the matching id.
             foreach (Project project in _reportRequest.Report.Projects)
@@ -140,7 +142,7 @@ namespace Torrira.Reporting
         }//RemoveProject
 
         /// <summary />
-        public static void AddProjectFilter(int _filterId, int _projectId, string _title, string _name, string _path, ReportRequest _reportRequest)
+        public static void AddProjectFilter(int _filterId, int _projectId, string _title, string _name, string _path, GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             ProjectFilter tempFilter = _reportRequest.Report.ProjectFilters.Add(new ProjectFilter());
             tempFilter.filterId = _filterId;
@@ -152,7 +154,7 @@ namespace Torrira.Reporting
         }//AddProjectFilter
 
         /// <summary />
-        public static void RemoveProjectFilter(int _filterId, int _projectId, ReportRequest _reportRequest)
+        public static void RemoveProjectFilter(int _filterId, int _projectId, GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             // Both filterId and projectId must match, since the same filter id can exist under
             // different projects. Only the first match is removed.
@@ -189,7 +191,7 @@ namespace Torrira.Reporting
 
 
         /// <summary />
-        public static void SaveReport(ReportRequest _reportRequest, out bool _updatingExistingReport, int _currentGroupId, int _portalUserId, int _portalId)
+        public static void SaveReport(GenericReportRequest.xml.ReportRequest _reportRequest, out bool _updatingExistingReport, int _currentGroupId, int _portalUserId, int _portalId)
         {
             // Reads the client IP from the current HTTP request, so this method must run inside an
             // ASP.NET request.
@@ -288,7 +290,7 @@ namespace Torrira.Reporting
         }//GetReportType
 
         /// <summary />
-        public static void LoadReport(DataReport _report, ReportRequest _reportRequest, DataSet _dsAllInterviewers, DataSet _dsAllResultCodes, Dictionary<string, string> _filteredAgents, Dictionary<string, string> _filteredCodes)
+        public static void LoadReport(DataReport _report, GenericReportRequest.xml.ReportRequest _reportRequest, DataSet _dsAllInterviewers, DataSet _dsAllResultCodes, Dictionary<string, string> _filteredAgents, Dictionary<string, string> _filteredCodes)
         {
             // A null report or null request leaves _reportRequest unchanged.
             if (_report == null) return;
@@ -302,7 +304,7 @@ namespace Torrira.Reporting
 
             if (!string.IsNullOrEmpty(_report.Request))
             {
-                ReportRequest request = new ReportRequest();
+                GenericReportRequest.xml.ReportRequest request = new GenericReportRequest.xml.ReportRequest();
 
                 // Old quick-print XML is recognized by its schema name in the text. It is
                 // converted into a new-style request and stamped with the current version, so the
@@ -314,7 +316,7 @@ namespace Torrira.Reporting
                 }
                 else
                 {
-                    request = RequestHelper.DeserializeRequest(_report.Request, typeof(ReportRequest)) as ReportRequest;
+                    request = RequestHelper.DeserializeRequest(_report.Request, typeof(GenericReportRequest.xml.ReportRequest)) as GenericReportRequest.xml.ReportRequest;
                 }
 
                 // A generic request saved before versioning. Only QPrint ones need converting, but
@@ -632,7 +634,7 @@ namespace Torrira.Reporting
         }//RecalculateGroupNumbers
 
         /// <summary />
-        public static void UpgradeQprintRequest(Torrira.Reporting.QPrintRequest.xml.QPrintRequest _tempQPrintReportRequest, ReportRequest _tempReportRequest)
+        public static void UpgradeQprintRequest(Torrira.Reporting.QPrintRequest.xml.QPrintRequest _tempQPrintReportRequest, GenericReportRequest.xml.ReportRequest _tempReportRequest)
         {
 
             // Copies a quick-print request into the generic format. Enum values are mapped member
@@ -661,7 +663,7 @@ namespace Torrira.Reporting
             _tempReportRequest.Report.CaseFilter.caseStatus = caseFilterStatus.All;
 
             // Complete maps to Completed and Touched maps to Used.
-            if (_tempQPrintReportRequest.Statistics.respondents == Torrira.Reporting.QPrintRequest.xml.Respondents.Complete)
+            if (_tempQPrintReportRequest.Statistics.respondents == Torrira.Reporting.QPrintRequest.xml.Respondents.Completed)
             {
                 _tempReportRequest.Report.CaseFilter.caseStatus = caseFilterStatus.Completed;
             }
@@ -828,7 +830,7 @@ namespace Torrira.Reporting
             return null;
         }//GetGroupByNumber
 
-        public static void ValidateInterviewerSelection(ReportRequest _reportRequest, Dictionary<string, string> _filteredAgents)
+        public static void ValidateInterviewerSelection(GenericReportRequest.xml.ReportRequest _reportRequest, Dictionary<string, string> _filteredAgents)
         {
             ValidateReportGroup(_reportRequest.Report.InterviewersGroups, _filteredAgents);
         }
@@ -872,7 +874,7 @@ namespace Torrira.Reporting
         /// Accepted values are applied by removing them from the filtered-out lists, so ids the
         /// user created stay in place.
         /// </summary>
-        public static void AddInterviewerFilterAcceptedValues(List<string> _values, ReportRequest _reportRequest)
+        public static void AddInterviewerFilterAcceptedValues(List<string> _values, GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             //Keep in the list only the selected values
             _reportRequest.Report.InterviewersFilter =  RemoveValuesFromFilteredOutList(_values, _reportRequest);
@@ -880,7 +882,7 @@ namespace Torrira.Reporting
 
         }//AddInterviewerFilterAcceptedValues
 
-        private static InterviewersFilter RemoveValuesFromFilteredOutList(List<string> _values, ReportRequest _reportRequest)
+        private static InterviewersFilter RemoveValuesFromFilteredOutList(List<string> _values, GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             //We remove the value from the filteredOut list instead of adding the value into the accept list becasue
             //like that we keep the newly created interviewerID created by the user            
@@ -903,7 +905,7 @@ namespace Torrira.Reporting
         }//RemoveValuesFromFilteredOutList
 
 
-        private static InterviewersAlphanumericFilter RemoveValuesFromFilteredOutAlphanumericList(List<string> _values, ReportRequest _reportRequest)
+        private static InterviewersAlphanumericFilter RemoveValuesFromFilteredOutAlphanumericList(List<string> _values, GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             //We remove the value from the filteredOut list instead of adding the value into the accept list becasue
             //like that we keep the newly created interviewerID created by the user            
@@ -922,11 +924,11 @@ namespace Torrira.Reporting
             return _reportRequest.Report.InterviewersAlphanumericFilter;
         }//RemoveValuesFromFilteredOutAlphanumericList
 
-        public static void RemoveInterviewerFilterAcceptedValues(List<string> _values, ReportRequest _reportRequest)
+        public static void RemoveInterviewerFilterAcceptedValues(List<string> _values, GenericReportRequest.xml.ReportRequest _reportRequest)
         {
         }//RemoveInterviewerFilterAcceptedValues
 
-        private static InterviewersFilter AddValuesToFilteredOutList(List<string> _values, ReportRequest _reportRequest)
+        private static InterviewersFilter AddValuesToFilteredOutList(List<string> _values, GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             return _reportRequest.Report.InterviewersFilter;
         }//AddValuesToFilteredOutList

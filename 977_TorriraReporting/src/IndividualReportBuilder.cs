@@ -2,14 +2,9 @@ using System;
 using System.Data;
 using System.Xml.Schema;
 using Syncfusion.XlsIO;
-using Torrira.Business;
 using Torrira.Data.Reporting;
-using Torrira.Framework.Globalization;
 using Torrira.Reporting.HTML;
-using Torrira.Service.Configuration;
-using Torrira.Service.Framework;
-using Torrira.Service.Reporting;
-using Torrira.Common.Exception;
+using static Torrira.Service.Configuration;
 
 namespace Torrira.Reporting
 {

@@ -21,7 +21,7 @@ namespace Torrira.Reporting
             return RequestHelper.DeserializeRequest(_requestXml, _requestType);
         }
         
-        public static void SaveReport(ReportRequest _request, out bool _updatingExistingReport, int _currentGroupId, int _portalUserId, int _portalId)
+        public static void SaveReport(GenericReportRequest.xml.ReportRequest _request, out bool _updatingExistingReport, int _currentGroupId, int _portalUserId, int _portalId)
         {
             _updatingExistingReport = false;
 
@@ -57,9 +57,9 @@ namespace Torrira.Reporting
             report.AssignProject(_request.Report.Projects.ProjectCollection[0].id);
         }
         
-        public static ReportRequest LoadReport(Report _report)
+        public static GenericReportRequest.xml.ReportRequest LoadReport(Report _report)
         {
-            ReportRequest request = QPrintRequestHelper.DeserializeRequest(_report.Request, typeof(ReportRequest)) as ReportRequest;
+            GenericReportRequest.xml.ReportRequest request = QPrintRequestHelper.DeserializeRequest(_report.Request, typeof(GenericReportRequest.xml.ReportRequest)) as GenericReportRequest.xml.ReportRequest;
             request.Report.id = _report.Id;
             return request;
         }

@@ -12,6 +12,8 @@ using Torrira.Parser;
 using Torrira.Reporting.GenericReportRequest.xml;
 using Torrira.Reporting.HTML;
 using Torrira.Reporting.ReportRenderer;
+using Report = Torrira.Reporting.GenericReportRequest.xml.Report;
+using Statistic = Torrira.Reporting.GenericReportRequest.xml.Statistic;
 
 namespace Torrira.Reporting
 {
@@ -1611,7 +1613,7 @@ namespace Torrira.Reporting
         {
             try
             {
-                IReportRenderer renderer = ReportRendererFactory.GetRenderer(ReportRendererFactory.RenderType.Excel);
+                IReportRenderer renderer = ReportRendererFactory.GetRenderer(ReportRendererFactory.RenderType.EXCEL);
 
                 string css = "";
                 var staticDataFile = File.OpenText(AppDomain.CurrentDomain.BaseDirectory + "css\\QPrintStyleSheet.css");
@@ -1652,7 +1654,7 @@ namespace Torrira.Reporting
         {
             try
             {
-                IReportRenderer renderer = ReportRendererFactory.GetRenderer(ReportRendererFactory.RenderType.Excel_RTF);
+                IReportRenderer renderer = ReportRendererFactory.GetRenderer(ReportRendererFactory.RenderType.RTF);
 
                 string css = "";
                 var staticDataFile = File.OpenText(AppDomain.CurrentDomain.BaseDirectory + "css\\QPrintExcelStyleSheet.css");
@@ -1697,7 +1699,7 @@ namespace Torrira.Reporting
         {
             try
             {
-                IReportRenderer renderer = ReportRendererFactory.GetRenderer(ReportRendererFactory.RenderType.Excel);
+                IReportRenderer renderer = ReportRendererFactory.GetRenderer(ReportRendererFactory.RenderType.EXCEL);
 
                 string css = "";
                 var staticDataFile = File.OpenText(AppDomain.CurrentDomain.BaseDirectory + "css\\QPrintStyleSheet.css");

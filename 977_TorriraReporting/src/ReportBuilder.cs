@@ -7,10 +7,12 @@ namespace Torrira.Reporting
     using System.Xml.Serialization;
     using Torrira.Reporting.ReportRequest.xml;
     using Torrira.Reporting.ReportRenderer;
-    using Torrira.Framework.Globalization;
     using Torrira.Globalization;
     using Torrira.Common.DataAccessLayer;
     using Torrira.Data.Reporting;
+    using ObjectGroup = Torrira.Reporting.ReportRequest.xml.ObjectGroup;
+    using ObjectTypeCollection = Torrira.Reporting.ReportRequest.xml.ObjectTypeCollection;
+    using ObjectType = Torrira.Reporting.ReportRequest.xml.ObjectType;
 
     /// <summary>
     /// ReportBuilder object
@@ -690,7 +692,7 @@ namespace Torrira.Reporting
                     rootBranch.ElementLevel = 0;
                     // An empty group collection falls back to the result code object level.
                     if (xmlElements[i].GroupCollection.Count == 0)
-                        rootBranch.ObjectLevel = (int)ObjectType.IdClassType.ResultCode;
+                        rootBranch.ObjectLevel = (int)Torrira.Data.Reporting.ObjectType.Types.ResultCode;
                     else
                         rootBranch.ObjectLevel = xmlElements[i].GroupCollection[0].ObjectType.id;
                     rootBranch.Side = Tree.Side;
@@ -923,22 +925,22 @@ namespace Torrira.Reporting
 
         private ReportRenderer.ReportRendererFactory.RenderType GetFactoryRenderType(RenderType _type)
         {
-            ReportRendererFactory.RenderType retour = ReportRendererFactory.RenderType.Html;
+            ReportRendererFactory.RenderType retour = ReportRendererFactory.RenderType.HTML;
             if (_type == RenderType.Xlsx)
             {
-                retour = ReportRendererFactory.RenderType.Xlsx;
+                retour = ReportRendererFactory.RenderType.EXCEL;
             }
             else if (_type == RenderType.Html)
             {
-                retour = ReportRendererFactory.RenderType.Html;
+                retour = ReportRendererFactory.RenderType.HTML;
             }
             else if (_type == RenderType.Pdf)
             {
-                retour = ReportRendererFactory.RenderType.Pdf;
+                retour = ReportRendererFactory.RenderType.PDF;
             }
             else if (_type == RenderType.PrintableVersion)
             {
-                retour = ReportRendererFactory.RenderType.PrintableVersion;
+                retour = ReportRendererFactory.RenderType.PRINTABLE_VERSION;
             }
             return retour;
         }
@@ -2761,7 +2763,7 @@ namespace Torrira.Reporting
         {
             foreach (ObjectType type in this.ReportRequest.Report.ReportLayout.ColumnTypes)
             {
-                if (type.id == (int)ObjectType.IdClassType.ResultCode)
+                if (type.id == (int)Torrira.Data.Reporting.ObjectType.Types.ResultCode)
                 {
                     return true;
                 }
@@ -2780,19 +2782,19 @@ namespace Torrira.Reporting
 
             foreach (ObjectType type in _collection)
             {
-                if (type.id == (int)ObjectType.IdClassType.Interviewer)
+                if (type.id == (int)Torrira.Data.Reporting.ObjectType.Types.Interviewer)
                 {
                     retourList.Add(this.ReportRequest.Report.InterviewerGroups);
                 }
-                else if (type.id == (int)ObjectType.IdClassType.ResultCode)
+                else if (type.id == (int)Torrira.Data.Reporting.ObjectType.Types.ResultCode)
                 {
                     retourList.Add(this.ReportRequest.Report.ResultCodeGroups);
                 }
-                else if (type.id == (int)ObjectType.IdClassType.TimeSlice)
+                else if (type.id == (int)Torrira.Data.Reporting.ObjectType.Types.TimeSlice)
                 {
                     retourList.Add(this.ReportRequest.Report.TimeSliceGroups);
                 }
-                else if (type.id == (int)ObjectType.IdClassType.Date)
+                else if (type.id == (int)Torrira.Data.Reporting.ObjectType.Types.Date)
                 {
                     if (retourList.Contains(this.ReportRequest.Report.TimeSliceGroups))
                     {

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Xml.Serialization;
 using Torrira.Data.Reporting;
-using Vx_Parser;
 
 
 

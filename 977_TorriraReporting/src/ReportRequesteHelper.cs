@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Torrira.Business.Project;
 using Torrira.Reporting.ReportRequest.xml;
+using Torrira.Business.Project;
 
 namespace Torrira.Reporting
 {

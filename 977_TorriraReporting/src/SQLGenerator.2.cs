@@ -10,7 +10,7 @@ using Torrira.Common;
 using Torrira.Common.DataAccessLayer;
 
 using Torrira.Data.Reporting;
-using Torrira.Data.Reporting.Report;
+using Report = Torrira.Data.Reporting.Report;
 using Torrira.Resources.ResourceManager;
 using Torrira.Reporting.ReportRequest.xml;
 
@@ -122,22 +122,22 @@ namespace Torrira.Reporting
 
             RespondentFilterGenerator filterGenerator = this.GetFilterGenerator();
             RespondentFilterParameters parameters = new RespondentFilterParameters();
-            parameters.RespondentCase = RespondentFilterParameters.CaseEnumeration.AllCases;
+            parameters.RespondentCase = RespondentFilterParameters.CaseEnumeration.all;
             if (this.reportRequest.Report.respondentFilter == Report.RespondentFilters.AllContactedCases.ToString())
             {
-                parameters.RespondentCase = RespondentFilterParameters.CaseEnumeration.AllContactedCases;
+                parameters.RespondentCase = RespondentFilterParameters.CaseEnumeration.used;
             }
             if (this.reportRequest.Report.respondentFilter == Report.RespondentFilters.AllCompletedCases.ToString())
             {
-                parameters.RespondentCase = RespondentFilterParameters.CaseEnumeration.AllCompleteCases;
+                parameters.RespondentCase = RespondentFilterParameters.CaseEnumeration.completed;
             }
             if (this.reportRequest.Report.respondentFilter == Report.RespondentFilters.AllPartialCases.ToString())
             {
-                parameters.RespondentCase = RespondentFilterParameters.CaseEnumeration.AllPartialCases;
+                parameters.RespondentCase = RespondentFilterParameters.CaseEnumeration.notCompleted;
             }
             if (this.reportRequest.Report.respondentFilter == Report.RespondentFilters.AllResultCases.ToString())
             {
-                parameters.RespondentCase = RespondentFilterParameters.CaseEnumeration.AllResultCases;
+                parameters.RespondentCase = RespondentFilterParameters.CaseEnumeration.used;
             }
 
             StringBuilder fillBuilder = new StringBuilder();

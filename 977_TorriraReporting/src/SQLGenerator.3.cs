@@ -3,9 +3,7 @@ using System.Text;
 using System.Security.Principal;
 using System.Web;
 using Torrira.Data.Reporting;
-using Vx.Parser;
 using Torrira.Reporting.ReportRenderer;
-using VxDirSvcClient;
 using SyncfusionXlsIO = Syncfusion.XlsIO;
 using Syncfusion;
 

@@ -1,15 +1,11 @@
 using System;
-using Torrira.Common.Data.Database;
-using Torrira.Common.Diagnostics;
-using Torrira.Common.Exceptions;
 using Torrira.Data.Reporting;
 using Torrira.Parser;
-using Torrira.Reporting.Build;
-using Torrira.Reporting.Common;
-using Torrira.Reporting.ReportBuilders;
 using Torrira.Reporting.ReportRequest.xml;
 using Torrira.Resources;
-using Torrira.Stat;
+using Torrira.Common.Exceptions;
+using ObjectGroup = Torrira.Reporting.ReportRequest.xml.ObjectGroup;
+using ReportObject = Torrira.Reporting.ReportRequest.xml.ReportObject;
 
 namespace Torrira.Reporting
 {

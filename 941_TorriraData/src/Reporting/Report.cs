@@ -55,7 +55,12 @@ namespace Torrira.Data.Reporting
             Incomplete,
             Touched,
             Untouched,
-            None
+            None,
+            AllCases,
+            AllContactedCases,
+            AllCompletedCases,
+            AllPartialCases,
+            AllResultCases
         }
 
         private CultureInfo cultureInfo = null;

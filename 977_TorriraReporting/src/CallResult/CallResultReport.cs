@@ -4,13 +4,16 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using Torrira.Common.DataAccessLayer;
-using Torrira.Common.FilterLib;
+using Torrira.Data.ReportGenerator.FilterLib;
 
 using Torrira.Reporting.ReportRenderer;
 using Torrira.Reporting.GenericReportRequest.xml;
 using Torrira.Data.Reporting;
 using Torrira.Common;
 using Torrira.Parser;
+using Report = Torrira.Reporting.GenericReportRequest.xml.Report;
+using ObjectGroup = Torrira.Reporting.GenericReportRequest.xml.ObjectGroup;
+using ReportObject = Torrira.Reporting.GenericReportRequest.xml.ReportObject;
 
 namespace Torrira.Reporting.CallResult
 {
@@ -579,7 +582,7 @@ namespace Torrira.Reporting.CallResult
 
                     for (int _resultCodeIndex = 0; _resultCodeIndex < this.filterDefinition.ResultCodes.Count(); _resultCodeIndex++)
                     {
-                        string code = this.filterDefinition.ResultCodes.GetValue(_resultCodeIndex);
+                        string code = this.filterDefinition.ResultCodes.Values[_resultCodeIndex];
                         //Added to get the result code description intead of Result code value
                         string cdescription = code;
                         if (ds != null && ds.Tables.Count > 0)

@@ -5,19 +5,18 @@ using System.Data;
 using System.Globalization;
 using System.Text;
 using System.Web;
-using Torrira.Business.Cati;
 using Torrira.Common;
 using Torrira.Common.DataAccessLayer;
-using Torrira.Common.FilterLib;
+using Torrira.Data.ReportGenerator.FilterLib;
 using Torrira.Data;
 using Torrira.Data.Reporting;
 using Torrira.Parser;
 using Torrira.Reporting.GenericReportRequest.xml;
 using Torrira.Reporting.ReportRenderer;
-using Torrira.Resources.ResourceManagement;
-using Torrira.ServiceResources;
-using Torrira.Utilities;
 using HTMLOption = Torrira.Reporting.GenericReportRequest.xml.HTMLOption;
+using Report = Torrira.Reporting.GenericReportRequest.xml.Report;
+using ObjectGroup = Torrira.Reporting.GenericReportRequest.xml.ObjectGroup;
+using ReportObject = Torrira.Reporting.GenericReportRequest.xml.ReportObject;
 
 namespace Torrira.Reporting.CrossTab
 {

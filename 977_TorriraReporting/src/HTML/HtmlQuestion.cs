@@ -5,7 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using Torrira.Data.Reporting.Manager;
+using static Torrira.Data.Reporting.Manager;
 using System.Data.SqlTypes;
 using Torrira.Reporting.GenericReportRequest.xml;
 

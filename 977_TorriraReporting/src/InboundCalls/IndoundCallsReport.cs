@@ -8,10 +8,7 @@ namespace Torrira.Reporting.InboundCalls
     using System.Data;
     using System.Globalization;
     using Torrira.Data.Reporting;
-    using Torrira.Data.Reporting.Pronto;
     using Torrira.Reporting.ReportRenderer;
-    using Torrira.Service.Reporting;
-    using Torrira.Service.Framework;
 
     #endregion
 
@@ -152,7 +149,7 @@ namespace Torrira.Reporting.InboundCalls
             // Comma-separated project ids, e.g. "4,7,12". The separator is added only before the
             // second and later ids.
             string projectFilter = string.Empty;
-            foreach (var project in config.Projects.ProjectCollection)
+            foreach (Torrira.Reporting.GenericReportRequest.xml.Project project in config.Projects.ProjectCollection)
             {
                 projectList.Add(project.id);
                 if (projectFilter.Length > 0)
@@ -175,7 +172,7 @@ namespace Torrira.Reporting.InboundCalls
             }
             else
             {
-                foreach (var dnis in config.DnisFilter.DnisCollection)
+                foreach (Torrira.Reporting.GenericReportRequest.xml.Dnis dnis in config.DnisFilter.DnisCollection)
                 {
                     // Drops duplicate line names from the configured list.
                     if (!dnisList.Contains(dnis.name.ToString()))
@@ -1640,7 +1637,7 @@ namespace Torrira.Reporting.InboundCalls
 
             // get id
             Hashtable access = new Hashtable();
-            foreach (var interviewer in this.config.InterviewersFilter)
+            foreach (Torrira.Reporting.GenericReportRequest.xml.Interviewer interviewer in this.config.InterviewersFilter)
             {
                 if (!access.ContainsKey(interviewer.id) && interviewer.valid == true)
                 {
@@ -1669,7 +1666,7 @@ namespace Torrira.Reporting.InboundCalls
 
             // Alphanumeric
             access.Clear();
-            foreach (var interviewer in this.config.InterviewersAlphanumericFilter)
+            foreach (Torrira.Reporting.GenericReportRequest.xml.InterviewerAlphanumeric interviewer in this.config.InterviewersAlphanumericFilter)
             {
                 if (!access.ContainsKey(interviewer.id) && interviewer.valid == true)
                 {

@@ -4,15 +4,14 @@ using System.Globalization;
 using System.Data;
 
 using Torrira.Common.DataAccessLayer;
-using Torrira.Framework;
 using Torrira.Reporting;
 using Torrira.Reporting.ReportRenderer;
 using Torrira.Reporting.GenericReportRequest.xml;
 using Torrira.Data.Reporting;
-using Torrira.Data.Reporting.QuestionProperties;
 using Torrira.Reporting.GenericReportRequest;
 using Torrira.Parser;
-using Torrira.Common.FilterLib;
+using Torrira.Data.ReportGenerator.FilterLib;
+using Report = Torrira.Reporting.GenericReportRequest.xml.Report;
 
 namespace Torrira.Reporting.Monitoring
 {

@@ -4,13 +4,11 @@ using System.Data;
 using System.Text;
 using Torrira.Common.DataAccessLayer;
 using Torrira.Data.Reporting;
-using Torrira.Data.Reporting.QuestionProperties;
-using Torrira.Framework;
 using Torrira.Parser;
 using Torrira.Reporting;
 using Torrira.Reporting.GenericReportRequest.xml;
 using Torrira.Reporting.ReportRenderer;
-using Torrira.Service.Reporting;
+using Report = Torrira.Reporting.GenericReportRequest.xml.Report;
 
 namespace Torrira.Reporting.OpenEnd
 {
@@ -407,7 +405,7 @@ namespace Torrira.Reporting.OpenEnd
             // earlier run on this instance is reused.
             if (filter != null && filter.Trim().Length > 0)
             {
-                this.filterDefinition = new Torrira.Common.FilterLib.FilterDefinition();
+                this.filterDefinition = new Torrira.Data.ReportGenerator.FilterLib.FilterDefinition();
                 this.filterDefinition.SetFilterDefinitionFromXML(filter);
             }
 

@@ -4,12 +4,10 @@ using System.Data;
 using System.Text;
 using VxCommonRenderer = Torrira.Reporting.ReportRenderer;
 using Torrira.Common.DataAccessLayer;
-using Torrira.Common.FilterLib;
+using Torrira.Data.ReportGenerator.FilterLib;
 using Torrira.Data;
 using Torrira.Data.Reporting;
 using Torrira.Parser;
-using Torrira.Business.Logic;
-using Vx_DirSrvClientX;
 using System.Web;
 using Torrira.Reporting.GenericReportRequest.xml;
 

@@ -6,10 +6,8 @@ using Syncfusion.XlsIO;
 using Torrira.Data.Reporting;
 using Torrira.Common.DataAccessLayer;
 using Torrira.Reporting.ReportRenderer;
-using Vx_DirSrvClientX;
 using Torrira.Data;
-using Torrira.Business.Logic;
-using Torrira.Common.FilterLib;
+using Torrira.Data.ReportGenerator.FilterLib;
 using Torrira.Reporting.GenericReportRequest.xml;
 using System.Web;
 

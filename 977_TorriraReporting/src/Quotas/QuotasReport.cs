@@ -4,7 +4,7 @@ using System.Data;
 using System.Globalization;
 
 using Torrira.Common.DataAccessLayer;
-using Torrira.Common.FilterLib;
+using Torrira.Data.ReportGenerator.FilterLib;
 using Torrira.Parser;
 using Torrira.Reporting.GenericReportRequest.xml;
 using Torrira.Reporting.ReportRenderer;
@@ -88,7 +88,7 @@ namespace Torrira.Reporting.Quotas
 		{
 			get
 			{
-				return Torrira.Resources.ResourceManager.ReportResources.GetLabelFromResources(reportLanguage, "ClosedAbbreviation", "Closed Abbreviation");
+				return ReportResources.GetLabelFromResources(reportLanguage, "ClosedAbbreviation", "Closed Abbreviation");
 			}
 		}
 
@@ -96,7 +96,7 @@ namespace Torrira.Reporting.Quotas
 		{
 			get
 			{
-				return Torrira.Resources.ResourceManager.ReportResources.GetLabelFromResources(reportLanguage, "OpenAbbreviation", "Open Abbreviation");
+				return ReportResources.GetLabelFromResources(reportLanguage, "OpenAbbreviation", "Open Abbreviation");
 			}
 		}
 
@@ -104,7 +104,7 @@ namespace Torrira.Reporting.Quotas
 		{
 			get
 			{
-				return Torrira.Resources.ResourceManager.ReportResources.GetLabelFromResources(reportLanguage, "HalfOpenAbbreviation", "Half-Open Abbreviation");
+				return ReportResources.GetLabelFromResources(reportLanguage, "HalfOpenAbbreviation", "Half-Open Abbreviation");
 			}
 		}
 
@@ -203,7 +203,7 @@ namespace Torrira.Reporting.Quotas
 			{
 				// The resource key comes from the filtered list, so it follows the column shift.
 				// The fallback text uses the unfiltered array at the same index.
-				grid[i, 0].Text = Torrira.Resources.ResourceManager.ReportResources.GetLabelFromResources(reportLanguage, QuotasGrid_ColumnsLabelsList[i], QuotasGrid_ColumnsLabels[i]);
+				grid[i, 0].Text = ReportResources.GetLabelFromResources(reportLanguage, QuotasGrid_ColumnsLabelsList[i], QuotasGrid_ColumnsLabels[i]);
 			}
 
 			//Fill the grid with the data.
@@ -426,15 +426,15 @@ namespace Torrira.Reporting.Quotas
 			// Clearing this here means the report query never reuses a filter left over from an
 			// earlier build.
 			filterDefinition = null;
-			string reportSQL = Torrira.Resources.ResourceManager.ReportResources.GetResource("Torrira.Reporting.ReportsSql", QUOTASAMPLEREPORT_SQL);
+			string reportSQL = ReportResources.GetResource("Torrira.Reporting.ReportsSql", QUOTASAMPLEREPORT_SQL);
 			string filter = GetRespondentQuery();
 			// The SQL resource carries placeholders filled with translated labels, so the status
 			// letters it produces match the abbreviations SetStyle compares against.
-			return reportSQL.Replace("#TOTALTEXT#", Torrira.Resources.ResourceManager.ReportResources.GetLabelFromResources(reportLanguage, "Total", "Total"))
-				.Replace("#TOTALFORCALLTEXT#", Torrira.Resources.ResourceManager.ReportResources.GetLabelFromResources(reportLanguage, "TotalForCall", "Total For Call"))
-				.Replace("#CLOSEDABBREVIATIONTEXT#", Torrira.Resources.ResourceManager.ReportResources.GetLabelFromResources(reportLanguage, "ClosedAbbreviation", "Closed Abbreviation"))
-				.Replace("#OENDABBREVIATIONTEXT#", Torrira.Resources.ResourceManager.ReportResources.GetLabelFromResources(reportLanguage, "OpenAbbreviation", "Open Abbreviation"))
-				.Replace("#HALFOPENABBREVIATIONTEXT#", Torrira.Resources.ResourceManager.ReportResources.GetLabelFromResources(reportLanguage, "HalfOpenAbbreviation", "Half-Open Abbreviation"))
+			return reportSQL.Replace("#TOTALTEXT#", ReportResources.GetLabelFromResources(reportLanguage, "Total", "Total"))
+				.Replace("#TOTALFORCALLTEXT#", ReportResources.GetLabelFromResources(reportLanguage, "TotalForCall", "Total For Call"))
+				.Replace("#CLOSEDABBREVIATIONTEXT#", ReportResources.GetLabelFromResources(reportLanguage, "ClosedAbbreviation", "Closed Abbreviation"))
+				.Replace("#OENDABBREVIATIONTEXT#", ReportResources.GetLabelFromResources(reportLanguage, "OpenAbbreviation", "Open Abbreviation"))
+				.Replace("#HALFOPENABBREVIATIONTEXT#", ReportResources.GetLabelFromResources(reportLanguage, "HalfOpenAbbreviation", "Half-Open Abbreviation"))
 				.Replace("#RESPONDENTFILTER#", filter);
 		}
 

@@ -27,7 +27,9 @@ namespace Torrira.Reporting.GenericReportRequest.xml
         [XmlEnum("CurrentMonth")]
         CurrentMonth,
         [XmlEnum("All")]
-        All
+        All,
+        [XmlEnum("Custom")]
+        Custom
     }
     /// <summary>
     /// Used and NotUsed sit alongside Completed and NotCompleted, so All is the only value that
@@ -45,7 +47,9 @@ namespace Torrira.Reporting.GenericReportRequest.xml
         [XmlEnum("Used")]
         Used,
         [XmlEnum("NotUsed")]
-        NotUsed
+        NotUsed,
+        [XmlEnum("Undefined")]
+        Undefined
     }
     [System.Serializable]
     public enum QuestionsSelection
@@ -77,7 +81,13 @@ namespace Torrira.Reporting.GenericReportRequest.xml
         [XmlEnum("ConvertHTML")]
         ConvertHTML,
         [XmlEnum("RemoveHTML")]
-        RemoveHTML
+        RemoveHTML,
+        [XmlEnum("None")]
+        None,
+        [XmlEnum("ConvertToText")]
+        ConvertToText,
+        [XmlEnum("PreviewLabel")]
+        PreviewLabel
     }
     [System.Serializable]
     public enum orientation
@@ -135,7 +145,9 @@ namespace Torrira.Reporting.GenericReportRequest.xml
         [System.Xml.Serialization.XmlEnum("InHeader")]
         InHeader,
         [System.Xml.Serialization.XmlEnum("InFooter")]
-        InFooter
+        InFooter,
+        [System.Xml.Serialization.XmlEnum("NoDisplay")]
+        NoDisplay
     }
     [System.Serializable]
     public enum outputType
