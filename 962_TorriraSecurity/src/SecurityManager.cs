@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using Torrira.Data.DataManager;
+using Torrira.Data;
 using Torrira.UnifiedSecurity.Client;
 using Torrira.Util;
 using VxNetString;

@@ -1,0 +1,13 @@
+using VxNetString;
+
+namespace Torrira.Security
+{
+    /// <summary>The string form of VxNetString's decryption that SecurityManager calls on stored passwords.</summary>
+    internal static class StringCryptExtensions
+    {
+        public static string Decrypt(this string _value, bool _unicode)
+        {
+            return Util.Method_2(_value, _unicode);
+        }
+    }
+}
