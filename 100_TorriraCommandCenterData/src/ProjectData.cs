@@ -1,5 +1,3 @@
-using Torrira.Data.Connection;
-using Torrira.Data.DataMapper;
 
 namespace Torrira.CommandCenter.Data
 {
