@@ -1,4 +1,3 @@
-using VxNetString;
 
 namespace Torrira.Security
 {
@@ -7,7 +6,7 @@ namespace Torrira.Security
     {
         public static string Decrypt(this string _value, bool _unicode)
         {
-            return Util.Method_2(_value, _unicode);
+            return VxNetString.Util.Method_2(_value, _unicode);
         }
     }
 }
