@@ -9,3 +9,15 @@ namespace Torrira.USM.LDAP
         UNKNOWN_ERROR = LdapAuthentication.RESULT_ERRORUNKNOWN
     }
 }
+
+namespace Torrira.USM.LDAP
+{
+    /// <summary>The same results under the names the agent's authentication gives them.</summary>
+    public enum LdapResult
+    {
+        LE_USER_PASS_OK = LdapAuthentication.RESULT_SUCCESS,
+        LE_INVALID_CREDENTIALS = LdapAuthentication.RESULT_BADPASSWORD,
+        LE_E_LOGON_FAILURE = LdapAuthentication.RESULT_BADUSERNAME,
+        LE_NO_SUCH_DOMAIN = LdapAuthentication.RESULT_NONEXISTINGDOMAIN
+    }
+}

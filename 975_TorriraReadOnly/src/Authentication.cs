@@ -43,7 +43,7 @@ namespace Torrira.ReadOnly
                     return rc;
                 }
 
-                _dbClient = new VxDbClient(VxDbType.SQLServer, _cnxString);
+                _dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
 
                 // Attempt to retrieve the user info from the tables
                 _ds = QueryUserInfo(_dbClient, _userName, _context, out isADRegistered);
@@ -348,7 +348,7 @@ namespace Torrira.ReadOnly
             _passwordExpired = false;
             try
             {
-                _dbClient = new VxDbClient(VxDbType.SQLServer, _cnxString);
+                _dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
                 if (_dbClient != null)
                 {
                     _sql = "SELECT ctx.[PolicyEnabled],ctx.[PasswordAge],u.[PasswordCreationDate],u.[PasswordNeverExpires],u.[ChgPwdNextLogon] "
@@ -436,7 +436,7 @@ namespace Torrira.ReadOnly
             _errorMsg = string.Empty;
             try
             {
-                _dbClient = new VxDbClient(VxDbType.SQLServer, _cnxString);
+                _dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
                 _ds = _dbClient.ExecuteQuery(string.Format("SELECT * FROM [USM_Context] WHERE [ContextName]='{0}'", Utils.SQLFormat(_contextName)));
                 if (_ds == null || _ds.Tables.Count == 0)
                 {
@@ -549,7 +549,7 @@ namespace Torrira.ReadOnly
             string sQuery = string.Empty;
             try
             {
-                _dbClient = new VxDbClient(VxDbType.SQLServer, _cnxString);
+                _dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
                 if (_dbClient != null)
                 {
                     sQuery = "SELECT [StaticValue] FROM [tblPages] WHERE [Name]='RemoteAgentPhoneNumber' AND [k_Id]=" + _userId.ToString();
@@ -616,7 +616,7 @@ namespace Torrira.ReadOnly
                     return stationData;
                 }
 
-                _dbClient = new VxDbClient(VxDbType.SQLServer, _cnxString);
+                _dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
                 if (_dbClient != null)
                 {
                     sQuery = string.Format("WITH x ([k_Id],[ParentId],[Name],[WsId]) AS "
@@ -691,7 +691,7 @@ namespace Torrira.ReadOnly
                     VxLogger.Instance.LogMessage("GetContextCount: Missing parameter(s)");
                     return rc;
                 }
-                _dbClient = new VxDbClient(VxDbType.SQLServer, _cnxString);
+                _dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
                 if (_dbClient != null)
                 {
                     object o = _dbClient.RetrieveScalar("SELECT COUNT(*) FROM [USM_Context] WHERE [ContextName]<>'System'");

@@ -401,14 +401,14 @@ namespace Torrira.ReadOnly
                     return null;
                 }
 
-                dbClient = new VxDbClient(VxDbType.SqlServer, _cnxString);
+                dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
 
                 VxDbParameter[] parameters = new VxDbParameter[5];
-                parameters[0] = new VxDbParameter(VxDbType.SqlServer, "@ContextName", _context);
-                parameters[1] = new VxDbParameter(VxDbType.SqlServer, "@UserName", _userName);
-                parameters[2] = new VxDbParameter(VxDbType.SqlServer, "@CATIOnly", catiOnly);
-                parameters[3] = new VxDbParameter(VxDbType.SqlServer, "@ProjectId", projectId);
-                parameters[4] = new VxDbParameter(VxDbType.SqlServer, "@ProntoId", prontoId);
+                parameters[0] = new VxDbParameter(VxDbType.Sql, "@ContextName", _context);
+                parameters[1] = new VxDbParameter(VxDbType.Sql, "@UserName", _userName);
+                parameters[2] = new VxDbParameter(VxDbType.Sql, "@CATIOnly", catiOnly);
+                parameters[3] = new VxDbParameter(VxDbType.Sql, "@ProjectId", projectId);
+                parameters[4] = new VxDbParameter(VxDbType.Sql, "@ProntoId", prontoId);
                 try
                 {
                     dataSet = dbClient.ExecuteStoredProc("[VX_sp_GetAgentProjectList]", parameters);
@@ -474,12 +474,12 @@ namespace Torrira.ReadOnly
             // the procedure as negative numbers.
             int AgentId = (int)_agentId;
 
-            parameters[0] = new VxDbParameter(VxDbType.SqlServer, "@interviewerId", AgentId);
+            parameters[0] = new VxDbParameter(VxDbType.Sql, "@interviewerId", AgentId);
 
             DataSet dataSet = new DataSet();
             try
             {
-                VxDbClient dbClient = new VxDbClient(VxDbType.SqlServer, _cnxString);
+                VxDbClient dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
                 dataSet = dbClient.ExecuteStoredProc("[Vx_sp_GetInterviewerAssignments]", parameters);
             }
             catch (Exception exception)
@@ -517,7 +517,7 @@ namespace Torrira.ReadOnly
                     return null;
                 }
 
-                dbClient = new VxDbClient(VxDbType.SqlServer, _cnxString);
+                dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
 
                 try
                 {
@@ -588,7 +588,7 @@ namespace Torrira.ReadOnly
                     return null;
                 }
 
-                dbClient = new VxDbClient(VxDbType.SqlServer, _cnxString);
+                dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
 
                 try
                 {
@@ -690,12 +690,12 @@ namespace Torrira.ReadOnly
                     return null;
                 }
 
-                dbClient = new VxDbClient(VxDbType.SqlServer, _cnxString);
+                dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
 
                 VxDbParameter[] parameters = new VxDbParameter[1];
                 // The uint id is cast to int, so values above int.MaxValue arrive at the procedure
                 // as negative numbers.
-                parameters[0] = new VxDbParameter(VxDbType.SqlServer, "@ModuleId", (int)_prontoId);
+                parameters[0] = new VxDbParameter(VxDbType.Sql, "@ModuleId", (int)_prontoId);
                
                 try
                 {
@@ -746,7 +746,7 @@ namespace Torrira.ReadOnly
                 try
                 {
                     ////This SQL request returns the URL and IDs for the WebServer on which the cati module is
-                    dbClient = new VxDbClient(VxDbType.SqlServer, _cnxString);
+                    dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
                     // LTRIM(STR(...)) turns the numeric k_Id into text so it can be compared with
                     // the text StaticValue column. STR pads with leading spaces, and LTRIM strips
                     // them.
@@ -834,7 +834,7 @@ namespace Torrira.ReadOnly
             try
             {
                 ////This SQL request returns the URL and IDs for the WebServer on which the cati module is
-                dbClient = new VxDbClient(VxDbType.SqlServer, _cnxString);
+                dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
                 dbQuery = "SELECT tblPages.[StaticValue], tbl.[StaticValue] FROM [tblPages] INNER JOIN [tblPages] AS  tbl ON tbl.k_Id = tblPages.k_Id WHERE tblPages.[Kind]=10011 AND tblPages.[Name]='Domain' AND tbl.[Name]='IntWebServerNo'";
             
                 VxDataReader reader = dbClient.ExecuteReader(dbQuery);
@@ -893,7 +893,7 @@ namespace Torrira.ReadOnly
 
             try
             {
-                dbClient = new VxDbClient(VxDbType.SqlServer, _cnxString);
+                dbClient = new VxDbClient(VxDbType.Sql, _cnxString);
                 dbQuery =
                 "SELECT intwebpg.[StaticValue] " +
                 "FROM [tblObjects] AS srv " +

@@ -40,7 +40,7 @@ namespace Torrira.ReadOnly
                 }
                 string _changePasswordURL = "";
                 string sqlQuMain = @"SELECT top 1 [ConfigValue] FROM [TorriraEnvironment].[dbo].[Install_Config] WHERE product = 'Torrira.SurveyPlatformDatabase' AND ConfigKey = 'A4S_ChangePasswordURL'";
-                vxdb = new VxDbClient(VxDbType.SQLSERVER, _cnxString);
+                vxdb = new VxDbClient(VxDbType.Sql, _cnxString);
                 drc = vxdb.ExecuteQuery(sqlQuMain).Tables[0].Rows;
                 // With TOP 1 the loop runs at most once; no matching row leaves the URL as "".
                 foreach (DataRow dr in drc)
@@ -89,7 +89,7 @@ namespace Torrira.ReadOnly
                 // LIKE without wildcards matches like equality here; an inactive or missing row
                 // leaves the key as "".
                 string sqlQuMain = @"SELECT top 1 [Value] FROM [TorriraSystem].[dbo].[VFW_ApplicationSettings] WHERE [Key] like 'criptokey' and active = 1";
-                vxdb = new VxDbClient(VxDbType.SQLSERVER, _cnxString);
+                vxdb = new VxDbClient(VxDbType.Sql, _cnxString);
                 drc = vxdb.ExecuteQuery(sqlQuMain).Tables[0].Rows;
                 foreach (DataRow dr in drc)
                 {
@@ -101,7 +101,7 @@ namespace Torrira.ReadOnly
                 // block only has to dispose the current one.
                 vxdb.CloseConnection();
                 vxdb.Dispose();
-                vxdb = new VxDbClient(VxDbType.SQLSERVER, _cnxString);
+                vxdb = new VxDbClient(VxDbType.Sql, _cnxString);
                 drc = vxdb.ExecuteQuery(sqlQuMain).Tables[0].Rows;
                 foreach (DataRow dr in drc)
                 {
