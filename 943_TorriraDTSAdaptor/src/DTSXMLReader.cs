@@ -230,6 +230,8 @@ namespace Torrira.DTS.Adaptor.DtsRespondentXmlReader
                         noteMatrix, xmlReader.GetAttribute("notnote"), 0, 0, modified);
                 }
             }
+            // Moves past this respondent, so the next call starts after it.
+            xmlReader.Read();
             return respondent;
         }
 
