@@ -19,9 +19,10 @@ namespace Torrira.DTS.Adaptor
         public int UserId { get; set; }
         public string ProjectName { get; set; } = string.Empty;
         /// <summary>
-        /// Time zone id of the user, used to show dates in the user's time.
+        /// Torrira time zone of the user (as InternationalService takes it), used to show dates in
+        /// the user's time.
         /// </summary>
-        public string UserTimeZone { get; set; }
+        public int UserTimeZone { get; set; }
         /// <summary>
         /// Folder of the file server where uploaded source files are kept.
         /// </summary>

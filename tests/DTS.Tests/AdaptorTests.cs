@@ -80,3 +80,51 @@ namespace DTS.Tests
         }
     }
 }
+
+namespace DTS.Tests
+{
+    public class XmlImportTests
+    {
+        [Fact]
+        public void XmlImportMapsSystemFieldsAndMappedQuestionsOnly()
+        {
+            DTSTaskFactory.WorkingDir = Path.GetDirectoryName(typeof(XmlImportTests).Assembly.Location);
+            IDTSImportTask task = DTSTaskFactory.CreateImportTask("Torrira.DTS.Adaptor.XML");
+            string source = Path.GetTempFileName();
+            File.WriteAllText(source, "<Project extractionUserTimeZone=\"3\">"
+                + "<Respondent resRespondent=\"21\" ResPhone=\"5550001\" ResPriority=\"4\">"
+                + "<Response rpsquestion=\"Q1\" rpsmatrix=\"10002\" rpsmention=\"2\" rpscontent=\"07\"/>"
+                + "<Response rpsquestion=\"Q9\" rpscontent=\"x\"/></Respondent>"
+                + "<Respondent resRespondent=\"22\" ResPhone=\"5550002\"/></Project>");
+            var config = new DTSBaseImportTaskConfiguration { ProjectId = 7 };
+            config.ImportationDataMap.Add(new DTSImportationDataMap("$Q", "ignored"));
+            config.ImportationDataMap.Add(new DTSImportationDataMap("$N", "ignored"));
+            config.ImportationDataMap.Add(new DTSImportationDataMap("Q1", "Q1"));
+            var observer = new DTSTaskObserver("import", 1, 7);
+            var importer = new CollectingImporter();
+
+            task.Execute(source, importer, config, observer);
+
+            Assert.True(observer.Success, observer.Error?.ToString());
+            Assert.Equal(3, config.UserTimeZone);
+            Assert.Equal(2, importer.Respondents.Count);
+            DTSRespondent first = importer.Respondents[0];
+            Assert.Equal("21", first.GetValue("$Q"));
+            Assert.Equal("5550001", first.GetValue("$N"));
+            Assert.Equal("4", first.GetValue("resPriority"));
+            Assert.Equal("07", first.GetValue("Q1", 10002, 2));
+            Assert.Equal("", first.GetValue("Q9"));
+            Assert.Equal("22", importer.Respondents[1].GetValue("$Q"));
+            File.Delete(source);
+        }
+
+        [Fact]
+        public void XmlImportOfAMissingFileThrows()
+        {
+            IDTSImportTask task = DTSTaskFactory.CreateImportTask("Torrira.DTS.Adaptor.XML");
+            var config = new DTSBaseImportTaskConfiguration { FileServerPath = Path.GetTempPath() };
+
+            Assert.Throws<FileNotFoundException>(() => task.Execute("/nowhere/missing.xml", new CollectingImporter(), config, new DTSTaskObserver("import", 1, 7)));
+        }
+    }
+}
