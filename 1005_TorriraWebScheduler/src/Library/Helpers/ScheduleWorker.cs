@@ -152,6 +152,26 @@ namespace Torrira.WebScheduler.Library.Helpers
 
 		#endregion
 
+		/// <summary>
+		/// The schedules with the name of their task's project (the projects given map id to name). A
+		/// system administrator sees every schedule; other users only those of the projects given.
+		/// </summary>
+		private static IEnumerable<ScheduleBundleDB> GetScheduleBundlesFromDbQuery(TimeZoneInfo _userTimeZone, TorriraSystemEntities _systemContext, bool _isSystemAdministrator, Dictionary<int, string> _projects)
+		{
+			var bundles = new List<ScheduleBundleDB>();
+			foreach (var schedule in _systemContext.Schedules.ToList())
+			{
+				int projectId;
+				string projectName = null;
+				if (_projects != null && int.TryParse(schedule.Task?.projectId, out projectId))
+					_projects.TryGetValue(projectId, out projectName);
+				if (projectName == null && !_isSystemAdministrator)
+					continue;
+				bundles.Add(new ScheduleBundleDB { ProjectName = projectName ?? string.Empty, Schedule = schedule });
+			}
+			return bundles;
+		}
+
 		public static IEnumerable<ScheduleBundleDB> GetFilteredScheduleBundlesFromDb(DataTableParamsDTO _dtOptions, string _userId, TimeZoneInfo _userTimeZone, bool _isAdministrator, bool _isSystemAdministrator, Dictionary<int, string> _projects, out int _totalCount, out int _totalFilteredCount)
 		{
 			var systemContext = new TorriraSystemEntities(GetSystemEntityConnectionString());

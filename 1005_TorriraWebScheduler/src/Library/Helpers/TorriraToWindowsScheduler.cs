@@ -10,9 +10,9 @@ using Torrira.WebScheduler.Library.Extensions;
 using Torrira.WebScheduler.Library.Models;
 using Action = Microsoft.Win32.TaskScheduler.Action;
 using Torrira.Service;
-using Torrira.Service.ProviderFactory;
 
 namespace Torrira.WebScheduler.Library.Helpers {
+    using Task = Microsoft.Win32.TaskScheduler.Task;
     /// <summary>
     /// Wraps one TaskService connection and maps Schedule records to Windows scheduled tasks; every
     /// task it creates is named from the task and schedule GUID pair.

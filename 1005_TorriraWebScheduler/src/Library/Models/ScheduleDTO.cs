@@ -73,7 +73,7 @@ namespace Torrira.WebScheduler.Library.Models
             // recurTypeId 1 is the only value treated as a one-off run; every other id, including
             // ones with no formatter, reads as recurring.
             RunType = _sc.recurTypeId == 1 ? this.GetLabel("WS_Once", _language, needTranslateLabel) : this.GetLabel("WS_Every", _language, needTranslateLabel);
-            RunTypeEnum = (_sc.recurTypeId == 1 ? RunTypeEnum.On : RunTypeEnum.Every);
+            RunTypeEnum = (_sc.recurTypeId == 1 ? RunTypeEnum.Once : RunTypeEnum.Every);
             // Direct cast, so an id with no matching enum member still passes through as that
             // number.
             RecurrenceTypeEnum = (ScheduleRepository.RecursionType)_sc.recurTypeId;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torrira.WebScheduler.Library.Tasks;
-using Torrira.Service.Framework;
 using System.Data.Entity.Core.EntityClient;
 using System.Data.Entity.SqlServer;
 using System.Data.SqlClient;
