@@ -65,9 +65,9 @@ namespace ASP {
         /// Direct cast. It throws InvalidCastException if the running application object is not
         /// global_asax.
         /// </summary>
-        protected global::global_asax ApplicationInstance {
+        protected global::ASP.global_asax ApplicationInstance {
             get {
-                return ((global::global_asax)(this.Context.ApplicationInstance));
+                return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
             }
         }
 

@@ -1337,7 +1337,7 @@ namespace ASP {
             #line 111 "selectcontacts.aspx"
             // The button type selects the filter behaviour, and the command name must agree with
             // it.
-            @__ctrl.ButtonType = Torrira.Agent.Controls.TorriraGridButtonType.FilterButton;
+            @__ctrl.ButtonType = Torrira.Agent.Controls.TorriraGridButtonType.FilterButtonType;
 
             #line default
             #line hidden
@@ -1398,7 +1398,7 @@ namespace ASP {
             
             #line 113 "selectcontacts.aspx"
             // The button type selects the clear behaviour, which pairs with "ClearFilter".
-            @__ctrl.ButtonType = Torrira.Agent.Controls.TorriraGridButtonType.ClearFilterButton;
+            @__ctrl.ButtonType = Torrira.Agent.Controls.TorriraGridButtonType.ClearFilterButtonType;
 
             #line default
             #line hidden

@@ -916,7 +916,7 @@ this.__BuildControl__control26(__ctrl.HeaderStyle);
             #line hidden
             
             #line 404 "D:\Development\torrira\Agent\SentMsg.ascx"
-            @__ctrl.ButtonType = global::Torrira.Agent.Controls.TorriraGridButtonType.Filter;
+            @__ctrl.ButtonType = global::Torrira.Agent.Controls.TorriraGridButtonType.FilterButtonType;
             
             #line default
             #line hidden
@@ -973,7 +973,7 @@ this.__BuildControl__control26(__ctrl.HeaderStyle);
             #line hidden
             
             #line 410 "D:\Development\torrira\Agent\SentMsg.ascx"
-            @__ctrl.ButtonType = global::Torrira.Agent.Controls.TorriraGridButtonType.ClearFilter;
+            @__ctrl.ButtonType = global::Torrira.Agent.Controls.TorriraGridButtonType.ClearFilterButtonType;
             
             #line default
             #line hidden

@@ -4,7 +4,6 @@ using System.Reflection;
 
 using Torrira.Common;
 using Torrira.Service;
-using Torrira.Service.Configuration;
 
 namespace Torrira.Agent
 {

@@ -1,5 +1,4 @@
 using System;
-using Torrira.Common.Net;
 
 namespace Torrira.Agent
 {

@@ -22,6 +22,8 @@ using Torrira.Agent.UIHelper;
 using Torrira.Agent.Data;
 using NLog;
 using Torrira.Agent.Business;
+using Torrira.Agent.DataSource;
+using Torrira.Data.WebServices;
 
 namespace Torrira.Agent
 {

@@ -12,8 +12,6 @@ using System.Web.UI.HtmlControls;
 using DirectoryServer; 
 
 using Torrira.Service;
-using Torrira.Service.Configuration;
-using Torrira.Service.Framework;
 
 namespace Torrira.Agent
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using Torrira.Common.Logging;
+using Torrira.Agent.DataSource;
 
 namespace Torrira.Agent
 {

@@ -13,6 +13,7 @@ using System.Web.Configuration;
 using Torrira.Common.SessionID;
 using System.ServiceProcess;
 using System.Data;
+using Torrira.Data.WebServices;
 
 //-----------------------------------------------------
 // Project 'SCPortal', DLL 'Torrira.Agent'
@@ -206,7 +207,7 @@ namespace Torrira.Agent
             }
 
             // For StateServer mode, make sure that the State service is running
-            Configuration currentConfiguration;
+            System.Configuration.Configuration currentConfiguration;
 
             // Only when session state is in StateServer mode must the Windows "aspnet_state"
             // service be running. Other modes skip the check.

@@ -1,4 +1,5 @@
 using System.Data;
+using Torrira.Agent.DataSource;
 
 namespace Torrira.Agent
 {

@@ -8,6 +8,7 @@ namespace Torrira.Agent
     using System.Web.UI.WebControls;
 
     using Torrira.Common.Logging;
+    using Torrira.Data.WebServices;
 
     /// <summary>
     /// Confirmation page for a remote phone sign-on. It shows the phone number, the optional

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq; 
 using Telerik;
 using DirectoryServer;
-using Torrira.Agent.UIHelper.VxDirServiceReference;
 using Torrira.Common.Logging;
 using System.Collections;
 using NLog;

@@ -5,11 +5,9 @@ namespace Torrira.Agent
     using NLog;
     using Torrira.ReadOnly;
     using Torrira.Service;
-    using Torrira.Framework.Core;
     using Torrira.Agent.UIHelper.DTO;
     using Torrira.Agent.UIHelper.DataGrid;
     using System.Collections.Generic;
-    using Torrira.Utilities.Service;
     using System.ServiceProcess;
     using System.Data;
     using System.Linq;
@@ -155,7 +153,7 @@ namespace Torrira.Agent
 
             // The phone filter loads phone-only modules; every other filter loads both kinds so
             // Merge can combine them.
-            if (UIHelper.DTO.FilterTypes.Cati == Parameters.m_FolderFilter)
+            if (UIHelper.DTO.FilterTypes.CatiOnly == Parameters.m_FolderFilter)
             {
                 //------------------
                 // cati Only flag is set to true 

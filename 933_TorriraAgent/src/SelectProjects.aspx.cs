@@ -15,17 +15,15 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
-using Torrira.Agent.Data.Model;
 using Torrira.Agent.UIHelper.DataGrid;
 using Torrira.Agent.UIHelper.DTO;
 using Torrira.Common.DataAccessLayer;
 using Torrira.Common.Logging;
-using Torrira.Framework.Util;
 using Torrira.ReadOnly;
 using Torrira.Resources.Translator;
 using Torrira.Service;
-using Torrira.Service.Configuration;
-using VxVoice.Framework.UI;
+using Torrira.Agent.DataSource;
+using Torrira.Data.WebServices;
 
 namespace Torrira.Agent
 {
@@ -1467,7 +1465,7 @@ namespace Torrira.Agent
         /// <returns>Json formated string</returns>
         [System.Web.Services.WebMethod()]
         [System.Web.Script.Services.ScriptMethod(ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
-        public static string GetModulesList(DataTableParamsDTO tableParams, int folderId = 0, int? parentId = -1, FolderTypes folderType = FolderTypes.PROJECT, FilterTypes filterType = FilterTypes.ALL)
+        public static string GetModulesList(DataTableParamsDTO tableParams, int folderId = 0, int? parentId = -1, FolderTypes folderType = FolderTypes.Project, FilterTypes filterType = FilterTypes.All)
         {
             uint agentId = UserSession.UsrSession.loginSession.UserId;
             if (AgentDataStore.isWorkFlowSet(agentId) && AgentDataStore.getWorkflowItemCount(agentId) == 0)

@@ -1,5 +1,4 @@
 using System;
-using Torrira.Service.Framework;
 
 public class ServerVars : System.Web.UI.Page
 {

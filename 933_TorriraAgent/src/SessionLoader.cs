@@ -214,7 +214,7 @@ namespace Torrira.Agent
                 }
             }
 
-            Torrira.Common.DataAccessLayer.VxDbClient dbClient = new Torrira.Common.DataAccessLayer.VxDbClient(Torrira.Common.DataAccessLayer.VxDbType.SQLSERVER, sqlCnxString.ToString());
+            Torrira.Common.DataAccessLayer.VxDbClient dbClient = new Torrira.Common.DataAccessLayer.VxDbClient(Torrira.Common.DataAccessLayer.VxDbType.Sql, sqlCnxString.ToString());
 
             return dbClient;
         }
@@ -231,7 +231,7 @@ namespace Torrira.Agent
             {
                 Torrira.Common.DataAccessLayer.VxDbParameter[] pvDbParam = new Torrira.Common.DataAccessLayer.VxDbParameter[1];
                 // The agent id is cast to int, so ids above int.MaxValue wrap to negative values.
-                pvDbParam[0] = new Torrira.Common.DataAccessLayer.VxDbParameter(Torrira.Common.DataAccessLayer.VxDbType.SQLSERVER, "@agentId", (int)agentId);
+                pvDbParam[0] = new Torrira.Common.DataAccessLayer.VxDbParameter(Torrira.Common.DataAccessLayer.VxDbType.Sql, "@agentId", (int)agentId);
 
                 try
                 {
@@ -336,7 +336,7 @@ namespace Torrira.Agent
                 throw (new Exception("SessionLoader::CreateSystemDbClient() NO SQL Context String"));
             }
 
-            return new Torrira.Common.DataAccessLayer.VxDbClient(Torrira.Common.DataAccessLayer.VxDbType.SQLSERVER, getSqlCnxString());
+            return new Torrira.Common.DataAccessLayer.VxDbClient(Torrira.Common.DataAccessLayer.VxDbType.Sql, getSqlCnxString());
         }
 
         // -----------------------------------------------------------------------

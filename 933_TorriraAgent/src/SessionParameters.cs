@@ -64,7 +64,7 @@ namespace Torrira.Agent
         {
             // CATI-only applies when there is no bridge connection, or when the filter is
             // CatiProjects.
-            m_bCatiOnly = (!bTorriraBridgeConnection) ? true : (m_FolderFilter == FilterTypes.CatiProjects) ? true : false;
+            m_bCatiOnly = (!bTorriraBridgeConnection) ? true : (m_FolderFilter == FilterTypes.CatiOnly) ? true : false;
             m_iUserId = UserSession.UsrSession.loginSession.UserId;
             m_bRedirected = UserSession.UsrSession.ServerSession.Redirected;
             m_szSQL = UserSession.UsrSession.ServerSession.SqlCnxString;

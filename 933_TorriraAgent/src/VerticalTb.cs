@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 using Torrira.Service;
-using Torrira.Agent.UIHelper.Utils;
 using Torrira.Agent.UIHelper.DTO;
 using Newtonsoft.Json;
 

@@ -67,7 +67,7 @@ namespace Torrira.Agent
                 switch (eventType)
                 {
                     // DS_EVENT_WORKFLOW_MODIFIED
-                    case (uint)DirSrvCDLL.EventType.WORKFLOW_MODIFIED:
+                    case DirectoryServerEvents.VXD_EVENT_WORKFLOW_MODIFIED:
                         {
                             int nbApplyChanges = AgentDataStore.OnUpdateWorkflow(_event.ObjectId);
                             AgentDataStore.LogInfo(m_Logger, 0, "OnUpdateWorkFlow> received workflow notification changes -- description {0} -- nb interviewer {1} are affected ",
@@ -77,7 +77,7 @@ namespace Torrira.Agent
                         break;
 
                     // DS_EVENT_WORKFLOW_USER_ASSIGNMENT_MODIFIED
-                    case (uint)DirSrvCDLL.EventType.WORKFLOW_USER_ASSIGNMENT_MODIFIED:
+                    case DirectoryServerEvents.VXD_EVENT_WORKFLOW_ASSIGN:
                         {
                             // The modification list is copied into a List before it is passed to
                             // the store.

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 
-using Torrira.Agent.Data.DataManager;
+using static Torrira.Agent.Data.DataManager;
 
 namespace Torrira.Agent.Business
 {

@@ -25,7 +25,7 @@ namespace Torrira.Agent.Data
         /// <returns></returns>
         private static VxDbClient CreateNewConnection()
         {
-            return new VxDbClient(VxDbType.SQLServer, ConnectionString);
+            return new VxDbClient(VxDbType.Sql, ConnectionString);
         }
 
         /// <summary>
@@ -104,13 +104,13 @@ namespace Torrira.Agent.Data
                 {
                     // The permission name is passed as a fixed literal, so every call is checked
                     // against that same permission.
-                    dbConnection.ExecuteNonQueryStoredProc("sp_SendMessageFromAgent",
-                                                new VxDbParameter(VxDbType.SQLServer, "@subject", _subject),
-                                                new VxDbParameter(VxDbType.SQLServer, "@msg", _body),
-                                                new VxDbParameter(VxDbType.SQLServer, "@fromId", _senderId),
-                                                new VxDbParameter(VxDbType.SQLServer, "@toId", (int)_toId),
-                                                new VxDbParameter(VxDbType.SQLServer, "@ModuleId", (int)_catiModuleId),
-                                                new VxDbParameter(VxDbType.SQLServer, "@Permission", "USM_CC_ADD_USERS_TO_PROJECT"));
+                    dbConnection.ExecuteNonQueryStoredProc("sp_SendMessageFromAgent", new[] {
+                                                new VxDbParameter(VxDbType.Sql, "@subject", _subject),
+                                                new VxDbParameter(VxDbType.Sql, "@msg", _body),
+                                                new VxDbParameter(VxDbType.Sql, "@fromId", _senderId),
+                                                new VxDbParameter(VxDbType.Sql, "@toId", (int)_toId),
+                                                new VxDbParameter(VxDbType.Sql, "@ModuleId", (int)_catiModuleId),
+                                                new VxDbParameter(VxDbType.Sql, "@Permission", "USM_CC_ADD_USERS_TO_PROJECT") });
                     // True means only that the procedure returned without throwing; its return
                     // code is not inspected here.
                     bResult = true;
@@ -377,8 +377,8 @@ namespace Torrira.Agent.Data
                 dbConnection = CreateNewConnection();
                 if (dbConnection != null)
                 {
-                    object contextIDResult = dbConnection.RetrieveScalarStoredProc("VX_sp_GetObjectContext",
-                                                                      new VxDbParameter(VxDbType.SQLServer, "@objectId", _userId));
+                    object contextIDResult = dbConnection.RetrieveScalarStoredProc("VX_sp_GetObjectContext", new[] {
+                                                                      new VxDbParameter(VxDbType.Sql, "@objectId", _userId) });
 
                     // The scalar is cast directly to int, so it throws if the procedure returns
                     // any other type. DBNull passes the null check and fails the cast, and 0 is
@@ -795,23 +795,23 @@ namespace Torrira.Agent.Data
                 {
                     // These parameter objects are shared by every call in the loop; only the
                     // recipient parameter is created anew each time.
-                    VxDbParameter senderId = new VxDbParameter(VxDbType.SQLServer, "@senderId", (int)_senderId);
-                    VxDbParameter subject = new VxDbParameter(VxDbType.SQLServer, "@subject", _subject);
-                    VxDbParameter body = new VxDbParameter(VxDbType.SQLServer, "@msgBody", _body);
-                    VxDbParameter senderName = new VxDbParameter(VxDbType.SQLServer, "@senderName", _senderName);
-                    VxDbParameter contextId = new VxDbParameter(VxDbType.SQLServer, "@contextId", senderContextID);
+                    VxDbParameter senderId = new VxDbParameter(VxDbType.Sql, "@senderId", (int)_senderId);
+                    VxDbParameter subject = new VxDbParameter(VxDbType.Sql, "@subject", _subject);
+                    VxDbParameter body = new VxDbParameter(VxDbType.Sql, "@msgBody", _body);
+                    VxDbParameter senderName = new VxDbParameter(VxDbType.Sql, "@senderName", _senderName);
+                    VxDbParameter contextId = new VxDbParameter(VxDbType.Sql, "@contextId", senderContextID);
 
                     foreach (uint recipientId in _recipientIdList)
                     {
                         // Recipients are sent one call at a time; an exception stops the loop,
                         // leaving earlier recipients sent and the method returning false.
-                        int resultCode = dbConnection.ExecuteNonQueryStoredProc("sp_SendAgentMessage",
-                                                                  new VxDbParameter(VxDbType.SQLServer, "@recipientId", (int)recipientId),
+                        int resultCode = dbConnection.ExecuteNonQueryStoredProc("sp_SendAgentMessage", new[] {
+                                                                  new VxDbParameter(VxDbType.Sql, "@recipientId", (int)recipientId),
                                                                   senderId,
                                                                   subject,
                                                                   body,
                                                                   senderName,
-                                                                  contextId);
+                                                                  contextId });
                         // A return code of -1 marks a recipient that was not sent to, but the list
                         // is not returned or logged.
                         if (resultCode == -1)

@@ -24,7 +24,7 @@ namespace Torrira.Agent.Data
         {
             // A fresh client is built for every call and disposed in each caller's finally block,
             // so no connection is shared between calls or threads.
-            return new VxDbClient(VxDbType.SQLServer, ConnectionString);
+            return new VxDbClient(VxDbType.Sql, ConnectionString);
         }
 
         #endregion
@@ -90,7 +90,7 @@ namespace Torrira.Agent.Data
                 {
                     // The unsigned id is cast to int for the parameter; ids above int.MaxValue
                     // wrap to negative values.
-                    DataSet ds = dbConnection.ExecuteStoredProc("VX_sp_GetUserInfo", new VxDbParameter(VxDbType.SQLServer, "@iUserId", (int)_userId));
+                    DataSet ds = dbConnection.ExecuteStoredProc("VX_sp_GetUserInfo", new[] { new VxDbParameter(VxDbType.Sql, "@iUserId", (int)_userId) });
                     if (ds.Tables.Count > 0)
                         dtResult = ds.Tables[0];
                 }

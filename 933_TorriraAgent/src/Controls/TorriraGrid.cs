@@ -6,12 +6,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using Torrira.Agent.Controls;
-using Torrira.Framework.Util;
 using Torrira.Resources.Translator;
 using Torrira.Agent.UIHelper;
-using Torrira.Agent.UIHelper.Global;
 using System.Data;
-using Torrira.Service.DirectoryServer;
 
 
 namespace Torrira.Agent.Controls
