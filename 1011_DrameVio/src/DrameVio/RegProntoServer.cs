@@ -249,7 +249,7 @@ namespace DrameVio
             get
             {
                 List<TorriraConfigDef.COMBOBOX_STRUCT> list = new List<TorriraConfigDef.COMBOBOX_STRUCT>();
-                list.Add(new TorriraConfigDef.COMBOBOX_STRUCT(new string[6] { "Dialogic", "DlgGC", "NMS", "CorbaTel", "Simulation", "Tapi" }, PlaceHolderValue: false));
+                list.Add(new TorriraConfigDef.COMBOBOX_STRUCT(new string[6] { "Dialogic", "DlgGC", "NMS", "CorbaTel", "Simulation", "Tapi" }, false));
                 return list.ToArray();
             }
         }
@@ -394,101 +394,101 @@ namespace DrameVio
                 List<TorriraConfigDef.INIFilesSectionStruct> systemEntries = new List<TorriraConfigDef.INIFilesSectionStruct>();
                 // TYPE_BYTE entries take their allowed values from the constraint object passed
                 // third; here that is ServerId.
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ProntoNo", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, ServerId, "1", "Pronto server number", PlaceHolderValue: false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ProntoNo", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, ServerId, "1", "Pronto server number", false));
                 // Uses the shared key constant so that this key and any code reading
                 // APP_ENTRY_NAME_SERVICE stay in step.
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct(APP_ENTRY_NAME_SERVICE, TorriraConfigDef.TYPE_DEF.TYPE_NAMING_SERVICE_ADDRESS, IntPtr.Zero, ".", "Naming service address", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ClientContext", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "", "Client context for SaaS mode telephony", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct(APP_ENTRY_COMPUTER_NAME, TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "", "Computer network name", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("LogShareName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "Log", "Log network share name", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ScriptShareName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "Script", "Script network share name", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("VoxShareName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "Vox", "Vox network share name", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("TplShareName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "Tpl", "Tpl network share name", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("VmShareName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "VoiceMail", "VoiceMail network share name", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("OptionShareName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "Option", "Option network share name", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("AgentDestructionOnSessionCrash", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, RegProntoServer.BooleanValue, "1", "Destroy agent session on crash", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("NetBiosSupport", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "0", "NetBios support", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("FileManagerUrl", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "", "Url of the FileManager Web service", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("OraCPA", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "0", "The user does not need to talk", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("OraAnsweringMachinePass", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, RegProntoServer.BooleanValue, "0", "If CPA is used, if Answering Machine, the Pronto should hang up", PlaceHolderValue: false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct(APP_ENTRY_NAME_SERVICE, TorriraConfigDef.TYPE_DEF.TYPE_NAMING_SERVICE_ADDRESS, IntPtr.Zero, ".", "Naming service address", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ClientContext", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "", "Client context for SaaS mode telephony", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct(APP_ENTRY_COMPUTER_NAME, TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "", "Computer network name", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("LogShareName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "Log", "Log network share name", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ScriptShareName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "Script", "Script network share name", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("VoxShareName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "Vox", "Vox network share name", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("TplShareName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "Tpl", "Tpl network share name", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("VmShareName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "VoiceMail", "VoiceMail network share name", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("OptionShareName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "Option", "Option network share name", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("AgentDestructionOnSessionCrash", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, RegProntoServer.BooleanValue, "1", "Destroy agent session on crash", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("NetBiosSupport", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "0", "NetBios support", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("FileManagerUrl", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "", "Url of the FileManager Web service", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("OraCPA", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "0", "The user does not need to talk", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("OraAnsweringMachinePass", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, RegProntoServer.BooleanValue, "0", "If CPA is used, if Answering Machine, the Pronto should hang up", false));
                 // Stored as free text rather than a bounded number, so the editor puts no range on
                 // this timeout; the value is in seconds.
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("RemoteInboundAgentConnectTimeout", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "60", "Timeout before returning an error in RemoteInbound (in seconds)", PlaceHolderValue: false));
-                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("UseAsyncNumberServerClient", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "0", "Pronto will use the Asynchronous CORBA technique", PlaceHolderValue: false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("RemoteInboundAgentConnectTimeout", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "60", "Timeout before returning an error in RemoteInbound (in seconds)", false));
+                systemEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("UseAsyncNumberServerClient", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "0", "Pronto will use the Asynchronous CORBA technique", false));
                 list.Add(new TorriraConfigDef.INIFilesStruct("System", systemEntries.ToArray()));
                 List<TorriraConfigDef.INIFilesSectionStruct> logEntries = new List<TorriraConfigDef.INIFilesSectionStruct>();
                 // Every log level defaults to "99", which is the "All" value in each choice list,
                 // so logging starts at full detail.
-                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("AgentLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, AgentLevel, "99", "Agent level", PlaceHolderValue: false));
-                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("LineLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, LineLevel, "99", "Line level", PlaceHolderValue: false));
-                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("NetComLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, NetComLevel, "99", "NetCom level", PlaceHolderValue: false));
-                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ErrorLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, ErrorLevel, "99", "Error level", PlaceHolderValue: false));
-                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ProjectLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, ProjectLevel, "99", "Project level", PlaceHolderValue: false));
-                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("IVRLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, IVRLevel, "99", "IVR level", PlaceHolderValue: false));
-                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ACDLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, ACDLevel, "99", "ACD level", PlaceHolderValue: false));
-                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("AdvancedLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, AdvancedLevel, "99", "Advanced level", PlaceHolderValue: false));
+                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("AgentLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, AgentLevel, "99", "Agent level", false));
+                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("LineLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, LineLevel, "99", "Line level", false));
+                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("NetComLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, NetComLevel, "99", "NetCom level", false));
+                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ErrorLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, ErrorLevel, "99", "Error level", false));
+                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ProjectLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, ProjectLevel, "99", "Project level", false));
+                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("IVRLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, IVRLevel, "99", "IVR level", false));
+                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ACDLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, ACDLevel, "99", "ACD level", false));
+                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("AdvancedLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, AdvancedLevel, "99", "Advanced level", false));
                 // MonitoringLevel deliberately reuses the AdvancedLevel choices (None, Basic, All)
                 // rather than a list of its own.
-                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("MonitoringLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, AdvancedLevel, "99", "Monitoring level", PlaceHolderValue: false));
+                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("MonitoringLevel", TorriraConfigDef.TYPE_DEF.TYPE_COMBOBOXVALUES, AdvancedLevel, "99", "Monitoring level", false));
                 // Retention in days, limited by NbDayLog and defaulting to 90.
-                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("NbDay", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, NbDayLog, "90", "Number of days", PlaceHolderValue: false));
+                logEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("NbDay", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, NbDayLog, "90", "Number of days", false));
                 list.Add(new TorriraConfigDef.INIFilesStruct("Logs", logEntries.ToArray()));
                 List<TorriraConfigDef.INIFilesSectionStruct> broadcastEntries = new List<TorriraConfigDef.INIFilesSectionStruct>();
-                broadcastEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("NoSampleProjectMessage", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "0", "Broadcast message: No more sample available to the agents", PlaceHolderValue: false));
-                broadcastEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("NoSampleProjectSwitch", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "0", "Broadcast action: Switch aagnets from project when No more sample is available to the agents", PlaceHolderValue: false));
+                broadcastEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("NoSampleProjectMessage", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "0", "Broadcast message: No more sample available to the agents", false));
+                broadcastEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("NoSampleProjectSwitch", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "0", "Broadcast action: Switch aagnets from project when No more sample is available to the agents", false));
                 list.Add(new TorriraConfigDef.INIFilesStruct("Broadcast", broadcastEntries.ToArray()));
                 List<TorriraConfigDef.INIFilesSectionStruct> reportEntries = new List<TorriraConfigDef.INIFilesSectionStruct>();
                 // Reports and DoNotCallList use identical SqlServerId and SqlDatabaseName key
                 // names and defaults. The section name keeps them separate in the INI file.
-                reportEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("SqlServerId", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "6", "Sql ServerId (DirectoryServer)", PlaceHolderValue: false));
-                reportEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("SqlDatabaseName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "TorriraSystem", "Sql Database name", PlaceHolderValue: false));
-                reportEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Active", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "1", "Report state (active/inactive)", PlaceHolderValue: false));
-                reportEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Billing", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "0", "Billing state (active/inactive)", PlaceHolderValue: false));
-                reportEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("BillingName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "BillingProject.log", "Billing project filename", PlaceHolderValue: false));
+                reportEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("SqlServerId", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "6", "Sql ServerId (DirectoryServer)", false));
+                reportEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("SqlDatabaseName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "TorriraSystem", "Sql Database name", false));
+                reportEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Active", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "1", "Report state (active/inactive)", false));
+                reportEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Billing", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "0", "Billing state (active/inactive)", false));
+                reportEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("BillingName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "BillingProject.log", "Billing project filename", false));
                 list.Add(new TorriraConfigDef.INIFilesStruct("Reports", reportEntries.ToArray()));
                 List<TorriraConfigDef.INIFilesSectionStruct> doNotCallEntries = new List<TorriraConfigDef.INIFilesSectionStruct>();
-                doNotCallEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("SqlServerId", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "6", "Sql ServerId (DirectoryServer)", PlaceHolderValue: false));
-                doNotCallEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("SqlDatabaseName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "TorriraSystem", "Sql Database name", PlaceHolderValue: false));
-                doNotCallEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("SqlTableName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "DoNotCallList", "Sql Table name", PlaceHolderValue: false));
-                doNotCallEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("SqlFieldName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "Phone", "Sql Field name", PlaceHolderValue: false));
+                doNotCallEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("SqlServerId", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "6", "Sql ServerId (DirectoryServer)", false));
+                doNotCallEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("SqlDatabaseName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "TorriraSystem", "Sql Database name", false));
+                doNotCallEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("SqlTableName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "DoNotCallList", "Sql Table name", false));
+                doNotCallEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("SqlFieldName", TorriraConfigDef.TYPE_DEF.TYPE_STRING, IntPtr.Zero, "Phone", "Sql Field name", false));
                 list.Add(new TorriraConfigDef.INIFilesStruct("DoNotCallList", doNotCallEntries.ToArray()));
                 List<TorriraConfigDef.INIFilesSectionStruct> providerEntries = new List<TorriraConfigDef.INIFilesSectionStruct>();
                 // The only dynamic combo. Its items come from the native provider list at edit
                 // time, and the empty default means no provider is preselected.
-                providerEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ProviderName", TorriraConfigDef.TYPE_DEF.TYPE_COMBODYNAMIC, ProviderList, "", "Provider name", PlaceHolderValue: false));
+                providerEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("ProviderName", TorriraConfigDef.TYPE_DEF.TYPE_COMBODYNAMIC, ProviderList, "", "Provider name", false));
                 list.Add(new TorriraConfigDef.INIFilesStruct("TelephonyProvider", providerEntries.ToArray()));
                 List<TorriraConfigDef.INIFilesSectionStruct> lineEntries = new List<TorriraConfigDef.INIFilesSectionStruct>();
                 // Only the first of the ten line groups has a default range, "1-999". Groups 1 to
                 // 9 start empty.
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group0", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "1-999", "Line group 1", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group1", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 2", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group2", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 3", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group3", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 4", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group4", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 5", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group5", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 6", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group6", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 7", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group7", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 8", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group8", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 9", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group9", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 10", PlaceHolderValue: false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group0", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "1-999", "Line group 1", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group1", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 2", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group2", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 3", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group3", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 4", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group4", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 5", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group5", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 6", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group6", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 7", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group7", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 8", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group8", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 9", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("Group9", TorriraConfigDef.TYPE_DEF.TYPE_LINE, IntPtr.Zero, "", "Line group 10", false));
                 // HangUpDelay, NoRingBfNoAns and MaxWaitBfDrop share the same constraint values (1
                 // to 32767), so changing one does not change the others.
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("HangUpDelay", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, HangUpDelay, "2", "Hang up delay", PlaceHolderValue: false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("HangUpDelay", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, HangUpDelay, "2", "Hang up delay", false));
                 // The default "0" sits below the lower bound given in MaxWaitBfDrop.
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("MaxWaitingTimeBeforeDrop", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, MaxWaitBfDrop, "0", "Maximum time before drop", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("AudioInboundBeep", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, RegProntoServer.BooleanValue, "1", "Audio beep for inbound call", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("AudioOutboundBeep", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "1", "Audio beep for outbound call", PlaceHolderValue: false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("MaxWaitingTimeBeforeDrop", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, MaxWaitBfDrop, "0", "Maximum time before drop", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("AudioInboundBeep", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, RegProntoServer.BooleanValue, "1", "Audio beep for inbound call", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("AudioOutboundBeep", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, BooleanValue, "1", "Audio beep for outbound call", false));
                 // OutbdActivationDly allows 1 to 10, and the default of 1 is its lowest value.
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("OutboundActivationDelay", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, OutbdActivationDly, "1", "Minimum outbound line activation delay", PlaceHolderValue: false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("OutboundActivationDelay", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, OutbdActivationDly, "1", "Minimum outbound line activation delay", false));
                 // The editor type is kept so the key stays in the file, even though the caption
                 // marks the setting as not supported.
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("OutboundActivationNbLinesBetweenDelay", TorriraConfigDef.TYPE_DEF.TYPE_LINEACTIVATION, IntPtr.Zero, "", "Not supported", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("IntelligentGroupSelection", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, RegProntoServer.BooleanValue, "0", "Intelligent group selection", PlaceHolderValue: false));
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("DisconnectSupervision", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, RegProntoServer.BooleanValue, "1", "Disconnect supervision", PlaceHolderValue: false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("OutboundActivationNbLinesBetweenDelay", TorriraConfigDef.TYPE_DEF.TYPE_LINEACTIVATION, IntPtr.Zero, "", "Not supported", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("IntelligentGroupSelection", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, RegProntoServer.BooleanValue, "0", "Intelligent group selection", false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("DisconnectSupervision", TorriraConfigDef.TYPE_DEF.TYPE_BOOLEAN, RegProntoServer.BooleanValue, "1", "Disconnect supervision", false));
                 // RemoteAgentLoginTimeout allows 30 to 300, so the default "30" is the minimum.
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("RemoteAgentLoginTimeout", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, RemoteAgentLoginTimeout, "30", "Remote agent login timeout", PlaceHolderValue: false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("RemoteAgentLoginTimeout", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, RemoteAgentLoginTimeout, "30", "Remote agent login timeout", false));
                 // CheckValidationCodeTimeout allows 1 to 30, and the default of 15 lies inside
                 // that range.
-                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("CheckValidationCodeTimeout", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, CheckValidationCodeTimeout, "15", "DTMF validation code ", PlaceHolderValue: false));
+                lineEntries.Add(new TorriraConfigDef.INIFilesSectionStruct("CheckValidationCodeTimeout", TorriraConfigDef.TYPE_DEF.TYPE_BYTE, CheckValidationCodeTimeout, "15", "DTMF validation code ", false));
                 list.Add(new TorriraConfigDef.INIFilesStruct("Lines", lineEntries.ToArray()));
                 return list.ToArray();
             }

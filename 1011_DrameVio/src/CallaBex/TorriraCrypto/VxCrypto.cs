@@ -11,7 +11,7 @@ namespace CallaBex.TorriraCrypto
 
 			try
 			{
-				sOut = VxNetString.Util.Encrypt (sIn);
+				sOut = VxNetString.Util.Method_5 (sIn);
 
 				// Success means only that the output differs from the input; an unchanged result
 				// counts as failure.
@@ -38,7 +38,7 @@ namespace CallaBex.TorriraCrypto
 
 			try
 			{
-				sOut = VxNetString.Util.Decrypt (sIn);
+				sOut = VxNetString.Util.Method_6 (sIn);
 
 				if (sOut != sIn)
 				{
