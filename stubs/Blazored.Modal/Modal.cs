@@ -40,7 +40,7 @@ namespace Blazored.Modal
     public class BlazoredModalInstance : IModalReference
     {
         private readonly CascadingBlazoredModal host;
-        private readonly TaskCompletionSource<ModalResult> result = new TaskCompletionSource<ModalResult>();
+        private readonly TaskCompletionSource<ModalResult> result = new TaskCompletionSource<ModalResult>(TaskCreationOptions.RunContinuationsAsynchronously);
 
         internal BlazoredModalInstance(CascadingBlazoredModal host, Type componentType, string title, ModalOptions options)
         {

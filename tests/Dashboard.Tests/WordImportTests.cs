@@ -2,12 +2,17 @@ extern alias WordImport;
 using System.Net;
 using System.Security.Claims;
 using System.Text.Encodings.Web;
+using Blazored.Modal;
+using Bunit;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Microsoft.AspNetCore.Authentication;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
@@ -114,5 +119,60 @@ public class WordImportTests : IClassFixture<WebApplicationFactory<WordImport::P
             var identity = new ClaimsIdentity(new[] { new Claim(ClaimTypes.Name, "designer") }, "Test");
             return Task.FromResult(AuthenticateResult.Success(new AuthenticationTicket(new ClaimsPrincipal(identity), "Test")));
         }
+    }
+}
+
+/// <summary>
+/// The upload page with the services its Program gives it, under the modal host of its routes.
+/// </summary>
+public class UploadPageTests : BunitContext
+{
+    public UploadPageTests()
+    {
+        JSInterop.Mode = JSRuntimeMode.Loose;
+        DataContext.SessionsConnectionString = DataContext.DiagnosticConnectionString = "Data Source=127.0.0.1";
+        Services.AddSingleton(new DataContext("Data Source=127.0.0.1"));
+        Services.AddSingleton<IWordExtractionProvider, SyncfusionExtractionProvider>();
+        Services.AddSingleton<IWordDocumentService, WordService>();
+        Services.AddSingleton<IConfiguration>(new ConfigurationBuilder()
+            .AddInMemoryCollection(new Dictionary<string, string> { ["WordDocumentFilePath"] = "Documents/{0}.docx" }).Build());
+    }
+
+    private IRenderedComponent<CascadingBlazoredModal> Upload(byte[] content, string fileName)
+    {
+        var page = Render<CascadingBlazoredModal>(p => p.AddChildContent<WordImport::Torrira.WordImport.Pages.UploadFile>());
+        var inputFile = page.FindComponent<InputFile>();
+        // The page waits on the overwrite question, so the file is handed over beside the test,
+        // which answers the question.
+        var upload = Task.Run(() => inputFile.UploadFiles(InputFileContent.CreateFromBinary(content, fileName)));
+        page.WaitForElement(".overwrite-modal .btn-primary").Click();
+        Assert.True(upload.Wait(TimeSpan.FromSeconds(20)));
+        return page;
+    }
+
+    // Job: a Word document picked on the page is stored and opened in the question manager.
+    [Fact]
+    public void Picked_document_is_stored_and_opened_in_the_question_manager()
+    {
+        var docx = new MemoryStream();
+        using (var document = WordprocessingDocument.Create(docx, WordprocessingDocumentType.Document))
+        {
+            document.AddMainDocumentPart().Document = new Document(new Body(new Paragraph(new Run(new Text("What is your name?")))));
+        }
+
+        var page = Upload(docx.ToArray(), "questions.docx");
+
+        var navigation = Services.GetRequiredService<NavigationManager>();
+        page.WaitForAssertion(() => Assert.Matches("/QuestionManager/[0-9a-f-]{36}$", navigation.Uri));
+        var stored = Path.Combine(AppContext.BaseDirectory, "Documents", navigation.Uri.Split('/').Last() + ".docx");
+        Assert.True(File.Exists(stored));
+    }
+
+    [Fact]
+    public void Other_files_are_refused_on_the_page()
+    {
+        var page = Upload(new byte[] { 1, 2, 3 }, "notes.txt");
+        page.WaitForAssertion(() => Assert.Contains("not a valid Word document", page.Markup));
+        Assert.DoesNotContain("QuestionManager", Services.GetRequiredService<NavigationManager>().Uri);
     }
 }
