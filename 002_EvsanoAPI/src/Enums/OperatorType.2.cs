@@ -6,6 +6,7 @@ namespace Evsano.API.Enums
     public enum OperatorType : byte
     {
         Equals = 1,
+        Equal = Equals,
         DifferentThan = 2,
         LessThan = 3,
         MoreThan = 4,

@@ -9,6 +9,7 @@ namespace Evsano.API.Enums
         Text = 1,
         Boolean = 2,
         Numeric = 3,
-        JSON = 4
+        JSON = 4,
+        Json = JSON
     }
 }

@@ -6,6 +6,9 @@ namespace Evsano.API.Enums
         /// Normal is zero, so a default value uses the normal syntax.
         /// </summary>
         Normal = 0,
-        Advanced = 1
+        Advanced = 1,
+        Generic = 2,
+        Grouping = 3,
+        Scripting = 4
     }
 }

@@ -4,6 +4,7 @@ namespace Evsano.API.Enums
     {
         Manual = 1,
         AutoAfterQuestion = 2,
-        AutoAfterBlock = 3
+        AutoAfterBlock = 3,
+        Previous_And_Next_Pages = 4
     }
 }

@@ -7,6 +7,7 @@ namespace Evsano.API.Enums
 		/// </summary>
 		Button = 1,
 		Image = 2,
-		StyleWithImageForSelection = 3
+		StyleWithImageForSelection = 3,
+		Custom = 4
 	}
 }

@@ -129,6 +129,7 @@ namespace Evsano.API.Enums
 		RadioCheckboxAlternateRow = 219,
 		ProgressBarSideContainer = 220,
 		NavigationTopButton = 221,
-		NavigationBottomButton = 222
+		NavigationBottomButton = 222,
+		DefaultQuestionText = 223
 	}
 }

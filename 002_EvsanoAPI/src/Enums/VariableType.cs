@@ -8,6 +8,10 @@ namespace Evsano.API.Enums
         Discrete = 0,
         Continuous = 1,
         Computed = 2,
-        System = 3
+        System = 3,
+        Unspecified = 4,
+        Single = 5,
+        TrueFalse = 6,
+        YesNo = 7
     }
 }

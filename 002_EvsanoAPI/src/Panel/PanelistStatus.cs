@@ -33,6 +33,8 @@ namespace Evsano.API.Panel
         /// <summary>
         /// EmailActivationRequired is the last value, 7.
         /// </summary>
-        EmailActivationRequired
+        EmailActivationRequired,
+		Active = Valid,
+		Removed = Inactive
     }
 }

@@ -353,7 +353,8 @@ namespace Evsano.API.Settings
 	{
 		Create = 0,
 		Update = 1,
-		Delete = 2
+		Delete = 2,
+		UPDATE = Update
 	}
 
 	/// <summary>

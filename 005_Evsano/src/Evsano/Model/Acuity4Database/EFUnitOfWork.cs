@@ -1,4 +1,4 @@
-namespace Evsano.Model.Acuity4Database
+namespace Evsano.Model.EvsanoDatabase
 {
     using System;
     using System.Data.EntityClient;
@@ -108,7 +108,7 @@ namespace Evsano.Model.Acuity4Database
         /// <returns>An instance of ObjectContext</returns>
         protected override System.Data.Objects.ObjectContext CreateContext()
         {
-            return new Acuity4Context(new EntityConnectionStringBuilder { Provider = "System.Data.SqlClient" , ProviderConnectionString = connectionString , Metadata = "res://*/System.Acuity4Model.csdl|res://*/System.Acuity4Model.ssdl|res://*/System.Acuity4Model.msl" }.ToString());
+            return new EvsanoContext(new EntityConnectionStringBuilder { Provider = "System.Data.SqlClient" , ProviderConnectionString = connectionString , Metadata = "res://*/System.Acuity4Model.csdl|res://*/System.Acuity4Model.ssdl|res://*/System.Acuity4Model.msl" }.ToString());
         }
 
         /// <summary>

@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using Evsano.Framework;
 using Evsano.Model.ClientDatabase;
 using Evsano.API.Interfaces.Facades;
-using Evsano.Model.ClientDatabase.Partitioning;
 using System.Data.SqlClient;
 using Evsano.Model;
 using System.Data.EntityClient;

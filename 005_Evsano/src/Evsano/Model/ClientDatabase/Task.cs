@@ -5,6 +5,7 @@ using Evsano.API.Schedule;
 
 namespace Evsano.Model.ClientDatabase
 {
+    using ScheduleType = Evsano.API.Enums.ScheduleType;
     /// <summary>
     /// Scheduled job entity. Only members marked DataMember go through DataContract serialization:
     /// the four child collections travel through their private fields, while Reschedule,

@@ -1,7 +1,6 @@
 namespace Evsano.Model.EvsanoDatabase
 {
     using System;
-    using Evsano.Data.EvsanoDatabase;
     using System.Runtime.Serialization;
     
     /// <summary>

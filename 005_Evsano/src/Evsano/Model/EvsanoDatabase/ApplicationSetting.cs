@@ -1,6 +1,5 @@
 namespace Evsano.Model.EvsanoDatabase
 {
-    using Evsano.Data.EvsanoDatabase;
     using System.Runtime.Serialization;
     
     /// <summary>

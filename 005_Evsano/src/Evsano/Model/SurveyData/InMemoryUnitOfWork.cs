@@ -12,6 +12,7 @@ using System.Collections.Specialized;
 
 namespace Evsano.Model.SurveyData
 {
+    using Response = Evsano.Data.SurveyDataModel.Response;
     public class InMemoryUnitOfWork : global::Evsano.Model.InMemoryUnitOfWork, IUnitOfWork
     {
         #region Private variables to contain repositories

@@ -8,6 +8,8 @@ using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.Model;
 
+using IUnitOfWork = Evsano.API.SAT.IUnitOfWork;
+
 namespace Torrira.SAT.DAL.Entities
 {
     [DataContract]

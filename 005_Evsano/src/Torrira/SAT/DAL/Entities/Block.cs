@@ -1,4 +1,5 @@
 namespace Torrira.SAT.DAL.Entities {
+	using IUnitOfWork = Evsano.API.SAT.IUnitOfWork;
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;

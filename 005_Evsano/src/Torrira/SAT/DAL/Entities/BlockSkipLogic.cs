@@ -124,7 +124,7 @@ namespace Torrira.SAT.DAL.Entities
 
                 if (!replacedEntities.Contains(item))
                 {
-                    item.ReplaceReferences(sourceBlockSkipLogic.QuestionnaireVersion, mapping, replacedEntities);
+                    QuestionnaireVersion.ReplaceReferences(sourceBlockSkipLogic.QuestionnaireVersion, mapping, replacedEntities);
                 }
             }
 
@@ -138,7 +138,7 @@ namespace Torrira.SAT.DAL.Entities
 
                     if (!replacedEntities.Contains(item))
                     {
-                        item.ReplaceReferences(skipLogicCondition, mapping, replacedEntities);
+                        ((SkipLogicCondition)item).ReplaceReferences(skipLogicCondition, mapping, replacedEntities);
                     }
                 }
             }

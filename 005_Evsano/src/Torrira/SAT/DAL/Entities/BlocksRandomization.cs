@@ -494,7 +494,7 @@ namespace Torrira.SAT.DAL.Entities
 
                 if (!replacedEntities.Contains(item))
                 {
-                    item.ReplaceReferences(sourceBlocksRandomization.EndBlock, mapping, replacedEntities);
+                    EndBlock.ReplaceReferences(sourceBlocksRandomization.EndBlock, mapping, replacedEntities);
                 }
             }
             if (sourceBlocksRandomization.StartBlock != null && mapping.TryGetValue(sourceBlocksRandomization.StartBlock, out item))
@@ -503,7 +503,7 @@ namespace Torrira.SAT.DAL.Entities
 
                 if (!replacedEntities.Contains(item))
                 {
-                    item.ReplaceReferences(sourceBlocksRandomization.StartBlock, mapping, replacedEntities);
+                    StartBlock.ReplaceReferences(sourceBlocksRandomization.StartBlock, mapping, replacedEntities);
                 }
             }
             if (sourceBlocksRandomization.SurveyOption != null && mapping.TryGetValue(sourceBlocksRandomization.SurveyOption, out item))
@@ -512,7 +512,7 @@ namespace Torrira.SAT.DAL.Entities
 
                 if (!replacedEntities.Contains(item))
                 {
-                    item.ReplaceReferences(sourceBlocksRandomization.SurveyOption, mapping, replacedEntities);
+                    SurveyOption.ReplaceReferences(sourceBlocksRandomization.SurveyOption, mapping, replacedEntities);
                 }
             }
             // SynchronizeWith may point to this same entity. In that case the map returns the
@@ -523,7 +523,7 @@ namespace Torrira.SAT.DAL.Entities
 
                 if (!replacedEntities.Contains(item))
                 {
-                    item.ReplaceReferences(sourceBlocksRandomization.SynchronizeWith, mapping, replacedEntities);
+                    SynchronizeWith.ReplaceReferences(sourceBlocksRandomization.SynchronizeWith, mapping, replacedEntities);
                 }
             }
         }

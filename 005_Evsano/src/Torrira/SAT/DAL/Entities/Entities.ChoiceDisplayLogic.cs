@@ -6,6 +6,8 @@ using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.Model;
 
+using IUnitOfWork = Evsano.API.SAT.IUnitOfWork;
+
 namespace Torrira.SAT.DAL.Entities
 {
     /// <summary>

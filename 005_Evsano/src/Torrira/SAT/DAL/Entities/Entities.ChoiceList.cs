@@ -1,16 +1,16 @@
 using System;
 using Evsano.API.SAT;
 using System.Runtime.Serialization;
-using Evsano.Framework.Helpers;
 using System.Collections.Generic;
 using Evsano.API;
 using System.Linq;
 using Evsano.API.Entities;
 using System.Collections;
-using Evsano.Framework.Base;
 using System.Text.RegularExpressions;
 using Evsano.Model;
 using Newtonsoft.Json;
+
+using IUnitOfWork = Evsano.API.SAT.IUnitOfWork;
 
 namespace Torrira.SAT.DAL.Entities
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Evsano.API.Entities;
 using Evsano.API.SAT;
-using Torrira.SAT.DAL.Persistence;
 
 namespace Torrira.SAT.DAL.Entities
 {

@@ -10,7 +10,8 @@ using Evsano.API.Enums;
 using Evsano.API.SAT;
 using Evsano.Model;
 
-using Torrira.SAT.MMP;
+
+using IUnitOfWork = Evsano.API.SAT.IUnitOfWork;
 
 namespace Torrira.SAT.DAL.Entities
 {

@@ -7,7 +7,6 @@ using System.Runtime.Serialization;
 using Evsano.API.Entities;
 using Evsano.API.SAT;
 
-using Torrira.SAT.MMP;
 
 namespace Torrira.SAT.DAL.Entities
 {

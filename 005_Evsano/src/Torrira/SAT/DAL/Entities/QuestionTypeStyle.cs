@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Evsano.API.Entities;
 using Evsano.Model;
-using Evsano.Model.Extensions;
 
 namespace Torrira.SAT.DAL.Entities
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Evsano.Model.Extensions;
 using Evsano.Framework.Extensions;
 using System.Linq;
 using Evsano.API.Entities;

@@ -1,6 +1,5 @@
 using System;
 using Evsano.Model;
-using Evsano.Model.Extensions;
 
 namespace Torrira.SAT.DAL.Entities
 {

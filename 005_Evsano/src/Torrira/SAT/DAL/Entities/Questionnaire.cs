@@ -6,6 +6,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 
+using IUnitOfWork = Evsano.API.SAT.IUnitOfWork;
+
 namespace Torrira.SAT.DAL.Entities
 {
     /// <summary>

@@ -7,6 +7,8 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Runtime.Serialization;
 
+using IUnitOfWork = Evsano.API.SAT.IUnitOfWork;
+
 namespace Torrira.SAT.DAL.Entities
 {
     /// <summary>

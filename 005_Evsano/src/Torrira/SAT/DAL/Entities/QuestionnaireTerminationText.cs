@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization;
 using Evsano.API.Entities;
 using Evsano.API.SAT;
-using Torrira.SAT.DAL.Custom;
 
 
 namespace Torrira.SAT.DAL.Entities

@@ -1,5 +1,6 @@
 namespace Torrira.SAT.DAL.Entities
 {
+    using IUnitOfWork = Evsano.API.SAT.IUnitOfWork;
     using System;
     using System.Collections.Generic;
     using System.Data.Objects.DataClasses;

@@ -7,6 +7,8 @@ using Evsano.API.SAT;
 using System.Runtime.Serialization;
 using Evsano.Model;
 
+using IUnitOfWork = Evsano.API.SAT.IUnitOfWork;
+
 namespace Torrira.SAT.DAL.Entities
 {
     /// <summary>

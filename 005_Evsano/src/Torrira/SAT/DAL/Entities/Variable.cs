@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using Evsano.API.Common.Attributes;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.SAT;
 using Evsano.Model;
 using Evsano.Utilities;
 using System.Runtime.Serialization;
+
+using IUnitOfWork = Evsano.API.SAT.IUnitOfWork;
 
 namespace Torrira.SAT.DAL.Entities
 {

@@ -74,7 +74,7 @@ namespace Torrira.SAT.DAL.Repositories
 
         IEntity IRepository.FindById(int id) => FindById(id);
 
-        IEnumerable<IEntity> IRepository.Entities => GetQueryableObjectSet().OfType<I>();
+        IEnumerable<IEntity> IRepository.Entities => GetQueryableObjectSet().OfType<I>().AsEnumerable().Cast<IEntity>();
 
         void IRepository.Add(IEntity _entity) => Add((I) _entity);
 

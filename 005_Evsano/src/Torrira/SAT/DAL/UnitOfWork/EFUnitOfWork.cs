@@ -16,6 +16,13 @@ using Evsano.Framework.DataAccessLayer;
 using Torrira.Diagnostic;
 using Torrira.SAT.DAL.Entities;
 using Torrira.SAT.DAL.Repositories;
+using Block = Torrira.SAT.DAL.Entities.Block;
+using Choice = Torrira.SAT.DAL.Entities.Choice;
+using Questionnaire = Torrira.SAT.DAL.Entities.Questionnaire;
+using QuestionAction = Torrira.SAT.DAL.Entities.QuestionAction;
+using Shortcut = Torrira.SAT.DAL.Entities.Shortcut;
+using Theme = Torrira.SAT.DAL.Entities.Theme;
+using Variable = Torrira.SAT.DAL.Entities.Variable;
 
 namespace Torrira.SAT.DAL.UnitOfWork {
     public class EFUnitOfWork : BaseUnitOfWork, IUnitOfWork, IDisposable

@@ -1,0 +1,23 @@
+namespace Evsano.Model.EvsanoDatabase
+{
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// An outgoing SMS account of a client: its number, provider account and credentials, and the reply messages.
+    /// </summary>
+    [DataContract]
+    public class OutgoingSMSConfiguration
+    {
+        [DataMember] public virtual int Id { get; set; }
+        [DataMember] public virtual int? ClientId { get; set; }
+        [DataMember] public virtual string Name { get; set; }
+        [DataMember] public virtual string Number { get; set; }
+        [DataMember] public virtual byte Account { get; set; }
+        [DataMember] public virtual string AuthenticationId { get; set; }
+        [DataMember] public virtual string AuthenticationToken { get; set; }
+        [DataMember] public virtual bool Active { get; set; }
+        [DataMember] public virtual string ReplyMessages { get; set; }
+        [DataMember] public virtual string TestToNumber { get; set; }
+        [DataMember] public virtual Client Client { get; set; }
+    }
+}
