@@ -62,8 +62,8 @@ namespace Torrira.DTS.Adaptor.DtsRespondentXmlReader
     /// Reads the respondent XML written by the XML export
     /// (&lt;Respondent attributes...&gt;&lt;Response rpsquestion rpsmatrix rpsmention rpscontent rpsopened/&gt;
     /// &lt;Historic his... /&gt;&lt;/Respondent&gt;) and raises <see cref="OnRespondentRead"/> for each respondent.
-    /// Each attribute of the n-th Historic node is also kept on the respondent as name + n
-    /// (e.g. hiscalldate2).
+    /// A missing content or open-end reads as empty. Each attribute of the n-th Historic node is
+    /// also kept on the respondent as name + n (e.g. hiscalldate2).
     /// </summary>
     public class DTSXMLReader
     {
@@ -203,8 +203,8 @@ namespace Torrira.DTS.Adaptor.DtsRespondentXmlReader
                     if (!long.TryParse(xmlReader.GetAttribute("rpsmatrix"), out matrix)) matrix = 1;
                     int mention;
                     if (!int.TryParse(xmlReader.GetAttribute("rpsmention"), out mention)) mention = 1;
-                    string content = xmlReader.GetAttribute("rpscontent");
-                    string openEnd = xmlReader.GetAttribute("rpsopened");
+                    string content = xmlReader.GetAttribute("rpscontent") ?? string.Empty;
+                    string openEnd = xmlReader.GetAttribute("rpsopened") ?? string.Empty;
                     if (currentCall != null)
                     {
                         currentCall.AddResponse(question, matrix, mention, content, openEnd);

@@ -118,9 +118,12 @@ namespace Torrira.Data
         public Dictionary<string, string> LongLabels { get; } = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
         public Dictionary<string, string> ShortLabels { get; } = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
 
+        /// <summary>
+        /// Matrix levels of the question; a question that is no matrix has one level of one row.
+        /// </summary>
         public int LevelCount
         {
-            get { return MatrixLength > 0 ? Math.Max(1, MatrixLengths.Length) : 0; }
+            get { return Math.Max(1, MatrixLengths.Length); }
         }
 
         /// <summary>
@@ -147,19 +150,19 @@ namespace Torrira.Data
         }
 
         /// <summary>
-        /// Code of the 1-based choice.
+        /// Code of the 0-based choice.
         /// </summary>
         public string GetChoiceCode(int _choiceIndex)
         {
-            return choices[_choiceIndex - 1].Code;
+            return choices[_choiceIndex].Code;
         }
 
         /// <summary>
-        /// Label of the 1-based choice in the language, else in the primary language, else "".
+        /// Label of the 0-based choice in the language, else in the primary language, else "".
         /// </summary>
         public string GetChoiceLabel(int _choiceIndex, string _language)
         {
-            return GetLabel(choices[_choiceIndex - 1].Labels, _language);
+            return GetLabel(choices[_choiceIndex].Labels, _language);
         }
 
         /// <summary>

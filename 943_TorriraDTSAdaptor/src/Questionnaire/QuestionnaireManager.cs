@@ -1,41 +1,50 @@
 using System;
 using System.Configuration;
 using System.Data;
-using System.Data.SqlClient;
+using System.Data.Common;
 using System.Linq;
 
 namespace Torrira.Data
 {
     /// <summary>
-    /// Loads a project's questionnaire from the system database named by the connection string
-    /// "TorriraSystem" of the program's configuration: the project's questionnaire, its Question
-    /// rows, their QuestionCode choices and the LabelContent texts.
+    /// Loads a project's questionnaire from the database named by the connection string
+    /// "TorriraSystem" of the program's configuration (its providerName chooses the ADO.NET
+    /// provider, SQL Server by default): the project's questionnaire, its Question rows, their
+    /// QuestionCode choices and LabelContent texts. The tables are in Questionnaire.sql.
     /// </summary>
     public static class QuestionnaireManager
     {
         public const string ConnectionStringName = "TorriraSystem";
 
-        private static SqlConnection OpenConnection()
+        private static DbConnection OpenConnection()
         {
             ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[ConnectionStringName];
             if (settings == null)
             {
                 throw new ConfigurationErrorsException("The connection string '" + ConnectionStringName + "' is not configured.");
             }
-            SqlConnection connection = new SqlConnection(settings.ConnectionString);
+            DbProviderFactory factory = DbProviderFactories.GetFactory(string.IsNullOrEmpty(settings.ProviderName) ? "System.Data.SqlClient" : settings.ProviderName);
+            DbConnection connection = factory.CreateConnection();
+            connection.ConnectionString = settings.ConnectionString;
             connection.Open();
             return connection;
         }
 
-        private static DataTable Query(SqlConnection _connection, string _sql, int _id)
+        private static DataTable Query(DbConnection _connection, string _sql, int _id)
         {
-            using (SqlCommand command = new SqlCommand(_sql, _connection))
+            using (DbCommand command = _connection.CreateCommand())
             {
-                command.Parameters.AddWithValue("@id", _id);
-                DataTable table = new DataTable();
-                using (SqlDataAdapter adapter = new SqlDataAdapter(command))
+                command.CommandText = _sql;
+                DbParameter parameter = command.CreateParameter();
+                parameter.ParameterName = "@id";
+                parameter.Value = _id;
+                command.Parameters.Add(parameter);
+                // Joined rows repeat the keys of their tables, so the keys are not enforced.
+                DataSet set = new DataSet { EnforceConstraints = false };
+                DataTable table = set.Tables.Add();
+                using (DbDataReader reader = command.ExecuteReader())
                 {
-                    adapter.Fill(table);
+                    table.Load(reader);
                 }
                 return table;
             }
@@ -43,7 +52,7 @@ namespace Torrira.Data
 
         public static int GetProjectQuestionnaireId(int _projectId)
         {
-            using (SqlConnection connection = OpenConnection())
+            using (DbConnection connection = OpenConnection())
             {
                 DataTable table = Query(connection, "SELECT Questionnaire FROM Project WHERE ID = @id", _projectId);
                 if (table.Rows.Count == 0)
@@ -59,14 +68,18 @@ namespace Torrira.Data
             return GetQuestionnaire(GetProjectQuestionnaireId(_projectId));
         }
 
+        /// <summary>
+        /// The languages are the codes of the question LANG in order, the first one primary
+        /// ("01" when there is none).
+        /// </summary>
         public static DBQuestionnaire GetQuestionnaire(int _questionnaireId)
         {
-            using (SqlConnection connection = OpenConnection())
+            using (DbConnection connection = OpenConnection())
             {
                 DataTable languages = Query(connection,
-                    "SELECT [Language] FROM QuestionnaireLanguage WHERE Questionnaire = @id ORDER BY IsPrimary DESC, [Language]", _questionnaireId);
+                    "SELECT Code FROM QuestionCode WHERE Questionnaire = @id AND Alias = 'LANG' ORDER BY Position", _questionnaireId);
                 DBQuestionnaire questionnaire = new DBQuestionnaire(_questionnaireId,
-                    languages.Rows.Count > 0 ? Convert.ToString(languages.Rows[0][0]) : null);
+                    languages.Rows.Count > 0 ? Convert.ToString(languages.Rows[0][0]) : "01");
                 questionnaire.Languages.AddRange(languages.Rows.Cast<DataRow>().Select(row => Convert.ToString(row[0])));
 
                 DataTable questions = Query(connection,
