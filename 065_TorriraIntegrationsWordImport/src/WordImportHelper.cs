@@ -109,10 +109,10 @@ namespace Torrira.Integrations.WordImport
                 MaxMention = questionData.Options.Any() ? questionData.Options.Count() : 1,
                 ChoiceListId = choiceListIndex,
             };
-            // Only SHORTTEXT overrides DataType; other types keep whatever default Variable has.
-            if (questionData.Type == QuestionTypes.SHORTTEXT)
+            // Only TextAnswer overrides DataType; other types keep whatever default Variable has.
+            if (questionData.Type == QuestionTypes.TextAnswer)
             {
-                description.DataType = VariableDataType.Excel;
+                description.DataType = VariableDataType.Text;
             }
             return new Question
             {
@@ -138,7 +138,7 @@ namespace Torrira.Integrations.WordImport
             {
                 Id = questionIndex,
                 Name = questionName,
-                Type = QuestionTypes.DESCRIPTION,
+                Type = QuestionTypes.Description,
                 TranslatedTexts = GetTranslatedTexts(languages, questionData),
                 Variables = new List<Variable>(),
             };
@@ -172,8 +172,8 @@ namespace Torrira.Integrations.WordImport
                 // question and no choice list.
                 switch(parsedQuestion.Type)
                 {
-                    case QuestionTypes.LIST:
-                    case QuestionTypes.NUMERICAL:
+                    case QuestionTypes.RadioButton:
+                    case QuestionTypes.CheckBox:
                         choiceListList.Add(CreateChoiceList(languages, parsedQuestion));
                         // The choice list was added just above, so Count() - 1 is its position in
                         // choiceListList; this index links the variable to its list. It is
@@ -181,11 +181,11 @@ namespace Torrira.Integrations.WordImport
                         // the link.
                         questionList.Add(CreateSingleVariableQuestion(i, languages, parsedQuestion, choiceListList.Count() - 1));
                         break;
-                    case QuestionTypes.INTEGER:
-                    case QuestionTypes.SHORTTEXT:
+                    case QuestionTypes.NumericAnswer:
+                    case QuestionTypes.TextAnswer:
                         questionList.Add(CreateSingleVariableQuestion(i, languages, parsedQuestion));
                         break;
-                    case QuestionTypes.DESCRIPTION:
+                    case QuestionTypes.Description:
                         questionList.Add(CreateDescription(i, languages, parsedQuestion));
                         break;
                 }

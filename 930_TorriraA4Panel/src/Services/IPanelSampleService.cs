@@ -19,13 +19,13 @@ namespace Torrira.A4Panel.Services
         void CleanupSurveyPanelists(int surveyId, int waveNo);
         Core.DTO.PanelistFilterDTO CreateOrUpdateFilter(int panelId, string name, string configuration);
         /// <summary>
-        /// maxSize caps how many panelists the sample holds; new samples default to Valid.
+        /// maxSize caps how many panelists the sample holds; new samples default to Processing.
         /// </summary>
-        int CreateSample(int panelId, string name, int maxSize, bool dynamic, string configuration, int userId, SampleStatus status = SampleStatus.Valid);
+        int CreateSample(int panelId, string name, int maxSize, bool dynamic, string configuration, int userId, SampleStatus status = SampleStatus.Processing);
         /// <summary>
-        /// A null executeDate is allowed; scheduling defaults to a single active run.
+        /// A null executeDate is allowed; scheduling defaults to a single pending run.
         /// </summary>
-        void CreateSampleProcessingTask(int userId, int panelId, int sampleId, DateTime? executeDate = null, ScheduleType scheduleType = ScheduleType.Once, TaskStatus status = TaskStatus.Active);
+        void CreateSampleProcessingTask(int userId, int panelId, int sampleId, DateTime? executeDate = null, ScheduleType scheduleType = ScheduleType.Scheduled, TaskStatus status = TaskStatus.Pending);
         void DeleteSamples(int panelId, int[] ids);
         PanelSampleDTO GetSample(int id);
         int GetSamplePanelistCount(int panelId, int sampleId);

@@ -11,9 +11,9 @@ namespace Torrira.A4Panel.Services
     public interface IPanelService
     {
         /// <summary>
-        /// The link defaults to Busy; FinalizeLinkSampleToSurvey completes it afterwards.
+        /// The link defaults to Linking; FinalizeLinkSampleToSurvey completes it afterwards.
         /// </summary>
-        void CreateLinkSampleToSurvey(int panelId, int sampleId, int surveyId, string surveyName, SampleStatus status = SampleStatus.Busy);
+        void CreateLinkSampleToSurvey(int panelId, int sampleId, int surveyId, string surveyName, SampleStatus status = SampleStatus.Linking);
         int CreateLinkSampleToSurveyTask(int clientId, int userId, int panelId, int sampleId, int surveyId, LinkSampleToSurveyTaskConfig config);
         int CreatePanel(string name, string description);
         /// <summary>
@@ -21,10 +21,10 @@ namespace Torrira.A4Panel.Services
         /// same setting as names.
         /// </summary>
         int CreatePanel(string name, string description, bool enableModificationTracking, int requiredFields, bool autoResolveDuplicate, ImportDuplicateOptions importDuplicationOptions, bool enableVersioning);
-        int CreatePanelistImportTask(int panelId, int userId, string taskName, PanelistImportationDTO importationDefinition, TaskApplication taskApplication, System.DateTime executeDate, ScheduleType scheduleType = ScheduleType.Once, TaskStatus taskStatus = TaskStatus.Active);
-        void CreateSampleProcessingTask(int userId, int panelId, int sampleId, System.DateTime? executeDate = null, ScheduleType scheduleType = ScheduleType.Once, TaskStatus status = TaskStatus.Active);
+        int CreatePanelistImportTask(int panelId, int userId, string taskName, PanelistImportationDTO importationDefinition, TaskApplication taskApplication, System.DateTime executeDate, ScheduleType scheduleType = ScheduleType.Scheduled, TaskStatus taskStatus = TaskStatus.Pending);
+        void CreateSampleProcessingTask(int userId, int panelId, int sampleId, System.DateTime? executeDate = null, ScheduleType scheduleType = ScheduleType.Scheduled, TaskStatus status = TaskStatus.Pending);
         void DeletePanels(int[] ids);
-        int EditPanelistExportTask(int? taskId, int userId, string taskName, PanelistExportationDTO exportationDefinition, ScheduleType scheduleType = ScheduleType.Once, TaskStatus taskStatus = TaskStatus.Active, System.DateTime? executeDate = null, System.TimeZoneInfo timeZone = null);
+        int EditPanelistExportTask(int? taskId, int userId, string taskName, PanelistExportationDTO exportationDefinition, ScheduleType scheduleType = ScheduleType.Scheduled, TaskStatus taskStatus = TaskStatus.Pending, System.DateTime? executeDate = null, System.TimeZoneInfo timeZone = null);
         /// <summary>
         /// size is optional and is only known once linking ends.
         /// </summary>
@@ -60,7 +60,7 @@ namespace Torrira.A4Panel.Services
         /// </summary>
         void DeletePanelAndPanelists(int panelId);
         bool PanelExists(int panelId);
-        int CreateSendConfirmationLinkTask(int userId, string taskName, PanelistSendConfirmationLinkDTO panelistSendConfirmationLinkDTO, TaskApplication taskApplication, System.DateTime executeDate, ScheduleType scheduleType = ScheduleType.Once, TaskStatus taskStatus = TaskStatus.Active);
-        int EditSendConfirmationLinkTask(int userId, string taskName, PanelistSendConfirmationLinkDTO panelistSendConfirmationLinkDTO, TaskApplication taskApplication, System.DateTime executeDate, ScheduleType scheduleType = ScheduleType.Once, TaskStatus taskStatus = TaskStatus.Active);
+        int CreateSendConfirmationLinkTask(int userId, string taskName, PanelistSendConfirmationLinkDTO panelistSendConfirmationLinkDTO, TaskApplication taskApplication, System.DateTime executeDate, ScheduleType scheduleType = ScheduleType.Scheduled, TaskStatus taskStatus = TaskStatus.Pending);
+        int EditSendConfirmationLinkTask(int userId, string taskName, PanelistSendConfirmationLinkDTO panelistSendConfirmationLinkDTO, TaskApplication taskApplication, System.DateTime executeDate, ScheduleType scheduleType = ScheduleType.Scheduled, TaskStatus taskStatus = TaskStatus.Pending);
     }
 }

@@ -11,9 +11,9 @@ namespace Torrira.A4Panel.Core.Interfaces
   public interface IPanelRepository
   {
     /// <summary>
-    /// First step of linking; the sample starts as Available unless another status is given.
+    /// First step of linking; the sample starts as Processed unless another status is given.
     /// </summary>
-    void CreateLinkSampleToSurvey(int panelId, int sampleId, int surveyId, string surveyName, SampleStatus status = SampleStatus.Available);
+    void CreateLinkSampleToSurvey(int panelId, int sampleId, int surveyId, string surveyName, SampleStatus status = SampleStatus.Processed);
     int CreatePanel(string name, string description, bool enableModificationTracking, int requiredFields, ImportAutoResolveOptions autoResolveOptions, ImportDuplicateOptions importDuplicationOptions, bool enableVersioning);
     void DeletePanels(int[] ids);
     /// <summary>
