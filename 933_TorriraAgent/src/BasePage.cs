@@ -19,7 +19,7 @@ namespace Torrira.Agent
 	/// <summary>
 	/// Summary description for BasePage.
 	/// </summary>
-	public class BasePage : System.Web.UI.Page
+	public partial class BasePage : System.Web.UI.Page
 	{
 		protected Translator translator;
         protected VATranslator vaTranslator;

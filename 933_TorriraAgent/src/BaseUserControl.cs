@@ -16,7 +16,7 @@ namespace Torrira.Agent
     /// <summary>
     /// Summary description for BaseUserControl.
     /// </summary>
-    public class BaseUserControl : System.Web.UI.UserControl
+    public partial class BaseUserControl : System.Web.UI.UserControl
     {
         protected Torrira.Resources.Translator.Translator translator;
         protected VATranslator vaTranslator;

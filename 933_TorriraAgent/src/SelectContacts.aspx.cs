@@ -17,7 +17,7 @@ namespace Torrira.Agent
     /// Contact picker window. It pre-fills the names of the sender ids passed in, and sends the
     /// selected ids and names back to the opener through script.
     /// </summary>
-    public class SelectContacts : System.Web.UI.Page
+    public partial class SelectContacts : System.Web.UI.Page
     {
         protected HtmlHead Head1;
         protected Telerik.Web.UI.RadCodeBlock RadCodeBlock2;

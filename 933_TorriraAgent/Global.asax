@@ -1,0 +1,1 @@
+<%@ Application Inherits="Torrira.Agent.Global" Language="C#" %>
