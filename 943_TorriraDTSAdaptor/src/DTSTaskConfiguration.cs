@@ -166,6 +166,10 @@ namespace Torrira.DTS.Adaptor
         public string OutputFileFormat { get; set; } = string.Empty;
         public bool IsExportGenerateOutputFile { get; set; }
         /// <summary>
+        /// The respondent XML (pivot file) is exported first and read by the chosen adaptor.
+        /// </summary>
+        public bool IsExportXmlPivotFileRequired { get; set; } = true;
+        /// <summary>
         /// SEQ question numbers go up by 1 instead of 10.
         /// </summary>
         public bool UseSEQSequentialNumbering { get; set; }

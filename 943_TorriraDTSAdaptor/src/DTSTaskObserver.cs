@@ -9,10 +9,8 @@ namespace Torrira.DTS.Adaptor
     [Serializable]
     public class DTSTaskObserver : IDTSTaskObserver
     {
-        private readonly string title;
         private readonly int userId;
         private readonly int projectId;
-        private readonly DateTime createdOn = DateTime.Now;
         private DateTime terminatedOn;
         private bool success;
         private bool aborted;
@@ -21,15 +19,16 @@ namespace Torrira.DTS.Adaptor
 
         public DTSTaskObserver(string _title, int _userId, int _projectId)
         {
-            title = _title;
+            Title = _title;
+            CreatedOn = DateTime.Now;
             userId = _userId;
             projectId = _projectId;
         }
 
-        public string Title { get { return title; } }
+        public string Title { get; set; }
         public int UserId { get { return userId; } }
         public int ProjectId { get { return projectId; } }
-        public DateTime CreatedOn { get { return createdOn; } }
+        public DateTime CreatedOn { get; set; }
 
         public DateTime TerminatedOn
         {

@@ -22,7 +22,8 @@ namespace Torrira.DTS.Adaptor.TXT
 		public enum OpenEndDisposition
 		{
 			OnSeparateLine,
-			InTheRecord
+			InTheRecord,
+			AtTheEnd = OnSeparateLine
 		}
 
 		#region Private member variables

@@ -78,6 +78,7 @@ namespace DTS.Tests
 
         private const string Data = @"
 INSERT INTO Project VALUES (7, 1);
+INSERT INTO Questionnaire VALUES (1, 'Poll');
 INSERT INTO Question (Questionnaire, Alias, Position, Mask, MaxAnswers, CodeWidth, HasOpenEnd, MatrixLength, LongLabel) VALUES (1, 'LANG', 1, 'X', 1, 2, 0, 0, NULL);
 INSERT INTO Question (Questionnaire, Alias, Position, Mask, MaxAnswers, CodeWidth, HasOpenEnd, MatrixLength, LongLabel) VALUES (1, 'Q1', 2, 'X', 1, 1, 0, 0, 1);
 INSERT INTO Question (Questionnaire, Alias, Position, Mask, MaxAnswers, CodeWidth, HasOpenEnd, MatrixLength, LongLabel) VALUES (1, 'Q2', 3, 'X', 3, 2, 1, 0, 2);

@@ -23,6 +23,8 @@ namespace Torrira.Data
 
         public int Id { get; private set; }
 
+        public string Name { get; set; } = string.Empty;
+
         /// <summary>
         /// Language code used when no language is chosen.
         /// </summary>

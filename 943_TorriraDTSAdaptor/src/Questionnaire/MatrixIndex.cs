@@ -51,6 +51,14 @@ namespace Torrira.Business.Questionnaire
         }
 
         /// <summary>
+        /// True for the last cell of the matrix, where every level is at its length.
+        /// </summary>
+        public bool IsLast
+        {
+            get { return levelValues.Select((value, i) => value >= levelLengths[i]).All(last => last); }
+        }
+
+        /// <summary>
         /// Number of cells of the matrix: the product of the level lengths.
         /// </summary>
         public int FullLength

@@ -10,7 +10,7 @@ namespace Torrira.Data
     /// Loads a project's questionnaire from the database named by the connection string
     /// "TorriraSystem" of the program's configuration (its providerName chooses the ADO.NET
     /// provider, SQL Server by default): the project's questionnaire, its Question rows, their
-    /// QuestionCode choices and LabelContent texts. The tables are in Questionnaire.sql.
+    /// QuestionCode choices and LabelContent texts, and its name in Questionnaire. The tables are in Questionnaire.sql.
     /// </summary>
     public static class QuestionnaireManager
     {
@@ -81,6 +81,11 @@ namespace Torrira.Data
                 DBQuestionnaire questionnaire = new DBQuestionnaire(_questionnaireId,
                     languages.Rows.Count > 0 ? Convert.ToString(languages.Rows[0][0]) : "01");
                 questionnaire.Languages.AddRange(languages.Rows.Cast<DataRow>().Select(row => Convert.ToString(row[0])));
+                DataTable names = Query(connection, "SELECT Name FROM Questionnaire WHERE ID = @id", _questionnaireId);
+                if (names.Rows.Count > 0)
+                {
+                    questionnaire.Name = Convert.ToString(names.Rows[0][0]);
+                }
 
                 DataTable questions = Query(connection,
                     "SELECT q.Alias, q.Position, q.Mask, q.MinAnswers, q.MaxAnswers, q.CodeWidth, q.HasOpenEnd, q.MatrixNo, q.MatrixLength, " +
