@@ -12,6 +12,8 @@ namespace Evsano.API.Enums
         Unspecified = 4,
         Single = 5,
         TrueFalse = 6,
-        YesNo = 7
+        YesNo = 7,
+        OpenEndLong = 8,
+        MultiNumerical = 9
     }
 }
