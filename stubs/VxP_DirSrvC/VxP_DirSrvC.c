@@ -133,10 +133,11 @@ static Page *add_page(Item *it, uint32_t kind, uint32_t type)
 
 static uint32_t add_item(uint32_t parent, uint32_t type, const char *name, uint32_t kind, uint32_t pageType)
 {
-    if (itemCount == itemCapacity) {
+    if (itemCount >= itemCapacity) {
         itemCapacity = itemCapacity ? itemCapacity * 2 : 64;
+        uint32_t old = items ? itemCount : 0;
         items = realloc(items, itemCapacity * sizeof(Item));
-        memset(items + itemCount, 0, (itemCapacity - itemCount) * sizeof(Item));
+        memset(items + old, 0, (itemCapacity - old) * sizeof(Item));
     }
     Item *it = &items[itemCount];
     it->id = itemCount; it->parent = parent; it->type = type; it->state = STATE_ACTIVE;
@@ -270,29 +271,29 @@ uint32_t DS_SetItemState(uint32_t id, int32_t state, uint32_t handle) { (void)ha
 uint32_t DS_StartItemModification(uint32_t id, uint32_t handle) { (void)handle; return item(id) ? 0 : ER_ITEM_NOT_FOUND; }
 uint32_t DS_StopItemModification(uint32_t id, uint8_t cancel, uint32_t handle) { (void)cancel; (void)handle; return item(id) ? 0 : ER_ITEM_NOT_FOUND; }
 
-uint32_t DS_CreateItem(uint32_t parent, DSC_ITEM_STRUCT *newItem, uint32_t type, const char *name, uint32_t kind, uint32_t pageType, uint32_t handle)
+uint32_t DS_CreateItem(uint32_t parent, DSC_ITEM_STRUCT **newItem, uint32_t type, const char *name, uint32_t kind, uint32_t pageType, uint32_t handle)
 {
     (void)handle;
     if (!item(parent)) return ER_PARENT_ITEM_NOT_FOUND;
     if (has_child_named(parent, name)) return ER_ITEM_NAME_ALREADY_EXIST;
     uint32_t id = add_item(parent, type, name, kind, pageType);
-    if (newItem) *newItem = *describe(id);
+    if (newItem) *newItem = describe(id); /* the client reads a pointer to the new description */
     return 0;
 }
 
-uint32_t DS_ReCreateItem(uint32_t parent, DSC_ITEM_STRUCT *newItem, uint32_t type, const char *name, uint32_t kind, uint32_t pageType, uint32_t newId, uint32_t handle)
+uint32_t DS_ReCreateItem(uint32_t parent, DSC_ITEM_STRUCT **newItem, uint32_t type, const char *name, uint32_t kind, uint32_t pageType, uint32_t newId, uint32_t handle)
 {
     (void)newId;
     return DS_CreateItem(parent, newItem, type, name, kind, pageType, handle);
 }
 
-uint32_t DS_CreateAliasItem(uint32_t parent, DSC_ITEM_STRUCT *newItem, uint32_t idRef, const char *name, uint32_t handle)
+uint32_t DS_CreateAliasItem(uint32_t parent, DSC_ITEM_STRUCT **newItem, uint32_t idRef, const char *name, uint32_t handle)
 {
     (void)idRef;
     return DS_CreateItem(parent, newItem, ITEM_ALIAS, name, 0, 0, handle);
 }
 
-uint32_t DS_CopyItem(uint32_t sourceId, uint32_t parent, const char *name, DSC_ITEM_STRUCT *newItem, uint32_t handle)
+uint32_t DS_CopyItem(uint32_t sourceId, uint32_t parent, const char *name, DSC_ITEM_STRUCT **newItem, uint32_t handle)
 {
     Item *src = item(sourceId);
     if (!src) return ER_ITEM_NOT_FOUND;
