@@ -51,7 +51,7 @@ namespace Torrira.EmailManagement.Business
 				{
                     return new AmazonSESClient(outgoing);
                 }
-                else if(outgoing.ServerTypeEnum == OutgoingServerType.ExchangeOnline)
+                else if(outgoing.ServerTypeEnum == OutgoingServerType.ExchangeOnlineSMTP)
 				{
                     return new ExchangeOnlineSmtpClient(outgoing);
 				}

@@ -147,7 +147,7 @@ namespace Torrira.EmailManagement.Business
                         var surveyLink = DataContext.Get(clientId).Survey.GetSurveyLink(surveyId);
                         var encryptedToken = encryptTokens
                             ? Encrypter.GetEncryptedSurveyToken(clientId, surveyId, taskId, ExtractData(recipient, "resPIN"), distributionId, respondentId, "")
-                            : AntiXss.AntiXssEncoder.UrlEncode(string.Format("{0};{1};{2};{3};{4};{5}", clientId, surveyId, 0, ExtractData(recipient, "resPIN"),
+                            : System.Web.Security.AntiXss.AntiXssEncoder.UrlEncode(string.Format("{0};{1};{2};{3};{4};{5}", clientId, surveyId, 0, ExtractData(recipient, "resPIN"),
                                 distributionId,
                                 respondentId));
 

@@ -10,7 +10,6 @@ using Amazon.SimpleEmail;
 using Amazon.SimpleEmail.Model;
 using Evsano.Data;
 using Evsano.Framework.Configuration;
-using Torrira.EmailManagement.Business.Data.Mock;
 using Evsano.Model.EvsanoDatabase;
 using Torrira.EmailManagement.Business.Exceptions;
 

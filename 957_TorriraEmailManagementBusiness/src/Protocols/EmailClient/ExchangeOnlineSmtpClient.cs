@@ -37,7 +37,7 @@ namespace Torrira.EmailManagement.Business.Protocols.EmailClient
         private readonly int retryWait;
         private readonly int smtpClientTimeout;
         private string mailBoxAddress;
-        private SmtpClient smtpClient;
+        private MailKit.Net.Smtp.SmtpClient smtpClient;
         private bool disposedValue;
         #endregion
 
@@ -229,11 +229,11 @@ namespace Torrira.EmailManagement.Business.Protocols.EmailClient
                     var fileName = string.Format("{0}\\smtplog_{1}_{2}.log", GetProtocolLoggerPath(), exchangeOnlineSmtpConfiguration.ServerAddress,
                         DateTime.Now.ToString("yyyyMMddHHmmssFFF"));
 
-                    smtpClient = new SmtpClient(new ProtocolLogger(fileName));
+                    smtpClient = new MailKit.Net.Smtp.SmtpClient(new ProtocolLogger(fileName));
                 }
                 else
                 {
-                    smtpClient = new SmtpClient();
+                    smtpClient = new MailKit.Net.Smtp.SmtpClient();
                 }
                 smtpClient.Timeout = smtpClientTimeout;
             }

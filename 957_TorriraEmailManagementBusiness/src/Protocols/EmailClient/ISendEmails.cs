@@ -1,5 +1,4 @@
 using System.Net.Mail;
-using Torrira.EmailManagement.Business.Core.EmailManagement.Structure;
 
 namespace Torrira.EmailManagement.Business.Protocols.EmailClient
 {

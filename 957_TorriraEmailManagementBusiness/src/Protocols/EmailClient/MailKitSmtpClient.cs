@@ -9,7 +9,6 @@ using MimeKit;
 using Torrira.Diagnostic;
 using Torrira.EmailManagement.Business.Exceptions;
 using Torrira.EmailManagement.Business.Protocols.Mime;
-using Evsano.Framework.Exceptions;
 
 namespace Torrira.EmailManagement.Business.Protocols.EmailClient
 {

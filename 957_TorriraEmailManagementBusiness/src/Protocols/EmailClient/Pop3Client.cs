@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Mail;
-using Evsano.Encryption;
 using Torrira.Diagnostic;
 using Torrira.EmailManagement.Business.Exceptions;
 using Torrira.EmailManagement.Business.Protocols.Mime;
-using Torrira.Utilities.Helpers;
 
 namespace Torrira.EmailManagement.Business.Protocols.EmailClient
 {

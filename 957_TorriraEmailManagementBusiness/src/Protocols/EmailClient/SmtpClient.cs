@@ -7,7 +7,6 @@ using Torrira.EmailManagement.Business.Exceptions;
 using Torrira.EmailManagement.Business.Protocols.Mime;
 using Torrira.Util;
 using Evsano.Framework.Configuration;
-using Evsano.Framework.Exceptions;
 
 namespace Torrira.EmailManagement.Business.Protocols.EmailClient
 {

@@ -1,0 +1,32 @@
+namespace Torrira.A4Panel.Data
+{
+    using System.Data.Entity.ModelConfiguration;
+    using Torrira.A4Panel.Core.Entities;
+
+    /// <summary>
+    /// Maps Panelist to its table; the columns are named as the properties.
+    /// </summary>
+    public class PanelistConfiguration : EntityTypeConfiguration<Panelist>
+    {
+        public PanelistConfiguration()
+            : this("dbo")
+        {
+        }
+
+        public PanelistConfiguration(string schema)
+        {
+            ToTable("Panelists", schema);
+            HasKey(x => x.Id);
+
+            // Foreign keys
+            HasRequired(a => a.Panel).WithMany(b => b.Panelists).HasForeignKey(c => c.PanelId);
+            HasOptional(a => a.PanelistImport).WithMany(b => b.Panelists).HasForeignKey(c => c.PanelistImportId);
+            HasMany(t => t.Samples).WithMany(t => t.Panelists).Map(m =>
+            {
+                m.ToTable("SamplePanelists", schema);
+                m.MapLeftKey("PanelistId");
+                m.MapRightKey("SampleId");
+            });
+        }
+    }
+}
