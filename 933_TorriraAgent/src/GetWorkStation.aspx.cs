@@ -80,7 +80,7 @@ namespace Torrira.Agent
 
         public Result(bool _bSuccess)
         {
-            m_bSuccess = false;
+            m_bSuccess = _bSuccess;
             m_szErrormsg = "";
         }
     }
