@@ -4,10 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ServiceProcess;
 using CallaBex.TorriraBase;
-using CallaBex.ConfigurationApp;
-using CalmeZa.Properties;
 using System.Runtime.InteropServices;
-using TorriraLic;
 
 
 namespace MiriZa.Controls

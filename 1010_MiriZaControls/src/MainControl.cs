@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using CallaBex.TorriraBase;
 
 using DrameVio;
-using DrameVio.TorriraConfigDef;
+using static DrameVio.TorriraConfigDef;
 
 namespace MiriZa.Controls
 {
