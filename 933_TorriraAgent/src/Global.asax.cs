@@ -610,7 +610,7 @@ namespace Torrira.Agent
 
                 // The same agent coming back from the same address/host is treated as a session
                 // that was not closed properly. The record is overwritten with the new session.
-                if (agentJarInfo.isIpAddress(szRemoteHostInfo))
+                if (agentJarInfo.isIpAddress(agentSession.m_szIpAddress))
                 {                                                    
                     step = "no security..";
                     VxLogger.Instance.LogMessage(string.Format("{0}|Global.CheckUser> Logged User Id from ip adresse {1} - The agent signed in before but did not close his session properly", visitorIPAddress, agentSession.m_szIpAddress));
