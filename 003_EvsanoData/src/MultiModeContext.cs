@@ -1,6 +1,5 @@
 using Evsano.Data.Facades.MultiMode;
 using Evsano.Data.Facades.Project;
-using Torrira.Logging;
 using Torrira.StateManagement;
 
 namespace Evsano.Data

@@ -1,4 +1,3 @@
-using Torrira.Common.Sample;
 
 namespace Evsano.Data.Analyze
 {

@@ -1,4 +1,3 @@
-using Evsano.Framework.JsonConverters;
 using Newtonsoft.Json;
 using System;
 

@@ -2,7 +2,6 @@ using Lorvelin.Model.ClientReportingDatabase;
 using Evsano.API.Analyze.DTO;
 using Evsano.API.Analyze.Enums;
 using Evsano.API.Enums;
-using Evsano.API.Matrix.Enums;
 using Evsano.Data.Reports;
 using Evsano.Resources;
 using System;

@@ -5,7 +5,6 @@ using Evsano.Data.Respondent;
 using Evsano.Framework.Utilities;
 using System.Collections.Generic;
 using System.Linq;
-using Torrira.Common.ExclusionList;
 using Torrira.Util;
 
 namespace Evsano.Data.Converters

@@ -7,8 +7,6 @@ using Evsano.API.Responses;
 using Evsano.Data.Converters;
 using Evsano.Model.ClientDatabase;
 using Evsano.Data.SurveyDataModel;
-using Evsano.Data.SurveyWorkflow.JSON;
-using Evsano.Data.SurveyWorkflow;
 
 namespace Evsano.Data.DataService
 {

@@ -1,7 +1,4 @@
 using Evsano.API.Enums;
-using Evsano.API.Queues;
-using Evsano.Data.SurveyWorkflow;
-using Evsano.Data.SurveyWorkflow.JSON;
 using System;
 using System.Linq;
 using Evsano.Data.SurveyDataModel;

@@ -4,16 +4,13 @@ using Evsano.API.Client.DTO;
 using Evsano.API.DTO;
 using Evsano.API.Enums.Client;
 using Evsano.API.Settings;
-using Evsano.API.Setup;
 using Evsano.Data.DataGrid;
 using Evsano.Data.DTO;
-using Evsano.Framework.Collections;
 using Evsano.Framework.Configuration;
 using Evsano.Framework.Utilities;
 using Evsano.Model;
 using Evsano.Model.EvsanoDatabase;
 using Evsano.Model.ClientDatabase;
-using Evsano.Model.MultiModeDatabase;
 using Evsano.Resources;
 using Newtonsoft.Json;
 using System;
@@ -28,6 +25,7 @@ using System.Linq;
 using System.Text;
 using System.Web;
 using Torrira.Util;
+using License = Evsano.Model.EvsanoDatabase.License;
 using TorriraUtil = Torrira.Util.Encrypter;
 
 namespace Evsano.Data.Facades

@@ -12,7 +12,6 @@ using System.Linq;
 namespace Evsano.Data.Facades
 {
     using Evsano.Model.Client;
-    using Evsano.Model.ClientDatabase.Voxhost;
 
     public class ConfigurationFacade : DataContextFacade
     {

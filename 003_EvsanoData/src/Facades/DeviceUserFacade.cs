@@ -3,7 +3,6 @@ using Evsano.API.Panel;
 using Evsano.API.Settings;
 using Evsano.Data.Facades;
 using Evsano.Framework.Configuration;
-using Evsano.Framework.Configuration.DBConfig;
 using Evsano.Framework.Security;
 using Evsano.Model;
 using Evsano.Model.EvsanoDatabase;

@@ -1,20 +1,13 @@
 using Evsano.API.Client.DTO;
 using Evsano.API.DTO;
 using Evsano.Data.DataGrid;
-using Evsano.Data.Messaging;
 using Evsano.Framework;
-using Evsano.Framework.Caching;
-using Evsano.Framework.ComponentModel;
 using Evsano.Framework.Configuration;
 using Evsano.Model;
 using Evsano.Model.EvsanoDatabase;
 using Evsano.Model.ClientDatabase;
 using Torrira.Diagnostic;
 using Torrira.Notifications.Core;
-using Torrira.Notifications.Data.Enum;
-using Torrira.Notifications.Services.Core;
-using Torrira.Notifications.Services.Core.app;
-using Torrira.Notifications.Services.Core.EmailWatchDog;
 using Evsano.Resources;
 using System;
 using System.Collections.Generic;
@@ -25,15 +18,9 @@ using System.Linq;
 using Client = Evsano.Model.EvsanoDatabase.Client;
 using IUnitOfWork = Evsano.Model.EvsanoDatabase.IUnitOfWork;
 using Evsano;
-using Torrira.Logging;
-using Evsano.Services;
-using Evsano.Integration;
-using Evsano.Data.Subscription;
 using Assert = Evsano.Framework.Assert;
 using System.Net.NetworkInformation;
 using System.Configuration;
-using Evsano.Data.Message;
-using Evsano.Data.BDMigration;
 
 namespace Evsano.Data.Facades
 {

@@ -5,11 +5,11 @@ using Evsano.API.Enums;
 using Evsano.Model.EvsanoDatabase;
 using Evsano.Resources;
 using Evsano.Utilities;
-using Torrira.Logging;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
+using MarketSightDataset = Evsano.Model.EvsanoDatabase.MarketSightDataset;
 using ClientDatabase = Evsano.Model.ClientDatabase;
 
 namespace Evsano.Data.Facades

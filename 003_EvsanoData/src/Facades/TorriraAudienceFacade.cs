@@ -3,7 +3,6 @@ using System.Net.Http.Headers;
 using System.Web.Script.Serialization;
 using Evsano.API.Facades;
 using Newtonsoft.Json;
-using Torrira.Logging;
 
 namespace Evsano.Data.Facades
 {

@@ -6,7 +6,6 @@ using Evsano.API.DTO.AdvancedAnalytics;
 using Evsano.API.DTO.Dashboard;
 using Evsano.API.DTO.SentimentAnalysis;
 using Evsano.API.Enums;
-using Evsano.Data.Repositories.State;
 using Evsano.Model;
 using Evsano.Resources;
 

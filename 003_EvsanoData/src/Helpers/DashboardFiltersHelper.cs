@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using Torrira.Common.Sql;
 using Torrira.Common.DateAndTime;
-using Torrira.Types;
 
 
 namespace Evsano.Data.Helpers

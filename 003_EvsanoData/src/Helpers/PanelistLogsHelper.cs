@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Transactions;
-using Evsano.API.ApplicationConstants;
 using Evsano.API.Enums;
 using Evsano.API.SurveyEngine;
 using Evsano.Data;

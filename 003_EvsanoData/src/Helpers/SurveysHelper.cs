@@ -1,7 +1,6 @@
 using Evsano.API;
 using Evsano.API.Survey;
 using Evsano.Framework;
-using Evsano.Model.Element;
 using System.Text.RegularExpressions;
 
 namespace Evsano.Data.Helpers

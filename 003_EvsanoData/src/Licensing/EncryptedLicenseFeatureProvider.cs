@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using IUnitOfWork = Evsano.Model.Client.IUnitOfWork;
 namespace Evsano.Data.Licensing
 {
     /// <summary>

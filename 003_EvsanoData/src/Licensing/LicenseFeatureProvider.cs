@@ -3,13 +3,12 @@ using Evsano.API.Interfaces.Facades;
 using Evsano.Model;
 using Evsano.Model.Client;
 using Evsano.Model.ClientDatabase;
-using Evsano.OperationEvents;
-using Evsano.OperationEvents.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Torrira.Diagnostic;
 
+using IUnitOfWork = Evsano.Model.Client.IUnitOfWork;
 namespace Evsano.Data.Licensing;
 
 /// <summary>

@@ -1,17 +1,8 @@
-using Evsano.API.DTO.Questions;
 using Evsano.API.Exceptions;
-using Evsano.Commons.Questions;
-using Evsano.Data.A4PControl;
-using Evsano.Data.Capi.Interfaces;
 using Evsano.Data.Exceptions;
-using Evsano.Data.Language;
 using Evsano.Data.SurveyDataModel;
-using Evsano.Framework.Commons.Interfaces;
-using Evsano.Framework.DataEncryption;
-using Evsano.Framework.Services;
 using System.Transactions;
 using A40Diagnostics = Evsano.Framework.Diagnostic;
-using IUnitOfWorkClient = Evsano.Data.DataContext.IUnitOfWorkClient;
 
 namespace Evsano.Data.Respondent {
     /// <summary>

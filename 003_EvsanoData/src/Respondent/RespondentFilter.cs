@@ -6,16 +6,12 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 using Evsano.Framework.Utilities;
-using SQLToolBox;
 using Torrira.Common.DateAndTime;
-using Torrira.Common.ExclusionList;
 using Torrira.Common.Sql;
 using Torrira.Diagnostic;
 using Torrira.Parser;
-using Torrira.Parser.DataAccess;
 using Torrira.Util;
 using Torrira.Common.Collections;
-using Torrira.Common.Storage.Data.Extension;
 
 namespace Evsano.Data.Respondent
 {
@@ -64,7 +60,7 @@ namespace Evsano.Data.Respondent
 
         private Evsano.API.Enums.CaseStatusType stateFilter = Evsano.API.Enums.CaseStatusType.Active;
 
-        private Torrira.Util.DateTimeRange lastCallDateRangeFilter = new Torrira.Util.DateTimeRange();
+        private Torrira.Common.DateAndTime.DateTimeRange lastCallDateRangeFilter = new Torrira.Common.DateAndTime.DateTimeRange();
 
         private bool useCurrentDateForLastCallFilter = false;
 
@@ -99,9 +95,9 @@ namespace Evsano.Data.Respondent
 
         private List<string> users = new List<string>();
 
-        private Torrira.Util.DateTimeRange lastModificationDateRangeFilter = new Torrira.Util.DateTimeRange();
+        private Torrira.Common.DateAndTime.DateTimeRange lastModificationDateRangeFilter = new Torrira.Common.DateAndTime.DateTimeRange();
 
-        private Torrira.Util.DateTimeRange completedOnDateTimeRange = new Torrira.Util.DateTimeRange();
+        private Torrira.Common.DateAndTime.DateTimeRange completedOnDateTimeRange = new Torrira.Common.DateAndTime.DateTimeRange();
 
         public const string QUESTION_SUFFIX_TEXT = "VARIABLE_";
 
@@ -363,7 +359,7 @@ namespace Evsano.Data.Respondent
         /// <summary>
         /// Last call date and time.
         /// </summary>
-        public Torrira.Util.DateTimeRange LastCallDateTimeRange
+        public Torrira.Common.DateAndTime.DateTimeRange LastCallDateTimeRange
         {
             get { return lastCallDateRangeFilter; }
             set { lastCallDateRangeFilter = value; }
@@ -528,7 +524,7 @@ namespace Evsano.Data.Respondent
         /// <summary>
         /// Last modification date and time.
         /// </summary>
-        public Torrira.Util.DateTimeRange LastModificationDateTimeRange
+        public Torrira.Common.DateAndTime.DateTimeRange LastModificationDateTimeRange
         {
             get { return lastModificationDateRangeFilter; }
             set { lastModificationDateRangeFilter = value; }
@@ -537,7 +533,7 @@ namespace Evsano.Data.Respondent
         /// <summary>
         /// Completed on date and Time Filter
         /// </summary>
-        public Torrira.Util.DateTimeRange CompletedOnDateTimeRange
+        public Torrira.Common.DateAndTime.DateTimeRange CompletedOnDateTimeRange
         {
             get { return completedOnDateTimeRange; }
             set { completedOnDateTimeRange = value; }
@@ -796,11 +792,11 @@ namespace Evsano.Data.Respondent
         }
 
         /// <summary>
-        /// Converts a dateTimeRange from <see cref="Torrira.Util.DateTimeRange"/> to <see cref="Torrira.Common.DateAndTime.DateTimeRange"/>
+        /// Converts a dateTimeRange from <see cref="Torrira.Common.DateAndTime.DateTimeRange"/> to <see cref="Torrira.Common.DateAndTime.DateTimeRange"/>
         /// </summary>
         /// <param name="_dateTimeRange"></param>
         /// <returns></returns>
-        private Torrira.Common.DateAndTime.DateTimeRange ConvertToDateTimeRange(Torrira.Util.DateTimeRange _dateTimeRange)
+        private Torrira.Common.DateAndTime.DateTimeRange ConvertToDateTimeRange(Torrira.Common.DateAndTime.DateTimeRange _dateTimeRange)
         {
             if (_dateTimeRange == null || (!_dateTimeRange.StartDate.HasValue && !_dateTimeRange.EndDate.HasValue))
             {
@@ -825,18 +821,18 @@ namespace Evsano.Data.Respondent
         }
 
         /// <summary>
-        /// converts a datetimeRange from <see cref="Torrira.Common.DateAndTime.DateTimeRange"/> to <see cref="Torrira.Util.DateTimeRange"/>
+        /// converts a datetimeRange from <see cref="Torrira.Common.DateAndTime.DateTimeRange"/> to <see cref="Torrira.Common.DateAndTime.DateTimeRange"/>
         /// </summary>
         /// <param name="_dateAndTimeRange"></param>
         /// <returns></returns>
-        private Torrira.Util.DateTimeRange ConvertFromDateTimeRange(Torrira.Common.DateAndTime.DateTimeRange _dateAndTimeRange)
+        private Torrira.Common.DateAndTime.DateTimeRange ConvertFromDateTimeRange(Torrira.Common.DateAndTime.DateTimeRange _dateAndTimeRange)
         {
             if (_dateAndTimeRange == null || (!_dateAndTimeRange.HasStartDateInfo() && !_dateAndTimeRange.HasEndDateInfo()))
             {
-                return new Torrira.Util.DateTimeRange();
+                return new Torrira.Common.DateAndTime.DateTimeRange();
             }
 
-            Torrira.Util.DateTimeRange result = new Torrira.Util.DateTimeRange();
+            Torrira.Common.DateAndTime.DateTimeRange result = new Torrira.Common.DateAndTime.DateTimeRange();
 
             if (_dateAndTimeRange.HasStartDateInfo())
             {
@@ -896,16 +892,16 @@ namespace Evsano.Data.Respondent
             };
         }
 
-        private Torrira.Parser.DayRange ConvertToNumberDayRange(DayRange range)
+        private DayRange ConvertToNumberDayRange(DayRange range)
         {
-            return new Torrira.Parser.DayRange()
+            return new DayRange()
             {
                 Range = new NumberRange()
                 {
                     Minimum = range?.Range?.Minimum ?? -1,
                     Maximum = range?.Range?.Maximum ?? -1
                 },
-                DayRangeType = (Torrira.Parser.DayRange.DayRangeTypeEnum)(range?.DayRangeType ?? 0)
+                DayRangeType = (DayRange.DayRangeTypeEnum)(range?.DayRangeType ?? 0)
             };
         }
 

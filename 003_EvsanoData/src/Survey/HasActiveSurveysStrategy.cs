@@ -1,5 +1,4 @@
 using Evsano.API.Interfaces.Survey;
-using Evsano.Data.Survey.Survey;
 using Evsano.Framework;
 using Evsano.Model;
 using System.Collections.Generic;

@@ -14,6 +14,8 @@ using System.Data.Entity;
 using System.Linq;
 using Torrira.Diagnostic;
 using Torrira.Util;
+using IUnitOfWork = Evsano.Model.EvsanoDatabase.IUnitOfWork;
+using License = Evsano.Model.EvsanoDatabase.License;
 using DateTime = System.DateTime;
 
 namespace Evsano.Data.Facades.Licensing

@@ -2,7 +2,6 @@ using System;
 using Evsano.API.DTO;
 using Evsano.API.Message;
 using Evsano.API.Message.DTO;
-using Evsano.Data.AcuityExtensions;
 using Evsano.Data.DataGrid;
 using Newtonsoft.Json;
 

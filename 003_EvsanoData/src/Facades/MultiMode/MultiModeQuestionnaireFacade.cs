@@ -1,12 +1,10 @@
 using Evsano.API.DTO;
 using Evsano.API.MultiMode;
 using Evsano.API.MultiMode.DTO;
-using Evsano.API.MultiMode.WebServiceQuery;
 using Evsano.API.Projects;
 using Evsano.Data;
 using Evsano.Data.Facades;
 using Evsano.Framework;
-using Evsano.Framework.Objects;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;

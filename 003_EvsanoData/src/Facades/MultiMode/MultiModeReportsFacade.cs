@@ -1,5 +1,4 @@
 using Evsano.API;
-using Evsano.API.Scorecard.DTO;
 using Newtonsoft.Json;
 using System;
 using PublishedItemDTO = Evsano.API.Survey.Reporting.PublishedItemDTO;
@@ -9,12 +8,8 @@ using Evsano.API.DTO;
 using Evsano.API.MultiMode;
 using System.Web;
 using Evsano.Data.DataGrid;
-using Evsano.API.Utility;
 using Evsano.API.MultiMode.DTO;
-using Evsano.API.Logic.DTO;
 using Evsano.API.Enums;
-using Evsano.Data.Model.MultiMode;
-using Evsano.Data.Facades.SystemFacade;
 
 namespace Evsano.Data.Facades.MultiMode
 {

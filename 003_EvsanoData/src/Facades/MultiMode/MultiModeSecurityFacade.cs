@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Torrira.Diagnostic;
 
+using UserPermissions = Evsano.API.MultiMode.DTO.UserPermissions;
 namespace Evsano.Data.Facades.MultiMode
 {
     /// <summary>

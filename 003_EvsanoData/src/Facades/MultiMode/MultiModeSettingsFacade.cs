@@ -4,7 +4,6 @@ using Evsano.API.Enums;
 using Evsano.API.MultiMode;
 using Evsano.API.MultiMode.DTO;
 using Evsano.API.Projects.DTO;
-using Evsano.Data.Extensions.MultiMode;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

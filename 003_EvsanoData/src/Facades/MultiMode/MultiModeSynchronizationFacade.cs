@@ -2,11 +2,9 @@ using Evsano.API;
 using Evsano.API.MultiMode;
 using Evsano.API.MultiMode.DTO;
 using Evsano.API.Reporting;
-using Evsano.Data.Entities;
 using Evsano.Data.Facades;
 using Evsano.Framework;
 using Evsano.Framework.Security;
-using Evsano.Resources.Mappings;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 

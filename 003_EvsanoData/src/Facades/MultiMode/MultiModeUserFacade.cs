@@ -3,7 +3,6 @@ using Evsano.API.MultiMode.DTO;
 using Evsano.Data;
 using Evsano.Data.Facades;
 using Evsano.Framework;
-using Evsano.Framework.Objects;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

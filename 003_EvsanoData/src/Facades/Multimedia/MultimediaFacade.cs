@@ -5,12 +5,8 @@ namespace Evsano.Data.Facades.Multimedia {
     using Evsano.API.Exceptions;
     using Evsano.API.Library;
     using Evsano.API.Multimedia;
-    using Evsano.API.Options;
     using Evsano.API.Utilities;
     using Evsano.Data.Facades;
-    using Evsano.Data.Facades.Context;
-    using Evsano.Data.Facades.User;
-    using Evsano.Data.Utilities;
     using Evsano.Framework.Configuration;
     using Evsano.Model.ClientDatabase;
     using System;
@@ -20,7 +16,6 @@ namespace Evsano.Data.Facades.Multimedia {
     using System.IO;
     using System.Linq;
     using System.Web;
-    using Torrira.Util.Extension;
     using BoolFilter = API.DTO.AdvancedFilterConditionDTO;
     using Logger = Torrira.Diagnostic.Logger;
 

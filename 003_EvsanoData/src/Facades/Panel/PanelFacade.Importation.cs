@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using Evsano.API.Panel;
-using Evsano.Data.DataManager;
 using Evsano.Framework.Configuration;
 using Evsano.Model.Panel;
 using Newtonsoft.Json;

@@ -9,7 +9,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using Torrira.Diagnostic;
 using Torrira.Util;
-using Evsano.Data.DataManager;
 using Evsano.Framework.Configuration;
 using Evsano.API.Enums;
 using Evsano.Model;

@@ -7,7 +7,6 @@ using Evsano.API.DTO;
 using Evsano.API.Exceptions;
 using Evsano.API.Panel;
 using Evsano.Data.DataGrid;
-using Evsano.Data.DataManager;
 using Evsano.Framework.Configuration;
 using Evsano.Model.Panel;
 using Torrira.Diagnostic;

@@ -6,6 +6,7 @@ using Evsano.API.Panel.Enums;
 using Evsano.Data.DataGrid;
 using Evsano.Framework.Utilities;
 using System;
+using SurveyAssignmentFilterConditionTypes = Evsano.API.Panel.Enums.SurveyAssignmentFilterConditionTypes;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

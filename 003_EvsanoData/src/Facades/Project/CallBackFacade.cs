@@ -8,7 +8,6 @@ using Evsano.API.Projects.DTO;
 using Evsano.Data;
 using Evsano.Resources;
 using Newtonsoft.Json;
-using Evsano.Data.Entities;
 
 namespace Evsano.Data.Facades.Project
 {

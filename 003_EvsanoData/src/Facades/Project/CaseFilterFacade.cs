@@ -7,7 +7,6 @@ using Evsano.API.Projects.DTO;
 using Evsano.Data;
 using Evsano.Resources;
 using Newtonsoft.Json;
-using Evsano.Data.Entities;
 
 namespace Evsano.Data.Facades.Project
 {

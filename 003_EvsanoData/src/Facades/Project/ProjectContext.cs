@@ -1,5 +1,3 @@
-using Evsano.Data.Entities;
-using Evsano.Entities.Generated;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

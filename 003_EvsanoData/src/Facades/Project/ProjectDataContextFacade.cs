@@ -1,4 +1,3 @@
-using Evsano.Data.Entities;
 
 namespace Evsano.Data.Facades.Project
 {

@@ -15,6 +15,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
+using QuotaStatus = Evsano.API.Enums.QuotaStatus;
+using RoleDTO = Evsano.API.Projects.DTO.RoleDTO;
 namespace Evsano.Data.Facades.Project
 {
 	public class QuotaFacade : ProjectDataContextFacade, IQuotaFacade

@@ -13,7 +13,6 @@ using Resources;
 using Evsano.API.DTO.Themes.V2;
 using Evsano.API.Themes;
 using Torrira.SAT.DAL.Entities;
-using Evsano.Data.DataGrid.JQueryDatatables;
 using Evsano.Data.DataGrid;
 
 namespace Evsano.Data.Facades.Questionnaire

@@ -15,7 +15,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using Torrira.CC.Core.Extensions;
 using Torrira.Diagnostic;
 using Torrira.Util;
 

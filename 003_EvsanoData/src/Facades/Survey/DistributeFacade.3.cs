@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using Evsano.API.Convention;
 using Evsano.API.DTO.Distribution;
 using Evsano.API.Enums;
 using Evsano.API.Responses;

@@ -2,7 +2,6 @@ using Evsano.API.DTO.Distribution;
 using Evsano.API.Enums;
 using Evsano.API.Survey;
 using Evsano.Data.Converters;
-using Evsano.Data.DataContext.ClientDataContext;
 using Evsano.Data.Respondent;
 using Evsano.Framework.Utilities;
 using Evsano.Model;
@@ -15,7 +14,6 @@ using System.Linq;
 using System.Text;
 using ChangeLogEventType = Evsano.Model.ClientDatabase.ChangeLogEventType;
 using ChangeLogObjectType = Evsano.Model.ClientDatabase.ChangeLogObjectType;
-using Config = Evsano.Data.DataContext.Config;
 
 namespace Evsano.Data.Facades.Survey
 {
@@ -369,7 +367,7 @@ namespace Evsano.Data.Facades.Survey
 			// Create link between the client's A4Panel and the emailClient
 			if (emailClientId > 0)
 			{
-				using (SqlConnection connection = Config.CreateNewConnection(Config.EvsanoDBConnectionString))
+				using (SqlConnection connection = DataContext.Config.CreateNewConnection(DataContext.Config.EvsanoDBConnectionString))
 				{
 					connection.Open();
 

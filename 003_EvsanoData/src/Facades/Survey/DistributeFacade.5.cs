@@ -1,12 +1,10 @@
 using Evsano.API.DTO;
 using Evsano.API.Enums;
-using Evsano.API.Preview;
 using Evsano.API.Survey;
 using Evsano.Data.DataGrid;
 using Evsano.Model.EvsanoDatabase;
 using Evsano.Model.ClientDatabase;
 using Torrira.Diagnostic;
-using Torrira.Parser.Vx3;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

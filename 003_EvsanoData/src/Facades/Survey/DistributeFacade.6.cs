@@ -20,7 +20,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
 using Torrira.Diagnostic;
-using Torrira.Logging.Data;
 
 namespace Evsano.Data.Facades.Survey
 {

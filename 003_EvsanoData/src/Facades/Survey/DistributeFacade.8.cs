@@ -3,7 +3,6 @@ using Evsano.API.Enums;
 using Evsano.API.Responses;
 using Evsano.API.Survey;
 using Evsano.Data.DataGrid;
-using Evsano.Data.Facades.Metadata;
 using Evsano.Model.ClientDatabase;
 using System;
 using System.Collections.Generic;
@@ -12,7 +11,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using ScheduleType = Evsano.API.Enums.ScheduleType;
 using TaskStatus = Evsano.API.Enums.TaskStatus;
-using Evsano.Resources.Utilities;
 
 namespace Evsano.Data.Facades.Survey
 {

@@ -6,7 +6,6 @@ using Evsano.Model.ClientDatabase;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LocaleManager = Torrira.StateManagement.ApplicationInformation.ResourceManager;
 
 namespace Evsano.Data.Facades.Survey
 {
@@ -104,7 +103,7 @@ namespace Evsano.Data.Facades.Survey
             foreach (DistributionHistoryDTO item in ((DataTableResultDTO)data).Data as IEnumerable<DistributionHistoryDTO>)
             {
                 if (!string.IsNullOrEmpty(item.Message)) {
-                    item.Message = LocaleManager.Translate(item.Message, language);
+                    item.Message = Torrira.StateManagement.ApplicationInformation.ResourceManager.Translate(item.Message, language);
                 }
             }
 

@@ -8,11 +8,9 @@ using System;
 using Evsano.Framework.Utilities;
 using System.Web;
 using System.Reflection;
-using Evsano.Framework.Validations;
 using Evsano.Model.Client;
 using Evsano.API.Exceptions;
 using System.Collections.Generic;
-using Evsano.Data.Extensions;
 using Evsano.API.Survey;
 using Evsano.API.DTO;
 

@@ -12,7 +12,6 @@ using Evsano.API.Survey;
 using Evsano.Data.Converters;
 using Evsano.Data.DataGrid;
 using Evsano.Data.Respondent;
-using Evsano.Data.Tables;
 using Evsano.Framework.Utilities;
 using Evsano.Model;
 using Evsano.Model.EvsanoDatabase;

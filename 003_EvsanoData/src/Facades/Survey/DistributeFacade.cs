@@ -6,7 +6,6 @@ using System.Transactions;
 using Evsano.Model.ClientDatabase;
 using Evsano.Model.Client;
 using Evsano.Data.DataGrid;
-using Evsano.Data.Extensions;
 using Evsano.Model;
 using Torrira.Diagnostic;
 using System.Data;

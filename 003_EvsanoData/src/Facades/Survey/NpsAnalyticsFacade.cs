@@ -7,7 +7,6 @@ using Evsano.API.DTO.NpsAnalytics;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Enums.NpsAnalytics;
-using Evsano.API.Extensions;
 using Evsano.Data.Helpers;
 using Evsano.Model.SAT.Enums;
 using Resources;

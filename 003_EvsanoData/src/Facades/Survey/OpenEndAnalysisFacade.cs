@@ -5,7 +5,6 @@ using System.Linq;
 using Evsano.API.DTO;
 using Evsano.API.Interfaces.Facades;
 using Evsano.API.OpenEndAnalysis;
-using Evsano.API.Resources;
 using Evsano.API.TextAnalytics;
 using Evsano.Model.SurveyData;
 using Evsano.Data.DataGrid;

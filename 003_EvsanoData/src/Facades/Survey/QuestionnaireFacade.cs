@@ -2,12 +2,9 @@ using Lorvelin.Model.ClientReportingDatabase;
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.SAT;
-using Evsano.API.Services.ScoringV2;
 using Evsano.API.Settings;
 using Evsano.API.Survey;
-using Evsano.Data.SAT;
 using Evsano.Framework.Configuration;
-using Evsano.Framework.Data;
 using Evsano.Model.ReportingClient;
 using Evsano.Resources;
 using Torrira.Diagnostic;
@@ -18,10 +15,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Runtime.Caching;
-using Evsano.Data.Facades.Survey.ExistingV2;
 using ResultTrackingSettings = Torrira.Notifications.Core.Settings.ResultTrackingSettings;
-using Evsano.Resources.ResultTracking;
-using Torrira.Notifications.Core.Settings;
 
 namespace Evsano.Data.Facades.Survey
 {

@@ -18,8 +18,8 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using Torrira.Diagnostic;
-using Torrira.SurveyEngine.Constants;
 
+using IUnitOfWork = Evsano.Model.SurveyData.IUnitOfWork;
 namespace Evsano.Data.Facades.Survey
 {
     using Respondent = Evsano.Data.SurveyDataModel.Respondent;

@@ -7,15 +7,11 @@ namespace Evsano.Data.Facades.Survey
 {
     using API.DTO;
     using API.Responses;
-    using API.Respondent;
     using API.WebAPI.Definition.Respondent;
     using API.Entities;
     using Data.Converters;
     using Data.DataGrid;
-    using Data.Import;
     using Data.Respondent;
-    using Data.Respondent.Models.Page.Responses;
-    using Data.Respondent.Models.Page.Submissions;
     using Data.SurveyDataModel;
     using Framework.Utilities;
     using Model.ClientDatabase;

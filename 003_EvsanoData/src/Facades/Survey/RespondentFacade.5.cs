@@ -3,8 +3,6 @@ using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Responses;
 using Evsano.API.WebAPI.Respondents;
-using Evsano.Configuration;
-using Evsano.Data.ActiveRecords;
 using Evsano.Data.Converters;
 using Evsano.Data.DataGrid;
 using Evsano.Data.Respondent;

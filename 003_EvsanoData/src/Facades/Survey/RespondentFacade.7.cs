@@ -1,6 +1,5 @@
 using Evsano.API.DTO;
 using Evsano.API.Enums;
-using Evsano.API.Extensions;
 using Evsano.API.Responses;
 using Evsano.API.WebAPI.Definition.Respondent;
 using Evsano.Data.Converters;

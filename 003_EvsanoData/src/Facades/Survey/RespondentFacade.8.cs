@@ -10,22 +10,16 @@ using System.Security.Cryptography;
 using Evsano.API.DTO;
 using Evsano.API.Enums;
 using Evsano.API.Responses;
-using Evsano.API.WebAPI.FilterParser;
-using Evsano.API.WebAPI.Model.Filter;
-using Evsano.Core;
 using Evsano.Data.Converters;
 using Evsano.Data.DataGrid;
 using Evsano.Data.Exceptions.Survey;
-using Evsano.Data.Languages;
 using Evsano.Data.Respondent;
 using Evsano.Data.SurveyDataModel;
 using Evsano.Framework;
-using Evsano.Framework.Security.Cryptography;
 using Evsano.Framework.Utilities;
 using Evsano.Model.Client;
 using Evsano.Model.ClientDatabase;
 using Evsano.Model.Panel;
-using VxQuotasParser;
 using Newtonsoft.Json;
 using Torrira.Diagnostic;
 using Evsano.Framework.Configuration;
@@ -33,7 +27,6 @@ using Evsano.Framework.Configuration;
 using Interview = Evsano.Data.SurveyDataModel.Interview;
 using Respondent = Evsano.Data.SurveyDataModel.Respondent;
 using Answer = Evsano.API.WebAPI.Definition.Respondent.Answer;
-using Evsano.Data.Audit;
 
 
 

@@ -4,7 +4,6 @@ using Evsano.API.Enums;
 using Evsano.API.Responses;
 using Evsano.API.WebAPI.Definition.Respondent;
 using Evsano.Data.SurveyDataModel;
-using ExpressionEvaluator;
 using Microsoft.SqlServer.Server;
 using System;
 using System.Collections;
@@ -12,9 +11,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Transactions;
-using Torrira.Logging;
-using Torrira.Notification.Model;
-using Torrira.VXEL;
 
 namespace Evsano.Data.Facades.Survey
 {

@@ -1,6 +1,5 @@
 using Evsano.API.DTO;
 using Evsano.API.DTO.AdvancedAnalytics;
-using Evsano.API.DTO.DataGrid;
 using Evsano.API.DTO.SentimentAnalysis;
 using Evsano.API.Interfaces.Facades;
 using Evsano.Data.DataGrid;

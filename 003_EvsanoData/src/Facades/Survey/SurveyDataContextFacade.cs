@@ -1,6 +1,4 @@
-using Evsano.API.IntegrationPipeline;
 using Evsano.Data.SurveyDataModel;
-using Evsano.Framework.MultiTenancy;
 using System;
 using System.Collections.Concurrent;
 using System.Resources;

@@ -1,7 +1,5 @@
 using Evsano.API.DTO;
-using Evsano.API.Model;
 using Evsano.API.Survey;
-using Evsano.Data.DataContext;
 using Evsano.Data.DataGrid;
 using Evsano.Framework.Configuration;
 using System;

@@ -8,8 +8,6 @@ using System.Data.SqlClient;
 using Evsano.Data.DataGrid;
 using Evsano.API.Survey;
 using Evsano.Model.ClientDatabase;
-using Evsano.Model.AcuityDatabase;
-using Evsano.Data.SiteConfiguration;
 using Evsano.API.DTO;
 using Evsano.API.Enums;
 using Evsano.Data.Services;
@@ -18,16 +16,11 @@ using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Interfaces.Survey;
 using Evsano.API.Responses;
-using Evsano.Data.Diagnostic;
 using Evsano.Model;
 using Evsano.API.Enums.Security;
-using Evsano.Data.Models;
 using Evsano.Data.Panel;
 using Evsano.Data.Survey;
-using Evsano.Data.Utils;
-using Evsano.Model.AcuityDatabase.Procedures;
 using Evsano.Data.Security;
-using Evsano.Model.AcuityDatabase.Result;
 
 namespace Evsano.Data.Facades.Survey
 {

@@ -1,16 +1,10 @@
-using Evsano.API.Constants;
 using Evsano.API.DTO;
-using Evsano.API.ExceptionMgmt;
 using Evsano.API.Exceptions;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Security;
-using Evsano.API.Resources;
 using Evsano.API.Security;
 using Evsano.API.Survey;
-using Evsano.Data.Common;
 using Evsano.Data.DataGrid;
-using Evsano.Data.Enums;
-using Evsano.Data.File;
 using Evsano.Model.Client;
 using Evsano.Model.ClientDatabase;
 using System;
@@ -18,7 +12,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using Evsano.API.Enums.Survey;
 namespace Evsano.Data.Facades.Survey
 {
     public partial class SurveyFacade : DataContextFacade

@@ -20,7 +20,6 @@ using System.Linq.Expressions;
 using System.Resources;
 using System.Text.RegularExpressions;
 using Torrira;
-using Torrira.Logging;
 using Evsano.Model;
 using System.Data;
 using System.Linq;

@@ -7,15 +7,12 @@ using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using Torrira.Diagnostic;
 using Torrira.Util;
-using Torrira.Util.Date;
 using Torrira.StateManagement;
 
 using Evsano.API.DTO;
 using Evsano.API.Client.DTO;
 using Evsano.API.Panel;
-using Evsano.API.Query;
 using Evsano.API.DTO.Tasks;
-using Evsano.API.Task.DTO;
 using Evsano.API.Analyze.DTO;
 
 using Evsano.API.Enums;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Evsano.API.DTO;
 using Evsano.API.DTO.TextHighlighter;
-using Evsano.API.DTO.WordCloud;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Client;
 using Evsano.Data.DataGrid;
@@ -16,7 +15,6 @@ using Evsano.Model;
 using System.Data.SqlClient;
 using Evsano.API.Analyze;
 using Evsano.Model.SAT.Enums;
-using Lorvelin.Metadata;
 
 namespace Evsano.Data.Facades.Survey
 {

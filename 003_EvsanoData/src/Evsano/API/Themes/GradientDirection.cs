@@ -1,4 +1,3 @@
-using Evsano.API.Enums.Theme;
 
 namespace Evsano.API.Themes {
     /// <summary>
