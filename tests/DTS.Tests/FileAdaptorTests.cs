@@ -29,9 +29,15 @@ namespace DTS.Tests
             string source = Path.Combine(_folder, "respondents.xml");
             File.WriteAllText(source, RespondentXml);
             _config.ProjectId = QuestionnaireDatabase.ProjectId;
-            foreach (string name in new[] { "resRespondent", "Q1", "Q2", "Q3" })
+            // Record 1 holds the record number in columns 1-10, Q1 in 11, Q2 in 12-17 and Q3 in 18-19.
+            string[] names = { "resRespondent", "Q1", "Q2", "Q3" };
+            int[] columns = { 1, 11, 12, 18 };
+            for (int i = 0; i < names.Length; i++)
             {
-                _config.ExportVariables.AddVariable(name == "resRespondent" ? (DTSExportVariable)new DTSExportVariableRecordNo() : new DTSExportVariable(name, name));
+                DTSExportVariable variable = _config.ExportVariables.AddVariable(i == 0 ? new DTSExportVariableRecordNo() : new DTSExportVariable(names[i], names[i]));
+                variable.PositionRank = i + 1;
+                variable.PositionRecord = 1;
+                variable.PositionColumn = columns[i];
             }
             var observer = new DTSTaskObserver("export", 1, QuestionnaireDatabase.ProjectId);
             var output = new MemoryStream();
