@@ -361,7 +361,7 @@ namespace Telerik.Web.UI
     {
         public string FieldName { get; set; }
         public string FieldAlias { get; set; }
-        public string HeaderText { get; set; }
+        public string HeaderText { get; set; } = string.Empty;
         public GridSortOrder SortOrder { get; set; }
     }
 
@@ -442,8 +442,8 @@ namespace Telerik.Web.UI
     public class GridColumn
     {
         public string UniqueName { get; set; }
-        public string HeaderText { get; set; }
-        public string HeaderTooltip { get; set; }
+        public string HeaderText { get; set; } = string.Empty;
+        public string HeaderTooltip { get; set; } = string.Empty;
         public string DataField { get; set; }
         public string SortExpression { get; set; }
         public string GroupByExpression { get; set; }
