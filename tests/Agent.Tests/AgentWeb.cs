@@ -27,6 +27,7 @@ namespace Agent.Tests
             {
                 File.Copy(file, Path.Combine(root, "bin", Path.GetFileName(file)));
             }
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(root, true);
             return (AgentHost)ApplicationHost.CreateApplicationHost(typeof(AgentHost), "/", root);
         }
 
