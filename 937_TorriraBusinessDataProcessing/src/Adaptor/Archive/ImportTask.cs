@@ -11,9 +11,6 @@ using Evsano.API.Entities;
 using Evsano.API.SAT;
 using Evsano.Data;
 using Evsano.Data.DTO;
-using Evsano.Diagnostics;
-using Evsano.Model.ExceptionLogs;
-using Evsano.Model.SaT;
 using Evsano.Resources;
 using Evsano.Utilities;
 using Torrira.Business.DataProcessing.Adaptor;
@@ -55,10 +52,6 @@ namespace Torrira.Business.DataProcessing.Adaptor.Archive
         /// </summary>
         private Dictionary<string, List<string>> listDeleteColumn;
 
-        DTSBaseImportTaskConfiguration IDTSImportTask.ImportTaskConfiguration
-        {
-            get { throw new NotSupportedException(); }
-        }
 
         string IDTSTask.SupportedFormat
         {

@@ -1,6 +1,5 @@
 using Evsano.API;
 using Evsano.Data;
-using Evsano.Data.ClientAccess;
 using Evsano.Utilities;
 using System;
 using System.Globalization;
@@ -9,8 +8,14 @@ using System.Threading;
 using System.Xml;
 
 
+
 namespace Torrira.Business.DataProcessing.Adaptor.DtsRespondentXmlReader
 {
+    /// <summary>
+    /// Handler of DTSXMLReader.OnRespondentRead: gets each respondent as it is read.
+    /// </summary>
+    public delegate void RespondentReadDelegate(DTSXMLRespondent respondent);
+
     /// <summary>
     /// Respondent Export XML Reader.
     /// The necessity for an Acuity XML reader is here (instead

@@ -101,7 +101,7 @@ namespace Torrira.Common.String
         /// </summary>
         /// <param name="s">the string to evaluate</param>
         /// <returns>false if the string is null, empty or otherwise non-numeric - true if the string is numeric.</returns>
-        public static bool IsNumeric(String s)
+        public static bool IsNumeric(string s)
         {
             try
             {
