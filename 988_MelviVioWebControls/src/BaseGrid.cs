@@ -1,7 +1,6 @@
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.Model.Entities;
 using MelviVio.Web.Controls.Grids;
 using MelviVio.Web.Controls.Logic;
 using System;

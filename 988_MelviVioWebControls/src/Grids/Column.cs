@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.Script.Serialization;
 using Evsano.API;
 using Evsano.API.ListRandomization;
-using Axis = Evsano.API.Axis;
 
 namespace MelviVio.Web.Controls.Grids
 {

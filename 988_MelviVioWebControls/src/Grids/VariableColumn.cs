@@ -12,7 +12,7 @@ namespace MelviVio.Web.Controls.Grids
             ColumnType = type;
         }
 
-        public VariableColumn(Evsano.API.Axis axis) : base(axis) { }
+        public VariableColumn(Axis axis) : base(axis) { }
 
         public bool AnswerRequired
         {

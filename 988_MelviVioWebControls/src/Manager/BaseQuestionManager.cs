@@ -4,7 +4,6 @@ using Evsano.API.Enums;
 using Evsano.API.Enums.Actions;
 using Evsano.API.Enums.Client;
 using Evsano.API.Exceptions;
-using Evsano.API.Extensions;
 using Evsano.API.Indexers;
 using Evsano.API.Logging;
 using Evsano.API.SAT;
@@ -634,6 +633,14 @@ namespace MelviVio.Web.Controls.Manager
                     (logic.SkipLogicSyntaxType == SkipLogicSyntaxType.LogicExpression ||
                      logic.SkipLogicConditions.Count() > 0);
         }
+        /// <summary>
+        /// A question type without checks of its own reports nothing.
+        /// </summary>
+        public virtual IEnumerable<LogEntry> ValidateQuestion(IQuestion question)
+        {
+            return Enumerable.Empty<LogEntry>();
+        }
+
         public virtual IControlDataProvider GetDataProvider(IControlDataProvider _defaultProvider)
         {
             return _defaultProvider;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Script.Serialization;
-using Evsano.API.Channel;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.SAT;

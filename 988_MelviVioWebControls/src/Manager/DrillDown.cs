@@ -12,7 +12,7 @@ using System.Web;
 using MelviVio.Web.Controls.Standard;
 using System.Web.Script.Serialization;
 using MelviVio.Web.Controls.Mobile;
-using Evsano.API.SurveyControls.WebControlSettings;
+using static Evsano.API.SurveyControls.WebControlSettings;
 
 namespace MelviVio.Web.Controls.Manager
 {

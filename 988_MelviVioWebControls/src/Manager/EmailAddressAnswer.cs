@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Evsano.API.Entities;
 using Evsano.API.Exceptions;
 using Evsano.API.SAT;
-using Evsano.Model.Framework.Compiler;
 using Evsano.Resources;
 using MelviVio.Web.Controls.Settings;
 using System;

@@ -1,11 +1,6 @@
 using MelviVio.Web.Controls.Standard;
 using Evsano.API.SAT;
 using Evsano.API.Entities;
-using Evsano.Framework.IO.MultiMode;
-using Evsano.Channels.Survey;
-using Evsano.API.Channel;
-using Evsano.Framework.Core.Channels.MultiMode;
-using Evsano.Framework.IO.AcuityFile;
 
 namespace MelviVio.Web.Controls.Manager
 {

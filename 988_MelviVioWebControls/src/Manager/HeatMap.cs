@@ -1,5 +1,4 @@
 using System.Web.Script.Serialization;
-using Evsano.API.Channel;
 using Evsano.API.Enums;
 using Evsano.API.Questionnaire_Model.DTO;
 using Evsano.API.SAT;

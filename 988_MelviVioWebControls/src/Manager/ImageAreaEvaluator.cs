@@ -3,7 +3,7 @@ using Evsano.API.Enums;
 using Evsano.API.Exceptions;
 using Evsano.API.Questionnaire_Model.DTO;
 using Evsano.API.SAT;
-using Evsano.API.SurveyControls.WebControlSettings;
+using static Evsano.API.SurveyControls.WebControlSettings;
 using Evsano.Model.SAT.Converters;
 using Evsano.Model.SAT.DTO;
 using Evsano.Utilities;
@@ -16,7 +16,7 @@ using System.Web.Script.Serialization;
 using Torrira.SAT.DAL.Entities;
 using MelviVio.Web.Controls.Mobile;
 using MelviVio.Web.Controls.Standard;
-using CustomSettings = Evsano.API.SAT.WebControlSettings;
+using CustomSettings = Evsano.API.SurveyControls.WebControlSettings;
 namespace MelviVio.Web.Controls.Manager
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Web.Script.Serialization;
-using MelviVio.Web.Controls.Common;
 using MelviVio.Web.Controls.Mobile;
 using MelviVio.Web.Controls.Standard;
 using External = Evsano.API.SurveyControls;
@@ -14,7 +13,7 @@ using Newtonsoft.Json;
 using System.Web;
 using Evsano.API.Exceptions;
 using Evsano.Utilities;
-using CustomSettings = Evsano.API.SAT.WebControlSettings;
+using CustomSettings = Evsano.API.SurveyControls.WebControlSettings;
 using Resources;
 using Torrira.SurveyEngine.Parser;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Script.Serialization;
-using Evsano.API.Channel;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Enums.MultiMode;

@@ -1,9 +1,7 @@
 using MelviVio.Web.Controls.Settings;
 using Evsano.API.Entities;
 using Evsano.API.Exceptions;
-using Evsano.API.Logic;
 using Evsano.API.SAT;
-using Evsano.Model.Framework.Compiler;
 using Evsano.Resources;
 
 namespace MelviVio.Web.Controls.Manager

@@ -1,9 +1,7 @@
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Exceptions;
-using Evsano.API.Logic;
 using Evsano.API.SAT;
-using Evsano.Model.Framework.Compiler;
 using Evsano.Resources;
 using System.Collections.Generic;
 using System.Linq;

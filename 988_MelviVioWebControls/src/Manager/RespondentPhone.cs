@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using MelviVio.Web.Controls.Standard;
 using Evsano.API.SAT;
 using Evsano.API.Entities;
-using Evsano.Framework.IO.MultiMode;
 using Evsano.API.Enums;
 
 namespace MelviVio.Web.Controls.Manager

@@ -1,9 +1,7 @@
 using MelviVio.Web.Controls.Standard;
 using Evsano.API.Entities;
 using Evsano.API.SAT;
-using Evsano.API.Channel;
 using Torrira.SurveyEngine.Parser;
-using Torrira.SurveyEngine.Parser.Models;
 using Evsano.Model.SAT.DTO;
 using System.Web.Script.Serialization;
 using Resources;

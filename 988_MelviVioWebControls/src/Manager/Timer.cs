@@ -4,7 +4,6 @@ using Evsano.API.Exceptions;
 using Evsano.API.SAT;
 using System.Collections.Generic;
 using System.Linq;
-using MelviVio.Web.Controls.Common;
 using MelviVio.Web.Controls.Standard;
 using External = Evsano.API.SurveyControls;
 using Ext2 = MelviVio.Web.Controls.Mobile;

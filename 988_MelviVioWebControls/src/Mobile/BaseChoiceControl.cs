@@ -6,7 +6,6 @@ namespace MelviVio.Web.Controls.Mobile
 
     using MelviVio.Web.Controls.Settings;
 
-    using Torrira.SurveyEngine.Parsing.Messages;
 
     using Evsano.API;
     using Evsano.API.Entities;

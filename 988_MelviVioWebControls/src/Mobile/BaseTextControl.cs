@@ -1,6 +1,6 @@
 using Evsano.API;
 using Evsano.API.Entities;
-using Evsano.API.SurveyControls.WebControlSettings;
+using static Evsano.API.SurveyControls.WebControlSettings;
 using System.Collections.Generic;
 using System.Web.UI;
 using System.Web.UI.WebControls;

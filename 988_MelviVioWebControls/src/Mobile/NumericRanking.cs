@@ -1,6 +1,6 @@
 namespace MelviVio.Web.Controls.Mobile;
 
-using Evsano.API.SurveyControls.WebControlSettings;
+using static Evsano.API.SurveyControls.WebControlSettings;
 using Evsano.API.Entities;
 using System;
 using System.Collections.Generic;

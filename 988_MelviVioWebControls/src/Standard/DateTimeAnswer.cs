@@ -639,7 +639,7 @@ namespace MelviVio.Web.Controls.Standard
         /// Simulated answers use the minimum limit, else the maximum, else the current time,
         /// formatted with the display format.
         /// </summary>
-        public override Answer GetSimulatedAnswer(IVariable variable, IEnumerable<SurveySimulator.ChoiceProbability> choiceProbabilities)
+        public override Answer GetSimulatedAnswer(IVariable variable, IEnumerable<Evsano.API.SurveySimulator.ChoiceProbability> choiceProbabilities)
         {
             DateTime date = TryParseDate(Provider.GetSetting<string>("MinValue"));
             if (date == DateTime.MinValue)

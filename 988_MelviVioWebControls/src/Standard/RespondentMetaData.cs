@@ -7,7 +7,6 @@ namespace MelviVio.Web.Controls.Standard
 
     using MelviVio.Web.Controls.Settings;
 
-    using Torrira.SurveyEngine.Parsing.Messages;
 
     using System.Web;
     using System.Web.UI;

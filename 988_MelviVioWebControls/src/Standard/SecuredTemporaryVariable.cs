@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MelviVio.Web.Controls;
 using MelviVio.Web.Controls.Grids;
 using MelviVio.Web.Controls.Standard;
-using MelviVio.Web.Controller;
 
 using Evsano.API;
 using Evsano.API.Enums;

@@ -5,7 +5,6 @@ using System.Web.UI;
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.API.Helpers;
 using Evsano.API.SurveySimulator;
 using Evsano.Utilities;
 

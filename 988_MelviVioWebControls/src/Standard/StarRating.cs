@@ -143,7 +143,7 @@ namespace MelviVio.Web.Controls.Standard
         }
 
 
-        public override Answer GetSimulatedAnswer(IVariable variable, IEnumerable<SurveySimulator.ChoiceProbability> choiceProbabilities)
+        public override Answer GetSimulatedAnswer(IVariable variable, IEnumerable<Evsano.API.SurveySimulator.ChoiceProbability> choiceProbabilities)
         {
             // Next has an exclusive upper bound, so with the defaults of 5 stars and 1 part this
             // yields 0-4 and never the top value.

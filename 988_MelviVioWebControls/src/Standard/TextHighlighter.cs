@@ -1,7 +1,6 @@
 using Evsano.API;
 using Evsano.API.Entities;
-using Evsano.API.SurveyControls.ControlParameters;
-using Evsano.API.SurveyControls.WebControlSettings;
+using static Evsano.API.SurveyControls.WebControlSettings;
 using Evsano.API.SurveySimulator;
 using Evsano.Resources;
 using System.Collections.Generic;

@@ -1,8 +1,7 @@
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.API.SurveyControls.ControlParameters;
-using Evsano.API.SurveyControls.WebControlSettings;
+using static Evsano.API.SurveyControls.WebControlSettings;
 using Evsano.API.SurveySimulator;
 using System;
 using System.Collections.Generic;

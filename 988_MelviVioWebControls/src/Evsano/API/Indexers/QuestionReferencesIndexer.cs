@@ -8,7 +8,6 @@ using MelviVio.Web.Controls.Grids;
 using Evsano.API.Entities;
 using Evsano.API.SAT;
 using Evsano.Data;
-using Evsano.API.Extensions;
 using MelviVio.Web.Controls;
 using Evsano.Framework;
 using Newtonsoft.Json;
