@@ -51,6 +51,18 @@ namespace Torrira.DTS.Adaptor
         }
 
         /// <summary>
+        /// Removes the &lt;...&gt; tags, then the {...} blocks, of a label.
+        /// </summary>
+        protected static string StripHTMLFromText(string _label)
+        {
+            if (_label == null)
+            {
+                return string.Empty;
+            }
+            return System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(_label, "<(.|\\n)*?>", string.Empty), "{(.|\\n)*?}", string.Empty);
+        }
+
+        /// <summary>
         /// Writes the UTF-8 byte order mark at the start of the output.
         /// </summary>
         protected static void WriteBOM_UTF8(Stream _output)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Configuration;
 using System.Data;
 using System.Data.Common;
@@ -66,6 +67,14 @@ namespace Torrira.Data
         public static DBQuestionnaire GetQuestionnaireForProject(int _projectId)
         {
             return GetQuestionnaire(GetProjectQuestionnaireId(_projectId));
+        }
+
+        /// <summary>
+        /// The DBQuestion of the project's questionnaire, in questionnaire order.
+        /// </summary>
+        public static ArrayList GetQuestionList(int _projectId)
+        {
+            return new ArrayList(GetQuestionnaireForProject(_projectId).Questions.ToList());
         }
 
         /// <summary>
