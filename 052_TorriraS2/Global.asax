@@ -1,0 +1,1 @@
+<%@ Application Inherits="Torrira.S2.MvcApplication" Language="C#" %>
