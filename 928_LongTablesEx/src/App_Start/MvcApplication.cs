@@ -20,6 +20,7 @@ namespace LongTablesEx
             VirtualPathFactoryManager.RegisterVirtualPathFactory(views);
             FilterConfig.RegisterGlobalFilters(GlobalFilters.Filters);
             RouteTable.Routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
+            RouteTable.Routes.IgnoreRoute("{resource}.aspx/{*pathInfo}");
             RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}",
                 new { controller = "Home", action = "Index", id = UrlParameter.Optional });
         }
@@ -83,9 +84,28 @@ namespace LongTablesEx
     }
 }
 
+namespace LongTablesEx
+{
+    /// <summary>Serves the compiled WebForms pages by path: "~/Diag.aspx" is the class "ASP.diag_aspx".</summary>
+    public class CompiledPageFactory : IHttpHandlerFactory
+    {
+        public IHttpHandler GetHandler(HttpContext context, string requestType, string url, string pathTranslated)
+        {
+            Type type = typeof(CompiledPageFactory).Assembly.GetType("ASP." + VirtualPathUtility.GetFileName(url).Replace('.', '_'), false, true);
+            if (type == null)
+                throw new HttpException(404, "The resource cannot be found.");
+            return (IHttpHandler)Activator.CreateInstance(type);
+        }
+
+        public void ReleaseHandler(IHttpHandler handler)
+        {
+        }
+    }
+}
+
 namespace ASP
 {
-    /// <summary>The application class that the compiled views name; Global.asax inherits it.</summary>
+    /// <summary>The application class that the compiled views name; Global.asax inherits the same MvcApplication.</summary>
     public class global_asax : LongTablesEx.MvcApplication
     {
     }
