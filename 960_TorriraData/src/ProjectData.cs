@@ -656,7 +656,7 @@ namespace Torrira.Data
                 }
                 else
                 {
-                    ds = dbClient.ExecuteStoredProc("VX_sp_GetGUIFieldToVariableMapping", new VxDbParameter(VxDbType.Int, "@iProjectId", _projectId));
+                    ds = dbClient.ExecuteStoredProc("VX_sp_GetGUIFieldToVariableMapping", new VxDbParameter(VxDbType.Sql, "@iProjectId", _projectId));
                 }
 
                 return ds.Tables[0];
@@ -684,13 +684,13 @@ namespace Torrira.Data
             {
                 VxDbParameter[] parArray =
                     new VxDbParameter[] {
-						new VxDbParameter(VxDbType.Int, "@iMappingId", _mappingId),
-						new VxDbParameter(VxDbType.Int, "@iProjectId", _projectId) ,
-                        new VxDbParameter(VxDbType.Int, "@nvcColumnName", _columnName),
-                        new VxDbParameter(VxDbType.Int, "@nvcVariableName", _variableName),
-						new VxDbParameter(VxDbType.Int, "@bIsVisibleInList", _isVisibleInList),
-                        new VxDbParameter(VxDbType.Int, "@bIsCustom", _isCustom),
-                        new VxDbParameter(VxDbType.Int, "@iModifiedBy", _userId)
+						new VxDbParameter(VxDbType.Sql, "@iMappingId", _mappingId),
+						new VxDbParameter(VxDbType.Sql, "@iProjectId", _projectId) ,
+                        new VxDbParameter(VxDbType.Sql, "@nvcColumnName", _columnName),
+                        new VxDbParameter(VxDbType.Sql, "@nvcVariableName", _variableName),
+						new VxDbParameter(VxDbType.Sql, "@bIsVisibleInList", _isVisibleInList),
+                        new VxDbParameter(VxDbType.Sql, "@bIsCustom", _isCustom),
+                        new VxDbParameter(VxDbType.Sql, "@iModifiedBy", _userId)
 					};
 
                 int result = dbClient.ExecuteNonQueryStoredProc("VX_sp_SaveGUIFieldToVariableMapping", parArray);
@@ -795,7 +795,7 @@ namespace Torrira.Data
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetCallBackRules", new VxDbParameter(VxDbType.Int, "@iProjectContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetCallBackRules", new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId));
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -818,7 +818,7 @@ namespace Torrira.Data
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetProjInstallation", new VxDbParameter(VxDbType.Int, "@iProjectContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetProjInstallation", new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId));
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -841,7 +841,7 @@ namespace Torrira.Data
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetProjectQuotas", new VxDbParameter(VxDbType.Int, "@projectId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetProjectQuotas", new VxDbParameter(VxDbType.Sql, "@projectId", _projectContainerId));
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -895,7 +895,7 @@ namespace Torrira.Data
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetExtendedRules", new VxDbParameter(VxDbType.Int, "@iProjectContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetExtendedRules", new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId));
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -1875,7 +1875,7 @@ namespace Torrira.Data
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetTimeSlots", new VxDbParameter(VxDbType.Int, "@iProjectContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetTimeSlots", new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId));
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -1893,7 +1893,7 @@ namespace Torrira.Data
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetShifts", new VxDbParameter(VxDbType.Int, "@iProjectContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetShifts", new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId));
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -1954,7 +1954,7 @@ namespace Torrira.Data
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetLabelsForCAPI", new VxDbParameter(VxDbType.Int, "@projetContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetLabelsForCAPI", new VxDbParameter(VxDbType.Sql, "@projetContainerId", _projectContainerId));
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -2034,7 +2034,7 @@ namespace Torrira.Data
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetImportedFields", new VxDbParameter(VxDbType.Int, "@iProjectContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetImportedFields", new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId));
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];

@@ -61,7 +61,9 @@ namespace Torrira.Reporting
             /// <summary>
             /// The specified question statistic was not found.
             /// </summary>
-            QuestionStatisticNotFound
+            QuestionStatisticNotFound,
+            NameExist,
+            VariableOperationAlleadyExist
         }
 
         /// <summary>
@@ -92,7 +94,17 @@ namespace Torrira.Reporting
             /// <summary>
             /// Invalid or unsupported statistic type.
             /// </summary>
-            Notvalid
+            Notvalid,
+            AllResultCodesTotal,
+            AllResultCodesTotalAndPercentage,
+            None,
+            Nothing,
+            PercentageForColumn,
+            horizontal,
+            horizontaltotal,
+            invalid,
+            vertical,
+            verticaltotal
         }
 
         /// <summary>

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.Services;
-using Torrira.Common.Exceptions.Common;
-using Torrira.Resources.Business;
 using System.Security.Principal;
 using System.Security.Authentication;
 

@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Torrira.Data.Reporting;
-using Torrira.Data.Reporting.ReportLog;
+using static Torrira.Data.Reporting.ReportLog;
 
 namespace Torrira.Reporting
 {

@@ -14,7 +14,6 @@ using System.IO;
 using Torrira.Reporting.ReportRequest.xml;
 using Torrira.Reporting.ReportRequest;
 using Torrira.Reporting.DataSource;
-using Torrira.Reporting.ReportBuilders;
 using System.Globalization;
 using System.Text;
 using Torrira.Resources;
@@ -25,12 +24,9 @@ using Torrira.Data.Reporting;
 using Torrira.Data.ReportGenerator;
 using Torrira.Service;
 using Torrira.Common;
-using Torrira.Common.Log;
-using Torrira.Service.Framework;
 using Torrira.Reporting.Data;
-using TorriraDataManager = Torrira.Reporting.Data.TorriraDataManager;
 using Torrira.StateManagement;
-using Torrira.Common.Security;
+using Report = Torrira.Data.Reporting.Report;
 
 
 namespace Torrira.Reporting
@@ -295,12 +291,12 @@ namespace Torrira.Reporting
                     isGeneric = false;  // reinit for each report in selected reports
 
 
-                    if (reportTypes == Report.ReportTypes.Questionnaire.ToString())
+                    if (reportTypes == Torrira.Data.Reporting.Report.ReportTypes.Questionnaire.ToString())
                     {
                         isQprint = true;
                         filename = "Qprint";
                     }
-                    else if (reportTypes != Report.ReportTypes.Regular.ToString())
+                    else if (reportTypes != Torrira.Data.Reporting.Report.ReportTypes.Regular.ToString())
                     {
                         isGeneric = true;
                     }
@@ -319,12 +315,12 @@ namespace Torrira.Reporting
                     if (_output.ToLower() != "xlsx")
                     {
                         string javascript = null;
-                        if (report.Type == Report.ReportTypes.Regular)
+                        if (report.Type == Torrira.Data.Reporting.Report.ReportTypes.Regular)
                         {
                             javascript = string.Format(@"window.open('./Portal/DisplayReport.aspx?reportId={0}&showloading=true', 'VxReportWindow', 'width=1024,height=768,menubar=no,resizable=yes,status=yes,titlebar=no,toolbar=yes,scrollbars=yes');",
                                     reportId);
                         }
-                        else if (report.Type == Report.ReportTypes.Questionnaire)
+                        else if (report.Type == Torrira.Data.Reporting.Report.ReportTypes.Questionnaire)
                         {
                             javascript = string.Format(@"window.open('./Questionnaire/QPrintDisplay.aspx?reportId={0}&showloading=true', 'VxReportWindow', 'width=1024,height=768,menubar=no,resizable=yes,status=yes,titlebar=no,toolbar=yes,scrollbars=yes');",
                                 reportId);
@@ -362,7 +358,7 @@ namespace Torrira.Reporting
                             return;
                         }
 
-                        if (report.Type == Report.ReportTypes.Basic)
+                        if (report.Type == Torrira.Data.Reporting.Report.ReportTypes.Basic)
                         {
                             // Validate that at least one result code has been selected.
                             if (SessionInformation.CurrentGenericReportRequest.Report.ResultCodeGroups.Count == 0 &&
@@ -428,7 +424,7 @@ namespace Torrira.Reporting
 
                             workbook = qprintReport.GetQuestionnaireExcelWorkbook(projectQNames);
                         }
-                        else        // (report.Type == Report.ReportTypes.Regular)
+                        else        // (report.Type == Torrira.Data.Reporting.Report.ReportTypes.Regular)
                         {
                             SessionInformation.CurrentGenericReportRequest = null;
                             ReportRequesteHelper.LoadReport(report, SessionInformation.CurrentReportRequest,
@@ -537,8 +533,8 @@ namespace Torrira.Reporting
         // Return status of advanced report type
         private bool IsAdvancedReportType()
         {
-            return (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.Advanced.ToString() ||
-                SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.AdvOpenEnd.ToString());
+            return (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.Advanced.ToString() ||
+                SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.AdvOpenEnd.ToString());
 
         }
 
@@ -580,7 +576,7 @@ namespace Torrira.Reporting
 
                 Torrira.Data.Reporting.Report rep = Torrira.Data.Reporting.Manager.Reports.GetReport(reportId);
 
-                if (rep.Type == Report.ReportTypes.Regular)
+                if (rep.Type == Torrira.Data.Reporting.Report.ReportTypes.Regular)
                 {
                     SessionInformation.CurrentGenericReportRequest = null;
                     SessionInformation.CurrentReportRequest.Report = new Torrira.Reporting.ReportRequest.xml.Report();

@@ -143,7 +143,7 @@ namespace Torrira.Reporting
             {
                 // The report type is compared as the enum name string, so each branch runs only
                 // when the stored type matches that name exactly.
-                if (this.SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CUSTOM_CROSSTAB.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CUSTOM_CROSSTAB.ToString())
                 {
                     RowVariableList.DataSource = Torrira.Reporting.DataSource.GraphDS.GetVariables();
                     RowVariableList.DataBind();
@@ -153,7 +153,7 @@ namespace Torrira.Reporting
 
                     // The breakdown list is filled only when the crosstab uses page breakdown;
                     // otherwise it stays empty and the index arithmetic below skips it.
-                    if (this.SessionInformation.CurrentGenericReportRequest.Report.CrossTable.usePageBreakdown)
+                    if (SessionInformation.CurrentGenericReportRequest.Report.CrossTable.usePageBreakdown)
                     {
                         this.BreakdownList.Enabled = true;
                         this.BreakdownList.DataSource = Torrira.Reporting.DataSource.GraphDS.GetBreakdownValues();
@@ -215,7 +215,7 @@ namespace Torrira.Reporting
                         }
                     }
                 }
-                else if (this.SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CUSTOM_QUESTION_PRINT.ToString())
+                else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CUSTOM_QUESTION_PRINT.ToString())
                 {
                     QPrintOptionTable.Visible = true;
                     CrossTabOptionTable.Visible = false;
@@ -253,10 +253,10 @@ namespace Torrira.Reporting
         {
             try
             {
-                this.GraphRadChart.ChartTitle.TextBlock.Text = this.SessionInformation.CurrentGenericReportRequest.Report.Layout.title;
-                if (!string.IsNullOrEmpty(this.SessionInformation.CurrentGenericReportRequest.Report.Layout.description))
+                this.GraphRadChart.ChartTitle.TextBlock.Text = SessionInformation.CurrentGenericReportRequest.Report.Layout.title;
+                if (!string.IsNullOrEmpty(SessionInformation.CurrentGenericReportRequest.Report.Layout.description))
                 {
-                    this.GraphRadChart.ChartTitle.TextBlock.Text += string.Format(": {0}", this.SessionInformation.CurrentGenericReportRequest.Report.Layout.description);
+                    this.GraphRadChart.ChartTitle.TextBlock.Text += string.Format(": {0}", SessionInformation.CurrentGenericReportRequest.Report.Layout.description);
                 }
 
                 //responding to default theme change
@@ -265,11 +265,11 @@ namespace Torrira.Reporting
                 this.GraphRadChart.Appearance.Shadow.Color = System.Drawing.Color.Empty;
 
                 ReportGraphGrid dt = null;
-                if (this.SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CUSTOM_CROSSTAB.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CUSTOM_CROSSTAB.ToString())
                 {
                     dt = Torrira.Reporting.DataSource.GraphDS.GetData(RowVariableList.SelectedValue, BannerList.SelectedValue, BreakdownList.SelectedValue);
                 }
-                else if (this.SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CUSTOM_QUESTION_PRINT.ToString())
+                else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CUSTOM_QUESTION_PRINT.ToString())
                 {
                     dt = Torrira.Reporting.DataSource.GraphDS.GetQuestion(QuestionList.SelectedValue);
                 }
@@ -294,7 +294,7 @@ namespace Torrira.Reporting
                     this.GraphRadChart.ChartTitle.TextBlock.Appearance.TextProperties.Color = System.Drawing.Color.FromArgb(50, 50, 50);
                     this.GraphRadChart.ChartTitle.Appearance.FillStyle.MainColor = System.Drawing.Color.FromArgb(246, 251, 255);
 
-                    if (this.SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CUSTOM_CROSSTAB.ToString())
+                    if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CUSTOM_CROSSTAB.ToString())
                     {
                         // rows will be legend
                         for (int r = 0; r < dt.RowLegend.Count; ++r)
@@ -309,7 +309,7 @@ namespace Torrira.Reporting
                             }
                         }
                     }
-                    else if (this.SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CUSTOM_QUESTION_PRINT.ToString())
+                    else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CUSTOM_QUESTION_PRINT.ToString())
                     {
                         for (int r = 0; r < dt.ColumnName.Count; ++r)
                         {
@@ -390,7 +390,7 @@ namespace Torrira.Reporting
                         #endregion
 
                         ChartSeries series = null;
-                        if (this.SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CUSTOM_CROSSTAB.ToString())
+                        if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CUSTOM_CROSSTAB.ToString())
                         {
                             #region CROSSTAB report series append
                             // For crosstabs, column names label the series and row legends label
@@ -406,7 +406,7 @@ namespace Torrira.Reporting
 
                                 if (SeriesType == ChartSeriesType.Pie) // fill in a different serie for Pie display
                                 {
-                                    if (this.SessionInformation.CurrentGenericReportRequest.Report.Layout.variableChoiceDisplay == "Label")
+                                    if (SessionInformation.CurrentGenericReportRequest.Report.Layout.variableChoiceDisplay == "Label")
                                     {
                                         series.Items[j].Name = Torrira.Reporting.ReportRenderer.GraphRenderer.LimitStringSize(dt.ColumnName[i], 10) + " x " + Torrira.Reporting.ReportRenderer.GraphRenderer.LimitStringSize(dt.RowLegend[j], 10);
                                     }
@@ -433,7 +433,7 @@ namespace Torrira.Reporting
                             }
                             #endregion
                         }
-                        else if (this.SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CUSTOM_QUESTION_PRINT.ToString())
+                        else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CUSTOM_QUESTION_PRINT.ToString())
                         {
                             #region QUESTION report series append
                             series = this.GraphRadChart.CreateSeries(Torrira.Reporting.ReportRenderer.GraphRenderer.LimitStringSize(dt.RowLegend[i], 30), MainColor, SecondColor, SeriesType);
@@ -519,11 +519,11 @@ namespace Torrira.Reporting
 
                     this.GraphRadChart.PlotArea.XAxis.AutoShrink = true;
 
-                    if (this.SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CUSTOM_CROSSTAB.ToString())
+                    if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CUSTOM_CROSSTAB.ToString())
                     {
                         this.GraphRadChart.PlotArea.YAxis.AxisLabel.TextBlock.Text = Torrira.Data.Reporting.Manager.Translate("SampleResp");
                     }
-                    else if (this.SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CUSTOM_QUESTION_PRINT.ToString())
+                    else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CUSTOM_QUESTION_PRINT.ToString())
                     {
                         this.GraphRadChart.PlotArea.YAxis.AxisLabel.TextBlock.Text = Torrira.Data.Reporting.Manager.Translate("Frequency");
                     }

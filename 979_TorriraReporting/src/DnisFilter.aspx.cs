@@ -13,7 +13,7 @@ namespace Torrira.Reporting
     /// </summary>
     public partial class DnisFilter : ReportSettingBasePage
     {
-        protected global::RadGridPageState SelectedGridState
+        protected global::Torrira.Reporting.RadGridPageState SelectedGridState
         {
             get
             {
@@ -29,7 +29,7 @@ namespace Torrira.Reporting
             }
         }
 
-        protected global::RadGridPageState AvailableGridState
+        protected global::Torrira.Reporting.RadGridPageState AvailableGridState
         {
             get
             {
@@ -55,7 +55,7 @@ namespace Torrira.Reporting
             if (!this.IsPostBack)
             {
                 this.ValidateProjectSelection();
-                if (base.SessionInformation.CurrentGenericReportRequest.Report.ProjectFilters.Count == 0)
+                if (SessionInformation.CurrentGenericReportRequest.Report.ProjectFilters.Count == 0)
                 {
                     this.RefreshDisplay();
                     if (SessionInformation.CurrentGenericReportRequest.Report.DnisFilter.IncludeAll)
@@ -241,7 +241,7 @@ namespace Torrira.Reporting
 
         protected string TranslateForJS(string _key)
         {
-            return base.SessionInformation.Translate(_key).Replace(@"'", @"''");
+            return SessionInformation.Translate(_key).Replace(@"'", @"''");
         }
 
         /// <summary>

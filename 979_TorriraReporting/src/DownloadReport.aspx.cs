@@ -332,8 +332,8 @@ public partial class Report_DownloadReport : System.Web.UI.Page
 
     private bool IsAdvancedReportType()
     {
-        return (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.FrequencyAdvanced.ToString()
-            || SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.Crosstabulation.ToString()
-            || SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CrosstabulationAdvanced.ToString());
+        return (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.FrequencyAdvanced.ToString()
+            || SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.Crosstabulation.ToString()
+            || SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CrosstabulationAdvanced.ToString());
     }
 }

@@ -45,7 +45,7 @@ namespace Torrira.Reporting
                 // Only Excel dashboard reports load data. For any other type the chart is saved
                 // unchanged, and BuildExcelChart is called with null data when TrackingType is
                 // missing.
-                if (this.SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.EXCEL_DASHBOARD.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.EXCEL_DASHBOARD.ToString())
                 {
                     trackingType = Request.QueryString["TrackingType"];
                     if (!string.IsNullOrEmpty(trackingType))

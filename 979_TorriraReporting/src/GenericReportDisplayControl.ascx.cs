@@ -10,12 +10,11 @@ namespace Torrira.Reporting
     using System.Web;
     using Torrira.Data.Reporting;
     using Syncfusion.XlsIO;
-    using Syncfusion.Pdf;
     using System.Diagnostics;
     using System.Web.UI.HtmlControls;
     using System.Globalization;
-    using Torrira.Common.FilterLib;
-    using Torrira.Service.Configuration;
+    using Torrira.Data.ReportGenerator.FilterLib;
+    using static Torrira.Service.Configuration;
 
     public partial class GenericReportDisplayControl : UserControl
     {

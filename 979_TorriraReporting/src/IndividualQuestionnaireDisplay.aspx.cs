@@ -5,7 +5,6 @@ using Telerik.Web.UI;
 using Torrira.Data.Reporting;
 using Torrira.Globalization;
 using Torrira.Resources;
-using Torrira.Reporting.ReportBuilders;
 
 namespace Torrira.Reporting
 {
@@ -47,7 +46,7 @@ public partial class IndividualQuestionnaire_IndividualQuestionnaireDisplay : Sy
 				}
 			}
 			TimeZoneMap _timeZoneMapCache = new TimeZoneMap();
-			TimeZoneInfo tz = _timeZoneMapCache.TimeZoneInfoById(this.SessionInformation.CurrentTimeZoneId);
+			TimeZoneInfo tz = _timeZoneMapCache.TimeZoneInfoById(SessionInformation.CurrentTimeZoneId);
 			DateTime userTime = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, tz);
 			string userPrintTime = userTime.ToString("yyyy/MM/dd HH:mm:ss");
 			string exportTime = userTime.ToString("yyyy/MM/dd-HHmmss");
@@ -59,14 +58,14 @@ public partial class IndividualQuestionnaire_IndividualQuestionnaireDisplay : Sy
 			catch (Exception exc)
 			{
 				ReportLog.Logger.Error("QPrint report building error: " + exc.Message);
-				ControlAjaxManager.Alert(this.SessionInformation.Translate("QPrintBuildQuestionnaireError"));
+				ControlAjaxManager.Alert(SessionInformation.Translate("QPrintBuildQuestionnaireError"));
 				ControlAjaxManager.ResponseScripts.Add("window.close()");
 				return;
 			}
 
 			if (respList == null || respList == string.Empty)
 			{
-				ControlAjaxManager.Alert(this.SessionInformation.Translate("QPrintDisplayQuestionnaireError"));
+				ControlAjaxManager.Alert(SessionInformation.Translate("QPrintDisplayQuestionnaireError"));
 				ControlAjaxManager.ResponseScripts.Add("window.close()");
 				return;
 

@@ -11,11 +11,8 @@ using Torrira.Reporting.GenericReportRequest.xml;
 
 using Torrira.Reporting;
 using Torrira.Reporting.DataSource;
-using Torrira.Reporting.ReportBuilders;
-using Torrira.Resources.Translation;
 
 using Telerik.Web.UI;
-using Torrira.Reporting.SettingPages;
 
 namespace Torrira.Reporting {
     public partial class InterviewerFilter : ReportSettingBasePage {
@@ -125,7 +122,7 @@ namespace Torrira.Reporting {
         /// </summary>
         private void UpdateReportRequest() {
         }
-        public override bool OnBeforeSaveReport(ReportRequest _reportRequest) {
+        public override bool OnBeforeSaveReport(GenericReportRequest.xml.ReportRequest _reportRequest) {
             UpdateReportRequest();
             return base.OnBeforeSaveReport(_reportRequest);
         }

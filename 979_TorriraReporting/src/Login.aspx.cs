@@ -12,7 +12,7 @@ using Torrira.Common.Exceptions;
 using Torrira.Data.Reporting;
 using Torrira.Reporting;
 using Torrira.Service;
-using Torrira.Service.Configuration;
+using static Torrira.Service.Configuration;
 
 #endregion
 
@@ -78,7 +78,7 @@ namespace Torrira.Reporting
 
                 if (!Session.IsNewSession)
                 {
-                    this.SessionInformation.LoginFromVIC();
+                    SessionInformation.LoginFromVIC();
                     FormsAuthentication.RedirectFromLoginPage(":" + Session.SessionID, false);
                 }
                 else
@@ -148,7 +148,7 @@ namespace Torrira.Reporting
             try
             {
                 int reasonCode;
-                if (this.SessionInformation.Login(login, password, HttpContext.Current.Request.Url.ToString(), Session.SessionID.ToString(), contextName, contextId, out reasonCode))
+                if (SessionInformation.Login(login, password, HttpContext.Current.Request.Url.ToString(), Session.SessionID.ToString(), contextName, contextId, out reasonCode))
                 {
                     if (reasonCode == 30)   // password expired
                     {

@@ -7,6 +7,7 @@ using Torrira.Reporting.GenericReportRequest;
 using Torrira.Reporting.ReportRequest;
 using Torrira.Reporting.ReportRequest.xml;
 using Report = Torrira.Data.Reporting.Report;
+using ObjectType = Torrira.Reporting.ReportRequest.xml.ObjectType;
 
 namespace Torrira.Reporting
 {
@@ -30,7 +31,7 @@ namespace Torrira.Reporting
 
         private void DisplayActionMenuItems()
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.DisplayActionMenuItems");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.DisplayActionMenuItems");
             DateTime methodStart = DateTime.Now;
 
             if (IsDefaultPage)
@@ -47,32 +48,32 @@ namespace Torrira.Reporting
                         Manager.HasCreatePermission("REPORT2", "REPORT2_CTNR", SessionInformation.CurrentGroupId.ToString());
                     ((RadMenuItem) ActionsMenu.FindItemByValue("QPrintActionMenu")).Visible =
                         Manager.HasCreatePermission(
-                            Manager.GetReportObjectType(Report.ReportTypes.Questionnaire.ToString()), "REPORT2_CTNR",
+                            Manager.GetReportObjectType(Torrira.Data.Reporting.Report.ReportTypes.Questionnaire.ToString()), "REPORT2_CTNR",
                             SessionInformation.CurrentGroupId.ToString());
                     ((RadMenuItem) ActionsMenu.FindItemByValue("CallResultsActionMenu")).Visible =
-                        Manager.HasCreatePermission(Manager.GetReportObjectType(Report.ReportTypes.CallResult.ToString()),
+                        Manager.HasCreatePermission(Manager.GetReportObjectType(Torrira.Data.Reporting.Report.ReportTypes.CallResult.ToString()),
                             "REPORT2_CTNR", SessionInformation.CurrentGroupId.ToString());
                     ((RadMenuItem) ActionsMenu.FindItemByValue("CapiTrackingActionMenu")).Visible =
-                        Manager.HasCreatePermission(Manager.GetReportObjectType(Report.ReportTypes.CAPI_TRACKING.ToString()),
+                        Manager.HasCreatePermission(Manager.GetReportObjectType(Torrira.Data.Reporting.Report.ReportTypes.CAPI_TRACKING.ToString()),
                             "REPORT2_CTNR", SessionInformation.CurrentGroupId.ToString());
                     ((RadMenuItem) ActionsMenu.FindItemByValue("CrosstabsActionMenu")).Visible =
-                        Manager.HasCreatePermission(Manager.GetReportObjectType(Report.ReportTypes.CrossTabs.ToString()), "REPORT2_CTNR",
+                        Manager.HasCreatePermission(Manager.GetReportObjectType(Torrira.Data.Reporting.Report.ReportTypes.CrossTabs.ToString()), "REPORT2_CTNR",
                             SessionInformation.CurrentGroupId.ToString());
                     ((RadMenuItem) ActionsMenu.FindItemByValue("MonitoringActionMenu")).Visible =
-                        Manager.HasCreatePermission(Manager.GetReportObjectType(Report.ReportTypes.Monitoring.ToString()), "REPORT2_CTNR",
+                        Manager.HasCreatePermission(Manager.GetReportObjectType(Torrira.Data.Reporting.Report.ReportTypes.Monitoring.ToString()), "REPORT2_CTNR",
                             SessionInformation.CurrentGroupId.ToString());
                     ((RadMenuItem) ActionsMenu.FindItemByValue("PauseTimeActionMenu")).Visible =
-                        Manager.HasCreatePermission(Manager.GetReportObjectType(Report.ReportTypes.PauseTime.ToString()),
+                        Manager.HasCreatePermission(Manager.GetReportObjectType(Torrira.Data.Reporting.Report.ReportTypes.PauseTime.ToString()),
                             "REPORT2_CTNR", SessionInformation.CurrentGroupId.ToString());
                     ((RadMenuItem) ActionsMenu.FindItemByValue("CallInboundActionMenu")).Visible =
                         Manager.HasCreatePermission(
-                            Manager.GetReportObjectType(Report.ReportTypes.CallInBound.ToString()), "REPORT2_CTNR",
+                            Manager.GetReportObjectType(Torrira.Data.Reporting.Report.ReportTypes.CallInBound.ToString()), "REPORT2_CTNR",
                             SessionInformation.CurrentGroupId.ToString());
                     ((RadMenuItem) ActionsMenu.FindItemByValue("OpenEndsActionMenu")).Visible =
-                        Manager.HasCreatePermission(Manager.GetReportObjectType(Report.ReportTypes.OpenEnds.ToString()),
+                        Manager.HasCreatePermission(Manager.GetReportObjectType(Torrira.Data.Reporting.Report.ReportTypes.OpenEnds.ToString()),
                             "REPORT2_CTNR", SessionInformation.CurrentGroupId.ToString());
                     ((RadMenuItem) ActionsMenu.FindItemByValue("QuotasActionMenu")).Visible =
-                        Manager.HasCreatePermission(Manager.GetReportObjectType(Report.ReportTypes.Quotas.ToString()), "REPORT2_CTNR",
+                        Manager.HasCreatePermission(Manager.GetReportObjectType(Torrira.Data.Reporting.Report.ReportTypes.Quotas.ToString()), "REPORT2_CTNR",
                             SessionInformation.CurrentGroupId.ToString());
 
                     ((RadMenuItem) ActionsMenu.FindItemByValue("DisplayReportActionMenu")).Visible = true;
@@ -96,12 +97,12 @@ namespace Torrira.Reporting
                 }
             }
 
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.DisplayActionMenuItems duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.DisplayActionMenuItems duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.Page_Load");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.Page_Load");
             DateTime methodStart = DateTime.Now;
             DisplayActionMenuItems();
 
@@ -120,7 +121,7 @@ namespace Torrira.Reporting
             var s = DateTime.Now - lastOperationTime;
             if (s.TotalMinutes >= Session.Timeout)
             {
-                Data.Reporting.ReportLog.Logger.Info("Session timed out with an elapse time of :{0}", s.ToString());
+                Torrira.Data.Reporting.ReportLog.Logger.Info("Session timed out with an elapse time of :{0}", s.ToString());
             }
 
             if (!IsPostBack)
@@ -131,7 +132,7 @@ namespace Torrira.Reporting
                         !Manager.HasPermissionOnFeature("USE_VIC_AS_ADMIN") &&
                         !Manager.HasPermissionOnFeature("USE_VIC_AS_PUBLISHER"))
                     {
-                        Data.Reporting.ReportLog.Logger.Info("User {0} in context {1} is not allowed to reporting", SessionInformation.CurrentUser,SessionInformation.CurrentContext);
+                        Torrira.Data.Reporting.ReportLog.Logger.Info("User {0} in context {1} is not allowed to reporting", SessionInformation.CurrentUser,SessionInformation.CurrentContext);
                         Response.Redirect("~/Error.aspx",true);
                         return;
                     }
@@ -196,12 +197,12 @@ namespace Torrira.Reporting
             ((ReportingBasePage) Page).AddJavascriptInclude("jquery-1.3.2.min.js");
             ((ReportingBasePage) Page).AddJavascriptInclude("MasterPage.js");
 
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.Page_Load duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.Page_Load duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         private bool ProcessURL()
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.ProcessURL");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.ProcessURL");
             DateTime methodStart = DateTime.Now;
 
             if (!String.IsNullOrEmpty(Request.QueryString["CreateReport"]))
@@ -218,7 +219,7 @@ namespace Torrira.Reporting
                     CreateNewReport(reportType);
                 }
 
-                Data.Reporting.ReportLog.Logger.Trace("MasterPage.ProcessURL duration: " + Manager.GetEllapsedTimeString(methodStart));
+                Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.ProcessURL duration: " + Manager.GetEllapsedTimeString(methodStart));
                 return true;
             }
             else if (!String.IsNullOrEmpty(Request.QueryString["EditReport"]))
@@ -228,29 +229,29 @@ namespace Torrira.Reporting
                 {
                     //edit existing report, the report settings
                     LoadReport(editedReportId);
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.ProcessURL duration: " + Manager.GetEllapsedTimeString(methodStart));
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.ProcessURL duration: " + Manager.GetEllapsedTimeString(methodStart));
                     return true;
                 }
             }
 
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.ProcessURL duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.ProcessURL duration: " + Manager.GetEllapsedTimeString(methodStart));
 
             return false;
         }
 
         private void LoadReport(int _reportId)
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.LoadReport");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.LoadReport");
             DateTime methodStart = DateTime.Now;
 
             Report xmlReport = Manager.Reports.GetReport(_reportId);
 
-            if (xmlReport.Type == Report.ReportTypes.Productivity)
+            if (xmlReport.Type == Torrira.Data.Reporting.Report.ReportTypes.Productivity)
             {
                 SessionInformation.CurrentGenericReportRequest = null;
                 SessionInformation.CurrentReportRequest.Report = new Torrira.Reporting.ReportRequest.xml.Report();
 
-                foreach (Data.Reporting.Project project in xmlReport.Projects)
+                foreach (Torrira.Data.Reporting.Project project in xmlReport.Projects)
                 {
                     Torrira.Reporting.ReportRequest.xml.Project reportProject = SessionInformation.CurrentReportRequest.Report.Projects.Add(new Torrira.Reporting.ReportRequest.xml.Project());
 
@@ -278,23 +279,23 @@ namespace Torrira.Reporting
 
                 Response.Redirect("~/ReportSettings/ProjectSelection.aspx");
             }
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.LoadReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.LoadReport duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         protected override void OnPreRender(EventArgs e)
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.OnPreRender");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.OnPreRender");
             DateTime methodStart = DateTime.Now;
 
             DisplayReportCreationMenu();
 
             base.OnPreRender(e);
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.OnPreRender duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.OnPreRender duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         public void DisplayReportCreationMenu()
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.DisplayReportCreationMenu");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.DisplayReportCreationMenu");
             DateTime methodStart = DateTime.Now;
 
             if (Page is ReportCreationPage)
@@ -338,7 +339,7 @@ namespace Torrira.Reporting
 
                 if (!string.IsNullOrEmpty(reportType))
                 {
-                    if (reportType == Report.ReportTypes.Questionnaire.ToString())
+                    if (reportType == Torrira.Data.Reporting.Report.ReportTypes.Questionnaire.ToString())
                     {
                         LabelReportType.Text = String.Format("[{0}] - ", Manager.Translate("QPrint"));
                     }
@@ -362,14 +363,14 @@ namespace Torrira.Reporting
 
                     if (!string.IsNullOrEmpty(reportType) && SessionInformation.CurrentGenericReportRequest != null)
                     {
-                        isPredefinedReports = reportType == Report.ReportTypes.Monitoring.ToString();
-                        isQuota = reportType == Report.ReportTypes.Quotas.ToString();
-                        isQPrint = reportType == Report.ReportTypes.Questionnaire.ToString();
-                        isCrossTabs = reportType == Report.ReportTypes.CrossTabs.ToString();
-                        isOpenEnds = reportType == Report.ReportTypes.OpenEnds.ToString();
-                        isVicTracking = reportType == Report.ReportTypes.CAPI_TRACKING.ToString();
-                        isPauseTime = reportType == Report.ReportTypes.PauseTime.ToString();
-                        isCallInBound = reportType == Report.ReportTypes.CallInBound.ToString();
+                        isPredefinedReports = reportType == Torrira.Data.Reporting.Report.ReportTypes.Monitoring.ToString();
+                        isQuota = reportType == Torrira.Data.Reporting.Report.ReportTypes.Quotas.ToString();
+                        isQPrint = reportType == Torrira.Data.Reporting.Report.ReportTypes.Questionnaire.ToString();
+                        isCrossTabs = reportType == Torrira.Data.Reporting.Report.ReportTypes.CrossTabs.ToString();
+                        isOpenEnds = reportType == Torrira.Data.Reporting.Report.ReportTypes.OpenEnds.ToString();
+                        isVicTracking = reportType == Torrira.Data.Reporting.Report.ReportTypes.CAPI_TRACKING.ToString();
+                        isPauseTime = reportType == Torrira.Data.Reporting.Report.ReportTypes.PauseTime.ToString();
+                        isCallInBound = reportType == Torrira.Data.Reporting.Report.ReportTypes.CallInBound.ToString();
                     }
 
                     if (isQPrint)
@@ -507,14 +508,14 @@ namespace Torrira.Reporting
                 ReportCreationMenu.Visible = false;
             }
             
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.DisplayReportCreationMenu duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.DisplayReportCreationMenu duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         private List<int> ObjectTypesSelectedInLayout
         {
             get
             {
-                Data.Reporting.ReportLog.Logger.Trace("MasterPage.ObjectTypesSelectedInLayout");
+                Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.ObjectTypesSelectedInLayout");
                 DateTime methodStart = DateTime.Now;
 
                 var allTypes = new List<int>();
@@ -534,7 +535,7 @@ namespace Torrira.Reporting
                         allTypes.Add(o.id);
                     }
                 }
-                Data.Reporting.ReportLog.Logger.Trace("MasterPage.ObjectTypesSelectedInLayout duration: " + Manager.GetEllapsedTimeString(methodStart));
+                Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.ObjectTypesSelectedInLayout duration: " + Manager.GetEllapsedTimeString(methodStart));
 
                 return allTypes;
             }
@@ -542,7 +543,7 @@ namespace Torrira.Reporting
 
         private void SaveQPrintReport(string _reportName)
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveQPrintReport");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveQPrintReport");
             DateTime methodStart = DateTime.Now;
 
             try
@@ -554,14 +555,14 @@ namespace Torrira.Reporting
                 {
                     DisplayMessage(ReportingBasePage.Translate("SaveReportError") + ": " +
                                    ReportingBasePage.Translate("NoProjectSelected"));
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                     return;
                 }
 
                 if ((_reportName == "") && string.IsNullOrEmpty(SessionInformation.CurrentGenericReportRequest.Report.name))
                 {
                     OpenSaveAsWindow(objectType);
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                     return;
                 }
 
@@ -573,7 +574,7 @@ namespace Torrira.Reporting
                 if (!Manager.HasPermission(objectType, SessionInformation.CurrentGenericReportRequest.Report.id.ToString(), Manager.SecurityAction.Write))
                 {
                     DisplayMessage(ReportingBasePage.Translate("InsufficientRights"));
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                     return;
                 }
 
@@ -601,18 +602,18 @@ namespace Torrira.Reporting
             {
                 DisplayMessage(e.Message);
             }
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         private void CreateNewReport(string _reportType)
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport");
             DateTime methodStart = DateTime.Now;
 
             if ((SessionInformation.CurrentGroupId == 0) && !SessionInformation.IsVICPortalMode)
             {
                 DisplayMessage(ReportingBasePage.Translate("NoGroupSelected"));
-                Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                 return;
             }
 
@@ -622,7 +623,7 @@ namespace Torrira.Reporting
                     !Manager.HasCreatePermission("REPORT2", "REPORT2_CTNR", SessionInformation.CurrentGroupId.ToString()))
                 {
                     DisplayMessage(ReportingBasePage.Translate("InsufficientRights"));
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                     return;
                 }
                 SessionInformation.CurrentReportRequest.Report =
@@ -638,7 +639,7 @@ namespace Torrira.Reporting
                         SessionInformation.CurrentGroupId.ToString()))
                 {
                     DisplayMessage(ReportingBasePage.Translate("InsufficientRights"));
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                     return;
                 }
 
@@ -649,25 +650,25 @@ namespace Torrira.Reporting
 
                 Response.Redirect("~/ReportSettings/ProjectSelection.aspx");
             }
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         private void CreateNewReport()
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport");
             DateTime methodStart = DateTime.Now;
 
             if (SessionInformation.CurrentGroupId == 0)
             {
                 DisplayMessage(ReportingBasePage.Translate("NoGroupSelected"));
-                Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                 return;
             }
 
             if (!Manager.HasCreatePermission("REPORT2", "REPORT2_CTNR", SessionInformation.CurrentGroupId.ToString()))
             {
                 DisplayMessage(ReportingBasePage.Translate("InsufficientRights"));
-                Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                 return;
             }
 
@@ -676,12 +677,12 @@ namespace Torrira.Reporting
             SessionInformation.CurrentGenericReportRequest = null;
 
             Response.Redirect("~/Report/ReportProjects.aspx");
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateNewReport duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         private void CreateQPrintReport()
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateQPrintReport");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateQPrintReport");
             DateTime methodStart = DateTime.Now;
 
             if (!SessionInformation.IsVICPortalMode)
@@ -689,14 +690,14 @@ namespace Torrira.Reporting
                 if (SessionInformation.CurrentGroupId == 0)
                 {
                     DisplayMessage(ReportingBasePage.Translate("NoGroupSelected"));
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                     return;
                 }
 
                 if (!Manager.HasCreatePermission("REPORT2QPRINT", "REPORT2_CTNR", SessionInformation.CurrentGroupId.ToString()))
                 {
                     DisplayMessage(ReportingBasePage.Translate("InsufficientRights"));
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                     return;
                 }
             }
@@ -707,12 +708,12 @@ namespace Torrira.Reporting
             SessionInformation.IsNewReport = true;
 
             Response.Redirect("~/ReportSettings/Projectselection.aspx");
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.CreateQPrintReport duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         private void SaveReport(string _reportName, string _objectType)
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveReport");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveReport");
             DateTime methodStart = DateTime.Now;
 
             if (Page is ReportCreationPage)
@@ -728,12 +729,12 @@ namespace Torrira.Reporting
                 SaveGenericReport(_reportName);
             }
 
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveReport duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         private void SavePerformanceReport(string _reportName)
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.SavePerformanceReport");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SavePerformanceReport");
             DateTime methodStart = DateTime.Now;
 
             try
@@ -745,7 +746,7 @@ namespace Torrira.Reporting
                     if (SessionInformation.CurrentReportRequest.Report.name == null || SessionInformation.CurrentReportRequest.Report.name == "")
                     {
                         OpenSaveAsWindow(objectType);
-                        Data.Reporting.ReportLog.Logger.Trace("MasterPage.SavePerformanceReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                        Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SavePerformanceReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                         return;
                     }
                 }
@@ -758,7 +759,7 @@ namespace Torrira.Reporting
                 if (!Manager.HasPermission(objectType, SessionInformation.CurrentReportRequest.Report.id.ToString(), Manager.SecurityAction.Write))
                 {
                     DisplayMessage(ReportingBasePage.Translate("InsufficientRights"));
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.SavePerformanceReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SavePerformanceReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                     return;
                 }
 
@@ -786,20 +787,20 @@ namespace Torrira.Reporting
                 DisplayMessage(e.Message);
             }
 
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.SavePerformanceReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SavePerformanceReport duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         protected void SavePerformanceReport()
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.SavePerformanceReport");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SavePerformanceReport");
             DateTime methodStart = DateTime.Now;
             SavePerformanceReport(SessionInformation.CurrentReportRequest.Report.name);
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.SavePerformanceReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SavePerformanceReport duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         private void SaveGenericReport(string _reportName)
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveGenericReport");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveGenericReport");
             DateTime methodStart = DateTime.Now;
 
             try
@@ -811,7 +812,7 @@ namespace Torrira.Reporting
                     if (SessionInformation.CurrentGenericReportRequest.Report.name == null || SessionInformation.CurrentGenericReportRequest.Report.name == "")
                     {
                         OpenSaveAsWindow(objectType);
-                        Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveGenericReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                        Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveGenericReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                         return;
                     }
                 }
@@ -823,7 +824,7 @@ namespace Torrira.Reporting
                 if (!Manager.HasPermission(objectType, SessionInformation.CurrentGenericReportRequest.Report.id.ToString(), Manager.SecurityAction.Write))
                 {
                     DisplayMessage(ReportingBasePage.Translate("InsufficientRights"));
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveGenericReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveGenericReport duration: " + Manager.GetEllapsedTimeString(methodStart));
                     return;
                 }
 
@@ -851,12 +852,12 @@ namespace Torrira.Reporting
             {
                 DisplayMessage(e.Message);
             }
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveGenericReport duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveGenericReport duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         protected string GetPageRelativePath()
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.GetPageRelativePath");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.GetPageRelativePath");
             DateTime methodStart = DateTime.Now;
             string pageRelativePath = string.Empty;
             try
@@ -871,29 +872,29 @@ namespace Torrira.Reporting
             {
             }
 
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.GetPageRelativePath duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.GetPageRelativePath duration: " + Manager.GetEllapsedTimeString(methodStart));
             return pageRelativePath;
         }
 
         private void AddKeepSessionAlive()
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.AddKeepSessionAlive");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.AddKeepSessionAlive");
             DateTime methodStart = DateTime.Now;
             var _htmlDynamicPanel = new System.Web.UI.HtmlControls.HtmlGenericControl();
             _htmlDynamicPanel.InnerHtml = string.Format("<iframe src='{0}SessionKeepAlive.aspx' style='width:0; height:0;' runat='server'></iframe>", GetPageRelativePath());
             Controls.Add(_htmlDynamicPanel);
 
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.AddKeepSessionAlive duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.AddKeepSessionAlive duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         private void SaveLayout()
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveLayout");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveLayout");
             DateTime methodStart = DateTime.Now;
 
             try
             {
-                Data.Reporting.ReportLayout reportLayout =
+                Torrira.Data.Reporting.ReportLayout reportLayout =
                     Manager.ReportLayouts.GetReportLayout(SessionInformation.CurrentReportRequest.Report.ReportLayout.id);
 
                 ReportRequesteHelper.SaveReportLayout(SessionInformation.CurrentReportRequest.Report.ReportLayout, reportLayout);
@@ -903,7 +904,7 @@ namespace Torrira.Reporting
             {
                 DisplayMessage(e.Message);
             }
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveLayout duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.SaveLayout duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         private void LoadLayout()
@@ -932,7 +933,7 @@ namespace Torrira.Reporting
 
         private string GetReportObjectType()
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.GetReportObjectType");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.GetReportObjectType");
             DateTime methodStart = DateTime.Now;
 
             string objectType = "REPORT2";
@@ -942,7 +943,7 @@ namespace Torrira.Reporting
                 objectType = Manager.GetReportObjectType(SessionInformation.CurrentGenericReportRequest.Report.reportType);
             }
 
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.GetReportObjectType duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.GetReportObjectType duration: " + Manager.GetEllapsedTimeString(methodStart));
             
             return objectType;
         }
@@ -996,7 +997,7 @@ namespace Torrira.Reporting
 
         public void OpenSaveAsWindow(string _objectType)
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.OpenSaveAsWindow");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.OpenSaveAsWindow");
             DateTime methodStart = DateTime.Now;
 
             if (IsReportCreationPage)
@@ -1042,12 +1043,12 @@ namespace Torrira.Reporting
                 }
             }
 
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.OpenSaveAsWindow duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.OpenSaveAsWindow duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         protected void MenuToolbar_OnClick(object sender, RadToolBarButtonEventArgs e)
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.MenuToolbar_OnClick");
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.MenuToolbar_OnClick");
             DateTime methodStart = DateTime.Now;
             if (e.Button.CommandName == "OpenReport")
             {
@@ -1068,7 +1069,7 @@ namespace Torrira.Reporting
                 Response.Redirect(Request.Url.ToString(), true);
             }
 
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.MenuToolbar_OnClick duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.MenuToolbar_OnClick duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
 
         private bool IsLocalNavigationUrl(string _url)
@@ -1096,7 +1097,7 @@ namespace Torrira.Reporting
 
         protected void MasterAjaxPanel_OnAjaxRequest(object sender, AjaxRequestEventArgs e)
         {
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest Argument: " + e.Argument);
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest Argument: " + e.Argument);
             DateTime methodStart = DateTime.Now;
             if (e.Argument.StartsWith("NewReport_"))
             {
@@ -1198,42 +1199,42 @@ namespace Torrira.Reporting
                 bool confirm = false;
                 if (Page is ReportSettingBasePage)
                 {
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest is ReportSettingBasePage ");
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest is ReportSettingBasePage ");
                     confirm = ((ReportSettingBasePage) MainContent.Page).OnBeforeSaveReport(SessionInformation.CurrentGenericReportRequest);
                 }
                 else if (Page is ReportCreationPage)
                 {
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest is ReportCreationPage ");
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest is ReportCreationPage ");
                     confirm = ((ReportCreationPage) MainContent.Page).OnBeforeSaveReport(SessionInformation.CurrentReportRequest);
                 }
                 else
                 {
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest is QPrintCreationPage ");
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest is QPrintCreationPage ");
                     confirm = ((QPrintCreationPage) MainContent.Page).OnBeforeSaveReport(SessionInformation.CurrentGenericReportRequest);
                 }                
-                Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest Confirm : " + confirm);
+                Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest Confirm : " + confirm);
 
                 if (confirm)
                 {
                     string navigateUrl = e.Argument.Substring(9);
                     if (!IsLocalNavigationUrl(navigateUrl))
                     {
-                        Data.Reporting.ReportLog.Logger.Info("MasterPage.MasterAjaxPanel_OnAjaxRequest navigation target rejected: " + navigateUrl);
-                        Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest duration: " + Manager.GetEllapsedTimeString(methodStart));
+                        Torrira.Data.Reporting.ReportLog.Logger.Info("MasterPage.MasterAjaxPanel_OnAjaxRequest navigation target rejected: " + navigateUrl);
+                        Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest duration: " + Manager.GetEllapsedTimeString(methodStart));
                         return;
                     }
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest Response.Redirect to " + navigateUrl);
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest Response.Redirect to " + navigateUrl);
                     Response.Redirect(navigateUrl);
-                    Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest after Response.Redirect");
+                    Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest after Response.Redirect");
                 }
                 else if (SessionInformation.CurrentError.ErrorException != null)
                 {
-                    Data.Reporting.ReportLog.Logger.ErrorException("MasterPage.MasterAjaxPanel_OnAjaxRequest Error: " + SessionInformation.CurrentError.ErrorException.Message, SessionInformation.CurrentError.ErrorException);
+                    Torrira.Data.Reporting.ReportLog.Logger.ErrorException("MasterPage.MasterAjaxPanel_OnAjaxRequest Error: " + SessionInformation.CurrentError.ErrorException.Message, SessionInformation.CurrentError.ErrorException);
                     DisplayMessage(SessionInformation.CurrentError.ErrorException.Message);
                     SessionInformation.CurrentError.ErrorException = null;
                 }
             }
-            Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest duration: " + Manager.GetEllapsedTimeString(methodStart));
+            Torrira.Data.Reporting.ReportLog.Logger.Trace("MasterPage.MasterAjaxPanel_OnAjaxRequest duration: " + Manager.GetEllapsedTimeString(methodStart));
         }
     }
 }

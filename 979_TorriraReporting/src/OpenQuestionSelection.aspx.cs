@@ -7,13 +7,10 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-using Torrira.Resources.Translation;
 using Torrira.Data.Reporting;
 using Torrira.Reporting;
 using Torrira.Reporting.DataSource;
 using Torrira.Reporting.GenericReportRequest.xml;
-using Torrira.Reporting.ReportBuilders;
-using Torrira.Reporting.SettingPages;
 
 using Telerik.Web.UI;
 using Torrira.Reporting.Web.Common;

@@ -7,18 +7,17 @@ using System.Drawing;
 using Telerik.Web.UI;
 
 using Torrira.Data.Reporting;
-using Torrira.Data.Reporting.Report;
-using Torrira.Data.Reporting.Manager;
+using static Torrira.Data.Reporting.Report;
+using static Torrira.Data.Reporting.Manager;
 
-using Torrira.Framework.Util;
 using Torrira.Reporting.DataSource;
 using Torrira.Reporting.GenericReportRequest.xml;
 using Torrira.Resources.ResourceManager;
 using Torrira.Service;
-using Torrira.Service.Business.Reporting.DirectoryServerModule.Client;
-using Torrira.Service.Reporting.DirectoryServerModule.Client;
 using LanguagesDS = Torrira.Reporting.DataSource.LanguagesDS;
 using Projects = Torrira.Reporting.DataSource.Projects;
+using Project = Torrira.Reporting.GenericReportRequest.xml.Project;
+using QPrintOption = Torrira.Reporting.DataSource.QPrintOption;
 
 namespace Torrira.Reporting
 {
@@ -500,7 +499,7 @@ namespace Torrira.Reporting
                         var time = DateTime.Now;
                         ReportLog.Logger.Trace("ProjectSelection MainAjaxPanel_OnAjaxRequest Get Questionnaire Started! ");
                         var quest = DirectoryServerClient.GetProject((uint)SessionInformation.CurrentGenericReportRequest.Report.Projects.ProjectCollection[0].id).Questionnaire();
-                        ReportLog.Logger.Trace("ProjectSelection MainAjaxPanel_OnAjaxRequest Get Questionnaire duration: " + DirectoryServerClient.GetEllapsedTimeString(time));
+                        ReportLog.Logger.Trace("ProjectSelection MainAjaxPanel_OnAjaxRequest Get Questionnaire duration: " + Torrira.Data.Reporting.Manager.GetEllapsedTimeString(time));
 
 
                         if (quest == null)
@@ -516,7 +515,7 @@ namespace Torrira.Reporting
                         time = DateTime.Now;
                         ReportLog.Logger.Trace("ProjectSelection MainAjaxPanel_OnAjaxRequest Get Questionnaire Id Started! ");
                         SessionInformation.CurrentGenericReportRequest.Report.QPrintRequest.questionnaireID = (int)DirectoryServerClient.GetProject((uint)SessionInformation.CurrentGenericReportRequest.Report.Projects.ProjectCollection[0].id).Questionnaire().ID;
-                        ReportLog.Logger.Trace("ProjectSelection MainAjaxPanel_OnAjaxRequest Get Questionnaire Id duration: " + DirectoryServerClient.GetEllapsedTimeString(time));
+                        ReportLog.Logger.Trace("ProjectSelection MainAjaxPanel_OnAjaxRequest Get Questionnaire Id duration: " + Torrira.Data.Reporting.Manager.GetEllapsedTimeString(time));
                         SessionInformation.CurrentGenericReportRequest.Report.Layout.dataLanguage = LanguagesDS.Get().Tables[0].Rows[0]["LanguageCode"] as string;
                         SessionInformation.CurrentGenericReportRequest.Report.QPrintRequest.QPQuestions.selection = QuestionsSelection._All;
                         ((ArrayList)SessionInformation.CurrentGenericReportRequest.Report.QPrintRequest.QPQuestions.QPQuestionCollection).Clear();

@@ -3,6 +3,7 @@ using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using Torrira.Data.Reporting;
 using Torrira.Reporting.GenericReportRequest.xml;
+using Statistic = Torrira.Reporting.GenericReportRequest.xml.Statistic;
 
 namespace Torrira.Reporting
 {
@@ -57,7 +58,7 @@ namespace Torrira.Reporting
         /// Copies the controls into the request before the report is saved. Returning true lets the
         /// save go ahead.
         /// </summary>
-        public override bool OnBeforeSaveReport(ReportRequest _reportRequest)
+        public override bool OnBeforeSaveReport(GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             UpdateReportRequest();
             return true;
@@ -205,7 +206,7 @@ namespace Torrira.Reporting
         /// Sets selected options
         /// </summary>
         /// <param name="_request">Report request</param>
-        void SetSelectedOptions(ReportRequest _request)
+        void SetSelectedOptions(GenericReportRequest.xml.ReportRequest _request)
         {
             // The lists are cleared and rebuilt from the grid selection, so an option deselected
             // in the grid is also removed from the request.
@@ -238,7 +239,7 @@ namespace Torrira.Reporting
         /// Sets additional options
         /// </summary>
         /// <param name="_request">Report request</param>
-        void SetAdditionalOptions(ReportRequest _request)
+        void SetAdditionalOptions(GenericReportRequest.xml.ReportRequest _request)
         {
             foreach (ListItem item in chkAdditionalOptions.Items)
             {
@@ -262,7 +263,7 @@ namespace Torrira.Reporting
         /// Sets statistics options
         /// </summary>
         /// <param name="_request">Report request</param>
-        void SetStatisticsOptions(ReportRequest _request)
+        void SetStatisticsOptions(GenericReportRequest.xml.ReportRequest _request)
         {
             _request.Report.QPrintRequest.Statistics.StatisticCollection.Clear();
             foreach (ListItem item in chkStatisticsList.Items)

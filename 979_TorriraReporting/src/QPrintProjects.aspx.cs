@@ -6,6 +6,7 @@ using Telerik.Web.UI;
 using Torrira.Data.Reporting;
 using Torrira.Reporting.DataSource;
 using Torrira.Reporting.GenericReportRequest.xml;
+using QPrintOption = Torrira.Reporting.DataSource.QPrintOption;
 
 namespace Torrira.Reporting
 {
@@ -60,7 +61,7 @@ namespace Torrira.Reporting
 		/// <summary>
 		/// Stores the grid selection in the request before saving; the save always goes ahead.
 		/// </summary>
-		public override bool OnBeforeSaveReport(ReportRequest _reportRequest)
+		public override bool OnBeforeSaveReport(GenericReportRequest.xml.ReportRequest _reportRequest)
 		{
 			UpdateReportRequest();
 			return true;
@@ -75,7 +76,7 @@ namespace Torrira.Reporting
 
 				ReportLog.Logger.Trace("QPrintProjects GroupTreeView_OnNodeClick Get Questionnaire Id Started! ");
 
-				ReportRequest reportRequest = SessionInformation.CurrentGenericReportRequest;
+				GenericReportRequest.xml.ReportRequest reportRequest = SessionInformation.CurrentGenericReportRequest;
 
 				//set projects selection in session
 				if (reportRequest.Report.Projects.ProjectCollection.Count == 0)
@@ -206,7 +207,7 @@ namespace Torrira.Reporting
 		/// <summary>
 		/// Writes the radio choice into the request; only List mode edits the stored question list.
 		/// </summary>
-		private void SetSelectedQuestions(ReportRequest _request)
+		private void SetSelectedQuestions(GenericReportRequest.xml.ReportRequest _request)
 		{
 			//get the option selected
 			if (optQuestions.SelectedItem.Value == QuestionsSelection.All.ToString())
@@ -272,7 +273,7 @@ namespace Torrira.Reporting
 
 		private void SetDefaultOptions()
 		{
-			ReportRequest _request = SessionInformation.CurrentGenericReportRequest;
+			GenericReportRequest.xml.ReportRequest _request = SessionInformation.CurrentGenericReportRequest;
 			// Defaults are loaded only when both option lists are empty, so options already in the
 			// request survive a reload.
 			if (_request.Report.QPrintRequest.Options.QuestionOptions.Count == 0 &&
@@ -382,7 +383,7 @@ namespace Torrira.Reporting
 					return;
 				}
 
-				ReportRequest reportRequest = SessionInformation.CurrentGenericReportRequest;
+				GenericReportRequest.xml.ReportRequest reportRequest = SessionInformation.CurrentGenericReportRequest;
 
 				if (reportRequest.Report.Projects.ProjectCollection.Count == 0)
 				{

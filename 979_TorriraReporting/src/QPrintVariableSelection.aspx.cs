@@ -264,7 +264,7 @@ namespace Torrira.Reporting
         /// The stored selection is updated before the base check runs; any error is stored on the
         /// session error and stops the save by returning false.
         /// </summary>
-        public override bool OnBeforeSaveReport(ReportRequest _reportRequest)
+        public override bool OnBeforeSaveReport(GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             try
             {
@@ -287,7 +287,7 @@ namespace Torrira.Reporting
         /// An option value that matches none of the three enum names leaves the stored selection as
         /// it was.
         /// </summary>
-        private void SetSelectedQuestions(ReportRequest _request)
+        private void SetSelectedQuestions(GenericReportRequest.xml.ReportRequest _request)
         {
             if (optQuestions.SelectedItem.Value == QuestionsSelection.all.ToString())
             {

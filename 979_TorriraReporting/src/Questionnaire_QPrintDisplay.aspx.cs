@@ -78,7 +78,7 @@ namespace Torrira.Reporting
                             SessionInformation.CurrentUser,
                             report.Id,
                             report.Name));
-                        SessionInformation.CurrentGenericReportRequest = new ReportRequest
+                        SessionInformation.CurrentGenericReportRequest = new GenericReportRequest.xml.ReportRequest
                         {
                             Report = new Torrira.Reporting.GenericReportRequest.xml.Report()
                         };

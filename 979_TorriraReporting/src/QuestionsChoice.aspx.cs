@@ -74,7 +74,7 @@ namespace Torrira.Reporting
             }
         }
 
-        public override bool OnBeforeSaveReport(ReportRequest _reportRequest)
+        public override bool OnBeforeSaveReport(GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             UpdateReportRequest();
             return true;

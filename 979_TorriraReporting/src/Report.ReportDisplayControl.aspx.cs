@@ -3,9 +3,7 @@ using System.Data;
 using System.Web;
 using Torrira.Reporting.DataSource;
 using Torrira.Reporting.ReportRequest.xml;
-using Torrira.Reporting.ReportBuilders.Excel;
 using System.Web.UI.WebControls;
-using Torrira.Reporting.Util;
 using System.Collections.Generic;
 using Torrira.Data.Reporting;
 using System.Linq;
@@ -13,11 +11,11 @@ using Telerik.Web.UI;
 using Syncfusion.XlsIO;
 using System.Web.UI;
 using System.IO;
-using Torrira.Reporting.ReportBuilders;
 using System.Web.Caching;
-using Torrira.Reporting.Util.CustomFilters;
 using System.Web.Services;
 using Torrira.Service;
+using ObjectGroup = Torrira.Reporting.ReportRequest.xml.ObjectGroup;
+using ObjectType = Torrira.Reporting.ReportRequest.xml.ObjectType;
 
 namespace Torrira.Reporting
 {
@@ -88,7 +86,7 @@ namespace Torrira.Reporting
                 // those changes.
                 lock (SessionInformation.CurrentReportRequest)
                 {
-                    ReportRequest request = SessionInformation.CurrentReportRequest;
+                    ReportRequest.xml.ReportRequest request = SessionInformation.CurrentReportRequest;
 
                     // A named report is checked against its own id; an unnamed report is checked
                     // against the current group's report container.
@@ -290,7 +288,7 @@ namespace Torrira.Reporting
         /// objects maps to the variable "ZInvalid". Deleted or empty groups are ignored. The loop
         /// goes through every group rather than stopping at the first match.
         /// </summary>
-        private bool HasInvalidQuestionStatistics(ReportRequest _request)
+        private bool HasInvalidQuestionStatistics(ReportRequest.xml.ReportRequest _request)
         {
             bool _result = false;
 
@@ -324,7 +322,7 @@ namespace Torrira.Reporting
         /// the message for that case. If neither axis has id 2, a message is shown and false is
         /// returned.
         /// </summary>
-        private bool HasSelectResultCode(ReportRequest _request)
+        private bool HasSelectResultCode(ReportRequest.xml.ReportRequest _request)
         {
             bool flag = false;
             foreach (ObjectType _type in _request.Report.ReportLayout.ColumnTypes.ObjectTypeCollection)

@@ -7,14 +7,18 @@ using System.Web.UI.WebControls;
 
 using Telerik.Web.UI;
 
-using Torrira.Common.Exception;
 using Torrira.Data.Reporting;
 using Torrira.Service;
 using Torrira.Reporting.DataSource;
-using Torrira.Reporting.ReportBuilders;
 using Torrira.Reporting.ReportRenderer;
 using Torrira.Reporting.ReportRequest.xml;
 using Syncfusion.XlsIO;
+using ObjectType = Torrira.Data.Reporting.ObjectType;
+using ObjectGroup = Torrira.Reporting.ReportRequest.xml.ObjectGroup;
+using ObjectGroupCollection = Torrira.Reporting.ReportRequest.xml.ObjectGroupCollection;
+using ReportObject = Torrira.Reporting.ReportRequest.xml.ReportObject;
+using Project = Torrira.Reporting.ReportRequest.xml.Project;
+using ProjectCollection = Torrira.Reporting.ReportRequest.xml.ProjectCollection;
 
 namespace Torrira.Reporting
 {
@@ -442,7 +446,7 @@ namespace Torrira.Reporting
                         //generate report
                         ReportBuilder _builder = new ReportBuilder(_reportRequest, SessionInformation.CurrentUser, SessionInformation.CurrentUserID, SessionInformation.CurrentTimeZoneId, _reportRequest.Report.labelLanguage);
 
-                        IWorkbook _tablePackage = ((((ReportRendererFactory.GetRenderer(ReportRendererFactory.RenderType.Excel)) as ExcelRenderer)
+                        IWorkbook _tablePackage = ((((ReportRendererFactory.GetRenderer(ReportRendererFactory.RenderType.EXCEL)) as ExcelRenderer)
                             .GetWorkbook(_builder.BuildReport()))
                             as IWorkbook);
 

@@ -9,11 +9,7 @@ using System.Web.UI.WebControls;
 using Torrira.Reporting;
 using Torrira.Reporting.DataSource;
 using Torrira.Reporting.GenericReportRequest.xml;
-using Torrira.Reporting.ReportBuilders;
-using Torrira.Reporting.SettingPages;
-using Torrira.XB.AskReportService;
 
-using Torrira.Reporting.Web.Common.Web_Services.Reporting;
 using Telerik.Web.UI;
 
 namespace Torrira.Reporting {
@@ -107,7 +103,7 @@ namespace Torrira.Reporting {
         protected void ProjectFiltersGrid_OnItemCreated(object sender, Telerik.Web.UI.GridItemEventArgs e) {
             if (e.Item.ItemType == GridItemType.AlternatingItem || e.Item.ItemType == GridItemType.Item) {
                 if (e.Item.DataItem != null) {
-                    Common.FilterLib.FilterDefinition filt = new Common.FilterLib.FilterDefinition();
+                    Torrira.Data.ReportGenerator.FilterLib.FilterDefinition filt = new Torrira.Data.ReportGenerator.FilterLib.FilterDefinition();
 
                     //translate filter display tooltip info
                     string dataXML = ((System.Data.DataRowView)e.Item.DataItem).Row["DataXML"].ToString();

@@ -8,6 +8,9 @@ using Telerik.Web.UI;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Torrira.Service;
+using ObjectType = Torrira.Data.Reporting.ObjectType;
+using ObjectGroupCollection = Torrira.Reporting.ReportRequest.xml.ObjectGroupCollection;
+using ObjectGroup = Torrira.Reporting.ReportRequest.xml.ObjectGroup;
 
 namespace Torrira.Reporting
 {

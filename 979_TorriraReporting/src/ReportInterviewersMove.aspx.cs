@@ -9,10 +9,8 @@ using System.Web.UI.WebControls.WebParts;
 using Torrira.Reporting;
 
 using Telerik.Web.UI;
-using Torrira.Data.Reporting.Collections;
 using Torrira.Data.Reporting;
 
-using Extensions;
 
 public partial class Report_ReportInterviewersMove : ReportCreationPage
 {

@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using NLog;
 using Telerik.Web.UI;
 using Torrira.Reporting.GenericReportRequest.xml;
-using Torrira.Web.Services;
 using Torrira.Data.Reporting;
 using Report = Torrira.Data.Reporting.Report;
 
@@ -89,7 +88,7 @@ namespace Torrira.Reporting
 
             // This block runs before the type chain below and uses its own if, so the cross-tab
             // options are set in addition to whatever that chain does.
-            if (currentReport.reportType == Report.ReportTypes.TableWithGraph.ToString())
+            if (currentReport.reportType == Torrira.Data.Reporting.Report.ReportTypes.TableWithGraph.ToString())
             {
                 HideQuotasDefinitionSection.Visible = false;
                 DisplayEmptyColumnsChbx.Visible = false;
@@ -158,13 +157,13 @@ namespace Torrira.Reporting
             HideQuotasDefinitionChbx.Visible = true;
             // hide questionnaire option if the report type is monitoring
             if (SessionInformation.CurrentGenericReportRequest.Report.reportType ==
-                Report.ReportTypes.Monitoring.ToString())
+                Torrira.Data.Reporting.Report.ReportTypes.Monitoring.ToString())
             {
                 DisplayOptions.Visible = false;
                 QuestionnaireOptionsPanel.Visible = false;
             }
             else if (SessionInformation.CurrentGenericReportRequest.Report.reportType ==
-                Report.ReportTypes.Coding.ToString())
+                Torrira.Data.Reporting.Report.ReportTypes.Coding.ToString())
             {
                 DisplayEmptyLinesChbx.Visible = false;
                 DisplayEmptyColumnsSection.Visible = false;
@@ -172,7 +171,7 @@ namespace Torrira.Reporting
                 PageLayoutOptions.Visible = false;
             }
             else if (SessionInformation.CurrentGenericReportRequest.Report.reportType ==
-                Report.ReportTypes.CAPITracking.ToString())
+                Torrira.Data.Reporting.Report.ReportTypes.CAPITracking.ToString())
             {
                 DisplayEmptyLinesChbx.Visible = false;
                 DisplayEmptyColumnsSection.Visible = false;
@@ -186,7 +185,7 @@ namespace Torrira.Reporting
                 Bot5InterviewerChbx.Checked = currentReport.Layout.DisplayBot5Interviewer;
             }
             // display the rtf / html options when report type is SimpleReport
-            else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.SimpleReport.ToString())
+            else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.SimpleReport.ToString())
             {
                 DisplayRTFFormatChbx.Checked = currentReport.Layout.DisplayRTFFormat;
                 if (optHTMLOptions.Items.FindByValue(currentReport.Layout.htmlOption.ToString()) != null)
@@ -202,7 +201,7 @@ namespace Torrira.Reporting
                 panHTMLOptions.Visible = true;
                 panRtfOption.Visible = true;
             }
-            else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.InterviewReport.ToString())
+            else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.InterviewReport.ToString())
             {
                 DisplayEmptyLinesChbx.Visible = false;
                 DisplayEmptyColumnsSection.Visible = false;
@@ -216,7 +215,7 @@ namespace Torrira.Reporting
                 int intTime = (int)(double.Parse(time.ToString()) / 60.0);
                 TxtMinimumPause.Text = intTime.ToString();
             }
-            else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CallHistoryStat.ToString())
+            else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CallHistoryStat.ToString())
             {
                 DisplayEmptyLinesChbx.Visible = false;
                 DisplayEmptyColumnsSection.Visible = false;
@@ -236,7 +235,7 @@ namespace Torrira.Reporting
                 DisplayCallStatisticsDateTimeChbx.Checked = currentReport.Layout.DisplayCallStatisticsDateTime;
                 DisplayCallStatisticsInterviewerChbx.Checked = currentReport.Layout.DisplayCallStatisticsInterviewer;
             }
-            else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.OpenEnd.ToString())
+            else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.OpenEnd.ToString())
             {
                 if (OpenEndGroupByRadioButon.Items.FindByValue(currentReport.Layout.groupByType.ToString()) != null)
                 {
@@ -388,7 +387,7 @@ namespace Torrira.Reporting
                 SessionInformation.CurrentGenericReportRequest.Report.Layout.variableChoiceDisplay =
                     DisplayVariableChoiceList.SelectedValue;
 
-                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.SimpleReport.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.SimpleReport.ToString())
                 {
                     // An unmatched selection leaves the stored HTML option unchanged.
                     switch (optHTMLOptions.SelectedValue)
@@ -409,7 +408,7 @@ namespace Torrira.Reporting
                     SessionInformation.CurrentGenericReportRequest.Report.Layout.DisplayRTFFormat = DisplayRTFFormatChbx.Checked;
                 }
                 // cross tab report
-                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.TableWithGraph.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.TableWithGraph.ToString())
                 {
                     SessionInformation.CurrentGenericReportRequest.Report.Layout.hasVerticalPercentage =
                         DisplayVerticalPercentageChbx.Checked;
@@ -479,7 +478,7 @@ namespace Torrira.Reporting
                     }
                 }
                 // open end report
-                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.OpenEnd.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.OpenEnd.ToString())
                 {
                     // Any value other than "Respondent" falls back to grouping by question.
                     switch (OpenEndGroupByRadioButon.SelectedValue)
@@ -505,7 +504,7 @@ namespace Torrira.Reporting
                 }
 
                 //CAPI Tracking report
-                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CAPITracking.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CAPITracking.ToString())
                 {
                     SessionInformation.CurrentGenericReportRequest.Report.Layout.DisplayDailyTracking = DailyTrackingChbx.Checked;
                     SessionInformation.CurrentGenericReportRequest.Report.Layout.DisplayTop5ResultCode = Top5ResultCodeChbx.Checked;
@@ -513,7 +512,7 @@ namespace Torrira.Reporting
                     SessionInformation.CurrentGenericReportRequest.Report.Layout.DisplayBot5Interviewer = Bot5InterviewerChbx.Checked;
                 }
 
-                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.InterviewReport.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.InterviewReport.ToString())
                 {
                     int minimumPause = 0;
 
@@ -530,7 +529,7 @@ namespace Torrira.Reporting
                     }
                 }
 
-                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.CallHistoryStat.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CallHistoryStat.ToString())
                 {
                     SessionInformation.CurrentGenericReportRequest.Report.Layout.DisplayCallStatisticsDateTime = DisplayCallStatisticsDateTimeChbx.Checked;
                     SessionInformation.CurrentGenericReportRequest.Report.Layout.DisplayCallStatisticsInterviewer = DisplayCallStatisticsInterviewerChbx.Checked;
@@ -572,7 +571,7 @@ namespace Torrira.Reporting
         /// Flushes the controls into the session request before the save and always allows the save
         /// to continue. The passed request is not used; the session request is updated instead.
         /// </summary>
-        public override bool OnBeforeSaveReport(ReportRequest _reportRequest)
+        public override bool OnBeforeSaveReport(GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             ReportLog.Logger.Trace("ReportLayout_Form.OnBeforeSaveReport");
 

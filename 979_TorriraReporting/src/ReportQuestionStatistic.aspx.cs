@@ -9,11 +9,8 @@ using System.Web.UI.WebControls.WebParts;
 
 using Torrira.Reporting;
 using Torrira.Data.Reporting;
-using Torrira.Data.Reporting.ReportRequest;
 
 using Telerik.Web.UI;
-using Telerik.Web.UI.Grid;
-using Torrira.Data.Reporting.Collections;
 
 public partial class Report_ReportQuestionStatistic : ReportCreationPage
 {

@@ -7,10 +7,13 @@ namespace Torrira.Reporting
     using Torrira.Reporting;
 
     using Torrira.Reporting.GenericReportRequest.xml;
-    using Torrira.Data.Reporting.ObjectType;
+    using static Torrira.Data.Reporting.ObjectType;
     using Telerik.Web.UI;
     using System.Collections.Generic;
     using Torrira.Data.Reporting;
+    using ObjectGroup = Torrira.Reporting.GenericReportRequest.xml.ObjectGroup;
+    using ObjectGroupCollection = Torrira.Reporting.GenericReportRequest.xml.ObjectGroupCollection;
+    using Project = Torrira.Reporting.GenericReportRequest.xml.Project;
 
     public class ReportSettingBasePage : ReportingBasePage
     {
@@ -78,7 +81,7 @@ namespace Torrira.Reporting
                     {
                         // Only the exception matters here: a project whose questionnaire cannot be
                         // loaded fails validation.
-                        ObjectBase qObj = Manager.Questionnaires.GetObject(Manager.GetQuestionnaireId(project.id));
+                        Torrira.Data.Reporting.Object qObj = Manager.Questionnaires.GetObject(Manager.GetQuestionnaireId(project.id));
                     }
 
                 }

@@ -1,5 +1,4 @@
 using System;
-using likert_graph_beta;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Torrira.Data.Reporting;
@@ -9,9 +8,12 @@ using Telerik.Web.UI;
 using System.Collections.Generic;
 using NLog;
 using System.Globalization;
-using Torrira.Common.Exception;
 using System.Threading;
-using dashboard;
+using ObjectType = Torrira.Data.Reporting.ObjectType;
+using ObjectGroupCollection = Torrira.Reporting.GenericReportRequest.xml.ObjectGroupCollection;
+using ObjectGroup = Torrira.Reporting.GenericReportRequest.xml.ObjectGroup;
+using Report = Torrira.Reporting.GenericReportRequest.xml.Report;
+using ReportObject = Torrira.Reporting.GenericReportRequest.xml.ReportObject;
 
 namespace Torrira.Reporting
 {
@@ -30,7 +32,7 @@ namespace Torrira.Reporting
             if (!IsPostBack)
             {
                 // The fifth filter option is not offered for dashboard reports.
-                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.Dashboard.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.Dashboard.ToString())
                 {
                     (radioFilterOption.Items[4]).Enabled = false;
                 }
@@ -40,8 +42,8 @@ namespace Torrira.Reporting
                 ValidateProjectSelection();
 
                 //Hide the grids in these two reports
-                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.InterviewPlayback.ToString() 
-                    || SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.Dashboard.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.InterviewPlayback.ToString() 
+                    || SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.Dashboard.ToString())
                 {
                     // These report types do not use date or time-slice lists, so the lists are
                     // hidden.
@@ -451,7 +453,7 @@ namespace Torrira.Reporting
         /// Called when [before save report].
         /// </summary>
         /// <returns></returns>
-        public override bool OnBeforeSaveReport(ReportRequest _reportRequest)
+        public override bool OnBeforeSaveReport(GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             try
             {

@@ -11,9 +11,10 @@ using System.Web.UI.WebControls.WebParts;
 
 using Telerik.Web.UI;
 
-using Torrira.Data.Reporting.ReportLog;
+using static Torrira.Data.Reporting.ReportLog;
 using Torrira.Reporting.ReportRequest.xml;
-using Torrira.Data.Reporting.ObjectType;
+using static Torrira.Data.Reporting.ObjectType;
+using ObjectType = Torrira.Data.Reporting.ObjectType;
 
 namespace Torrira.Reporting
 {

@@ -11,9 +11,12 @@ using System.Globalization;
 using System.Threading;
 
 using Torrira.Data.Reporting;
-using Torrira.Reporting.ReportBuilders.LogicLayer;
 using Torrira.Reporting.ReportRequest.xml;
-using Torrira.Data.Reporting.Filter;
+using ObjectType = Torrira.Data.Reporting.ObjectType;
+using ObjectGroupCollection = Torrira.Reporting.ReportRequest.xml.ObjectGroupCollection;
+using Object = System.Object;
+using ObjectGroup = Torrira.Reporting.ReportRequest.xml.ObjectGroup;
+using ReportObject = Torrira.Reporting.ReportRequest.xml.ReportObject;
  
 namespace Torrira.Reporting
 {
@@ -434,7 +437,7 @@ namespace Torrira.Reporting
         /// <summary>
         /// Method is called when the 'Save report' button is clicked.
         /// </summary>
-        public override bool OnBeforeSaveReport(ReportRequest _reportRequest)
+        public override bool OnBeforeSaveReport(ReportRequest.xml.ReportRequest _reportRequest)
         {
             try
             {

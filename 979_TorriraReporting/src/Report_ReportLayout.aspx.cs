@@ -7,15 +7,12 @@ using System.Web.UI;
 
 
 using Torrira.Reporting.ReportRequest.xml;
-using TorriraReports;
-using Torrira.Business.Security;
 using Torrira.Reporting.DataSource;
 using RadAjaxPanel = Telerik.Web.UI.RadAjaxPanel;
 using GridNavigationModel = Telerik.Web.UI.GridPagerStyleMode;
 using Telerik.Web.UI;
 using System.Linq;
-using Torrira.Reporting.ReportRequest.xml.Language;
-using Torrira.Common.SoftwareUpdate.Helper;
+using ObjectType = Torrira.Reporting.ReportRequest.xml.ObjectType;
 
 namespace Torrira.Reporting
 {

@@ -10,16 +10,15 @@ using Telerik.Web.UI;
 
 using RadAjaxPanel = Telerik.Web.UI.RadAjaxPanel;
 using Torrira.Reporting.ReportRequest.xml;
-using TorriraReports;
 
 
 using Torrira.Reporting.DataSource;
 using System.Data;
 
-using Torrira.Reporting.ReportRequest.xml.Language;
 using Torrira.Common;
 using Torrira.Service;
 using GridNavigationModel = Telerik.Web.UI.GridPagerStyleMode;
+using Projects = Torrira.Reporting.ReportRequest.xml.Projects;
 
 
 namespace Torrira.Reporting

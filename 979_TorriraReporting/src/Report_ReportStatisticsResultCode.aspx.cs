@@ -1,15 +1,14 @@
 using System;
 using System.Web.UI.WebControls;
-using Torrira.Data.Reporting.ObjectType;
+using static Torrira.Data.Reporting.ObjectType;
 using Torrira.Reporting.DataSource;
-using Torrira.Reporting.ReportBuilders;
 using Torrira.Reporting.ReportRequest;
 using Torrira.Reporting.ReportRequest.xml;
-using Torrira.Reporting.WebApplication;
 using System.Collections;
 using System.Collections.Generic;
 using Telerik.Web.UI;
 using System.Data;
+using ObjectType = Torrira.Data.Reporting.ObjectType;
 
 namespace Torrira.Reporting
 {
@@ -352,7 +351,7 @@ namespace Torrira.Reporting
 					RadAjaxPanelResultCode.ResponseScripts.Add("displayAlert(\"" + message + "\")");
 					// int.Parse is used on _groupStatisticId and _statisticCustomID here. Both
 					// stay "" unless a custom statistic was actually added in the loop.
-					ObjectGroup og = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCodes, int.Parse(_groupStatisticId), this.SessionInformation.CurrentReportRequest.Report);
+					ObjectGroup og = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCodes, int.Parse(_groupStatisticId), SessionInformation.CurrentReportRequest.Report);
 					Torrira.Reporting.ReportRequest.xml.CustomStatistic statistics = ReportRequesteHelper.GetCustomStatisticInGroup(int.Parse(_statisticCustomID), og);
 					if (statistics.numerator.Statistics.Count < 1 || statistics.denominator.Statistics.Count < 1 || String.IsNullOrEmpty(statistics.name))
 					{
@@ -557,23 +556,23 @@ namespace Torrira.Reporting
 					// Leaf nodes are removed through their parent group node. groupNode is null
 					// when no group has that number, and then the node is skipped.
 					int groupId = int.Parse(GetGroupNodeId(node.ParentNode.Value));
-					ObjectGroup groupNode = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCodes, groupId, this.SessionInformation.CurrentReportRequest.Report);
+					ObjectGroup groupNode = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCodes, groupId, SessionInformation.CurrentReportRequest.Report);
 					if (groupNode != null)
 					{
 						if (node.Category == "Object")
 						{
-							ReportRequesteHelper.RemoveReportObjectFromGroup(this.GetObjectNodeId(node.Value), groupNode);
+							ReportRequesteHelper.RemoveReportObjectFromGroup(GetObjectNodeId(node.Value), groupNode);
 						}
 						else if (node.Category == "Statistic")
 						{
 							// The custom statistic status is set before the statistic leaves the
 							// group, while the statistic can still be found in it.
-							ReportRequesteHelper.SetCustomStatisticStatusForRemovedStatistic(this.GetStatisticNodeId(node.Value), groupNode, this.SessionInformation.CurrentReportRequest.Report);
-							ReportRequesteHelper.RemoveStatisticFromGroup(this.GetStatisticNodeId(node.Value), groupNode);
+							ReportRequesteHelper.SetCustomStatisticStatusForRemovedStatistic(GetStatisticNodeId(node.Value), groupNode, SessionInformation.CurrentReportRequest.Report);
+							ReportRequesteHelper.RemoveStatisticFromGroup(GetStatisticNodeId(node.Value), groupNode);
 						}
 						else if (node.Category == "QuestionStatistic")
 						{
-							ReportRequesteHelper.RemoveQuestionStatisticFromGroup(this.GetQuestionStatisticNodeId(node.Value), groupNode);
+							ReportRequesteHelper.RemoveQuestionStatisticFromGroup(GetQuestionStatisticNodeId(node.Value), groupNode);
 						}
 						else if (node.Category == "CustomStatistic")
 						{
@@ -584,13 +583,13 @@ namespace Torrira.Reporting
 				else if (node.Category == "ObjectGroup")
 				{
 					int groupId = int.Parse(GetGroupNodeId(node.Value));
-					ObjectGroup groupNode = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCodes, groupId, this.SessionInformation.CurrentReportRequest.Report);
+					ObjectGroup groupNode = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCodes, groupId, SessionInformation.CurrentReportRequest.Report);
 					if (groupNode != null)
 					{
 						// As with single statistics, custom statistics that use this group are
 						// updated before the group is deleted.
-						ReportRequesteHelper.SetCustomStatisticStatusForRemovedGroup(groupNode.number,groupNode, this.SessionInformation.CurrentReportRequest.Report);
-						ReportRequesteHelper.DeleteGroup(this.SessionInformation.CurrentReportRequest.Report, groupNode);
+						ReportRequesteHelper.SetCustomStatisticStatusForRemovedGroup(groupNode.number,groupNode, SessionInformation.CurrentReportRequest.Report);
+						ReportRequesteHelper.DeleteGroup(SessionInformation.CurrentReportRequest.Report, groupNode);
 						SessionInformation.CurrentDestinationGroups.Remove(groupId);
 						delete = true;
 						// The deleted group's pair is dropped, so pair N lines up with the group
@@ -612,7 +611,7 @@ namespace Torrira.Reporting
 			// items leaves every group number unchanged.
 			if (delete)
 			{
-				ReportRequesteHelper.ValidateResultCodeSelection(this.SessionInformation.CurrentReportRequest, Torrira.Reporting.DataSource.ResultCodes.GetFilteredDictionnary());
+				ReportRequesteHelper.ValidateResultCodeSelection(SessionInformation.CurrentReportRequest, Torrira.Reporting.DataSource.ResultCodes.GetFilteredDictionnary());
 				UptadeNumberGroupForCustomStatistic(_groups, listDestionation);
 			}
 			RefreshSelectionTree();

@@ -49,14 +49,14 @@ namespace Torrira.Reporting
             LastCallStartDatePicker.Culture = _ci;
             LastCallEndDatePicker.Culture = _ci;
 
-            if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Data.Reporting.Report.ReportTypes.Logs.ToString())
+            if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.Logs.ToString())
             {
                 // Log reports disable the third and fifth status options. These indexes depend on
                 // the item order in the markup.
                 radioRepondentsFilter.Items[2].Enabled = false;
                 radioRepondentsFilter.Items[4].Enabled = false;
             }
-            else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Data.Reporting.Report.ReportTypes.Verbatim.ToString())
+            else if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.Verbatim.ToString())
             {
                 // Verbatim reports keep only the last-call date pickers.
                 LanguePanel.Visible = false;
@@ -172,7 +172,7 @@ namespace Torrira.Reporting
 
             // Complaint reports hide the status, equation and language sections after binding, so
             // only the last-call filter stays visible.
-            if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Data.Reporting.Report.ReportTypes.Complaints.ToString())
+            if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.Complaints.ToString())
             {
                 CasesPanel.Visible = false;
                 EquationPanel.Visible = false;
@@ -216,7 +216,7 @@ namespace Torrira.Reporting
         /// </summary>
         /// <param name="_reportRequest"></param>
         /// <returns></returns>
-        public override bool OnBeforeSaveReport(ReportRequest _reportRequest)
+        public override bool OnBeforeSaveReport(GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             try
             {

@@ -7,11 +7,8 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-using Torrira.Framework.Configuration;
-using Torrira.Framework.Globalization;
 
 using Torrira.Data.Reporting;
-using Torrira.Common.Exception;
 using Torrira.Reporting.ReportRenderer;
 using Telerik.Web.UI;
 

@@ -11,7 +11,6 @@ namespace Torrira.Reporting
     using System.Web.UI.HtmlControls;
     using Telerik.Web.UI;
     using Torrira.Data.Reporting;
-    using Torrira.Reporting.BusinessObject.pageObject;
     using System.Collections.Generic;
     using Torrira.Reporting.DataSource;
     using Torrira.Reporting.GenericReportRequest.xml;
@@ -20,7 +19,9 @@ namespace Torrira.Reporting
     using System.Linq;
     using System.Globalization;
     using Torrira.Reporting.Web.Common;
-    using Torrira.Types;
+    using ObjectGroup = Torrira.Reporting.GenericReportRequest.xml.ObjectGroup;
+    using ObjectGroupCollection = Torrira.Reporting.GenericReportRequest.xml.ObjectGroupCollection;
+    using ReportObject = Torrira.Reporting.GenericReportRequest.xml.ReportObject;
 
     public partial class VariableSelection : ReportSettingBasePage
     {
@@ -924,7 +925,7 @@ namespace Torrira.Reporting
         /// Before saving, the control values are written into the request. Any exception is logged,
         /// kept as the session error, and stops the save.
         /// </summary>
-        public override bool OnBeforeSaveReport(ReportRequest _reportRequest)
+        public override bool OnBeforeSaveReport(GenericReportRequest.xml.ReportRequest _reportRequest)
         {
             try
             {

@@ -6,8 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using Torrira.Framework.Util;
-using Torrira.Framework.StateManagement;
 
 namespace Torrira.Reporting
 {

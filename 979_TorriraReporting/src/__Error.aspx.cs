@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.Security;
 using System.Reflection;
 using Torrira.Common.Exceptions;
-using Torrira.Common.Xml;
 using Torrira.Service;
 #endregion
 
@@ -44,12 +43,12 @@ namespace Torrira.Reporting
             this.LabelVersionInfoValue.Text = Assembly.Load("Torrira.Reporting.Web")
                 .GetName().Version.ToString();
             this.LabelTimeStampValue.Text = System.DateTime.Now.ToString();
-            string msg = this.SessionInformation.CurrentError.ErrorMessage;
-            System.Exception ex = this.SessionInformation.CurrentError.ErrorException;
-            string url = this.SessionInformation.CurrentError.ErrorFromURL;
-            this.SessionInformation.CurrentError.ErrorMessage = null;
-            this.SessionInformation.CurrentError.ErrorException = null;
-            this.SessionInformation.CurrentError.ErrorFromURL = null;
+            string msg = SessionInformation.CurrentError.ErrorMessage;
+            System.Exception ex = SessionInformation.CurrentError.ErrorException;
+            string url = SessionInformation.CurrentError.ErrorFromURL;
+            SessionInformation.CurrentError.ErrorMessage = null;
+            SessionInformation.CurrentError.ErrorException = null;
+            SessionInformation.CurrentError.ErrorFromURL = null;
             DisplayException(msg, ex, url);
         }
 

@@ -43,7 +43,7 @@ namespace Syncfusion.XlsIO
         void Close();
     }
 
-    public interface IWorksheets
+    public interface IWorksheets : IEnumerable<IWorksheet>
     {
         int Count { get; }
         IWorksheet this[int _index] { get; }
@@ -178,6 +178,9 @@ namespace Syncfusion.XlsIO
             sheets.Add(sheet);
             return sheet;
         }
+
+        public IEnumerator<IWorksheet> GetEnumerator() { return sheets.Cast<IWorksheet>().GetEnumerator(); }
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
         public IWorksheet AddCopy(IWorksheet _sheet, ExcelWorksheetCopyFlags _flags)
         {

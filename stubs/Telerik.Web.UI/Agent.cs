@@ -20,7 +20,7 @@ namespace Telerik.Web.UI
     /// <summary>A block of script, rendered as is.</summary>
     public class RadScriptBlock : Control { }
 
-    public class RadAjaxManager : Control { }
+    public partial class RadAjaxManager : Control { }
 
     public enum WindowBehaviors { None = 0, Resize = 1, Minimize = 2, Close = 4, Pin = 8, Maximize = 16, Move = 32, Reload = 64, Default = 127 }
 
@@ -177,7 +177,7 @@ namespace Telerik.Web.UI
     }
 
     /// <summary>A date box: the date is typed as text.</summary>
-    public class RadDatePicker : WebControl
+    public partial class RadDatePicker : WebControl
     {
         public DateTime? SelectedDate { get; set; }
         public DateTime? DbSelectedDate { get { return SelectedDate; } set { SelectedDate = value; } }
@@ -352,7 +352,7 @@ namespace Telerik.Web.UI
         public override string ToString() { return FieldName + (SortOrder == GridSortOrder.Descending ? " DESC" : SortOrder == GridSortOrder.Ascending ? " ASC" : ""); }
     }
 
-    public class GridSortExpressionCollection : List<GridSortExpression>
+    public partial class GridSortExpressionCollection : List<GridSortExpression>
     {
         public string GetSortString() { return string.Join(", ", ConvertAll(s => s.ToString()).ToArray()); }
     }
@@ -439,7 +439,7 @@ namespace Telerik.Web.UI
     /// A grid column: its header, its cell per data item (from ItemTemplate or DataField), and its
     /// cell in the filter row (from FilterTemplate).
     /// </summary>
-    public class GridColumn
+    public partial class GridColumn
     {
         public string UniqueName { get; set; }
         public string HeaderText { get; set; } = string.Empty;
@@ -530,12 +530,12 @@ namespace Telerik.Web.UI
 
     public class GridColumnCollection : List<GridColumn>
     {
-        public GridColumn FindByUniqueName(string name) { return Find(c => c.UniqueName == name); }
+        public GridColumn FindByUniqueName(string name) { GridColumn column = Find(c => c.UniqueName == name); if (column != null) column.OrderIndex = IndexOf(column); return column; }
         public GridColumn FindByUniqueNameSafe(string name) { return FindByUniqueName(name); }
     }
 
     /// <summary>A row of the grid; DataItem is the bound row for data items.</summary>
-    public class GridItem : TableRow, INamingContainer, IDataItemContainer
+    public partial class GridItem : TableRow, INamingContainer, IDataItemContainer
     {
         public object DataItem { get; set; }
         public int ItemIndex { get; internal set; } = -1;
@@ -585,7 +585,7 @@ namespace Telerik.Web.UI
     }
 
     /// <summary>The grid's table: its columns, sort and filter, data keys and rows.</summary>
-    public class GridTableView : GridTableViewBase
+    public partial class GridTableView : GridTableViewBase
     {
         internal RadGrid owner;
 
@@ -718,7 +718,7 @@ namespace Telerik.Web.UI
     /// header row, a filter row and one item per data row through its columns, raising ItemCreated
     /// and ItemDataBound for each, and renders them as an HTML table.
     /// </summary>
-    public class RadGrid : DataBoundControl, INamingContainer
+    public partial class RadGrid : DataBoundControl, INamingContainer
     {
         private readonly GridTableView masterTableView = new GridTableView();
 

@@ -16,17 +16,19 @@ namespace Telerik.Charting.Styles
 {
     public enum AutoTextWrap { Auto, True, False }
     public enum LabelLocation { OutsidePlotArea, InsidePlotArea }
-    public enum AlignedPositions { None, Top, Bottom, Left, Right, Center, TopLeft, TopRight, BottomLeft, BottomRight }
+    public enum AlignedPositions { None, Top, Bottom, Left, Right, Center, TopLeft, TopRight, BottomLeft, BottomRight, InsideCenter }
 
     public class ChartBorder { public Color Color { get; set; } }
     public class FillStyle { public Color MainColor { get; set; } public Color SecondColor { get; set; } }
-    public class ChartShadow { public Color Color { get; set; } }
+    public class ChartShadow { public Color Color { get; set; } public int Distance { get; set; } }
     public class ChartCorners { public int RoundSize { get; set; } }
     public class TextProperties { public Color Color { get; set; } public Font Font { get; set; } }
     public class ChartPosition { public AlignedPositions AlignedPosition { get; set; } public float X { get; set; } public float Y { get; set; } }
     public class ChartTick { public Color Color { get; set; } public bool Visible { get; set; } = true; }
-    public class ChartDimensions { public float Height { get; set; } public float Width { get; set; } }
-    public class PointMark { public ChartDimensions Dimensions { get; } = new ChartDimensions(); }
+    public class ChartPaddings { public float Top { get; set; } public float Bottom { get; set; } public float Left { get; set; } public float Right { get; set; } }
+    public class ChartDimensions { public float Height { get; set; } public float Width { get; set; } public ChartPaddings Paddings { get; } = new ChartPaddings(); }
+    public enum DefaultFigures { Circle, Rectangle, Diamond, Triangle, Cross, Star }
+    public class PointMark { public ChartDimensions Dimensions { get; } = new ChartDimensions(); public ChartBorder Border { get; } = new ChartBorder(); public string Figure { get; set; } }
     public class LineSeriesAppearance { public float Width { get; set; } }
 
     /// <summary>
@@ -58,13 +60,15 @@ namespace Telerik.Charting.Styles
         public float RotationAngle { get; set; }
         public bool ShowLabels { get; set; } = true;
         public bool Exploded { get; set; }
+        public bool ShowLabelConnectors { get; set; }
+        public ChartDimensions Dimensions { get; } = new ChartDimensions();
     }
 }
 
 namespace Telerik.Charting
 {
-    public enum ChartSeriesType { Bar, Line, Pie, Area, Point, StackedBar }
-    public enum ChartValueFormat { Auto, Number, Percent, Currency, ShortDate, ShortTime }
+    public enum ChartSeriesType { Bar, Line, Pie, Area, Point, StackedBar, Bubble, Spline, StackedArea, StackedArea100, StackedBar100 }
+    public enum ChartValueFormat { Auto, Number, Numeric, Percent, Currency, ShortDate, ShortTime }
     public enum ChartAxisLayoutMode { Normal, Between, Inside }
     public enum ChartYAxisMode { Normal, Extended }
     public enum ChartSeriesOrientation { Vertical, Horizontal }

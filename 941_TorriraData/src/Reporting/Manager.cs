@@ -1945,6 +1945,15 @@ namespace Torrira.Data.Reporting
             DELETE = 3,
             READ = 4,
             EXECUTE = 5,
+            // Actions the pages name besides the ones above.
+            Read,
+            Write,
+            Test,
+            Export,
+            DelegateToView,
+            Use,
+            Modify,
+            Execute,
         }
     }
 }

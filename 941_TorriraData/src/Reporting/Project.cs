@@ -20,6 +20,16 @@ namespace Torrira.Data.Reporting
                 Name = Values["Name"].ToString();
             }
         }
+
+        /// <summary>
+        /// The project's statistic variables: Text is the name, Value the definition
+        /// ("name$Tx low high"), Valid "1" for a usable one.
+        /// </summary>
+        public DataTable GetVariables()
+        {
+            return DbConnection.CreateReportingDbClient().ExecuteStoredProc("RPT_sp_GetProjectVariables",
+                new VxDbParameter[] { new VxDbParameter(VxDbType.Sql, "@iProjectId", Id) }).Tables[0];
+        }
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ namespace Torrira.Reporting.DataSource
 
                 // Callback reports pass false for the DNIS flag; every other report type passes
                 // true.
-                if(SessionInformation.CurrentGenericReportRequest.Report.reportType == Data.Reporting.Report.ReportTypes.CallBack.ToString())
+                if(SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.CallBack.ToString())
                 {
                     _includeDNIS = false;
                 }

@@ -2,10 +2,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Web;
 using Torrira.Data.Reporting;
-using Torrira.Data.Reporting.ReportLog;
+using static Torrira.Data.Reporting.ReportLog;
 using Torrira.Reporting.GenericReportRequest.xml;
 using Torrira.Reporting.ReportRenderer;
 using SDateFilterType = Torrira.Reporting.GenericReportRequest.xml.dateFilterType;
+using ObjectGroup = Torrira.Reporting.GenericReportRequest.xml.ObjectGroup;
+using Report = Torrira.Reporting.GenericReportRequest.xml.Report;
+using ReportObject = Torrira.Reporting.GenericReportRequest.xml.ReportObject;
 
 namespace Torrira.Reporting.DataSource
 {

@@ -4,7 +4,8 @@ using System.Data;
 using Torrira.Reporting.ReportRequest.xml;
 using Torrira.Reporting.GenericReportRequest.xml;
 using Torrira.Data.Reporting;
-using Torrira.Reporting.ReportBuilders;
+using Interviewer = Torrira.Reporting.GenericReportRequest.xml.Interviewer;
+using Report = Torrira.Reporting.GenericReportRequest.xml.Report;
 
 namespace Torrira.Reporting.DataSource
 {
@@ -107,7 +108,7 @@ namespace Torrira.Reporting.DataSource
                 {
                     // For the Von report type the request holds a project id that must be mapped
                     // to the database id first. For other types the id is used as it is.
-                    if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.Von.ToString())
+                    if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.Von.ToString())
                     {
                         nProjectID = Manager.GetProjectDBId(p.id);
                         projects.Add(nProjectID);
@@ -121,7 +122,7 @@ namespace Torrira.Reporting.DataSource
 
                 // Paradata is shown only for the DQ and Von report types.
                 bool hideParadata = true;
-                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.DQ.ToString() || SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.Von.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.DQ.ToString() || SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.Von.ToString())
                     hideParadata = false;
 
                 DataSet ds = Manager.Interviewers.GetInterviewers(projects, hideParadata);
@@ -550,7 +551,7 @@ namespace Torrira.Reporting.DataSource
                 List<Int32> projects = new List<Int32>();
                 foreach (GenericReportRequest.xml.Project p in SessionInformation.CurrentGenericReportRequest.Report.Projects)
                 {
-                    if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.Von.ToString())
+                    if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.Von.ToString())
                     {
                         nProjectID = Manager.GetProjectDBId(p.id);
                         projects.Add(nProjectID);
@@ -560,7 +561,7 @@ namespace Torrira.Reporting.DataSource
                 }
 
                 bool hideParadata = true;
-                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.DQ.ToString() || SessionInformation.CurrentGenericReportRequest.Report.reportType == Report.ReportTypes.Von.ToString())
+                if (SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.DQ.ToString() || SessionInformation.CurrentGenericReportRequest.Report.reportType == Torrira.Data.Reporting.Report.ReportTypes.Von.ToString())
                     hideParadata = false;
 
                 return Manager.Interviewers.GetInterviewerLists(projects, hideParadata);

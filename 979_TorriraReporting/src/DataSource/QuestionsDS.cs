@@ -6,6 +6,9 @@ using System.Web;
 using Torrira.Data.Reporting;
 using static Torrira.Data.Reporting.Manager;
 using Torrira.Reporting.GenericReportRequest.xml;
+using ObjectGroup = Torrira.Reporting.GenericReportRequest.xml.ObjectGroup;
+using Project = Torrira.Reporting.GenericReportRequest.xml.Project;
+using ReportObject = Torrira.Reporting.GenericReportRequest.xml.ReportObject;
 
 
 namespace Torrira.Reporting.DataSource

@@ -3,7 +3,7 @@ using System.Data;
 using System.Collections.Generic;
 using Torrira.Data.Reporting;
 using ReportLog = Torrira.Data.Reporting.ReportLog;
-using Torrira.Data.Reporting.Collection;
+using static Torrira.Data.Reporting.Collection;
 
 namespace Torrira.Reporting.DataSource
 {

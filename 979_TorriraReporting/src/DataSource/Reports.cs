@@ -88,22 +88,22 @@ namespace Torrira.Reporting.DataSource
                     foreach (DataRow row in ds.Tables[0].Rows)
                     {
                         // Report types with no branch here keep a null ReportUrl.
-                        if (row["ReportType"].ToString() == Report.ReportTypes.ReportPerformance.ToString())
+                        if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.ReportPerformance.ToString())
                         {
                             row["ReportUrl"] = string.Format("javascript:DisplayReport('./DisplayReport.aspx?reportId={0}&showloading=true');", row["ReportId"]);
                         }
-                        else if (row["ReportType"].ToString() == Report.ReportTypes.QuestionPerformance.ToString())
+                        else if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.QuestionPerformance.ToString())
                         {
                             row["ReportUrl"] = string.Format("javascript:DisplayReport('../Questionnaire/QPrintDisplay.aspx?reportId={0}&showloading=true');", row["ReportId"]);
                         }
-                        else if (row["ReportType"].ToString() == Report.ReportTypes.CallResult.ToString() ||
-                                     row["ReportType"].ToString() == Report.ReportTypes.Monitoring.ToString() ||
-                                     row["ReportType"].ToString() == Report.ReportTypes.Quotas.ToString() ||
-                                     row["ReportType"].ToString() == Report.ReportTypes.CrossTabulation.ToString() ||
-                                     row["ReportType"].ToString() == Report.ReportTypes.OpenEnd.ToString() ||
-                                     row["ReportType"].ToString() == Report.ReportTypes.CapiTracking.ToString() ||
-                                     row["ReportType"].ToString() == Report.ReportTypes.PauseTimeReport.ToString() ||
-                                     row["ReportType"].ToString() == Report.ReportTypes.CallInbound.ToString())
+                        else if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.CallResult.ToString() ||
+                                     row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.Monitoring.ToString() ||
+                                     row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.Quotas.ToString() ||
+                                     row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.CrossTabulation.ToString() ||
+                                     row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.OpenEnd.ToString() ||
+                                     row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.CapiTracking.ToString() ||
+                                     row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.PauseTimeReport.ToString() ||
+                                     row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.CallInbound.ToString())
                         {
                             row["ReportUrl"] = string.Format("javascript:DisplayReport('./DisplayGenericReport.aspx?reportId={0}&showloading=true');", row["ReportId"]);
                         }
@@ -131,43 +131,43 @@ namespace Torrira.Reporting.DataSource
 
                 foreach (DataRow row in _dt.Rows)
                 {
-                    if (row["ReportType"].ToString() == Report.ReportTypes.ReportPerformance.ToString())
+                    if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.ReportPerformance.ToString())
                     {
                         row["ReportTypeLabel"] = SessionInformation.Translate("ReportTypeProductivity");
                     }
-                    else if (row["ReportType"].ToString() == Report.ReportTypes.QuestionPerformance.ToString())
+                    else if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.QuestionPerformance.ToString())
                     {
                         row["ReportTypeLabel"] = SessionInformation.Translate("ReportTypeQPrint");
                     }
-                    else if (row["ReportType"].ToString() == Report.ReportTypes.CallResult.ToString())
+                    else if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.CallResult.ToString())
                     {
                         row["ReportTypeLabel"] = SessionInformation.Translate("ReportTypeCallResult");
                     }
-                    else if (row["ReportType"].ToString() == Report.ReportTypes.CrossTabulation.ToString())
+                    else if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.CrossTabulation.ToString())
                     {
                         row["ReportTypeLabel"] = SessionInformation.Translate("ReportTypeCrossTab");
                     }
-                    else if (row["ReportType"].ToString() == Report.ReportTypes.Monitoring.ToString())
+                    else if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.Monitoring.ToString())
                     {
                         row["ReportTypeLabel"] = SessionInformation.Translate("ReportTypeMonitoring");
                     }
-                    else if (row["ReportType"].ToString() == Report.ReportTypes.OpenEnd.ToString())
+                    else if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.OpenEnd.ToString())
                     {
                         row["ReportTypeLabel"] = SessionInformation.Translate("ReportTypeOpenEnd");
                     }
-                    else if (row["ReportType"].ToString() == Report.ReportTypes.Quotas.ToString())
+                    else if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.Quotas.ToString())
                     {
                         row["ReportTypeLabel"] = SessionInformation.Translate("ReportTypeQuotas");
                     }
-                    else if (row["ReportType"].ToString() == Report.ReportTypes.CapiTracking.ToString())
+                    else if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.CapiTracking.ToString())
                     {
                         row["ReportTypeLabel"] = SessionInformation.Translate("ReportTypeCapiTracking");
                     }
-                    else if (row["ReportType"].ToString() == Report.ReportTypes.PauseTimeReport.ToString())
+                    else if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.PauseTimeReport.ToString())
                     {
                         row["ReportTypeLabel"] = SessionInformation.Translate("ReportTypePauseTime");
                     }
-                    else if (row["ReportType"].ToString() == Report.ReportTypes.CallInbound.ToString())
+                    else if (row["ReportType"].ToString() == Torrira.Data.Reporting.Report.ReportTypes.CallInbound.ToString())
                     {
                         row["ReportTypeLabel"] = SessionInformation.Translate("ReportTypeCallInbound");
                     }

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using Torrira.Data.Reporting;
-using Torrira.Data.Reporting.ReportLog;
+using static Torrira.Data.Reporting.ReportLog;
 using System.Xml.Serialization;
-using Torrira.Data.Reporting.Manager;
+using static Torrira.Data.Reporting.Manager;
 using Torrira.Reporting.ReportRequest.xml;
 using Torrira.Reporting.GenericReportRequest.xml;
 

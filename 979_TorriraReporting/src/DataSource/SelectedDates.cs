@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using Torrira.Data.Reporting;
-using Torrira.Data.Reporting.ReportLog;
+using static Torrira.Data.Reporting.ReportLog;
 using System.Data;
-using Torrira.Data.Reporting.Manager;
+using static Torrira.Data.Reporting.Manager;
 using System.Xml.Serialization;
 using Torrira.Reporting.ReportRequest.xml;
 using Torrira.Reporting.GenericReportRequest.xml;

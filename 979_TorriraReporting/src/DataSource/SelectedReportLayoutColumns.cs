@@ -1,6 +1,5 @@
 using Torrira.Data.Reporting;
-using Torrira.Data.Reporting.ManagedObjects;
-using Torrira.Data.Reporting.Manager;
+using static Torrira.Data.Reporting.Manager;
 using System;
 using System.Data;
 

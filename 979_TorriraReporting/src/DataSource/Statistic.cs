@@ -15,7 +15,7 @@ namespace Torrira.Reporting.DataSource
         {
             try
             {
-                Torrira.Data.Reporting.Statistics stats = Torrira.Data.Reporting.Manager.Statistics;
+                Torrira.Data.Reporting.StatisticCollection stats = Torrira.Data.Reporting.Manager.Statistics;
                 return stats.DataSet;
             }
             catch (Exception ex)

@@ -6,12 +6,10 @@ using System.Web;
 using System.Web.Security;
 using System.Web.SessionState;
 using Torrira.Data.Reporting;
-using Torrira.Reporting.ReportBuilders;
 using Torrira.Reporting.Web;
 using NLog;
 using ReportLog = Torrira.Data.Reporting.ReportLog;
 using Torrira.Service;
-using Torrira.Resources.Managers;
 using DbConnection = Torrira.Data.Reporting.DbConnection;
 using Torrira.StateManagement;
 using Torrira.Common.DataAccessLayer;
@@ -47,9 +45,10 @@ namespace Torrira.Reporting.Web
                 if (ssm != null)
                 {
                     logger.Trace("GlobalAsax.Init ssm is not null ");
-                    // Reads the session module's private store field; this depends on framework
-                    // internals and throws if the field is renamed.
-                    SessionStateStoreProviderBase store = (SessionStateStoreProviderBase)typeof(SessionStateModule).GetField("_store", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ssm);
+                    // Reads the session module's private store field, named _store on the .NET
+                    // Framework and handler on Mono.
+                    SessionStateStoreProviderBase store = (SessionStateStoreProviderBase)(typeof(SessionStateModule).GetField("_store", BindingFlags.Instance | BindingFlags.NonPublic)
+                        ?? typeof(SessionStateModule).GetField("handler", BindingFlags.Instance | BindingFlags.NonPublic)).GetValue(ssm);
 
                     if (store == null)
                     {

@@ -7,16 +7,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 
-using Torrira.Framework.Configuration;
-using Torrira.Framework.Util;
-using Torrira.Framework.StateManagement;
-using Torrira.Framework.Globalization;
 using Torrira.Resources.ResourceManager;
 using Torrira.Reporting.ReportRenderer;
-using Torrira.Reporting.ReportRenderer.Rendering;
 using System.Web.Services;
-using VxDirSrv = Torrira.Service.DirectoryServer;
-using VxRpt = Torrira.Service.Reporting;
 using Torrira.Business.DataContracts;
 using Torrira.Data.Reporting;
 
@@ -79,7 +72,7 @@ namespace Torrira.Reporting.WebServices
                 GetUserReportTreeResponse _GetUserReportTreeResponse = new GetUserReportTreeResponse();
                 // The session values are cast directly; if the session lacks them this throws and
                 // the caller receives the error contract.
-                DataTable _rtTable = Data.Reporting.Manager.Reports.GetReportTreeForUser((int)Session["TorriraUserId"], (string)Session["TorriraLanguage"],(int)Session["TorriraContextId"]);
+                DataTable _rtTable = Torrira.Data.Reporting.Manager.Reports.GetReportTreeForUser((int)Session["TorriraUserId"], (string)Session["TorriraLanguage"],(int)Session["TorriraContextId"]);
  			  _GetUserReportTreeResponse.Data.ReportTree.Merge(_rtTable);
 
 				_GetUserReportTreeResponse.Timestamp = DateTime.Now;

@@ -1,14 +1,15 @@
+extern alias evsano;
 using System;
 using System.Data;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Torrira.Business.DataContracts;
-using Torrira.Configuration;
 using Torrira.Data.Reporting;
 using Torrira.Reporting;
-using Torrira.Util;
 using System.Web.Configuration;
+using Torrira.Configuration;
+using evsano::Torrira.Util;
 
 namespace WebServices {
     public class LoginAuthentication : Page {

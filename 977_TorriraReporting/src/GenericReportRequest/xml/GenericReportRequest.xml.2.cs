@@ -29,7 +29,23 @@ namespace Torrira.Reporting.GenericReportRequest.xml
         [XmlEnum("All")]
         All,
         [XmlEnum("Custom")]
-        Custom
+        Custom,
+        [XmlEnum("AllTime")]
+        AllTime,
+        [XmlEnum("FilterDone")]
+        FilterDone,
+        [XmlEnum("day")]
+        day,
+        [XmlEnum("month")]
+        month,
+        [XmlEnum("none")]
+        none,
+        [XmlEnum("period")]
+        period,
+        [XmlEnum("sample")]
+        sample,
+        [XmlEnum("week")]
+        week
     }
     /// <summary>
     /// Used and NotUsed sit alongside Completed and NotCompleted, so All is the only value that
@@ -49,7 +65,9 @@ namespace Torrira.Reporting.GenericReportRequest.xml
         [XmlEnum("NotUsed")]
         NotUsed,
         [XmlEnum("Undefined")]
-        Undefined
+        Undefined,
+        [XmlEnum("all")]
+        all
     }
     [System.Serializable]
     public enum QuestionsSelection
@@ -59,7 +77,17 @@ namespace Torrira.Reporting.GenericReportRequest.xml
         [XmlEnum("List")]
         List,
         [XmlEnum("Logical")]
-        Logical
+        Logical,
+        [XmlEnum("ExcludeAllTypeOther")]
+        ExcludeAllTypeOther,
+        [XmlEnum("_All")]
+        _All,
+        [XmlEnum("all")]
+        all,
+        [XmlEnum("list")]
+        list,
+        [XmlEnum("logical")]
+        logical
     }
     [System.Serializable]
     public enum variableLabelOption
@@ -115,7 +143,11 @@ namespace Torrira.Reporting.GenericReportRequest.xml
         [System.Xml.Serialization.XmlEnum("Respondent")]
         Respondent,
         [System.Xml.Serialization.XmlEnum("Response")]
-        Response
+        Response,
+        [System.Xml.Serialization.XmlEnum("fromActualRespondent")]
+        fromActualRespondent,
+        [System.Xml.Serialization.XmlEnum("fromActualResponses")]
+        fromActualResponses
     }
     [System.Serializable]
     public enum Elements
@@ -123,7 +155,11 @@ namespace Torrira.Reporting.GenericReportRequest.xml
         [XmlEnum("CodesOnly")]
         CodesOnly,
         [XmlEnum("All")]
-        All
+        All,
+        [XmlEnum("None")]
+        None,
+        [XmlEnum("PageStatistic")]
+        PageStatistic
     }
     /// <summary>
     /// This is the unit for a tendency period. With Months, a length of 3 spans three calendar
@@ -135,7 +171,11 @@ namespace Torrira.Reporting.GenericReportRequest.xml
         [System.Xml.Serialization.XmlEnum("Days")]
         Days,
         [System.Xml.Serialization.XmlEnum("Months")]
-        Months
+        Months,
+        [System.Xml.Serialization.XmlEnum("Day")]
+        Day,
+        [System.Xml.Serialization.XmlEnum("Month")]
+        Month
     }
     [System.Serializable]
     public enum displayStatus

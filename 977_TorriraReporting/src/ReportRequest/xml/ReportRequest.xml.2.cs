@@ -22,6 +22,8 @@ namespace Torrira.Reporting.ReportRequest.xml
         [XmlEnum("PDF")]
         PDF,
         [XmlEnum("Excel")]
-        Excel
+        Excel,
+        [XmlEnum("html")]
+        html
     }
 }

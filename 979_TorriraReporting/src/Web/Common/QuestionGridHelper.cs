@@ -3,6 +3,7 @@ using System.Linq;
 using System.Web.UI.WebControls;
 using Torrira.Reporting.GenericReportRequest.xml;
 using System.Collections.Generic;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 
 namespace Torrira.Reporting.Web.Common

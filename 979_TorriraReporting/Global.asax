@@ -1,0 +1,1 @@
+<%@ Application Inherits="Torrira.Reporting.Web.Global" Language="C#" %>

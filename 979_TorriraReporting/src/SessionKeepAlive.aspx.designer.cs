@@ -1,0 +1,4 @@
+public partial class SessionKeepAlive
+{
+    protected global::System.Web.UI.HtmlControls.HtmlInputHidden SessionTimeoutWarningTime;
+}
