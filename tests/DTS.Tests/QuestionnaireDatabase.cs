@@ -3,6 +3,8 @@ using System.Data.Common;
 using System.IO;
 using System.Linq;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DTS.Tests
 {
     /// <summary>
