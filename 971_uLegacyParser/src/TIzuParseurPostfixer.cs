@@ -50,6 +50,8 @@ namespace uLegacyParser
             try
             {
                 bool expectOperand = true;
+                // True right after a question name: an "=" then opens the list of its codes.
+                bool questionPending = false;
                 int i = 0;
                 while (i < text.Length)
                 {
@@ -60,6 +62,7 @@ namespace uLegacyParser
                         continue;
                     }
                     int start = i;
+                    bool question = false;
                     if (c == '"')
                     {
                         int end = text.IndexOf('"', i + 1);
@@ -118,6 +121,7 @@ namespace uLegacyParser
                         {
                             PushOperand(word, ref PostFixe, ref PileOperateurs, start, expectOperand, VerifOnly);
                             expectOperand = false;
+                            question = PostFixe.TeteDePile is TQuestion || (VerifOnly && PostFixe.TeteDePile == null);
                         }
                     }
                     else if (c == '(')
@@ -191,8 +195,17 @@ namespace uLegacyParser
                                 Erreur(new ESyntaxeException("\"" + c + "\""), 3, start);
                             i++;
                         }
-                        expectOperand = PushOperator(operateur, ref PostFixe, ref PileOperateurs, start, expectOperand);
+                        if (operateur is TOperateurEgaleCode && questionPending)
+                        {
+                            i = ListeDeCodes(text, i, PostFixe.TeteDePile as TQuestion, operateur, ref PostFixe, VerifOnly);
+                            expectOperand = false;
+                        }
+                        else
+                        {
+                            expectOperand = PushOperator(operateur, ref PostFixe, ref PileOperateurs, start, expectOperand);
+                        }
                     }
+                    questionPending = question;
                 }
                 if (expectOperand && (PostFixe.Taille > 0 || PileOperateurs.Taille > 0))
                     Erreur(new ESyntaxeException(""), parentheses.Count > 0 ? 2 : 16, text.Length);
@@ -268,7 +281,8 @@ namespace uLegacyParser
         /// <summary>
         /// Pushes a number, code, string or name. A code compared with "=" must be one of the
         /// question's choice codes, "WR", or "#n" with n from 0 to the number of choices, unless
-        /// code validation is skipped for the parser or the question.
+        /// code validation is skipped for the parser or the question; the error names the question
+        /// and the code ("Q1 : 9").
         /// </summary>
         private void PushOperand(string token, ref TParseurPile PostFixe, ref TParseurPile PileOperateurs, int position, bool expectOperand, bool VerifOnly)
         {
@@ -290,7 +304,7 @@ namespace uLegacyParser
             {
                 IQuestionnaireVariable question = ((TQuestion) PostFixe.TeteDePile).QuestionQue;
                 if (question != null && !question.CanSkipCodeValidation() && question.GetChoiceCount() > 0 && !IsChoiceCode(question, token))
-                    Erreur(new EOperandeException("\"" + token + "\""), 18, position);
+                    Erreur(new EOperandeException("\"" + question.GetName() + " : " + token + "\""), 18, position);
             }
             int positionToken = position + 1;
             EmpilerToken(ref token, ref PostFixe, ref PileOperateurs, ref positionToken, VerifOnly);
@@ -308,6 +322,137 @@ namespace uLegacyParser
                 if (string.Equals(question.GetChoiceCode(i), code, System.StringComparison.OrdinalIgnoreCase))
                     return true;
             return false;
+        }
+
+        /// <summary>
+        /// Reads the codes after "question =": codes separated by commas, "a-b" for every choice
+        /// from a to b in the question's order ("#1-#3" by choice number, "1-3" by value when the
+        /// question has no such choices). The question is compared with each code and the
+        /// comparisons are joined by OU, as if written (Q = a OU Q = b ...). Returns the position
+        /// after the list.
+        /// </summary>
+        private int ListeDeCodes(string text, int i, TQuestion question, TOperateur egale, ref TParseurPile PostFixe, bool VerifOnly)
+        {
+            string nom = question != null && question.QuestionQue != null ? question.QuestionQue.GetName() : "";
+            List<string> codes = new List<string>();
+            while (true)
+            {
+                while (i < text.Length && char.IsWhiteSpace(text[i]))
+                    i++;
+                int position = i;
+                string debut = LireCode(text, ref i);
+                if (debut == "")
+                    Erreur(new EOperandeException("\"" + nom + " : \""), 16, position);
+                while (i < text.Length && char.IsWhiteSpace(text[i]))
+                    i++;
+                if (i < text.Length && text[i] == '-')
+                {
+                    i++;
+                    while (i < text.Length && char.IsWhiteSpace(text[i]))
+                        i++;
+                    string fin = LireCode(text, ref i);
+                    if (fin == "")
+                        Erreur(new EOperandeException("\"" + nom + " : " + debut + "-\""), 16, position);
+                    codes.AddRange(Intervalle(question, nom, debut, fin, VerifOnly, position));
+                }
+                else
+                {
+                    VerifierCode(question, nom, debut, VerifOnly, position);
+                    codes.Add(debut);
+                }
+                while (i < text.Length && char.IsWhiteSpace(text[i]))
+                    i++;
+                if (i < text.Length && text[i] == ',')
+                {
+                    i++;
+                    continue;
+                }
+                return EmpilerCodes(codes, question, egale, ref PostFixe, i);
+            }
+        }
+
+        private int EmpilerCodes(List<string> codes, TQuestion question, TOperateur egale, ref TParseurPile PostFixe, int i)
+        {
+            for (int k = 0; k < codes.Count; k++)
+            {
+                if (k > 0)
+                    PostFixe.Empiler(question);
+                TOperande code = new TOperande();
+                code.Valeur = codes[k];
+                PostFixe.Empiler(code);
+                PostFixe.Empiler(k == 0 ? egale : new TOperateurEgaleCode());
+                if (k > 0)
+                    PostFixe.Empiler(new TOperateurOU());
+            }
+            return i;
+        }
+
+        private static string LireCode(string text, ref int i)
+        {
+            int start = i;
+            if (i < text.Length && text[i] == '"')
+            {
+                int end = text.IndexOf('"', i + 1);
+                if (end > i)
+                {
+                    i = end + 1;
+                    return text.Substring(start + 1, end - start - 1);
+                }
+            }
+            while (i < text.Length && (char.IsLetterOrDigit(text[i]) || text[i] == '#' || text[i] == '@' || text[i] == '.' || text[i] == '_'))
+                i++;
+            return text.Substring(start, i - start);
+        }
+
+        private bool ValiderCodes(TQuestion question, bool VerifOnly)
+        {
+            return !VerifOnly && !fSkipCodeValidation && question != null && question.QuestionQue != null
+                && !question.QuestionQue.CanSkipCodeValidation() && question.QuestionQue.GetChoiceCount() > 0;
+        }
+
+        private void VerifierCode(TQuestion question, string nom, string code, bool VerifOnly, int position)
+        {
+            if (ValiderCodes(question, VerifOnly) && !IsChoiceCode(question.QuestionQue, code))
+                Erreur(new EOperandeException("\"" + nom + " : " + code + "\""), 18, position);
+        }
+
+        private IEnumerable<string> Intervalle(TQuestion question, string nom, string debut, string fin, bool VerifOnly, int position)
+        {
+            List<string> codes = new List<string>();
+            int premier, dernier;
+            if (debut.Length > 1 && fin.Length > 1 && debut[0] == '#' && fin[0] == '#'
+                && int.TryParse(debut.Substring(1), out premier) && int.TryParse(fin.Substring(1), out dernier))
+            {
+                VerifierCode(question, nom, debut, VerifOnly, position);
+                VerifierCode(question, nom, fin, VerifOnly, position);
+                for (int n = premier; n <= dernier; n++)
+                    codes.Add("#" + n);
+                return codes;
+            }
+            IQuestionnaireVariable variable = question != null ? question.QuestionQue : null;
+            int count = variable != null ? variable.GetChoiceCount() : 0;
+            int indexDebut = -1, indexFin = -1;
+            for (int c = 0; c < count; c++)
+            {
+                if (indexDebut < 0 && string.Equals(variable.GetChoiceCode(c), debut, System.StringComparison.OrdinalIgnoreCase))
+                    indexDebut = c;
+                if (string.Equals(variable.GetChoiceCode(c), fin, System.StringComparison.OrdinalIgnoreCase))
+                    indexFin = c;
+            }
+            if (indexDebut >= 0 && indexFin >= 0)
+            {
+                for (int c = indexDebut; c <= indexFin; c++)
+                    codes.Add(variable.GetChoiceCode(c));
+                return codes;
+            }
+            if (!ValiderCodes(question, VerifOnly) && int.TryParse(debut, out premier) && int.TryParse(fin, out dernier))
+            {
+                for (int n = premier; n <= dernier; n++)
+                    codes.Add(n.ToString());
+                return codes;
+            }
+            Erreur(new EOperandeException("\"" + nom + " : " + (indexDebut < 0 ? debut : fin) + "\""), 18, position);
+            return codes;
         }
 
         /// <summary>Counts the argument just read for the function that is waiting.</summary>

@@ -85,6 +85,19 @@ namespace SurveyEngine.Tests
         }
 
         [Theory]
+        [InlineData("Q1=1,3", false)]
+        [InlineData("Q1=1-3", true)]
+        [InlineData("Q1=#2 ET AGE > 30", true)]
+        [InlineData("Q1=3 OU Q1=#1-#2", true)]
+        [InlineData("(Q1=1,3) OU AGE < 18", false)]
+        public void ComparesAQuestionWithAListOrRangeOfCodes(string text, bool expected)
+        {
+            ILegacyExpression expression = Parse(text);
+            Assert.True(expression.IsValid(), expression.GetErrorMessage());
+            Assert.Equal(expected, expression.GetBooleanResultThreadSafe(new Respondent(), null));
+        }
+
+        [Theory]
         [InlineData("MAX(AGE, 40) - 2 ** 3", 32)]
         [InlineData("NON Q1=3 OU AGE < 10", 1)]
         [InlineData("-AGE + 4 * 10", 6)]
@@ -98,7 +111,8 @@ namespace SurveyEngine.Tests
         }
 
         [Theory]
-        [InlineData("Q1=9", 18, "\"9\" Unknown Choice Code")]
+        [InlineData("Q1=9", 18, "\"Q1 : 9\" Unknown Choice Code")]
+        [InlineData("Q1=1,5-7", 18, "\"Q1 : 5\" Unknown Choice Code")]
         [InlineData("NOPE > 1", 4, "\"NOPE\" Unknown Identifier")]
         [InlineData("AGE +", 16, " Operand Expected")]
         [InlineData("MAX(AGE, 2", 14, " Missing Parenthesis )")]
