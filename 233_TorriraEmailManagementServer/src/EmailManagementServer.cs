@@ -120,7 +120,7 @@ namespace Torrira.EmailManagement.Server
             if (!string.IsNullOrEmpty(sConStr))
             {
                 ConfigManager.ApplicationConfig = new DBConfigService(sConStr, applicationName);
-                Logger.Initialize(Application.EMailManage);
+                Logger.Initialize(Application.EmailServer);
             }
 
             ApplicationStateProvider.Initialize(new ThreadStateProvider(), new ThreadContextInfoProvider(), new ThreadStateProvider());

@@ -7,7 +7,7 @@ using Torrira.Diagnostic;
 
 namespace Torrira.EmailManagement.Task.Receiver
 {
-    public class EmailStatusWatcher : Torrira.Task.Task
+    public class EmailStatusWatcher : Torrira.EmailManagement.Task.Task
     {
         public EmailStatusWatcher()
         {
