@@ -1051,7 +1051,7 @@ namespace Torrira.Reporting
 
             if (Torrira.Data.Reporting.Manager.DirectoryServerClient != null)
             {
-                if (string.Compare( Torrira.Data.Reporting.Manager.DirectoryServerClient.Context, Torrira.StateManagement.SessionInformation.Context, true) != 0
+                if (string.Compare( Torrira.Data.Reporting.Manager.DirectoryServerClient.Context, (string)Torrira.StateManagement.SessionInformation.GetKeyValue("TorriraContext", ""), true) != 0
                     || string.Compare(Torrira.Data.Reporting.Manager.DirectoryServerClient.UserName, Torrira.StateManagement.SessionInformation.UserName, true) != 0
                     || SessionInformation.IsCurrentCCReports2ContainerIdInitialized == false)
                 {

@@ -1,4 +1,3 @@
-extern alias evsano;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -259,15 +258,16 @@ namespace Torrira.Reporting
         public static void LoginFromVIC()
         {
             string user = Torrira.StateManagement.SessionInformation.UserName;
-            string context = Torrira.StateManagement.SessionInformation.Context;
+            string context = (string)Torrira.StateManagement.SessionInformation.GetKeyValue("TorriraContext", "");
+            string dirSrvSessionId = (string)Torrira.StateManagement.SessionInformation.GetKeyValue("DirSrvSessionId", "");
             DirectoryServer.DirectoryServerClient dsc;
             int result;
             if (!string.IsNullOrEmpty(user)
-                && Manager.LoginDirectoryServerClientFromTorriraWeb(user, context, Torrira.StateManagement.SessionInformation.DirSrvSessionId, out dsc, out result))
+                && Manager.LoginDirectoryServerClientFromTorriraWeb(user, context, dirSrvSessionId, out dsc, out result))
             {
                 CurrentUser = user;
                 CurrentContext = context;
-                CurrentContextId = (ulong)Torrira.StateManagement.SessionInformation.ContextId;
+                CurrentContextId = Convert.ToUInt64(Torrira.StateManagement.SessionInformation.GetKeyValue("TorriraContextId", 0));
                 CurrentUserID = (ulong)Torrira.StateManagement.SessionInformation.UserId;
             }
         }
@@ -285,7 +285,7 @@ namespace Torrira.Reporting
         /// </summary>
         public static bool LoginFromUrl(string _vxapp)
         {
-            string[] credentials = evsano::Torrira.Util.UrlCredentialBuilder.DeserializeCredentials(_vxapp);
+            string[] credentials = Torrira.Util.UrlCredentialBuilder.DeserializeCredentials(_vxapp);
             if (credentials == null || credentials.Length < 4)
             {
                 return false;

@@ -108,7 +108,7 @@ namespace Torrira.Reporting.Web
                 ReportingConfigServices.SetMainConfigService(dbDirConnStr, serverId);
             }
 
-            Torrira.StateManagement.SessionInformation.Initialize();
+            Torrira.StateManagement.SessionInformation.Initialize(new Evsano.Framework.StateManagement.SessionStateProvider(), new Evsano.Framework.StateManagement.SessionStateProvider());
             VxDbClient vxClient = DbConnection.CreateReportingDbClient();
             var tbl1 = vxClient.ExecuteQuery(@"Select * from ReportGroup WHERE ReportGroupId>0").Tables[0];
             if (tbl1.Rows.Count > 0)

@@ -1,4 +1,3 @@
-extern alias evsano;
 using System;
 using System.Data;
 using System.Web;
@@ -9,7 +8,7 @@ using Torrira.Data.Reporting;
 using Torrira.Reporting;
 using System.Web.Configuration;
 using Torrira.Configuration;
-using evsano::Torrira.Util;
+using Torrira.Util;
 
 namespace WebServices {
     public class LoginAuthentication : Page {
