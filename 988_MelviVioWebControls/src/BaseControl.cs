@@ -14,7 +14,6 @@ using System.Web.UI;
 using MelviVio.Web.Controls.Grids;
 using MelviVio.Web.Controls.Logic;
 
-using Resources = global::Resources;
 
 namespace MelviVio.Web.Controls
 {

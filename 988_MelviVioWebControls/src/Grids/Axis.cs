@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Web;
 using System.Web.Script.Serialization;
 using Evsano.API;
 using Evsano.API.Entities;
@@ -25,9 +26,37 @@ namespace MelviVio.Web.Controls.Grids
 
         public Axis(IDictionary<string, object> settings) : this()
         {
-            if (settings != null)
-                foreach (KeyValuePair<string, object> setting in settings)
+            if (settings == null)
+                return;
+            // The designer sends the translatable settings nested under "AxisTranslatableSettings",
+            // as GetSerializableObjectForClient writes them.
+            foreach (KeyValuePair<string, object> setting in settings)
+            {
+                var translatable = setting.Value as IDictionary<string, object>;
+                if (setting.Key == "AxisTranslatableSettings" && translatable != null)
+                {
+                    foreach (KeyValuePair<string, object> translation in translatable)
+                        TranslatableSettings[translation.Key] = translation.Value;
+                }
+                else
+                {
                     AxisSettings[setting.Key] = setting.Value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Texts come back from the designer HTML-encoded (see GetSerializableObjectForClient);
+        /// this decodes the translatable ones before they are stored.
+        /// </summary>
+        public void DecodeTranslatableSettings()
+        {
+            foreach (string key in TranslatableSettings.Keys.ToArray())
+            {
+                var text = TranslatableSettings[key] as string;
+                if (text != null)
+                    TranslatableSettings[key] = HttpUtility.HtmlDecode(text);
+            }
         }
 
         /// <summary>The new axis shares the settings dictionaries and stored settings of the source.</summary>

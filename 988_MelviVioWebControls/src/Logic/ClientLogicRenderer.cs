@@ -2,6 +2,7 @@ using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.SAT;
 using Evsano.API;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.UI;

@@ -136,11 +136,11 @@ namespace MelviVio.Web.Controls.Manager
             }
 
             // An invalid colour string is stored as empty rather than rejected.
-            if (settings.ContainsKey("CardColor") && settings["CardColor"] is string && !((string)settings["CardColor"]).IsColorValid())
+            if (settings.ContainsKey("CardColor") && settings["CardColor"] is string && !Evsano.Utilities.Html.IsColorValid((string)settings["CardColor"]))
             {
                 settings["CardColor"] = string.Empty;
             }
-            if (settings.ContainsKey("ChoiceColor") && settings["ChoiceColor"] is string && !((string)settings["ChoiceColor"]).IsColorValid())
+            if (settings.ContainsKey("ChoiceColor") && settings["ChoiceColor"] is string && !Evsano.Utilities.Html.IsColorValid((string)settings["ChoiceColor"]))
             {
                 settings["ChoiceColor"] = string.Empty;
             }

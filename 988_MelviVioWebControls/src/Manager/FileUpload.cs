@@ -25,7 +25,7 @@ namespace MelviVio.Web.Controls.Manager
             // The base creates the variable first; its data type is then set to text.
             base.CreateVariable(context, question);
             foreach (IVariable variable in question.Variables) {
-                variable.DataType = (byte)DataType.Text;
+                variable.DataType = (byte)Evsano.API.Enums.VariableDataType.Text;
             }
         }
 

@@ -401,7 +401,7 @@ namespace MelviVio.Web.Controls.Manager
 							possibleChoice.SetTranslatableSetting(language, "ImageUrl", choice.ImageUrl);
 							possibleChoice.SetSetting("DisableColumns", choice.DisableColumns);
 							possibleChoice.SetSetting("Width", choice.Width);
-							possibleChoice.SetSetting("Color", choice.WebColor.IsColorValid() ? choice.WebColor : string.Empty);
+							possibleChoice.SetSetting("Color", Evsano.Utilities.Html.IsColorValid(choice.WebColor) ? choice.WebColor : string.Empty);
 							possibleChoice.SetTranslatableSetting(language, "OpenEndColumnLabel", HttpUtility.HtmlDecode(choice.OpenEndColumnLabel));
 							possibleChoice.SetSetting("OpenEnd", choice.OpenEnd);
 

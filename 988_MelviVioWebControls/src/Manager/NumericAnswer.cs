@@ -32,7 +32,7 @@ namespace MelviVio.Web.Controls.Manager
             // Covers all variables on the question, including any that existed before this call.
             foreach (IVariable variable in question.Variables)
             {
-                variable.DataType = (byte)DataType.Numeric;
+                variable.DataType = (byte)Evsano.API.Enums.VariableDataType.Numeric;
             }
         }
 

@@ -140,7 +140,7 @@ namespace MelviVio.Web.Controls.Manager
                 SetVariableChoicesWithUniqueChoiceList(context, question, language, choiceListSettingsList);
             }
 
-            if (settings.ContainsKey("HighlightColor") && settings["HighlightColor"] is string && !((string)settings["HighlightColor"]).IsColorValid())
+            if (settings.ContainsKey("HighlightColor") && settings["HighlightColor"] is string && !Evsano.Utilities.Html.IsColorValid((string)settings["HighlightColor"]))
             {
                 settings["HighlightColor"] = string.Empty;
             }

@@ -1,5 +1,6 @@
 using Evsano.API;
 using Evsano.API.Entities;
+using Evsano.API.SurveyControls.ControlParameters;
 using static Evsano.API.SurveyControls.WebControlSettings;
 using Evsano.API.SurveySimulator;
 using Evsano.Resources;

@@ -1,6 +1,7 @@
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
+using Evsano.API.SurveyControls.ControlParameters;
 using static Evsano.API.SurveyControls.WebControlSettings;
 using Evsano.API.SurveySimulator;
 using System;
