@@ -22,9 +22,9 @@ namespace Torrira.A4Panel.Data
             HasRequired(a => a.Panel).WithMany(b => b.Groups).HasForeignKey(c => c.PanelId);
             HasMany(t => t.Panelists).WithMany(t => t.Groups).Map(m =>
             {
-                m.ToTable("PanelistGroups", schema);
-                m.MapLeftKey("GroupId");
-                m.MapRightKey("PanelistId");
+                m.ToTable("GroupPanelist", schema);
+                m.MapLeftKey("Groups_Id");
+                m.MapRightKey("Panelists_Id");
             });
         }
     }

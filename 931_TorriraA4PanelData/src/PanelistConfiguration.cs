@@ -23,9 +23,9 @@ namespace Torrira.A4Panel.Data
             HasOptional(a => a.PanelistImport).WithMany(b => b.Panelists).HasForeignKey(c => c.PanelistImportId);
             HasMany(t => t.Samples).WithMany(t => t.Panelists).Map(m =>
             {
-                m.ToTable("SamplePanelists", schema);
-                m.MapLeftKey("PanelistId");
-                m.MapRightKey("SampleId");
+                m.ToTable("SamplePanelist", schema);
+                m.MapLeftKey("Panelists_Id");
+                m.MapRightKey("Samples_Id");
             });
         }
     }
