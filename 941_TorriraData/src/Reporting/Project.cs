@@ -71,6 +71,25 @@ namespace Torrira.Data.Reporting
         }
 
         /// <summary>
+        /// The visible projects with a FullPath column: the directory path the directory server gives
+        /// for each project (its FullName).
+        /// </summary>
+        public DataSet GetProjectsWithFullPath()
+        {
+            DataSet ds = DataSet;
+            if (ds != null && ds.Tables.Count > 0 && !ds.Tables[0].Columns.Contains("FullPath"))
+            {
+                DataTable table = ds.Tables[0];
+                table.Columns.Add("FullPath");
+                foreach (DataRow row in table.Rows)
+                {
+                    row["FullPath"] = table.Columns.Contains("FullName") ? row["FullName"] : row["Name"];
+                }
+            }
+            return ds;
+        }
+
+        /// <summary>
         /// Visible projects by id, with their names.
         /// </summary>
         public Dictionary<uint, string> Dictionary
