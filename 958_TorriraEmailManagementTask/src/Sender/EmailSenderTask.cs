@@ -120,7 +120,7 @@ namespace Torrira.EmailManagement.Task.Sender
             {
                 if (DataContext.Current.Survey.GetSurveyStatus(SurveyId) != SurveyStatus.Active && !Evsano.Framework.Configuration.ConfigManager.ApplicationConfig.GetBoolean("AllowDistributionOnInactiveSurvey", false))
                 {
-                    executionError = Torrira.Resources.BlockTexts.SurveyNotActivated;
+                    executionError = global::Resources.BlockTexts.SurveyNotActivated;
                     DataContext.Current.Distribute.UpdateEmailInvitationStatus(Invitation.Id, TaskStatus.Stopped, executionError);
                     return;
                 }
