@@ -53,7 +53,7 @@ namespace Torrira.DTS.Adaptor
         /// <summary>
         /// Removes the &lt;...&gt; tags, then the {...} blocks, of a label.
         /// </summary>
-        protected static string StripHTMLFromText(string _label)
+        protected string StripHTMLFromText(string _label)
         {
             if (_label == null)
             {
@@ -65,7 +65,7 @@ namespace Torrira.DTS.Adaptor
         /// <summary>
         /// Writes the UTF-8 byte order mark at the start of the output.
         /// </summary>
-        protected static void WriteBOM_UTF8(Stream _output)
+        protected void WriteBOM_UTF8(Stream _output)
         {
             byte[] bom = System.Text.Encoding.UTF8.GetPreamble();
             _output.Write(bom, 0, bom.Length);
