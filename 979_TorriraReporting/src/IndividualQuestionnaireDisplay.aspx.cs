@@ -46,7 +46,7 @@ public partial class IndividualQuestionnaire_IndividualQuestionnaireDisplay : Sy
 				}
 			}
 			TimeZoneMap _timeZoneMapCache = new TimeZoneMap();
-			TimeZoneInfo tz = _timeZoneMapCache.TimeZoneInfoById(SessionInformation.CurrentTimeZoneId);
+			TimeZoneInfo tz = _timeZoneMapCache.TimeZoneInfoByID(SessionInformation.CurrentTimeZoneId);
 			DateTime userTime = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, tz);
 			string userPrintTime = userTime.ToString("yyyy/MM/dd HH:mm:ss");
 			string exportTime = userTime.ToString("yyyy/MM/dd-HHmmss");
