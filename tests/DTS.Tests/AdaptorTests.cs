@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Torrira.DTS.Adaptor;
 using Xunit;
 
@@ -73,8 +74,7 @@ namespace DTS.Tests
             var formats = DTSTaskFactory.GetSupportedImportationFormats();
             Assert.Equal("Torrira.DTS.Adaptor.CSV", formats["CSV"]);
             Assert.Equal("Torrira.DTS.Adaptor.RespondentGenerator", formats["CaseGenerator"]);
-            Assert.Equal("Torrira.DTS.Adaptor.SEQ", DTSTaskFactory.GetSupportedExportationFormats().GetByIndex(
-                DTSTaskFactory.GetSupportedExportationFormats().IndexOfValue("Torrira.DTS.Adaptor.SEQ")));
+            Assert.Contains("Torrira.DTS.Adaptor.SEQ", DTSTaskFactory.GetSupportedExportationFormats().GetValueList().Cast<string>());
             Assert.Throws<DTSTaskException>(() => DTSTaskFactory.CreateImportTask("Torrira.DTS.Adaptor.Missing"));
             Assert.Throws<DTSTaskException>(() => DTSTaskFactory.CreateImportTask("Torrira.DTS.Adaptor.CSVeX"));
         }
