@@ -4,7 +4,7 @@ namespace System.Web.UI
 {
     /// <summary>
     /// The data- attributes the survey controls write; the description is the attribute name after
-    /// "data-" (and the prefix, if any).
+    /// "data-" (and the prefix, if any); "data-question-variables" is the one the controls also write by hand.
     /// </summary>
     public enum HtmlTextWriterDataAttribute
     {
@@ -24,7 +24,7 @@ namespace System.Web.UI
         Data_HideIf,
         [Description("hideifsyntaxtype")]
         Data_HideIfSyntaxType,
-        [Description("questionvariables")]
+        [Description("question-variables")]
         QuestionVariables
     }
 }
