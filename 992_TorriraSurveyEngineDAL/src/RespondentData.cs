@@ -46,7 +46,7 @@ namespace Torrira.SurveyEngine.DAL
 
         public bool IsCompleted
         {
-            get { return DispositionCode == DispositionCode.Complete; }
+            get { return DispositionCode == DispositionCode.Completed; }
         }
 
         public int LastCompletedQuestion { get; set; }
@@ -59,7 +59,7 @@ namespace Torrira.SurveyEngine.DAL
         /// </summary>
         public void SetDispositionCode(DispositionCode dispositionCode)
         {
-            if (DispositionCode != DispositionCode.Complete) DispositionCode = dispositionCode;
+            if (DispositionCode != DispositionCode.Completed) DispositionCode = dispositionCode;
             if (Historic != null)
                 Historic.DispositionCode = dispositionCode;
         }

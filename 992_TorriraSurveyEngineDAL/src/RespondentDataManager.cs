@@ -10,15 +10,12 @@ using Evsano.Framework.CommandExecutor;
 using Torrira.Diagnostic;
 using Evsano.Model;
 using Evsano.API;
-using Evsano.API.Analytics;
-using Evsano.API.Analytics.Aggregation;
 using Evsano.API.Enums;
 using Evsano.API.Exceptions;
 using Evsano.API.Entities;
 using Evsano.API.Panel;
 using Evsano.API.Panel.Enums;
 using Evsano.API.SurveyEngine;
-using Evsano.API.SurveyEngine.Exceptions;
 using Microsoft.SqlServer.Server;
 using Torrira.SurveyEngine.DAL.Panel;
 
