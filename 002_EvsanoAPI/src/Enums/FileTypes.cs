@@ -6,6 +6,7 @@ namespace Evsano.API.Enums
     public enum FileTypes : int
     {
         Imported = 1,
-        Exported = 0
+        Exported = 0,
+        Import = Imported
     }
 }

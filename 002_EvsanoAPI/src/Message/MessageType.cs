@@ -28,6 +28,7 @@ namespace Evsano.API.Message
         /// <summary>
         /// Sent message
         /// </summary>
-        Sent = 1
+        Sent = 1,
+		Inbox = Received
     }
 }

@@ -22,6 +22,7 @@ namespace Evsano.API.Projects
         /// </summary>
         Yes = 0,
         No,
-        Only
+        Only,
+		NONE = No
     }
 }

@@ -23,6 +23,7 @@ namespace Evsano.API.Projects
 		/// </summary>
 		All = 1,
 		Extraction,
-		Importation
+		Importation,
+		ALL = All
 	}
 }
