@@ -18,7 +18,6 @@ using System.Linq;
 using Client = Evsano.Model.EvsanoDatabase.Client;
 using IUnitOfWork = Evsano.Model.EvsanoDatabase.IUnitOfWork;
 using Evsano;
-using Assert = Evsano.Framework.Assert;
 using System.Net.NetworkInformation;
 using System.Configuration;
 

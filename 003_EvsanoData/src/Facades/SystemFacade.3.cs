@@ -10,7 +10,6 @@ using Evsano.API;
 using Evsano.API.DTO;
 using Evsano.API.Enums;
 using Evsano.Framework.Security;
-using DataContext = Evsano.API.DataContext;
 using Evsano.Model.EvsanoDatabase;
 using Evsano.Model.ClientDatabase;
 using Evsano.Utilities;

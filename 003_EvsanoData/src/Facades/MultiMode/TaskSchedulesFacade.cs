@@ -6,8 +6,6 @@ using Evsano.API.TaskSchedule;
 using Evsano.API.TaskSchedule.DTO;
 using Evsano.Data.DataGrid;
 using Evsano.API.DTO;
-using Messaging = Evsano.API.Messages.Messaging;
-using TaskSchedulerClient = Evsano.API.TaskSchedule.TaskSchedulerClient;
 using Evsano.API.Projects.DTO;
 
 namespace Evsano.Data.Facades.MultiMode

@@ -26,7 +26,6 @@ using Evsano.Model.Client;
 using Evsano.Model.ClientDatabase;
 using Evsano.Model.SurveyData;
 using Torrira.Diagnostic;
-using CompletedSurvey = Evsano.Model.Panel.Samples.Enums.CompletedSurvey;
 using Panel = Evsano.Model.Panel.Panel;
 using Panelist = Evsano.Model.Panel.Panelist;
 using Evsano.API.Panel;
@@ -34,6 +33,7 @@ using PanelistSurveyDTO = Evsano.API.Panel.PanelistSurveyDTO;
 
 namespace Evsano.Data.Facades.Panel
 {
+    using Respondent = Evsano.Data.SurveyDataModel.Respondent;
 	/// <summary>
 	/// Panelist facade class.
 	/// </summary>

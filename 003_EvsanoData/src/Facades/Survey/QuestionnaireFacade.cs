@@ -15,7 +15,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Runtime.Caching;
-using ResultTrackingSettings = Torrira.Notifications.Core.Settings.ResultTrackingSettings;
 
 namespace Evsano.Data.Facades.Survey
 {

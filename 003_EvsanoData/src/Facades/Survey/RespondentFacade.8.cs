@@ -24,7 +24,6 @@ using Newtonsoft.Json;
 using Torrira.Diagnostic;
 using Evsano.Framework.Configuration;
 
-using Interview = Evsano.Data.SurveyDataModel.Interview;
 using Respondent = Evsano.Data.SurveyDataModel.Respondent;
 using Answer = Evsano.API.WebAPI.Definition.Respondent.Answer;
 

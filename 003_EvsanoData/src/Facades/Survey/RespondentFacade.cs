@@ -32,7 +32,6 @@ using SortDirection = System.Web.UI.WebControls.SortDirection;
 using Resources;
 using Evsano.Model;
 using Evsano.Model.SurveyData;
-using static Evsano.Data.ExtensionsEF6.SSDS.Providers.ClientSyncProvider;
 
 namespace Evsano.Data.Facades.Survey
 {

@@ -10,7 +10,6 @@ using Evsano.API.Survey;
 using Evsano.Model.ClientDatabase;
 using Evsano.API.DTO;
 using Evsano.API.Enums;
-using Evsano.Data.Services;
 using Torrira.Diagnostic;
 using Evsano.API;
 using Evsano.API.Entities;
