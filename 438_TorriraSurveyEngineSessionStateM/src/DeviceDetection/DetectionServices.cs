@@ -58,9 +58,9 @@ namespace Torrira.SurveyEngine.SessionStateManagement.DeviceDetection
             {
                 HttpRequest Request = HttpContext.Current.Request;
                 if (Request.Browser.IsMobileDevice)
-                    deviceInfo = new Device(DeviceType.Mobile, DeviceOS.NotAvailable, "Unknown", DeviceBrowserType.NotAvailable, Request.Browser.Version);
+                    deviceInfo = new Device(DeviceType.Smartphone, DeviceOS.Unknown, "Unknown", DeviceBrowserType.Unknown, Request.Browser.Version);
                 else if (Request.UserAgent != null && Request.UserAgent.ToLowerInvariant().Contains("android"))
-                    deviceInfo = new Device(DeviceType.Mobile, DeviceOS.Android, "Unknown", DeviceBrowserType.Safari, Request.Browser.Version);
+                    deviceInfo = new Device(DeviceType.Smartphone, DeviceOS.Android, "Unknown", DeviceBrowserType.Safari, Request.Browser.Version);
                 else
                     deviceInfo = new Device(DeviceType.Desktop, Evsano.API.EnumHelper.SafeParse<DeviceOS>(Request.Browser.Platform, DeviceOS.Unknown), "Unknown", DeviceBrowserType.IE, Request.Browser.Version);
             }

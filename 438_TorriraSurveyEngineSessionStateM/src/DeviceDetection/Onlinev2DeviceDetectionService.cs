@@ -7,6 +7,7 @@ using Evsano.Framework.Configuration;
 using System.Web;
 using Newtonsoft.Json;
 using Torrira.DeviceDetection.Core.Model;
+using Device = Evsano.API.Device;
 using Torrira.Diagnostic;
 
 namespace Torrira.SurveyEngine.SessionStateManagement.DeviceDetection

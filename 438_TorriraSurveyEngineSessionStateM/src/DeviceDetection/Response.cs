@@ -56,13 +56,13 @@ namespace Torrira.SurveyEngine.SessionStateManagement.DeviceDetection
 
             System.Collections.Generic.Dictionary<string, object> properties = dictionary["properties"] as System.Collections.Generic.Dictionary<string, object>;
             // "properties" must be a JSON object. An empty object yields Device.DefaultDevice.
-            // Enum values that do not parse fall back to Unknown or NA.
+            // Enum values that do not parse fall back to Unknown.
             if (properties.Count > 0)
             {
                 var d = new Device(Evsano.API.EnumHelper.SafeParse<DeviceType>(FormatDeviceType((string)properties["device_type"]), DeviceType.Unknown, true),
-                                Evsano.API.EnumHelper.SafeParse<DeviceOS>((string)properties["os_name_enum"], DeviceOS.NA, true),
+                                Evsano.API.EnumHelper.SafeParse<DeviceOS>((string)properties["os_name_enum"], DeviceOS.Unknown, true),
                                                     (string)properties["os_version"],
-                                                    Evsano.API.EnumHelper.SafeParse<DeviceBrowserType>((string)properties["browser_name_enum"], DeviceBrowserType.NA, true),
+                                                    Evsano.API.EnumHelper.SafeParse<DeviceBrowserType>((string)properties["browser_name_enum"], DeviceBrowserType.Unknown, true),
                                                     (string)properties["browser_version"]);
                                         
                 response.Device = d;
