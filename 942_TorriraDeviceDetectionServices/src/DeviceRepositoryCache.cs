@@ -76,12 +76,16 @@ public class DeviceRepositoryCache
 			{
 				if (devices == null)
 				{
-					devices = new Dictionary<string, Device>();
+					// Filled before it is published, so a reader outside the lock never sees a
+					// half-loaded table.
+					var loaded = new Dictionary<string, Device>();
 
 					foreach (var item in this.repository.GetDevices())
 					{
-						devices.Add(item.Id, item);
+						loaded.Add(item.Id, item);
 					}
+
+					devices = loaded;
 				}
 			}
 		}
@@ -100,12 +104,14 @@ public class DeviceRepositoryCache
 			{
 				if (operatingSystems == null)
 				{
-					operatingSystems = new Dictionary<NameVersionKey, Os>();
+					var loaded = new Dictionary<NameVersionKey, Os>();
 
 					foreach (var item in this.repository.GetOperatingSystems())
 					{
-						operatingSystems.Add(new NameVersionKey { Name = item.Name, Version = item.Version }, item);
+						loaded.Add(new NameVersionKey { Name = item.Name, Version = item.Version }, item);
 					}
+
+					operatingSystems = loaded;
 				}
 			}
 		}
@@ -124,12 +130,14 @@ public class DeviceRepositoryCache
 			{
 				if (browsers == null)
 				{
-					browsers = new Dictionary<NameVersionKey, Browser>();
+					var loaded = new Dictionary<NameVersionKey, Browser>();
 
 					foreach (var item in this.repository.GetBrowsers())
 					{
-						browsers.Add(new NameVersionKey { Name = item.Name, Version = item.Version }, item);
+						loaded.Add(new NameVersionKey { Name = item.Name, Version = item.Version }, item);
 					}
+
+					browsers = loaded;
 				}
 			}
 		}
