@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using Torrira.DataAccessLayer;
+using Torrira.Common.DataAccessLayer;
 
 namespace Torrira.Data
 {
@@ -123,7 +123,7 @@ namespace Torrira.Data
                 if (dbClient == null)
                 {
                     ownDbClient = true;
-                    dbClient = new VxDbClient(DataManager.DBConnectionString);
+                    dbClient = new VxDbClient(VxDbType.Sql, DataManager.DBConnectionString);
                 }
 
                 // Check if a log already exist
@@ -175,7 +175,7 @@ namespace Torrira.Data
             String query = null;
             try
             {
-                dbClient = new VxDbClient(DataManager.DBConnectionString);
+                dbClient = new VxDbClient(VxDbType.Sql, DataManager.DBConnectionString);
                 query = string.Format("UPDATE [SynchroLog] SET [DateEnd]=GETUTCDATE(),[Success]={0} WHERE [LogId]={1} AND ( [Success] IS NULL OR [Success] = 1)", _isSuccess ? 1 : 0, SqlFormatString(_logId.ToString()));
                 dbClient.ExecuteNonQuery(query);
             }
@@ -195,7 +195,7 @@ namespace Torrira.Data
             String query = null;
             try
             {
-                dbClient = new VxDbClient(DataManager.DBConnectionString);
+                dbClient = new VxDbClient(VxDbType.Sql, DataManager.DBConnectionString);
                 query = string.Format("IF EXISTS (SELECT * FROM [SynchroLog] WHERE [LogId]={2}) UPDATE [SynchroLog] SET [TotalBytesSent]=[TotalBytesSent]+{0},[TotalBytesReceived]=[TotalBytesReceived]+{1} WHERE [LogId]={2}", _sent, _received, SqlFormatString(_logId.ToString()));
                 dbClient.ExecuteNonQuery(query);
             }
@@ -219,7 +219,7 @@ namespace Torrira.Data
             {
                 if (_dt == null)
                     return;
-                _dbClient = new VxDbClient(DataManager.DBConnectionString);
+                _dbClient = new VxDbClient(VxDbType.Sql, DataManager.DBConnectionString);
 
                 foreach (DataRow dr in _dt.Rows)
                 {
@@ -264,7 +264,7 @@ namespace Torrira.Data
 
             try
             {
-                dbClient = new VxDbClient(DataManager.DBConnectionString);
+                dbClient = new VxDbClient(VxDbType.Sql, DataManager.DBConnectionString);
                 System.Text.StringBuilder query = new System.Text.StringBuilder();
 
                 if (_status == LogStatus.ERROR)

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
-using Torrira.DataAccessLayer;
+using Torrira.Common.DataAccessLayer;
 using NLog;
 
 namespace Torrira.Data
@@ -651,7 +651,7 @@ namespace Torrira.Data
 
             try
             {
-                db = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+                db = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
                 db.BeginTransaction();
 
                 // The list is replaced as a whole. All rows for the project are deleted and the

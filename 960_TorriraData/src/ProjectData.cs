@@ -7,7 +7,7 @@ using System.Linq;
 using System.Text;
 using NLog;
 using Torrira.Common.DatabaseManager.DBManagement;
-using Torrira.DataAccessLayer;
+using Torrira.Common.DataAccessLayer;
 
 namespace Torrira.Data
 {
@@ -215,7 +215,7 @@ namespace Torrira.Data
                 if ((val != null) && (val != DBNull.Value))
                 {
                     SqlConnectionStringBuilder sqlConnectionStringBuilder = new SqlConnectionStringBuilder(val.ToString());
-                    sqlConnectionStringBuilder.Password = VxNetString.Util.Decrypt(sqlConnectionStringBuilder.Password, false);
+                    sqlConnectionStringBuilder.Password = VxNetString.Util.Method_2(sqlConnectionStringBuilder.Password, false);
                     return sqlConnectionStringBuilder.ToString();
                 }
                 throw new Exception(string.Format("Could not evaluate ProjectDatabaseId for project Id {0}", _projectId));
@@ -645,7 +645,7 @@ namespace Torrira.Data
         /// ii) $Id Values = MappinId, ProjectId, ColumnName, VariableName, IsCustom, IsVisibleInList</returns>
         public virtual DataTable GetGUIFieldToVariableMapping(int _projectId)
         {
-            VxDbClient dbClient = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+            VxDbClient dbClient = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
             try
             {
                 DataSet ds = null;
@@ -656,7 +656,7 @@ namespace Torrira.Data
                 }
                 else
                 {
-                    ds = dbClient.ExecuteStoredProc("VX_sp_GetGUIFieldToVariableMapping", new VxDbParameter(VxDbType.Sql, "@iProjectId", _projectId));
+                    ds = dbClient.ExecuteStoredProc("VX_sp_GetGUIFieldToVariableMapping", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iProjectId", _projectId)});
                 }
 
                 return ds.Tables[0];
@@ -679,7 +679,7 @@ namespace Torrira.Data
         /// <param name="_isCustom">IsCustom</param>
         public virtual void SaveGUIFieldToVariableMapping(int _projectId, int _mappingId, int _userId, string _columnName, string _variableName, bool _isVisibleInList, bool _isCustom)
         {
-            VxDbClient dbClient = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+            VxDbClient dbClient = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
             try
             {
                 VxDbParameter[] parArray =
@@ -712,7 +712,7 @@ namespace Torrira.Data
         /// <param name="_projectIds">ProjectId container Ids to delete for</param>
         public virtual void RemoveGUIFieldToVariableMapping(List<int> _projectIds)
         {
-            VxDbClient dbClient = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+            VxDbClient dbClient = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
             string projectIds = null;
             try
             {
@@ -772,7 +772,7 @@ namespace Torrira.Data
             if (string.IsNullOrEmpty(_where))
                 return;
 
-            VxDbClient dbClient = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+            VxDbClient dbClient = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
             try
             {
                 dbClient.ExecuteNonQuery("DELETE FROM [GUIFieldToVariableMapping] WHERE " + _where);
@@ -791,11 +791,11 @@ namespace Torrira.Data
         /// ii) $Rule 1 Values = RuleId, ProjectContainerId, [true/false statements for delay 1..delay31 and 1..24, name, callsperhour</returns>
         public virtual DataTable GetCallbackRules(int _projectContainerId)
         {
-            VxDbClient dbClient = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+            VxDbClient dbClient = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetCallBackRules", new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetCallBackRules", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId)});
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -814,11 +814,11 @@ namespace Torrira.Data
         /// <returns>Project Installation count</returns>
         public virtual DataTable GetProjectInstallation(int _projectContainerId)
         {
-            VxDbClient dbClient = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+            VxDbClient dbClient = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetProjInstallation", new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetProjInstallation", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId)});
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -837,11 +837,11 @@ namespace Torrira.Data
         /// <returns>returns project quotas</returns>
         public virtual DataTable GetProjectQuotas(int _projectContainerId)
         {
-            VxDbClient dbClient = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+            VxDbClient dbClient = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetProjectQuotas", new VxDbParameter(VxDbType.Sql, "@projectId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetProjectQuotas", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@projectId", _projectContainerId)});
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -891,11 +891,11 @@ namespace Torrira.Data
         /// ii) $Rule 1 Values = RuleId, ProjectContainerId</returns>
         public virtual DataTable GetExtendedRules(int _projectContainerId)
         {
-            VxDbClient dbClient = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+            VxDbClient dbClient = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetExtendedRules", new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetExtendedRules", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId)});
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -1871,11 +1871,11 @@ namespace Torrira.Data
         }
         public virtual DataTable GetTimeSlots(int _projectContainerId)
         {
-            VxDbClient dbClient = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+            VxDbClient dbClient = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetTimeSlots", new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetTimeSlots", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId)});
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -1889,11 +1889,11 @@ namespace Torrira.Data
         }
         public virtual DataTable GetTimeShifts(int _projectContainerId)
         {
-            VxDbClient dbClient = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+            VxDbClient dbClient = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetShifts", new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetShifts", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId)});
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -1950,11 +1950,11 @@ namespace Torrira.Data
 
         public virtual DataTable GetLabels(int _projectContainerId)
         {
-            VxDbClient dbClient = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+            VxDbClient dbClient = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetLabelsForCAPI", new VxDbParameter(VxDbType.Sql, "@projetContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetLabelsForCAPI", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@projetContainerId", _projectContainerId)});
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];
@@ -2030,11 +2030,11 @@ namespace Torrira.Data
         }
         public virtual DataTable GetImportedFields(int _projectContainerId)
         {
-            VxDbClient dbClient = new VxDbClient(DataManager.CreateNewConnection().ConnectionString);
+            VxDbClient dbClient = new VxDbClient(VxDbType.Sql, DataManager.CreateNewConnection().ConnectionString);
             try
             {
                 DataSet ds = null;
-                ds = dbClient.ExecuteStoredProc("VX_sp_GetImportedFields", new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId));
+                ds = dbClient.ExecuteStoredProc("VX_sp_GetImportedFields", new VxDbParameter[] {new VxDbParameter(VxDbType.Sql, "@iProjectContainerId", _projectContainerId)});
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];

@@ -161,12 +161,12 @@ namespace Torrira.Data
         {
             // System administrator status depends only on the session context being "system",
             // compared case-insensitively; the user name is not consulted.
-            return SessionInformation.Context.ToLower() == "system";
+            return ((string)SessionInformation.GetKeyValue("TorriraContext", "")).ToLower() == "system";
         }
 
         public virtual Boolean IsUserContextAdmin()
         {
-            return IsUserContextAdmin(SessionInformation.UserName, SessionInformation.Context);
+            return IsUserContextAdmin(SessionInformation.UserName, ((string)SessionInformation.GetKeyValue("TorriraContext", "")));
         }
         
         public virtual Boolean IsUserContextAdmin(String _userName, String _contextName)

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using Torrira.DataAccessLayer;
+using Torrira.Common.DataAccessLayer;
 using System.Diagnostics;
 using System.Data.SqlClient;
 
@@ -24,7 +24,7 @@ namespace Torrira.Data {
             VxDbClient client = null;
 
             try {
-                client = new VxDbClient(DataManager.DBConnectionString);
+                client = new VxDbClient(VxDbType.Sql, DataManager.DBConnectionString);
                 sqlQuery = "SELECT * FROM [SynchroLog] WHERE [UserId]=" + _userId.ToString();
                 if (_withDetails) {
                     sqlQuery += ";SELECT DISTINCT d.* FROM [SynchroLog] AS m INNER JOIN [SynchroLogDetails] AS d ON d.[LogId]=m.[LogId] WHERE m.[UserId]=" + _userId.ToString() + " AND m.[ApplicationName]=" + SqlFormatString(DataManager.ApplicationName);
@@ -49,7 +49,7 @@ namespace Torrira.Data {
             VxDbClient client = null;
 
             try {
-                client = new VxDbClient(DataManager.DBConnectionString);
+                client = new VxDbClient(VxDbType.Sql, DataManager.DBConnectionString);
                 sqlQuery = "SELECT DISTINCT m.*";
                 if (_withDetails) {
                     sqlQuery += ",d.[ObjectType],d.[ObjectKey],d.[Status]";
