@@ -10,7 +10,6 @@ using Evsano.API.Settings;
 using Evsano.API.SurveyEngine;
 using Evsano.API.Themes;
 using Evsano.Data.DataService;
-using Evsano.Data.Facades.BlockEngine;
 using Evsano.Data.Facades.Licensing;
 using Evsano.Data.Licensing;
 using System;

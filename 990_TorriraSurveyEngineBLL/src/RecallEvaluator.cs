@@ -1,13 +1,10 @@
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.SurveyEngine;
-using Evsano.API.SurveyEngine.Designer;
 using Evsano.Data;
-using Evsano.Data.DataProvider.Staging;
 using Evsano.Data.Facades.Survey;
 using Evsano.Data.Helpers;
 using Evsano.Framework.Configuration;
-using Evsano.Model.Shared;
 using Evsano.Utilities;
 using Newtonsoft.Json;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Evsano.API;
 using Evsano.API.Enums;
-using Evsano.API.SDToolsS2;
 using Evsano.API.SurveyEngine;
 using Evsano.Data;
 using Torrira.StateManagement;

@@ -5,7 +5,6 @@ using Evsano.API.SurveyEngine;
 using Evsano.Data;
 using Evsano.Data.Panel;
 using Evsano.Model.Panel;
-using Evsano.Resources.Panel;
 using Evsano.Utilities;
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,6 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
     using Evsano.API.Enums;
     using Evsano.API.Enums.Client;
     using Evsano.API.Entities;
-    using Evsano.API.Entities.ClientDatabase;
     using Evsano.API.Exceptions;
     using Evsano.API.Exceptions.SurveyEngine;
     using Evsano.API.Settings;
@@ -19,17 +18,12 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
     using Evsano.API.SurveyEngine;
     using Evsano.Data;
     using Evsano.Framework.Configuration;
-    using Evsano.Framework.TextResources;
     using Evsano.Model.ClientDatabase;
     using Torrira.Diagnostic;
     using MelviVio.Web.Controls;
-    using MelviVio.Web.Controls.FileUpload;
     using Torrira.SurveyEngine.BLL.Context;
     using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
-    using Torrira.SurveyEngine.BLL.ResumeSurveyManagement;
     using Torrira.SurveyEngine.BLL.SessionManagement;
-    using Torrira.SurveyEngine.BLL.SideEffectsManagement.Actions;
-    using Torrira.SurveyEngine.BLL.SideEffectsManagement.Triggers;
     using Torrira.SurveyEngine.DAL;
 
     using Panelist = Evsano.API.Survey.Panelist;

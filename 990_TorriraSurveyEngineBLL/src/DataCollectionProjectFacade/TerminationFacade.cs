@@ -6,7 +6,6 @@ using Torrira.SurveyEngine.BLL.Context;
 using Evsano.API.Settings;
 using Evsano.API.SurveyEngine;
 using Evsano.API.Enums;
-using Evsano.API.Resources;
 using Evsano.API.Client.DTO;
 using Evsano.API.Entities;
 

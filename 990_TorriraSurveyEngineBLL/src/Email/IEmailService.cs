@@ -1,4 +1,3 @@
-using Torrira.SurveyEngine.API.Tapestry;
 
 namespace Torrira.SurveyEngine.BLL.Email
 {

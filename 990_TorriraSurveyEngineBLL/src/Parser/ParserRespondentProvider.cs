@@ -9,7 +9,6 @@ using Torrira.SurveyEngine.Parser;
 using Evsano.API.Enums;
 using Torrira.SurveyEngine.BLL.Context;
 using Evsano.Framework;
-using Evsano.API.Mock;
 
 namespace Torrira.SurveyEngine.BLL.Parser
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Torrira.SurveyEngine.BLL.SessionManagement;
 using Torrira.SurveyEngine.BLL.Context;
-using Torrira.SurveyEngine.BLL.Resources;
 using Evsano.API.Entities;
 using Evsano.API.SAT;
 using Evsano.API.Enums;

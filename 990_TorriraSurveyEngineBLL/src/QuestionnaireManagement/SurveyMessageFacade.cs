@@ -1,6 +1,5 @@
 using Evsano.API.Enums;
 using Evsano.API.SurveyEngine;
-using Evsano.API.Tools;
 using Torrira.Diagnostic;
 using Torrira.SurveyEngine.DAL;
 

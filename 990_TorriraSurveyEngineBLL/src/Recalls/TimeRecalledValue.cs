@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Evsano.API.Enums;
-using Evsano.API.Tools;
 
 namespace Torrira.SurveyEngine.BLL.Recalls
 {

@@ -1,8 +1,6 @@
 using Evsano.API.Enums;
 using Evsano.API.SAT;
 using Evsano.API.SurveyEngine;
-using Evsano.API.SurveyEngine.Logic;
-using Torrira.SAT.DAL.QueryObject;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic;
 
 namespace Torrira.SurveyEngine.BLL.Reports

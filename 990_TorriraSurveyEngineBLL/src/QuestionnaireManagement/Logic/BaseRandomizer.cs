@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using Torrira.SurveyEngine.Parser;
-using Torrira.SurveyEngine.Resources;
 
 namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
 {

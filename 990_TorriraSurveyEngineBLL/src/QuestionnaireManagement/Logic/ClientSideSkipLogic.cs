@@ -5,7 +5,6 @@ using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement.Variable;
-using Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Exceptions;
 using Torrira.SurveyEngine.Parser;
 
 namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic {

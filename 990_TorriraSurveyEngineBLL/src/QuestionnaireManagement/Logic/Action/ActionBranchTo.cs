@@ -9,11 +9,9 @@ using Torrira.Diagnostic;
 using Torrira.SurveyEngine.BLL.Context;
 using Evsano.API.Exceptions.SurveyEngine;
 using Evsano.API.DTO;
-using Evsano.API.Repositories.Survey;
 using Evsano.Framework.Diagnostic.SurveyEngine;
 using Torrira.SurveyEngine.BLL.Reports;
 using Evsano.API;
-using Evsano.API.SurveyEngine.Entity;
 
 namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 {

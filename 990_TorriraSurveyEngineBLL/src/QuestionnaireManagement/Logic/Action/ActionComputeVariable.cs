@@ -6,7 +6,6 @@ using Evsano.API.Enums;
 using Evsano.API.Enums.Actions;
 using Evsano.API.SurveyEngine;
 using Evsano.Data;
-using Evsano.API.Repositories.Survey;
 using System.Globalization;
 using Torrira.SurveyEngine.BLL.Context;
 using Evsano.API.Exceptions.SurveyEngine;

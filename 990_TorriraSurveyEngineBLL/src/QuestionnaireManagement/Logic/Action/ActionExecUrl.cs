@@ -3,7 +3,6 @@ using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Actions;
 using Evsano.API.Enums.Security;
-using Evsano.API.ExtensionMethods;
 using Evsano.API.SurveyEngine;
 using Evsano.Data;
 using System;

@@ -7,7 +7,6 @@ using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.BLL.Parser;
 using Torrira.SurveyEngine.BLL.SessionManagement;
 using Torrira.SurveyEngine.Parser;
-using Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action.NodeExecution;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action.ParseTextVariable;
 
 namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action

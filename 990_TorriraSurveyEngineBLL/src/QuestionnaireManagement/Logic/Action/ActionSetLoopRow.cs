@@ -4,8 +4,6 @@ using Evsano.API.Enums;
 using Evsano.API.Enums.Actions;
 using Evsano.API.SurveyEngine;
 using Evsano.Data;
-using Evsano.API.Repositories.Survey;
-using Evsano.API.Repositories.Project;
 using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.BLL.SessionManagement;
 using Evsano.API.Exceptions.SurveyEngine;

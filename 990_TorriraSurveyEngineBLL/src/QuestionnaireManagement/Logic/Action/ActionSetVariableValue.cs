@@ -6,11 +6,9 @@ using Evsano.API.Enums;
 using Evsano.API.Enums.Actions;
 using Evsano.API.SurveyEngine;
 using Evsano.Data;
-using Evsano.API.Repositories.Project;
 using System.Globalization;
 using Torrira.SurveyEngine.BLL.Context;
 using Evsano.API.Exceptions.SurveyEngine;
-using Evsano.API.SurveyEngine.Entity;
 
 namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 {

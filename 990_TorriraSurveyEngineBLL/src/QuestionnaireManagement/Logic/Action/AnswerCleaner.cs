@@ -1,8 +1,6 @@
-using Torrira.SurveyEngine.DAL.Questionnaire;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torrira.SurveyEngine.BLL.RespondentManagement;
 
 namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 {

@@ -2,7 +2,6 @@ using Evsano.API;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Actions;
 using Evsano.API.Exceptions.SurveyEngine;
-using Evsano.API.ExtensionMethods;
 using Evsano.API.Panel;
 using Evsano.API.SurveyEngine;
 using Torrira.SurveyEngine.DAL.Panel;

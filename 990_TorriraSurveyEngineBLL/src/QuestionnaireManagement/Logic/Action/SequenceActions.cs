@@ -1,7 +1,6 @@
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Actions;
-using Evsano.API.SurveyEngine.Actions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
