@@ -7,6 +7,7 @@ namespace Evsano.API.Enums
         /// </summary>
         NotScheduled = 0,
         Scheduled = 1,
-        ExecuteNow = 2
+        ExecuteNow = 2,
+        OneTimeOnly = 3
     }
 }

@@ -11,6 +11,7 @@ namespace Evsano.API.Enums
         Stopped = 3,
         Completed = 4,
         Failed = 5,
-        PendingTest = 6
+        PendingTest = 6,
+        Created = 7
     }
 }

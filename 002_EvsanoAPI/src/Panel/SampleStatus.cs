@@ -24,6 +24,7 @@ namespace Evsano.API.Panel
         Processed,
         Linking,
         Linked,
-        Failed
+        Failed,
+        Active
     }
 }

@@ -22,6 +22,7 @@ namespace Evsano.API.Projects
 		/// </summary>
 		Import = 0,
 		Export,
-		Both
+		Both,
+		Survey
 	}
 }

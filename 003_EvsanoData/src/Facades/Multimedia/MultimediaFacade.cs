@@ -71,6 +71,41 @@ namespace Evsano.Data.Facades.Multimedia {
             return GetMultimediaFiles(userId, mediaType, categoryId, search, html5Videos).Count();
         }
 
+        /// <summary>
+        /// The file with this id, or null where there is none.
+        /// </summary>
+        public MultimediaFileDTO GetFile(int fileId) {
+            return UnitOfWork.MultimediaFiles.Where(m => m.Id == fileId).Select(
+                    m => new MultimediaFileDTO() {
+                        Id = m.Id,
+                        Name = m.Name,
+                        Url = m.Url,
+                        MediaTypeId = m.MediaTypeId,
+                        CategoryId = m.CategoryId.Value,
+                        Description = m.Description,
+                        QuestionnaireId = m.QuestionnaireId,
+                        CreationDate = m.CreationDate,
+                    }).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The files of the gallery for a data grid: searched, sorted and paged by its parameters.
+        /// </summary>
+        public DataTableResultDTO GetFiles(DataTableParamsDTO tableParams, int userId) {
+            var files = UnitOfWork.MultimediaFiles.Select(
+                    m => new MultimediaFileDTO() {
+                        Id = m.Id,
+                        Name = m.Name,
+                        Url = m.Url,
+                        MediaTypeId = m.MediaTypeId,
+                        CategoryId = m.CategoryId.Value,
+                        Description = m.Description,
+                        QuestionnaireId = m.QuestionnaireId,
+                        CreationDate = m.CreationDate,
+                    });
+            return Evsano.Data.DataGrid.DataTableHelper.GetDataTableResult(tableParams, files);
+        }
+
         public int GetFileId(string fileName) {
             return UnitOfWork.MultimediaFiles.Where(x => x.Name == fileName).Select(x => x.Id).FirstOrDefault();
         }
