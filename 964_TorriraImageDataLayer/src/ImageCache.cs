@@ -4,7 +4,6 @@ using System.Data;
 using System.Net;
 using System.Drawing;
 using System.Runtime.Caching;
-using Torrira.Business;
 
 namespace Torrira.Image.DataLayer
 {

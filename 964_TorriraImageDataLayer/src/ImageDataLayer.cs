@@ -57,9 +57,9 @@ namespace Torrira.Image.DataLayer
 			VxDbClient client = this.CreateImageDbClient();
 			VxDbParameter[] myParams = new VxDbParameter[3];
 
-			myParams[0] = new VxDbParameter(VxDbType.String, "@companyId", companyId);
-            myParams[1] = new VxDbParameter(VxDbType.String, "@name", _name);
-            myParams[2] = new VxDbParameter(VxDbType.String, "@system", _isSystem);
+			myParams[0] = new VxDbParameter(VxDbType.Sql, "@companyId", companyId);
+            myParams[1] = new VxDbParameter(VxDbType.Sql, "@name", _name);
+            myParams[2] = new VxDbParameter(VxDbType.Sql, "@system", _isSystem);
 
 			DataSet ds = client.ExecuteStoredProc("sp_VxImg_CreateCategory", myParams);
 
@@ -80,8 +80,8 @@ namespace Torrira.Image.DataLayer
 			VxDbClient client = this.CreateImageDbClient();
 			VxDbParameter[] myParams = new VxDbParameter[2];
 
-			myParams[0] = new VxDbParameter(VxDbType.String, "@id", id);
-			myParams[1] = new VxDbParameter(VxDbType.String, "@name", name);
+			myParams[0] = new VxDbParameter(VxDbType.Sql, "@id", id);
+			myParams[1] = new VxDbParameter(VxDbType.Sql, "@name", name);
 
 			client.ExecuteStoredProc("sp_VxImg_UpdateCategory", myParams);
 
@@ -95,7 +95,7 @@ namespace Torrira.Image.DataLayer
 			VxDbClient client = this.CreateImageDbClient();
 			VxDbParameter[] myParams = new VxDbParameter[1];
 
-			myParams[0] = new VxDbParameter(VxDbType.String, "@companyId", _companyId);
+			myParams[0] = new VxDbParameter(VxDbType.Sql, "@companyId", _companyId);
 
 			DataSet ds = client.ExecuteStoredProc("sp_VxImg_GetCategoriesByCompany", myParams);
 
@@ -119,7 +119,7 @@ namespace Torrira.Image.DataLayer
 
             VxDbParameter[] myParams = new VxDbParameter[1];
 
-            myParams[0] = new VxDbParameter(VxDbType.String, "@categoryId", _categoryId);
+            myParams[0] = new VxDbParameter(VxDbType.Sql, "@categoryId", _categoryId);
 
             DataSet ds = client.ExecuteStoredProc("sp_VxImg_GetCategoryName", myParams);
 
@@ -162,8 +162,8 @@ namespace Torrira.Image.DataLayer
 			VxDbClient client = this.CreateImageDbClient();
 			VxDbParameter[] myParams = new VxDbParameter[2];
 			
-			myParams[0] = new VxDbParameter(VxDbType.String, "@imageName", _name);
-			myParams[1] = new VxDbParameter(VxDbType.String, "@categoryId", _categoryId);
+			myParams[0] = new VxDbParameter(VxDbType.Sql, "@imageName", _name);
+			myParams[1] = new VxDbParameter(VxDbType.Sql, "@categoryId", _categoryId);
 
 			DataSet ds = client.ExecuteStoredProc("sp_VxImg_GetImageIdByName", myParams);
 
@@ -184,10 +184,10 @@ namespace Torrira.Image.DataLayer
 			System.Drawing.Image thumb = this.CreateThumbnail(_image, 80);
 
 			VxDbParameter[] myParams = new VxDbParameter[4];
-			myParams[0] = new VxDbParameter(VxDbType.String, "@categoryId", _categoryId);
-			myParams[1] = new VxDbParameter(VxDbType.String, "@name", _name);
-            myParams[2] = new VxDbParameter(VxDbType.String, "@thumbnail", ConvertImageToByteArray(thumb, VxImage.GetImageFormatFromFileName(_name)));
-            myParams[3] = new VxDbParameter(VxDbType.String, "@image", ConvertImageToByteArray(_image, VxImage.GetImageFormatFromFileName(_name)));
+			myParams[0] = new VxDbParameter(VxDbType.Sql, "@categoryId", _categoryId);
+			myParams[1] = new VxDbParameter(VxDbType.Sql, "@name", _name);
+            myParams[2] = new VxDbParameter(VxDbType.Sql, "@thumbnail", ConvertImageToByteArray(thumb, VxImage.GetImageFormatFromFileName(_name)));
+            myParams[3] = new VxDbParameter(VxDbType.Sql, "@image", ConvertImageToByteArray(_image, VxImage.GetImageFormatFromFileName(_name)));
 
 		    DataSet ds = client.ExecuteStoredProc("sp_VxImg_CreateImage", myParams);
             
@@ -210,10 +210,10 @@ namespace Torrira.Image.DataLayer
 			System.Drawing.Image thumb = this.CreateThumbnail(_image, 80);
 			
 			VxDbParameter[] myParams = new VxDbParameter[4];
-			myParams[0] = new VxDbParameter(VxDbType.String, "@categoryId", _categoryId);
-			myParams[1] = new VxDbParameter(VxDbType.String, "@name", _name);
-            myParams[2] = new VxDbParameter(VxDbType.String, "@thumbnail", ConvertImageToByteArray(thumb, VxImage.GetImageFormatFromFileName(_name)));
-            myParams[3] = new VxDbParameter(VxDbType.String, "@image", ConvertImageToByteArray(_image, VxImage.GetImageFormatFromFileName(_name)));
+			myParams[0] = new VxDbParameter(VxDbType.Sql, "@categoryId", _categoryId);
+			myParams[1] = new VxDbParameter(VxDbType.Sql, "@name", _name);
+            myParams[2] = new VxDbParameter(VxDbType.Sql, "@thumbnail", ConvertImageToByteArray(thumb, VxImage.GetImageFormatFromFileName(_name)));
+            myParams[3] = new VxDbParameter(VxDbType.Sql, "@image", ConvertImageToByteArray(_image, VxImage.GetImageFormatFromFileName(_name)));
 
 			DataSet ds = client.ExecuteStoredProc("sp_VxImg_UpdateImage", myParams);
 
@@ -270,15 +270,15 @@ namespace Torrira.Image.DataLayer
 				additionalFilter = string.Format(" and lower([Name]) like '%{0}%'", search.ToLower().Replace("'", "''"));
 			}
 			VxDbParameter[] myParams = new VxDbParameter[9];
-			myParams[0] = new VxDbParameter(VxDbType.String, "@strFields", "[Name], [Id], [CategoryId], [Name] as DisplayName");
-			myParams[1] = new VxDbParameter(VxDbType.String, "@strPK", "[Id]");
-			myParams[2] = new VxDbParameter(VxDbType.String, "@strTables", "[VxImg_Image]");
-			myParams[3] = new VxDbParameter(VxDbType.String, "@intPageNo", _pageIndex);
-            myParams[4] = new VxDbParameter(VxDbType.String, "@intPageSize", pageSize);
-			myParams[5] = new VxDbParameter(VxDbType.String, "@blnGetRecordCount", true);
-            myParams[6] = new VxDbParameter(VxDbType.String, "@strFilter", (_categoryId == 0 ? "[CategoryId] <> -1" : "[CategoryId] = " + _categoryId.ToString()) + additionalFilter);
-			myParams[7] = new VxDbParameter(VxDbType.String, "@strSort", "[Id] DESC");
-			myParams[8] = new VxDbParameter(VxDbType.String, "@strGroup", "");
+			myParams[0] = new VxDbParameter(VxDbType.Sql, "@strFields", "[Name], [Id], [CategoryId], [Name] as DisplayName");
+			myParams[1] = new VxDbParameter(VxDbType.Sql, "@strPK", "[Id]");
+			myParams[2] = new VxDbParameter(VxDbType.Sql, "@strTables", "[VxImg_Image]");
+			myParams[3] = new VxDbParameter(VxDbType.Sql, "@intPageNo", _pageIndex);
+            myParams[4] = new VxDbParameter(VxDbType.Sql, "@intPageSize", pageSize);
+			myParams[5] = new VxDbParameter(VxDbType.Sql, "@blnGetRecordCount", true);
+            myParams[6] = new VxDbParameter(VxDbType.Sql, "@strFilter", (_categoryId == 0 ? "[CategoryId] <> -1" : "[CategoryId] = " + _categoryId.ToString()) + additionalFilter);
+			myParams[7] = new VxDbParameter(VxDbType.Sql, "@strSort", "[Id] DESC");
+			myParams[8] = new VxDbParameter(VxDbType.Sql, "@strGroup", "");
 
 			DataSet ds = client.ExecuteStoredProc("sp_Select_With_Paging", myParams);
 
@@ -308,7 +308,7 @@ namespace Torrira.Image.DataLayer
             VxDbClient client = this.CreateImageDbClient();
 
             VxDbParameter[] myParams = new VxDbParameter[1];
-			myParams[0] = new VxDbParameter(VxDbType.String, "@imageId", _id);
+			myParams[0] = new VxDbParameter(VxDbType.Sql, "@imageId", _id);
 
 			DataSet ds = client.ExecuteStoredProc("sp_VxImg_GetImageInfoById", myParams);
 
@@ -336,9 +336,9 @@ namespace Torrira.Image.DataLayer
 
             VxDbParameter[] myParams = new VxDbParameter[3];
             
-            myParams[0] = new VxDbParameter(VxDbType.String, "@companyId", _category.CompanyId);
-            myParams[1] = new VxDbParameter(VxDbType.String, "@categoryName", _category.Name);
-            myParams[2] = new VxDbParameter(VxDbType.String, "@imageName", _name);
+            myParams[0] = new VxDbParameter(VxDbType.Sql, "@companyId", _category.CompanyId);
+            myParams[1] = new VxDbParameter(VxDbType.Sql, "@categoryName", _category.Name);
+            myParams[2] = new VxDbParameter(VxDbType.Sql, "@imageName", _name);
             
             DataSet ds = client.ExecuteStoredProc(_storedProcName, myParams);
             if (ds.Tables[0].Rows.Count == 0)
@@ -390,7 +390,7 @@ namespace Torrira.Image.DataLayer
 			VxDbClient client = this.CreateImageDbClient();
 
             VxDbParameter[] myParams = new VxDbParameter[1];
-            myParams[0] = new VxDbParameter(VxDbType.String, "@imageId", _id);
+            myParams[0] = new VxDbParameter(VxDbType.Sql, "@imageId", _id);
 		    DataSet ds = client.ExecuteStoredProc("sp_VxImg_DeleteImage", myParams);
 
 			client.Dispose();

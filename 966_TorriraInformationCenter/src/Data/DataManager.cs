@@ -2,7 +2,6 @@ using System.Data.SqlClient;
 
 using Torrira.Data;
 using Torrira.Configuration;
-using Torrira.Framework.Data;
 
 namespace Torrira.InformationCenter.Data
 {

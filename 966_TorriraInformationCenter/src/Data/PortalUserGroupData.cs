@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Text;
 
 using Torrira.Data;
-using Torrira.Framework.Data;
 using Torrira.Configuration;
 using Torrira.Util;
 
