@@ -76,6 +76,17 @@ namespace SurveyEngine.Tests
         }
 
         [Fact]
+        public void DescribesTheExecutionStackOfAnExpressionFromTheTop()
+        {
+            string stack = new ExpressionParser(new Variables("AGE")).GetExpressionStack("MAX(AGE, 3) + 1");
+            Assert.Equal("[{\"type\":\"TOperateurPlus\",\"priority\":\"4\",\"value\":\"+\",\"argcount\":\"0\"},"
+                + "{\"type\":\"TOperande\",\"priority\":\"0\",\"value\":\"1\",\"argcount\":\"0\"},"
+                + "{\"type\":\"TFonctionMax\",\"priority\":\"100\",\"value\":\"MAX\",\"argcount\":\"2\"},"
+                + "{\"type\":\"TOperande\",\"priority\":\"0\",\"value\":\"3\",\"argcount\":\"0\"},"
+                + "{\"type\":\"TQuestion\",\"priority\":\"0\",\"value\":\"AGE\",\"argcount\":\"0\"}]", stack);
+        }
+
+        [Fact]
         public void AnInvalidExpressionGivesItsErrorCodeAndToken()
         {
             ParserExpression expression = new ExpressionParser(new Variables("AGE")).CreateExpression("AGE > INCOME");
