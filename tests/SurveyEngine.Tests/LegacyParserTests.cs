@@ -103,6 +103,7 @@ namespace SurveyEngine.Tests
         [InlineData("-AGE + 4 * 10", 6)]
         [InlineData("$X + $C", 556)]
         [InlineData("10 / 0", -9.999999e+06)]
+        [InlineData("$L=FR ET $T > 60", 1)]
         public void AppliesPrioritiesFunctionsAndSystemVariables(string text, double expected)
         {
             ILegacyExpression expression = Parse(text);
