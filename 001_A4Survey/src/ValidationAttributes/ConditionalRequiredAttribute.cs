@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using Evsano.API.Sample;
 using Resources;
 
 namespace A4Survey.ValidationAttributes

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.ComponentModel.DataAnnotations;
-using Evsano.API.Sample;
 using Resources;
 using Evsano.API.Panel;
 using A4Survey.Areas.Panel.Models;

@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using A4Survey.Areas.Project.Models;
 using Evsano.API.Exceptions;
-using Evsano.API.Sample;
 using Evsano.API.Surveys;
 using Evsano.API.Survey;
 using Evsano.Data;

@@ -1,8 +1,5 @@
 using Evsano.API.Entities;
 using Evsano.API.Enums.Security;
-using Evsano.API.Permissions;
-using Evsano.API.Projects.Entities;
-using Evsano.API.Projects.Services;
 using A4Survey.StateManagement;
 using System.Linq;
 using System.Web.Mvc;

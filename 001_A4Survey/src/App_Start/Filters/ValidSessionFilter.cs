@@ -1,5 +1,4 @@
 using Evsano.API.Exceptions;
-using Evsano.API.Permissions;
 using A4Survey.StateManagement;
 using System.Web.Mvc;
 
@@ -14,7 +13,7 @@ namespace A4Survey.App_Start.Filters
             {
                 if (Context.Current.Session.User == null || Context.Current.Session.User.Id == 0)
                 {
-                    throw new UserUnauthorizedException();
+                    throw new UserUnauthorizedException(false);
                 }
             }
         }

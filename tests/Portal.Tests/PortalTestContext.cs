@@ -1,0 +1,44 @@
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using Torrira.StateManagement;
+
+namespace Portal.Tests
+{
+    // The portal's state over in-memory stores, as EvsanoConfig hands them to Context.Initialize.
+    static class PortalTestContext
+    {
+        public static A4Survey.StateManagement.Session NewSession()
+        {
+            A4Survey.StateManagement.Context.Initialize(new InMemoryCacheProvider(), new InMemoryCacheProvider());
+            return A4Survey.StateManagement.Context.Current.Session;
+        }
+
+        class Http : HttpContextBase
+        {
+            readonly HttpRequestBase request = new Request();
+            public override HttpRequestBase Request => request;
+        }
+
+        class Request : HttpRequestBase
+        {
+            public override System.Collections.Specialized.NameValueCollection Headers => new System.Collections.Specialized.NameValueCollection();
+        }
+
+        public class PortalController : Controller
+        {
+            public ActionResult Index() => null;
+
+            [AllowAnonymous]
+            public ActionResult Open() => null;
+        }
+
+        public static AuthorizationContext Authorization(string action)
+        {
+            var controller = new PortalController();
+            controller.ControllerContext = new ControllerContext(new Http(), new RouteData(), controller);
+            var descriptor = new ReflectedControllerDescriptor(typeof(PortalController)).FindAction(controller.ControllerContext, action);
+            return new AuthorizationContext(controller.ControllerContext, descriptor);
+        }
+    }
+}
