@@ -245,13 +245,13 @@ namespace Torrira.InformationCenter.Business
                             throw new Exception(string.Format("Could not fetch database info for user {0}, context {1}", _userName, _contextName));
                         }
 
-                        SessionInformation.Timezone = userInfo.Rows[0]["TimeZone"].ToString();
+                        SessionInformation.SetKeyValue("TorriraTimeZone", userInfo.Rows[0]["TimeZone"].ToString());
                         SessionInformation.Language = userInfo.Rows[0]["LanguageId"].ToString();
                     }
                     else
                     {
                         SessionInformation.SetKeyValue("VICPortalUserId", (int)portalUser.Rows[0]["Id"]);
-                        SessionInformation.Timezone = portalUser.Rows[0]["TimeZone"].ToString();
+                        SessionInformation.SetKeyValue("TorriraTimeZone", portalUser.Rows[0]["TimeZone"].ToString());
                         SessionInformation.Language = portalUser.Rows[0]["Language"].ToString();
                     }
                 }
@@ -336,7 +336,7 @@ namespace Torrira.InformationCenter.Business
                 }
                 SessionInformation.UserId = 0;                
                 SessionInformation.SetKeyValue("VICPortalUserId", (int)portalUser.Rows[0]["Id"]);
-                SessionInformation.Timezone = portalUser.Rows[0]["TimeZone"].ToString();
+                SessionInformation.SetKeyValue("TorriraTimeZone", portalUser.Rows[0]["TimeZone"].ToString());
                 SessionInformation.Language = portalUser.Rows[0]["Language"].ToString();
             }
 
@@ -353,14 +353,14 @@ namespace Torrira.InformationCenter.Business
            
             if (_contextName.ToLower() != "system")
             {
-                SessionInformation.Context = _contextName;
+                SessionInformation.SetKeyValue("TorriraContext", _contextName);
             }
             else
             {
-                SessionInformation.Context = DataManager.SecurityData.GetFirstNonSystemContextName();
-                SessionInformation.IsSystemUser = true;
+                SessionInformation.SetKeyValue("TorriraContext", DataManager.SecurityData.GetFirstNonSystemContextName());
+                SessionInformation.SetKeyValue("TorriraIsSystemUser", true);
             }
-            SessionInformation.ContextId = DataManager.SecurityData.GetSystemContextId(SessionInformation.Context, true);
+            SessionInformation.SetKeyValue("TorriraContextId", DataManager.SecurityData.GetSystemContextId(((string)SessionInformation.GetKeyValue("TorriraContext", "")), true));
         }
 
         public static DataTable GetUserPortals(int _portalUserId, string _language)
@@ -905,7 +905,7 @@ namespace Torrira.InformationCenter.Business
             string sessionUserFullName = "";
             if ((int)SessionInformation.GetKeyValue("VICPortalUserId", 0) > 0)
             {
-                DataTable portalUser = DataManager.PortalUserData.GetUser(SessionInformation.UserName, SessionInformation.Context);
+                DataTable portalUser = DataManager.PortalUserData.GetUser(SessionInformation.UserName, ((string)SessionInformation.GetKeyValue("TorriraContext", "")));
                 if (portalUser != null && portalUser.Rows.Count > 0)
                 {
                     sessionUserFullName = portalUser.Rows[0]["FirstName"].ToString() + " " + portalUser.Rows[0]["LastName"].ToString();
@@ -927,7 +927,7 @@ namespace Torrira.InformationCenter.Business
             string emailFrom = "";
             if ((int)SessionInformation.GetKeyValue("VICPortalUserId", 0) > 0)
             {
-                DataTable portalUser = DataManager.PortalUserData.GetUser(SessionInformation.UserName, SessionInformation.Context);
+                DataTable portalUser = DataManager.PortalUserData.GetUser(SessionInformation.UserName, ((string)SessionInformation.GetKeyValue("TorriraContext", "")));
                 if (portalUser != null && portalUser.Rows.Count > 0)
                 {
                     emailFrom = portalUser.Rows[0]["Email"].ToString();
@@ -999,7 +999,7 @@ namespace Torrira.InformationCenter.Business
             string vicUrl = BuildVICUrl();
             List<string> failedUsers = new List<string>();
 
-            DataTable dt = DataManager.PortalUserData.GetPortalUsers(SessionInformation.ContextId, _portalUserIds);
+            DataTable dt = DataManager.PortalUserData.GetPortalUsers(((int)SessionInformation.GetKeyValue("TorriraContextId", 0)), _portalUserIds);
             if (dt != null)
             {
                 string sessionUserFullName = GetSessionUserFullName();
@@ -1098,7 +1098,7 @@ namespace Torrira.InformationCenter.Business
             {
                 vicUrl += "/";
             }
-            vicUrl += string.Format("Login.aspx?context={0}", SessionInformation.Context);
+            vicUrl += string.Format("Login.aspx?context={0}", ((string)SessionInformation.GetKeyValue("TorriraContext", "")));
 
             return vicUrl;
         }
@@ -1130,21 +1130,21 @@ namespace Torrira.InformationCenter.Business
 
         public static DataTable GetCC3UsersForGrid(string _filter, string _sortOrder, int _startIndex, int _endIndex)
         {
-            return DataManager.UserData.GetUsersForGrid(SessionInformation.Context, _filter, _sortOrder, _startIndex, _endIndex);
+            return DataManager.UserData.GetUsersForGrid(((string)SessionInformation.GetKeyValue("TorriraContext", "")), _filter, _sortOrder, _startIndex, _endIndex);
         }
 
         public static int GetCC3UserCountForGrid(string _filter)
         {
-            return DataManager.UserData.GetUserCountForGrid(SessionInformation.Context, _filter);
+            return DataManager.UserData.GetUserCountForGrid(((string)SessionInformation.GetKeyValue("TorriraContext", "")), _filter);
         }
 
         public static void ImportCC3UsersInPortalUserGroup(List<int> _cc3UserIds, int _portalUserGroupId)
         {
-            DataTable userData = DataManager.UserData.GetUsers(SessionInformation.Context, _cc3UserIds);
+            DataTable userData = DataManager.UserData.GetUsers(((string)SessionInformation.GetKeyValue("TorriraContext", "")), _cc3UserIds);
 
             foreach (DataRow userdRow in userData.Rows)
             {
-                int portalUserId = DataManager.PortalUserData.ImportCC3User(SessionInformation.ContextId, userdRow["UserName"].ToString(), userdRow["FirstName"].ToString(), userdRow["LastName"].ToString(), userdRow["EmailAddress"].ToString(), userdRow["LanguageId"].ToString(), (int)userdRow["TimeZone"], (int)userdRow["k_Id"]);
+                int portalUserId = DataManager.PortalUserData.ImportCC3User(((int)SessionInformation.GetKeyValue("TorriraContextId", 0)), userdRow["UserName"].ToString(), userdRow["FirstName"].ToString(), userdRow["LastName"].ToString(), userdRow["EmailAddress"].ToString(), userdRow["LanguageId"].ToString(), (int)userdRow["TimeZone"], (int)userdRow["k_Id"]);
                 DataManager.PortalUserGroupData.AddUserToGroup(portalUserId, _portalUserGroupId);
             }
         }

@@ -8,5 +8,8 @@ namespace Torrira.InformationCenter.Security
         USE_VIC_AS_ADMIN = 0,
         USE_VIC_AS_PUBLISHER = 1,
         USE_REPORTING = 2,
+        ViewApplication = 3,
+        ImportUser = 4,
+        AddPortal = 5,
     }
 }
