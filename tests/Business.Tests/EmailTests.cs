@@ -42,6 +42,22 @@ namespace Business.Tests
         }
 
         [Fact]
+        public void The_system_net_mail_sender_sends_the_same_invitation()
+        {
+            using (var server = new SmtpListener())
+            {
+                var sender = new SmtpClient("127.0.0.1", server.Port, "mailer", "secret", false);
+
+                Assert.True(sender.SendEmail(Invitation("panelist@example.com"), 7, 42));
+
+                string data = server.Messages.Single();
+                Assert.Contains("Your opinion", data);
+                Assert.Contains("VX-Message-ID: " + sender.LastMessageId, data);
+                Assert.Contains("X-SMTPAPI:", data);
+            }
+        }
+
+        [Fact]
         public void A_recipient_refused_for_its_address_is_reported_as_an_invalid_address()
         {
             using (var server = new SmtpListener())
