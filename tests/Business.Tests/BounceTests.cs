@@ -1,3 +1,5 @@
+using System.Linq;
+using Torrira.EmailManagement.Business.Protocols.EmailClient;
 using Torrira.EmailManagement.Business.Protocols.Mime;
 using Xunit;
 
@@ -15,7 +17,7 @@ namespace Business.Tests
             return new MimeMessageParser(text.Replace("\r\n", "\n").Split('\n')).GetMimeMessage();
         }
 
-        private static string Report(string originalMessageId, string action, string status)
+        internal static string Report(string originalMessageId, string action, string status)
         {
             return "From: Mail Delivery System <MAILER-DAEMON@mx.example>\r\n" +
                 "To: survey@sender.example\r\n" +
@@ -88,6 +90,37 @@ namespace Business.Tests
             Assert.Equal(42, taskId);
             Assert.Equal(string.Empty, email);
             Assert.True(("VX-Message-ID: " + id).Length <= 78);
+        }
+    
+        [Fact]
+        public void The_bounces_mailbox_is_read_over_pop3_and_a_handled_report_deleted()
+        {
+            using (var server = new Pop3Listener(Report(MimeUtility.GenerateUniqueMessageId(42, 7, "p@ex.org"), "failed", "5.1.1")))
+            {
+                var client = new Pop3Client("127.0.0.1", server.Port, "bounces", "secret", false);
+
+                Assert.True(client.Connect());
+                MimeMessage bounce = client.GetMessages().Single();
+                Assert.True(bounce.IsBouncedResponse);
+                Assert.Equal(42, bounce.EmailTaskId);
+                Assert.True(client.DeleteMessage(bounce.MailClientId));
+                client.Disconnect();
+
+                Assert.Contains("DELE 1", server.Commands);
+            }
+        }
+
+        [Fact]
+        public void A_refused_password_leaves_the_mailbox_unread()
+        {
+            using (var server = new Pop3Listener(Report("<x@mx.example>", "failed", "5.1.1")))
+            {
+                var client = new Pop3Client("127.0.0.1", server.Port, "bounces", "wrong", false);
+
+                Assert.False(client.Connect());
+                Assert.False(client.IsConnected);
+                Assert.Empty(client.GetMessages());
+            }
         }
     }
 }
