@@ -1,7 +1,11 @@
 using Evsano.API;
 using Evsano.API.Entities;
+using Evsano.API.Reports;
 using Evsano.API.SAT;
 using Evsano.Data;
+using Evsano.Data.ClientAccess;
+using Evsano.Framework.Helpers;
+using Evsano.Framework.Helpers.SystemDataSetBuilders;
 using Evsano.Model.ClientDatabase;
 using Evsano.Resources;
 using System;

@@ -3,6 +3,7 @@ using System.Data;
 using Evsano.Data;
 using Torrira.DataAccessLayer;
 using Torrira.SAT.BLL;
+using Torrira.Types.Enums;
 
 namespace Torrira.Business.DataProcessing.Quotas
 {

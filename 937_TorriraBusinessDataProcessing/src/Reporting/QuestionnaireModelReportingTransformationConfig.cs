@@ -1,5 +1,6 @@
 using Evsano.API.SAT;
 using Evsano.Data;
+using Torrira.Types;
 
 namespace Torrira.Business.DataProcessing.Reporting
 {

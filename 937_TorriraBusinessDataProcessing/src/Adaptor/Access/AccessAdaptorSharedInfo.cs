@@ -1,4 +1,5 @@
 using Evsano.Model;
+using Evsano.Model.Quotas;
 
 namespace Torrira.Business.DataProcessing.Adaptor.Access
 {

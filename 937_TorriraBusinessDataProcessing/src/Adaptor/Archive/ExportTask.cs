@@ -2,6 +2,7 @@ using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.SAT;
 using Evsano.Data;
+using Evsano.Data.Entities;
 using Aspose.Cells;
 using System;
 using System.Collections.Generic;

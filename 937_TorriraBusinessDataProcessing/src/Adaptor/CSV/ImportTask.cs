@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using Evsano.Core.Utilities;
 
 namespace Torrira.Business.DataProcessing.Adaptor.CSV
 {

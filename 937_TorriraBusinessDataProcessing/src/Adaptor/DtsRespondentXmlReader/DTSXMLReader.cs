@@ -1,12 +1,12 @@
 using Evsano.API;
 using Evsano.Data;
+using Evsano.Data.ClientAccess;
 using Evsano.Utilities;
 using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Xml;
-
 
 
 namespace Torrira.Business.DataProcessing.Adaptor.DtsRespondentXmlReader

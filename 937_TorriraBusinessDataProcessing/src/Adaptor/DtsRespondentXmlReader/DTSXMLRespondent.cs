@@ -1,5 +1,6 @@
 using Evsano.Data;
 using Evsano.Utilities;
+using Evsano.Utilities.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -20,6 +20,9 @@ using Torrira.Business.DataProcessing.Respondent;
 using Torrira.DTS.SPSS;
 using Torrira.Diagnostic;
 using Torrira.Util;
+using Torrira.Util.Encoding;
+using Torrira.Util.IO;
+using Torrira.Util.Time;
 
 namespace Torrira.Business.DataProcessing.Adaptor.MarketSight
 {

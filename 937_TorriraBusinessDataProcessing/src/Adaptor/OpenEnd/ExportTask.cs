@@ -10,6 +10,7 @@ using Evsano.Framework;
 using Torrira.DataAccessLayer;
 using Torrira.Business.DataProcessing;
 using Torrira.Business.DataProcessing.Adaptor.DtsRespondentXmlReader;
+using Torrira.Business.DataProcessing.Encoding;
 
 namespace Torrira.Business.DataProcessing.Adaptor.OpenEnd
 {
