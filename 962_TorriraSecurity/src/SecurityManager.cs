@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using Torrira.Data;
+using static Torrira.Data.DataManager;
 using Torrira.UnifiedSecurity.Client;
 using Torrira.Util;
 using VxNetString;
