@@ -3,6 +3,9 @@ using System.Web.Mvc;
 using System.Web.Routing;
 using Torrira.StateManagement;
 
+// The portal's state is static, as in the running portal: tests that set it run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Portal.Tests
 {
     // The portal's state over in-memory stores, as EvsanoConfig hands them to Context.Initialize.
