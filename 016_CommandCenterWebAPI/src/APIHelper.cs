@@ -16,7 +16,6 @@ using Torrira.Common.Monitoring;
 using Torrira.Service;
 using System.Threading.Tasks;
 using Torrira.Data;
-using CommandCenter.API.Utilities;
 using CommandCenter.API.Definition.Projects;
 
 namespace CommandCenter.WebAPI
@@ -165,13 +164,13 @@ namespace CommandCenter.WebAPI
         public static SampleAssignmentModeType GetSampleAssignmentMode(DirectoryServerClient dsc, uint projectId)
         {
             // Any stored value other than "ROLE", including the "GROUP" default, maps to
-            // ByPassword.
-            SampleAssignmentModeType sampleAssignmentMode = SampleAssignmentModeType.ByPassword;
+            // Group (by password).
+            SampleAssignmentModeType sampleAssignmentMode = SampleAssignmentModeType.Group;
             string moduleSettingsSampleAssignmentMode = dsc.GetStringItemPageField(projectId, 12000u, "SAMPLEASSIGNMENTMODE", "GROUP");
 
             if (moduleSettingsSampleAssignmentMode == "ROLE")
             {
-                sampleAssignmentMode = SampleAssignmentModeType.ByRole;
+                sampleAssignmentMode = SampleAssignmentModeType.Role;
             }
             return sampleAssignmentMode;
         }
@@ -298,7 +297,7 @@ namespace CommandCenter.WebAPI
             // The default ASP.NET synchronization context that is available on the request thread is lost across await calls, 
             // so "await" will no wait for our code to finish and just return after we create the background task.
             // This is safe as long as we don't use any resource that need to be disposed when we exit this block of code.
-            Task.Run(() =>
+            System.Threading.Tasks.Task.Run(() =>
             {
                 double minutesSinceTheLastRun = (DateTime.UtcNow - refreshItemsStatisticsLastRun).TotalMinutes;
 
@@ -422,7 +421,7 @@ namespace CommandCenter.WebAPI
         {
             try
             {
-                var dbClient = new VxDbClient(VxDbType.SQLServer, connectionString);
+                var dbClient = new VxDbClient(VxDbType.Sql, connectionString);
                 if (dbClient != null)
                 {
                     // This is the message age limit in hours, 24 by default. Messages sent before
@@ -432,7 +431,7 @@ namespace CommandCenter.WebAPI
 
                     var sql = $"DELETE FROM [AgentMessage] WHERE [DateSent] < @dateLimit";
                     var param = new VxDbParameter[] {
-                        new VxDbParameter(VxDbType.SQLServer, "@dateLimit", datetimeLimit)
+                        new VxDbParameter(VxDbType.Sql, "@dateLimit", datetimeLimit)
                     };
                     dbClient.ExecuteNonQuery(sql, param);
                 }

@@ -1,4 +1,3 @@
-using CommandCenter.Localization.Listeners;
 using DirectoryServer;
 using System;
 using System.Data.SqlClient;
@@ -6,7 +5,6 @@ using System.IO;
 using System.Net;
 using System.Web;
 using Torrira.Common.Logging;
-using Torrira.Service.DirectoryServer;
 
 namespace CommandCenter.WebAPI
 {

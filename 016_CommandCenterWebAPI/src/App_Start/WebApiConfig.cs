@@ -1,15 +1,8 @@
 using Evsano.Framework.Configuration;
-using Evsano.Framework.Email;
-using Evsano.Framework.Exceptions;
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition;
 using CommandCenter.WebAPI.Converters;
-using CommandCenter.WebAPI.Converters.Campaigns;
 using CommandCenter.WebAPI.Converters.Projects;
-using CommandCenter.WebAPI.Converters.SurveyAdministration.Participants;
-using CommandCenter.WebAPI.Extensions;
-using CommandCenter.WebAPI.Handlers;
-using CommandCenter.WebAPI.Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
@@ -18,7 +11,6 @@ using System.Globalization;
 using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Controllers;
-using Torrira.Utilities.Serialization;
 
 namespace CommandCenter.WebAPI.App_Start
 {

@@ -1,4 +1,3 @@
-using Evsano.Framework.Exceptions;
 using Evsano.Framework.Security;
 using Torrira.Diagnostic;
 using System.Net.Http;

@@ -70,7 +70,8 @@ namespace CommandCenter.WebAPI.Handlers
                     DirectoryServerCache.Instance.GetClient(
                         ticket.Context,
                         ticket.UserName,
-                        ticket.RestoreId);
+                        ticket.RestoreId,
+                        ticket.SessionTimeOut);
 
                 if (dsClient != null)
                 {

@@ -2,7 +2,6 @@ using Evsano.Framework.Security;
 using CommandCenter.API.Definition.Quotas;
 using CommandCenter.WebAPI.Filters;
 using Torrira.Data;
-using Torrira.Framework.UnifiedSecurity;
 using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;

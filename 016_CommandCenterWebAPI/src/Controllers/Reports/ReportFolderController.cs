@@ -11,7 +11,6 @@ using System.Web.Http.Description;
 
 using CommandCenter.API.Definition;
 using CommandCenter.WebAPI.Controllers;
-using Torrira.CommandCenter.Data.Functions;
 using Torrira.Data.Reporting;
 namespace CommandCenter.WebAPI.Controllers.Reports
 {

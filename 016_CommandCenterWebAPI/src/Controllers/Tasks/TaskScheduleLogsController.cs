@@ -12,10 +12,8 @@ using Evsano.Framework.Security;
 using Torrira.WebScheduler.Library.Models;
 using Microsoft.Win32.TaskScheduler;
 using Torrira.WebScheduler.Library.Helpers;
-using Torrira.WebScheduler.Library.Owin;
 using Torrira.Resources.ResourceManager;
 using Torrira.Service;
-using Torrira.Service.Configuration;
 
 
 namespace CommandCenter.WebAPI.Controllers.Tasks

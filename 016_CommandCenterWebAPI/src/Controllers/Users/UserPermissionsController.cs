@@ -5,9 +5,7 @@ using System.Net.Http;
 using System.Security.Cryptography;
 using System.Web.Http;
 using System.Web.Http.Description;
-using Torrira.Lot.DTS;
 using Torrira.Service;
-using Torrira.Service.DirectoryServer;
 
 namespace CommandCenter.WebAPI.Controllers.Users
 {

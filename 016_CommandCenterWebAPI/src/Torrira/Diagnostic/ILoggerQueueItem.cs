@@ -1,6 +1,5 @@
 using NLog;
 using System;
-using Torrira.Utilities.Validation;
 
 namespace Torrira.Diagnostic
 {

@@ -25,11 +25,11 @@ namespace Evsano.Framework.Security
             Roles = new List<string>();
             this.SessionTimeOut = SessionTimeOut;
         }
-        public void AddRole(global::SecurityRole role)
+        public void AddRole(SecurityRole role)
         {
             Roles.Add(role.ToString());
         }
-        public bool HasRole(global::SecurityRole role)
+        public bool HasRole(SecurityRole role)
         {
             return Roles.Contains(role.ToString());
         }

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using System.Security.Cryptography;
 using System.Security.Claims;
 using Evsano.Framework.Security;
-using Torrira.Framework.Configuration;
 using Torrira.Service;
 using Microsoft.IdentityModel.Tokens;
 using System.IdentityModel.Tokens.Jwt;

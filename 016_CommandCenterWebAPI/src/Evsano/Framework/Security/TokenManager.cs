@@ -6,7 +6,6 @@ using System.Security.Principal;
 using System.Text;
 using Evsano.Framework.Security;
 using Microsoft.IdentityModel.Tokens;
-using Torrira.Framework.Configuration;
 using Torrira.Service;
 
 namespace Evsano.Framework.Security

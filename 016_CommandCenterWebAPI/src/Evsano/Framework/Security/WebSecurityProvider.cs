@@ -28,7 +28,7 @@ namespace Evsano.Framework.Security
             {
                 case AuthenticationScheme.Client:
                     ticket = TokenManager.ParseToken(token);
-                    ticket.AddRole(global::SecurityRole.Client);
+                    ticket.AddRole(SecurityRole.Client);
                     if (ticket.Context.Equals("system", StringComparison.CurrentCultureIgnoreCase) && contextId > 0)
                     {
                         ticket.WorkingContextId = contextId; 
@@ -38,11 +38,11 @@ namespace Evsano.Framework.Security
                     break;
                 case AuthenticationScheme.Anonymous:
                     ticket = new AuthorizationTicket(0, context ?? "Anonymous", 0, string.Empty, string.Empty, 0);
-                    ticket.AddRole(global::SecurityRole.Anonymous);
+                    ticket.AddRole(SecurityRole.Anonymous);
                     break;
                 case AuthenticationScheme.System:
                     ticket = TokenManager.ParseToken(token);
-                    ticket.AddRole(global::SecurityRole.System);
+                    ticket.AddRole(SecurityRole.System);
                     if (contextId > 0)
                     {
                         ticket.WorkingContextId = contextId;

@@ -1,0 +1,1 @@
+<%@ Application Inherits="CommandCenter.WebAPI.WebApiApplication" Language="C#" %>
