@@ -1,4 +1,6 @@
+using System.Collections.Specialized;
 using A4Survey.App_Start.Filters;
+using A4Survey.Filters;
 using Evsano.API.Exceptions;
 using Xunit;
 
@@ -17,6 +19,31 @@ namespace Portal.Tests
             filter.OnAuthorization(PortalTestContext.Authorization("Open"));
 
             session.User.Id = 5;
+            filter.OnAuthorization(PortalTestContext.Authorization("Index"));
+        }
+    
+        [Fact]
+        public void ClientFilterDeniesAnotherClientsIdExceptToSystemAdministrators()
+        {
+            var session = PortalTestContext.NewSession();
+            session.ClientId = 3;
+            var filter = new ClientAuthorizationFilter();
+
+            filter.OnAuthorization(PortalTestContext.Authorization("Index", new NameValueCollection { { "clientId", "3" } }));
+            filter.OnAuthorization(PortalTestContext.Authorization("Index"));
+            Assert.Throws<PermissionDeniedException>(() => filter.OnAuthorization(PortalTestContext.Authorization("Index", new NameValueCollection { { "clientId", "4" } })));
+
+            session.User.IsSysAdmin = true;
+            filter.OnAuthorization(PortalTestContext.Authorization("Index", new NameValueCollection { { "clientId", "4" } }));
+        }
+
+        [Fact]
+        public void MultiModeAdminPagesNeedACommandCenterSystemAdministrator()
+        {
+            var session = PortalTestContext.NewSession();
+            var filter = new MultiModeSystemAdminAuthorizationFilter();
+            Assert.Throws<PermissionDeniedException>(() => filter.OnAuthorization(PortalTestContext.Authorization("Index")));
+            session.CommandCenterUser.IsSysAdmin = true;
             filter.OnAuthorization(PortalTestContext.Authorization("Index"));
         }
     }

@@ -36,9 +36,10 @@ namespace Portal.Tests
             public ActionResult Open() => null;
         }
 
-        public static AuthorizationContext Authorization(string action)
+        public static AuthorizationContext Authorization(string action, System.Collections.Specialized.NameValueCollection values = null)
         {
             var controller = new PortalController();
+            controller.ValueProvider = new NameValueCollectionValueProvider(values ?? new System.Collections.Specialized.NameValueCollection(), System.Globalization.CultureInfo.InvariantCulture);
             controller.ControllerContext = new ControllerContext(new Http(), new RouteData(), controller);
             var descriptor = new ReflectedControllerDescriptor(typeof(PortalController)).FindAction(controller.ControllerContext, action);
             return new AuthorizationContext(controller.ControllerContext, descriptor);
