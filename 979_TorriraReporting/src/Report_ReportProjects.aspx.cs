@@ -18,7 +18,7 @@ using System.Data;
 using Torrira.Common;
 using Torrira.Service;
 using GridNavigationModel = Telerik.Web.UI.GridPagerStyleMode;
-using Projects = Torrira.Reporting.ReportRequest.xml.Projects;
+using Projects = Torrira.Reporting.DataSource.Projects;
 
 
 namespace Torrira.Reporting

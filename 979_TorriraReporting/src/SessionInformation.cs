@@ -127,6 +127,7 @@ namespace Torrira.Reporting
         public static bool IsVICPortalMode
         {
             get { return Provider.VICPortalMode; }
+            set { Provider.VICPortalMode = value; }
         }
 
         public static int VICPortalId

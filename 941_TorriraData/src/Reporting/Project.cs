@@ -89,6 +89,92 @@ namespace Torrira.Data.Reporting
             return ds;
         }
 
+        /// <summary>The rows of GetProjectsWithFullPath for one project id.</summary>
+        public DataRow[] GetProjectsWithFullPath(int _projectId)
+        {
+            DataSet ds = GetProjectsWithFullPath();
+            return ds == null || ds.Tables.Count == 0 ? new DataRow[0] : ds.Tables[0].Select("Id=" + _projectId);
+        }
+
+        /// <summary>
+        /// Ids of the directory server's projects of some kinds, all projects regardless of
+        /// permissions.
+        /// </summary>
+        private static DataTable GetProjectIds(params uint[] _kinds)
+        {
+            DataTable ids = new DataTable();
+            ids.Columns.Add("Id", typeof(int));
+            if (Manager.DirectoryServerClient == null)
+            {
+                return ids;
+            }
+            foreach (uint kind in _kinds)
+            {
+                foreach (DataRow row in Manager.DirectoryServerClient.GetDataListFromItemID(0, DirectoryServer.VxItemType.TYPE_GROUPACTION, kind, true).GetDataTable().Rows)
+                {
+                    ids.Rows.Add(Convert.ToInt32(row["ID"]));
+                }
+            }
+            return ids;
+        }
+
+        /// <summary>Projects that hold a project database: the interviewer projects.</summary>
+        public DataTable GetProjectsDbId()
+        {
+            return GetProjectIds(DirectoryServer.DirSrvCDLL.KIND_PROJECT_INTERVIEWER);
+        }
+
+        /// <summary>Projects that are not modules of a project: interviewer projects and number servers.</summary>
+        public DataTable GetProjectsNonModuleId()
+        {
+            return GetProjectIds(DirectoryServer.DirSrvCDLL.KIND_PROJECT_INTERVIEWER, DirectoryServer.DirSrvCDLL.KIND_PROJECT_NUMBER_SERVER);
+        }
+
+        /// <summary>Pronto IVR modules.</summary>
+        public DataTable GetProntoIVRModuleId()
+        {
+            return GetProjectIds(DirectoryServer.DirSrvCDLL.KIND_PROJECT_IVRMM);
+        }
+
+        /// <summary>
+        /// The tree rows of a portal user's projects: one Project row for each allowed project and,
+        /// with modules, a Module row for each other project of the same parent.
+        /// </summary>
+        public DataSet GetProjectsForVICPortalUser(List<int> _projectIds, bool _includeModules)
+        {
+            DataSet projects = DataSet;
+            if (projects == null || projects.Tables.Count == 0)
+            {
+                return null;
+            }
+            DataTable tree = new DataTable();
+            tree.Columns.Add("NodeId", typeof(string));
+            tree.Columns.Add("NodeLabel", typeof(string));
+            tree.Columns.Add("ParentNodeId", typeof(string));
+            tree.Columns.Add("NodeType", typeof(string));
+            tree.Columns.Add("Icon", typeof(string));
+            tree.Columns.Add("Id", typeof(int));
+            tree.Columns.Add("ParentId", typeof(int));
+            foreach (int id in _projectIds)
+            {
+                foreach (DataRow project in projects.Tables[0].Select("Id=" + id))
+                {
+                    int parentId = Convert.ToInt32(project["ParentId"]);
+                    tree.Rows.Add("O:" + id, project["Name"], "", "Project", "~/icons/ico16_projects.gif", id, parentId);
+                    if (_includeModules)
+                    {
+                        foreach (DataRow module in projects.Tables[0].Select("ParentId=" + parentId + " AND Id<>" + id))
+                        {
+                            tree.Rows.Add("O:" + module["Id"], module["Name"], "", "Module", "~/icons/ico16_module.png", Convert.ToInt32(module["Id"]), parentId);
+                        }
+                    }
+                }
+            }
+            DataSet ds = new DataSet();
+            ds.Tables.Add(tree);
+            return ds;
+        }
+
         /// <summary>
         /// Visible projects by id, with their names.
         /// </summary>
