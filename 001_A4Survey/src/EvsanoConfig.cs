@@ -3,9 +3,6 @@ using Evsano.Data.Saml2;
 using Evsano.Framework;
 using Evsano.Framework.Configuration;
 using Evsano.Framework.StateManagement;
-using Evsano.Resources.ViewModels.Setup;
-using Evsano.SQLBuilder;
-using Evsano.SQLBuilder.Exceptions;
 using Newtonsoft.Json;
 using System.Configuration;
 using System.Data.SqlClient;
@@ -14,7 +11,7 @@ using Twilio;
 using Torrira.Diagnostic;
 using Torrira.SAT.BLL.Constants;
 using Torrira.SAT.BLL.SendGrid;
-using Torrira.SessionStateManagement;
+using Torrira.SurveyEngine.SessionStateManagement;
 using Torrira.StateManagement;
 using Torrira.Globalization;
 using Microsoft.ApplicationInsights.Extensibility;
@@ -47,7 +44,7 @@ namespace A4Survey
             // all receive them.
             ApplicationStateProvider.Initialize(new ContextStateProvider(), new SessionContextInfoProvider(), new SessionStateProvider());
             Logger.Initialize(Evsano.Framework.Application.Unknown);
-            SessionStateStore.ConnectionString = ConfigManager.ApplicationConfig.GetConnectionString("Sessions_DBConnectionString");
+            SessionStateStoreProvider.ConnectionString = ConfigManager.ApplicationConfig.GetConnectionString("Sessions_DBConnectionString");
             SessionInformation.Initialize(ApplicationStateProvider.Context, ApplicationStateProvider.Session);
             Context.Initialize(ApplicationStateProvider.Context, ApplicationStateProvider.Session);
             EFDataManager.Initialize(ApplicationStateProvider.Context);
