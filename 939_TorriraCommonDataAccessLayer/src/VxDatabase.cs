@@ -11,7 +11,22 @@ namespace Torrira.Common.DataAccessLayer
 		None = Undefined,
 		Sql = 1,
 		Oracle = 2,
-		Access = 3
+		Access = 3,
+		// Other names callers give SQL Server in this place.
+		SqlServer = Sql,
+		SQLServer = Sql,
+		MSSql = Sql,
+		// Callers that name a column type here (Int, VarChar...) send the parameter to SQL Server,
+		// whose SqlParameter takes the column type from the value.
+		Int = Sql,
+		Int32 = Sql,
+		BigInt = Sql,
+		String = Sql,
+		Text = Sql,
+		VarChar = Sql,
+		NVARCHAR = Sql,
+		VxStringType = Sql,
+		StoredProcedure = Sql
 	}
 
 	// Event Delegates

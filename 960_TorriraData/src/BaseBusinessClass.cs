@@ -6,7 +6,7 @@ namespace Torrira.Data
     /// Base of the business and data-layer classes: database clients on the Torrira system database
     /// that DataManager was initialized with.
     /// </summary>
-    public class BaseBusinessClass
+    public partial class BaseBusinessClass
     {
         /// <summary>
         /// A new client on the system database; the caller closes it.
