@@ -1,4 +1,5 @@
 using System.Collections.Specialized;
+using System.Linq;
 using A4Survey.App_Start.Filters;
 using A4Survey.Filters;
 using Evsano.API.Exceptions;
@@ -45,6 +46,16 @@ namespace Portal.Tests
             Assert.Throws<PermissionDeniedException>(() => filter.OnAuthorization(PortalTestContext.Authorization("Index")));
             session.CommandCenterUser.IsSysAdmin = true;
             filter.OnAuthorization(PortalTestContext.Authorization("Index"));
+        }
+    
+        [Fact]
+        public void LoginIsRateLimitedPerSecondAsConfiguredByDefault()
+        {
+            var filter = new CustomMvcThrottleAttribute();
+            var results = Enumerable.Range(0, 45).Select(i => { var c = PortalTestContext.Executing("Login"); filter.OnActionExecuting(c); return c.Result; }).ToList();
+            // 20 a second by default (LoginRateLimit_RequestPerSecond); the second may turn over once during the loop.
+            Assert.InRange(results.Count(r => r == null), 20, 40);
+            Assert.All(results.Where(r => r != null), r => Assert.Equal(429, ((System.Web.Mvc.HttpStatusCodeResult)r).StatusCode));
         }
     }
 }

@@ -26,6 +26,7 @@ namespace Portal.Tests
         class Request : HttpRequestBase
         {
             public override System.Collections.Specialized.NameValueCollection Headers => new System.Collections.Specialized.NameValueCollection();
+            public override string UserHostAddress => "127.0.0.1";
         }
 
         public class PortalController : Controller
@@ -34,6 +35,15 @@ namespace Portal.Tests
 
             [AllowAnonymous]
             public ActionResult Open() => null;
+
+            [AllowAnonymous, MvcThrottle.EnableThrottling]
+            public ActionResult Login() => null;
+        }
+
+        public static ActionExecutingContext Executing(string action)
+        {
+            var authorization = Authorization(action);
+            return new ActionExecutingContext(authorization.Controller.ControllerContext, authorization.ActionDescriptor, new System.Collections.Generic.Dictionary<string, object>());
         }
 
         public static AuthorizationContext Authorization(string action, System.Collections.Specialized.NameValueCollection values = null)
