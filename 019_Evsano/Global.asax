@@ -1,0 +1,1 @@
+<%@ Application Inherits="Evsano.WebAPI.WebApiApplication" Language="C#" %>
