@@ -173,5 +173,9 @@ namespace Torrira.DTS.Adaptor
         /// SEQ question numbers go up by 1 instead of 10.
         /// </summary>
         public bool UseSEQSequentialNumbering { get; set; }
+        /// <summary>
+        /// Which respondents are exported.
+        /// </summary>
+        public Torrira.Parser.RespondentFilterParameters DataFilter { get; set; } = new Torrira.Parser.RespondentFilterParameters();
     }
 }

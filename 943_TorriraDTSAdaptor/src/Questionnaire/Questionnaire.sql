@@ -1,7 +1,7 @@
 -- Tables that Torrira.Data.QuestionnaireManager reads (plain SQL for SQL Server and SQLite).
 -- Project: the questionnaire of each project; Questionnaire: its name. Question / QuestionCode / LabelContent: the questionnaire's
 -- questions, their choices and their texts per language; the codes of question LANG are the languages,
--- the first one primary.
+-- the first one primary. InterruptionCode: the questionnaire's call result codes in order.
 CREATE TABLE Project (ID INT NOT NULL PRIMARY KEY, Questionnaire INT NOT NULL);
 CREATE TABLE Questionnaire (ID INT NOT NULL PRIMARY KEY, Name VARCHAR(100) NOT NULL);
 CREATE TABLE Question (Questionnaire INT NOT NULL, Alias VARCHAR(50) NOT NULL, Position INT NOT NULL, Mask VARCHAR(50) NULL,
@@ -12,3 +12,4 @@ CREATE TABLE QuestionCode (Questionnaire INT NOT NULL, Alias VARCHAR(50) NOT NUL
     Label INT NULL, PRIMARY KEY (Questionnaire, Alias, Code));
 CREATE TABLE LabelContent (Questionnaire INT NOT NULL, ID INT NOT NULL, Language VARCHAR(10) NOT NULL, Text VARCHAR(4000) NULL,
     PRIMARY KEY (Questionnaire, ID, Language));
+CREATE TABLE InterruptionCode (Questionnaire INT NOT NULL, Code VARCHAR(10) NOT NULL, Position INT NOT NULL, PRIMARY KEY (Questionnaire, Code));

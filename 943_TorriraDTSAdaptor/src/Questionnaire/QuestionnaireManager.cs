@@ -158,6 +158,21 @@ namespace Torrira.Data
             }
         }
 
+        /// <summary>
+        /// The interruption (call result) codes of the project's questionnaire in their order, keyed by Code.
+        /// </summary>
+        public static DataTable GetProjectInterruptionCodes(int _projectId)
+        {
+            int questionnaireId = GetProjectQuestionnaireId(_projectId);
+            using (DbConnection connection = OpenConnection())
+            {
+                DataTable codes = Query(connection, "SELECT Code FROM InterruptionCode WHERE Questionnaire = @id ORDER BY Position", questionnaireId);
+                codes.Columns["Code"].DataType = typeof(string);
+                codes.PrimaryKey = new[] { codes.Columns["Code"] };
+                return codes;
+            }
+        }
+
         private static int ToInt(object _value)
         {
             return _value == null || _value == DBNull.Value ? 0 : Convert.ToInt32(_value);

@@ -27,7 +27,14 @@ namespace Torrira.Parser
             completed_and_unused,
             notCompleted_and_unused,
             missing,
-            missingPronto
+            missingPronto,
+            // The names lot files (972) give the cases: called, completed, called and not completed,
+            // not completed, all.
+            Call = used,
+            CompletedOnly = completed,
+            ProgressOnly = notCompleted,
+            Recall = notCompleted_and_unused,
+            All = all
         }
         public enum RespondentStateEnum
         {
@@ -180,6 +187,11 @@ namespace Torrira.Parser
             get { return lastDialingMode; }
             set { lastDialingMode = value; }
         }
+
+        /// <summary>
+        /// The filter expression the caller parses for this filter (after the case in a lot file's *FI).
+        /// </summary>
+        public string Equation { get; set; }
 
         public CaseEnumeration RespondentCase
         {
