@@ -98,7 +98,7 @@ namespace Evsano.API {
         /// <summary>
         /// Overwrites the mention if present, else creates it at that number.
         /// </summary>
-        public void AddMention(int _mention, string _value, string _openEnd) {
+        public void AddMention(int _mention, string _value, string _openEnd = null) {
             Mention mention = null;
 
             if (!mentions.TryGetValue(_mention, out mention)) {

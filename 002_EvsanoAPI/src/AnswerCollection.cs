@@ -41,6 +41,17 @@ namespace Evsano.API
             }
             return false;
         }
+
+        /// <summary>The number of the mention that holds this value (a choice code), or null.</summary>
+        public int? GetMentionIndex(string value)
+        {
+            foreach (KeyValuePair<int, Mention> mention in this)
+            {
+                if (mention.Value != null && mention.Value.Value == value)
+                    return mention.Key;
+            }
+            return null;
+        }
     }
 
     public static class AnswerFactory

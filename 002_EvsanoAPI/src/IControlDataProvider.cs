@@ -68,7 +68,7 @@ namespace Evsano.API
 
         bool OutputJavascriptValidations { get; }
        
-        string ApplyRecalls(string text, RecallMode mode);
+        string ApplyRecalls(string text, RecallMode mode = RecallMode.Text);
 
         bool HasErrors();
 

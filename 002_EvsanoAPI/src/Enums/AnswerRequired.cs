@@ -10,6 +10,20 @@ namespace Evsano.API.Enums
         SoftPrompt = 2,
         UniquePrompt = 3,
         Mandatory = Yes,
-        MandatoryExceptSoftChoice = 4
+        MandatoryExceptSoftChoice = 4,
+        Required = Yes,
+        Optional = No,
+        Hard = Yes,
+        NotMandatory = No,
+        Soft = SoftPrompt,
+        MandatoryWithSoftPrompt = MandatoryExceptSoftChoice,
+        Both = 5,
+        AlwaysPrompt = 6,
+        AlwaysSoft = 7,
+        HardPrompt = 8,
+        HardWithWarning = 9,
+        NativePrompt = 10,
+        PseudoHard = 11,
+        ANY = 12
     }
 }

@@ -8,6 +8,13 @@ namespace Evsano.API.Enums
         None = 0,
         Below = 1,
         Right = 2,
-        Row = 3
+        Row = 3,
+        NoOpenEnd = None,
+        BelowRow = Below,
+        RightOfRow = Right,
+        RowType = Row,
+        ColumnType = 4,
+        Inline = 5,
+        OpenEndOnlyRow = 6
     }
 }

@@ -90,6 +90,15 @@ namespace Evsano.API.Enums
         Err_Option_Required                     = 70003,
         Err_Logic                               = 70004,
         Err_PageFailure                         = 70005,
-        Notification                            = 70006
+        Notification                            = 70006,
+        FailMaxValue = UpperBoundNotFulfilled,
+        FailMinValue = LowerBoundNotFulfilled,
+        FileTooBig = InvalidFileSize,
+        FileSizeLimitExceeded = InvalidFileSize,
+        GeneralSoftPrompt = 70007,
+        GridColumnLowerBoundInvalid = 70008,
+        GridColumnUpperBoundInvalid = 70009,
+        NumericRanking_TotalShouldBeOne = 70010,
+        SysMsgNumRankingMinAnswerMsg = 70011
     }
 }

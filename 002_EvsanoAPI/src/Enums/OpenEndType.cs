@@ -7,6 +7,9 @@ namespace Evsano.API.Enums
     {
         None = 0,
         Below = 1,
-        Right = 2
+        Right = 2,
+        NoOpenEnd = None,
+        RightOfthechoice = Right,
+        Custom = 3
     }
 }

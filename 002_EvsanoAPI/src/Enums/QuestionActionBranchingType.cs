@@ -8,6 +8,8 @@ namespace Evsano.API.Enums
         ForwardAbsolute = 1,
         ForwardRelative = 2,
         BackwardAbsolute = 3,
-        BackwardRelative = 4
+        BackwardRelative = 4,
+        AskSurveyComplete = 5,
+        SkipOnce = 6
     }
 }

@@ -20,6 +20,12 @@ namespace Evsano.API.Enums
 		CreatePanelist,
 		MobileAudioRecording,
 		ExecUrl,
-		ParseTextVariable
+		ParseTextVariable,
+		AddPonitsToPanelist = PanelistReward,
+		Branch = BranchTo,
+		EmailAlert = SendEmail,
+		ExecuteQueryBuilder = 16,
+		SendHttpRequest = ExecUrl,
+		SetMultipleVariables = 15
 	}
 }

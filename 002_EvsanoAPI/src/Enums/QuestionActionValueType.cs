@@ -7,6 +7,8 @@ namespace Evsano.API.Enums
 		/// </summary>
 		Absolute = 0,
 		Variable = 1,
-		Formula = 2
+		Formula = 2,
+		AdvancedSkipLogic = 3,
+		LoopingResponse = 4
 	}
 }

@@ -12,6 +12,9 @@ namespace Evsano.API.Enums
 		SortByCode = 4,
 		SortByLabel = 5,
 		ReverseOrder = 6,
-		RandomReverse = 7
+		RandomReverse = 7,
+		Disabled = None,
+		Full = Permutation,
+		SyncWithAnotherQuestion = Synchronized
 	}
 }

@@ -10,6 +10,7 @@ namespace Evsano.API.Enums
 		PlainText = 2,
 		SecuredTemporaryVariable = 3,
 		Constant = 4,
-		Question = 5
+		Question = 5,
+		Variable = 6
 	}
 }

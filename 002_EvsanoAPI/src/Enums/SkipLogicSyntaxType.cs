@@ -9,6 +9,14 @@ namespace Evsano.API.Enums
         Advanced = 1,
         Generic = 2,
         Grouping = 3,
-        Scripting = 4
+        Scripting = 4,
+        JavaScript = Scripting,
+        DotNet = 5,
+        Express = 6,
+        Filter = 7,
+        FreeText = 8,
+        LogicExpression = 9,
+        NativeSyntax = 10,
+        Visual = 11
     }
 }

@@ -111,6 +111,19 @@ namespace Evsano.API.Enums
         /// The byte type caps this enum at 255.
         /// </summary>
         SeparatorImage = 230,
-        CustomInput = 231
+        CustomInput = 231,
+        BodyBackground = 232,
+        ProgressBar = 233,
+        QuestionBlockBackground = 234,
+        QuestionText = 235,
+        QuestionTextContainerBackground = 236,
+        QuestionnaireTitle = 237,
+        StarClearHover = 238,
+        StarClearOff = 239,
+        StarHover = 240,
+        StarOff = 241,
+        StarOn = 242,
+        QuestionClearButtonText = 243,
+        QuestionClearButtonTooltip = 244
     }
 }

@@ -9,6 +9,7 @@ namespace Evsano.API.Enums
 		EnableNavigation = 1,
 		AutoAdvance = 2,
 		DisplayMessage = 3,
-		TerminateSurvey = 4
+		TerminateSurvey = 4,
+		FollowCustomMessage = 5
 	}
 }

@@ -10,6 +10,14 @@ namespace Evsano.API.Enums
         Image = 2,
         Date = 3,
         File = 4,
-        Base64 = 5
+        Base64 = 5,
+        Number = 6,
+        String = Text,
+        Numerical = Numeric,
+        DateTime = Date,
+        Decimal = 7,
+        None = 8,
+        ChoiceList = 9,
+        Token = 10
     }
 }

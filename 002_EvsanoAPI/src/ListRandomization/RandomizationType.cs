@@ -11,6 +11,8 @@ namespace Evsano.API.ListRandomization
         ChoiceOrQuestion,
         Row,
         Column,
-        Variable
+        Variable,
+        OriginalCustomOrder = 4,
+        RendererOrder = 5
     }
 }

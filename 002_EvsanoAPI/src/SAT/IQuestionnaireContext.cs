@@ -126,7 +126,7 @@ namespace Evsano.API.SAT
         /// <param name="variables"></param>
         /// <param name="conflicts"></param>
         /// <param name="checkType"></param>
-        void VerifyQuestionnaireIntegrityBeforeDelete(int questionnaireId, IBlock deleteBlock, IEnumerable<int> questionIds, IEnumerable<IVariable> variables, List<string> conflicts, IntegrityCheckType checkType = IntegrityCheckType.RaiseException);
+        void VerifyQuestionnaireIntegrityBeforeDelete(int questionnaireId, IBlock deleteBlock, IEnumerable<int> questionIds, IEnumerable<IVariable> variables, List<string> conflicts = null, IntegrityCheckType checkType = IntegrityCheckType.RaiseException);
         /// <summary>
         /// Depending on checkType, either raises the error or adds a message to the list.
         /// </summary>

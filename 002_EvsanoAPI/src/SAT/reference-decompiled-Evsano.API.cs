@@ -249,7 +249,8 @@ namespace Evsano.API.SAT
 		RaiseException = 0,
 		List = 1,
 		Resolve = 2,
-		None = 3
+		None = 3,
+		NonNecessaryVariables = 4
 	}
 
 	public enum NodeState
@@ -332,7 +333,10 @@ namespace Evsano.API.Services
 	{
 		Default = 0,
 		Email = 1,
-		SMS = 2
+		SMS = 2,
+		EmailQueueTaskType = 3,
+		MainQueueTaskType = 4,
+		Torrira40CATQueueTaskType = 5,
 	}
 }
 
@@ -346,7 +350,8 @@ namespace Evsano.API.Settings
 		Always = 0,
 		NotCompleted = 1,
 		Never = 2,
-		NoCookie = 3
+		NoCookie = 3,
+		Off = 4,
 	}
 
 	public enum AuditLogAction
@@ -404,7 +409,8 @@ namespace Evsano.API.Settings
 	{
 		DoNothing = 0,
 		DisplayMessageAndExit = 1,
-		RedirectToUrl = 2
+		RedirectToUrl = 2,
+		RedirectWithForwarding = 3,
 	}
 
 	/// <summary>
@@ -417,7 +423,8 @@ namespace Evsano.API.Settings
 		InvitationOnly = 1,
 		Test = 2,
 		SAML = 3,
-		Custom = 99
+		Custom = 99,
+		Open = 100,
 	}
 
 	/// <summary>
@@ -434,7 +441,8 @@ namespace Evsano.API.Settings
 	{
 		DoNothing = 0,
 		DisplayMessage = 1,
-		RedirectToUrl = 2
+		RedirectToUrl = 2,
+		FromTopWithNewRecord = 3,
 	}
 
 	/// <summary>
@@ -445,7 +453,8 @@ namespace Evsano.API.Settings
 	{
 		None = 0,
 		DisplayMessage = 1,
-		RedirectToUrl = 2
+		RedirectToUrl = 2,
+		EndMessageAndRedirect = 3,
 	}
 }
 

@@ -247,11 +247,16 @@ namespace Evsano.API.SurveyControls {
 		public enum CasingConstraint {
 			NoCase,
 			AllCaps,
-			FirstLetterCaps
+			FirstLetterCaps,
+			Upper = AllCaps,
+			UpperCase = AllCaps,
+			Title = FirstLetterCaps,
+			CamelCase = 3
 		}
 		public enum DisplayOrder {
 			Vertical,
-			Horizontal
+			Horizontal,
+			TextAndImage = 2
 		}
 		public const string VALIDATION_MASK = "ValidationMask";
 		public const string NUMBER_OF_DECIMALS = "NumberOfDecimals";

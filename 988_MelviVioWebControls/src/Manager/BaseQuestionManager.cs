@@ -6,6 +6,7 @@ using Evsano.API.Enums.Client;
 using Evsano.API.Exceptions;
 using Evsano.API.Indexers;
 using Evsano.API.Logging;
+using Evsano.API.Questionnaire_Model.DTO;
 using Evsano.API.SAT;
 using Evsano.API.SurveyEngine;
 using Evsano.Data.Facades.Licensing;
@@ -365,6 +366,61 @@ namespace MelviVio.Web.Controls.Manager
                 {
                     surveyOption.PIIVariables = surveyOption.PIIVariables.Replace(variable.Name, newVariableName);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Applies the rows edited in a choice list table: deleted rows leave the list, rows without
+        /// an id are added, edited rows take the posted values. Codes stay unique in the list; the
+        /// name is given in the duplicate-code message when nameInMessage is set (drill-down columns).
+        /// </summary>
+        protected virtual void SetChoiceListChoices(IQuestionnaireContext context, string name, bool nameInMessage, string language, IChoiceList choiceList, IEnumerable<ChoiceDTO> choices)
+        {
+            if (choiceList == null || choices == null)
+                return;
+
+            foreach (ChoiceDTO dto in choices.Where(x => x.Deleted && x.Id != 0))
+            {
+                IChoice deleted = context.ChoiceLists.GetChoiceById(choiceList, dto.Id);
+                if (deleted != null)
+                    context.ChoiceLists.DeleteChoice(deleted);
+            }
+
+            IEnumerable<string> codes = choiceList.Choices.Where(x => !choices.Any(d => d.Deleted && d.Id == x.Id) && !choices.Any(d => d.Id != 0 && d.Id == x.Id))
+                .Select(x => x.Value)
+                .Concat(choices.Where(x => !x.Deleted).Select(x => x.Code))
+                .Where(x => !String.IsNullOrEmpty(x));
+            if (codes.Distinct(StringComparer.InvariantCultureIgnoreCase).Count() != codes.Count())
+            {
+                throw new ApplicationException(nameInMessage ? String.Format(Resources.ErrorMessages.ChoiceCodeDuplicateIn, name) : Resources.ErrorMessages.ChoiceCodeDuplicate);
+            }
+
+            foreach (ChoiceDTO dto in choices.Where(x => !x.Deleted && (x.Id == 0 || x.Edited)))
+            {
+                IChoice choice = dto.Id == 0 ? choiceList.AddChoice(dto.Code, dto.Position) : context.ChoiceLists.GetChoiceById(choiceList, dto.Id);
+                if (choice == null)
+                    continue;
+
+                choice.Value = dto.Code;
+                choice.ParentValue = dto.ParentValue;
+                choice.Visible = dto.Visible;
+                choice.Fixed = dto.Fixed;
+                choice.Default = dto.Default;
+                choice.Exclusive = dto.Exclusive;
+                choice.OpenEndType = dto.OpenEndType;
+                choice.OpenEndWidth = dto.OpenEndWidth;
+                choice.OpenEndHeight = dto.OpenEndHeight;
+                choice.OpenEndSize = dto.OpenEndSize;
+                choice.OpenEndLines = dto.OpenEndLines;
+                choice.OpenEndMaxLength = dto.OpenEndMaxLength;
+                choice.OpenEndMinLength = dto.OpenEndMinLength;
+                choice.OpenEndDisplayWhenSelected = dto.OpenEndDisplayWhenSelected;
+                choice.EnforceOpenEnd = dto.EnforceOpenEnd;
+                choice.SetText(language, HttpUtility.HtmlDecode(dto.Text ?? string.Empty));
+                foreach (ChoiceSettingDTO setting in dto.Settings)
+                    choice.SetSetting(setting.Name, setting.Value);
+                foreach (ChoiceTranslatableSettingDTO setting in dto.TranslatableSettings)
+                    choice.SetTranslatableSetting(setting.Language, setting.Name, setting.Value);
             }
         }
 

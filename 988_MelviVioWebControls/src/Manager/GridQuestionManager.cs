@@ -446,7 +446,7 @@ namespace MelviVio.Web.Controls.Manager
 				// stored setting logic.
 				if (skip == null && axis.HideIf != null && axis.HideIf.Id != 0)
 				{
-					skip = context.SkipLogics.GetById(axis.HideIf.Id);
+					skip = context.SkipLogics.GetById(axis.HideIf.Id) as IQuestionSettingSkipLogic;
 				}
 
 				axis.HideIf = context.SkipLogics.SetSkipLogic(skip, axis.HideIf, typeof(IQuestionSettingSkipLogic), HttpUtility.HtmlDecode(axis.Label), () => context.Questions.CreateQuestionSettingSkipLogic(question), true);

@@ -220,7 +220,7 @@ namespace MelviVio.Web.Controls.Mobile
             string setting = this.Provider.GetTranslatableSetting<string>("CustomErrorMessage");
             // Only with AnswerRequired ANY are variables checked one by one. A variable is
             // required when its row is, and its column is too or it has no column.
-            IVariable[] requiredVariables = (this.Provider.AnswerRequired == Enums.AnswerRequired.ANY) ? (from variable in this.Provider.GetVariables(false, false).Where((IVariable variable) => {
+            IVariable[] requiredVariables = (this.Provider.AnswerRequired == Evsano.API.Enums.AnswerRequired.ANY) ? (from variable in this.Provider.GetVariables(false, false).Where((IVariable variable) => {
                 VariableRow variableRow = this.Grid.FindRowOfVariable(variable);
                 VariableColumn variableColumn = this.Grid.FindColumnOfVariable(variable);
                 return variableRow.AnswerRequired && (variableColumn == null || variableColumn.AnswerRequired);

@@ -253,7 +253,7 @@ namespace MelviVio.Web.Controls.Mobile
 				string dateFormat = GetDateFormat();
 				string timeFormat = GetTimeFormat();
 
-				answer = new DateSystemAnswer(answer: answer, type: type, dateFormat: dateFormat, timeFormat: timeFormat);
+				answer = new DateSystemAnswer(answer: answer, dateType: type, dateFormat: dateFormat, timeFormat: timeFormat);
 			}
 			return answer;
 		}

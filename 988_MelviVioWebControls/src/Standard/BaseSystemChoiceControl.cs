@@ -173,7 +173,7 @@ namespace MelviVio.Web.Controls.Standard
             // An empty value is what GetAnswerFromForm reads as no answer.
             htmlWriter.AddAttribute(HtmlTextWriterAttribute.Value, string.Empty);
             htmlWriter.RenderBeginTag(HtmlTextWriterTag.Option);
-            htmlWriter.Write(this.GetThemeText(Themes.Text.DropdownEmptyAnswer));
+            htmlWriter.Write(this.GetThemeText(Evsano.API.Enums.ThemeDefaultTextItem.DropdownEmptyAnswer.ToString()));
             htmlWriter.RenderEndTag();
         }
 

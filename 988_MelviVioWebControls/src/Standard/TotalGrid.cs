@@ -93,7 +93,7 @@ namespace MelviVio.Web.Controls.Standard
             writer.AddAttribute(HtmlTextWriterAttribute.Colspan, this.ComputeNumberOfCellNeededForColumn(column).ToString());
             writer.AddAttribute(HtmlTextWriterAttribute.Class, "gridItem");
             writer.AddAttribute("data-column-position", column.Position.ToString());
-            writer.AddAttribute(HtmlTextWriterAttribute.Headers, this.GetCellHeadersAttribute(headerRow: null, column: column));
+            writer.AddAttribute(HtmlTextWriterAttribute.Headers, this.GetCellHeadersAttribute(row: null, column: column));
             writer.RenderBeginTag(HtmlTextWriterTag.Td);
 
             //td header data
@@ -163,7 +163,7 @@ namespace MelviVio.Web.Controls.Standard
                 writer.AddAttribute(HtmlTextWriterAttribute.Colspan, this.Columns.Count() == 1 ? "2" : this.ComputeNumberOfCellNeededForColumn(column).ToString());
                 writer.AddAttribute(HtmlTextWriterAttribute.Class, "gridItem");
                 writer.AddAttribute("data-column-position", column.Position.ToString());
-                writer.AddAttribute(HtmlTextWriterAttribute.Headers, this.GetCellHeadersAttribute(headerRow: null, column: column));
+                writer.AddAttribute(HtmlTextWriterAttribute.Headers, this.GetCellHeadersAttribute(row: null, column: column));
                 writer.RenderBeginTag(HtmlTextWriterTag.Td);
 
                 // Bounds are read as strings and copied to data-lowerBound/data-upperBound for the

@@ -12,7 +12,11 @@ namespace Evsano.API.Enums.Actions
         /// </summary>
         Question = 0,
         Relative = 1,
-        AutoClean = 2
+        AutoClean = 2,
+        QuestionIdToBranchTo = 3,
+        BranchTo = 4,
+        BranchToType = 5,
+        JumpToValueType = 6
     }
 
     /// <summary>

@@ -11,7 +11,10 @@ namespace Evsano.API.Enums.Actions
         /// </summary>
         CalculatedVariableName = 0,
         ValueType = 1,
-        Value = 2
+        Value = 2,
+        VariableName = 3,
+        Expression = 4,
+        Variable = 5
     }
 
 }

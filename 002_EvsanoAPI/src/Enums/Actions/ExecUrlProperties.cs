@@ -22,5 +22,6 @@ namespace Evsano.API.Enums.Actions
         RequestResponseVariableId,
         RequestDurationVariableId,
         EditMode,
+        AddressUrl = 16
     }
 }

@@ -9,5 +9,6 @@ namespace Evsano.API.Enums.Actions
         ConnectionString,
         SQLStatement,
         ResultMapping,
+        Mapping = 4
     }
 }

@@ -6,6 +6,8 @@ namespace Evsano.API.Enums.Actions
     public enum ExitSurveyProperties
     {
         Status,
-        ExitUrl
+        ExitUrl,
+        DispositionCode = 2,
+        RedirectURL = 3
     }
 }

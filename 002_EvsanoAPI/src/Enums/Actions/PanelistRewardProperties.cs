@@ -5,6 +5,7 @@ namespace Evsano.API.Enums.Actions
     /// </summary>
     public enum PanelistRewardProperties
     {
-        Points
+        Points,
+        PointsToBeAwarded = 1
     }
 }

@@ -8,6 +8,8 @@ namespace Evsano.API.Enums.Actions
         InputVariableId,
         TargetVariableId,
         SearchExpression,
-        ExpressionType
+        ExpressionType,
+        SourceVariableId = 4,
+        VariableId = 5
     }
 }

@@ -12,5 +12,6 @@ namespace Evsano.API.Enums.Actions
         Subject,
         Body,
         AttachResponses,
+        Recipient = 7
     }
 }

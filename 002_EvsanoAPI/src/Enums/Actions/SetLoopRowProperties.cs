@@ -7,6 +7,8 @@ namespace Evsano.API.Enums.Actions
     {
         BlockId,
         ValueType,
-        Value
+        Value,
+        LoopingRoster = 3,
+        Row = 4
     }
 }

@@ -11,6 +11,10 @@ namespace Evsano.API.Enums.Actions
         /// <summary>
         /// Not in the required list, so it may be left out.
         /// </summary>
-        MatrixIndex
+        MatrixIndex,
+        Expression = 4,
+        VariableValueSelectionType = 5,
+        SourceVariableId = 6,
+        ValueSkipLogic = 7
     }
 }

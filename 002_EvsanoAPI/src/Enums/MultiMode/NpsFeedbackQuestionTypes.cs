@@ -9,6 +9,7 @@ namespace Evsano.API.Enums.MultiMode
         PromotersFeedbackQuestion,
         PassivesFeedbackQuestion,
         DetractorsFeedbackQuestion,
-        HasFeedbackQuestion
+        HasFeedbackQuestion,
+        NpsQuestion = 5
     }
 }

@@ -80,10 +80,10 @@ namespace Evsano.API.Indexers
             string text = "{0}{1}{2}";
             string text2 = GetSkipLogicText(action.ExecutionCondition);
             string text3 = action.Condition;
-            string text4 = action.Action;
+            string text4 = action.Action.ToString();
             text = string.Format(text, text2, text3, text4);
             string text5 = string.Empty;
-            switch (action.ActionType)
+            switch (action.Action)
             {
                 case QuestionActionType.Branch:
                     {

@@ -233,5 +233,10 @@ namespace Evsano.Model.SAT.Enums
         /// A question rendered as a Carrousel (image selector with Flicking function)
         /// </summary>
         Carrousel = 38,
+        Numeric = 39,
+        SingleChoice = 40,
+        Text = 41,
+        TextArea = 42,
+        Open_End = OpenEndAnswer
     }
 }

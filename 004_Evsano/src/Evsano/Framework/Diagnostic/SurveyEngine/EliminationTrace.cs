@@ -17,7 +17,9 @@ namespace Evsano.Framework.Diagnostic.SurveyEngine
 			Choices,
 			Rows,
 			Columns,
-			Variables
+			Variables,
+			Grid_Columns = Columns,
+			Grid_Rows = Rows
 		}
 
 		#endregion

@@ -34,7 +34,9 @@ namespace Evsano.Framework.Diagnostic.SurveyEngine
 			Choices,
 			Rows,
 			Columns,
-			Variables
+			Variables,
+			GridColumnRandomization = Columns,
+			GridRowRandomization = Rows
 		}
 	}
 }

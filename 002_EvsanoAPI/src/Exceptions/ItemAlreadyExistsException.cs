@@ -1,0 +1,25 @@
+using System;
+
+namespace Evsano.API.Exceptions
+{
+    /// <summary>
+    /// Thrown by the data facades when an item with the same name or key already exists; the
+    /// portal's controllers catch it to show the duplicate to the user.
+    /// </summary>
+    public class ItemAlreadyExistsException : ApplicationException
+    {
+        public ItemAlreadyExistsException()
+        {
+        }
+
+        public ItemAlreadyExistsException(string message) : base(message)
+        {
+        }
+
+        /// <summary>An item of this type already stands under this name.</summary>
+        public ItemAlreadyExistsException(Type itemType, string itemName)
+            : base(string.Format("{0} '{1}' already exists.", itemType.Name, itemName))
+        {
+        }
+    }
+}
