@@ -33,10 +33,10 @@ namespace A4Survey
 {
     public static class ControllerContextExtensions
     {
-        /// <summary>The portal's state for the request the controller serves.</summary>
+        /// <summary>The portal's state for the request that one of its controllers serves; null for other controllers.</summary>
         public static StateManagement.Context GetContext(this ControllerBase controller)
         {
-            return StateManagement.Context.Current;
+            return (controller as Controllers.Controller)?.Context;
         }
     }
 }
