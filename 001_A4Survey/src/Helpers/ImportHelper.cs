@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.IO;
-using A4Survey.Resources;
+using Resources;
 
 namespace A4Survey.Helpers
 {

@@ -1,4 +1,4 @@
-using A4Survey.Resources;
+using Resources;
 using System.Web;
 using Evsano.Resources;
 
