@@ -64,7 +64,7 @@ namespace Torrira.DTS.Adaptor.OpenEnd
 						currResId = currResId.PadLeft(10, '0');
 					}
 
-					DTSResponse[] responseList = responseReader.Current.GetResponses(true);
+					DTSResponse[] responseList = System.Linq.Enumerable.ToArray(responseReader.Current.GetResponses(true));
 
 					foreach (DTSResponse rsp in responseList)
 					{

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -78,6 +79,10 @@ namespace Torrira.Data
         }
 
         public string Code { get; private set; }
+        /// <summary>
+        /// The choice asks for an open end (its "other, specify" text).
+        /// </summary>
+        public bool HasOpenEnd { get; set; }
         public Dictionary<string, string> Labels { get; } = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
     }
 
@@ -85,7 +90,16 @@ namespace Torrira.Data
     /// A question: its answer layout (number of answers, code width, matrix levels) and labels.
     /// </summary>
     [Serializable]
-    public class DBQuestion
+    public class DBQuestionnaireVariable
+    {
+        public string Alias { get; protected set; }
+    }
+
+    /// <summary>
+    /// A question: its answer layout (number of answers, code width, matrix levels) and labels.
+    /// </summary>
+    [Serializable]
+    public class DBQuestion : DBQuestionnaireVariable
     {
         private readonly List<DBChoice> choices = new List<DBChoice>();
 
@@ -96,7 +110,6 @@ namespace Torrira.Data
         }
 
         public DBQuestionnaire Questionnaire { get; internal set; }
-        public string Alias { get; private set; }
         public string Name { get { return Alias; } }
         public int Position { get; set; }
         /// <summary>
@@ -144,6 +157,24 @@ namespace Torrira.Data
         public IList<DBChoice> GetChoices()
         {
             return choices.AsReadOnly();
+        }
+
+        /// <summary>
+        /// The choices as rows of Code, Label (in the language given) and AttO (the choice has an open end).
+        /// </summary>
+        public DataTable GetChoices(string _language, bool _withOpenEnds = true)
+        {
+            DataTable table = new DataTable("Choices");
+            table.Columns.Add("Code", typeof(string));
+            table.Columns.Add("Label", typeof(string));
+            table.Columns.Add("AttO", typeof(bool));
+            foreach (DBChoice choice in choices)
+            {
+                string label;
+                choice.Labels.TryGetValue(_language ?? string.Empty, out label);
+                table.Rows.Add(choice.Code, label ?? string.Empty, choice.HasOpenEnd);
+            }
+            return table;
         }
 
         public void AddChoice(DBChoice _choice)

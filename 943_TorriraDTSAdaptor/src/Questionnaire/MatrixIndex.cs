@@ -27,6 +27,30 @@ namespace Torrira.Business.Questionnaire
             levelLengths = _levelLengths == null ? new int[_levelValues.Length] : (int[])_levelLengths.Clone();
         }
 
+        /// <summary>
+        /// A packed index value (see <see cref="Value"/>), with the lengths of the question's levels.
+        /// </summary>
+        public MatrixIndex(long _value, int[] _levelLengths)
+            : this(Unpack(_value, _levelLengths == null || _levelLengths.Length == 0 ? 1 : _levelLengths.Length), _levelLengths)
+        {
+        }
+
+        public MatrixIndex(string _value, int[] _levelLengths)
+            : this(long.Parse(_value), _levelLengths)
+        {
+        }
+
+        private static int[] Unpack(long _value, int _levels)
+        {
+            int[] values = new int[_levels];
+            for (int i = _levels - 1; i >= 0; i--)
+            {
+                values[i] = (int)(_value % LevelMaxValue);
+                _value /= LevelMaxValue;
+            }
+            return values;
+        }
+
         public long Value
         {
             get { return levelValues.Aggregate(0L, (value, level) => value * LevelMaxValue + level); }

@@ -9,7 +9,7 @@ CREATE TABLE Question (Questionnaire INT NOT NULL, Alias VARCHAR(50) NOT NULL, P
     MatrixLengthL2 INT NULL, MatrixLengthL3 INT NULL, MatrixLengthL4 INT NULL, LongLabel INT NULL, ShortLabel INT NULL,
     PRIMARY KEY (Questionnaire, Alias));
 CREATE TABLE QuestionCode (Questionnaire INT NOT NULL, Alias VARCHAR(50) NOT NULL, Code VARCHAR(80) NOT NULL, Position INT NOT NULL,
-    Label INT NULL, PRIMARY KEY (Questionnaire, Alias, Code));
+    Label INT NULL, HasOpenEnd INT NULL, PRIMARY KEY (Questionnaire, Alias, Code));
 CREATE TABLE LabelContent (Questionnaire INT NOT NULL, ID INT NOT NULL, Language VARCHAR(10) NOT NULL, Text VARCHAR(4000) NULL,
     PRIMARY KEY (Questionnaire, ID, Language));
 CREATE TABLE InterruptionCode (Questionnaire INT NOT NULL, Code VARCHAR(10) NOT NULL, Position INT NOT NULL, PRIMARY KEY (Questionnaire, Code));

@@ -132,7 +132,7 @@ namespace Torrira.Data
                 }
 
                 DataTable codes = Query(connection,
-                    "SELECT qc.Alias, qc.Code, l.[Language], l.[Text] FROM QuestionCode qc " +
+                    "SELECT qc.Alias, qc.Code, qc.HasOpenEnd, l.[Language], l.[Text] FROM QuestionCode qc " +
                     "LEFT OUTER JOIN LabelContent l ON l.Questionnaire = qc.Questionnaire AND l.[ID] = qc.[Label] " +
                     "WHERE qc.Questionnaire = @id AND qc.Code <> '$$' ORDER BY qc.Alias, qc.Position", _questionnaireId);
                 foreach (DataRow row in codes.Rows)
@@ -146,7 +146,7 @@ namespace Torrira.Data
                     DBChoice choice = question.GetChoices().FirstOrDefault(c => c.Code == code);
                     if (choice == null)
                     {
-                        choice = new DBChoice(code);
+                        choice = new DBChoice(code) { HasOpenEnd = ToInt(row["HasOpenEnd"]) != 0 };
                         question.AddChoice(choice);
                     }
                     if (row["Language"] != DBNull.Value)
