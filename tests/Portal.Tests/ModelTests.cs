@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.Linq;
+using System.Web;
+using A4Survey.Areas.Messaging.Models;
+using A4Survey.Models;
+using Evsano.API.Message.DTO;
+using Xunit;
+
+namespace Portal.Tests
+{
+    // The form models that the portal's jobs post through.
+    public class ModelTests
+    {
+        [Fact]
+        public void MessageToInterviewersCarriesItsRecipientsFieldAndShowsTimesInTheUsersZone()
+        {
+            var model = new MessagingModel { RecipientsJson = "3,x,7", RecipientsNames = "a, b" };
+            MessagingDTO dto = model.Convert();
+            Assert.Equal(new[] { 3, 7 }, dto.Recipients);
+            Assert.Equal("", dto.Subject);
+            Assert.Equal(Guid.Empty, dto.Id);
+
+            dto.MessageDate = new DateTime(2024, 1, 1, 12, 0, 0);
+            var shown = new MessagingModel(dto, TimeZoneInfo.FindSystemTimeZoneById("Asia/Tokyo"));
+            Assert.Equal(21, shown.MessageDate.Value.Hour);
+            Assert.Equal("3,7", shown.RecipientsJson);
+        }
+
+        class Upload : HttpPostedFileBase
+        {
+            readonly string name, type;
+            public Upload(string name, string type) { this.name = name; this.type = type; }
+            public override string FileName => name;
+            public override string ContentType => type;
+        }
+
+        static List<ValidationResult> Validate(ImportFileModel model)
+        {
+            var results = new List<ValidationResult>();
+            Validator.TryValidateObject(model, new ValidationContext(model), results, true);
+            return results;
+        }
+
+        [Fact]
+        public void ImportFilesAreCheckedByTypeThenByExtension()
+        {
+            Assert.Empty(Validate(new ImportFileModel("csv") { File = new Upload("list", "text/csv") }));
+            Assert.Empty(Validate(new ImportFileModel("csv") { File = new Upload("list.CSV", "application/octet-stream") }));
+            var wrong = Validate(new ImportFileModel("csv") { File = new Upload("list.txt", "text/plain") }).Single();
+            Assert.Equal(Resources.ErrorMessages.WrongFileExtension, wrong.ErrorMessage);
+            Assert.Equal("File", wrong.MemberNames.Single());
+            Assert.Equal("File", Validate(new ImportFileModel("csv")).Single().MemberNames.Single());
+        }
+    }
+}
