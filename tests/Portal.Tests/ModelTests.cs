@@ -5,6 +5,9 @@ using System.Linq;
 using System.Web;
 using A4Survey.Areas.Messaging.Models;
 using A4Survey.Models;
+using A4Survey.Areas.Settings.Models;
+using A4Survey.Areas.Survey.Models;
+using Evsano.API.Enums;
 using Evsano.API.Message.DTO;
 using Xunit;
 
@@ -36,13 +39,6 @@ namespace Portal.Tests
             public override string ContentType => type;
         }
 
-        static List<ValidationResult> Validate(ImportFileModel model)
-        {
-            var results = new List<ValidationResult>();
-            Validator.TryValidateObject(model, new ValidationContext(model), results, true);
-            return results;
-        }
-
         [Fact]
         public void ImportFilesAreCheckedByTypeThenByExtension()
         {
@@ -52,6 +48,32 @@ namespace Portal.Tests
             Assert.Equal(Resources.ErrorMessages.WrongFileExtension, wrong.ErrorMessage);
             Assert.Equal("File", wrong.MemberNames.Single());
             Assert.Equal("File", Validate(new ImportFileModel("csv")).Single().MemberNames.Single());
+        }
+    
+        static List<ValidationResult> Validate(object model)
+        {
+            var results = new List<ValidationResult>();
+            Validator.TryValidateObject(model, new ValidationContext(model), results, true);
+            return results;
+        }
+
+        [Fact]
+        public void NewUserGroupsMayNotTakeReservedOrInvalidDirectoryNamesButExistingOnesKeepTheirs()
+        {
+            Assert.Empty(Validate(new UserGroupModel { Name = "Supervisors" }));
+            Assert.Equal("Name", Validate(new UserGroupModel { Name = "sysadmin" }).Single().MemberNames.Single());
+            Assert.Single(Validate(new UserGroupModel { Name = "a;b" }));
+            Assert.Empty(Validate(new UserGroupModel { Id = 4, Name = "sysadmin" }));
+        }
+
+        [Fact]
+        public void OfflineSurveysShowAtMostFiveRespondentColumnsNotCountingDeletedOnes()
+        {
+            Func<ObjectState, RespondentColumnModel> column = state => new RespondentColumnModel { Title = "t", Variable = "v", VariableLabel = "l", ObjectState = state };
+            var model = new SettingsOfflineModel { RespondentColumns = Enumerable.Range(0, 5).Select(i => column(ObjectState.Existing)).Concat(new[] { column(ObjectState.Deleted) }).ToList() };
+            Assert.Empty(Validate(model));
+            model.RespondentColumns = model.RespondentColumns.Concat(new[] { column(ObjectState.New) }).ToList();
+            Assert.Equal("RespondentColumns", Validate(model).Single().MemberNames.Single());
         }
     }
 }
