@@ -250,7 +250,12 @@ namespace Evsano.API.SAT
 		List = 1,
 		Resolve = 2,
 		None = 3,
-		NonNecessaryVariables = 4
+		NonNecessaryVariables = 4,
+		GenerateException = RaiseException,
+		Normal = RaiseException,
+		Integrity = RaiseException,
+		Verify = List,
+		Conflicts = List
 	}
 
 	public enum NodeState

@@ -1,8 +1,5 @@
 using Evsano.API.Entities;
 using Evsano.API.Logging;
-using Evsano.BLL.Facades;
-using Evsano.BLL.Sessions;
-using Evsano.DAL.Repositories;
 using Evsano.Data;
 using Evsano.Data.DTO;
 using Evsano.Model.ClientDatabase;

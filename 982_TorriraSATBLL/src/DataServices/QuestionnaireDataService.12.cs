@@ -1,15 +1,9 @@
-using Aspose.Cells.Drawing;
-using Evsano.API.Client.Core;
 using Evsano.API.Client.DTO;
-using Evsano.API.Common;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.API.History;
-using Evsano.API.Quest;
 using Evsano.API.SAT;
 using Evsano.API.Settings;
 using Evsano.API.Survey;
-using Evsano.Core;
 using Evsano.Framework;
 using Evsano.Framework.Configuration;
 using Evsano.Data;
@@ -21,7 +15,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Web.SessionState;
-using Torrira.SurveyEngine.BLL.Router;
 
 namespace Torrira.SAT.BLL.DataServices
 {

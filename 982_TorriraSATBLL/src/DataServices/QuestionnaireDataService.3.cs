@@ -3,15 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Data;
-using Torrira.SAT.BLL.DataServices.BusinessObjects;
 using Evsano.API.Entities;
 using Evsano.API.Utilities;
-using MelviVio.Web.Controls.WebSite;
 using MelviVio.Web.Controls.Grids;
 using MelviVio.Web.Controls.Logic;
-using MelviVio.Web.Controls.DataConnection;
-using MelviVio.Web.Controls.Panel;
-using TemplateVersion = Evsano.API.Entities.Version;
 using Evsano.API.Exceptions;
 
 namespace Torrira.SAT.BLL.DataServices

@@ -4,7 +4,6 @@ using Evsano.API.Enums;
 using Evsano.API.Enums.Client;
 using Evsano.API.SAT;
 using Evsano.Data;
-using Evsano.Data.Entities;
 using Evsano.Resources;
 using System;
 using System.Data;

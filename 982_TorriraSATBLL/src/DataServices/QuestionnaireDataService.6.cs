@@ -1,12 +1,8 @@
-using Evsano.API.ClientDatabase;
-using Evsano.API.DataServices;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.API.HybridGrids;
 using Evsano.API.SAT;
-using Evsano.API.SurveyControls.WebControlSettings;
+using static Evsano.API.SurveyControls.WebControlSettings;
 using Evsano.Data;
-using Evsano.Localization;
 using Evsano.Model;
 using Evsano.Utilities;
 using System;
@@ -16,13 +12,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using MelviVio.Web.Controls;
 using MelviVio.Web.Controls.Grids;
-using APIComment = Evsano.API.Entities.Comment;
-using DataRespondent = Evsano.Model.Survey.Respondent;
 using LookupTable = Evsano.Model.ClientDatabase.LookupTable;
-using ModelAudio = Evsano.Model.Media.Audio;
-using ModelImage = Evsano.Model.Media.Image;
-using ModelVideo = Evsano.Model.Media.Video;
-using QuestionnaireDataEntity = Evsano.Model.Survey.Questionnaire;
 
 namespace Torrira.SAT.BLL.DataServices
 {

@@ -4,20 +4,16 @@ using System.Data;
 using Evsano.API.Entities;
 using Evsano.API.SAT;
 using Evsano.Data;
-using Evsano.Utilities.Logging;
 using Torrira.Resources;
 using Evsano.API.Enums;
 using Evsano.API.Interfaces;
 using Evsano.Resources;
 using Evsano.Utilities;
-using Evsano.Utilities.Html;
+using static Evsano.Utilities.Html;
 using MelviVio.Web.Controls.Grids;
 using System.IO.Compression;
 using System.Linq;
-using Torrira.SurveyEngine.Parser.SelfTester.Configuration;
 using System.Text.RegularExpressions;
-using Evsano.Framework.Helpers.Exceptions;
-using MelviVio.Web.Controls.Questions.Advanced;
 
 namespace Torrira.SAT.BLL.DataServices
 {

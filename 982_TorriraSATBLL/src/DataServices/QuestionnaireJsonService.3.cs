@@ -1,32 +1,18 @@
 using System.Collections.Generic;
 using System.Linq;
-using Evsano.API.Assistants;
-using Evsano.API.CommandProcessing;
 using Evsano.API.Enums;
-using Evsano.API.Expressions;
-using Evsano.API.QueryProcessing;
 using Evsano.API.SAT;
 using Evsano.API.WebAPI.Definition.Questionnaire;
 using Evsano.BLL;
 using Evsano.Model;
-using Torrira.Framework.Culture;
 using System.Text.RegularExpressions;
 using Evsano.API.WebAPI.Definition.Questionnaire.DTO;
 using MelviVio.Web.Controls.Grids;
-using Torrira.SurveyEngine.Parser.SyntaxNodes;
-using CompareType = Evsano.API.WebAPI.Definition.Questionnaire.CompareType;
-using Evsano.API.Enums.QuestionProperties;
+using Axis = MelviVio.Web.Controls.Grids.Axis;
 using Evsano.API.Entities;
 using Evsano.API.SurveyEngine;
-using Evsano.BLL.CustomElements;
-using Evsano.BLL.KeyServices;
 using Aspose.Cells;
-using VariableData = Evsano.API.WebAPI.Definition.Questionnaire.VariableData;
 using System.Drawing;
-using Torrira.Framework.Globalization;
-using NumericFormat = Evsano.API.WebAPI.Definition.Questionnaire.DTO.NumericFormat;
-using NumericPreset = Evsano.API.WebAPI.Definition.Questionnaire.DTO.NumericPreset;
-using EmailValidationPreset = Evsano.API.WebAPI.Definition.Questionnaire.DTO.EmailValidationPreset;
 
 namespace Torrira.SAT.BLL.DataServices;
 

@@ -16,7 +16,6 @@ using Evsano.Data;
 using Evsano.Framework;
 using Evsano.Model.SAT;
 using Evsano.Model.SAT.Enums;
-using Evsano.Resources.Extensions;
 using MelviVio.Web.Controls.Grids;
 
 namespace Torrira.SAT.BLL.DataServices

@@ -7,15 +7,12 @@ using Evsano.API.SurveyControls;
 using Evsano.API.WebAPI.Definition.Questionnaire;
 using Evsano.Model.SAT;
 using Evsano.Model.SAT.Enums;
-using Evsano.Model.SurveyControls;
 using System.Linq;
 using MelviVio.Web.Controls;
 using MelviVio.Web.Controls.Grids;
 using MelviVio.Web.Controls.Logic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using MelviVio.Web.Controls.Configuration;
-using MelviVio.Web.Controls.Mapping.Bingmap;
 using Axis = Evsano.API.WebAPI.Definition.Questionnaire.Axis;
 
 namespace Torrira.SAT.BLL.DataServices

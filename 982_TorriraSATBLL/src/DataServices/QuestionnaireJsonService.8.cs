@@ -1,19 +1,12 @@
 using Evsano.API.Entities;
-using Evsano.API.Entities.Data;
 using Evsano.API.Enums;
-using Evsano.API.Enums.Resources;
 using Evsano.API.Exceptions;
 using Evsano.API.SAT;
 using Evsano.API.Survey;
-using Evsano.API.SurveyControls.WebControlSettings;
+using static Evsano.API.SurveyControls.WebControlSettings;
 using Evsano.API.SurveyEngine;
-using Evsano.API.WebAPI.Config;
 using Evsano.API.WebAPI.Definition.Questionnaire;
-using Evsano.API.WebAPI.Definition.StaticData;
 using Evsano.Data;
-using Evsano.Data.SqlSAT;
-using Evsano.Data.SqlSAT.Analysis;
-using Evsano.Data.SqlSAT.Entities;
 using System.Web;
 using System;
 using System.Collections.Generic;
@@ -21,9 +14,8 @@ using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using System.Runtime.Serialization.Json;
-using Torrira.Framework.Data.SqlServer.Internal;
-using Torrira.SAT.Framework;
 using MelviVio.Web.Controls.Grids;
+using Axis = MelviVio.Web.Controls.Grids.Axis;
 
 namespace Torrira.SAT.BLL.DataServices {
     public partial class QuestionnaireJsonService {

@@ -4,20 +4,13 @@ using System.Linq;
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.API.Events;
-using Evsano.API.Logic;
 using Evsano.API.SAT;
 using Evsano.API.Settings;
 using Evsano.API.Survey;
 using Evsano.API.WebAPI.Definition.Questionnaire;
 using Evsano.Framework.Extensions;
-using Evsano.Framework.Resources;
-using Evsano.Framework.Utils;
 using Evsano.Model;
-using Evsano.Model.Settings;
-using Torrira.SAT.BLL.QuestionnaireExporters;
 using System.Globalization;
-using Torrira.SAT.BLL.InternalValidation.QuestionProcessor;
 
 namespace Torrira.SAT.BLL.DataServices
 {

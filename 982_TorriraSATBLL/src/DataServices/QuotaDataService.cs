@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using Evsano.API.Client.DTO;
 using Evsano.API.Enums;
-using Evsano.API.Respondent;
 using Evsano.API.Survey;
 using Evsano.Data;
 using Evsano.Data.Respondent;

@@ -1,7 +1,5 @@
 using System.Data.SqlClient;
-using Evsano.API.Respondent;
 using Evsano.Data;
-using Evsano.Data.Migration.Respondents;
 using Evsano.API.Client.DTO;
 using Evsano.API.Enums;
 using Torrira.Diagnostic;

@@ -4,17 +4,14 @@ using Evsano.API.Exceptions;
 using Evsano.API.SAT;
 using Evsano.API.Utilities;
 using Evsano.Model.ClientDatabase;
-using Torrira.SAT.DAL.Context;
 using Torrira.SAT.DAL.Entities;
 using Torrira.SAT.DAL.Entities.Builders;
 using Resources;
-using Survey.Web.Common.ServiceProvider.Interface;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Evsano.API.Properties;
 
 namespace Torrira.SAT.BLL.Facades
 {

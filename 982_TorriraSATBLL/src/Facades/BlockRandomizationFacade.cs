@@ -1,6 +1,5 @@
 using Evsano.API.Entities;
 using Evsano.API.Exceptions;
-using Evsano.API.Model;
 using Evsano.API.SAT;
 using Evsano.Data;
 using Torrira.SAT.DAL.Entities;
@@ -25,6 +24,12 @@ namespace Torrira.SAT.BLL.Facades
 		public override IBlocksRandomization GetById(int _id)
 		{
 			return unitOfWork.BlocksRandomizations.FindById(_id);
+		}
+
+		public override void Delete(IBlocksRandomization _entity)
+		{
+			// Only marks the condition for removal; the caller saves the unit of work.
+			unitOfWork.BlocksRandomizations.Remove(_entity);
 		}
 
 		public IBlocksRandomization GetByStartBlockAndEndBlock(int startBlockId, int endBlockId)

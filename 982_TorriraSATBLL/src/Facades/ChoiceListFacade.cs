@@ -185,5 +185,16 @@ namespace Torrira.SAT.BLL.Facades
             // rows before returning.
             return f.ExecuteStoreQuery<ChoiceDTO>("EXEC VX_sp_GetChoiceListChoices @iChoiceListId=@p0, @language=@p1", choiceListId, language).ToArray();
         }
-    }
+    
+        public IEnumerable<Evsano.API.DTO.ValueLabelDTO<string>> GetChoicesForList(int choiceListId)
+        {
+            // Codes in list order, each labelled with its text in the questionnaire's default
+            // language, or with the code itself where that text is empty.
+            IChoiceList choiceList = GetById(choiceListId);
+            string language = context.Questionnaire.DefaultLanguage;
+            return choiceList.Choices.OrderBy(c => c.Position)
+                .Select(c => new Evsano.API.DTO.ValueLabelDTO<string>(c.Value, string.IsNullOrEmpty(c.GetText(language)) ? c.Value : c.GetText(language)))
+                .ToArray();
+        }
+}
 }

@@ -1,4 +1,3 @@
-using Evsano.API.Localization;
 using Evsano.API.SAT;
 using Evsano.Data.SurveyDataModel;
 using Evsano.API;

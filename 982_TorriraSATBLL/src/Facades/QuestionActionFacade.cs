@@ -6,7 +6,6 @@ using Evsano.API.Enums.Client;
 using Evsano.API.Exceptions;
 using Evsano.API.Exceptions.SurveyEngine;
 using Evsano.API.Panel;
-using Evsano.API.QuestionnaireDefinition;
 using Evsano.API.SAT;
 using Evsano.API.SurveyEngine;
 using Evsano.Data;

@@ -15,7 +15,6 @@ using Evsano.API.Enums;
 using Evsano.API.Enums.Actions;
 using Evsano.API.Indexers;
 using Evsano.API.Library;
-using Evsano.API.Entities.DependencyGroups;
 using Evsano.Model.SAT.Enums;
 using Evsano.Model.ClientDatabase;
 using Torrira.SAT.DAL.Entities;
@@ -29,7 +28,6 @@ using MelviVio.Web.Controls.Grids;
 using Evsano.Framework.Configuration;
 using System.Data.SqlClient;
 using Torrira.Diagnostic;
-using Evsano.Model.Samples.Enums;
 using Torrira.SurveyEngine;
 
 namespace Torrira.SAT.BLL.Facades
@@ -1290,5 +1288,33 @@ namespace Torrira.SAT.BLL.Facades
 
 
         #endregion
-    }
+    
+        public IEnumerable<QuestionnaireQuestionSetting> GetQuestionnaireSettings(int questionnaireId, string[] properties = null)
+        {
+            // One read of the settings of every question of the questionnaire, limited to the
+            // named settings when a list is given.
+            return (from question in this.unitOfWork.BlockItems.GetQueryable().OfType<Question>()
+                    where question.Block.QuestionnaireId == questionnaireId
+                    from setting in question.Settings
+                    where properties == null || properties.Contains(setting.QuestionSettingDefinition.Name)
+                    select new QuestionnaireQuestionSetting { QuestionId = question.Id, Name = setting.QuestionSettingDefinition.Name, Value = setting.Value })
+                    .ToArray();
+        }
+
+        public bool HasQuestionTextForLanguage(int questionnaireId, string language)
+        {
+            return (from question in this.unitOfWork.BlockItems.GetQueryable().OfType<Question>()
+                    where question.Block.QuestionnaireId == questionnaireId
+                    from text in question.Texts
+                    where text.Language == language && text.Text != null && text.Text != string.Empty
+                    select text.Id).Any();
+        }
+
+        public IEnumerable<IQuestionSettingSkipLogic> GetSkipLogicReferences(int _questionId)
+        {
+            // The setting logics (grid hide-if and the like) that the question holds.
+            return this.unitOfWork.SkipLogics.FindWhere(x => x is IQuestionSettingSkipLogic).OfType<IQuestionSettingSkipLogic>()
+                .Where(x => x.QuestionId == _questionId).ToArray();
+        }
+}
 }

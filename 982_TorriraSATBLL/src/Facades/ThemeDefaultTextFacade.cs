@@ -1,6 +1,5 @@
 using Evsano.API.Entities;
 using Evsano.API.Exceptions;
-using Evsano.API.Model;
 using Evsano.API.SAT;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using Evsano.Model.ClientDatabase;
 using Torrira.Diagnostic;
 using Torrira.SAT.DAL.Entities;
 using Torrira.SAT.DAL.Entities.Builders;
-using Torrira.SAT.DAL.Entities.Licensing;
 
 namespace Torrira.SAT.BLL.Facades
 {

@@ -5,7 +5,6 @@ using Evsano.API;
 using Evsano.API.DTO;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.API.Helpers;
 using Evsano.API.Responses;
 using Evsano.BLL.Reporting;
 using Evsano.Data;

@@ -3,7 +3,6 @@ using Evsano.API.Analyze.DTO;
 using Evsano.Data;
 using Evsano.Data.Analyze;
 using Evsano.Data.Reports;
-using Evsano.Extensions;
 using Lorvelin.Model.ClientReportingDatabase;
 using Aspose.Cells;
 using System;
