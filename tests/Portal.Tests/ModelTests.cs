@@ -8,6 +8,7 @@ using A4Survey.Models;
 using A4Survey.Areas.Settings.Models;
 using A4Survey.Areas.Survey.Models;
 using Evsano.API.Enums;
+using A4Survey.Areas.Panel.ViewModels;
 using Evsano.API.Message.DTO;
 using Xunit;
 
@@ -74,6 +75,17 @@ namespace Portal.Tests
             Assert.Empty(Validate(model));
             model.RespondentColumns = model.RespondentColumns.Concat(new[] { column(ObjectState.New) }).ToList();
             Assert.Equal("RespondentColumns", Validate(model).Single().MemberNames.Single());
+        }
+    
+        [Fact]
+        public void LinkingASampleToASurveyNeedsAPinSourceUnlessPinsAreGenerated()
+        {
+            var model = new LinkToSurveyViewModel { DestinationSurveyName = "Wave 2" };
+            Assert.Empty(Validate(model));
+            model.AutoGeneratePIN = false;
+            Assert.Equal("PinSourceName", Validate(model).Single().MemberNames.Single());
+            model.PinSourceName = "CustomerId";
+            Assert.Empty(Validate(model));
         }
     }
 }
