@@ -1,3 +1,4 @@
+using CommandCenter.API;
 using CommandCenter.API.Definition;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;

@@ -5,11 +5,9 @@ using System.Net.Http.Formatting;
 using System.Web.Http;
 using System.Web.Http.Description;
 using CommandCenter.API.Definition;
-using CommandCenter.API.Definition.Messages;
 using CommandCenter.API.Enums;
 using CommandCenter.WebAPI.Filters;
 using Torrira.Data;
-using Torrira.Data.Collections.Enums;
 
 namespace CommandCenter.WebAPI.Controllers.Messages
 {
