@@ -95,6 +95,7 @@ namespace Evsano.API.Email
     {
         SMTP,
         AmazonSES,
-        ExchangeOnlineSMTP
+        ExchangeOnlineSMTP,
+        Office365 = 3,
     }
 }

@@ -9,6 +9,10 @@ namespace Evsano.API.Enums
         Completed,
         NotCompleted,
         Used,
-        Unused
+        Unused,
+        Complete = Completed,
+        Incomplete = 5,
+        NoResult = 6,
+        WithResult = 7,
     }
 }

@@ -7,6 +7,7 @@ namespace Evsano.API.Enums
     {
         All = 2,
         Active = 1,
-        Inactive = 0
+        Inactive = 0,
+        ToBeDeleted = 3,
     }
 }

@@ -8,6 +8,10 @@ namespace Evsano.API.Enums
         Empty  = 0,
         And    = 1,
         Or     = 2,
-        Custom = 3
+        Custom = 3,
+        AND = And,
+        CUSTOM = Custom,
+        OR = Or,
+        Syntax = 4,
     }
 }

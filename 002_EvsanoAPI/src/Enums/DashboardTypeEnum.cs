@@ -10,6 +10,9 @@ namespace Evsano.API.Enums
         [Description("TextAnalysis")]      TextAnalysis    = 1,
         [Description("NPS")]               NPS             = 2,
         [Description("TextHighlight")]     TextHighlight   = 3,
-        [Description("HeatMap")]           HeatMap         = 4
+        [Description("HeatMap")]           HeatMap         = 4,
+        DataCleaning = 5,
+        Incidents = 6,
+        SentimentAnalysis = 7,
     }
 }

@@ -6,6 +6,8 @@ namespace Evsano.API.Enums
     public enum DayRangeType
     {
         Days,
-        Hours
+        Hours,
+        Day = Days,
+        Hour = Hours,
     }
 }

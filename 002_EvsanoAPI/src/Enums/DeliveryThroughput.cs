@@ -6,6 +6,10 @@ namespace Evsano.API.Enums
     public enum DeliveryThroughput : byte
     {
         AllAtOnce     = 0,
-        SplitIntoBatch     = 1
+        SplitIntoBatch     = 1,
+        All = 2,
+        Batch = 3,
+        ByNumber = 4,
+        Slow = 5,
     }
 }

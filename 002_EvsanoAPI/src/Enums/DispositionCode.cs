@@ -11,6 +11,13 @@ namespace Evsano.API.Enums
         ScreenedOut  = 3,
         Interrupted  = 4,
         OutOfQuota   = 5,
-        Reset        = 6
+        Reset        = 6,
+        Complete = Completed,
+        Dropped_Out = Dropped,
+        New = 7,
+        NoResult = 8,
+        Quota_Met = OutOfQuota,
+        Reseted = Reset,
+        Screen_Out = ScreenedOut,
     }
 }

@@ -7,6 +7,7 @@ namespace Evsano.API.Enums
     {
         None = 0,
         AbsoluteDate = 1,
-        NumberOfDays = 2
+        NumberOfDays = 2,
+        Never = 3,
     }
 }

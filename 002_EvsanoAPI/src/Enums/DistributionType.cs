@@ -11,6 +11,16 @@ namespace Evsano.API.Enums
         Facebook = 3,
         Twitter = 4,
         SMS = 5,
-        Weblink = 6
+        Weblink = 6,
+        CopyChildCreated = 7,
+        Distribution = 8,
+        Popup = PopUp,
+        Reminder = 9,
+        Respondent = 10,
+        Sms = SMS,
+        SocialMedia = 11,
+        TaskInvitation = 12,
+        TriggerSchedule = 13,
+        Variant = 14,
     }
 }

@@ -7,6 +7,10 @@ namespace Evsano.API.Enums
     {
         Addresses = 0,
         RecipientLists = 1,
-        RespondentFilter = 2
+        RespondentFilter = 2,
+        CustomList = 3,
+        EmailAddress = 4,
+        File = 5,
+        FilterSet = 6,
     }
 }

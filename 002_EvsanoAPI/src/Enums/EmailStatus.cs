@@ -9,6 +9,11 @@ namespace Evsano.API.Enums
         NoMailSent = 1,
         AtLeastOneMailSent = 2,
         Bounced = 3,
-        NotBounced = 4
+        NotBounced = 4,
+        Email_NonSent = 5,
+        Email_NonValid = 6,
+        Email_Sent = 7,
+        Email_Valid = 8,
+        None = 9,
     }
 }

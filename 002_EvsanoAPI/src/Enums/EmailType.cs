@@ -8,6 +8,8 @@ namespace Evsano.API.Enums
         Invitation = 1,
         Reminder   = 2,
         Notification= 4,
-        Survey     = 5
+        Survey     = 5,
+        Email = 6,
+        SurveyNotification = 7,
     }
 }

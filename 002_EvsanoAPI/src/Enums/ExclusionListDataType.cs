@@ -7,6 +7,7 @@ namespace Evsano.API.Enums
     {
         All = 0,
         Email = 1,
-        Phone = 2
+        Phone = 2,
+        Both = 3,
     }
 }

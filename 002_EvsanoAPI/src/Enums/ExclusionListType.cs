@@ -7,6 +7,9 @@ namespace Evsano.API.Enums
     {
         None = 0,
         NotInExclusionList = 1,
-        InExclusionList = 2
+        InExclusionList = 2,
+        Both = 3,
+        Client = 4,
+        Project = 5,
     }
 }

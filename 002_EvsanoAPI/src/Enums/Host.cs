@@ -9,6 +9,10 @@ namespace Evsano.API.Enums
         Na1       = 1,
         Na2       = 2,
         Dev       = 3,
-        LocalHost = 4
+        LocalHost = 4,
+        Internal = 5,
+        Local = 6,
+        NorthAmerica = 7,
+        NorthAmerica2 = 8,
     }
 }

@@ -5,6 +5,7 @@ namespace Evsano.API.Enums
     /// </summary>
     public enum NotificationGroupType
     {
-        Licence = 0
+        Licence = 0,
+        Acuity = 1,
     }
 }

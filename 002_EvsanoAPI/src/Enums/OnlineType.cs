@@ -7,6 +7,7 @@ namespace Evsano.API.Enums
     {
         All = 0,
         Online = 1,
-        NotOnline = 2
+        NotOnline = 2,
+        Offline = 3,
     }
 }

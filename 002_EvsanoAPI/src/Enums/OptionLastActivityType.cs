@@ -7,6 +7,10 @@ namespace Evsano.API.Enums
         /// </summary>
         Today = 0,
         CurrentMonth = 1,
-        Custom = 2
+        Custom = 2,
+        Always = 3,
+        LastMonth = 4,
+        Manual = 5,
+        ThisMonth = 6,
     }
 }

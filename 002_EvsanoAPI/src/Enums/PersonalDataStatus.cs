@@ -11,6 +11,8 @@ namespace Evsano.API.Enums
 		/// </summary>
 		All = 0,
 		Anonymized = 1,
-		Available = 2
+		Available = 2,
+		Anonymous = 3,
+		NonAnonymous = 4,
 	}
 }

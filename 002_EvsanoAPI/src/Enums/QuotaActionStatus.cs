@@ -9,6 +9,9 @@ namespace Evsano.API.Enums
         Addition = 1,
         Subtract = 2,
         Multiplication = 3,
-        Divide = 4
+        Divide = 4,
+        Add = 5,
+        Delete = 6,
+        Multiply = 7,
     }
 }

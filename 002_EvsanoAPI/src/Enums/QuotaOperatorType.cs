@@ -10,6 +10,14 @@ namespace Evsano.API.Enums
         LessThan = 3,
         MoreThan = 4,
         LessThanOrEqual = 5,
-        MoreThanOrEqual = 6
+        MoreThanOrEqual = 6,
+        Equal = Equals,
+        Greater = 7,
+        GreaterEqual = 8,
+        GreaterThan = 9,
+        GreaterThanOrEqual = 10,
+        Less = 11,
+        LessEqual = 12,
+        NotEqual = 13,
     }
 }

@@ -9,6 +9,7 @@ namespace Evsano.API.Enums
 		RecurByDay = 2,
 		RecurByWeek = 3,
 		RecurByMonth = 4,
-		RecurBasedOnClientConfiguration = 5
+		RecurBasedOnClientConfiguration = 5,
+		Daily = 6,
 	}
 }

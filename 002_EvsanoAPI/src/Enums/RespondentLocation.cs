@@ -7,6 +7,11 @@ namespace Evsano.API.Enums
         /// </summary>
         Server = 0,
         Device = 1,
-        All = 255
+        All = 255,
+        Backlog = 2,
+        Main = 3,
+        Offline = 4,
+        Online = 5,
+        Remote = 6,
     }
 }

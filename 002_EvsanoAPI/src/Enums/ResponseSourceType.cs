@@ -11,6 +11,7 @@ namespace Evsano.API.Enums
 		WebAPI = 3,
 		Panel = 4,
 		Simulation = 5,
-		Other = 6
+		Other = 6,
+		Offline = 7,
 	}
 }

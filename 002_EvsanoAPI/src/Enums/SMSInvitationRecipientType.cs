@@ -6,6 +6,8 @@ namespace Evsano.API.Enums
         /// Numbers is zero, so a default value targets explicit numbers.
         /// </summary>
         Numbers = 0,
-        RespondentFilter = 1
+        RespondentFilter = 1,
+        ManualOrFile = 2,
+        StaticList = 3,
     }
 }

@@ -9,6 +9,11 @@ namespace Evsano.API.Enums
         NoSMSSent = 1,
         AtLeastOneSMSSent = 2,
         Received = 3,
-        NotReceived = 4
+        NotReceived = 4,
+        None = 5,
+        Sms_NonSent = 6,
+        Sms_NonValid = 7,
+        Sms_Sent = 8,
+        Sms_Valid = 9,
     }
 }

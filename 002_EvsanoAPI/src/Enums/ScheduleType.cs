@@ -8,6 +8,16 @@ namespace Evsano.API.Enums
         NotScheduled = 0,
         Scheduled = 1,
         ExecuteNow = 2,
-        OneTimeOnly = 3
+        OneTimeOnly = 3,
+        Application = 4,
+        Immediate = ExecuteNow,
+        Immediately = ExecuteNow,
+        NeverScheduled = NotScheduled,
+        None = NotScheduled,
+        OneTime = OneTimeOnly,
+        Onetime = OneTimeOnly,
+        Permanent = 5,
+        Recurring = 6,
+        pased = 7,
     }
 }

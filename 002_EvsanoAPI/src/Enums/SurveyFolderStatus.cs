@@ -7,6 +7,9 @@ namespace Evsano.API.Enums
         /// </summary>
         Active = 1,
         RecycleBin = 2,
-        Deleted = 3
+        Deleted = 3,
+        DeletePermanently = 4,
+        Recyclebin = RecycleBin,
+        Regular = 5,
     }
 }

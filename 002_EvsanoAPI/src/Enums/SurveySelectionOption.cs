@@ -8,6 +8,10 @@ namespace Evsano.API.Enums
         All = -1,
         OnlyTheLastSurvey = -2,
         SelectedSurvey = -3,
-        Default = -4
+        Default = -4,
+        AllSurveysExceptDeleted = 0,
+        AllSurveysIncludeDeleted = 1,
+        OnlyLatestSurvey = 2,
+        SelectedSurveysOnly = 3,
     }
 }

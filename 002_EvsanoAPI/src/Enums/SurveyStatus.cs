@@ -11,6 +11,13 @@ namespace Evsano.API.Enums
         NotOnline = 4,
         Completed = 5,
         RecycleBin = 6,
-        Deleted = 7
+        Deleted = 7,
+        Archived = 8,
+        Closed = 9,
+        InLab = 10,
+        Live = 11,
+        Recycled = RecycleBin,
+        Running = 13,
+        Started = 14,
     }
 }

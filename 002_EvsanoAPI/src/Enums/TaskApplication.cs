@@ -45,6 +45,22 @@ namespace Evsano.API.Enums
         /// <summary>
         /// This is the highest value at present; a new member takes 33.
         /// </summary>
-        LookupTableNamesMerge = 32
+        LookupTableNamesMerge = 32,
+        AcuityPanel = 33,
+        AutomaticRefreshDistributionStatus = 34,
+        CommunicationTrigger = 35,
+        Email = 36,
+        EmailDistribution = 37,
+        EmailInvitationTask = 38,
+        ExportTask = 39,
+        ImportTask = 40,
+        Importation = 41,
+        QuotaTest = 42,
+        QuotasCalculation = 43,
+        SMSDistribution = 44,
+        TaskInvitation = 45,
+        Torrira40CATTask = 46,
+        Validation = 47,
+        VexEmailer = 48,
     }
 }

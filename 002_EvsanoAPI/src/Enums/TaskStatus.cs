@@ -12,6 +12,16 @@ namespace Evsano.API.Enums
         Completed = 4,
         Failed = 5,
         PendingTest = 6,
-        Created = 7
+        Created = 7,
+        Draft = 8,
+        InProgress = 9,
+        Init = 10,
+        New = 11,
+        Queued = 12,
+        Scheduled = 13,
+        Sending = 14,
+        StandBy = 15,
+        Suspended = 16,
+        Unknown = 17,
     }
 }

@@ -8,6 +8,7 @@ namespace Evsano.API.Enums
 		Button = 1,
 		Image = 2,
 		StyleWithImageForSelection = 3,
-		Custom = 4
+		Custom = 4,
+		Regular = 5,
 	}
 }

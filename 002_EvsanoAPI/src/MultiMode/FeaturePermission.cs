@@ -135,6 +135,9 @@ namespace Evsano.API.MultiMode
 
         USM_CC_CAN_EDIT_WORKFLOW = 0x14,
 
-        USM_CC_CAN_ASSIGN_WORKFLOW = 0x15
+        USM_CC_CAN_ASSIGN_WORKFLOW = 0x15,
+        Full = 22,
+        USM_CC_ReadPIIPerm = 23,
+        USM_Unlocklabel = 24,
     };
 }

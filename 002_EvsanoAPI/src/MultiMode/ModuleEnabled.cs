@@ -32,6 +32,13 @@ namespace Evsano.API.MultiMode
 		/// <summary>
 		/// HAS_WEBSURVEY comes after ENABLED_ANY, so it is not covered by it.
 		/// </summary>
-		HAS_WEBSURVEY = 0x8
+		HAS_WEBSURVEY = 0x8,
+        AnyEnabled = 9,
+        Automated = 10,
+        CAPI = 11,
+        CATI = 12,
+        CAWI = 13,
+        Manual = 14,
+        Pronto = 15,
 	};
 }

@@ -97,6 +97,15 @@ namespace Evsano.API.MultiMode
         /// <summary>
         /// Append new permissions only at the end so that stored numbers keep their meaning.
         /// </summary>
-        USM_CC_STORE_VIEW_LOG
+        USM_CC_STORE_VIEW_LOG,
+        Create = 64,
+        Delete = 65,
+        FullControl = 66,
+        Modify = 67,
+        NewTestModule = 68,
+        Read = 69,
+        USM_Unlocklabel = USM_UnlockLabel,
+        UserManagementGroupOperation = 70,
+        View = 71,
     };
 }

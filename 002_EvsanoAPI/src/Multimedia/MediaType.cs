@@ -22,6 +22,7 @@ namespace Evsano.API.Multimedia
 		/// <summary>
 		/// media type html can be added for future (A4S video player) for embed iframe code
 		/// </summary>
-		HTML
+		HTML,
+		Html = HTML,
 	}
 }

@@ -27,6 +27,7 @@ namespace Evsano.API.Panel
 		Picklist,
 		PII,
 		String = Text,
-		DateTime = Date
+		DateTime = Date,
+		Number = 6,
 	}
 }

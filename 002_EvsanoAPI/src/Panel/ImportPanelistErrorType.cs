@@ -53,6 +53,10 @@ namespace Evsano.API.Panel
         PanelDuplicateEmail = 0x0200000,
         PanelDuplicateName = 0x0400000,
         PanelDuplicateFirstNameFirstLetterAndLastName = 0x800000,
-        PanelDuplicateSoundex = 0x1000000
+        PanelDuplicateSoundex = 0x1000000,
+        FileDuplicate = 16777217,
+        InvalidColumns = 16777218,
+        KeyDuplicate = 16777219,
+        ValidationError = 16777220,
     }
 }

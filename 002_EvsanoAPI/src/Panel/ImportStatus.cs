@@ -30,6 +30,8 @@ namespace Evsano.API.Panel
         Commited = 4,
         Error = 5,
         Processing = 6,
-        Pending = 7
+        Pending = 7,
+        Commit = Commited,
+        Failed = 8,
     }
 }

@@ -35,6 +35,11 @@ namespace Evsano.API.Panel
         Gender = 0x20,
         DateOfBirth = 0x40,
         TimeZone = 0x80,
-        Language = 0x100
+        Language = 0x100,
+        CellPhone = 512,
+        Comment = 1024,
+        DoNotEmail = 2048,
+        HomePhone = 4096,
+        WorkPhone = 8192,
     }
 }

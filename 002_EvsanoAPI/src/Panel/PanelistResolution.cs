@@ -25,6 +25,11 @@ namespace Evsano.API.Panel
 		Accepted,
 		AcceptedAsNew,
 		AcceptedAsMerge,
-		Ignored
+		Ignored,
+		Add = 6,
+		Create = 7,
+		Ignore = Ignored,
+		Merge = 8,
+		NotChecked = 9,
 	}
 }

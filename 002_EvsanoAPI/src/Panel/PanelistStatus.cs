@@ -35,6 +35,10 @@ namespace Evsano.API.Panel
         /// </summary>
         EmailActivationRequired,
 		Active = Valid,
-		Removed = Inactive
+		Removed = Inactive,
+        BadCredentials = 8,
+        DuplicateSuspected = 9,
+        FileDuplicationSuspected = 10,
+        PanelDuplicationSuspected = 11,
     }
 }

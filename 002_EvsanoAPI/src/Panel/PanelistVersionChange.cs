@@ -32,6 +32,7 @@ namespace Evsano.API.Panel
         /// <summary>
         /// Version anonymized
         /// </summary>
-        Anonymized = 0x4
+        Anonymized = 0x4,
+        RespondentAttributeUpdated = 5,
     }
 }

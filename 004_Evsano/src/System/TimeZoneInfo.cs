@@ -6,7 +6,7 @@ namespace System
         /// <summary>
         /// Thin pass-through, so the nullable overload can share one code path.
         /// </summary>
-        public static DateTime ConvertTimeFromUtc(DateTime dateTime, TimeZoneInfo destinationTimeZone)
+        public static DateTime ConvertTimeFromUtc(this DateTime dateTime, TimeZoneInfo destinationTimeZone)
         {
             return TimeZoneInfo.ConvertTimeFromUtc(dateTime, destinationTimeZone);
         }
@@ -14,7 +14,7 @@ namespace System
         /// <summary>
         /// A null input returns null and is never converted.
         /// </summary>
-        public static DateTime? ConvertTimeFromUtc(DateTime? dateTime, TimeZoneInfo destinationTimeZone)
+        public static DateTime? ConvertTimeFromUtc(this DateTime? dateTime, TimeZoneInfo destinationTimeZone)
         {
             return dateTime.HasValue == false
                        ? new DateTime?()
@@ -27,7 +27,7 @@ namespace System
         /// <param name="dateTime">DateTime</param>
         /// <param name="sourceTimeZone">TimeZoneInfo</param>
         /// <returns>DateTime</returns>
-        public static DateTime DstSafeConvertTimeToUtc(DateTime dateTime, TimeZoneInfo sourceTimeZone)
+        public static DateTime DstSafeConvertTimeToUtc(this DateTime dateTime, TimeZoneInfo sourceTimeZone)
         {
             // check for IsInvalidTime -> in that case, add an hour ... time is actually the 
             // first valid time after the timechange
@@ -48,7 +48,7 @@ namespace System
             }
         }
 
-        public static DateTime DstSafeConvertTimeToUtc(DateTime dateTime)
+        public static DateTime DstSafeConvertTimeToUtc(this DateTime dateTime)
         {
             //does dateTime have a kind 
             var sourceTimeZone = dateTime.Kind == DateTimeKind.Utc ? TimeZoneInfo.Utc : TimeZoneInfo.Local;

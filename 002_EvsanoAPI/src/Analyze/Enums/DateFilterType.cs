@@ -5,6 +5,7 @@ namespace Evsano.API.Analyze.Enums
     /// </summary>
     public enum DateFilterType : byte
     {
-        None, Today, Yesterday, CurrentWeek, CurrentMonth, Custom, 
+        None, Today, Yesterday, CurrentWeek, CurrentMonth, Custom,
+        AllDates = None, Day = Yesterday, Week = CurrentWeek, Month = CurrentMonth, CustomInterval = Custom,
     }
 }

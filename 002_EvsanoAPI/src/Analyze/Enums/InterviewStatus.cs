@@ -9,6 +9,8 @@ namespace Evsano.API.Analyze.Enums
 
         None = All,
 
+        Any = All,
+
         Completed,
 
         DropOut,

@@ -14,6 +14,11 @@ namespace Evsano.API.DTO.AdvancedAnalytics
         BatchUpdateError,
         UpdateError,
         BatchUpdateInProgress,
+        Active = 9,
+        Failed = 10,
+        Inactive = 11,
+        Initiated = 12,
+        ProcessingLicenseNotAvailable = 13,
     
       
     }

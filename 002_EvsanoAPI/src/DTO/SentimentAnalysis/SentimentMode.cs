@@ -11,6 +11,8 @@ namespace Evsano.API.DTO.SentimentAnalysis
 
         UpdateSA = 2,
 
-        TopicBatchUpdate = 3
+        TopicBatchUpdate = 3,
+        InstantNotification = 4,
+        OnLine = 5,
     }
 }

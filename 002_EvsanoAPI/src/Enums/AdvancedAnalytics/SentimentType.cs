@@ -8,6 +8,8 @@ namespace Evsano.API.Enums.AdvancedAnalytics
         Positive = 1,
         Neutral = 2,
         Negative = 3,
-        Mixed = 4
+        Mixed = 4,
+        mixed = Mixed,
+        neutral = Neutral,
     }
 }

@@ -8,5 +8,6 @@ namespace Evsano.API.Enums.Client
         Success,
         Error,
         NotFound,
+        Successful = 3,
     }
 }

@@ -15,6 +15,15 @@ namespace Evsano.API.Enums.Client
         LookupTables,
         FileUploadQuestion,
         SMS,
-        Offline
+        Offline,
+        LiveSInterviewer = 11,
+        OCPAIntegrationV2 = 12,
+        PANEL_INTEGRATION = 13,
+        QONA = 14,
+        QuotaControl = 15,
+        Reports = 16,
+        SMS_REMINDERS = 17,
+        SampleManager = 18,
+        Simulation = 19,
     }
 }

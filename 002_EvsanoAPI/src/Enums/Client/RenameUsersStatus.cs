@@ -9,6 +9,9 @@ namespace Evsano.API.Enums.Client
         Error,
         AlreadyExists,
         NotFound,
-        IdenticalNames
+        IdenticalNames,
+        DuplicateUserName = 5,
+        SkippedSameName = 6,
+        Successful = 7,
     }
 }

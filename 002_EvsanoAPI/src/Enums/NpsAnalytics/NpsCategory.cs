@@ -7,6 +7,9 @@ namespace Evsano.API.Enums.NpsAnalytics
         /// </summary>
         Promoters = 0,
         Passives = 1,
-        Detractors = 2
+        Detractors = 2,
+        Detractor = Detractors,
+        Neutral = 3,
+        Promoter = Promoters,
     }
 }

@@ -7,6 +7,9 @@ namespace Evsano.API.Enums.Panel
     {
         ExcludePanelistsInSample,
         PanelistWithoutConfirmationDate,
-        PanelistWithConfirmationDate
+        PanelistWithConfirmationDate,
+        IncludeExculdeParticipatedSamples = 3,
+        IncludeOnlyConfirmed = 4,
+        IncludeOnlyNotConfirmed = 5,
     }
 }

@@ -5,6 +5,7 @@ namespace Evsano.API.Enums.Portal
     /// </summary>
     public enum PortalPermissions
     {
-        PIIAccess
+        PIIAccess,
+        HasPII = 1,
     }
 }

@@ -44,6 +44,9 @@ namespace Evsano.API.Enums.Security
         /// <summary>
         /// Its bit 0x80000 overlaps none of the view or create bits.
         /// </summary>
-        ShowAdvancedAnalyticsWithoutLicense = 0x00080000
+        ShowAdvancedAnalyticsWithoutLicense = 0x00080000,
+        ViewConversationDriversDashboard = 0x00100000,
+        ViewEngagementDashboard = 0x00200000,
+        ViewSentimentDashboard = 0x00400000,
     }
 }

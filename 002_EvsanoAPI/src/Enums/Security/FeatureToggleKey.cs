@@ -29,6 +29,14 @@ namespace Evsano.API.Enums.Security
         EnforceAntiForgeryValidation,
         AllowInactiveSession,
         EnableTorriraSmsHub,
-        EnableLookUpTableUpgrades
+        EnableLookUpTableUpgrades,
+        Advanced_Analytics = 22,
+        BERT = 23,
+        EnableCoPilot = 24,
+        EnableDynAddenda = 25,
+        EnableEngagementRates = 26,
+        EnableVxIntelligenceIntegration = 27,
+        IsLoginHandledByExternalProvider = 28,
+        MultiFactorAuthentication = 29,
     }
 }

@@ -47,6 +47,11 @@ namespace Evsano.API.Enums.Security
         /// </summary>
         ModifyPanelSetup = ViewPanelSetup + 0x00080000,
         TorriraMobile = 0x1000000,
-        ViewPII = 0x2000000
+        ViewPII = 0x2000000,
+        ModifyUsers = 134217728,
+        PII_Read = 268435456,
+        SurveySimulation = 536870912,
+        ViewReports = ViewReporting,
+        ViewUsers = 1073741824,
     }
 }

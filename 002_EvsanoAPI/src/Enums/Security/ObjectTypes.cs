@@ -16,6 +16,11 @@ namespace Evsano.API.Enums.Security
         MiningProjectFolder = 8,
         Panel = 9,
         Library = 10,
-        AdvancedAnalytics = 11
+        AdvancedAnalytics = 11,
+        AdvanceAnalytics = 12,
+        Folder = 13,
+        Libraries = 14,
+        Reporting = Report,
+        Survey = 15,
     }
 }

@@ -7,6 +7,7 @@ namespace Evsano.API.Enums.Settings
     {
         NotSet = 0,
         HttpRedirect = 1,
-        HttpPost = 2
+        HttpPost = 2,
+        Redirect = 3,
     }
 }

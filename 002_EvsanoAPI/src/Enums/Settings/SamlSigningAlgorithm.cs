@@ -9,6 +9,7 @@ namespace Evsano.API.Enums.Settings
         /// <summary>
         /// Kept at 100, away from the SHA-2 values 1 to 3.
         /// </summary>
-        RsaSha1 = 100
+        RsaSha1 = 100,
+        RS256 = 101,
     }
 }

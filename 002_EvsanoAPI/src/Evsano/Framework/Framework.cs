@@ -18,7 +18,8 @@ namespace Evsano.Framework
         WordImport,
         SentimentAnalysis,
         SentimentAnalysisWebApi,
-        Unknown = 99
+        Unknown = 99,
+        Dashboard = 100,
     }
 
     /// <summary>

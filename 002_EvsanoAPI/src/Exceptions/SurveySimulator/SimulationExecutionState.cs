@@ -11,6 +11,7 @@ namespace Evsano.API.Exceptions.SurveySimulator
         Completed,
         Paused,
         Stopped,
-        Failed
+        Failed,
+        Error = 7,
     }
 }

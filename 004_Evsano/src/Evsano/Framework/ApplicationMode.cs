@@ -18,6 +18,7 @@ namespace Evsano.Framework
         A4S = 64,
         Acuity = 128,
         EvsanoSurvey = 256,
-        EVSANOSURVEY_CLOUD = 512
+        EVSANOSURVEY_CLOUD = 512,
+        CommandCenterActive = 1024,
     }
 }

@@ -43,7 +43,7 @@ namespace Evsano.Utilities
 
         public static string SQLObjectNameRegularExpression = @"[^a-zA-Z0-9_\[\]\.]+";
 
-        public static string SanitizeSQLObjectName(string name)
+        public static string SanitizeSQLObjectName(this string name)
         {
             if (string.IsNullOrEmpty(name))
             {
@@ -55,7 +55,7 @@ namespace Evsano.Utilities
             return Regex.Replace(name, SQLObjectNameRegularExpression, "");
         }
 
-        public static bool ValidateEmail(string input, bool allowPiping = false)
+        public static bool ValidateEmail(this string input, bool allowPiping = false)
         {
             if (string.IsNullOrWhiteSpace(input))
             {

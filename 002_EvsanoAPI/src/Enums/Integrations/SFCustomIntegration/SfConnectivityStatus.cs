@@ -7,6 +7,8 @@ namespace Evsano.API.Enums.Integrations.SFCustomIntegration
         /// </summary>
         NoConnection,
         AuthCodeIssued,
-        AccessTokenIssued
+        AccessTokenIssued,
+        Authorized = 3,
+        Connected = 4,
     }
 }

@@ -8,7 +8,8 @@ namespace Evsano.Data.Reports
         SurveyStatus = 0,
         QuickResult = 1,
         QuickResultV5 = 2,
-        Participation = 3
+        Participation = 3,
+        Report = 4,
     }
 
     /// <summary>

@@ -26,5 +26,22 @@ namespace Evsano.Model.ClientDatabase
         /// Values are fixed numbers; new kinds should take the next number rather than reuse one.
         /// </summary>
         Respondent = 14,
+        CaseAssignmentRule = 15,
+        DistributionEmailInvitation = 16,
+        EmailDistribution = 17,
+        EmailInvitation = 18,
+        ExportJob = 19,
+        ExportTask = 20,
+        GenericTask = 21,
+        ImportJob = 22,
+        ImportTask = 23,
+        LogicCheckJob = 24,
+        Overview = 25,
+        Project = 26,
+        Property = 27,
+        Quota = Quotas,
+        Response = 28,
+        Responses_ViewEdit = 29,
+        Survey = 30,
     }
 }

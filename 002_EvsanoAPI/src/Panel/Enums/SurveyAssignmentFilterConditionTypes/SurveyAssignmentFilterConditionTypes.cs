@@ -9,7 +9,11 @@ namespace Evsano.API.Panel.Enums.SurveyAssignmentFilterConditionTypes
         AtLeast,
         AtMost, // at most [x%] number of surveys
         AnySelected,
-        AllSelected
+        AllSelected,
+        AssignedToAllSurvey = 5,
+        AssignedToSurvey = 6,
+        NotAssignedToSurvey = 7,
+        NumberOfSurveysGreaterThanEqualTo = 8,
     }
 
     /// <summary>
@@ -20,7 +24,11 @@ namespace Evsano.API.Panel.Enums.SurveyAssignmentFilterConditionTypes
         None,
         HasNotStarted,
         HasStarted,
-        HasCompleted
+        HasCompleted,
+        Any = 4,
+        CompletedSurvey = 5,
+        Not = 6,
+        PartialSurvey = 7,
     }
 
     /// <summary>
@@ -29,6 +37,7 @@ namespace Evsano.API.Panel.Enums.SurveyAssignmentFilterConditionTypes
     public enum LinkedConditionType
     {
         Is,
-        IsNot
+        IsNot,
+        AND = 2,
     }
 }

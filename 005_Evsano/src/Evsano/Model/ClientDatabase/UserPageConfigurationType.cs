@@ -131,5 +131,6 @@ namespace Evsano.Model.ClientDatabase
         /// The trailing comma lets a new member be added after this one without editing this line.
         /// </summary>
         DiagnosticsAuditLogs = 112,
+        Panel = 113,
     }
 }

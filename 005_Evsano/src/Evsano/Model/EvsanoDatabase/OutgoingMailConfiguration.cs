@@ -1,5 +1,8 @@
 namespace Evsano.Model.EvsanoDatabase
 {
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel.DataAnnotations.Schema;
     using System.Runtime.Serialization;
 
     /// <summary>
@@ -12,6 +15,24 @@ namespace Evsano.Model.EvsanoDatabase
         [DataMember] public virtual int? ClientId { get; set; }
         [DataMember] public virtual string Name { get; set; }
         [DataMember] public virtual bool Active { get; set; }
+        [DataMember] public virtual string DisplayName { get; set; }
+        [DataMember] public virtual byte ServerType { get; set; }
+        [DataMember] public virtual string ServerAddress { get; set; }
+        [DataMember] public virtual int? ServerPort { get; set; }
+        [DataMember] public virtual bool UseSSL { get; set; }
+        [DataMember] public virtual string Username { get; set; }
+        [DataMember] public virtual string Password { get; set; }
+        [DataMember] public virtual string TenantID { get; set; }
+        [DataMember] public virtual bool DefaultConfiguration { get; set; }
+        [DataMember] public virtual bool? Connected { get; set; }
+        [DataMember] public virtual string StatusMessage { get; set; }
+        [DataMember] public virtual DateTime? LastConnectionDate { get; set; }
+        [DataMember] public virtual int? CreatedBy { get; set; }
+        [DataMember] public virtual DateTime CreationDate { get; set; }
+        [DataMember] public virtual int? ModifiedBy { get; set; }
+        [DataMember] public virtual DateTime? ModificationDate { get; set; }
+        /// <summary>The sender addresses of this server, loaded by the facade, not stored.</summary>
+        [NotMapped] public virtual IEnumerable<string> SenderEmailAddresses { get; set; }
         [DataMember] public virtual Client Client { get; set; }
         [DataMember] public virtual AmazonSesOutgoingMailConfiguration AmazonSesOutgoingMailConfiguration { get; set; }
     }

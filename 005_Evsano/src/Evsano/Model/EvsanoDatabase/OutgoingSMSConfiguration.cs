@@ -18,6 +18,8 @@ namespace Evsano.Model.EvsanoDatabase
         [DataMember] public virtual bool Active { get; set; }
         [DataMember] public virtual string ReplyMessages { get; set; }
         [DataMember] public virtual string TestToNumber { get; set; }
+        [DataMember] public virtual string StatusMessage { get; set; }
+        [DataMember] public virtual System.DateTime? LastConnectionDate { get; set; }
         [DataMember] public virtual Client Client { get; set; }
     }
 }
