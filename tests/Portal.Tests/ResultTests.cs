@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using A4Survey.Results;
+using Evsano.API.DTO;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Portal.Tests
+{
+    // The portal's grids and pickers get their data as JsonNetActionResult.
+    public class ResultTests
+    {
+        class Response : HttpResponseBase
+        {
+            public readonly StringWriter Body = new StringWriter();
+            public override string ContentType { get; set; }
+            public override void Write(string s) => Body.Write(s);
+        }
+
+        class Http : HttpContextBase
+        {
+            public readonly Response Output = new Response();
+            public override HttpResponseBase Response => Output;
+        }
+
+        class PortalController : A4Survey.Controllers.Controller { }
+
+        static JObject Execute(ActionResult result)
+        {
+            var http = new Http();
+            var controller = new PortalController();
+            result.ExecuteResult(new ControllerContext(http, new RouteData(), controller));
+            Assert.Equal("application/json", http.Output.ContentType);
+            return JObject.Parse(http.Output.Body.ToString());
+        }
+
+        [Fact]
+        public void JsonResultShowsDatesInUserTimeZoneEncodesHtmlAndCarriesPermissionsAsThePageReadsThem()
+        {
+            var session = PortalTestContext.NewSession();
+            session.Language = "en";
+            session.TimeZone = TimeZoneInfo.FindSystemTimeZoneById("Europe/Paris");
+            var permissions = new MultiModeObjectPermissionsDTO { IsAdministrator = true };
+
+            var json = Execute(new JsonNetActionResult(new { Date = new DateTime(2020, 1, 15, 12, 0, 0, DateTimeKind.Utc), Name = "<b>", Permissions = permissions }, dateTimeFormat: "yyyy-MM-dd HH:mm", encodeHTML: true));
+
+            Assert.Equal("2020-01-15 13:00", (string)json["Date"]);
+            Assert.Equal("&lt;b&gt;", (string)json["Name"]);
+            Assert.True((bool)JObject.Parse(System.Text.Encoding.UTF8.GetString(Convert.FromBase64String((string)json["Permissions"])))["IsAdministrator"]);
+        }
+    }
+}
