@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Web;
 using Torrira.Util;
-using Evsano.Configuration;
 using Evsano.Framework.Configuration;
 using Evsano.Framework.Utilities;
 

@@ -1,6 +1,5 @@
 using Evsano.API.SurveyEngine;
 using Evsano.Data;
-using Evsano.Framework.Diagnostic.Logger;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using Torrira.StateManagement;
 using Torrira.SurveyEngine.BLL.SessionManagement;
 using Torrira.SurveyEngine.SessionStateManagement;
 using Torrira.SurveyEngine.Web;
-using Torrira.SurveyEngine.Web.Logging;
 
 namespace Torrira.SurveyEngine
 {

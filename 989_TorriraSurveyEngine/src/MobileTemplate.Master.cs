@@ -1,7 +1,6 @@
 using System;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Torrira.SurveyEngine.BLL.Utility;
 using Torrira.SurveyEngine.Web;
 using Evsano.API.SurveyEngine;
 using System.Linq;

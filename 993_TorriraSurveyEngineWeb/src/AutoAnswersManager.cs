@@ -6,7 +6,6 @@ using System.Globalization;
 using Evsano.API.SurveyEngine;
 using Evsano.API.Entities;
 using Evsano.API;
-using Torrira.SurveyEngine.BLL.Extensions;
 
 namespace Torrira.SurveyEngine.Web {
     /// <summary>

@@ -8,7 +8,6 @@ using Evsano.API.Entities;
 using Evsano.API.SurveyEngine;
 using Evsano.Model.SAT.Enums;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
-using Evsano.API.ControlEntities;
 
 namespace Torrira.SurveyEngine.Web {
 	/// <summary>

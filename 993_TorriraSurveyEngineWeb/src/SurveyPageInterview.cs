@@ -17,7 +17,6 @@ using Torrira.SurveyEngine.BLL;
 using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
 using Torrira.SurveyEngine.BLL.SessionManagement;
-using Torrira.SurveyEngine.Web.Helpers;
 using Torrira.SurveyEngine.Web.Rendering;
 
 #endregion

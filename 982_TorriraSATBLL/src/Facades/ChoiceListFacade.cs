@@ -191,7 +191,7 @@ namespace Torrira.SAT.BLL.Facades
             // Codes in list order, each labelled with its text in the questionnaire's default
             // language, or with the code itself where that text is empty.
             IChoiceList choiceList = GetById(choiceListId);
-            string language = context.Questionnaire.DefaultLanguage;
+            string language = context.QuestionnaireVersion.SurveyOption.DefaultLanguage;
             return choiceList.Choices.OrderBy(c => c.Position)
                 .Select(c => new Evsano.API.DTO.ValueLabelDTO<string>(c.Value, string.IsNullOrEmpty(c.GetText(language)) ? c.Value : c.GetText(language)))
                 .ToArray();

@@ -8,7 +8,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
     using Evsano.API.Entities;
     using Evsano.API.Enums;
     using Evsano.API.SurveyControls;
-    using Evsano.API.SurveyControls.WebControlSettings;
+    using static Evsano.API.SurveyControls.WebControlSettings;
     using Evsano.API.SurveyEngine;
 
     using Torrira.SurveyEngine.BLL.Context;

@@ -4,7 +4,6 @@ using System.Linq;
 using MelviVio.Web.Controls;
 using MelviVio.Web.Controls.Grids;
 using Torrira.SurveyEngine.BLL.Context;
-using Torrira.SurveyEngine.Web.Logic;
 
 using Evsano.API;
 using Evsano.API.Entities;

@@ -4,7 +4,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
 
     using Evsano.API;
     using Evsano.API.Entities;
-    using Evsano.API.SurveyControls.WebControlSettings;
+    using static Evsano.API.SurveyControls.WebControlSettings;
 
     public class OpenEndAnswerValidator : BaseAnswerValidator
     {

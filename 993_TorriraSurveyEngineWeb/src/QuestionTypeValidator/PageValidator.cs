@@ -11,7 +11,6 @@ using Torrira.SurveyEngine.API.SurveyEngine;
 using IRespondent = Evsano.API.SurveyEngine.IRespondent;
 using Torrira.SurveyEngine.BLL;
 using Torrira.SurveyEngine.BLL.Context;
-using Torrira.SurveyEngine.Parser.SurveyEngine.LogicParsers;
 
 namespace Torrira.SurveyEngine.Web.QuestionTypeValidator;
 

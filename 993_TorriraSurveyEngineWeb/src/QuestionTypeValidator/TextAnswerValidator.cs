@@ -1,8 +1,6 @@
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.SurveyControls;
-using Evsano.Framework.Enums;
-using Torrira.SurveyEngine.BLL.Common.Exceptions;
 using System;
 using System.Collections.Generic;
 using static Evsano.API.SurveyControls.WebControlSettings;

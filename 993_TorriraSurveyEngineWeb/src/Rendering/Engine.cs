@@ -2,7 +2,6 @@ using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.SurveyEngine;
 using MelviVio.Web.Controls.Manager;
-using Torrira.SurveyEngine.Web.Controls;
 
 namespace Torrira.SurveyEngine.Web.Rendering
 {

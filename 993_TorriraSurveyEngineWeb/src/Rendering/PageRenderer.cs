@@ -15,11 +15,9 @@ using Torrira.Diagnostic;
 using MelviVio.Web.Controls;
 using MelviVio.Web.Controls.Logic;
 using MelviVio.Web.Controls.Manager;
-using MelviVio.Web.Controls.NavigationButtons;
 using Torrira.SurveyEngine.BLL;
 using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
-using Torrira.SurveyEngine.Web.ControlManagers;
 
 namespace Torrira.SurveyEngine.Web.Rendering
 {

@@ -3,7 +3,6 @@ namespace Torrira.SurveyEngine.Web.Rendering
     using System.Collections.Generic;
     using System.Text;
 
-    using Torrira.SurveyEngine.Web.Interfaces;
     using Torrira.StateManagement;
 
     public class ResourceRenderer : IResourceRenderer

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 using System.Web.Optimization;
-using Torrira.SurveyEngine.Web.Interfaces;
 
 namespace Torrira.SurveyEngine.Web.Rendering
 {

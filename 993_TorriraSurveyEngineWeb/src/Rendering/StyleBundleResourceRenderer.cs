@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Web.Optimization;
 using System.Text;
-using Torrira.SurveyEngine.Web.Interfaces;
 
 namespace Torrira.SurveyEngine.Web.Rendering
 {

@@ -4,7 +4,6 @@ using System.Text;
 using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.BLL.Caching;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
-using Torrira.SurveyEngine.Web.Logic;
 
 namespace MelviVio.Web.Controls.Logic {
     /// <summary>
