@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Torrira.DTS.Adaptor;
 using Torrira.Lot.DTS;
 using Torrira.Parser;
@@ -41,6 +42,20 @@ namespace DTS.Tests
             Assert.Equal(5, config.ExportVariables[0].PositionColumn);
             Assert.IsType<DTSExportVariableRecordNo>(config.ExportVariables[1]);
             Assert.Equal(2, config.DataFilter.ResultCodes.Count());
+        }
+
+        private static string[] ResultCodeRange(string _folder)
+        {
+            string file = Path.Combine(_folder, "codes.lot");
+            File.WriteAllLines(file, new[] { "*TY TXT", "*RE 02-10 05" });
+            var config = (DTSBaseExportTaskConfiguration)new ExtractionLotConverter().ConvertToTask(file, QuestionnaireDatabase.ProjectId).Config;
+            return config.DataFilter.ResultCodes.ToArray();
+        }
+
+        [Fact]
+        public void ResultCodeRangeTakesTheProjectCodesFromFirstToLast()
+        {
+            Assert.Equal(new[] { "02", "03", "10", "05" }, QuestionnaireDatabase.Run(ResultCodeRange));
         }
 
         [Fact]

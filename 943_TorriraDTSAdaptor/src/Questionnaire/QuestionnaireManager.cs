@@ -167,7 +167,6 @@ namespace Torrira.Data
             using (DbConnection connection = OpenConnection())
             {
                 DataTable codes = Query(connection, "SELECT Code FROM InterruptionCode WHERE Questionnaire = @id ORDER BY Position", questionnaireId);
-                codes.Columns["Code"].DataType = typeof(string);
                 codes.PrimaryKey = new[] { codes.Columns["Code"] };
                 return codes;
             }
