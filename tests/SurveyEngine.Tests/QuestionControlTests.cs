@@ -36,5 +36,16 @@ namespace SurveyEngine.Tests
             Assert.Contains("type=\"text\"", html);
             Assert.Contains("Q1", html);
         }
+
+        /// <summary>A question type whose manager class does not stand in the assembly is refused by name.</summary>
+        [Fact]
+        public void A_question_type_without_its_manager_class_is_refused_with_the_type_name()
+        {
+            var type = new QuestionType { Name = "Hologram", ManagerAssemblyName = "MelviVio.Web.Controls", ManagerClassName = "MelviVio.Web.Controls.Manager.Hologram" };
+
+            var error = Assert.ThrowsAny<System.Exception>(() => QuestionTypeManagerFactory.Instance.GetManager(type));
+
+            Assert.Contains("'Hologram'", error.Message);
+        }
     }
 }
