@@ -163,6 +163,38 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement
 			return cachedVariable;
 		}
 
+		public IVariable GetVariable(string _variableName)
+		{
+			// By name within this questionnaire, as GetVariable(int) does by id: cached once loaded.
+			var cachedVariable = questionnaireDataCache.GetVariableByName(_variableName);
+			if (cachedVariable == null)
+			{
+				var context = GetExclusiveUnitOfWork();
+
+				try
+				{
+					cachedVariable = questionnaireDataCache.GetVariableByName(_variableName);
+					if (cachedVariable == null)
+					{
+						var variable = context.Variables.GetQueryable().Where(var => var.Name == _variableName && var.Question.Block.QuestionnaireId == project.Settings.Id).SingleOrDefault();
+
+						if (variable == null)
+						{
+							throw new ItemNotFoundException(itemName: _variableName);
+						}
+
+						cachedVariable = questionnaireDataCache.CacheVariable(variable);
+					}
+				}
+				finally
+				{
+					ReleaseUnitOfWork(context);
+				}
+			}
+
+			return cachedVariable;
+		}
+
 		public IEnumerable<IVariable> GetVariables()
 		{
 			//Special case: do not use DAL Cache, always reload when variables collection is invoked 
