@@ -39,6 +39,15 @@ namespace Torrira.StateManagement
 		public static string ApplicationMainAssemblyName { get { return applicationMainAssemblyName; } set { applicationMainAssemblyName = value; } }
 
 		/// <summary>
+		/// A value that a developer's machine sets in its configuration (appSettings) to stand in for
+		/// what the database gives in production; the default when the key is not set.
+		/// </summary>
+		public static string GetDebugVariable(string key, string defaultValue) {
+			string value = System.Configuration.ConfigurationManager.AppSettings[key];
+			return string.IsNullOrEmpty(value) ? defaultValue : value;
+		}
+
+		/// <summary>
 		/// Loads the assembly by name on every read, so renaming ApplicationMainAssemblyName
 		/// changes which version is reported.
 		/// </summary>

@@ -6,6 +6,8 @@ namespace Evsano.API.Enums
     public enum DeviceUserStatus : byte
     {
         NotActivated = 0,
-        Activated = 1
+        Activated = 1,
+        Active = Activated,
+        AwaitingActivation = NotActivated,
     }
 }

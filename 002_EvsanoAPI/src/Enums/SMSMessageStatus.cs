@@ -15,6 +15,8 @@ namespace Evsano.API.Enums
         Bounced = 7,
         Dropped = 8,
         Blocked = 9,
-        Unsubscribed = 10
+        Unsubscribed = 10,
+        Sending = 11,
+        Error = 12,
     }
 }

@@ -17,7 +17,7 @@ namespace Evsano.API.Enums
         InLab = 10,
         Live = 11,
         Recycled = RecycleBin,
-        Running = 13,
+        Running = Active,
         Started = 14,
     }
 }

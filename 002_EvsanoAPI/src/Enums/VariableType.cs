@@ -40,6 +40,7 @@ namespace Evsano.API.Enums
         Select = 30,
         Simple = 31,
         String = 32,
-        Text = 33
+        Text = 33,
+        CategoryCalculation = 34,
     }
 }

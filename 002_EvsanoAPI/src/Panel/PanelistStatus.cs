@@ -40,5 +40,9 @@ namespace Evsano.API.Panel
         DuplicateSuspected = 9,
         FileDuplicationSuspected = 10,
         PanelDuplicationSuspected = 11,
+        Attached = 12,
+        Detached = 13,
+        Invited = 14,
+        InvitationBounced = 15,
     }
 }

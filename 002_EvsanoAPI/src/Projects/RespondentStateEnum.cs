@@ -16,6 +16,7 @@ namespace Evsano.API.Projects
 	{
 		All = 0,
 		Active,
-		Inactive
+		Inactive,
+		InActive = Inactive
 	}
 }

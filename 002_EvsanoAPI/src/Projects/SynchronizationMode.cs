@@ -26,6 +26,11 @@ namespace Evsano.API.Projects
         AppendNew = 0,
         Update,
         UpdateSelected,
-        UpdateUnselected
+        UpdateUnselected,
+        // The names the portal's synchronize page gives the same modes.
+        SynchronizeNewQuestions = AppendNew,
+        UpdateExistingQuestions = Update,
+        UpdateSelectedQuestions = UpdateSelected,
+        UpdateUnselectedQuestions = UpdateUnselected
     }
 }

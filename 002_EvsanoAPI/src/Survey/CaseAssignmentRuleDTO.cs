@@ -18,8 +18,10 @@ namespace Evsano.API.Survey
         public string User { get; set; }
         public int Priority { get; set; }
         public int? CreatedById { get; set; }
+        public string CreatedBy { get; set; }
         public DateTime? CreatedOn { get; set; }
         public int? ModifiedById { get; set; }
+        public string ModifiedBy { get; set; }
         public DateTime? ModifiedOn { get; set; }
     }
 }

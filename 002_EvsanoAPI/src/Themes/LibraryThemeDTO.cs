@@ -1,7 +1,7 @@
 namespace Evsano.API.Themes
 {
     /// <summary>
-    /// A theme of the library, as listed for picking: its id, name and owning client.
+    /// A theme of the library, as listed for picking: its id, name, owning client, category and thumbnail.
     /// </summary>
     public class LibraryThemeDTO
     {
@@ -10,5 +10,13 @@ namespace Evsano.API.Themes
         public string Name { get; set; }
 
         public int ClientId { get; set; }
+
+        public int CategoryId { get; set; }
+
+        public string Category { get; set; }
+
+        public bool UseS2 { get; set; }
+
+        public string ThumbnailUrl { get; set; }
     }
 }

@@ -282,6 +282,14 @@ namespace Torrira.Diagnostic
 			Trace(null, null, message, args);
 		}
 
+		/// <summary>
+		/// Traces the entry into the calling method, by its name.
+		/// </summary>
+		public static void Trace()
+		{
+			Trace(new System.Diagnostics.StackFrame(1).GetMethod()?.Name ?? string.Empty);
+		}
+
 		public static void Info(string message, int? itemId = null, string action = null, params object[] args)
 		{
 			if (Sources.Contains(LogSource.Info))

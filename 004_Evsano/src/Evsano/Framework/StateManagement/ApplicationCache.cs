@@ -32,6 +32,11 @@ namespace Evsano.Framework.StateManagement
             return StateProvider.GetValue(key, defaultValue);
         }
 
+        public static object GetValue(string key)
+        {
+            return GetValue(key, null);
+        }
+
         public static T GetValue<T>(string key, T defaultValue)
         {
             return StateProvider.GetValue<T>(key, defaultValue);

@@ -1138,6 +1138,12 @@ namespace Evsano.Model.ClientDatabase
     [DataContract]
     public class EmailDistribution : Distribution
     {
+        /// <summary>
+        /// The distribution part of this record, as the code written for the composed model names it.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public Distribution Distribution => this;
+
         [DataMemberAttribute()]
         private int _emailInvitationId;
 

@@ -11,6 +11,12 @@ namespace Evsano.Model.ClientDatabase
     public class PopUpDistribution
         : Distribution
     {
+        /// <summary>
+        /// The distribution part of this record, as the code written for the composed model names it.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public Distribution Distribution => this;
+
     	#region Primitive Properties
     
     	/// <summary>

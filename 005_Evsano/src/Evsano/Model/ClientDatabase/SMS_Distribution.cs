@@ -13,6 +13,12 @@ namespace Evsano.Model.ClientDatabase
     [DataContract]
     public class SMS_Distribution : Distribution
     {
+        /// <summary>
+        /// The distribution part of this record, as the code written for the composed model names it.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public Distribution Distribution => this;
+
         public SMS_Distribution()
         {
         }
