@@ -146,7 +146,7 @@ namespace Evsano.Data
             }
         }
 
-        public virtual LicenseSettingsFacade LicenseSettings => licenseSettings ?? (licenseSettings = new LicenseSettingsFacade(this, Config.GetEvsanoEntities()));
+        public virtual LicenseSettingsFacade LicenseSettings => licenseSettings ?? (licenseSettings = new LicenseSettingsFacade(this, ClientEntities));
 
         public virtual LookupTableFacade LookupTables => lookupTables ?? (lookupTables = new LookupTableFacade(this, ClientEntities));
 
@@ -168,7 +168,7 @@ namespace Evsano.Data
 
         public virtual SentimentAnalysisFacade SentimentData => sentimentData ?? (sentimentData = new SentimentAnalysisFacade(this, ClientEntities));
 
-        public virtual SimulationFacade Simulation => simulation ?? (simulation = new SimulationFacade(this, Config.GetQuestionnaireDataEntities(ClientId)));
+        public virtual SimulationFacade Simulation => simulation ?? (simulation = new SimulationFacade(this, ClientEntities));
 
         public virtual SurveyDisplayHistoryFacade SurveyDisplayHistory => surveyDisplayHistory ?? (surveyDisplayHistory = new SurveyDisplayHistoryFacade(this));
 

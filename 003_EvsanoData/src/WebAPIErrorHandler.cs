@@ -1,6 +1,7 @@
 using Evsano.API.Interfaces;
 using Newtonsoft.Json.Serialization;
 using System;
+using System.Net;
 using System.Collections.Generic;
 using System.Linq;
 

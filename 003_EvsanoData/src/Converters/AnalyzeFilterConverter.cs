@@ -9,6 +9,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Torrira.SurveyEngine.Parser;
+using DateFilterType = Evsano.API.Analyze.Enums.DateFilterType;
+using InterviewStatus = Evsano.API.Analyze.Enums.InterviewStatus;
 
 namespace Evsano.Data.Converters
 {

@@ -42,12 +42,19 @@ namespace Evsano.Data.DataGrid
         /// <param name="canReadPII">Flag to allow search from any personal fields in database</param>
         /// <returns>A list of results to popule the datagrid.</returns>
         public static DataTableResultDTO<T> GetDataTableResult<T>(
-            DataTableParamsDTO tableParams,
+            this DataTableParamsDTO tableParams,
             IQueryable<T> selector,
             bool isSorted = false,
             string defaultSortColumn = "Id",
-            bool canReadPII = true)
+            bool canReadPII = true,
+            bool clientSideFilteringAndSorting = false)
         {
+            if (clientSideFilteringAndSorting)
+            {
+                // The query is read once; search, filters, sorting and paging then run in memory.
+                selector = selector.ToList().AsQueryable();
+            }
+
             var recordsTotal = selector.Count();
             if (!string.IsNullOrWhiteSpace(tableParams.Search))
             {
@@ -638,7 +645,7 @@ namespace Evsano.Data.DataGrid
             return searchableQuery.ToString();
         }
 
-        public static DataTableResultDTO ExecuteSQLQuery(IUnitOfWork unitOfWork, SqlCommand command, DataTableParamsDTO tableParams)
+        public static DataTableResultDTO ExecuteSQLQuery(this IUnitOfWork unitOfWork, SqlCommand command, DataTableParamsDTO tableParams)
         {
             var result = new DataTableResultDTO
             {
@@ -694,7 +701,7 @@ namespace Evsano.Data.DataGrid
             return result;
         }
 
-        public static DataTableResultDTO<T> ExecuteSQLQuery<T>(IUnitOfWork unitOfWork, SqlCommand command, DataTableParamsDTO tableParams)
+        public static DataTableResultDTO<T> ExecuteSQLQuery<T>(this IUnitOfWork unitOfWork, SqlCommand command, DataTableParamsDTO tableParams)
         {
             var result = new DataTableResultDTO<T>
             {
@@ -738,7 +745,7 @@ namespace Evsano.Data.DataGrid
             return result;
         }
 
-        public static string GetSqlSort(DataTableParamsDTO tableParams)
+        public static string GetSqlSort(this DataTableParamsDTO tableParams)
         {
             if (!tableParams.IsSort)
             {
@@ -748,22 +755,22 @@ namespace Evsano.Data.DataGrid
             return @"[" + tableParams.SortColumn?.Replace("]", "]]") + @"]" + (tableParams.SortAscending ? " ASC" : " DESC");
         }
 
-        public static int GetSqlIndexStart(DataTableParamsDTO tableParams)
+        public static int GetSqlIndexStart(this DataTableParamsDTO tableParams)
         {
             return tableParams.PageStart + 1;
         }
 
-        public static int GetSqlIndexEnd(DataTableParamsDTO tableParams)
+        public static int GetSqlIndexEnd(this DataTableParamsDTO tableParams)
         {
             return tableParams.PageStart + tableParams.PageLength;
         }
 
-        public static string GetSqlAdvancedFilter(DataTableParamsDTO tableParams)
+        public static string GetSqlAdvancedFilter(this DataTableParamsDTO tableParams)
         {
             return GetSqlAdvancedFilter(tableParams.AdvancedFilter, tableParams.UserTimeZone);
         }
 
-        public static string GetSqlSearchText(DataTableParamsDTO tableParams)
+        public static string GetSqlSearchText(this DataTableParamsDTO tableParams)
         {
             if (!tableParams.IsSearch)
             {
@@ -878,7 +885,7 @@ namespace Evsano.Data.DataGrid
             return condition;
         }
 
-        public static T GetQuickFilterParam<T>(DataTableParamsDTO tableParams, string key)
+        public static T GetQuickFilterParam<T>(this DataTableParamsDTO tableParams, string key)
         {
             if (tableParams.QuickFilter != null
                 && tableParams.QuickFilter.ContainsKey(key))
@@ -928,7 +935,7 @@ namespace Evsano.Data.DataGrid
         }
 
 
-        public static void GetDateIntervalFromQuickFilter(DataTableParamsDTO tableParams, string key, out DateTime? from, out DateTime? to)
+        public static void GetDateIntervalFromQuickFilter(this DataTableParamsDTO tableParams, string key, out DateTime? from, out DateTime? to)
         {
             from = null;
             to = null;

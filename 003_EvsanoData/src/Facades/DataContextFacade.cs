@@ -13,6 +13,12 @@ namespace Evsano.Data.Facades
 	{
 		protected DataContext Context { get; private set; }
 
+		/// <summary>The same context, by the name that parts of the facades use.</summary>
+		protected DataContext DataContext => Context;
+
+		/// <summary>The configuration facade of the data context, as the facades name it unqualified.</summary>
+		protected static ConfigFacade Config => DataContext.Config;
+
 		protected int ClientId => Context.ClientId;
 
 		protected int UserId => Context.UserId;

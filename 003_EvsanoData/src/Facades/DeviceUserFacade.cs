@@ -18,6 +18,7 @@ using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Web;
 using Torrira.Diagnostic;
+using Evsano.API.Enums;
 
 namespace Evsano.Data.Facades
 {

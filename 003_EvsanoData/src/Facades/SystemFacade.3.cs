@@ -76,7 +76,7 @@ namespace Evsano.Data.Facades {
                 user.MfaCode = code;
             }
             else {
-                user.MfaCode = Encrypter.Encrypt(code);
+                user.MfaCode = Torrira.Util.Encrypter.Encrypt(code);
             }
 
             // The generation time is stored in UTC, so any age check against it must use UtcNow.
@@ -240,7 +240,7 @@ namespace Evsano.Data.Facades {
             string clientConnectionString = DataContext.Config.GetClientDBConnectionString(clientId, AcuityDbTypes.A4S, null);
 
             // move insertion to another thread so we won't be waiting for it
-            Task.Factory.StartNew(() => {
+            System.Threading.Tasks.Task.Factory.StartNew(() => {
                 // The method returns before the row is written. Any failure in the insert surfaces
                 // only on the task, which nothing here keeps.
                 using (ITorriraDatabase2Entities surveyDb = DatabaseFactory.CreateSurveyDatabaseFromConnectionString(clientConnectionString)) {

@@ -246,7 +246,7 @@ namespace Evsano.Data.Facades
 
             // A token whose expiry equals the current UTC time still counts as valid; an expired
             // or unknown code returns null.
-            if (ssoToken != null && ssoToken.ExpirationDateTime >= DateTime.UtcNow)
+            if (ssoToken != null && ssoToken.Expiration >= DateTime.UtcNow)
             {
                 // Matching on ClientId as well as Id keeps the token from resolving to a user of
                 // another client.

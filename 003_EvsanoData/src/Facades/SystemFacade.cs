@@ -519,7 +519,7 @@ public partial class SystemFacade
                     command.Parameters.Add(new SqlParameter("@iNewId", SqlDbType.Int) { Direction = ParameterDirection.Output });
                     command.Parameters.Add(new SqlParameter("@iCreatedBy", userId));
                     command.Parameters.Add(new SqlParameter("@nvcName", name));
-                    command.Parameters.Add(new SqlParameter("@nvcDBPassword", Encrypter.Encrypt(uniqueDBPassword)));
+                    command.Parameters.Add(new SqlParameter("@nvcDBPassword", Torrira.Util.Encrypter.Encrypt(uniqueDBPassword)));
                     command.Parameters.Add(new SqlParameter("@iPswMininumLength", pswMinimumLength));
                     command.Parameters.Add(new SqlParameter("@bPswDigitsAndLetters", pswDigitsAndLetters));
                     command.Parameters.Add(new SqlParameter("@bPswUpperAndLowerCase", pswUpperAndLowerCase));

@@ -390,7 +390,7 @@ namespace Evsano.Data.Facades
                         Active = active,
                         Language = language,
                         TimeZoneName = timezone,
-                        Password = Encrypter.EncryptForCommandCenter(password),
+                        Password = Torrira.Util.Encrypter.EncryptForCommandCenter(password),
                         MustChangePassword = mustChangePassword,
                         PasswordNeverExpires = passwordNeverExpires,
                         RemoteAgentPhoneNumber = remoteAgentNumber,
@@ -549,7 +549,7 @@ namespace Evsano.Data.Facades
                             Description = description,
                             Language = language,
                             TimeZoneName = timezone,
-                            Password = Encrypter.EncryptForCommandCenter(password),
+                            Password = Torrira.Util.Encrypter.EncryptForCommandCenter(password),
                             MustChangePassword = mustChangePassword,
                             PasswordNeverExpires = passwordNeverExpires,
                             RemoteAgentPhoneNumber = remoteAgentNumber,
@@ -1428,7 +1428,7 @@ namespace Evsano.Data.Facades
                 {
                     foreach (var securityPermission in securityPermissions)
                     {
-                        var permissions = new Permissions(securityPermission.AllowedPermissions, securityPermission.DeniedPermissions);
+                        var permissions = new Evsano.Data.Security.Permissions(securityPermission.AllowedPermissions, securityPermission.DeniedPermissions);
 
                         // The object type is converted by name between the two enum types, so both
                         // must define the same member names.

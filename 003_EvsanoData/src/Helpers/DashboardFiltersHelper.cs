@@ -135,7 +135,7 @@ namespace Evsano.Data.Helpers
             dtr.SetEndDate(toDateTime);
             dtr.SetEndTime(toDateTime);
 
-            return Tools.BuildDateRangeSqlCondition(fieldname, dtr, timeZoneInfo);
+            return Torrira.Common.Sql.Tools.BuildDateRangeSqlCondition(fieldname, dtr, timeZoneInfo);
         }
         /// <summary>
         /// Writes FromDate and ToDate onto filterAnalytics from the chosen option; for a custom

@@ -14,6 +14,7 @@ using Evsano.Model.Panel;
 using Torrira.Diagnostic;
 using IUnitOfWork = Evsano.Model.Panel.IUnitOfWork;
 using TransactionScopeOption = System.Transactions.TransactionScopeOption;
+using Evsano.API.Panel;
 
 namespace Evsano.Data.Helpers
 {

@@ -30,8 +30,8 @@ namespace Evsano.Data.Reports
         {
             ResponseFilterType = ConditionType.AND;
             ResponseFilterConditions = Enumerable.Empty<FilterCondition>();
-            DateFilterType = DateFilterType.AllDates;
-            InterviewStatus = InterviewStatus.Any;
+            DateFilterType = API.Analyze.Enums.DateFilterType.AllDates;
+            InterviewStatus = API.Analyze.Enums.InterviewStatus.Any;
         }
 
         public ReportFilter(ReportConfigurationFilter filter) : this()
@@ -43,10 +43,10 @@ namespace Evsano.Data.Reports
                 ResponseFilterType = (ConditionType)(filter.ResponseFilterType ?? (byte)ConditionType.AND);
                 ResponseFilterSyntax = filter.ResponseFilterSyntax;
                 ResponseFilterConditions = filter.ResponseFilterConditions.Select(x => new FilterCondition(x)).ToArray();
-                DateFilterType = (DateFilterType)(filter.DateFilterType ?? 0);
+                DateFilterType = (API.Analyze.Enums.DateFilterType)(filter.DateFilterType ?? 0);
                 StartDateFilter = filter.StartDateFilter;
                 EndDateFilter = filter.EndDateFilter;
-                InterviewStatus = (InterviewStatus)(filter.InterviewStatus ?? 0);
+                InterviewStatus = (API.Analyze.Enums.InterviewStatus)(filter.InterviewStatus ?? 0);
             }
         }
 
@@ -58,7 +58,7 @@ namespace Evsano.Data.Reports
                 // parameterless constructor.
                 if(dto.ResponsesFilter != null)
                 {
-                    ResponseFilterType = dto.ResponsesFilter.ConditionType;
+                    ResponseFilterType = (ConditionType)dto.ResponsesFilter.ConditionType;
                     ResponseFilterSyntax = dto.ResponsesFilter.Syntax;
                     if (dto.ResponsesFilter.Conditions != null)
                     {
@@ -132,7 +132,7 @@ namespace Evsano.Data.Reports
         /// <summary>
         /// Date filter type
         /// </summary>
-        public DateFilterType DateFilterType { get; set; }
+        public API.Analyze.Enums.DateFilterType DateFilterType { get; set; }
 
         /// <summary>
         /// Start date
@@ -147,7 +147,7 @@ namespace Evsano.Data.Reports
         /// <summary>
         /// Interview status
         /// </summary>
-        public InterviewStatus InterviewStatus { get; set; }
+        public API.Analyze.Enums.InterviewStatus InterviewStatus { get; set; }
         #endregion
 
         #region Methods
@@ -183,10 +183,10 @@ namespace Evsano.Data.Reports
             }
 
             //generate SQL for date filter
-            if (DateFilterType != API.Enums.DateFilterType.AllDates)
+            if (DateFilterType != API.Analyze.Enums.DateFilterType.AllDates)
             {
                 info.Add($"DateFilterType={(int)DateFilterType}");
-                if (DateFilterType == API.Enums.DateFilterType.Custom)
+                if (DateFilterType == API.Analyze.Enums.DateFilterType.Custom)
                 {
                     if (StartDateFilter.HasValue)
                     {
@@ -274,14 +274,14 @@ namespace Evsano.Data.Reports
                 return string.Empty;
             }
 
-            if (InterviewStatus != API.Enums.InterviewStatus.Any)
+            if (InterviewStatus != API.Analyze.Enums.InterviewStatus.Any)
             {
                 // The status is compared as its byte value against Respondent.ResDisposition.
                 conditions.Add($"(Respondent.ResDisposition = {(byte)InterviewStatus})");
             }
 
             //generate SQL for date filter
-            if (DateFilterType != API.Enums.DateFilterType.AllDates)
+            if (DateFilterType != API.Analyze.Enums.DateFilterType.AllDates)
             {
                 conditions.Add(GenerateDateCondition(respondentTableAlias));
             }
@@ -422,22 +422,22 @@ namespace Evsano.Data.Reports
 
             switch (DateFilterType)
             {
-                case API.Enums.DateFilterType.Today:
+                case API.Analyze.Enums.DateFilterType.Today:
                     startDate = today;
                     endDate = today.AddDays(1).AddMilliseconds(-1);
                     break;
-                case API.Enums.DateFilterType.Day:
+                case API.Analyze.Enums.DateFilterType.Day:
                     // Day means the whole of yesterday.
                     startDate = today.AddDays(-1);
                     endDate = today.AddMilliseconds(-1);
                     break;
-                case API.Enums.DateFilterType.Week:
+                case API.Analyze.Enums.DateFilterType.Week:
                     // Weeks start on Monday: (DayOfWeek + 6) % 7 gives Monday 0 and Sunday 6, so a
                     // Wednesday (3) goes back 2 days.
                     startDate = today.AddDays(-(((int)today.DayOfWeek + 6) % 7));
                     endDate = startDate.AddDays(7).AddMilliseconds(-1);
                     break;
-                case API.Enums.DateFilterType.Month:
+                case API.Analyze.Enums.DateFilterType.Month:
                     startDate = new DateTime(today.Year, today.Month, 1, 0, 0, 0, DateTimeKind.Unspecified);
                     endDate = startDate.AddMonths(1).AddMilliseconds(-1);
                     break;

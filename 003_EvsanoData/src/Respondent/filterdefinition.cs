@@ -97,7 +97,7 @@ namespace Evsano.Data.Respondent
 
             // Missing date and time columns fall back to the empty date from Tools rather than
             // DateTime.MinValue.
-            DateTime defaultdate = Tools.EmptyDateTime();
+            DateTime defaultdate = Torrira.Common.DateAndTime.Tools.EmptyDateTime();
             LastCallDateTime.SetStartDate(Convert.ToDateTime(GetFilterInformation(dataset, "LastCallStartDate", defaultdate)));
             LastCallDateTime.SetEndDate(Convert.ToDateTime(GetFilterInformation(dataset, "LastCallEndDate", defaultdate)));
 

@@ -14,8 +14,8 @@ using System.Data.Entity;
 using System.Linq;
 using Torrira.Diagnostic;
 using Torrira.Util;
-using IUnitOfWork = Evsano.Model.EvsanoDatabase.IUnitOfWork;
-using License = Evsano.Model.EvsanoDatabase.License;
+using IUnitOfWork = Evsano.Model.Client.IUnitOfWork;
+using License = Evsano.Model.ClientDatabase.License;
 using DateTime = System.DateTime;
 
 namespace Evsano.Data.Facades.Licensing

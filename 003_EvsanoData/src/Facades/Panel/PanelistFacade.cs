@@ -1,3 +1,4 @@
+using SurveyState = Evsano.API.Enums.SurveyStatus;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -137,7 +138,7 @@ namespace Evsano.Data.Facades.Panel
                             {
                                 // The long-operation timeout comes from configuration and falls
                                 // back to 900 seconds.
-                                cmd.CommandTimeout = ApplicationConfig.GetInt("SqlLongOperationTimeout", 900);
+                                cmd.CommandTimeout = ConfigManager.ApplicationConfig.GetInt("SqlLongOperationTimeout", 900);
                                 cmd.CommandType = CommandType.Text;
                                 cmd.Parameters.AddWithValue("@panelistid", survey.PanelistId);
 
@@ -348,7 +349,7 @@ namespace Evsano.Data.Facades.Panel
                 {
                     using (var cmd = new SqlCommand("VX_sp_GetThemeTextForSurveys", connection))
                     {
-                        cmd.CommandTimeout = ApplicationConfig.GetInt("SqlLongOperationTimeout", 900);
+                        cmd.CommandTimeout = ConfigManager.ApplicationConfig.GetInt("SqlLongOperationTimeout", 900);
                         cmd.CommandType = System.Data.CommandType.StoredProcedure;
                         cmd.Parameters.AddWithValue("@item", ThemeDefaultTextItem.QuestionnaireTitle);
                         // Survey ids go to the procedure as one comma-separated string, e.g. ids
@@ -419,7 +420,7 @@ namespace Evsano.Data.Facades.Panel
                 using (SqlCommand cmd = new SqlCommand("A4S_sp_DeletePanelistRespondents", clientDbConnection))
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
-                    cmd.CommandTimeout = ApplicationConfig.GetInt("SqlLongOperationTimeout", 900);
+                    cmd.CommandTimeout = ConfigManager.ApplicationConfig.GetInt("SqlLongOperationTimeout", 900);
                     cmd.Parameters.AddWithValue("surveyId", surveyId);
 
                     clientDbConnection.Open();

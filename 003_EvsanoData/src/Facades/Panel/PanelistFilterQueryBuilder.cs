@@ -1,3 +1,4 @@
+using StatusType = Evsano.API.Panel.PanelistStatus;
 using Evsano.API.DTO;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Panel;

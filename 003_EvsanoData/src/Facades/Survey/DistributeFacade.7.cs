@@ -1,3 +1,4 @@
+using DistributionStatus = Evsano.API.Enums.TaskStatus;
 using Evsano.API.Enums;
 using Evsano.API.Survey;
 using Evsano.Data.Converters;

@@ -1,3 +1,4 @@
+using MessageStatus = Evsano.API.Enums.SMSMessageStatus;
 using System;
 using System.Collections.Generic;
 using System.Data;

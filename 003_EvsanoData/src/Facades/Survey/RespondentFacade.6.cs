@@ -1,3 +1,4 @@
+using Evsano.API.Enums.Client;
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Enums;

@@ -1,3 +1,4 @@
+using RespondentStatus = Evsano.API.Projects.RespondentStateEnum;
 using Evsano.API.DTO;
 using Evsano.API.Enums;
 using Evsano.API.Responses;

@@ -242,7 +242,7 @@ END
             };
             string search = tableParams.IsSearch ? tableParams.Search : string.Empty;
 
-            IUnitOfWork uow = EFDataManager.Current.GetClientModel(ClientId);
+            Evsano.Model.Client.IUnitOfWork uow = EFDataManager.Current.GetClientModel(ClientId);
 
             using (SqlConnection connection = new SqlConnection(DataContext.Config.GetClientDBConnectionString(ClientId, AcuityDbTypes.A4S)))
             using (SqlCommand dataCommand = new SqlCommand("A4S_sp_GetOfflineAudioRecordingFiles", connection))

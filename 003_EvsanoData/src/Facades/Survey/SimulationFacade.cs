@@ -18,6 +18,7 @@ using Evsano.Utilities;
 using Torrira.Diagnostic;
 using Torrira.SAT.DAL.Entities;
 using IUnitOfWork = Evsano.Model.Client.IUnitOfWork;
+using Evsano.API.Enums;
 
 namespace Evsano.Data.Facades.Survey
 {

@@ -285,8 +285,8 @@ namespace Evsano.Data.Facades.Survey
 							{
 								objectPermissions.DeniedPermissions = data.SafeRead<long>(deniedPermissionIndex.Value);
 							}
-							folder.CanBeModified = Context.Security.HasPermission(Permissions.LIST_MODIFY, objectPermissions, userId);
-							folder.CanBeDeleted = Context.Security.HasPermission(Permissions.LIST_DELETE, objectPermissions, userId);
+							folder.CanBeModified = Context.Security.HasPermission(Evsano.Data.Security.Permissions.LIST_MODIFY, objectPermissions, userId);
+							folder.CanBeDeleted = Context.Security.HasPermission(Evsano.Data.Security.Permissions.LIST_DELETE, objectPermissions, userId);
 							folders.Add(folder);
 						}
 					}

@@ -10,6 +10,8 @@ namespace Evsano.Model.EvsanoDatabase
     {
         [DataMember] public virtual int Id { get; set; }
         [DataMember] public virtual byte Status { get; set; }
+        /// <summary>The kind of system task, a TaskApplication value.</summary>
+        [DataMember] public virtual byte Type { get; set; }
         [DataMember] public virtual byte ScheduleType { get; set; }
         [DataMember] public virtual System.DateTime ScheduledDate { get; set; }
         [DataMember] public virtual int Frequence { get; set; }
