@@ -8,7 +8,7 @@ using System.Web.Mvc;
 using System.Web.Mvc.Html;
 using System.Linq.Expressions;
 using A4Survey.Models;
-using A4Survey.Resources;
+using Resources;
 
 namespace A4Survey.Helpers
 {

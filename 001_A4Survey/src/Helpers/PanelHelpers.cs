@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using System.Web;
-using A4Survey.Resources;
+using Resources;
 using System.Web.Mvc;
 using Torrira.A4Panel.Services;
 using A4Survey.StateManagement;

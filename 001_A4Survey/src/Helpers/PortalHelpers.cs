@@ -3,7 +3,7 @@ using System.Text;
 using System.Web;
 using System.Web.Mvc;
 using Evsano.API.Reporting;
-using A4Survey.Resources;
+using Resources;
 
 namespace A4Survey.Helpers
 {

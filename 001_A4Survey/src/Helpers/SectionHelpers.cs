@@ -3,7 +3,7 @@ using Evsano.API.Enums;
 using Evsano.API.Projects;
 using Evsano.Data;
 using Evsano.Framework;
-using A4Survey.Resources;
+using Resources;
 using A4Survey.StateManagement;
 using A4Survey.ValidationAttributes;
 using System;

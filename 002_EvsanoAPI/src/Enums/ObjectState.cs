@@ -8,6 +8,10 @@ namespace Evsano.API.Enums
         New = 0,
         Existing = 1,
         Deleted = 2,
-        Updated = 3
+        Updated = 3,
+        // The names the portal's models give the same states.
+        Added = New,
+        Unchanged = Existing,
+        Modified = Updated
     }
 }

@@ -460,6 +460,9 @@ namespace Evsano.API.Settings
 		DisplayMessage = 1,
 		RedirectToUrl = 2,
 		EndMessageAndRedirect = 3,
+		// The names the portal's survey settings give the same actions.
+		NoAction = None,
+		RedirectToURL = RedirectToUrl,
 	}
 }
 

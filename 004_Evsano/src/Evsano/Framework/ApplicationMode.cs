@@ -20,5 +20,8 @@ namespace Evsano.Framework
         EvsanoSurvey = 256,
         EVSANOSURVEY_CLOUD = 512,
         CommandCenterActive = 1024,
+        // The names the portal's filters give the same flag.
+        CommandCenter = CommandCenterActive,
+        WebCommandCenter = CommandCenterActive,
     }
 }

@@ -1,4 +1,4 @@
-using A4Survey.Resources;
+using Resources;
 using Evsano.API.MultiMode;
 using Evsano.API.Projects;
 using Evsano.API.Projects.DTO;

@@ -9,7 +9,7 @@ using System.Web;
 
 using Evsano.API;
 using Evsano.API.MultiMode.DTO;
-using A4Survey.Areas.Projects.Resources;
+using Resources;
 using Evsano.API.DTO;
 using A4Survey.Filters;
 using Evsano.API.Projects.DTO;

@@ -2,7 +2,7 @@ using Evsano.API.Enums;
 using Evsano.API.MultiMode;
 using Evsano.API.Projects;
 using Evsano.API.Projects.DTO;
-using A4Survey.Resources;
+using Resources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

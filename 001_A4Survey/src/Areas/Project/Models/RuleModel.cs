@@ -1,7 +1,7 @@
 using Evsano.API.Projects;
 using Evsano.API.Projects.DTO;
 using Evsano.Data;
-using A4Survey.Resources;
+using Resources;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;

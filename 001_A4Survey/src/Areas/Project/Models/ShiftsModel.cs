@@ -1,6 +1,6 @@
 using Evsano.API.Projects.DTO;
 using Evsano.Data;
-using A4Survey.Resources;
+using Resources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

@@ -1,7 +1,7 @@
 using Evsano.API.Enums;
 using Evsano.API.Projects;
 using Evsano.API.Projects.DTO;
-using A4Survey.Resources;
+using Resources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
