@@ -107,6 +107,20 @@ namespace Evsano.Data
 
         #region System facades
 
+        /// <summary>
+        /// Runs the facades' fire-and-forget work (change log appends) on the process thread pool,
+        /// by the name the facades give it.
+        /// </summary>
+        public static BackgroundWorkQueue TheadPool { get; } = new BackgroundWorkQueue();
+
+        public sealed class BackgroundWorkQueue
+        {
+            public void Submit(global::System.Action action)
+            {
+                global::System.Threading.ThreadPool.QueueUserWorkItem(_ => action());
+            }
+        }
+
         public static ConfigFacade Config => configFacade ?? (configFacade = ConfigFacade.Create(application));
 
         public static SystemFacade System => systemFacade ?? (systemFacade = SystemFacade.Create());

@@ -119,6 +119,13 @@ namespace Evsano.Data.Facades
             return uof.OutgoingSMSConfigurations.ToArray().Where(x => Validator.StripPhone(x.Number).Replace("+", "") == number).FirstOrDefault();
         }
 
+        //Returns the SMS configs of a client
+        public virtual List<OutgoingSMSConfiguration> GetOutgoingSMSConfigurationForClient(int clientId)
+        {
+            return EFDataManager.NewEvsanoModel(DataContext.Config.EvsanoDBConnectionString).OutgoingSMSConfigurations
+                .Where(osc => osc.ClientId == clientId).ToList();
+        }
+
         //Returns if a client has an active SMS config
         public bool ClientHasActiveOutgoingSMS(int clientId)
         {

@@ -66,6 +66,22 @@ namespace Evsano.Data.Facades.Survey
         }
 
         /// <summary>
+        /// Gets the <see cref="T" /> of the survey's main version (0), the one that is edited.
+        /// </summary>
+        public virtual T Get(int surveyId)
+        {
+            return Get(surveyId, 0);
+        }
+
+        /// <summary>
+        /// Gets the <see cref="T" /> of the survey's main version (0).
+        /// </summary>
+        public T this[int surveyId]
+        {
+            get { return Get(surveyId, 0); }
+        }
+
+        /// <summary>
         /// Versioned survey unique identifier (internal to VersionableSurveyContext)
         /// </summary>
         private struct VersionKey

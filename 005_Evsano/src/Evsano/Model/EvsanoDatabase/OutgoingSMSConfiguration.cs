@@ -13,6 +13,9 @@ namespace Evsano.Model.EvsanoDatabase
         [DataMember] public virtual string Name { get; set; }
         [DataMember] public virtual string Number { get; set; }
         [DataMember] public virtual byte Account { get; set; }
+        /// <summary>The provider of the account, as Account stores it.</summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public Evsano.API.Email.SMSProviderType AccountType => (Evsano.API.Email.SMSProviderType)Account;
         [DataMember] public virtual string AuthenticationId { get; set; }
         [DataMember] public virtual string AuthenticationToken { get; set; }
         [DataMember] public virtual bool Active { get; set; }
