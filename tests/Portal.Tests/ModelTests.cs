@@ -87,5 +87,16 @@ namespace Portal.Tests
             model.PinSourceName = "CustomerId";
             Assert.Empty(Validate(model));
         }
+    
+        [Fact]
+        public void SynchronizingChosenQuestionsOfAModuleNeedsTheQuestionIds()
+        {
+            var model = new A4Survey.Areas.Project.Models.SynchronizeQuestionnaireAdvancedModel { Mode = Evsano.API.Projects.SynchronizationMode.AppendNew };
+            Assert.Empty(Validate(model));
+            model.Mode = Evsano.API.Projects.SynchronizationMode.UpdateSelected;
+            Assert.Equal("QuestionIds", Validate(model).Single().MemberNames.Single());
+            model.QuestionIds = "4,7";
+            Assert.Empty(Validate(model));
+        }
     }
 }
