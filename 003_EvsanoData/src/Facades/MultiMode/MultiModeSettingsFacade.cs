@@ -71,7 +71,7 @@ namespace Evsano.Data.Facades.MultiMode
         public DataTableResultDTO<WebSpaceDTO> GetWebSpaces(DataTableParamsDTO tableParams, int folderId)
         {
             var result = CommandCenterProxy.ExecuteDataTableRequest<WebSpaceDTO>($"webspaces/?folderId={folderId}", Token, tableParams);
-            foreach (var webSpace in result.Data)
+            foreach (var webSpace in result.TData)
             {
                 // Permissions are computed separately for every row on the page.
                 webSpace.Permissions = MultiModeContext.Current.Security.GetUserPermissionsObject(webSpace.Id, ObjectType.WebSpace);
@@ -447,7 +447,7 @@ namespace Evsano.Data.Facades.MultiMode
             // This costs one extra request per call, and it computes permissions for every folder
             // again. ToList avoids enumerating the folders once for each workstation.
             var folders = GetWorkStationFolders().ToList();
-            foreach (var workstation in workstations.Data)
+            foreach (var workstation in workstations.TData)
             {
                 workstation.Permissions = MultiModeContext.Current.Security.GetUserPermissionsObject(workstation.Id, ObjectType.WorkStation);
                 // FirstOrDefault lets a workstation whose folder is not in the list keep its
@@ -513,7 +513,7 @@ namespace Evsano.Data.Facades.MultiMode
             // A null type is sent as 0.
             var moduleType = type.HasValue ? type.Value : 0;
             var result = CommandCenterProxy.ExecuteDataTableRequest<ModuleDTO>($"system/modules/?type={moduleType}", Token, tableParams);
-            foreach (var module in result.Data)
+            foreach (var module in result.TData)
             {
                 // Permissions are looked up by the module's ParentId with ProntoSystem, not by the
                 // module's own Id.
@@ -655,7 +655,7 @@ namespace Evsano.Data.Facades.MultiMode
         public DataTableResultDTO<PhoneTemplateRuleDTO> GetPhoneTemplateRules(DataTableParamsDTO tableParams, int phoneTemplateId)
         {
             var result = CommandCenterProxy.ExecuteDataTableRequest<PhoneTemplateRuleDTO>($"phonetemplates/{phoneTemplateId}/rules", Token, tableParams);
-            foreach (var rule in result.Data)
+            foreach (var rule in result.TData)
             {
                 // Rules inherit the permissions of their parent template, because the lookup uses
                 // PhoneTemplateId with ObjectType.PhoneTemplate.

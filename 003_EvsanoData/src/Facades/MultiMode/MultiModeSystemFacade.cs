@@ -197,7 +197,7 @@ namespace Evsano.Data.Facades.MultiMode
         public DataTableResultDTO<ContextDTO> GetContexts(DataTableParamsDTO tableParams)
         {
             var result = proxy.ExecuteDataTableRequest<ContextDTO>("system/contexts/?system=false", Token, tableParams, null, false);
-            foreach (var context in result.Data)
+            foreach (var context in result.TData)
             {
                 SetContextClientInfo(context);
             }
@@ -368,7 +368,7 @@ namespace Evsano.Data.Facades.MultiMode
         {
             var request = $"system/sysadmins";
             var result = proxy.ExecuteDataTableRequest<Evsano.API.Client.DTO.UserDTO>(request, Token, tableParams, null, false);
-            foreach (var user in result.Data)
+            foreach (var user in result.TData)
             {
                 user.CanView = true;
                 user.CanModify = true;

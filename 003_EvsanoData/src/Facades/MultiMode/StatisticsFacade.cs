@@ -25,7 +25,7 @@ namespace Evsano.Data.Facades.MultiMode
            
             // One permission lookup per row, so cost grows with the page size; the lookup uses the
             // static current context instead of the one passed to the constructor.
-            foreach (var item in result.Data)
+            foreach (var item in result.TData)
             {
                 item.Permissions = Evsano.Data.MultiModeContext.Current.Security.GetUserPermissionsObject(item.Id, ObjectType.Project);
             }
@@ -56,7 +56,7 @@ namespace Evsano.Data.Facades.MultiMode
         {
             var result = this.CommandCenterProxy.ExecuteDataTableRequest<StatisticsQuotaDTO>($"statistics/quotas", Token, tableParams);
 
-            foreach (var item in result.Data)
+            foreach (var item in result.TData)
             {
                 item.Permissions = Evsano.Data.MultiModeContext.Current.Security.GetUserPermissionsObject(item.ProjectId, ObjectType.Project);
             }
@@ -100,7 +100,7 @@ namespace Evsano.Data.Facades.MultiMode
         public DataTableResultDTO<StatisticsCAPIModuleDTO> GetCAPIModules(DataTableParamsDTO tableParams)
         {
             var result = this.CommandCenterProxy.ExecuteDataTableRequest<StatisticsCAPIModuleDTO>("statistics/modules/capi", Token, tableParams);
-            foreach (var item in result.Data)
+            foreach (var item in result.TData)
             {
                 item.Permissions = Evsano.Data.MultiModeContext.Current.Security.GetUserPermissionsObject(item.ProjectId, ObjectType.Project);
             }
@@ -114,7 +114,7 @@ namespace Evsano.Data.Facades.MultiMode
         public DataTableResultDTO<StatisticsModuleDTO> GetCATIModules(DataTableParamsDTO tableParams, int status)
         {
             var result = this.CommandCenterProxy.ExecuteDataTableRequest<StatisticsModuleDTO>($"statistics/modules/cati/?status={status}", Token, tableParams);
-            foreach (var item in result.Data)
+            foreach (var item in result.TData)
             {
                 item.Permissions = Evsano.Data.MultiModeContext.Current.Security.GetUserPermissionsObject(item.ProjectId, ObjectType.Project);
             }
