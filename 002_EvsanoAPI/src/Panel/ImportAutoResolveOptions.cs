@@ -27,6 +27,7 @@ namespace Evsano.API.Panel
 		/// <summary>
 		/// Only records with identical first name, last name and e-mail qualify.
 		/// </summary>
-		WhenFirstLastNameAndEmailIdentical = 0x1
+		WhenFirstLastNameAndEmailIdentical = 0x1,
+		AutoResolveDuplicates = WhenFirstLastNameAndEmailIdentical
 	}
 }

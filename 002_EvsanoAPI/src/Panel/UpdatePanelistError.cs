@@ -13,6 +13,7 @@ namespace Evsano.API.Panel
 		/// UnknownPanelist is 0; Error is the last, general value.
 		/// </summary>
 		UnknownPanelist = 0x0,
+		UnkownPanelist = UnknownPanelist,
 		MissingColumn,
 		InvalidLanguage,
 		InvalidTimeZone,

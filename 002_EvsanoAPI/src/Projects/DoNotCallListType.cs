@@ -13,6 +13,7 @@ namespace Evsano.API.Projects
 		/// </summary>
 		DoNotUse = 0,
 		Enforce,
-		EnforceWithExpiration
+		EnforceWithExpiration,
+		Expire = EnforceWithExpiration
 	}
 }

@@ -307,7 +307,9 @@ namespace Evsano.API.Schedule
 	{
 		None = 0,
 		Once = 1,
-		Recurring = 2
+		Recurring = 2,
+		Onetime = Once,
+		Permanent = 3
 	}
 }
 
@@ -354,6 +356,7 @@ namespace Evsano.API.Settings
 	{
 		Always = 0,
 		NotCompleted = 1,
+		IfNotCompleted = NotCompleted,
 		Never = 2,
 		NoCookie = 3,
 		Off = 4,

@@ -181,6 +181,7 @@ namespace Evsano.API.Enums.Client
         ProjectMember = 99113,
         QuotaStrata = MaxStrata,
         RespondentCount = MaxRespondents,
+        Respondent = MaxRespondents,
         SMSCreditsCounter = 99114,
         SimulationSurvey = 99115,
         StartedSurveyCount = 99116,

@@ -6,6 +6,7 @@ namespace Evsano.API.Enums.Panel
     public enum ExclusionParameter : byte
     {
         ExcludePanelistsInSample,
+        ExcludeAssignedToSample = ExcludePanelistsInSample,
         PanelistWithoutConfirmationDate,
         PanelistWithConfirmationDate,
         IncludeExculdeParticipatedSamples = 3,
