@@ -98,5 +98,15 @@ namespace Portal.Tests
             model.QuestionIds = "4,7";
             Assert.Empty(Validate(model));
         }
+    
+        [Fact]
+        public void PanelistFilterEditorMergesTheOlderExcludeInSampleFlagIntoTheExclusionsOnce()
+        {
+            var definition = new Evsano.API.Panel.PanelistFilterDefinition { Basic = new Evsano.API.Panel.PanelistFilterDefinition.BasicFilter { ExcludePanelistsInSample = true } };
+            Assert.Equal(new[] { (int)Evsano.API.Enums.Panel.ExclusionParameter.ExcludePanelistsInSample }, new A4Survey.Areas.Panel.Models.BasicFilterModel(definition, false).ExclusionParameters);
+
+            definition.Basic.ExclusionParameters = new List<Evsano.API.Enums.Panel.ExclusionParameter> { Evsano.API.Enums.Panel.ExclusionParameter.ExcludePanelistsInSample, Evsano.API.Enums.Panel.ExclusionParameter.IncludeOnlyConfirmed };
+            Assert.Equal(new[] { 0, 4 }, new A4Survey.Areas.Panel.Models.BasicFilterModel(definition, false).ExclusionParameters);
+        }
     }
 }
