@@ -23,6 +23,7 @@ namespace Evsano.API.Projects
         Yes = 0,
         No,
         Only,
-		NONE = No
+		NONE = No,
+		None = No
     }
 }

@@ -419,6 +419,9 @@ namespace Evsano.API.Settings
 		DisplayMessageAndExit = 1,
 		RedirectToUrl = 2,
 		RedirectWithForwarding = 3,
+		// The names the portal's survey settings give the same actions.
+		DisplayMessage = DisplayMessageAndExit,
+		RedirectToURL = RedirectToUrl,
 	}
 
 	/// <summary>

@@ -7,5 +7,6 @@ namespace Evsano.API.Analyze.Enums
     {
         None, Today, Yesterday, CurrentWeek, CurrentMonth, Custom,
         AllDates = None, Day = Yesterday, Week = CurrentWeek, Month = CurrentMonth, CustomInterval = Custom,
+        ThisWeek = CurrentWeek, ThisMonth = CurrentMonth,
     }
 }

@@ -11,6 +11,8 @@ namespace Evsano.API.Analyze.Enums
 
         Any = All,
 
+        AnyInterview = All,
+
         Completed,
 
         DropOut,
