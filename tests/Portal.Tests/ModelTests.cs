@@ -108,5 +108,15 @@ namespace Portal.Tests
             definition.Basic.ExclusionParameters = new List<Evsano.API.Enums.Panel.ExclusionParameter> { Evsano.API.Enums.Panel.ExclusionParameter.ExcludePanelistsInSample, Evsano.API.Enums.Panel.ExclusionParameter.IncludeOnlyConfirmed };
             Assert.Equal(new[] { 0, 4 }, new A4Survey.Areas.Panel.Models.BasicFilterModel(definition, false).ExclusionParameters);
         }
+    
+        [Fact]
+        public void SurveyEndSettingsNeedTheMessageOrUrlThatTheChosenActionUses()
+        {
+            var model = new SettingsTerminationModel { TerminationAction = Evsano.API.Settings.TerminationActions.RedirectToUrl, QuotaMetOrClosedAction = Evsano.API.Settings.QuotaMetOrCloseActions.DisplayMessageAndExit };
+            Assert.Equal(new[] { "TerminationActionRedirectURL", "QuotaMetOrClosedMessage" }, Validate(model).Select(x => x.MemberNames.Single()));
+            model.TerminationActionRedirectURL = "https://127.0.0.1/thanks";
+            model.QuotaMetOrClosedMessage = "Closed";
+            Assert.Empty(Validate(model));
+        }
     }
 }

@@ -454,6 +454,8 @@ namespace Evsano.API.Settings
 		DisplayMessage = 1,
 		RedirectToUrl = 2,
 		FromTopWithNewRecord = 3,
+		// The name the portal's survey settings give the same action.
+		RedirectToURL = RedirectToUrl,
 	}
 
 	/// <summary>
