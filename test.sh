@@ -10,14 +10,14 @@ passed=0; failed=0; status=0
 for proj in tests/*.Tests/*.Tests.csproj; do
   name="$(basename "$proj" .csproj)"; dir="$(dirname "$proj")"
   if grep -q "net10.0" "$proj"; then
-    out="$(dotnet test "$proj" --no-build -nologo 2>&1)"; rc=$?
+    out="$(timeout 1200 dotnet test "$proj" --no-build -nologo 2>&1)"; rc=$?
     echo "$out"
     counts=$(echo "$out" | sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\), Skipped: *\([0-9]*\).*/\1 \2/p' | tail -1)
     if [ -z "$counts" ]; then failed=$((failed + 1)); status=1; continue; fi
     read f p <<< "$counts"
     passed=$((passed + p)); failed=$((failed + f))
   else
-    out="$(mono "$runner" "$dir/bin/Debug/$name.dll" -noappdomain -nologo 2>&1)"; rc=$?
+    out="$(timeout 1200 mono "$runner" "$dir/bin/Debug/$name.dll" -noappdomain -nologo 2>&1)"; rc=$?
     echo "$out"
     counts=$(echo "$out" | sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' | tail -1)
     if [ -z "$counts" ]; then failed=$((failed + 1)); status=1; continue; fi

@@ -17,25 +17,29 @@ namespace DTS.Tests
     {
         public const int ProjectId = 7;
 
-        public static T Run<T>(Func<string, T> _body)
+        // One domain serves every run: unloading a domain under Mono can hang the runner.
+        private static readonly Lazy<AppDomain> domain = new Lazy<AppDomain>(() =>
         {
-            string folder = Path.Combine(Path.GetTempPath(), "dts-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
             string bin = Path.GetDirectoryName(typeof(QuestionnaireDatabase).Assembly.Location);
-            AppDomain domain = AppDomain.CreateDomain("dts-tests", null, new AppDomainSetup
+            return AppDomain.CreateDomain("dts-tests", null, new AppDomainSetup
             {
                 ApplicationBase = bin,
                 ConfigurationFile = typeof(QuestionnaireDatabase).Assembly.Location + ".config"
             });
+        });
+
+        public static T Run<T>(Func<string, T> _body)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "dts-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
             try
             {
-                domain.SetData("DataDirectory", folder);
-                var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+                domain.Value.SetData("DataDirectory", folder);
+                var runner = (Runner)domain.Value.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
                 return (T)runner.Run(_body.Method.DeclaringType.AssemblyQualifiedName, _body.Method.Name, folder);
             }
             finally
             {
-                AppDomain.Unload(domain);
                 Directory.Delete(folder, true);
             }
         }
