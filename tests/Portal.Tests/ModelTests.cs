@@ -118,5 +118,21 @@ namespace Portal.Tests
             model.QuotaMetOrClosedMessage = "Closed";
             Assert.Empty(Validate(model));
         }
+    
+        [Fact]
+        public void PanelEditorUnpacksTheStoredDuplicateAndRequiredFieldFlagsAndPacksThemBack()
+        {
+            var panel = new Evsano.API.Panel.PanelPropertiesDTO
+            {
+                ImportDuplicateOptions = Evsano.API.Panel.ImportDuplicateOptions.Email | Evsano.API.Panel.ImportDuplicateOptions.FirstLetterOfFirstLastName,
+                ImportAutoResolveOptions = Evsano.API.Panel.ImportAutoResolveOptions.WhenFirstLastNameAndEmailIdentical,
+                RequiredFields = (int)(Evsano.API.Panel.PanelRequiredFields.Email | Evsano.API.Panel.PanelRequiredFields.Language),
+            };
+            var model = new EditPanelViewModel(panel);
+            Assert.True(model.AutoResolveDuplicate && model.DuplicateEmail && model.DuplicateFirstLetterOfFirstLastName && model.RF_Language);
+            Assert.False(model.DuplicateFirstLastName || model.RF_FirstName);
+            Assert.Equal(panel.ImportDuplicateOptions, model.GetImportDuplicateOptions());
+            Assert.Equal(panel.RequiredFields, model.RequiredFields);
+        }
     }
 }

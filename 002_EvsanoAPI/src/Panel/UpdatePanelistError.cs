@@ -15,11 +15,16 @@ namespace Evsano.API.Panel
 		UnknownPanelist = 0x0,
 		UnkownPanelist = UnknownPanelist,
 		MissingColumn,
+		MissingRequiredColumn = MissingColumn,
 		InvalidLanguage,
+		InvalidLanguageCode = InvalidLanguage,
 		InvalidTimeZone,
+		InvalidTimeZoneId = InvalidTimeZone,
 		InvalidValue,
+		InvalidPanelistValue = InvalidValue,
 		InvalidEmail,
 		InvalidPhone,
+		InvalidPhoneNumber = InvalidPhone,
 		Error
 
 	}
