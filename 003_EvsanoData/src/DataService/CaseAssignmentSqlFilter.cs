@@ -74,7 +74,7 @@ namespace Evsano.Data.DataService
         {
             // The variable name is embedded as a literal with quotes doubled. [RespondentId] is
             // left unqualified so it resolves against the outer query.
-            return string.Format(" {0}.[RpsRespondent] = [RespondentId] AND {0}.RpsQuestion = '{1}' ", VariableTableAlias, CurrentConditionVariableName?.Replace("'", "''"));
+            return string.Format(" {0}.[RpsRespondent] = [RespondentId] AND {0}.RpsQuestion = '{1}' ", VariableTableSubQueryPrefix, CurrentConditionVariableName?.Replace("'", "''"));
         }
 
         protected override string GenerateExists(int? conditionId, string variableName, API.Enums.VariableDataType dt, API.Enums.OperatorType op, string comparedValue, bool? doNotExists = null, Func<string> GeneratePartialConditionCustom = null)
@@ -97,30 +97,30 @@ namespace Evsano.Data.DataService
             }
             else if (dt == API.Enums.VariableDataType.Date)
             {
-                partialCondition = GenerateDatePartialCondition(op, string.Format("{0}.{1}", VariableTableAlias, ValueFieldName), comparedValue);
+                partialCondition = GenerateDatePartialCondition(op, string.Format("{0}.{1}", VariableTableSubQueryPrefix, ValueFieldName), comparedValue);
             }
             else
             {
-                partialCondition = GeneratePartialCondition(op, string.Format("{0}.{1}", VariableTableAlias, ValueFieldName), comparedValue);
+                partialCondition = GeneratePartialCondition(op, string.Format("{0}.{1}", VariableTableSubQueryPrefix, ValueFieldName), comparedValue);
             }
             // IsEmpty becomes NOT EXISTS on the answer row unless doNotExists says otherwise, so a
             // respondent with no stored answer counts as empty.
-            return string.Format("{0} EXISTS (SELECT NULL FROM {2} AS {1} WHERE {3} AND {4} )", (doNotExists ?? (op == API.Enums.OperatorType.IsEmpty)) ? "NOT" : "", VariableTableAlias, VariableTableName, GetVariableTableCondition(conditionId), partialCondition);
+            return string.Format("{0} EXISTS (SELECT NULL FROM {2} AS {1} WHERE {3} AND {4} )", (doNotExists ?? (op == API.Enums.OperatorType.IsEmpty)) ? "NOT" : "", VariableTableSubQueryPrefix, VariableTableName, GetVariableTableCondition(conditionId), partialCondition);
         }
 
         private string GenerateRespondentExists(API.Enums.OperatorType op, string comparedValue, bool? doNotExists = null, Func<string> GeneratePartialConditionCustom = null)
         {
-            string partialCondition = GeneratePartialConditionCustom != null ? GeneratePartialConditionCustom() : GeneratePartialCondition(op, string.Format("{0}.{1}", VariableTableAlias, "ResDisposition"), comparedValue);
+            string partialCondition = GeneratePartialConditionCustom != null ? GeneratePartialConditionCustom() : GeneratePartialCondition(op, string.Format("{0}.{1}", VariableTableSubQueryPrefix, "ResDisposition"), comparedValue);
 
             // The respondent table is found by replacing ".Response" with ".Respondent" in the
             // table name, so tableName must carry that suffix for disposition checks to hit
             // Respondent.
-            return string.Format("{0} EXISTS (SELECT NULL FROM {2} AS {1} WHERE {3} AND {4} )", (doNotExists ?? (op == API.Enums.OperatorType.IsEmpty)) ? "NOT" : "", VariableTableAlias, VariableTableName.Replace(".Response", ".Respondent"), GetRespondentTableCondition(), partialCondition);
+            return string.Format("{0} EXISTS (SELECT NULL FROM {2} AS {1} WHERE {3} AND {4} )", (doNotExists ?? (op == API.Enums.OperatorType.IsEmpty)) ? "NOT" : "", VariableTableSubQueryPrefix, VariableTableName.Replace(".Response", ".Respondent"), GetRespondentTableCondition(), partialCondition);
         }
 
         protected string GetRespondentTableCondition()
         {
-            return string.Format(" {0}.[ResRespondent] = [RespondentId] ", VariableTableAlias);
+            return string.Format(" {0}.[ResRespondent] = [RespondentId] ", VariableTableSubQueryPrefix);
         }
 
 

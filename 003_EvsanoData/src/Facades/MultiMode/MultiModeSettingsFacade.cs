@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using ModuleType = CommandCenter.API.Enums.ModuleType;
 
 namespace Evsano.Data.Facades.MultiMode
 {

@@ -50,9 +50,9 @@ namespace Evsano.Data.Facades.Panel
             if(decimal.TryParse(comparedValue, out var maxValue) && (
                 op is OperatorType.LessThan or OperatorType.LessThanOrEqual || op is OperatorType.GreaterThan or OperatorType.GreaterThanOrEqual
             )) {
-                generatedPartialCondition = GeneratePartialConditionCustom != null ? GeneratePartialConditionCustom() : GeneratePartialCondition(op, $"{VariableTableJoinAlias}.{ValueFieldName}", comparedValue);
+                generatedPartialCondition = GeneratePartialConditionCustom != null ? GeneratePartialConditionCustom() : GeneratePartialCondition(op, $"{VariableTableSubQueryPrefix}.{ValueFieldName}", comparedValue);
             } else {
-                generatedPartialCondition = GeneratePartialConditionCustom != null ? GeneratePartialConditionCustom() : GeneratePartialConditionNonNumeric(op, $"{VariableTableJoinAlias}.{ValueFieldName}", comparedValue);
+                generatedPartialCondition = GeneratePartialConditionCustom != null ? GeneratePartialConditionCustom() : GeneratePartialConditionNonNumeric(op, $"{VariableTableSubQueryPrefix}.{ValueFieldName}", comparedValue);
             }
 
             // The survey comes from the original condition with the same Index, since the base
@@ -63,7 +63,7 @@ namespace Evsano.Data.Facades.Panel
             // literal.
             var escapedVariableName = variableName?.Replace("'", "''");
             // An explicit doNotExists wins; otherwise only HasNoResponse produces NOT EXISTS.
-            return $"{(doNotExists ?? (op == OperatorType.HasNoResponse) ? "NOT" : "")} EXISTS (SELECT NULL FROM {surveyTableName}.{VariableTableName} AS {VariableTableJoinAlias} WITH (NOLOCK) INNER JOIN {surveyTableName}.[Respondent] AS res WITH (NOLOCK) ON {VariableTableJoinAlias}.[RpsRespondent] = res.[ResRespondent] WHERE {GetVariableTableCondition(conditionId)} AND {VariableTableJoinAlias}.{VariableFieldName} = '{escapedVariableName}' AND {generatedPartialCondition})";
+            return $"{(doNotExists ?? (op == OperatorType.HasNoResponse) ? "NOT" : "")} EXISTS (SELECT NULL FROM {surveyTableName}.{VariableTableName} AS {VariableTableSubQueryPrefix} WITH (NOLOCK) INNER JOIN {surveyTableName}.[Respondent] AS res WITH (NOLOCK) ON {VariableTableSubQueryPrefix}.[RpsRespondent] = res.[ResRespondent] WHERE {GetVariableTableCondition(conditionId)} AND {VariableTableSubQueryPrefix}.{VariableFieldName} = '{escapedVariableName}' AND {generatedPartialCondition})";
         }
         protected override string GetVariableTableCondition(int? conditionId)
         {

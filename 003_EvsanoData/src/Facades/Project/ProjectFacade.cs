@@ -182,7 +182,7 @@ namespace Evsano.Data.Facades.Project
 
         public void UpdateProject(int projectId, ProjectDTO project)
         {
-            var data = CommandCenterProxy.ExecutePutRequest($"projects/{projectId}", Token, project);
+            CommandCenterProxy.ExecutePutRequest($"projects/{projectId}", Token, project);
         }
 
         public int CopyProject(int projectId, ProjectDTO project)
@@ -195,7 +195,7 @@ namespace Evsano.Data.Facades.Project
 
         public void DeleteProject(int projectId)
         {
-            var data = CommandCenterProxy.ExecuteDeleteRequest($"projects/{projectId}", Token);
+            CommandCenterProxy.ExecuteDeleteRequest($"projects/{projectId}", Token);
 
             // After the service delete, the dataset info for the same project is removed from the
             // client data context.
@@ -205,7 +205,7 @@ namespace Evsano.Data.Facades.Project
 
         public void StartProject(int projectId)
         {
-            var data = CommandCenterProxy.ExecutePutRequest($"projects/{projectId}/start", Token);
+            CommandCenterProxy.ExecutePutRequest($"projects/{projectId}/start", Token);
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace Evsano.Data.Facades.Project
 
         public void StopProject(int projectId)
         {
-            var data = CommandCenterProxy.ExecutePutRequest($"projects/{projectId}/stop", Token);
+            CommandCenterProxy.ExecutePutRequest($"projects/{projectId}/stop", Token);
         }
 
         public void StopProjects(int[] projectIds)

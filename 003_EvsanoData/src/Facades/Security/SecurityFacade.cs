@@ -123,7 +123,7 @@ namespace Evsano.Data.Facades.Security
         /// A column given as null leaves that mask at its default, so a missing allowed column
         /// means nothing is granted.
         /// </summary>
-        public ObjectPermissionsDTO ReadObjectPermissions(SqlDataReader reader, int? allowedPermissionsCol, int? deniedPermissionsCol)
+        public ObjectPermissionsDTO ReadObjectPermissions(SqlDataReader reader, int? allowedPermissionsCol, int? deniedPermissionsCol = null)
         {
             var permissions = new ObjectPermissionsDTO();
 

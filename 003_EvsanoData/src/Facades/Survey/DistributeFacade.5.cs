@@ -380,7 +380,7 @@ namespace Evsano.Data.Facades.Survey
 
         public string[] GetSMSDistributionProviderNumbers(List<int> configIds)
         {
-            var configs = this.DataContext.System.GetOutgoingSMSConfigurationForClient(ClientId);
+            var configs = DataContext.System.GetOutgoingSMSConfigurationForClient(ClientId);
             // configIds is not used; every number configured for the client is returned. A null
             // configuration list gives an empty array.
             return configs?.Where(b => !string.IsNullOrWhiteSpace(b.Number))?.Select(r => r.Number).ToArray() ?? new string[] { };
