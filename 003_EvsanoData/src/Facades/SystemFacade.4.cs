@@ -605,7 +605,7 @@ namespace Evsano.Data.Facades
                 { // the sole default mailbox one cannot be deleted; unset it first
                     // The default change is made on the same unit of work, so it is committed
                     // together with the removal at SaveChanges.
-                    SetDefaultOutgoingMailConfiguration(uof, clientId, setAsDefault: true, active:true, outgoingMailConfigurationId:id);
+                    SetDefaultOutgoingMailConfiguration(uof, clientId, isSetDefault: true, active:true, id:id);
                 }
 
                 uof.OutgoingMailConfigurations.Remove(config);

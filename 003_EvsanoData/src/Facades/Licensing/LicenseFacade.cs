@@ -384,8 +384,8 @@ namespace Evsano.Data.Facades.Licensing {
                 var EventDTO = new EventDTO(
                     ClientId.ToString(),
                     eventValue,
-                    _group: "Licence",
-                    _type: "Expiration",
+                    groupName: "Licence",
+                    typeName: "Expiration",
                     key: expiredLicense.IsExpired ? "Expired" : string.Empty
                 );
 

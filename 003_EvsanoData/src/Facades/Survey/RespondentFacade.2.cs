@@ -231,7 +231,7 @@ namespace Evsano.Data.Facades.Survey
                 if (dbRespondent.RespondentCATI != null && respondent.DialingMode != null)
                 {
                     // A dialing mode of 0 or -1 leaves the stored mode unchanged.
-                    if (respondent.DialingMode != 0 && respondent.DialingMode != -1)
+                    if (respondent.DialingMode != 0 && respondent.DialingMode != Evsano.API.Enums.CallBacks.DialingModes.None)
                     {
                         dbRespondent.RespondentCATI.DialingMode = (int)respondent.DialingMode;
                     }
