@@ -73,7 +73,7 @@ namespace Evsano.Data.Respondent
         {
             for (int i = 0; i < collection.Count(); i++)
             {
-                AddCollectionValue(dataset,tablename,collection.GetValue(i));
+                AddCollectionValue(dataset,tablename,collection.Values[i]);
             }
         }
 

@@ -45,7 +45,7 @@ public class SentimentAPIAdapter
 
     #region Rate Limiting
     private static readonly TimeSpan azureSentimentAnalysisRateLimitWindow = TimeSpan.FromSeconds(1);
-    private static readonly RateLimiter rateLimiter = new FixedWindowRateLimiter(new FixedWindowRateLimiterOptions
+    private static readonly System.Threading.RateLimiting.RateLimiter rateLimiter = new FixedWindowRateLimiter(new FixedWindowRateLimiterOptions
     {
         Window = azureSentimentAnalysisRateLimitWindow,
         PermitLimit = azureSentimentAnalysisRateLimitPerSecond
