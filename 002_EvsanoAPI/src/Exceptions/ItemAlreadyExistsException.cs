@@ -16,6 +16,10 @@ namespace Evsano.API.Exceptions
         {
         }
 
+        public ItemAlreadyExistsException(Exception innerException) : base(string.Empty, innerException)
+        {
+        }
+
         /// <summary>An item of this type already stands under this name.</summary>
         public ItemAlreadyExistsException(Type itemType, string itemName)
             : base(string.Format("{0} '{1}' already exists.", itemType.Name, itemName))

@@ -73,7 +73,7 @@ namespace Evsano.Data.DataGrid
             }
             else if (!isSorted)
             {
-                selector = selector.OrderBy(defaultSortColumn);
+                selector = selector.OrderBy(defaultSortColumn, true);
             }
 
             selector = selector.Skip(() => tableParams.PageStart);

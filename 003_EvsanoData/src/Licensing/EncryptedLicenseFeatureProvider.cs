@@ -102,7 +102,7 @@ namespace Evsano.Data.Licensing
                         case LicenseCounterType.MultimediaContentSize:
                             // Library size is converted to whole megabytes, e.g. 3,670,016 bytes /
                             // 1024 / 1024 = 3.5, which rounds to 4.
-                            used += (int)Math.Round((double)context.Multimedia.GetMultimediaLibrarySize(id1) / 1024 / 1024);
+                            used += (int)Math.Round((double)context.Multimedia.GetMultimediaLibrarySize(id1, 0) / 1024 / 1024);
                             break;
                         case LicenseCounterType.NumberOfEmailInvitations:
                             used += context.Distribute.GetMonthlyEmailInvitationsCount();

@@ -39,7 +39,7 @@ namespace Evsano.Data.Facades.Panel
 
 			if (count > 0)
 			{
-				throw new TorriraTranslatableException(Resources.ErrorMessages.DuplicateName, name);
+				throw new TorriraTranslatableException(string.Format(Resources.ErrorMessages.DuplicateName, name));
 			}
 		}
 

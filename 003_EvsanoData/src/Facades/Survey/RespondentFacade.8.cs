@@ -268,7 +268,7 @@ END
             // list, so an empty array yields "IN ()".
             var query = "SELECT a.FileId, a.[RespondentId], a.[VariableName], a.[CreationDate] FROM Survey_{0}_{1}.[Offline_AudioRecordingFile] a WHERE a.FileId in ({2})";
             var result = Array.Empty<OfflineAudioRecordingDTO>();
-            IUnitOfWork uow = EFDataManager.Current.GetClientModel(ClientId);
+            Evsano.Model.Client.IUnitOfWork uow = EFDataManager.Current.GetClientModel(ClientId);
             using (var connection = new SqlConnection(DataContext.Config.GetClientDBConnectionString(ClientId, AcuityDbTypes.A4S)))
             using (var dataCommand = new SqlCommand(string.Format(query, ClientId, SurveyId, string.Join(",", ids)), connection))
             {

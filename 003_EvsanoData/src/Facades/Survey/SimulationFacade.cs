@@ -104,7 +104,7 @@ namespace Evsano.Data.Facades.Survey
                 v,
                 q
             })
-                .Where(h => h.q.Block != null && h.q.Block.QuestionnaireId == questionnaireId && (h.v.VariableType == VariableType.Normal || (h.v.VariableType == VariableType.CategoryCalculation &&
+                .Where(h => h.q.Block != null && h.q.Block.QuestionnaireId == questionnaireId && (h.v.VariableType == (byte)VariableType.Normal || (h.v.VariableType == (byte)VariableType.CategoryCalculation &&
                 (h.v.Question.Type.Id == (int)QuestionType.MultipleChoice || h.v.Question.Type.Id == (int)QuestionType.SingleChoice))))
                 .Select(h => h.v).ToList();
 
