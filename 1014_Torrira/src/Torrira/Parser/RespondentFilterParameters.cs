@@ -34,13 +34,19 @@ namespace Torrira.Parser
             CompletedOnly = completed,
             ProgressOnly = notCompleted,
             Recall = notCompleted_and_unused,
-            All = all
+            All = all,
+            // The names the respondent filter of the survey data (003) gives the same cases.
+            Completed = completed,
+            Incompleted = notCompleted
         }
         public enum RespondentStateEnum
         {
             inactive,
             active,
-            all
+            all,
+            // The names the respondent filter of the survey data (003) gives the same states.
+            Inactive = inactive,
+            Active = active
         }
         /// <summary>
         /// Values are explicit (None 0, All -1, Predictive 1, NonPredictive 2, Preview 4), so
