@@ -79,7 +79,7 @@ namespace Evsano.Data.Facades.Survey
                 conn.Parameters.AddWithValue("variableId", variableId);
                 conn.Parameters.AddWithValue("filter", str);
                 conn1.Open();
-                result = AdvancedAnalyticsHelper.ExecuteSQLQueryForDashboardTopicTableFetch(clientModel, conn, (IDictionary<string, object>)null);
+                result = AdvancedAnalyticsHelper.ExecuteSQLQueryForDashboardTopicTableFetch(clientModel, conn, (Evsano.API.DTO.DataTableParamsDTO)null);
             }
             return result;
         }
@@ -140,7 +140,7 @@ namespace Evsano.Data.Facades.Survey
                 conn.Parameters.AddWithValue("variableId", variableId);
                 conn.Parameters.AddWithValue("topicFilter", filter);
                 conn1.Open();
-                result = AdvancedAnalyticsHelper.ExecuteSQLQueryForWordCloudResponseText(clientModel, conn, (IDictionary<string, object>)null);
+                result = AdvancedAnalyticsHelper.ExecuteSQLQueryForWordCloudResponseText(clientModel, conn, (Evsano.API.DTO.DataTableParamsDTO)null);
             }
             return result;
         }
@@ -272,7 +272,7 @@ namespace Evsano.Data.Facades.Survey
                 conn.Parameters.AddWithValue("respondentId", respondentId);
                 conn.Parameters.AddWithValue("questionName", questionName);
                 conn1.Open();
-                resultResponsesDTO = AdvancedAnalyticsHelper.ExecuteSQLQueryFOrDashboard(unitOfWork, conn, (IDictionary<string, object>)null);
+                resultResponsesDTO = AdvancedAnalyticsHelper.ExecuteSQLQueryFOrDashboard(unitOfWork, conn, (Evsano.API.DTO.DataTableParamsDTO)null);
             }
 
             return resultResponsesDTO;
@@ -546,7 +546,7 @@ namespace Evsano.Data.Facades.Survey
                 // format must parse with DateTime.Parse under the current culture.
                 updatedTimeStr = DateTime.Parse(updatedTimeStr).ToString("MM/dd/yyyy HH:mm:ssss");
                 conn.Parameters.AddWithValue("lastModifiedDate", updatedTimeStr);
-                resultResponsesDTO = AdvancedAnalyticsHelper.ExecuteSQLQueryFOrDashboard(unitOfWork, conn, (IDictionary<string, object>)null);
+                resultResponsesDTO = AdvancedAnalyticsHelper.ExecuteSQLQueryFOrDashboard(unitOfWork, conn, (Evsano.API.DTO.DataTableParamsDTO)null);
             }
 
             return resultResponsesDTO;
@@ -568,7 +568,7 @@ namespace Evsano.Data.Facades.Survey
                 conn1.Open();
                 updatedTimeStr = DateTime.Parse(updatedTimeStr).ToString("MM/dd/yyyy HH:mm:ssss");
                 conn.Parameters.AddWithValue("lastModifiedDate", updatedTimeStr);
-                resultResponsesDTO = AdvancedAnalyticsHelper.ExecuteSQLQueryFOrDashboard(unitOfWork, conn, (IDictionary<string, object>)null);
+                resultResponsesDTO = AdvancedAnalyticsHelper.ExecuteSQLQueryFOrDashboard(unitOfWork, conn, (Evsano.API.DTO.DataTableParamsDTO)null);
             }
 
             return resultResponsesDTO;
@@ -586,7 +586,7 @@ namespace Evsano.Data.Facades.Survey
                 conn.Parameters.AddWithValue("surveyId", surveyId);
                 conn.Parameters.AddWithValue("questionName", questionName);
                 conn1.Open();
-                resultResponsesDTO = AdvancedAnalyticsHelper.ExecuteSQLQueryFOrDashboard(unitOfWork, conn, (IDictionary<string, object>)null);
+                resultResponsesDTO = AdvancedAnalyticsHelper.ExecuteSQLQueryFOrDashboard(unitOfWork, conn, (Evsano.API.DTO.DataTableParamsDTO)null);
             }
 
             return resultResponsesDTO;
@@ -608,7 +608,7 @@ namespace Evsano.Data.Facades.Survey
                 conn.Parameters.AddWithValue("questionName", questionName);
                 conn.Parameters.AddWithValue("variableId", variableId);
                 conn1.Open();
-                resultResponsesDTO = AdvancedAnalyticsHelper.ExecuteSQLQueryFOrDashboard(unitOfWork, conn, (IDictionary<string, object>)null);
+                resultResponsesDTO = AdvancedAnalyticsHelper.ExecuteSQLQueryFOrDashboard(unitOfWork, conn, (Evsano.API.DTO.DataTableParamsDTO)null);
             }
 
             return resultResponsesDTO;
@@ -628,7 +628,7 @@ namespace Evsano.Data.Facades.Survey
                 conn.Parameters.AddWithValue("surveyId", surveyId);
                 conn.Parameters.AddWithValue("questionName", questionName);
                 conn1.Open();
-                resultResponsesDTO = AdvancedAnalyticsHelper.ExecuteSQLQueryFOrDashboard(unitOfWork, conn, (IDictionary<string, object>)null);
+                resultResponsesDTO = AdvancedAnalyticsHelper.ExecuteSQLQueryFOrDashboard(unitOfWork, conn, (Evsano.API.DTO.DataTableParamsDTO)null);
             }
 
             return resultResponsesDTO;

@@ -197,7 +197,7 @@ namespace Evsano.Data.Facades.Survey
             {
                 // The exception is logged and then rethrown with its original stack trace, so
                 // callers still see the failure.
-                Torrira.Diagnostic.Logger.Error(exception: ex);
+                Torrira.Diagnostic.Logger.Error(ex);
                 throw;
             }
         }
@@ -228,7 +228,7 @@ namespace Evsano.Data.Facades.Survey
             }
             catch (Exception ex)
             {
-                Torrira.Diagnostic.Logger.Error(exception: ex);
+                Torrira.Diagnostic.Logger.Error(ex);
                 throw;
             }
         }
@@ -273,7 +273,7 @@ namespace Evsano.Data.Facades.Survey
             catch (Exception ex)
             {
 
-                Torrira.Diagnostic.Logger.Error(exception: ex);
+                Torrira.Diagnostic.Logger.Error(ex);
                 throw;
             }
         }
