@@ -94,7 +94,7 @@ namespace Evsano.Data.Facades.Survey
 
         public IEnumerable<SimulationVariableDTO> GetSimulationVariables(int simulationId, int questionnaireId)
         {
-            var questionnaireDataModel = EFDataManager.Current.GetQuestionnaireDataModel(ClientId);
+            var questionnaireDataModel = EFDataManager.Current.GetQuestionnaireDataModel(ClientId, 0);
             var variables = questionnaireDataModel.Variables.GetQueryable();
             var questions = questionnaireDataModel.BlockItems.OfType<Question>().AsQueryable();
 
@@ -144,7 +144,7 @@ namespace Evsano.Data.Facades.Survey
             var variableProbabilityData = new SimulationVariableProbabilityDTO();
             variableProbabilityData.ProbabilitiesData = new List<SimulationProbabilityDTO>();
 
-            var questionnaireDataModel = EFDataManager.Current.GetQuestionnaireDataModel(ClientId);
+            var questionnaireDataModel = EFDataManager.Current.GetQuestionnaireDataModel(ClientId, 0);
             var variable = questionnaireDataModel.Variables.FindById(variableId);
 
             if (variable != null)
