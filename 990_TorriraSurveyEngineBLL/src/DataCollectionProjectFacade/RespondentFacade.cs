@@ -26,7 +26,6 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
     using Torrira.SurveyEngine.BLL.SessionManagement;
     using Torrira.SurveyEngine.DAL;
 
-    using Panelist = Evsano.API.Survey.Panelist;
     using Distribution = Evsano.API.SurveyEngine.Distribution;
 
     public class RespondentFacade

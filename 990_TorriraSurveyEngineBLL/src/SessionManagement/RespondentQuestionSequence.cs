@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
-using static Evsano.API.SurveyEngine.Types;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace Torrira.SurveyEngine.BLL.SessionManagement

@@ -1,5 +1,6 @@
 using Evsano.API;
 using Evsano.API.Enums;
+using Evsano.API.Entities;
 using Evsano.API.Enums.Actions;
 using Evsano.API.Exceptions.SurveyEngine;
 using Evsano.API.Panel;
