@@ -104,7 +104,6 @@ using System.Web.Mvc;
     #line hidden
     
     #line 2 "..\..\Areas\Survey\Views\Shared\RespondentFilter.cshtml"
-using A4Survey.CultureManagement;
 
     
     #line default
@@ -125,21 +124,18 @@ using A4Survey.Models;
     #line hidden
     
     #line 5 "..\..\Areas\Survey\Views\Shared\RespondentFilter.cshtml"
-using A4Survey.Models.RappersNavigation;
 
     
     #line default
     #line hidden
     
     #line 6 "..\..\Areas\Survey\Views\Shared\RespondentFilter.cshtml"
-using A4Survey.Models.SaveContext;
 
     
     #line default
     #line hidden
     
     #line 7 "..\..\Areas\Survey\Views\Shared\RespondentFilter.cshtml"
-using A4Survey.Repositories;
 
     
     #line default
@@ -153,7 +149,6 @@ using A4Survey.StateManagement;
     #line hidden
     
     #line 9 "..\..\Areas\Survey\Views\Shared\RespondentFilter.cshtml"
-using Evsano.API.WebAppInteraction;
 
     
     #line default

@@ -12,82 +12,60 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using Acuity.Survey.Scripting;
     using Evsano;
-    using Evsano.API.Views;
-    using Evsano.DataAccess;
     using Evsano.Framework;
-    using Evsano.Helpers;
     using Evsano.Model;
-    using Evsano.Scripting;
-    using App.Code.Helpers;
-    using App.Helpers;
-    using App.Survey.Extentions;
-    using App.Survey.Models;
     using Newtonsoft.Json.Linq;
-    using Questionnaire.Models;
-    using Questionnaire.Models.Resume;
     
     #line default
     #line hidden
     
     #line 3 "..\..\..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_HeatMapArea.cshtml"
-    using App.Survey.Scripting;
 
     #line default
     #line hidden
-    using A4Survey.Scripting;
     
     #line 7 "..\..\..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_HeatMapArea.cshtml"
-    using App.Survey.Interfaces;
 
     #line default
     #line hidden
     
     #line 9 "..\..\..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_HeatMapArea.cshtml"
-    using Questionnaire;
 
     #line default
     #line hidden
     
     #line 10 "..\..\..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_HeatMapArea.cshtml"
-    using Questionnaire.Models;
 
     #line default
     #line hidden
     
     #line 2 "..\..\..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_HeatMapArea.cshtml"
-    using App.Survey.Models;
 
     #line default
     #line hidden
     
     #line 6 "..\..\..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_HeatMapArea.cshtml"
-    using App.Survey.Layout;
 
     #line default
     #line hidden
     
     #line 4 "..\..\..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_HeatMapArea.cshtml"
-    using App.Survey.Services;
 
     #line default
     #line hidden
     
     #line 8 "..\..\..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_HeatMapArea.cshtml"
-    using App.Survey.Layout.Controls;
 
     #line default
     #line hidden
     
     #line 5 "..\..\..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_HeatMapArea.cshtml"
-    using Evsano.ViewModel;
 
     #line default
     #line hidden
     
     #line 1 "..\..\..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_HeatMapArea.cshtml"
-    using Questionnaire.Broker;
 
     #line default
     #line hidden

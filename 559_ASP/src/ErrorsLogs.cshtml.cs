@@ -98,7 +98,6 @@ namespace ASP
     #line hidden
     
     #line 19 "..\..\Views\Diagnostics\ErrorsLogs.cshtml"
-    using Acuity.CompFin.Resources;
     
     #line default
     #line hidden
@@ -114,49 +113,41 @@ namespace ASP
     #line hidden
     
     #line 22 "..\..\Views\Diagnostics\ErrorsLogs.cshtml"
-    using Acuity.Survey.Resources;
     
     #line default
     #line hidden
     
     #line 23 "..\..\Views\Diagnostics\ErrorsLogs.cshtml"
-    using Acuity.API.Controllers;
     
     #line default
     #line hidden
     
     #line 24 "..\..\Views\Diagnostics\ErrorsLogs.cshtml"
-    using Acuity.Survey.Resources;
     
     #line default
     #line hidden
     
     #line 25 "..\..\Views\Diagnostics\ErrorsLogs.cshtml"
-    using Acuity.API.Core;
     
     #line default
     #line hidden
     
     #line 26 "..\..\Views\Diagnostics\ErrorsLogs.cshtml"
-    using Acuity.API.Core.Filters;
     
     #line default
     #line hidden
     
     #line 27 "..\..\Views\Diagnostics\ErrorsLogs.cshtml"
-    using Acuity.API.Controllers;
     
     #line default
     #line hidden
     
     #line 28 "..\..\Views\Diagnostics\ErrorsLogs.cshtml"
-    using Acuity.Resources;
     
     #line default
     #line hidden
     
     #line 29 "..\..\Views\Diagnostics\ErrorsLogs.cshtml"
-    using Acuity.Core.Utility;
     
     #line default
     #line hidden
@@ -167,7 +158,6 @@ namespace ASP
     #line hidden
     
     #line 31 "..\..\Views\Diagnostics\ErrorsLogs.cshtml"
-    using DateTimeFormat = Acuity.API.Controllers.DateTimeFormat;
     
     #line default
     #line hidden
@@ -243,7 +233,6 @@ namespace ASP
     #line hidden
     
     #line 44 "..\..\Views\Diagnostics\ErrorsLogs.cshtml"
-    using System.Web.Http;
     
     #line default
     #line hidden

@@ -12,7 +12,6 @@ namespace ASP {
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
-    using WebMatrix.Data;
     using A4Survey;
     
     /// <summary>

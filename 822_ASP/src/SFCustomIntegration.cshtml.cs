@@ -14,14 +14,9 @@ namespace ASP
     using System.Web.WebPages.Html;
     using System.ComponentModel.DataAnnotations;
     using System.Web.Optimization;
-    using Evsano.API.BLL;
-    using Evsano.API.BLL.Security;
-    using Evsano.API.Core;
-    using Evsano.API.Core.Watchlist;
     using Evsano.API.DTO;
     
     #line 6 "..\..\Areas\Settings\Views\Integrations\SFCustomIntegration.cshtml"
-    using Evsano.API.DTO.Integrations.EzControl;
     
     #line default
     #line hidden
@@ -38,7 +33,6 @@ namespace ASP
     #line hidden
     
     #line 5 "..\..\Areas\Settings\Views\Integrations\SFCustomIntegration.cshtml"
-    using Model.DataEntities;
     
     #line default
     #line hidden
@@ -75,31 +69,26 @@ namespace ASP
     
     
     #line 9 "..\..\Areas\Settings\Views\Integrations\SFCustomIntegration.cshtml"
-    using Index.Models.BLL;
     
     #line default
     #line hidden
     
     #line 7 "..\..\Areas\Settings\Views\Integrations\SFCustomIntegration.cshtml"
-    using A4Survey.Code;
     
     #line default
     #line hidden
     
     #line 4 "..\..\Areas\Settings\Views\Integrations\SFCustomIntegration.cshtml"
-    using A4Survey.Code.HtmlHelpers;
     
     #line default
     #line hidden
     
     #line 6 "..\..\Areas\Settings\Views\Integrations\SFCustomIntegration.cshtml"
-    using Evsano.API.Core.Labels;
     
     #line default
     #line hidden
     
     #line 5 "..\..\Areas\Settings\Views\Integrations\SFCustomIntegration.cshtml"
-    using Evsano.API.Core.Localizer;
     
     #line default
     #line hidden

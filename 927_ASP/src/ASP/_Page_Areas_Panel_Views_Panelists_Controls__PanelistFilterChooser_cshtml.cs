@@ -7,15 +7,8 @@ namespace ASP {
     using System.Web.WebPages;
     using System.Web.WebPages.Html;
     using A4Survey;
-    using A4Survey.A4Controls;
-    using A4Survey.A4Data;
-    using A4Survey.Areas.Surveys.Models;
-    using A4Survey.ASPNET;
-    using A4Survey.DevExpress.Catalogs;
-    using A4Survey.DevExpress.SubForms_generic;
     using A4Survey.Helpers;
     using A4Survey.Models;
-    using ActiveUp.Net.Mail;
     using Newtonsoft.Json;
 
     #line 2 "..\..\Areas\Panel\Views\Panelists\Controls\_PanelistFilterChooser.cshtml"
