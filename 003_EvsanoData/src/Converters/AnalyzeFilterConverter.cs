@@ -138,7 +138,8 @@ namespace Evsano.Data.Converters
                                     position,
                                     conditions[position - 1].VariableName,
                                     conditions[position - 1].Operator,
-                                    conditions[position - 1].Value);
+                                    conditions[position - 1].Value,
+                                    conditions[position - 1].VariableToEvaluate.DataTypeEnum);
                         }
                         catch (Exception)
                         {
@@ -200,7 +201,8 @@ namespace Evsano.Data.Converters
                             position,
                             conditions[position - 1].VariableName,
                             conditions[position - 1].Operator,
-                            conditions[position - 1].Value
+                            conditions[position - 1].Value,
+                            conditions[position - 1].VariableToEvaluate.DataTypeEnum
                         );
                     }
                 );

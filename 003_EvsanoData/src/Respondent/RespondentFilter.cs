@@ -60,7 +60,7 @@ namespace Evsano.Data.Respondent
 
         private Evsano.API.Enums.CaseStatusType stateFilter = Evsano.API.Enums.CaseStatusType.Active;
 
-        private Torrira.Common.DateAndTime.DateTimeRange lastCallDateRangeFilter = new Torrira.Common.DateAndTime.DateTimeRange();
+        private Torrira.Util.DateTimeRange lastCallDateRangeFilter = new Torrira.Util.DateTimeRange();
 
         private bool useCurrentDateForLastCallFilter = false;
 
@@ -95,9 +95,9 @@ namespace Evsano.Data.Respondent
 
         private List<string> users = new List<string>();
 
-        private Torrira.Common.DateAndTime.DateTimeRange lastModificationDateRangeFilter = new Torrira.Common.DateAndTime.DateTimeRange();
+        private Torrira.Util.DateTimeRange lastModificationDateRangeFilter = new Torrira.Util.DateTimeRange();
 
-        private Torrira.Common.DateAndTime.DateTimeRange completedOnDateTimeRange = new Torrira.Common.DateAndTime.DateTimeRange();
+        private Torrira.Util.DateTimeRange completedOnDateTimeRange = new Torrira.Util.DateTimeRange();
 
         public const string QUESTION_SUFFIX_TEXT = "VARIABLE_";
 
@@ -359,7 +359,7 @@ namespace Evsano.Data.Respondent
         /// <summary>
         /// Last call date and time.
         /// </summary>
-        public Torrira.Common.DateAndTime.DateTimeRange LastCallDateTimeRange
+        public Torrira.Util.DateTimeRange LastCallDateTimeRange
         {
             get { return lastCallDateRangeFilter; }
             set { lastCallDateRangeFilter = value; }
@@ -524,7 +524,7 @@ namespace Evsano.Data.Respondent
         /// <summary>
         /// Last modification date and time.
         /// </summary>
-        public Torrira.Common.DateAndTime.DateTimeRange LastModificationDateTimeRange
+        public Torrira.Util.DateTimeRange LastModificationDateTimeRange
         {
             get { return lastModificationDateRangeFilter; }
             set { lastModificationDateRangeFilter = value; }
@@ -533,7 +533,7 @@ namespace Evsano.Data.Respondent
         /// <summary>
         /// Completed on date and Time Filter
         /// </summary>
-        public Torrira.Common.DateAndTime.DateTimeRange CompletedOnDateTimeRange
+        public Torrira.Util.DateTimeRange CompletedOnDateTimeRange
         {
             get { return completedOnDateTimeRange; }
             set { completedOnDateTimeRange = value; }
@@ -792,11 +792,11 @@ namespace Evsano.Data.Respondent
         }
 
         /// <summary>
-        /// Converts a dateTimeRange from <see cref="Torrira.Common.DateAndTime.DateTimeRange"/> to <see cref="Torrira.Common.DateAndTime.DateTimeRange"/>
+        /// Converts a dateTimeRange from <see cref="Torrira.Util.DateTimeRange"/> to <see cref="Torrira.Common.DateAndTime.DateTimeRange"/>
         /// </summary>
         /// <param name="_dateTimeRange"></param>
         /// <returns></returns>
-        private Torrira.Common.DateAndTime.DateTimeRange ConvertToDateTimeRange(Torrira.Common.DateAndTime.DateTimeRange _dateTimeRange)
+        private Torrira.Common.DateAndTime.DateTimeRange ConvertToDateTimeRange(Torrira.Util.DateTimeRange _dateTimeRange)
         {
             if (_dateTimeRange == null || (!_dateTimeRange.StartDate.HasValue && !_dateTimeRange.EndDate.HasValue))
             {
@@ -821,18 +821,18 @@ namespace Evsano.Data.Respondent
         }
 
         /// <summary>
-        /// converts a datetimeRange from <see cref="Torrira.Common.DateAndTime.DateTimeRange"/> to <see cref="Torrira.Common.DateAndTime.DateTimeRange"/>
+        /// converts a datetimeRange from <see cref="Torrira.Common.DateAndTime.DateTimeRange"/> to <see cref="Torrira.Util.DateTimeRange"/>
         /// </summary>
         /// <param name="_dateAndTimeRange"></param>
         /// <returns></returns>
-        private Torrira.Common.DateAndTime.DateTimeRange ConvertFromDateTimeRange(Torrira.Common.DateAndTime.DateTimeRange _dateAndTimeRange)
+        private Torrira.Util.DateTimeRange ConvertFromDateTimeRange(Torrira.Common.DateAndTime.DateTimeRange _dateAndTimeRange)
         {
             if (_dateAndTimeRange == null || (!_dateAndTimeRange.HasStartDateInfo() && !_dateAndTimeRange.HasEndDateInfo()))
             {
-                return new Torrira.Common.DateAndTime.DateTimeRange();
+                return new Torrira.Util.DateTimeRange();
             }
 
-            Torrira.Common.DateAndTime.DateTimeRange result = new Torrira.Common.DateAndTime.DateTimeRange();
+            Torrira.Util.DateTimeRange result = new Torrira.Util.DateTimeRange();
 
             if (_dateAndTimeRange.HasStartDateInfo())
             {
@@ -901,7 +901,7 @@ namespace Evsano.Data.Respondent
                     Minimum = range?.Range?.Minimum ?? -1,
                     Maximum = range?.Range?.Maximum ?? -1
                 },
-                DayRangeType = (DayRange.DayRangeTypeEnum)(range?.DayRangeType ?? 0)
+                DayRangeType = (Evsano.API.Enums.DayRangeType)(range?.DayRangeType ?? 0)
             };
         }
 

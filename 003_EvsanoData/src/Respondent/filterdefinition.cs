@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Reflection;
@@ -236,6 +237,31 @@ namespace Evsano.Data.Respondent
             get { return modifiedon; }
             set { modifiedon = value; }
         }
+
+        // The criteria of the survey data's respondent filter that the CATI parameters of the base
+        // class do not hold; SqlFilterGenerator turns them into SQL.
+        internal WhereConditionStringCollection Dispositions { get; set; } = new WhereConditionStringCollection();
+        internal WhereConditionStringCollection EmailDistributionStatuses { get; set; } = new WhereConditionStringCollection();
+        internal WhereConditionStringCollection Devices { get; set; } = new WhereConditionStringCollection();
+        internal WhereConditionStringCollection Samples { get; set; } = new WhereConditionStringCollection();
+        internal WhereConditionStringCollection Users { get; set; } = new WhereConditionStringCollection();
+        internal int UserId { get; set; }
+        /// <summary>The user's time zone itself, where the base class keeps a CATI time zone number.</summary>
+        internal new TimeZoneInfo UserTimeZone { get; set; } = TimeZoneInfo.Utc;
+        internal ExclusionListEnum ExclusionList { get; set; }
+        internal ExclusionListDataTypeEnum ExclusionListDataType { get; set; }
+        internal bool ExclusionListCurrentSurvey { get; set; }
+        internal List<CustomFieldCondition> ExclusionListCustomFields { get; set; }
+        internal WhereConditionStringCollection TerminatedSurveyDispositions { get; set; } = new WhereConditionStringCollection();
+        internal DayRange TerminatedSurveyRange { get; set; }
+        internal DayRange StartedSurveyRange { get; set; }
+        internal WhereConditionStringCollection EmailSentDistributions { get; set; } = new WhereConditionStringCollection();
+        internal DayRange EmailSentRange { get; set; }
+        internal WhereConditionStringCollection EmailReceivedDistributions { get; set; } = new WhereConditionStringCollection();
+        internal WhereConditionStringCollection EmailNotReceivedDistributions { get; set; } = new WhereConditionStringCollection();
+        internal NumberRange EmailNumberSentRange { get; set; }
+        internal NumberRange SMSNumberSentRange { get; set; }
+        internal DateTimeRange CompletedOn { get; set; } = new DateTimeRange();
 
 
     

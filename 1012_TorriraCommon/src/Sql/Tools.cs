@@ -83,6 +83,26 @@ namespace Torrira.Common.Sql
             return condition;
         }
 
+        /// <summary>
+        /// The number of whole days from the field's date, seen in the user's time zone (UTC when
+        /// none), to today there lies between _minDays and _maxDays; -1 leaves that side open, and
+        /// "" is returned when both are.
+        /// </summary>
+        public static string BuildDateDiffInDaysCondition(string _fieldName, int _minDays, int _maxDays, TimeZoneInfo _userTimeZone)
+        {
+            TimeZoneInfo zone = _userTimeZone ?? TimeZoneInfo.Utc;
+            DateTime now = DateTime.UtcNow;
+            int offset = (int)zone.GetUtcOffset(now).TotalMinutes;
+            string days = "DATEDIFF(day,DATEADD(minute," + offset.ToString(CultureInfo.InvariantCulture) + "," + _fieldName + "),"
+                + Literal(TimeZoneInfo.ConvertTimeFromUtc(now, zone).Date, "yyyy-MM-dd") + ")";
+            string condition = string.Empty;
+            if (_minDays >= 0)
+                condition = ConcatSqlCondition(condition, days + ">=" + _minDays.ToString(CultureInfo.InvariantCulture), false, false);
+            if (_maxDays >= 0)
+                condition = ConcatSqlCondition(condition, days + "<=" + _maxDays.ToString(CultureInfo.InvariantCulture), false, false);
+            return condition;
+        }
+
         private static string LocalField(string _fieldName, int _userTimeZone)
         {
             return "dbo.VX_fn_FromUTC(" + _fieldName + "," + _userTimeZone.ToString(CultureInfo.InvariantCulture) + ")";

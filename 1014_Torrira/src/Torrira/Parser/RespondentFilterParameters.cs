@@ -37,7 +37,10 @@ namespace Torrira.Parser
             All = all,
             // The names the respondent filter of the survey data (003) gives the same cases.
             Completed = completed,
-            Incompleted = notCompleted
+            Incompleted = notCompleted,
+            // Cases the respondent filter of 003 reads back from a stored definition.
+            WithResult = missingPronto + 1,
+            NoResult = missingPronto + 2
         }
         public enum RespondentStateEnum
         {
@@ -46,7 +49,27 @@ namespace Torrira.Parser
             all,
             // The names the respondent filter of the survey data (003) gives the same states.
             Inactive = inactive,
-            Active = active
+            Active = active,
+            // The state the survey data (003) numbers 3 (CaseStatusType.ToBeDeleted).
+            ToBeDeleted = 3
+        }
+        /// <summary>
+        /// Which exclusion list the respondent filter of 003 checks the respondents against (none,
+        /// the client's, the project's or both), and by which data (e-mail, phone or both).
+        /// </summary>
+        public enum ExclusionListEnum
+        {
+            None,
+            Client,
+            Project,
+            Both
+        }
+        public enum ExclusionListDataTypeEnum
+        {
+            All,
+            Email,
+            Phone,
+            Both
         }
         /// <summary>
         /// Values are explicit (None 0, All -1, Predictive 1, NonPredictive 2, Preview 4), so
@@ -310,6 +333,7 @@ namespace Torrira.Parser
         public WhereConditionStringCollection ResultCodes
         {
             get { return resultcodes; }
+            set { resultcodes = value ?? new WhereConditionStringCollection(); }
         }
 
         /// <summary>
@@ -335,6 +359,7 @@ namespace Torrira.Parser
         public WhereConditionStringCollection Languages
         {
             get { return languages; }
+            set { languages = value ?? new WhereConditionStringCollection(); }
         }
 
         [Obsolete("CC3 1.9.5, Replaced by TimeZoneId, now uses function dbo.VX_fn_FromUTC instead of AddDate with GMTBias")]
