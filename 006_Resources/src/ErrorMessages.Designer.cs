@@ -795,6 +795,12 @@ namespace Resources {
             }
         }
         
+        public static string InvalidPhoneNumber {
+            get {
+                return ResourceManager.GetString("InvalidPhoneNumber", resourceCulture);
+            }
+        }
+        
         public static string InvalidPositionInCustomSyntax {
             get {
                 return ResourceManager.GetString("InvalidPositionInCustomSyntax", resourceCulture);
@@ -990,6 +996,12 @@ namespace Resources {
         public static string MfaResendCodeError {
             get {
                 return ResourceManager.GetString("MfaResendCodeError", resourceCulture);
+            }
+        }
+        
+        public static string MinimumListCountException {
+            get {
+                return ResourceManager.GetString("MinimumListCountException", resourceCulture);
             }
         }
         

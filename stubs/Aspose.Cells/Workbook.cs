@@ -1,8 +1,11 @@
 // Stand-in for Aspose.Cells (paid licence, not to be used): the members the code calls. Workbooks are
-// read with the ClosedXML package (xlsx); the old binary .xls format is refused.
+// read and written with the ClosedXML package (xlsx), or written as text (CSV); the old binary .xls
+// format is refused. The stand-in holds no licence: License.SetLicense always refuses.
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using System.Text;
 using System.Linq;
 using ClosedXML.Excel;
 
@@ -30,9 +33,15 @@ namespace Aspose.Cells
         public LoadFormat LoadFormat { get; private set; }
     }
 
-    public class Workbook
+    public class Workbook : IDisposable
     {
         private readonly List<Worksheet> worksheets = new List<Worksheet>();
+
+        /// <summary>A new workbook with one empty sheet.</summary>
+        public Workbook()
+        {
+            worksheets.Add(new Worksheet("Sheet1", new Cells()));
+        }
 
         public Workbook(string fileName, LoadOptions options)
         {
@@ -48,6 +57,84 @@ namespace Aspose.Cells
         public IList<Worksheet> Worksheets
         {
             get { return worksheets; }
+        }
+
+        /// <summary>
+        /// Writes the workbook in the format the options give: xlsx, or the first sheet as
+        /// comma-separated text.
+        /// </summary>
+        public void Save(Stream stream, SaveOptions saveOptions)
+        {
+            if (saveOptions is TxtSaveOptions text)
+            {
+                var writer = new StreamWriter(stream, text.Encoding ?? Encoding.UTF8);
+                worksheets[0].Cells.WriteCsv(writer);
+                writer.Flush();
+                return;
+            }
+            using (var workbook = new XLWorkbook())
+            {
+                foreach (Worksheet sheet in worksheets)
+                    sheet.Cells.Write(workbook.Worksheets.Add(sheet.Name));
+                workbook.SaveAs(stream);
+            }
+        }
+
+        public void Save(string fileName, SaveOptions saveOptions)
+        {
+            using (var stream = File.Create(fileName))
+                Save(stream, saveOptions);
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    public enum SaveFormat
+    {
+        CSV,
+        Xlsx
+    }
+
+    public abstract class SaveOptions
+    {
+        protected SaveOptions(SaveFormat saveFormat)
+        {
+            SaveFormat = saveFormat;
+        }
+
+        public SaveFormat SaveFormat { get; private set; }
+    }
+
+    public class OoxmlSaveOptions : SaveOptions
+    {
+        public OoxmlSaveOptions(SaveFormat saveFormat)
+            : base(saveFormat)
+        {
+        }
+
+        public bool ExportCellName { get; set; }
+    }
+
+    public class TxtSaveOptions : SaveOptions
+    {
+        public TxtSaveOptions(SaveFormat saveFormat)
+            : base(saveFormat)
+        {
+        }
+
+        public Encoding Encoding { get; set; }
+    }
+
+    /// <summary>
+    /// The product licence. This stand-in has no licence key to give, so every licence is refused.
+    /// </summary>
+    public class License
+    {
+        public void SetLicense(string licenseName)
+        {
+            throw new InvalidOperationException("The Aspose.Cells licence '" + licenseName + "' is refused: this stand-in holds no licence.");
         }
     }
 
@@ -81,6 +168,62 @@ namespace Aspose.Cells
             return cells;
         }
 
+        /// <summary>The cell at an A1-style name, such as "B3".</summary>
+        public Cell this[string cellName]
+        {
+            get
+            {
+                int row, column;
+                CellsHelper.CellNameToIndex(cellName, out row, out column);
+                return this[row, column];
+            }
+        }
+
+        public Cell this[int row, int column]
+        {
+            get { return new Cell(this, row, column); }
+        }
+
+        internal object GetValue(int row, int column)
+        {
+            object value;
+            return values.TryGetValue(Tuple.Create(row, column), out value) ? value : null;
+        }
+
+        internal void SetValue(int row, int column, object value)
+        {
+            values[Tuple.Create(row, column)] = value;
+            MaxRow = Math.Max(MaxRow, row);
+            MaxColumn = Math.Max(MaxColumn, column);
+        }
+
+        internal void Write(IXLWorksheet sheet)
+        {
+            foreach (var cell in values)
+            {
+                if (cell.Value != null)
+                    sheet.Cell(cell.Key.Item1 + 1, cell.Key.Item2 + 1).Value = cell.Value;
+            }
+        }
+
+        internal void WriteCsv(TextWriter writer)
+        {
+            for (int r = 0; r <= MaxRow; r++)
+            {
+                var line = new StringBuilder();
+                for (int c = 0; c <= MaxColumn; c++)
+                {
+                    if (c > 0)
+                        line.Append(',');
+                    string text = Convert.ToString(GetValue(r, c), System.Globalization.CultureInfo.InvariantCulture) ?? string.Empty;
+                    if (text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0)
+                        text = "\"" + text.Replace("\"", "\"\"") + "\"";
+                    line.Append(text);
+                }
+                writer.WriteLine(line.ToString());
+            }
+        }
+
         public int MaxRow { get; private set; } = -1;
 
         public int MaxColumn { get; private set; } = -1;
@@ -108,14 +251,62 @@ namespace Aspose.Cells
         }
     }
 
-    /// <summary>A cell being written in light-cells mode.</summary>
+    /// <summary>A cell of a sheet, or a cell being written in light-cells mode.</summary>
     public class Cell
     {
-        public object Value { get; private set; }
+        private readonly Cells cells;
+        private readonly int row;
+        private readonly int column;
+        private object value;
+
+        public Cell()
+        {
+        }
+
+        internal Cell(Cells cells, int row, int column)
+        {
+            this.cells = cells;
+            this.row = row;
+            this.column = column;
+        }
+
+        public object Value
+        {
+            get { return cells != null ? cells.GetValue(row, column) : value; }
+        }
 
         public void PutValue(object value)
         {
-            Value = value == DBNull.Value ? null : value;
+            value = value == DBNull.Value ? null : value;
+            if (cells != null)
+                cells.SetValue(row, column, value);
+            else
+                this.value = value;
+        }
+    }
+
+    public static class CellsHelper
+    {
+        /// <summary>"A" for 0, "Z" for 25, "AA" for 26 ...</summary>
+        public static string ColumnIndexToName(int column)
+        {
+            string name = string.Empty;
+            for (column++; column > 0; column = (column - 1) / 26)
+                name = (char)('A' + (column - 1) % 26) + name;
+            return name;
+        }
+
+        /// <summary>Zero-based row and column of an A1-style cell name.</summary>
+        internal static void CellNameToIndex(string cellName, out int row, out int column)
+        {
+            int i = 0;
+            column = 0;
+            for (; i < cellName.Length && char.IsLetter(cellName[i]); i++)
+                column = column * 26 + (char.ToUpperInvariant(cellName[i]) - 'A' + 1);
+            if (i == 0 || i == cellName.Length)
+                throw new ArgumentException("Invalid cell name: " + cellName, nameof(cellName));
+            row = int.Parse(cellName.Substring(i), System.Globalization.CultureInfo.InvariantCulture) - 1;
+            column--;
         }
     }
 

@@ -5,6 +5,7 @@ using System.Web.Mvc;
 using System.Web.Routing;
 using A4Survey.Results;
 using Evsano.API.DTO;
+using Evsano.API.Enums;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -50,6 +51,22 @@ namespace Portal.Tests
             Assert.Equal("2020-01-15 13:00", (string)json["Date"]);
             Assert.Equal("&lt;b&gt;", (string)json["Name"]);
             Assert.True((bool)JObject.Parse(System.Text.Encoding.UTF8.GetString(Convert.FromBase64String((string)json["Permissions"])))["IsAdministrator"]);
+        }
+
+        [Fact]
+        public void GridResultRoundsNumbersAndTranslatesEnumsAndBooleans()
+        {
+            var session = PortalTestContext.NewSession();
+            session.Language = "en";
+            session.TimeZone = TimeZoneInfo.Utc;
+
+            var json = Execute(new JsonNetGridActionResult(new { Rate = 12.3456, Share = 0.127m, Type = DistributionType.Email, Other = DistributionType.Weblink, Active = true }));
+
+            Assert.Equal(12.35, (double)json["Rate"]);
+            Assert.Equal(0.13m, (decimal)json["Share"]);
+            Assert.Equal("DistributionTypeEmail", (string)json["Type"]);
+            Assert.Equal("Weblink", (string)json["Other"]);
+            Assert.Equal("Yes", (string)json["Active"]);
         }
     }
 }

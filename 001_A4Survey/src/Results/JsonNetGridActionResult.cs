@@ -1,6 +1,5 @@
 using Evsano.Framework.Configuration;
 using Evsano.Framework.JsonConverters;
-using Evsano.Framework.JsonConverters.FileConverters;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using System.Collections.Generic;
