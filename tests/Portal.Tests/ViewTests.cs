@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using Xunit;
+
+namespace Portal.Tests
+{
+    // A screen of the portal as the running portal renders it: the view engine of its start finds the page
+    // by area and controller among the compiled views, runs the area's _ViewStart, and the page's layout.
+    public class ViewTests
+    {
+        static ViewTests()
+        {
+            // The application's virtual root, as the host gives it (paths of bundles, view starts).
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+        }
+
+        // A request as the host hands it in (no worker request behind it here, so it says whether it is local).
+        class Http : HttpContextWrapper
+        {
+            readonly HttpRequestBase request;
+            public Http(HttpContext context) : base(context) { request = new Request(context.Request); }
+            public override HttpRequestBase Request => request;
+        }
+
+        class Request : HttpRequestWrapper
+        {
+            public Request(HttpRequest request) : base(request) { }
+            public override bool IsLocal => false;
+        }
+
+        class PageController : Controller { }
+
+        static string Render(string area, string controller, string view, object model)
+        {
+            var engine = new A4Survey.PrecompiledViewEngine(typeof(A4Survey.PrecompiledViewEngine).Assembly);
+            var routeData = new RouteData();
+            routeData.Values["controller"] = controller;
+            routeData.Values["action"] = view;
+            routeData.DataTokens["area"] = area;
+            var writer = new StringWriter();
+            var http = new Http(new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(writer)));
+            var context = new ControllerContext(http, routeData, new PageController());
+            ViewEngineResult found = engine.FindView(context, view, null, false);
+            Assert.NotNull(found.View);
+            var viewData = new ViewDataDictionary(model);
+            found.View.Render(new ViewContext(context, found.View, viewData, new TempDataDictionary(), writer), writer);
+            return writer.ToString();
+        }
+
+        [Fact]
+        public void AdminReleaseNotesRendersInThePortalLayout()
+        {
+            string html = Render("Admin", "General", "ReleaseNotes", null);
+            Assert.Contains("<!DOCTYPE html>", html);
+            Assert.Contains("</html>", html);
+        }
+    }
+}
