@@ -19,6 +19,10 @@ namespace Portal.Tests
             public readonly StringWriter Body = new StringWriter();
             public override string ContentType { get; set; }
             public override void Write(string s) => Body.Write(s);
+            public readonly MemoryStream Output = new MemoryStream();
+            public override Stream OutputStream => Output;
+            public readonly System.Collections.Specialized.NameValueCollection Added = new System.Collections.Specialized.NameValueCollection();
+            public override void AddHeader(string name, string value) => Added.Add(name, value);
         }
 
         class Http : HttpContextBase
@@ -67,6 +71,22 @@ namespace Portal.Tests
             Assert.Equal("DistributionTypeEmail", (string)json["Type"]);
             Assert.Equal("Weblink", (string)json["Other"]);
             Assert.Equal("Yes", (string)json["Active"]);
+        }
+
+        [Fact]
+        public void WorkbookResultDownloadsTheWorkbookInTheChosenFormatUnderItsFileName()
+        {
+            var workbook = new Aspose.Cells.Workbook();
+            workbook.Worksheets[0].Cells["A1"].PutValue("Quota");
+            workbook.Worksheets[0].Cells["B2"].PutValue("a,b");
+            var http = new Http();
+
+            new WorkbookFileResult(workbook, new Aspose.Cells.TxtSaveOptions(Aspose.Cells.SaveFormat.CSV) { Encoding = new System.Text.UTF8Encoding(false) }, "text/csv", "quotas.csv")
+                .ExecuteResult(new ControllerContext(http, new RouteData(), new PortalController()));
+
+            Assert.Equal("text/csv", http.Output.ContentType);
+            Assert.Contains("quotas.csv", http.Output.Added["Content-Disposition"]);
+            Assert.Equal("Quota,\r\n,\"a,b\"\r\n", System.Text.Encoding.UTF8.GetString(http.Output.Output.ToArray()).Replace(Environment.NewLine, "\r\n"));
         }
     }
 }
