@@ -27,6 +27,27 @@ namespace Reporting.Tests
             Assert.Equal("NoProjectSelected", error.Message);
         }
 
+        /// <summary>
+        /// The report builder the web app runs every report through loads each project's questionnaire
+        /// first (this test registers no directory service, so it can't) and refuses the report, whatever
+        /// the cause, as an empty module; an inbound-call report has no questionnaire and is built without.
+        /// </summary>
+        [Fact]
+        public void ReportWhoseQuestionnaireCannotBeLoadedIsRefusedExceptInboundCalls()
+        {
+            GenericRequest.Report openEnd = new GenericRequest.Report();
+            openEnd.reportType = "OpenEnd";
+            openEnd.Projects.Add(new GenericRequest.Project { id = 424242 });
+
+            System.Exception error = Assert.Throws<System.Exception>(() => new GenericReportBuilder(openEnd, "en", 13));
+            Assert.Equal("EmptyModuleError", error.Message);
+
+            GenericRequest.Report inbound = new GenericRequest.Report();
+            inbound.reportType = "InboundCalls";
+            inbound.Projects.Add(new GenericRequest.Project { id = 424242 });
+            new GenericReportBuilder(inbound, "en", 13);
+        }
+
         [Fact]
         public void InboundCallsQueryGetsItsLinesAndTimeZoneAsSqlLiterals()
         {
