@@ -13,5 +13,6 @@ namespace Evsano.API.Enums
         CUSTOM = Custom,
         OR = Or,
         Syntax = 4,
+        SpecificConditions = 5
     }
 }

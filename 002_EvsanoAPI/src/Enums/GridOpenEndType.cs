@@ -15,6 +15,7 @@ namespace Evsano.API.Enums
         RowType = Row,
         ColumnType = 4,
         Inline = 5,
-        OpenEndOnlyRow = 6
+        OpenEndOnlyRow = 6,
+        SingleLine = 7
     }
 }

@@ -10,6 +10,7 @@ namespace Evsano.API.Enums
         BackwardAbsolute = 3,
         BackwardRelative = 4,
         AskSurveyComplete = 5,
-        SkipOnce = 6
+        SkipOnce = 6,
+        Conditional = 7
     }
 }

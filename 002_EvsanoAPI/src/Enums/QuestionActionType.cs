@@ -26,6 +26,7 @@ namespace Evsano.API.Enums
 		EmailAlert = SendEmail,
 		ExecuteQueryBuilder = 16,
 		SendHttpRequest = ExecUrl,
-		SetMultipleVariables = 15
+		SetMultipleVariables = 15,
+		ClientSideScript = 17
 	}
 }

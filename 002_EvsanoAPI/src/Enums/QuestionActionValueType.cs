@@ -9,6 +9,7 @@ namespace Evsano.API.Enums
 		Variable = 1,
 		Formula = 2,
 		AdvancedSkipLogic = 3,
-		LoopingResponse = 4
+		LoopingResponse = 4,
+		SetText = 5
 	}
 }

@@ -10,6 +10,8 @@ namespace Evsano.API.Enums
         Boolean = 2,
         Numeric = 3,
         JSON = 4,
-        Json = JSON
+        Json = JSON,
+        HtmlInternal = 5,
+        ObjectItems = 6
     }
 }

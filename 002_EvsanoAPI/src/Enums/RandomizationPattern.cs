@@ -15,6 +15,8 @@ namespace Evsano.API.Enums
 		RandomReverse = 7,
 		Disabled = None,
 		Full = Permutation,
-		SyncWithAnotherQuestion = Synchronized
+		SyncWithAnotherQuestion = Synchronized,
+		Individual = 8,
+		RandomEachTime = 9
 	}
 }

@@ -10,5 +10,7 @@ namespace Evsano.API.Enums
 		StyleWithImageForSelection = 3,
 		Custom = 4,
 		Regular = 5,
+		None = 0,
+		Standard = 6
 	}
 }

@@ -8,6 +8,7 @@ namespace Evsano.API.Enums
         Custom = 0,
         Text = 1,
         Boolean = 2,
-        Numeric = 3
+        Numeric = 3,
+        LocalizableText = 4
     }
 }

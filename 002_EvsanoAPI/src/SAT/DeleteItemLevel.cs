@@ -24,5 +24,8 @@ namespace Evsano.API.SAT
 		Question = 1,
 		Variable = 2,
 		Action = 3,
+		One = 4,
+		Path = 5,
+		Project = 6
 	}
 }

@@ -255,7 +255,9 @@ namespace Evsano.API.SAT
 		Normal = RaiseException,
 		Integrity = RaiseException,
 		Verify = List,
-		Conflicts = List
+		Conflicts = List,
+		Reimport = 5,
+		Simulate = 6
 	}
 
 	public enum NodeState
@@ -360,6 +362,7 @@ namespace Evsano.API.Settings
 		Never = 2,
 		NoCookie = 3,
 		Off = 4,
+		DisplayCompletionHints = 5
 	}
 
 	public enum AuditLogAction
@@ -410,7 +413,8 @@ namespace Evsano.API.Settings
 	public enum QuitButtonActions : byte
 	{
 		ExitSurvey = 0,
-		BranchTo = 1
+		BranchTo = 1,
+		Disabled = 2
 	}
 
 	public enum QuotaMetOrCloseActions

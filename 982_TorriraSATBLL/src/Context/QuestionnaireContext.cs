@@ -506,7 +506,7 @@ namespace Torrira.SAT.BLL.Context
             if (defaultSecurityCheck)
             {
                 // Check the user has permission to make this change
-                if (!DataContext.Current.Security.HasPermission(Permissions.EditQuestionnaire, Questionnaire.Id, UserId)) throw new PermissionDeniedException();
+                if (!DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, Questionnaire.Id, UserId)) throw new PermissionDeniedException();
             }
             if (updateQuestionnaireModificationDate)
             {
@@ -582,7 +582,7 @@ namespace Torrira.SAT.BLL.Context
             if (defaultSecurityCheck)
             {
                 // Check the user has permission to make this change
-                if (!DataContext.Current.Security.HasPermission(Permissions.EditQuestionnaire, Questionnaire.Id, UserId)) throw new PermissionDeniedException();
+                if (!DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, Questionnaire.Id, UserId)) throw new PermissionDeniedException();
             }
             if (updateQuestionnaireModificationDate)
             {

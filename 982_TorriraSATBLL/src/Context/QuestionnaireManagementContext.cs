@@ -109,7 +109,7 @@ namespace Torrira.SAT.BLL.Context
             {
                 var settings = new QuestionnaireEditorResult() { BlockId = block.Id };
                 DataContext.Current.Configuration.CreateUserPageConfiguration(
-                    UserPageConfigurationType.QuestionnaireManagement,
+                    UserPageConfigurationType.QuestionnaireEditor,
                     createdBy,
                     questionnaireVersion.Id,
                     serializedConfiguration: TorriraSerializer.Serialize(settings));
@@ -139,7 +139,7 @@ namespace Torrira.SAT.BLL.Context
             // Response change tracking on the respondent store is synchronised with the published
             // version's mode, on every publish, so a mode switched back to DoNotUse is actively
             // disabled.
-            if (entity.SurveyOption.ResponseChangeTrackingMode == Evsano.API.Enums.ResponseChangeTrackingMode.DoNotUse)
+            if (entity.SurveyOption.ResponseChangeTrackingMode == Evsano.API.Enums.ResponseChangeTrackingMode.NoTracking)
             {
                 DataContext.Current.Respondent[id].DisableResponseChangeTracking();
             }
@@ -149,7 +149,7 @@ namespace Torrira.SAT.BLL.Context
             }
 
             // The change log is written after saving, so a failed save leaves no deployment entry.
-            DataContext.System.AppendChangeLogWithDescription(id, entity.Questionnaire.ContextId, userId, ChangeLogEventType.QuestionnaireDeployment, ChangeLogObjectType.Questionnaire, entity.Id, entity.Questionnaire.Name, string.Format("##ChangeLog_QuestionnaireDeploy:{0};{1}##", entity.Questionnaire.Name, entity.Version));
+            DataContext.System.AppendChangeLogWithDescription(id, entity.Questionnaire.ContextId, userId, ChangeLogEventType.Deploy, ChangeLogObjectType.Questionnaire, entity.Id, entity.Questionnaire.Name, string.Format("##ChangeLog_QuestionnaireDeploy:{0};{1}##", entity.Questionnaire.Name, entity.Version));
             return entity;
         }
 
@@ -169,7 +169,7 @@ namespace Torrira.SAT.BLL.Context
             }
             UnitOfWork.SaveChanges();
 
-            DataContext.System.AppendChangeLogWithDescription(restoreVersion.Questionnaire.Id, editingVersion.Questionnaire.ContextId, userId, ChangeLogEventType.QuestionnaireRestore, ChangeLogObjectType.Questionnaire, editingVersion.Id, editingVersion.Questionnaire.Name, string.Format("##ChangeLog_QuestionnaireRestore:{0};{1}##", editingVersion.Questionnaire.Name, restoreVersion.Version));
+            DataContext.System.AppendChangeLogWithDescription(restoreVersion.Questionnaire.Id, editingVersion.Questionnaire.ContextId, userId, ChangeLogEventType.Restore, ChangeLogObjectType.Questionnaire, editingVersion.Id, editingVersion.Questionnaire.Name, string.Format("##ChangeLog_QuestionnaireRestore:{0};{1}##", editingVersion.Questionnaire.Name, restoreVersion.Version));
             return editingVersion;
         }
 

@@ -453,7 +453,7 @@ namespace Torrira.SAT.BLL.DataServices
             // These locals live across every action and property. A ValueType or Status string
             // that TryParse rejects turns into the enum's default, not the previous value, because
             // TryParse always assigns its out parameter.
-            var actionValueType = QuestionActionValueType.Constant;
+            var actionValueType = QuestionActionValueType.Absolute;
             var disposition = DispositionCode.Screener;
             int id = 0;
             string propertyName = string.Empty;

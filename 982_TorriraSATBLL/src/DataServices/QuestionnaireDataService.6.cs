@@ -480,7 +480,7 @@ namespace Torrira.SAT.BLL.DataServices
 
                 case "casemode":
                     // NEW: Server-side CaseMode setting, was only client-side before.
-                    if (column.ColumnType == ColumnType.TextBox && Enum.TryParse<CasingConstraint>(settingValue, ignoreCase: true, result: out caseMode))
+                    if (column.ColumnType == ColumnType.Text && Enum.TryParse<CasingConstraint>(settingValue, ignoreCase: true, result: out caseMode))
                     {
                         // The case mode is stored as its byte value.
                         ImportColumnTypeSetting(column, settingName, (byte)caseMode);
@@ -488,14 +488,14 @@ namespace Torrira.SAT.BLL.DataServices
                     break;
 
                 case "validationmask":
-                    if (column.ColumnType == ColumnType.TextBox)
+                    if (column.ColumnType == ColumnType.Text)
                     {
                         ImportColumnTypeSetting(column, settingName, settingValue);
                     }
                     break;
 
                 case "maxanswerlength":
-                    if (column.ColumnType == ColumnType.TextBox)
+                    if (column.ColumnType == ColumnType.Text)
                     {
                         ImportColumnTypeSetting(column, settingName, settingValue);
                     }
@@ -541,7 +541,7 @@ namespace Torrira.SAT.BLL.DataServices
 
                 case "rightlabel":
                 case "leftlabel":
-                    if (column.ColumnType == ColumnType.Numeric || column.ColumnType == ColumnType.TextBox || column.ColumnType == ColumnType.Slider)
+                    if (column.ColumnType == ColumnType.Numeric || column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.Slider)
                     {
                         ImportColumnTranslatableSetting(column, settingName, settingValue);
                     }

@@ -9,6 +9,7 @@ using System.Text.RegularExpressions;
 using Evsano.API.WebAPI.Definition.Questionnaire.DTO;
 using MelviVio.Web.Controls.Grids;
 using Axis = MelviVio.Web.Controls.Grids.Axis;
+using Row = MelviVio.Web.Controls.Grids.Row;
 using Evsano.API.Entities;
 using Evsano.API.SurveyEngine;
 using Aspose.Cells;

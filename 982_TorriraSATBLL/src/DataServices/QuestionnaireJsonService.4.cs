@@ -546,7 +546,7 @@ public partial class QuestionnaireJsonService
         this.ImportSurveyOptions(settings);
         // The objective is read as an int. How a missing setting is handled depends on
         // GetSettingValue.
-        DataContext.Current.Survey.SetSurveyObjective(this.version.Questionnaire.Id, userId, this.GetSettingValue<int>(settings, QuestionnaireServiceKey.QuestionnaireObjective));
+        DataContext.Current.Survey.SetSurveyObjective(this.version.Questionnaire.Id, userId, this.GetSettingValue<int>(settings, QuestionnaireServiceKey.SURVEY_OBJECTIVE));
         this.ImportQuotaSettings(this.version.Questionnaire.Id, settings, userId);
         this.ImportProjectSettings(this.version.Questionnaire.Id, settings, userId);
         // The settings are saved immediately, ahead of the final save in Import.

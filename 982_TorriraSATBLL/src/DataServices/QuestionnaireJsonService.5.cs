@@ -27,53 +27,53 @@ namespace Torrira.SAT.BLL.DataServices
         {
             // Question references are looked up by name, so they can only resolve questions that
             // exist by the time this runs.
-            version.SurveyOption.CompletionQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.CompletionQuestion));
-            version.SurveyOption.ProgressionStartQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.ProgressionStartQuestion));
-            version.SurveyOption.ProgressionEndQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.ProgressionEndQuestion));
-            version.SurveyOption.StartQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.StartQuestion));
-            version.SurveyOption.ResumeCompletedQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.ResumeCompletedQuestion));
-            version.SurveyOption.ResumeNotCompletedQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.ResumeNotCompletedQuestion));
-            version.SurveyOption.DisableSmartPhoneMobileSupport = GetSettingValue(settings, QuestionnaireServiceKey.DisableSmartPhoneMobileSupport, false);
-            version.SurveyOption.DisableSmartPhoneGridMobileRendering = GetSettingValue(settings, QuestionnaireServiceKey.DisableSmartPhoneGridMobileRendering, false);
-            version.SurveyOption.DisableTabletMobileSupport = GetSettingValue(settings, QuestionnaireServiceKey.DisableTabletMobileSupport, false);
-            version.SurveyOption.DisableTabletGridMobileRendering = GetSettingValue(settings, QuestionnaireServiceKey.DisableTabletGridMobileRendering, false);
-            version.SurveyOption.AutoSynchronizePanelData = GetSettingValue(settings, QuestionnaireServiceKey.SynchronizePanelData, false);
-            version.SurveyOption.AutoSynchronizePanelDataExclusionFilter = GetSettingValue<string>(settings, QuestionnaireServiceKey.AutoSynchronizePanelDataExclusionFilter);
-            version.SurveyOption.CollectRespondentGeoLocation = GetSettingValue(settings, QuestionnaireServiceKey.CollectRespondentGeoLocation, false);
-            version.SurveyOption.ExecuteAdvancedActionsOnResume = GetSettingValue(settings, QuestionnaireServiceKey.ExecuteAdvancedActionsOnResume, true);
-            version.SurveyOption.CleanCallingQuestionOnPreloadBranching = GetSettingValue(settings, QuestionnaireServiceKey.CleanCallingQuestionOnPreloadBranching, false);
+            version.SurveyOption.CompletionQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.COMPLETION_QUESTION));
+            version.SurveyOption.ProgressionStartQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.PROGRESSBARSTARTQUESTION));
+            version.SurveyOption.ProgressionEndQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.PROGRESSBARENDQUESTION));
+            version.SurveyOption.StartQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.START_QUESTION));
+            version.SurveyOption.ResumeCompletedQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.RESUME_COMPLETED_QUESTION));
+            version.SurveyOption.ResumeNotCompletedQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.RESUME_NOT_COMPLETED_QUESTION));
+            version.SurveyOption.DisableSmartPhoneMobileSupport = GetSettingValue(settings, QuestionnaireServiceKey.DISABLE_SMART_PHONE_MOBILE_SUPPORT, false);
+            version.SurveyOption.DisableSmartPhoneGridMobileRendering = GetSettingValue(settings, QuestionnaireServiceKey.DISABLE_SMART_PHONE_GRID_MOBILE_RENDERING, false);
+            version.SurveyOption.DisableTabletMobileSupport = GetSettingValue(settings, QuestionnaireServiceKey.DISABLE_TABLET_MOBILE_SUPPORT, false);
+            version.SurveyOption.DisableTabletGridMobileRendering = GetSettingValue(settings, QuestionnaireServiceKey.DISABLE_TABLET_GRID_MOBILE_RENDERING, false);
+            version.SurveyOption.AutoSynchronizePanelData = GetSettingValue(settings, QuestionnaireServiceKey.AUTOSYNCHRONIZEPANELDATA, false);
+            version.SurveyOption.AutoSynchronizePanelDataExclusionFilter = GetSettingValue<string>(settings, QuestionnaireServiceKey.AUTOSYNCHRONIZEPANELDATAEXCLUSIONFILTER);
+            version.SurveyOption.CollectRespondentGeoLocation = GetSettingValue(settings, QuestionnaireServiceKey.COLLECT_RESPONDENT_GEO_LOCATION, false);
+            version.SurveyOption.ExecuteAdvancedActionsOnResume = GetSettingValue(settings, QuestionnaireServiceKey.EXECUTE_ADVANCED_ACTIONS_ON_RESUME, true);
+            version.SurveyOption.CleanCallingQuestionOnPreloadBranching = GetSettingValue(settings, QuestionnaireServiceKey.CLEAN_QUESTION_PRELOAD, false);
 
             // The quit button type is stored as a byte, so the enum value must fit in 0 to 255.
-            version.SurveyOption.QuitButtonType = (byte)GetSettingValue(settings, QuestionnaireServiceKey.QuitButtonType, QuitButtonActions.Disabled);
-            version.SurveyOption.QuitButtonBranchToQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.QuitButtonBranchToQuestion));
+            version.SurveyOption.QuitButtonType = (byte)GetSettingValue(settings, QuestionnaireServiceKey.QUIT_BUTTON_ACTION, QuitButtonActions.Disabled);
+            version.SurveyOption.QuitButtonBranchToQuestion = GetQuestionByName(GetSettingValue<string>(settings, QuestionnaireServiceKey.QUIT_BUTTON_BRANCH_TO_QUESTION));
 
-            version.SurveyOption.CompletedTerminationAction = GetSettingValue(settings, QuestionnaireServiceKey.CompletedTerminationAction, TerminationActions.DisplayMessageInPage);
-            version.SurveyOption.CompletedRedirectUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.CompletedRedirectUrl);
-            version.SurveyOption.InterruptedTerminationAction = GetSettingValue(settings, QuestionnaireServiceKey.InterruptedTerminationAction, TerminationActions.DisplayMessageInPage);
-            version.SurveyOption.InterruptedRedirectUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.InterruptedRedirectUrl);
-            version.SurveyOption.ScreenedOutTerminationAction = GetSettingValue(settings, QuestionnaireServiceKey.ScreenedOutTerminationAction, TerminationActions.DisplayMessageInPage);
-            version.SurveyOption.ScreenedOutRedirectUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.ScreenedOutRedirectUrl);
-            version.SurveyOption.SAMLAttribute = GetSettingValue<string>(settings, QuestionnaireServiceKey.SAMLAttribute);
+            version.SurveyOption.CompletedTerminationAction = GetSettingValue(settings, QuestionnaireServiceKey.COMPLETED_ACTION, TerminationActions.DisplayMessage);
+            version.SurveyOption.CompletedRedirectUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.COMPLETED_ACTION_REDIRECT_URL);
+            version.SurveyOption.InterruptedTerminationAction = GetSettingValue(settings, QuestionnaireServiceKey.INTERRUPTED_ACTION, TerminationActions.DisplayMessage);
+            version.SurveyOption.InterruptedRedirectUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.INTERRUPTED_ACTION_REDIRECT_URL);
+            version.SurveyOption.ScreenedOutTerminationAction = GetSettingValue(settings, QuestionnaireServiceKey.SCREENEDOUT_ACTION, TerminationActions.DisplayMessage);
+            version.SurveyOption.ScreenedOutRedirectUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.SCREENEDOUT_ACTION_REDIRECT_URL);
+            version.SurveyOption.SAMLAttribute = GetSettingValue<string>(settings, QuestionnaireServiceKey.SAML_ATTRIBUTE);
 
-            version.SurveyOption.SurveyProviderVariableName = GetSettingValue<string>(settings, QuestionnaireServiceKey.SurveyProviderVariableName);
+            version.SurveyOption.SurveyProviderVariableName = GetSettingValue<string>(settings, QuestionnaireServiceKey.SURVEY_PROVIDER_VARIABLE_NAME);
 
 
-            version.SurveyOption.AllowCaseCreationOnMobileDevices = GetSettingValue(settings, QuestionnaireServiceKey.AllowCaseCreationOnMobileDevices, true);
+            version.SurveyOption.AllowCaseCreationOnMobileDevices = GetSettingValue(settings, QuestionnaireServiceKey.ALLOW_CASE_CREATION_ON_MOBILE_DEVICES, true);
             // The auto-advance mode is stored as a byte, like the quit button type.
-            version.SurveyOption.SurveyAutoAdvanceMode = (byte)GetSettingValue(settings, QuestionnaireServiceKey.SurveyAutoAdvanceMode, SurveyAutoAdvanceModes.Disabled);
-            version.SurveyOption.ViewResponsesExcludedVariables = GetSettingValue<string>(settings, QuestionnaireServiceKey.ViewResponsesExcludedVariables);
+            version.SurveyOption.SurveyAutoAdvanceMode = (byte)GetSettingValue(settings, QuestionnaireServiceKey.AUTO_ADVANCE_MODE, SurveyAutoAdvanceModes.Disabled);
+            version.SurveyOption.ViewResponsesExcludedVariables = GetSettingValue<string>(settings, QuestionnaireServiceKey.VIEW_RESPONSES_EXCLUDED_VARIABLES);
 
-            version.SurveyOption.DefaultViewedUnansweredQuestionCode = GetSettingValue<string>(settings, QuestionnaireServiceKey.DefaultViewedUnansweredQuestionCode);
+            version.SurveyOption.DefaultViewedUnansweredQuestionCode = GetSettingValue<string>(settings, QuestionnaireServiceKey.DEFAULT_VIEWED_BUT_UNASWERED);
         }
 
         private void ImportQuotaSettings(int questionnaireId, IDictionary<string, object> settings, int userId)
         {
             var quotaSettings = new QuotaSettingsDTO
             {
-                Active = GetSettingValue<bool>(settings, QuestionnaireServiceKey.QuotasEnabled),
-                InPercent = GetSettingValue<bool>(settings, QuestionnaireServiceKey.UsePercentages),
-                Synchronize = GetSettingValue<bool>(settings, QuestionnaireServiceKey.SynchronizeQuotasCounter),
-                ClosedStrataRule = GetSettingValue<ClosedStrataRule?>(settings, QuestionnaireServiceKey.ClosedStrataRule)
+                Active = GetSettingValue<bool>(settings, QuestionnaireServiceKey.QUOTAS_ACTIVE),
+                InPercent = GetSettingValue<bool>(settings, QuestionnaireServiceKey.QUOTAS_IN_PERCENT),
+                Synchronize = GetSettingValue<bool>(settings, QuestionnaireServiceKey.QUOTAS_SYNCHRONIZE),
+                ClosedStrataRule = GetSettingValue<ClosedStrataRule?>(settings, QuestionnaireServiceKey.CLOSED_STRATA_RULE)
             };
 
             // The quota settings are applied as one object built from the import.
@@ -86,13 +86,13 @@ namespace Torrira.SAT.BLL.DataServices
             // below keeps its stored value.
             var projectSettings = DataContext.Current.Survey.GetProjectSettings(questionnaireId, false);
 
-            projectSettings.InputRequired = GetSettingValue(settings, QuestionnaireServiceKey.InputRequired, true);
-            projectSettings.AllowBackwardJumps = GetSettingValue(settings, QuestionnaireServiceKey.AllowBackwardJumps, true);
-            projectSettings.AutomaticDataCleaning = GetSettingValue(settings, QuestionnaireServiceKey.AutomaticDataCleaning, false);
-            projectSettings.AllowLowerCaseInOpenEnds = GetSettingValue(settings, QuestionnaireServiceKey.AllowLowerCaseInOpenEnds, true);
-            projectSettings.CustomDomain = GetSettingValue<string>(settings, QuestionnaireServiceKey.CustomDomain);
+            projectSettings.InputRequired = GetSettingValue(settings, QuestionnaireServiceKey.INPUT_REQUIRED, true);
+            projectSettings.AllowBackwardJumps = GetSettingValue(settings, QuestionnaireServiceKey.ALLOW_BACKWARD_JUMPS, true);
+            projectSettings.AutomaticDataCleaning = GetSettingValue(settings, QuestionnaireServiceKey.AUTO_DATA_CLEANING, false);
+            projectSettings.AllowLowerCaseInOpenEnds = GetSettingValue(settings, QuestionnaireServiceKey.ALLOW_OPEN_END_LOWER_CASE, true);
+            projectSettings.CustomDomain = GetSettingValue<string>(settings, QuestionnaireServiceKey.CUSTOM_DOMAIN);
 
-            var customSurveyID = GetSettingValue<string>(settings, QuestionnaireServiceKey.CustomSurveyID);
+            var customSurveyID = GetSettingValue<string>(settings, QuestionnaireServiceKey.CUSTOM_IDENTIFIER);
             // A custom survey identifier is applied only when it is empty (which clears it) or
             // unique. A clashing identifier leaves the current one unchanged.
             if (string.IsNullOrEmpty(customSurveyID) || DataContext.Current.Survey.IsUniqueSurveyIdentifier(questionnaireId, customSurveyID))
@@ -100,28 +100,28 @@ namespace Torrira.SAT.BLL.DataServices
                 projectSettings.CustomSurveyIdentifier = customSurveyID;
             }
 
-            projectSettings.TerminationAction = GetSettingValue(settings, QuestionnaireServiceKey.TerminationAction, TerminationActions.DisplayMessageInPage);
-            projectSettings.TerminationUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.TerminationUrl);
+            projectSettings.TerminationAction = GetSettingValue(settings, QuestionnaireServiceKey.TERMINATION_ACTION, TerminationActions.DisplayMessage);
+            projectSettings.TerminationUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.TERMINATION_ACTION_REDIRECT_URL);
 
-            projectSettings.QuotaMetOrCloseAction = GetSettingValue(settings, QuestionnaireServiceKey.QuotaMetOrCloseAction, QuotaMetOrCloseActions.DisplayMessageInPage);
-            projectSettings.QuotaMetOrCloseRedirectUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.QuotaMetOrCloseRedirectUrl);
+            projectSettings.QuotaMetOrCloseAction = GetSettingValue(settings, QuestionnaireServiceKey.QUOTA_ACTION, QuotaMetOrCloseActions.DisplayMessage);
+            projectSettings.QuotaMetOrCloseRedirectUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.QUOTA_ACTION_REDIRECT_URL);
 
-            projectSettings.InactiveSurveyAction = GetSettingValue(settings, QuestionnaireServiceKey.InactiveSurveyAction, TerminationActions.DisplayMessageInPage);
-            projectSettings.InactiveSurveyUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.InactiveSurveyUrl);
-            projectSettings.SurveyReaccessAction = GetSettingValue(settings, QuestionnaireServiceKey.SurveyReaccessAction, SurveyReaccessActions.DisplayMessageInPage);
-            projectSettings.SurveyReaccessUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.SurveyReaccessUrl);
+            projectSettings.InactiveSurveyAction = GetSettingValue(settings, QuestionnaireServiceKey.INACTIVE_SURVEY_ACTION, TerminationActions.DisplayMessage);
+            projectSettings.InactiveSurveyUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.INACTIVE_SURVEY_ACTION_REDIRECT_URL);
+            projectSettings.SurveyReaccessAction = GetSettingValue(settings, QuestionnaireServiceKey.SURVEY_REACCESS_ACTION, SurveyReaccessActions.DisplayMessage);
+            projectSettings.SurveyReaccessUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.SURVEY_REACCESS_ACTION_REDIRECT_URL);
 
-            projectSettings.SurveyAccessMode = GetSettingValue(settings, QuestionnaireServiceKey.SurveyAccessMode, SurveyAccessModes.NormalAndPanel);
-            projectSettings.AutoGeneratePin = GetSettingValue<bool>(settings, QuestionnaireServiceKey.AutoGeneratePin);
-            projectSettings.AllowSaveNContinue = GetSettingValue(settings, QuestionnaireServiceKey.AllowSaveNContinue, AllowSaveNContinueOptions.DisplayCompletionHints);
-            projectSettings.PreventSurveyIndexing = GetSettingValue<bool>(settings, QuestionnaireServiceKey.PreventSurveyIndexing);
-            projectSettings.AutoGeneratePinMask = GetSettingValue<string>(settings, QuestionnaireServiceKey.AutoGeneratePinMask);
-            projectSettings.SurveyPassword = GetSettingValue<string>(settings, QuestionnaireServiceKey.SurveyPassword);
-            projectSettings.SurveyLoginPageUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.SurveyLoginPageUrl);
-            projectSettings.SurveyStartDate = GetSettingValue<DateTime?>(settings, QuestionnaireServiceKey.SurveyStartDate);
-            projectSettings.SurveyEndDate = GetSettingValue<DateTime?>(settings, QuestionnaireServiceKey.SurveyEndDate);
+            projectSettings.SurveyAccessMode = GetSettingValue(settings, QuestionnaireServiceKey.SURVEY_ACCESS_MODE, SurveyAccessModes.OpenAccess);
+            projectSettings.AutoGeneratePin = GetSettingValue<bool>(settings, QuestionnaireServiceKey.AUTO_GENERATE_PIN);
+            projectSettings.AllowSaveNContinue = GetSettingValue(settings, QuestionnaireServiceKey.ALLOW_SAVE_AND_CONTINUE, AllowSaveNContinueOptions.DisplayCompletionHints);
+            projectSettings.PreventSurveyIndexing = GetSettingValue<bool>(settings, QuestionnaireServiceKey.PREVENT_SURVEY_INDEXING);
+            projectSettings.AutoGeneratePinMask = GetSettingValue<string>(settings, QuestionnaireServiceKey.PIN_GENERATION_MASK);
+            projectSettings.SurveyPassword = GetSettingValue<string>(settings, QuestionnaireServiceKey.SURVEY_PASSWORD);
+            projectSettings.SurveyLoginPageUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.SURVEY_LOGIN_PAGE_URL);
+            projectSettings.SurveyStartDate = GetSettingValue<DateTime?>(settings, QuestionnaireServiceKey.SURVEY_START_DATE);
+            projectSettings.SurveyEndDate = GetSettingValue<DateTime?>(settings, QuestionnaireServiceKey.SURVEY_END_DATE);
 
-            var sessionTimeout = GetSettingValue<int>(settings, QuestionnaireServiceKey.SessionTimeout);
+            var sessionTimeout = GetSettingValue<int>(settings, QuestionnaireServiceKey.SESSION_TIMEOUT);
             // Only timeouts from 1 to 1260 are accepted. A missing or out-of-range value leaves
             // the stored timeout unchanged.
             if (sessionTimeout >= 1 && sessionTimeout <= 1260)
@@ -129,9 +129,9 @@ namespace Torrira.SAT.BLL.DataServices
                 projectSettings.SessionTimeout = sessionTimeout;
             }
 
-            projectSettings.MaxActiveSessions = GetSettingValue<int>(settings, QuestionnaireServiceKey.MaxActiveSessions);
+            projectSettings.MaxActiveSessions = GetSettingValue<int>(settings, QuestionnaireServiceKey.MAX_ACTIVE_SESSIONS);
 
-            projectSettings.EnableLegacyBrowserWarning = GetSettingValue<bool>(settings, QuestionnaireServiceKey.EnableLegacyBrowserWarning);
+            projectSettings.EnableLegacyBrowserWarning = GetSettingValue<bool>(settings, QuestionnaireServiceKey.ENABLE_LEGACY_BROWSER_WARNING);
 
             // Nothing above is persisted until this save.
             projectSettings.Save(userId, false);

@@ -166,7 +166,7 @@ namespace Torrira.SAT.BLL.DataServices
                         // of the enum. A value that does not parse, case-insensitively, is dropped
                         // rather than stored raw.
                         case "CaseMode":
-                            if (c.ColumnType != ColumnType.TextBox)
+                            if (c.ColumnType != ColumnType.Text)
                                 continue;
                             if (!Enum.TryParse(setting.Value?.ToString(), true, out WebControlSettings.CasingConstraint casingConstraint))
                                 continue;
@@ -683,7 +683,7 @@ namespace Torrira.SAT.BLL.DataServices
             this.ImportSkipLogic(questionEntity.ExecutionCondition, action.Condition);
             this.ImportActionProperties(questionEntity, action.Properties);
 
-            if (action.Type == QuestionActionType.SelectionProcessing)
+            if (action.Type == QuestionActionType.Selection)
             {
                 ImportActionSelections(questionEntity, action.Selections, action.SelectionVariables);
             }

@@ -43,7 +43,7 @@ namespace Torrira.SAT.BLL.DataServices
             }
 
             // Old style - basic
-            logicEntity.SkipLogicSyntaxType = SkipLogicSyntaxType.Basic;
+            logicEntity.SkipLogicSyntaxType = SkipLogicSyntaxType.Normal;
             
 
             string syntax = expression.Replace("logic:basic;", string.Empty);
@@ -248,7 +248,7 @@ namespace Torrira.SAT.BLL.DataServices
 
             MelviVio.Web.Controls.Logic.ClientSkipLogic filterLogic = new MelviVio.Web.Controls.Logic.ClientSkipLogic()
             {
-                SkipLogicSyntaxType = SkipLogicSyntaxType.Basic,
+                SkipLogicSyntaxType = SkipLogicSyntaxType.Normal,
                 Syntax = filter.Syntax,
                 ConditionType = logicConditionEnum.ToString()
             };

@@ -109,7 +109,7 @@ namespace Torrira.SAT.BLL.DataServices {
                     // DisplayOrder and CaseMode below pass null instead.
                     return ConvertEnum<DispositionCode>(value, DispositionCode.Complete);
                 case "ValueType":
-                    return ConvertEnum<QuestionActionValueType>(value, QuestionActionValueType.Constant);
+                    return ConvertEnum<QuestionActionValueType>(value, QuestionActionValueType.Absolute);
                 case "ColumnRandomizationGroupPattern":
                 case "RowRandomizationPattern":
                 case "ColumnRandomizationPattern":
@@ -286,7 +286,7 @@ namespace Torrira.SAT.BLL.DataServices {
             };
             // Only SetMultipleVariable actions get Selections and SelectionVariables. On every
             // other type they stay unset.
-            if (qa.Type == QuestionActionType.SetMultipleVariable) {
+            if (qa.Type == QuestionActionType.SetMultipleVariables) {
                 var definition = GetSelectionDefinition(a);
                 if (definition != null) {
                     qa.Selections = ExportSelections(definition);

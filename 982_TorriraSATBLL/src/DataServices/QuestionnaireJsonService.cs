@@ -156,202 +156,202 @@ namespace Torrira.SAT.BLL.DataServices
                 // A name is written only when both the id and the loaded question are present. An
                 // id whose question is not loaded writes no key, and the other question references
                 // below follow the same rule.
-                result.Add(QuestionnaireServiceKey.CompletionVariableName, this.version.SurveyOption.CompletionQuestion.Name);
+                result.Add(QuestionnaireServiceKey.COMPLETION_QUESTION, this.version.SurveyOption.CompletionQuestion.Name);
             }
 
             
             if (this.version.SurveyOption.ProgressionStartQuestionId.HasValue && this.version.SurveyOption.ProgressionStartQuestion != null)
             {
-                result.Add(QuestionnaireServiceKey.ProgressionSectionStartVariableName, this.version.SurveyOption.ProgressionStartQuestion.Name);
+                result.Add(QuestionnaireServiceKey.PROGRESSBARSTARTQUESTION, this.version.SurveyOption.ProgressionStartQuestion.Name);
             }
 
             if (this.version.SurveyOption.ProgressionEndQuestionId.HasValue && this.version.SurveyOption.ProgressionEndQuestion != null)
             {
-                result.Add(QuestionnaireServiceKey.ProgressionSectionEndVariableName, this.version.SurveyOption.ProgressionEndQuestion.Name); 
+                result.Add(QuestionnaireServiceKey.PROGRESSBARENDQUESTION, this.version.SurveyOption.ProgressionEndQuestion.Name); 
             }
 
             if (this.version.SurveyOption.StartQuestionId.HasValue && this.version.SurveyOption.StartQuestion != null)
             {
-                result.Add(QuestionnaireServiceKey.SurveyStartVariableName, this.version.SurveyOption.StartQuestion.Name); 
+                result.Add(QuestionnaireServiceKey.START_QUESTION, this.version.SurveyOption.StartQuestion.Name); 
             }
 
             if (this.version.SurveyOption.ResumeCompletedQuestionId.HasValue && this.version.SurveyOption.ResumeCompletedQuestion != null)
             {
-                result.Add(QuestionnaireServiceKey.StackedCompletedResponseVariableName, this.version.SurveyOption.ResumeCompletedQuestion.Name);
+                result.Add(QuestionnaireServiceKey.RESUME_COMPLETED_QUESTION, this.version.SurveyOption.ResumeCompletedQuestion.Name);
             }
 
             if (this.version.SurveyOption.ResumeNotCompletedQuestionId.HasValue && this.version.SurveyOption.ResumeNotCompletedQuestion != null)
             {
-                result.Add(QuestionnaireServiceKey.StackedNotCompletedResponseVariableName, this.version.SurveyOption.ResumeNotCompletedQuestion.Name);
+                result.Add(QuestionnaireServiceKey.RESUME_NOT_COMPLETED_QUESTION, this.version.SurveyOption.ResumeNotCompletedQuestion.Name);
             }
 
-            result.Add(QuestionnaireServiceKey.DisableSmartphoneMobileRendering, this.version.SurveyOption.DisableSmartPhoneMobileSupport);
-            result.Add(QuestionnaireServiceKey.DisableSmartphoneGridMobileRendering, this.version.SurveyOption.DisableSmartPhoneGridMobileRendering);
-            result.Add(QuestionnaireServiceKey.DisableTabletMobileRendering, this.version.SurveyOption.DisableTabletMobileSupport);
+            result.Add(QuestionnaireServiceKey.DISABLE_SMART_PHONE_MOBILE_SUPPORT, this.version.SurveyOption.DisableSmartPhoneMobileSupport);
+            result.Add(QuestionnaireServiceKey.DISABLE_SMART_PHONE_GRID_MOBILE_RENDERING, this.version.SurveyOption.DisableSmartPhoneGridMobileRendering);
+            result.Add(QuestionnaireServiceKey.DISABLE_TABLET_MOBILE_SUPPORT, this.version.SurveyOption.DisableTabletMobileSupport);
 
-            result.Add(QuestionnaireServiceKey.DisableTabletGridMobileRendering, this.version.SurveyOption.DisableTabletGridMobileRendering);
-            result.Add(QuestionnaireServiceKey.AutomaticPanelDataLinking, this.version.SurveyOption.AutoSynchronizePanelData);
-            result.Add(QuestionnaireServiceKey.AutomaticPanelDataLinkingExclusionFilter, this.version.SurveyOption.AutoSynchronizePanelDataExclusionFilter);
-            result.Add(QuestionnaireServiceKey.DefaultViewedUnansweredQuestionCode, this.version.SurveyOption.DefaultViewedUnansweredQuestionCode );
-            result.Add(QuestionnaireServiceKey.CollectRespondentLocation, this.version.SurveyOption.CollectRespondentGeoLocation );
-            result.Add(QuestionnaireServiceKey.ExecutePanelAdvancedActions, this.version.SurveyOption.ExecuteAdvancedActionsOnResume );
+            result.Add(QuestionnaireServiceKey.DISABLE_TABLET_GRID_MOBILE_RENDERING, this.version.SurveyOption.DisableTabletGridMobileRendering);
+            result.Add(QuestionnaireServiceKey.AUTOSYNCHRONIZEPANELDATA, this.version.SurveyOption.AutoSynchronizePanelData);
+            result.Add(QuestionnaireServiceKey.AUTOSYNCHRONIZEPANELDATAEXCLUSIONFILTER, this.version.SurveyOption.AutoSynchronizePanelDataExclusionFilter);
+            result.Add(QuestionnaireServiceKey.DEFAULT_VIEWED_BUT_UNASWERED, this.version.SurveyOption.DefaultViewedUnansweredQuestionCode );
+            result.Add(QuestionnaireServiceKey.COLLECT_RESPONDENT_GEO_LOCATION, this.version.SurveyOption.CollectRespondentGeoLocation );
+            result.Add(QuestionnaireServiceKey.EXECUTE_ADVANCED_ACTIONS_ON_RESUME, this.version.SurveyOption.ExecuteAdvancedActionsOnResume );
            
             // quotas specific
             if (objective > 0)
-                result.Add(QuestionnaireServiceKey.SurveyObjectives, objective);
+                result.Add(QuestionnaireServiceKey.SURVEY_OBJECTIVE, objective);
             
 
             if (qsettings != null)
             {
-                result.Add(QuestionnaireServiceKey.QuotaEnabled, qsettings.Active);
-                result.Add(QuestionnaireServiceKey.QuotaPercentage, qsettings.InPercent);
+                result.Add(QuestionnaireServiceKey.QUOTAS_ACTIVE, qsettings.Active);
+                result.Add(QuestionnaireServiceKey.QUOTAS_IN_PERCENT, qsettings.InPercent);
                 // An unset rule falls back to the enum's zero value, and that value's name is
                 // written.
-                result.Add(QuestionnaireServiceKey.QuotaClosedStrataRule, qsettings.ClosedStrataRule.GetValueOrDefault().ToString());
-               result.Add(QuestionnaireServiceKey.QuotaSyncSystems, qsettings.Synchronize); 
+                result.Add(QuestionnaireServiceKey.CLOSED_STRATA_RULE, qsettings.ClosedStrataRule.GetValueOrDefault().ToString());
+               result.Add(QuestionnaireServiceKey.QUOTAS_SYNCHRONIZE, qsettings.Synchronize); 
                
             }
 
             // --- ProjectSettings ---
 
-            result.Add(QuestionnaireServiceKey.AnswerRequired, psettings.InputRequired);
-            result.Add(QuestionnaireServiceKey.BackJumps, psettings.AllowBackwardJumps);
+            result.Add(QuestionnaireServiceKey.INPUT_REQUIRED, psettings.InputRequired);
+            result.Add(QuestionnaireServiceKey.ALLOW_BACKWARD_JUMPS, psettings.AllowBackwardJumps);
 
-            result.Add(QuestionnaireServiceKey.AutomaticDataCleaning, psettings.AutomaticDataCleaning);
-            result.Add(QuestionnaireServiceKey.CleanCallingQuestionOnPreloadBranching, this.version.SurveyOption.CleanCallingQuestionOnPreloadBranching);
+            result.Add(QuestionnaireServiceKey.AUTO_DATA_CLEANING, psettings.AutomaticDataCleaning);
+            result.Add(QuestionnaireServiceKey.CLEAN_QUESTION_PRELOAD, this.version.SurveyOption.CleanCallingQuestionOnPreloadBranching);
 
-            result.Add(QuestionnaireServiceKey.LowerCaseLetters, psettings.AllowLowerCaseInOpenEnds);
+            result.Add(QuestionnaireServiceKey.ALLOW_OPEN_END_LOWER_CASE, psettings.AllowLowerCaseInOpenEnds);
 
             // Empty strings are treated like null and omitted, as with the other URL and text
             // settings below.
             if (!string.IsNullOrEmpty(psettings.CustomDomain))
             {
-                result.Add(QuestionnaireServiceKey.CustomDomain, psettings.CustomDomain );
+                result.Add(QuestionnaireServiceKey.CUSTOM_DOMAIN, psettings.CustomDomain );
             }
 
 
             if (!string.IsNullOrEmpty(psettings.CustomSurveyIdentifier))
             {
-                result.Add(QuestionnaireServiceKey.CustomSurveyIdentifier, psettings.CustomSurveyIdentifier );
+                result.Add(QuestionnaireServiceKey.CUSTOM_IDENTIFIER, psettings.CustomSurveyIdentifier );
             }
             
             // The stored number is cast to the enum. A value with no matching member is written as
             // its digits, not as a name.
-            result.Add(QuestionnaireServiceKey.QuitButtonType, ((QuitButtonActions)this.version.SurveyOption.QuitButtonType).ToString() );
+            result.Add(QuestionnaireServiceKey.QUIT_BUTTON_ACTION, ((QuitButtonActions)this.version.SurveyOption.QuitButtonType).ToString() );
 
             if (this.version.SurveyOption.QuitButtonBranchToQuestionId.HasValue && this.version.SurveyOption.QuitButtonBranchToQuestion != null)
             {
-                result.Add(QuestionnaireServiceKey.QuitButtonPage, this.version.SurveyOption.QuitButtonBranchToQuestion.Name);
+                result.Add(QuestionnaireServiceKey.QUIT_BUTTON_BRANCH_TO_QUESTION, this.version.SurveyOption.QuitButtonBranchToQuestion.Name);
             }
 
-            result.Add(QuestionnaireServiceKey.TerminationAction, psettings.TerminationAction.ToString() );
+            result.Add(QuestionnaireServiceKey.TERMINATION_ACTION, psettings.TerminationAction.ToString() );
             if (!string.IsNullOrEmpty(psettings.TerminationUrl))
             {
-                result.Add(QuestionnaireServiceKey.TerminationUrl, psettings.TerminationUrl );
+                result.Add(QuestionnaireServiceKey.TERMINATION_ACTION_REDIRECT_URL, psettings.TerminationUrl );
             }
 
-            result.Add(QuestionnaireServiceKey.QuotaMetAction, psettings.QuotaMetOrCloseAction.ToString() );
+            result.Add(QuestionnaireServiceKey.QUOTA_ACTION, psettings.QuotaMetOrCloseAction.ToString() );
             if (!string.IsNullOrEmpty(psettings.QuotaMetOrCloseRedirectUrl))
             {
-                result.Add(QuestionnaireServiceKey.QuotaMetUrl, psettings.QuotaMetOrCloseRedirectUrl );
+                result.Add(QuestionnaireServiceKey.QUOTA_ACTION_REDIRECT_URL, psettings.QuotaMetOrCloseRedirectUrl );
             }
 
-            result.Add(QuestionnaireServiceKey.CompletedAction, this.version.SurveyOption.CompletedTerminationAction.ToString() );
+            result.Add(QuestionnaireServiceKey.COMPLETED_ACTION, this.version.SurveyOption.CompletedTerminationAction.ToString() );
             if (!string.IsNullOrEmpty(this.version.SurveyOption.CompletedRedirectUrl))
             {
-                result.Add(QuestionnaireServiceKey.CompletedUrl, this.version.SurveyOption.CompletedRedirectUrl );
+                result.Add(QuestionnaireServiceKey.COMPLETED_ACTION_REDIRECT_URL, this.version.SurveyOption.CompletedRedirectUrl );
             }
 
-            result.Add(QuestionnaireServiceKey.InterruptedAction, this.version.SurveyOption.InterruptedTerminationAction.ToString() );
+            result.Add(QuestionnaireServiceKey.INTERRUPTED_ACTION, this.version.SurveyOption.InterruptedTerminationAction.ToString() );
             if (!string.IsNullOrEmpty(this.version.SurveyOption.InterruptedRedirectUrl))
             {
-                result.Add(QuestionnaireServiceKey.InterruptedUrl, this.version.SurveyOption.InterruptedRedirectUrl );
+                result.Add(QuestionnaireServiceKey.INTERRUPTED_ACTION_REDIRECT_URL, this.version.SurveyOption.InterruptedRedirectUrl );
             }
 
-            result.Add(QuestionnaireServiceKey.ScreenedOutAction, this.version.SurveyOption.ScreenedOutTerminationAction.ToString() );
+            result.Add(QuestionnaireServiceKey.SCREENEDOUT_ACTION, this.version.SurveyOption.ScreenedOutTerminationAction.ToString() );
             if (!string.IsNullOrEmpty(this.version.SurveyOption.ScreenedOutRedirectUrl))
             {
-                result.Add(QuestionnaireServiceKey.ScreenedOutUrl, this.version.SurveyOption.ScreenedOutRedirectUrl );
+                result.Add(QuestionnaireServiceKey.SCREENEDOUT_ACTION_REDIRECT_URL, this.version.SurveyOption.ScreenedOutRedirectUrl );
             }
 
-            result.Add(QuestionnaireServiceKey.InactiveSurveyAction, psettings.InactiveSurveyAction.ToString() );
+            result.Add(QuestionnaireServiceKey.INACTIVE_SURVEY_ACTION, psettings.InactiveSurveyAction.ToString() );
             if (!string.IsNullOrEmpty(psettings.InactiveSurveyUrl))
             {
-                result.Add(QuestionnaireServiceKey.InactiveSurveyUrl, psettings.InactiveSurveyUrl );
+                result.Add(QuestionnaireServiceKey.INACTIVE_SURVEY_ACTION_REDIRECT_URL, psettings.InactiveSurveyUrl );
             }
 
-            result.Add(QuestionnaireServiceKey.ReaccessAction, psettings.SurveyReaccessAction.ToString() );
+            result.Add(QuestionnaireServiceKey.SURVEY_REACCESS_ACTION, psettings.SurveyReaccessAction.ToString() );
             if (!string.IsNullOrEmpty(psettings.SurveyReaccessUrl))
             {
-                result.Add(QuestionnaireServiceKey.ReaccessUrl, psettings.SurveyReaccessUrl );
+                result.Add(QuestionnaireServiceKey.SURVEY_REACCESS_ACTION_REDIRECT_URL, psettings.SurveyReaccessUrl );
             }
 
-            result.Add(QuestionnaireServiceKey.AccessMode, psettings.SurveyAccessMode.ToString() );
-            result.Add(QuestionnaireServiceKey.SystemGeneratedPin, psettings.AutoGeneratePin );
-            result.Add(QuestionnaireServiceKey.AllowSaveNContinue, psettings.AllowSaveNContinue.ToString() ); 
-            result.Add(QuestionnaireServiceKey.PreventSurveyIndexing, psettings.PreventSurveyIndexing );
+            result.Add(QuestionnaireServiceKey.SURVEY_ACCESS_MODE, psettings.SurveyAccessMode.ToString() );
+            result.Add(QuestionnaireServiceKey.AUTO_GENERATE_PIN, psettings.AutoGeneratePin );
+            result.Add(QuestionnaireServiceKey.ALLOW_SAVE_AND_CONTINUE, psettings.AllowSaveNContinue.ToString() ); 
+            result.Add(QuestionnaireServiceKey.PREVENT_SURVEY_INDEXING, psettings.PreventSurveyIndexing );
 
             // The SAML attribute is written only in SAML access mode.
             if (psettings.SurveyAccessMode == SurveyAccessModes.SAML)
             {
-                result.Add(QuestionnaireServiceKey.SAMLUniqueIdentifier, this.version.SurveyOption.SAMLAttribute);
+                result.Add(QuestionnaireServiceKey.SAML_ATTRIBUTE, this.version.SurveyOption.SAMLAttribute);
             }
 
             if (!string.IsNullOrEmpty(psettings.AutoGeneratePinMask))
             {
-                result.Add(QuestionnaireServiceKey.SystemGeneratedPinMask, psettings.AutoGeneratePinMask );
+                result.Add(QuestionnaireServiceKey.PIN_GENERATION_MASK, psettings.AutoGeneratePinMask );
             }
 
             if (!string.IsNullOrEmpty(psettings.SurveyPassword))
             {
-                result.Add(QuestionnaireServiceKey.SurveyPassword, psettings.SurveyPassword );
+                result.Add(QuestionnaireServiceKey.SURVEY_PASSWORD, psettings.SurveyPassword );
             }
 
             if (!string.IsNullOrEmpty(psettings.SurveyLoginPageUrl))
             {
-                result.Add(QuestionnaireServiceKey.SurveyLoginPageUrl, psettings.SurveyLoginPageUrl );
+                result.Add(QuestionnaireServiceKey.SURVEY_LOGIN_PAGE_URL, psettings.SurveyLoginPageUrl );
             }
 
             if (psettings.SurveyStartDate.HasValue)
             {
                 // The "g" format with invariant culture gives month/day/year with a short time and
                 // no seconds, whatever the server culture.
-                result.Add(QuestionnaireServiceKey.SurveyStartDate, psettings.SurveyStartDate.Value.ToString("g", CultureInfo.InvariantCulture) );
+                result.Add(QuestionnaireServiceKey.SURVEY_START_DATE, psettings.SurveyStartDate.Value.ToString("g", CultureInfo.InvariantCulture) );
             }
 
             if (psettings.SurveyEndDate.HasValue)
             {
-                result.Add(QuestionnaireServiceKey.SurveyEndDate, psettings.SurveyEndDate.Value.ToString("g", CultureInfo.InvariantCulture) );
+                result.Add(QuestionnaireServiceKey.SURVEY_END_DATE, psettings.SurveyEndDate.Value.ToString("g", CultureInfo.InvariantCulture) );
             }
 
             // Zero or a negative timeout counts as unset and is left out.
             if (psettings.SessionTimeout > 0)
             {
-                result.Add(QuestionnaireServiceKey.SessionTimeout, psettings.SessionTimeout );
+                result.Add(QuestionnaireServiceKey.SESSION_TIMEOUT, psettings.SessionTimeout );
             }
 
             // Zero or negative means no limit was set, so the key is left out.
             if (psettings.MaxActiveSessions > 0)
             {
-                result.Add(QuestionnaireServiceKey.MaxActiveSessions, psettings.MaxActiveSessions );
+                result.Add(QuestionnaireServiceKey.MAX_ACTIVE_SESSIONS, psettings.MaxActiveSessions );
             }
 
             // Only null is checked here, so an empty variable name is still written, unlike the
             // IsNullOrEmpty checks elsewhere.
             if (this.version.SurveyOption.SurveyProviderVariableName != null)
             {
-                result.Add(QuestionnaireServiceKey.SurveyProviderVariableName, this.version.SurveyOption.SurveyProviderVariableName);
+                result.Add(QuestionnaireServiceKey.SURVEY_PROVIDER_VARIABLE_NAME, this.version.SurveyOption.SurveyProviderVariableName);
             }
 
             if (!string.IsNullOrEmpty(this.version.SurveyOption.ViewResponsesExcludedVariables))
             {
-                result.Add(QuestionnaireServiceKey.ViewResponsesExcludedVariables, this.version.SurveyOption.ViewResponsesExcludedVariables);
+                result.Add(QuestionnaireServiceKey.VIEW_RESPONSES_EXCLUDED_VARIABLES, this.version.SurveyOption.ViewResponsesExcludedVariables);
             }
 
-            result.Add(QuestionnaireServiceKey.AllowCaseCreationOnMobileDevices, this.version.SurveyOption.AllowCaseCreationOnMobileDevices);
-            result.Add(QuestionnaireServiceKey.AutomaticAdvanceMode, ((SurveyAutoAdvanceModes)this.version.SurveyOption.SurveyAutoAdvanceMode).ToString());
+            result.Add(QuestionnaireServiceKey.ALLOW_CASE_CREATION_ON_MOBILE_DEVICES, this.version.SurveyOption.AllowCaseCreationOnMobileDevices);
+            result.Add(QuestionnaireServiceKey.AUTO_ADVANCE_MODE, ((SurveyAutoAdvanceModes)this.version.SurveyOption.SurveyAutoAdvanceMode).ToString());
 
-            result.Add(QuestionnaireServiceKey.EnableLegacyBrowserWarning, psettings.EnableLegacyBrowserWarning);
+            result.Add(QuestionnaireServiceKey.ENABLE_LEGACY_BROWSER_WARNING, psettings.EnableLegacyBrowserWarning);
 
 
             // Entries whose value is null are dropped here, so for example a null exclusion filter

@@ -272,7 +272,7 @@ namespace Torrira.SAT.BLL.DataServices
                     {
                         text = themeText.Text;
                     }
-                    else if (themeDefaultText.TypeEnum != ThemeDefaultTextType.Media)
+                    else if (themeDefaultText.TypeEnum != ThemeDefaultTextType.Image)
                     {
                         text = resource.GetString("TranslateTheme_" + themeDefaultText.Name + "Text");
                     }
@@ -762,7 +762,7 @@ namespace Torrira.SAT.BLL.DataServices
             {
                 Boolean isValid = true;
 
-                if (themeDefaultText.TypeEnum == ThemeDefaultTextType.Texts)
+                if (themeDefaultText.TypeEnum == ThemeDefaultTextType.Text)
                 {
                     isValid = Validator.IsHtmlFragmentValid(ref value);
                 }

@@ -451,7 +451,7 @@ namespace Torrira.SAT.BLL.Facades
                         VariableName = b.slc.VariableToEvaluate.Name,
                         ConditionOperator = (int)b.slc.OperatorType,
                         b.slc.Value,
-                        HasVariableChoice = b.slc.VariableToEvaluate.ChoiceListId > 0 && b.slc.VariableToEvaluate.VariableType == (int)VariableType.SelectOneOption
+                        HasVariableChoice = b.slc.VariableToEvaluate.ChoiceListId > 0 && b.slc.VariableToEvaluate.VariableType == (int)VariableType.Single
                     }).ToList();
         }
 

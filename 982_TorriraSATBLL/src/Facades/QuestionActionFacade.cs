@@ -164,8 +164,8 @@ namespace Torrira.SAT.BLL.Facades
 						(VariableReferredInExecutionCondition(x, variable) ||
 						(x.Action == QuestionActionType.SetVariableValue && x.GetPropertyValue(SetVariableValueProperties.VariableId) == variable.Id.ToString()) ||
 						(x.Action == QuestionActionType.Selection && VariableReferredInActionSelection(x, variable)) ||
-						(x.Action == QuestionActionType.SetLoopRow && string.IsNullOrEmpty(x.GetPropertyValue(SetLoopRowProperties.LoopValueType)) == false
-						&& (x.GetPropertyValue(SetLoopRowProperties.LoopValueType)).Equals((QuestionActionValueType.SetText.ToString()), StringComparison.OrdinalIgnoreCase)
+						(x.Action == QuestionActionType.SetLoopRow && string.IsNullOrEmpty(x.GetPropertyValue(SetLoopRowProperties.ValueType)) == false
+						&& (x.GetPropertyValue(SetLoopRowProperties.ValueType)).Equals((QuestionActionValueType.SetText.ToString()), StringComparison.OrdinalIgnoreCase)
 					&& x.GetPropertyValue(SetLoopRowProperties.Value) == variable.Id.ToString()))
 
 				)) != null
@@ -182,8 +182,8 @@ namespace Torrira.SAT.BLL.Facades
 						(VariableReferredInExecutionCondition(x, variable) ||
 						(x.Action == QuestionActionType.SetVariableValue && x.GetPropertyValue(SetVariableValueProperties.VariableId) == variable.Id.ToString()) ||
 						(x.Action == QuestionActionType.Selection && VariableReferredInActionSelection(x, variable)) ||
-						(x.Action == QuestionActionType.SetLoopRow && string.IsNullOrEmpty(x.GetPropertyValue(SetLoopRowProperties.LoopValueType)) == false
-						&& (x.GetPropertyValue(SetLoopRowProperties.LoopValueType)).Equals((QuestionActionValueType.SetText.ToString()), StringComparison.OrdinalIgnoreCase)
+						(x.Action == QuestionActionType.SetLoopRow && string.IsNullOrEmpty(x.GetPropertyValue(SetLoopRowProperties.ValueType)) == false
+						&& (x.GetPropertyValue(SetLoopRowProperties.ValueType)).Equals((QuestionActionValueType.SetText.ToString()), StringComparison.OrdinalIgnoreCase)
 						&& x.GetPropertyValue(SetLoopRowProperties.Value) == variable.Id.ToString()))
 				)) != null
 			).FirstOrDefault();
@@ -196,7 +196,7 @@ namespace Torrira.SAT.BLL.Facades
 
 		public bool VariableReferredInActionSelection(IQuestionAction questionAction, IVariable variable)
 		{
-			var selectionDefinition = TorriraSerializer.Deserialize<SelectionDefinition>(questionAction.GetPropertyValue(SelectionProperties.SelectionDefinition));
+			var selectionDefinition = TorriraSerializer.Deserialize<SelectionDefinition>(questionAction.GetPropertyValue(SelectionProperties.JSONDefinition));
 			// A missing selection definition is treated as having no variables. Names are compared
 			// case-insensitively.
 			var variables = selectionDefinition?.Variables.Select(x => x.VariableName) ?? Enumerable.Empty<string>();
@@ -206,7 +206,7 @@ namespace Torrira.SAT.BLL.Facades
 
 		public bool VariableReferredInExecutionCondition(IQuestionAction questionAction, IVariable variable)
 		{
-			if (questionAction.ExecutionCondition == null || questionAction.ExecutionCondition.SkipLogicSyntaxType != SkipLogicSyntaxType.SkipLogic)
+			if (questionAction.ExecutionCondition == null || questionAction.ExecutionCondition.SkipLogicSyntaxType != SkipLogicSyntaxType.Normal)
 			{
 				return false;
 			}
@@ -224,7 +224,7 @@ namespace Torrira.SAT.BLL.Facades
 
 		public void Delete(IQuestionAction entity, DeleteItemLevel level)
 		{
-			if (entity.Action == QuestionActionType.Compute)
+			if (entity.Action == QuestionActionType.ComputeVariable)
 			{
 				var variableName = entity.GetPropertyValue(ComputeVariableProperties.VariableName);
 				// The entity must be either a pre-load or a post-answer action. Any other
@@ -277,7 +277,7 @@ namespace Torrira.SAT.BLL.Facades
 			var question = variable.Question;
 
 			return question.PreLoadActions.Cast<IQuestionAction>().Concat(question.PostAnswerActions).Where(x =>
-				x.Action == QuestionActionType.Compute &&
+				x.Action == QuestionActionType.ComputeVariable &&
 				x.Id != actionId &&
 				x.GetPropertyValue(ComputeVariableProperties.VariableName).Equals(variable.Name, StringComparison.OrdinalIgnoreCase)
 			).Count() > 0;
@@ -319,7 +319,7 @@ namespace Torrira.SAT.BLL.Facades
 
 			// Any action other than BranchTo or ExitSurvey requires the Scripting licence feature.
 			// The check runs before anything is changed.
-			if (preLoadActions.Concat(postAnswerActions).Any(x => x.Action != QuestionActionType.BranchTo && x.Action != QuestionActionType.ExitSurvey) && !DataContext.Current.License.HasFeature(FeatureType.Scripting))
+			if (preLoadActions.Concat(postAnswerActions).Any(x => x.Action != QuestionActionType.BranchTo && x.Action != QuestionActionType.ExitSurvey) && !DataContext.Current.License.HasFeature(FeatureType.AdvancedLogic))
 			{
 				throw new ApplicationException(Resources.ErrorMessages.LicenseViolation);
 			}
@@ -349,7 +349,7 @@ namespace Torrira.SAT.BLL.Facades
 				{
 					switch (type)
 					{
-						case QuestionActionType.Compute:
+						case QuestionActionType.ComputeVariable:
 							return 99;
 						case QuestionActionType.SetVariableValue:
 							return 98;
@@ -488,7 +488,7 @@ namespace Torrira.SAT.BLL.Facades
 							{
 								IQuestionAction_Extensions.DecodeActionProperty(action, "Body");
 							}
-							else if (targetAction.Action == QuestionActionType.Compute)
+							else if (targetAction.Action == QuestionActionType.ComputeVariable)
 							{
 								ValidateActionFormula(parser, action, position, isPreLoad, Evsano.API.Enums.Actions.ComputeVariableProperties.ValueType.ToString(), Evsano.API.Enums.Actions.ComputeVariableProperties.Value.ToString());
 
@@ -511,9 +511,9 @@ namespace Torrira.SAT.BLL.Facades
 
 								ValidateActionFormula(parser, action, position, isPreLoad, SetVariableValueProperties.ValueType.ToString(), SetVariableValueProperties.Value.ToString());
 							}
-							else if (targetAction.Action == QuestionActionType.SetPanelistData || targetAction.Action == QuestionActionType.CreatePanelistDefinition)
+							else if (targetAction.Action == QuestionActionType.SetPanelistData || targetAction.Action == QuestionActionType.CreatePanelist)
 							{
-								var jsonData = action.GetPropertyValue(Evsano.API.Enums.Actions.SetPanelistDataProperties.Data);
+								var jsonData = action.GetPropertyValue(Evsano.API.Enums.Actions.SetPanelistDataProperties.JSONDefinition);
 
 								if (!string.IsNullOrEmpty(jsonData))
 								{
@@ -694,7 +694,7 @@ namespace Torrira.SAT.BLL.Facades
 
 			// The int constant is narrowed to byte so the query compares it against the byte
 			// ActionType column.
-			byte actonType = (int)QuestionActionType.Compute;
+			byte actonType = (int)QuestionActionType.ComputeVariable;
 
 			var preLoadPropResults = from pla in unitOfWork.QuestionActions.OfType<QuestionPreLoadAction>()
 									 from p in pla.Properties
@@ -757,7 +757,7 @@ namespace Torrira.SAT.BLL.Facades
 
 			if (action.ExecutionCondition != null)
 			{
-				if (action.ExecutionCondition.SkipLogicSyntaxType == SkipLogicSyntaxType.SkipLogic)
+				if (action.ExecutionCondition.SkipLogicSyntaxType == SkipLogicSyntaxType.Normal)
 				{
 					executionCondition = new Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.NormalSkipLogic(action.ExecutionCondition).ToString();
 				}
@@ -771,7 +771,7 @@ namespace Torrira.SAT.BLL.Facades
 			{
 				case QuestionActionType.BranchTo:
 					string branchToType = action.GetPropertyValue(BranchToProperties.BranchToType);
-					string branchToValue = action.GetPropertyValue(BranchToProperties.BranchToValue);
+					string branchToValue = action.GetPropertyValue(BranchToProperties.BranchTo);
 
 					// A branch type containing "absolute" holds a question id, which is shown as
 					// that question's name. If the question is not found, an empty name is shown.
@@ -781,25 +781,25 @@ namespace Torrira.SAT.BLL.Facades
 					summary = string.Format("{0} {1} {2}", executionCondition, actionType, branchToValueString);
 					break;
 
-				case QuestionActionType.Compute:
+				case QuestionActionType.ComputeVariable:
 					string computeVarName = useComputeVariableName != null ? useComputeVariableName : action.GetPropertyValue(ComputeVariableProperties.VariableName);
 
 					summary = string.Format("{0} = {1} ", computeVarName, action.GetPropertyValue(ComputeVariableProperties.Value));
 					break;
 
 				case QuestionActionType.ExitSurvey:
-					string exitType = Types.ResourceManager.GetString("ActionExitType" + action.GetPropertyValue(ExitSurveyProperties.ExitType).ToString());
+					string exitType = Types.ResourceManager.GetString("ActionExitType" + action.GetPropertyValue(ExitSurveyProperties.Status).ToString());
 					string exitName = action.GetPropertyValue(ExitSurveyProperties.Name);
 
 					summary = (string.IsNullOrWhiteSpace(exitName)) ? string.Format("{0} -> {1}", executionCondition, exitType) : string.Format("{0} -> {2} ({1})", executionCondition, exitType, exitName);
 					break;
 
-				case QuestionActionType.PanelistRewardCreditAdj:
-					summary = string.Format("{0} -> {1}", executionCondition, string.Format(InlineTexts.ActionPointsReward, action.GetPropertyValue(PanelistRewardProperties.RewardPoints)));
+				case QuestionActionType.PanelistReward:
+					summary = string.Format("{0} -> {1}", executionCondition, string.Format(InlineTexts.ActionPointsReward, action.GetPropertyValue(PanelistRewardProperties.Points)));
 					break;
 
 				case QuestionActionType.SendEmail:
-					summary = string.Format("{0} -> {1} {2}", executionCondition, Labels.EmailTo, action.GetPropertyValue(SendEmailProperties.EmailTo));
+					summary = string.Format("{0} -> {1} {2}", executionCondition, Labels.EmailTo, action.GetPropertyValue(SendEmailProperties.To));
 					break;
 
 				case QuestionActionType.SetLoopRow:
@@ -815,8 +815,8 @@ namespace Torrira.SAT.BLL.Facades
 					break;
 
 				case QuestionActionType.SetPanelistData:
-				case QuestionActionType.CreatePanelistDefinition:
-					var panelNameId = action.GetPropertyValue(SetPanelistDataProperties.PanelNameId);
+				case QuestionActionType.CreatePanelist:
+					var panelNameId = action.GetPropertyValue(SetPanelistDataProperties.PanelId);
 					var panelNameIdAsInt = 0;
 					PanelNameDTO panelName = null;
 					// If the panel id does not parse as an integer, or the panel is not found, the
@@ -846,17 +846,17 @@ namespace Torrira.SAT.BLL.Facades
 					break;
 
 				case QuestionActionType.MobileAudioRecording:
-					summary = string.Format("{0} -> {1}", executionCondition, Labels.ResourceManager.GetString(action.GetPropertyValue(MobileAudioRecordingProperties.MobileAudioRecording).ToString()));
+					summary = string.Format("{0} -> {1}", executionCondition, Labels.ResourceManager.GetString(action.GetPropertyValue(MobileAudioRecordingProperties.Mode).ToString()));
 					break;
 
 				case QuestionActionType.ExecUrl:
-					summary = $"{Labels.SendRequestTo} {action.GetPropertyValue(ExecUrlProperties.URL)}";
+					summary = $"{Labels.SendRequestTo} {action.GetPropertyValue(ExecUrlProperties.TargetUrl)}";
 					break;
 
 				case QuestionActionType.ParseTextVariable:
 
-					var inputVariableId = action.GetPropertyValue(ParseTextVariableProperties.InputVariable); 
-					var outputVariableId = action.GetPropertyValue(ParseTextVariableProperties.OutputVariable);
+					var inputVariableId = action.GetPropertyValue(ParseTextVariableProperties.InputVariableId); 
+					var outputVariableId = action.GetPropertyValue(ParseTextVariableProperties.TargetVariableId);
 
 					if (int.TryParse(inputVariableId, out var inputVariableIdInt) && int.TryParse(outputVariableId, out var outputVariableIdInt))
 					{
@@ -879,7 +879,7 @@ namespace Torrira.SAT.BLL.Facades
 				case QuestionActionType.BranchTo:
 
 					string branchToType = action.GetPropertyValue(BranchToProperties.BranchToType);
-					string branchToValue = action.GetPropertyValue(BranchToProperties.BranchToValue);
+					string branchToValue = action.GetPropertyValue(BranchToProperties.BranchTo);
 
 					if (branchToType.IndexOf("absolute", StringComparison.OrdinalIgnoreCase) != -1)
 					{
@@ -889,7 +889,7 @@ namespace Torrira.SAT.BLL.Facades
 					break;
 
 				case QuestionActionType.SetLoopRow:
-					referenceValue = action.GetPropertyValue(SetLoopRowProperties.LoopValue);
+					referenceValue = action.GetPropertyValue(SetLoopRowProperties.Value);
 					break;
 
 				case QuestionActionType.SetVariableValue:

@@ -277,9 +277,9 @@ namespace Torrira.SAT.BLL.Facades
                     q => q.Block.QuestionnaireId == context.QuestionnaireId
                     &&
                     (
-                        q.PreLoadActions.Any(a => a.ActionType == (int)QuestionActionType.SelectionAction)
+                        q.PreLoadActions.Any(a => a.ActionType == (int)QuestionActionType.Selection)
                         ||
-                        q.PostAnswerActions.Any(a => a.ActionType == (int)QuestionActionType.SelectionAction)
+                        q.PostAnswerActions.Any(a => a.ActionType == (int)QuestionActionType.Selection)
                     )
                 ).ToList();
         }
@@ -763,7 +763,7 @@ namespace Torrira.SAT.BLL.Facades
                 string newVariableName = this.GetNewVariableName(context.QuestionnaireId, variable.Name, variableNames); 
 
                 // fix the computevariable actions associated with the question
-                if (variable.VariableTypeEnum == VariableType.ComputeVariable)
+                if (variable.VariableTypeEnum == VariableType.Computed)
                 {
                     // A compute-variable action is retargeted before variable.Name changes,
                     // because the lookup matches on the old name.

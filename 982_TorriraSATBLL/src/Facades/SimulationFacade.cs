@@ -52,8 +52,8 @@ namespace Torrira.SAT.BLL.Facades
             // Queues a one-time task, submitted now. The payload is the serialized DTO, and its
             // full type name is passed alongside it.
             DataContext.Current.Task.CreateTask(userId, this.context.QuestionnaireId, taskName, string.Empty, ScheduleType.OneTime, DateTime.UtcNow,
-                TaskStatus.Submitted, Util.Serializer.Serialize(simulationTask),
-                simulationTask.GetType().ToString(), TaskApplication.SurveySimulator, null, null, null);
+                TaskStatus.Pending, Util.Serializer.Serialize(simulationTask),
+                simulationTask.GetType().ToString(), TaskApplication.Simulation, null, null, null);
         }
 
         /// <summary>

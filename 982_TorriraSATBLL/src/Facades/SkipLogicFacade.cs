@@ -359,7 +359,7 @@ namespace Torrira.SAT.BLL.Facades
 
             AddSkipLogicSurveyChangeLog(
                 block.Questionnaire.Id,
-                ChangeLogObjectType.Section,
+                ChangeLogObjectType.Block,
                 GetSkipLogicEventType(block.SkipLogic, newLogic),
                 block.Id,
                 block.Name);

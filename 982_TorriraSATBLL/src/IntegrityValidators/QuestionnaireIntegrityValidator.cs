@@ -306,8 +306,8 @@ namespace Torrira.SAT.BLL.IntegrityValidators
                     {
                         case QuestionActionType.Branch:
                             {
-                                var questionActionBranchingType = questionAction.GetPropertyValue(Enums.Actions.BranchToProperties.Branching);
-                                var parseXName = int.TryParse(questionAction.GetPropertyValue(Enums.Actions.BranchToProperties.X), out actionQuestionId);
+                                var questionActionBranchingType = questionAction.GetPropertyValue(Enums.Actions.BranchToProperties.BranchToType);
+                                var parseXName = int.TryParse(questionAction.GetPropertyValue(Enums.Actions.BranchToProperties.QuestionIdToBranchTo), out actionQuestionId);
                                 // Conditional branching is not checked here. An unconditional
                                 // branch is reported only if its target parses as an id and is
                                 // among the deleted questions.
@@ -320,7 +320,7 @@ namespace Torrira.SAT.BLL.IntegrityValidators
                                 }
                                 break;
                             }
-                        case QuestionActionType.SetVariable:
+                        case QuestionActionType.SetVariableValue:
                             // The variable id is parsed into actionQuestionId, which is reused
                             // here as a variable id.
                             if (int.TryParse(questionAction.GetPropertyValue(Enums.Actions.SetVariableValueProperties.VariableId), out actionQuestionId) && variableIds.Contains(actionQuestionId))
@@ -336,9 +336,9 @@ namespace Torrira.SAT.BLL.IntegrityValidators
                             VerifyActionSelectionReferences(questionAction, variableNames, section, block.Name, question.Name, subSection, checkType, conflictMessages);
                             break;
                         case QuestionActionType.SetLoopRow:
-                            string loopRow = questionAction.GetPropertyValue(Enums.Actions.SetLoopRowProperties.LoopRow);
-                            string sourceType = questionAction.GetPropertyValue(Enums.Actions.SetLoopRowProperties.SourceType);
-                            string sourceValue = questionAction.GetPropertyValue(Enums.Actions.SetLoopRowProperties.SourceValue);
+                            string loopRow = questionAction.GetPropertyValue(Enums.Actions.SetLoopRowProperties.Row);
+                            string sourceType = questionAction.GetPropertyValue(Enums.Actions.SetLoopRowProperties.ValueType);
+                            string sourceValue = questionAction.GetPropertyValue(Enums.Actions.SetLoopRowProperties.Value);
                             bool canSetLoopRowToCurrentBlock = false;
                             // A loop row that points at the deleted block is reported immediately.
                             if (deleteBlock != null)
@@ -384,7 +384,7 @@ namespace Torrira.SAT.BLL.IntegrityValidators
 
             // Selection actions store their definition serialized in a property. A null result
             // means there is nothing to check.
-            SelectionDefinition selection = TorriraSerializer.Deserialize<SelectionDefinition>(questionAction.GetPropertyValue(Enums.Actions.SelectionProperties.Selection));
+            SelectionDefinition selection = TorriraSerializer.Deserialize<SelectionDefinition>(questionAction.GetPropertyValue(Enums.Actions.SelectionProperties.JSONDefinition));
             if (selection != null)
             {
                 bool modified = false;
@@ -405,7 +405,7 @@ namespace Torrira.SAT.BLL.IntegrityValidators
                 }
                 // The serialized property is rewritten only when an entry was actually removed.
                 if (modified)
-                    questionAction.SetPropertyValue(Enums.Actions.SelectionProperties.Selection, TorriraSerializer.Serialize(selection));
+                    questionAction.SetPropertyValue(Enums.Actions.SelectionProperties.JSONDefinition, TorriraSerializer.Serialize(selection));
             }
         }
         #endregion

@@ -511,7 +511,7 @@ namespace Torrira.SAT.BLL.SendGrid
                         statusType = EmailInvitationStatus.Clicked;
                         break;
                     case SendGridHttpNotification.BOUNCED:
-                        statusType = EmailInvitationStatus.Hardbounced;
+                        statusType = EmailInvitationStatus.Bounced;
                         break;
                     case SendGridHttpNotification.DROPPED:
                         statusType = EmailInvitationStatus.Dropped;
@@ -523,7 +523,7 @@ namespace Torrira.SAT.BLL.SendGrid
                         statusType = EmailInvitationStatus.Unsubscribed;
                         break;
                     case SendGridHttpNotification.SPAM:
-                        statusType = EmailInvitationStatus.Spam;
+                        statusType = EmailInvitationStatus.SPAM;
                         break;
                     default:
                         statusType = EmailInvitationStatus.Sent;

@@ -48,6 +48,7 @@ namespace MelviVio.Web.Controls.Grids
         /// <summary>
         /// Column containing star rating rates.
         /// </summary>
-        StarRating = 8
+        StarRating = 8,
+        Choice = 9
     }
 }

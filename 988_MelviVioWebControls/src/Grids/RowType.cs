@@ -8,7 +8,8 @@ namespace MelviVio.Web.Controls.Grids
         Unknown = 0,
         Title = 1,
         Variable = 2,
-        Text = 3
+        Text = 3,
+        Open = 4
     }
 
 

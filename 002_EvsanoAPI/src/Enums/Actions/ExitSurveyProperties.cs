@@ -8,6 +8,7 @@ namespace Evsano.API.Enums.Actions
         Status,
         ExitUrl,
         DispositionCode = 2,
-        RedirectURL = 3
+        RedirectURL = 3,
+        Name = 4
     }
 }

@@ -7,6 +7,7 @@ namespace Evsano.API.Enums.Actions
     {
         JSONDefinition,
         AffectedRow,
-        SelectionCount
+        SelectionCount,
+        SelectionLabel = 3
     }
 }

@@ -237,6 +237,8 @@ namespace Evsano.Model.SAT.Enums
         SingleChoice = 40,
         Text = 41,
         TextArea = 42,
-        Open_End = OpenEndAnswer
+        Open_End = OpenEndAnswer,
+        ForeachGrid = 43,
+        TableController = 44
     }
 }
