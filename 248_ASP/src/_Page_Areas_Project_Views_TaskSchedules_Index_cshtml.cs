@@ -44,7 +44,6 @@ namespace ASP {
     #line hidden
     
     #line 9 "..\..\Areas\Project\Areas\TaskSchedule\Views\TaskSchedules\Index.cshtml"
-    using Evsano.API.Helpers;
     
     #line default
     #line hidden

@@ -25,6 +25,7 @@ namespace ASP
 	using System.Net.Http;
 	using System.Net.Http.Headers;
 	using Evsano.API.Panel.Enums;
+	using SurveyAssignmentFilterConditionTypes = Evsano.API.Panel.Enums.SurveyAssignmentFilterConditionTypes;
 	using Evsano.API.Panel.PanelistFilterDefinition;
 	using Evsano.License.Modules;
 	using Evsano.Resources;

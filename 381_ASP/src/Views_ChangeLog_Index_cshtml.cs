@@ -10,7 +10,6 @@ namespace ASP {
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using A4Survey.Code;
     using A4Survey.Helpers;
     
     

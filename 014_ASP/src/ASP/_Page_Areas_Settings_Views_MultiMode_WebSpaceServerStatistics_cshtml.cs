@@ -1,7 +1,6 @@
 namespace ASP {
     using A4Survey.Areas.Project.Models;
     using A4Survey.Helpers;
-    using Evsano.Models;
     using System.Web;
     using System.Web.Helpers;
     using System.Web.Mvc;
@@ -24,9 +23,6 @@ namespace ASP {
     
     #line default
     #line hidden
-    using Evsano.Resources;
-    using A4Survey.Helpers.Recording_Studio;
-    using A4Survey.Helpers.Managers;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Settings/Views/MultiMode/WebSpaceServerStatistics.cshtml")]
