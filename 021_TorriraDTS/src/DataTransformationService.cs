@@ -19,6 +19,7 @@ using ADODB;
 using ADOX;
 using Torrira.Web.Messaging;
 using Torrira.DTS.Configuration;
+using CommandCenter.Resources;
 
 namespace Torrira.DTS
 {

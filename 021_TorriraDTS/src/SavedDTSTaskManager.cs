@@ -125,8 +125,8 @@ namespace Torrira.DTS
 			VxDbParameter[] prms = new VxDbParameter[]{
 				new VxDbParameter(VxDbType.NVARCHAR,"@adaptorName",_adaptorName),
 				new VxDbParameter(VxDbType.NVARCHAR,"@taskName",_taskName),
-				new VxDbParameter(VxDbType.NVARCHAR, "@userId", _config.UserId),
-				new VxDbParameter(VxDbType.NVARCHAR, "@projectId", _config.ProjectId),
+				new VxDbParameter(VxDbType.NVARCHAR, "@userId", (object)_config.UserId),
+				new VxDbParameter(VxDbType.NVARCHAR, "@projectId", (object)_config.ProjectId),
 				new VxDbParameter(VxDbType.NVARCHAR, "@sourceFileName", _sourceFileName),
 				new VxDbParameter(VxDbType.NVARCHAR, "@configuration", _config.SaveToXML())
 			};

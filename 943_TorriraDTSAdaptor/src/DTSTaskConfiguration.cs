@@ -153,6 +153,27 @@ namespace Torrira.DTS.Adaptor
         public bool ImportRespondentNotes { get; set; }
         public bool ImportAsInactiveSample { get; set; }
         public bool ImportBlankResponse { get; set; }
+        /// <summary>
+        /// The cases whose phone number is on the do-not-call list are blocked after the import.
+        /// </summary>
+        public bool ValidateWithDoNotCallList { get; set; }
+        public bool ExtractTimeZoneFromAreaCode { get; set; }
+        public int FreshSamplePriority { get; set; }
+        public bool UpdateRespondentPriorityWithRulesAndFreshSample { get; set; }
+        /// <summary>
+        /// The import comes from a PNT project, whose call-back rules give the priority of a result
+        /// code (ResultCodeAndPriorityToUpdateRespondents).
+        /// </summary>
+        public bool IsPNTImportation { get; set; }
+        public List<KeyValuePair<string, int>> ResultCodeAndPriorityToUpdateRespondents { get; set; }
+        /// <summary>
+        /// The interviewer import runs through the bulk importer instead of record by record.
+        /// </summary>
+        public bool UseBulkAsDefaultImporter { get; set; }
+        /// <summary>
+        /// Records the bulk importer sends to the server at once; 0 sends them all at the end.
+        /// </summary>
+        public int ImportedRecordsBatchCount { get; set; }
     }
 
     /// <summary>

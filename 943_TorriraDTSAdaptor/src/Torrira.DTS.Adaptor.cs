@@ -90,7 +90,11 @@ namespace Torrira.DTS.Adaptor
         /// <summary>
         /// Importation will be aborted
         /// </summary>
-        Abort = 2
+        Abort = 2,
+        // Other names the interviewer importers (955) give these options.
+        Overwrite = Update,
+        Stop = Abort,
+        Cancel = Abort
     }
 
     /// <summary>
@@ -119,7 +123,14 @@ namespace Torrira.DTS.Adaptor
         /// <summary>
         /// Importation will be aborted
         /// </summary>
-        Abort = 2
+        Abort = 2,
+        // Other names the interviewer importers (955) give these options: the ignored duplicates
+        // are written in a file.
+        WriteInFile = Ignore,
+        All = Allow,
+        AcceptDuplicates = Allow,
+        Stop = Abort,
+        Cancel = Abort
     }
         
 

@@ -16,6 +16,7 @@ using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using Torrira.Common.Monitoring;
 using Torrira.DTS.Adaptor;
+using DtsRespondentXmlReader = Torrira.DTS.Adaptor.DtsRespondentXmlReader;
 using Torrira.DTS.Configuration;
 using Torrira.Service;
 
@@ -507,7 +508,7 @@ namespace Torrira.DTS.Importation
         {
             if (dbClient != null)
             {
-                dbClient.ExecuteStoredProc("VX_Sp_CancelImportationWave", new VxDbParameter(VxDbType.Int32, "@importationWaveNo", importationWaveNo));
+                dbClient.ExecuteStoredProc("VX_Sp_CancelImportationWave", new[] { new VxDbParameter(VxDbType.Int32, "@importationWaveNo", (object)importationWaveNo) });
             }
         }
 
@@ -529,8 +530,8 @@ namespace Torrira.DTS.Importation
             strQuery += "  WHERE ActionId = @ActionId; ";
 
             VxDbParameter[] parameters = new VxDbParameter[] {
-                new VxDbParameter(VxDbType.Int32, "@ActionId", importationWaveNo),
-                new VxDbParameter(VxDbType.Int32, "@RecordCount", importedRecordsCount) };
+                new VxDbParameter(VxDbType.Int32, "@ActionId", (object)importationWaveNo),
+                new VxDbParameter(VxDbType.Int32, "@RecordCount", (object)importedRecordsCount) };
 
             dbClient.ExecuteNonQuery(strQuery, parameters);
         }
@@ -1120,7 +1121,7 @@ namespace Torrira.DTS.Importation
             if (_dataMapping != null && _dataMapping.Count > 0)
             {
                 // extract the datatable from the collection.
-                DataTable dataMappingDataTable = _dataMapping.ToDataTable();
+                DataTable dataMappingDataTable = _dataMapping.ToDataTable("Table");
 
                 // search for the row related to the interviewer fieldname.
                 if (dataMappingDataTable.Columns.Contains("InterviewerFieldName"))
@@ -1796,13 +1797,13 @@ namespace Torrira.DTS.Importation
         {
             var mainAccountsDBClient = Torrira.DTS.Configuration.DataAccess.GetSystemDbClient();
 	        const string contextIdQuery = "VX_sp_GetObjectContext";
-            VxDbParameter[] contextIdQueryParams = new[] { new VxDbParameter(VxDbType.Int32, "@objectId", options.ProjectId) };
+            VxDbParameter[] contextIdQueryParams = new[] { new VxDbParameter(VxDbType.Int32, "@objectId", (object)options.ProjectId) };
             var contextId = (int)mainAccountsDBClient.RetrieveScalarStoredProc(contextIdQuery, contextIdQueryParams);
 
             agentToIDMap = new Dictionary<string, int>();
 
 			const string interviewersQuery = "VX_sp_GetAgents";
-            VxDbParameter[] interviewerParams = new[] { new VxDbParameter(VxDbType.Int32, "@iContextId", contextId) };
+            VxDbParameter[] interviewerParams = new[] { new VxDbParameter(VxDbType.Int32, "@iContextId", (object)contextId) };
             var interviewerTable = mainAccountsDBClient.ExecuteStoredProc(interviewersQuery, interviewerParams).Tables[0];
 
             foreach (DataRow row in interviewerTable.Rows)
@@ -1857,8 +1858,8 @@ namespace Torrira.DTS.Importation
             if (Int64.TryParse(options.StartNumberingRespondentAt, out long seq))
             {
                 dbClient.ExecuteStoredProc("VX_SP_VerifyAndUpdateSequence",
-                    new VxDbParameter(VxDbType.Int32, "@name", RespondentTableName),
-                    new VxDbParameter(VxDbType.Int32, "@sequence", seq));
+                    new[] { new VxDbParameter(VxDbType.Int32, "@name", (object)RespondentTableName),
+                    new VxDbParameter(VxDbType.Int32, "@sequence", (object)seq) });
 
             }
 

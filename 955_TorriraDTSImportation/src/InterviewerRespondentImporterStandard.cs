@@ -13,6 +13,7 @@ using Torrira.Common.DataAccessLayer;
 using Torrira.Data;
 using Torrira.Data.BusinessProcess;
 using Torrira.DTS.Adaptor;
+using DtsRespondentXmlReader = Torrira.DTS.Adaptor.DtsRespondentXmlReader;
 using Torrira.DTS.Configuration;
 using Torrira.Service;
 
@@ -127,7 +128,7 @@ namespace Torrira.DTS.Importation
             // Cancels every respondent stamped with the current wave number. importationWaveNo is
             // the CaseActionHistory ActionId returned at initialization.
             if (dbClient != null)
-                dbClient.ExecuteStoredProc("VX_Sp_CancelImportationWave", new VxDbParameter(VxDbType.Int, "@importationWaveNo", importationWaveNo));
+                dbClient.ExecuteStoredProc("VX_Sp_CancelImportationWave", new[] { new VxDbParameter(VxDbType.Int, "@importationWaveNo", (object)importationWaveNo) });
         }
         #region Log-debug added for timing and preview. These debug added for diagnosing huge time lag during importation
         private int InsertCaseActionHistory(string _sourceName)
@@ -137,8 +138,8 @@ namespace Torrira.DTS.Importation
             // The returned action id is used afterwards as the importation wave number, which
             // stamps each respondent and drives rollback and quota calculation.
             int _actionId = Convert.ToInt32(dbClient.RetrieveScalar("exec VX_Sp_InsertCaseActionHistory @userId, @fileName",
-                    new VxDbParameter("userId", ((DTSTaskConfiguration)options).UserId),
-                    new VxDbParameter("fileName", Path.GetFileName(_sourceName))));
+                    new[] { new VxDbParameter("userId", ((DTSTaskConfiguration)options).UserId),
+                    new VxDbParameter("fileName", Path.GetFileName(_sourceName)) }));
             TimeSpan _duration = DateTime.UtcNow - _start;
             LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.InsertCaseActionHistory. Execute VX_Sp_InsertCaseActionHistory Ended at {DateTime.UtcNow.ToString()} Duration: {_duration.ToString()}");
             return _actionId;
@@ -154,8 +155,8 @@ namespace Torrira.DTS.Importation
             // The ActionId parameter is the wave number because the wave number is the action id
             // of this importation.
             VxDbParameter[] p = new VxDbParameter[]{
-                new VxDbParameter(VxDbType.Int, "@ActionId", importationWaveNo),
-                new VxDbParameter(VxDbType.Int, "@RecordCount", importedRecordsCount)
+                new VxDbParameter(VxDbType.Int, "@ActionId", (object)importationWaveNo),
+                new VxDbParameter(VxDbType.Int, "@RecordCount", (object)importedRecordsCount)
             };
             DateTime _start = DateTime.UtcNow;
             LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.UpdateCaseActionHistory. Execute UPDATE CaseActionHistory Started at {_start}");
@@ -169,10 +170,10 @@ namespace Torrira.DTS.Importation
             DateTime _start = DateTime.UtcNow;
             LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.UpdateCaseActionHistoryDetail. Execute VX_Sp_InsertCaseActionHistoryDetail Started at {_start}");
             dbClient.ExecuteStoredProc("VX_Sp_InsertCaseActionHistoryDetail",
-                            new VxDbParameter(VxDbType.Int, "@ActionId", importationWaveNo),
+                            new[] { new VxDbParameter(VxDbType.Int, "@ActionId", (object)importationWaveNo),
                             new VxDbParameter(VxDbType.VarChar, "@Mode", _mode),
                             new VxDbParameter(VxDbType.VarChar, "@CaseId", _resNumber),
-                            new VxDbParameter(VxDbType.Int, "@UserId", ((DTSTaskConfiguration)options).UserId));
+                            new VxDbParameter(VxDbType.Int, "@UserId", (object)((DTSTaskConfiguration)options).UserId) });
 
            TimeSpan _duration = DateTime.UtcNow - _start;
             LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.UpdateCaseActionHistoryDetail. Execute VX_Sp_InsertCaseActionHistoryDetail Ended at {DateTime.UtcNow.ToString()} Duration: {_duration.ToString()}");
@@ -218,8 +219,8 @@ namespace Torrira.DTS.Importation
         {
 
             VxDbParameter[] p = new VxDbParameter[]{
-                new VxDbParameter(VxDbType.Int, "@projectId", ((DTSTaskConfiguration)options).ProjectId),
-                new VxDbParameter(VxDbType.Int, "@userId", ((DTSTaskConfiguration)options).UserId),
+                new VxDbParameter(VxDbType.Int, "@projectId", (object)((DTSTaskConfiguration)options).ProjectId),
+                new VxDbParameter(VxDbType.Int, "@userId", (object)((DTSTaskConfiguration)options).UserId),
                 new VxDbParameter(VxDbType.VarChar, "@resRespondent", _resRespondent),
                 new VxDbParameter(VxDbType.VarChar, "@mask", options.PINGenerationMASK),
                 new VxDbParameter(VxDbType.VarChar, "@pinQuestion", options.PINQuestion)
@@ -606,10 +607,10 @@ namespace Torrira.DTS.Importation
                             DateTime _start = DateTime.UtcNow;
                             LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.InsertRespondent. Execute InsertRespondentPinSQL Started at {_start}");
                             dbClient.ExecuteQuery(InsertRespondentPinSQL,
-                                                    new VxDbParameter("resRespondent", _resRespondent),
+                                                    new[] { new VxDbParameter("resRespondent", _resRespondent),
                                                     new VxDbParameter("pin", pin),
                                                     new VxDbParameter("projectId", ((DTSTaskConfiguration)options).ProjectId),
-                                                    new VxDbParameter("userId", ((DTSTaskConfiguration)options).UserId));
+                                                    new VxDbParameter("userId", ((DTSTaskConfiguration)options).UserId) });
                             TimeSpan _duration = DateTime.UtcNow - _start;
                             LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.InsertRespondent. Execute InsertRespondentPinSQL Ended at {DateTime.UtcNow.ToString()} Duration: {_duration.ToString()}");
                         }
@@ -999,7 +1000,7 @@ namespace Torrira.DTS.Importation
                 return true;
 
             return dbClient.RetrieveScalar(IsRespondentOnServerSQL,
-                new VxDbParameter("respondent", respondent, System.Data.SqlDbType.VarChar)).ToString().Equals("Server", StringComparison.InvariantCultureIgnoreCase);
+                new[] { new VxDbParameter("respondent", respondent, System.Data.SqlDbType.VarChar) }).ToString().Equals("Server", StringComparison.InvariantCultureIgnoreCase);
         }
 
         private void ProcessInterviewerField(DTSResponse _response, Dictionary<string, object> _keyValueRespondentData)
@@ -1266,8 +1267,8 @@ namespace Torrira.DTS.Importation
             // Moves the database sequence forward past this id, so later generated numbers do not
             // collide with imported ones.
             dbClient.ExecuteStoredProc("VX_SP_VerifyAndUpdateSequence",
-                    new VxDbParameter(VxDbType.VarChar, "@name", "Respondent"),
-                    new VxDbParameter(VxDbType.BigInt, "@sequence", Int64.Parse(resRespondent)));
+                    new[] { new VxDbParameter(VxDbType.VarChar, "@name", "Respondent"),
+                    new VxDbParameter(VxDbType.BigInt, "@sequence", (object)Int64.Parse(resRespondent)) });
             TimeSpan _duration = DateTime.UtcNow - _start;
             LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.ProcessRespondent.Execute VX_SP_VerifyAndUpdateSequence Ended at {DateTime.UtcNow.ToString()} Duration: {_duration.ToString()}");
 
@@ -1452,13 +1453,13 @@ namespace Torrira.DTS.Importation
         private void FillAgentToIDMap()
         {
             VxDbClient dbClient = DataAccess.GetSystemDbClient();
-            VxDbParameter[] param = new VxDbParameter[] { new VxDbParameter(VxDbType.Int, "@objectId", ((DTSTaskConfiguration)options).ProjectId) };
+            VxDbParameter[] param = new VxDbParameter[] { new VxDbParameter(VxDbType.Int, "@objectId", (object)((DTSTaskConfiguration)options).ProjectId) };
 
             Int32 iContextId = (Int32)dbClient.RetrieveScalarStoredProc("VX_sp_GetObjectContext", param);
 
             agentToIDMap = new Dictionary<string, int>();
 
-            VxDbParameter[] param2 = new VxDbParameter[] { new VxDbParameter(VxDbType.Int, "@iContextId", iContextId) };
+            VxDbParameter[] param2 = new VxDbParameter[] { new VxDbParameter(VxDbType.Int, "@iContextId", (object)iContextId) };
             DateTime _start = DateTime.UtcNow;
             LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.FillAgentToIDMap Execute VX_SP_GetAgents Started at {_start}");
             DataSet ds = dbClient.ExecuteStoredProc("VX_sp_GetAgents", param2);
@@ -1537,8 +1538,8 @@ namespace Torrira.DTS.Importation
                     DateTime _start = DateTime.UtcNow;
                     LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.ResolveStartingRecordNo. Execute VX_SP_VerifyAndUpdateSequence Started at {_start}");
                     dbClient.ExecuteStoredProc("VX_SP_VerifyAndUpdateSequence",
-                            new VxDbParameter(VxDbType.VarChar, "@name", "Respondent"),
-                            new VxDbParameter(VxDbType.BigInt, "@sequence", startAtRecord));
+                            new[] { new VxDbParameter(VxDbType.VarChar, "@name", "Respondent"),
+                            new VxDbParameter(VxDbType.BigInt, "@sequence", (object)startAtRecord) });
                     TimeSpan _duration = DateTime.UtcNow - _start;
                     LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.ResolveStartingRecordNo. Execute VX_SP_VerifyAndUpdateSequence Ended at {DateTime.UtcNow.ToString()} Duration: {_duration.ToString()}");
                 }
@@ -1548,8 +1549,8 @@ namespace Torrira.DTS.Importation
                 DateTime _start = DateTime.UtcNow;
                 LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.ResolveStartingRecordNo. Execute VX_SP_VerifyAndUpdateSequence Started at {_start}");
                 dbClient.ExecuteStoredProc("VX_SP_VerifyAndUpdateSequence",
-                           new VxDbParameter(VxDbType.VarChar, "@name", "Respondent"),
-                           new VxDbParameter(VxDbType.BigInt, "@sequence", startAtRecord));
+                           new[] { new VxDbParameter(VxDbType.VarChar, "@name", "Respondent"),
+                           new VxDbParameter(VxDbType.BigInt, "@sequence", (object)startAtRecord) });
                 TimeSpan _duration = DateTime.UtcNow - _start;
                 LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.ResolveStartingRecordNo. Execute VX_SP_VerifyAndUpdateSequence Ended at {DateTime.UtcNow.ToString()} Duration: {_duration.ToString()}");
 
@@ -1566,7 +1567,7 @@ namespace Torrira.DTS.Importation
                 try
                 {
                     VxDbParameter[] p = {
-                        new VxDbParameter(VxDbType.Int, "@projectId", ((DTSTaskConfiguration)options).ProjectId)
+                        new VxDbParameter(VxDbType.Int, "@projectId", (object)((DTSTaskConfiguration)options).ProjectId)
                     };
 
                     capiEnabled = Convert.ToString(dbClient.RetrieveScalar(@"select p.StaticValue from tblpages p inner join tblObjects o on p.k_Id = o.ParentId where o.k_Id = @projectId and p.name = 'enablecapi'", p)) == "true";
@@ -1589,7 +1590,7 @@ namespace Torrira.DTS.Importation
 
             string sql = "if exists(Select top 1 *  from respondent where resrespondent = @respondentID) select 1 else select 0";
 
-            return Convert.ToInt32(dbClient.RetrieveScalar(sql, new VxDbParameter("respondentID", _respondentID, System.Data.SqlDbType.VarChar))) > 0;
+            return Convert.ToInt32(dbClient.RetrieveScalar(sql, new[] { new VxDbParameter("respondentID", _respondentID, System.Data.SqlDbType.VarChar) })) > 0;
 
         }
 
@@ -1770,7 +1771,7 @@ namespace Torrira.DTS.Importation
             // Derives the called flag from the call count for every respondent of this wave,
             // overriding the resCall=1 set during import.
             dbClient.ExecuteNonQuery("UPDATE respondent SET ResCall=case ResCallCount when 0 then 0 else 1 end WHERE ResWaveImportNo=@waveNo",
-                new VxDbParameter("waveNo", importationWaveNo));
+                new[] { new VxDbParameter("waveNo", importationWaveNo) });
             TimeSpan _duration = DateTime.UtcNow - _start;
             LogManager.GetLogger("Import").Debug($"InterviewerRespondentImporterStandard.SetResCallValue. Execute UPDATE respondent Ended at {DateTime.UtcNow.ToString()} Duration: {_duration.ToString()}");
         }

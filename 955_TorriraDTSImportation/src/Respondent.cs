@@ -64,7 +64,7 @@ namespace Torrira.DTS.Importation
             this.ResCallCount = 0;
             // The callback date is one day after the value returned by Tools.EmptyDateTime, not
             // that value itself.
-            this.ResCallbackDate = Tools.EmptyDateTime().AddDays(1);
+            this.ResCallbackDate = Torrira.Common.DateAndTime.Tools.EmptyDateTime().AddDays(1);
             // A new respondent starts with ResBlocked set to 1, while the completion, wave,
             // predictive and monitoring flags start at 0.
             this.ResBlocked = 1;

@@ -183,6 +183,16 @@ namespace Torrira.Data
         }
 
         /// <summary>
+        /// Interviewer level of a choice: its 1-based place among the choices, 0 for a code that
+        /// is no choice (the INT question lists the levels).
+        /// </summary>
+        public int GetChoiceIntLevel(string _code)
+        {
+            int index = choices.FindIndex(choice => string.Equals(choice.Code, (_code ?? string.Empty).Trim(), StringComparison.InvariantCultureIgnoreCase));
+            return index + 1;
+        }
+
+        /// <summary>
         /// Code of the 0-based choice.
         /// </summary>
         public string GetChoiceCode(int _choiceIndex)
