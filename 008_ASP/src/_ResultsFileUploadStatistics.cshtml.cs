@@ -1,7 +1,6 @@
 namespace ASP;
 
 using TelvoTia;
-using TelvoTia.Areas.Survey.Analyze.Models;
 using Evsano.API;
 using Evsano.API.Analyze;
 using System.Web;

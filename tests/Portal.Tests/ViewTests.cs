@@ -52,10 +52,39 @@ namespace Portal.Tests
         }
 
         [Fact]
-        public void AdminReleaseNotesRendersInThePortalLayout()
+        public void AdminPageRendersInThePortalLayout()
         {
             string html = Render("Admin", "General", "ReleaseNotes", null);
-            Assert.Contains("<!DOCTYPE html>", html);
+            Assert.StartsWith("<!DOCTYPE html>", html);
+            Assert.Contains("<script src=\"/bundles/jquery\"></script>", html);
+            Assert.EndsWith("</html>\r\n", html);
+        }
+
+        [Fact]
+        public void ProjectDialogRendersItsTitleAndScriptsInTheDialogLayout()
+        {
+            string html = Render("Project", "Importation", "ImportHistory", null);
+            Assert.StartsWith("<!DOCTYPE html>", html);
+            Assert.Contains(Resources.Titles.ImportationHistory, html);
+            // The page's scripts section reaches the frame, after the portal's own bundles.
+            Assert.True(html.IndexOf("/bundles/project/importation") > html.IndexOf("/bundles/shared/scripts"));
+        }
+
+        [Fact]
+        public void SettingsDialogRendersItsModel()
+        {
+            string html = Render("Settings", "MultiMode", "WebSpaceErrorLogs", 7);
+            Assert.Contains("name=\"WebSpaceId\"", html);
+            Assert.Contains("value=\"7\"", html);
+            Assert.Contains("</html>", html);
+        }
+
+        [Fact]
+        public void SurveyDialogRendersItsForm()
+        {
+            string html = Render("Survey", "Analyze", "ViewSynchronizePanelDataHistory", null);
+            Assert.Contains("<form", html);
+            Assert.Contains(Resources.Titles.SynchronizePanelDataHistory, html);
             Assert.Contains("</html>", html);
         }
     }

@@ -8,8 +8,7 @@ namespace ASP
     // layout) and that no compiled class holds, in their plainest form: the portal's page frame with its styles and
     // scripts bundles (BundleConfig) and the sections the views define (meta, styles, scripts), and area layouts that
     // pass a page's sections on to it, as the Diagnostics area's layout does.
-    [PageVirtualPath("~/Views/Shared/_Layout.cshtml")]
-    public class _Page_Views_Shared__Layout_cshtml : WebViewPage<object>
+    public abstract class PortalLayoutPage : WebViewPage<object>
     {
         public override void Execute()
         {
@@ -30,11 +29,20 @@ namespace ASP
         }
     }
 
+    [PageVirtualPath("~/Views/Shared/_Layout.cshtml")]
+    public class _Page_Views_Shared__Layout_cshtml : PortalLayoutPage { }
+
+    // The frame of the pages that open in a dialog.
+    [PageVirtualPath("~/Views/Shared/_LayoutDialog.cshtml")]
+    public class _Page_Views_Shared__LayoutDialog_cshtml : PortalLayoutPage { }
+
     public abstract class AreaLayoutPage : WebViewPage<object>
     {
+        protected virtual string PortalLayout { get { return "~/Views/Shared/_Layout.cshtml"; } }
+
         public override void Execute()
         {
-            Layout = "~/Views/Shared/_Layout.cshtml";
+            Layout = PortalLayout;
             DefineSection("meta", () => Write(RenderSection("meta", false)));
             DefineSection("styles", () => Write(RenderSection("styles", false)));
             DefineSection("scripts", () => Write(RenderSection("scripts", false)));
@@ -74,4 +82,15 @@ namespace ASP
 
     [PageVirtualPath("~/Areas/SystemNotification/Views/Shared/_Layout.cshtml")]
     public class _Page_Areas_SystemNotification_Views_Shared__Layout_cshtml : AreaLayoutPage { }
+
+    public abstract class AreaDialogLayoutPage : AreaLayoutPage
+    {
+        protected override string PortalLayout { get { return "~/Views/Shared/_LayoutDialog.cshtml"; } }
+    }
+
+    [PageVirtualPath("~/Areas/Project/Views/Shared/_LayoutDialog.cshtml")]
+    public class _Page_Areas_Project_Views_Shared__LayoutDialog_cshtml : AreaDialogLayoutPage { }
+
+    [PageVirtualPath("~/Areas/Survey/Views/Shared/_LayoutDialog.cshtml")]
+    public class _Page_Areas_Survey_Views_Shared__LayoutDialog_cshtml : AreaDialogLayoutPage { }
 }
