@@ -137,9 +137,9 @@ namespace Torrira.SAT.BLL.Context
             UnitOfWork.SaveChanges();
 
             // Response change tracking on the respondent store is synchronised with the published
-            // version's mode, on every publish, so a mode switched back to DoNotUse is actively
+            // version's mode, on every publish, so a mode switched back to NoTracking is actively
             // disabled.
-            if (entity.SurveyOption.ResponseChangeTrackingMode == Evsano.API.Enums.ResponseChangeTrackingMode.NoTracking)
+            if (entity.SurveyOption.ResponseChangeTrackingMode == (byte)Evsano.API.Enums.ResponseChangeTrackingMode.NoTracking)
             {
                 DataContext.Current.Respondent[id].DisableResponseChangeTracking();
             }

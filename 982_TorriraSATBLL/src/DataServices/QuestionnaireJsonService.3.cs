@@ -126,23 +126,11 @@ public partial class QuestionnaireJsonService
 
     private IEnumerable<QuestionAction> ExportActions(IEnumerable<IQuestionAction> questionActions)
     {
-        if (!options.ExportExecQuestionActions)
-        {
-            // Unless the options ask for them, actions that run on select or on reaching the max
-            // selection count are left out entirely, not just flagged.
-            questionActions = questionActions.Where(a => !a.ExecOnSelect && !a.ExecOnMaxSelectionCount);
-        }
-
-        var actions = questionActions.Select(a => new QuestionAction
-        {
-            Rank = a.Rank,
-            Action = a.Action.Name,
-            DisableOnTimeout = ExportLogic(a.DisableOnTimeout),
-            ExecOnSelect = a.ExecOnSelect ? (bool?)true : null,
-            ExecOnMaxSelectionCount = a.ExecOnMaxSelectionCount ? (bool?)true : null,
-            WaitTillCompleted = a.WaitTillCompleted ? (bool?)true : null,
-            Properties = ExportActionProperties(a),
-        });
+        // Each action is exported as ExportQuestionAction writes it (type, condition, properties,
+        // selections), the shape the import reads back. The actions of this model carry no
+        // exec-on-select or max-selection-count flags, so options.ExportExecQuestionActions has
+        // nothing to leave out.
+        var actions = questionActions.Select(ExportQuestionAction);
 
         // The result is null rather than an empty list when no action remains after filtering.
         return actions.Any()
@@ -446,9 +434,9 @@ public partial class QuestionnaireJsonService
             .Select(v => new Variable
             {
                 Name = v.Name,
-                Type = v.VariableType.Name,
+                Type = v.VariableTypeEnum,
                 Settings = ExportVariableSettings(v),
-                Texts = ExportVariableTexts(v)
+                TranslatedTexts = ExportVariableTexts(v)
             })
             .ToList();
     }

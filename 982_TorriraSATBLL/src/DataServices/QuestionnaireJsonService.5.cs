@@ -478,7 +478,7 @@ namespace Torrira.SAT.BLL.DataServices
                     {
                         var translatedText = translatedSettingsEnumerator.Current;
                         // Sets the translatable setting in each language.
-                        translatedText.Value.ToList().ForEach(t => questionEntity.AddTranslatableSetting(translatedText.Key, t.Key, t.Value));
+                        translatedText.Value.ToList().ForEach(t => questionEntity.AddTranslatableSetting(questionEntity.Type.GetSettingDefinition(translatedText.Key), t.Key, t.Value));
                     }
                 }
             }

@@ -284,9 +284,9 @@ namespace Torrira.SAT.BLL.DataServices {
                 Properties = this.ExportActionProperties(a),
                 Type = (QuestionActionType)a.ActionType,
             };
-            // Only SetMultipleVariable actions get Selections and SelectionVariables. On every
-            // other type they stay unset.
-            if (qa.Type == QuestionActionType.SetMultipleVariables) {
+            // Only selection actions get Selections and SelectionVariables (the import reads them
+            // for that type). On every other type they stay unset.
+            if (qa.Type == QuestionActionType.Selection) {
                 var definition = GetSelectionDefinition(a);
                 if (definition != null) {
                     qa.Selections = ExportSelections(definition);

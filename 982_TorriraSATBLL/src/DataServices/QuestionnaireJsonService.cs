@@ -571,7 +571,7 @@ namespace Torrira.SAT.BLL.DataServices
         {
             // Properties are grouped per element type. Two properties with the same name under one
             // element type would make ToDictionary throw.
-            return theme.ThemeElementProperties.GroupBy( p => p.ElementType)
+            return theme.ThemeElementProperties.GroupBy( p => p.ThemeElementType)
                 .ToDictionary( p => (ThemeElementType)p.Key, p => (IDictionary<string, string>)p.ToDictionary( g => g.Name, g => g.Value ) );
         }
 

@@ -260,7 +260,7 @@ namespace Torrira.SAT.BLL.DataServices
 
                 // Texts fall back to the resource strings for the questionnaire language, so
                 // untranslated defaults still appear in the export.
-                var resource = Resources.Types.ResourceManager.GetResourceSet(new CultureInfo(language, false), true, true);
+                var resource = global::Resources.Types.ResourceManager.GetResourceSet(new CultureInfo(language, false), true, true);
 
                 foreach (var themeDefaultText in themeDefaultTexts)
                 {

@@ -118,7 +118,7 @@ namespace Torrira.SAT.BLL.Facades
 
             // Used only when no default text is stored for this code and language; the resource
             // key is built from the code name, so a code of "X" reads "TranslateMessage_XMessage".
-            return Types.ResourceManager.GetString($"TranslateMessage_{messageCode}Message", new CultureInfo(language, false));
+            return global::Resources.Types.ResourceManager.GetString($"TranslateMessage_{messageCode}Message", new CultureInfo(language, false));
         }
 
         public void BatchUpdateDefaultMessages(Dictionary<string, string> messages, string language)

@@ -281,7 +281,7 @@ namespace Torrira.SAT.BLL.Facades
                         ||
                         q.PostAnswerActions.Any(a => a.ActionType == (int)QuestionActionType.Selection)
                     )
-                ).ToList();
+                ).ToList<IQuestion>();
         }
 
         public int GetQuestionSynchronizationQuestionId(IQuestion question)
