@@ -6,11 +6,9 @@ using System.Text;
 using System.Timers;
 using Torrira.Data;
 using Torrira.Common.DataAccessLayer;
-using Torrira.DTS.Runtime.Framework;
 using Torrira.Common.FilterLib;
 using Torrira.Service;
 using Torrira.DTS.Configuration;
-using Torrira.Common.Util;
 
 namespace Torrira.DTS.Adaptor.Note
 {
@@ -68,7 +66,7 @@ namespace Torrira.DTS.Adaptor.Note
                 // Reads the project's interviewer field from the system directory server to decide
                 // whether the project database is read from the replication server.
                 DirectoryServer.VxInterviewerField servers = ((DirectoryServer.VxInterviewerField)Service.DirectoryServerService.Instance.GetSystemDirectoryServer(uint.MaxValue).GetInterviewerField((uint)config.ProjectId));
-                return servers.ReplicationEnabled && servers.ModuleUsesReplicationServer(DirectoryServer.VxInterviewerField.ReplicationModule.ServiceStudio);
+                return servers.ReplicationEnabled && servers.ModuleUsesReplicationServer(DirectoryServer.VxInterviewerField.ReplicationModule.Extract);
             }
         }
 

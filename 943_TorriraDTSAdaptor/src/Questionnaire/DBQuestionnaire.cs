@@ -24,6 +24,14 @@ namespace Torrira.Data
 
         public int Id { get; private set; }
 
+        /// <summary>
+        /// The id as the adaptors that select by questionnaire (Note) name it.
+        /// </summary>
+        public uint ID
+        {
+            get { return (uint)Id; }
+        }
+
         public string Name { get; set; } = string.Empty;
 
         /// <summary>
