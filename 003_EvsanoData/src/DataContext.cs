@@ -33,6 +33,8 @@ namespace Evsano.Data
         private static QuestionnaireMetadataFacade questionnaireMetadataFacade;
 
         private AdvancedAnalyticsFacade advancedAnalytics;
+        private Evsano.Data.Facades.Survey.Analyze.AnalyzeFacade analyze;
+        private AuthenticationSessionFacade authenticationSession;
         private ChangeLogFacade changeLog;
         private ConfigurationFacade configuration;
         private DistributeFacade distribute;
@@ -138,6 +140,10 @@ namespace Evsano.Data
         private Evsano.Model.Client.IUnitOfWork ClientEntities => Config.GetClientEntities(ClientId);
 
         public virtual AdvancedAnalyticsFacade AdvancedAnalytics => advancedAnalytics ?? (advancedAnalytics = new AdvancedAnalyticsFacade(this));
+
+        public virtual Evsano.Data.Facades.Survey.Analyze.AnalyzeFacade Analyze => analyze ?? (analyze = new Evsano.Data.Facades.Survey.Analyze.AnalyzeFacade(this));
+
+        public virtual AuthenticationSessionFacade AuthenticationSessionFacade => authenticationSession ?? (authenticationSession = new AuthenticationSessionFacade(this));
 
         public virtual ChangeLogFacade ChangeLog => changeLog ?? (changeLog = new ChangeLogFacade(this));
 

@@ -383,6 +383,30 @@ public partial class LookupTableFacade(DataContext context, IUnitOfWork unitOfWo
         return UnitOfWork.LookupTables.Select(lt => lt);
     }
 
+    /// <summary>
+    /// The lookup tables with the names of the users who created and last modified them.
+    /// </summary>
+    private IQueryable<LookupTableDTO> GetLookupTableDTOs()
+    {
+        return from table in UnitOfWork.LookupTables
+               join creator in UnitOfWork.Users on table.CreatedBy equals (int?)creator.Id into creators
+               from creator in creators.DefaultIfEmpty()
+               join modifier in UnitOfWork.Users on table.ModifiedBy equals (int?)modifier.Id into modifiers
+               from modifier in modifiers.DefaultIfEmpty()
+               select new LookupTableDTO
+               {
+                   Id = table.Id,
+                   Name = table.Name,
+                   RowCount = table.RowCount,
+                   CreationDate = table.CreationDate,
+                   ModificationDate = table.ModificationDate,
+                   CreatedBy = table.CreatedBy,
+                   ModifiedBy = table.ModifiedBy,
+                   CreatedByName = creator.UserName,
+                   ModifiedByName = modifier.UserName
+               };
+    }
+
     public DataTableResultDTO GetLookupTables(DataTableParamsDTO tableParams)
     {
         return DataTableHelper.GetDataTableResult<LookupTableDTO>(tableParams, GetLookupTableDTOs(), false, "Id", true);

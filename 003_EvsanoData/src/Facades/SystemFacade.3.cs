@@ -239,26 +239,7 @@ namespace Evsano.Data.Facades {
             // plain values.
             string clientConnectionString = DataContext.Config.GetClientDBConnectionString(clientId, AcuityDbTypes.A4S, null);
 
-            // move insertion to another thread so we won't be waiting for it
-            System.Threading.Tasks.Task.Factory.StartNew(() => {
-                // The method returns before the row is written. Any failure in the insert surfaces
-                // only on the task, which nothing here keeps.
-                using (ITorriraDatabase2Entities surveyDb = DatabaseFactory.CreateSurveyDatabaseFromConnectionString(clientConnectionString)) {
-
-                    var change = new ChangeLog() {
-                        SurveyId = surveyId,
-                        UserId = userId,
-                        EventType = eventType,
-                        ObjectType = objectType,
-                        ObjectId = objectId,
-                        Name = name,
-                        Description = description,
-                        EventDate = eventTime
-                    };
-                    surveyDb.ChangeLogs.Add(change);
-                    surveyDb.SaveChanges();
-                }
-            });
+            CreateSurveyChangeLog(clientConnectionString, surveyId, userId, eventTime, eventType, objectType, objectId, name, description);
         }
 
         #endregion Change Log
@@ -438,7 +419,7 @@ namespace Evsano.Data.Facades {
         #region Incoming Mail
 
         public IncomingMailConfiguration GetIncomingMailConfiguration(int mailConfigurationId) {
-            Logger.Trace(mailConfigurationId);
+            Logger.Trace("GetIncomingMailConfiguration Id={0}", mailConfigurationId);
             return
                 DataContext.Config.GetEvsanoEntities()
                     .IncomingMailConfigurations.Where(configuration => configuration.Id == mailConfigurationId)

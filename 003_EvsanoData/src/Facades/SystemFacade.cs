@@ -504,7 +504,7 @@ public partial class SystemFacade
         // The same plain password is passed to both database creation steps, while only its
         // encrypted form goes to the client row. The two tenant databases therefore share one
         // credential.
-        string uniqueDBPassword = Helper.GenerateRandomSequence(8);
+        string uniqueDBPassword = Helper.GenerateRandomKey(8, true);
         int newClientId = 0;
         int userDBConnectionId = 0;
         try

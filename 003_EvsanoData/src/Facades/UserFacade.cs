@@ -65,7 +65,7 @@ namespace Evsano.Data.Facades
         /// </summary>
         /// <returns>The list of Users associated with this Client</returns>
         /// <exception cref="DataAccessException">Failed to retrieve the users from the database</exception>
-        private IEnumerable<UserDTO> GetUsersByPredicate(System.Linq.Expressions.Expression<Func<User, bool>> predicate)
+        private IQueryable<UserDTO> GetUsersByPredicate(System.Linq.Expressions.Expression<Func<User, bool>> predicate)
         {
             return UnitOfWork.Users.Where(predicate)
                 .Select(u => new UserDTO
@@ -217,6 +217,21 @@ namespace Evsano.Data.Facades
             return GetUsersByPredicate(u => u.UserName != "sysadmin" && (!multiModeOnly || u.ExternalId.HasValue)).Distinct().ToArray();
         }
 
+        /// <summary>
+        /// The users of this client but the system administrator, as a query: of one group, or in
+        /// no group (unassigned), active or inactive only, and only those linked to the platform
+        /// when the client has it (hasCC).
+        /// </summary>
+        public IQueryable<UserDTO> GetUsers(int? groupId, bool onlyActive, bool onlyInactive, bool unassigned, bool hasCC = false)
+        {
+            return GetUsersByPredicate(u => u.UserName != "sysadmin"
+                && (groupId == null || u.UserGroups.Any(g => g.Id == groupId))
+                && (!unassigned || !u.UserGroups.Any())
+                && (!onlyActive || u.Active)
+                && (!onlyInactive || !u.Active)
+                && (!hasCC || u.ExternalId.HasValue));
+        }
+
         public IEnumerable<UserDTO> GetMarketSightUsers()
         {
             return GetUsersByPredicate(u => !string.IsNullOrWhiteSpace(u.MarketSightId)).ToArray();
@@ -279,7 +294,7 @@ namespace Evsano.Data.Facades
         protected virtual IQueryable<UserDTO> GetUsersListQuery(int? groupId = null,
             bool onlyActive = false, bool onlyInactive = false, bool multiModeOnly = false)
         {
-            return GetUsers(groupId, onlyActive, onlyInactive, multiModeOnly).OrderBy(u => u.UserName);
+            return GetUsers(groupId, onlyActive, onlyInactive, false, multiModeOnly).OrderBy(u => u.UserName);
         }
         #endregion
 
@@ -1263,6 +1278,67 @@ namespace Evsano.Data.Facades
             Logger.Trace(id, (string)null, "GetUserGroup");
             return GetGroupsQueryableWithUsers(false)
                 .FirstOrDefault(o => o.Id == id);
+        }
+
+        /// <summary>
+        /// The client's groups with their member count and the names of the users who created
+        /// and last modified them; with the platform (hasCC) only the groups linked to it.
+        /// </summary>
+        private IQueryable<UserGroupDTO> GetGroupsQueryable(bool hasCC)
+        {
+            return from g in UnitOfWork.UserGroups
+                   where !hasCC || g.ExternalId.HasValue
+                   join creator in UnitOfWork.Users on g.CreatedBy equals creator.Id into creators
+                   from creator in creators.DefaultIfEmpty()
+                   join modifier in UnitOfWork.Users on g.LastModifiedBy equals (int?)modifier.Id into modifiers
+                   from modifier in modifiers.DefaultIfEmpty()
+                   select new UserGroupDTO
+                   {
+                       Id = g.Id,
+                       ExternalId = g.ExternalId,
+                       Name = g.Name,
+                       IsSystemGroup = g.IsSystemGroup,
+                       MfaActive = g.MfaActive,
+                       UsersCount = g.Users.Count(),
+                       CreatedBy = g.CreatedBy,
+                       LastModifiedBy = g.LastModifiedBy,
+                       CreatedByName = creator.UserName,
+                       LastModifiedByName = modifier.UserName,
+                       CreationDate = g.CreationDate,
+                       LastModificationDate = g.LastModificationDate
+                   };
+        }
+
+        /// <summary>
+        /// The groups as GetGroupsQueryable gives them, each with its members.
+        /// </summary>
+        private IQueryable<UserGroupDTO> GetGroupsQueryableWithUsers(bool hasCC)
+        {
+            return UnitOfWork.UserGroups
+                .Where(g => !hasCC || g.ExternalId.HasValue)
+                .Select(g => new UserGroupDTO
+                {
+                    Id = g.Id,
+                    ExternalId = g.ExternalId,
+                    Name = g.Name,
+                    IsSystemGroup = g.IsSystemGroup,
+                    MfaActive = g.MfaActive,
+                    UsersCount = g.Users.Count(),
+                    CreatedBy = g.CreatedBy,
+                    LastModifiedBy = g.LastModifiedBy,
+                    CreationDate = g.CreationDate,
+                    LastModificationDate = g.LastModificationDate,
+                    Users = g.Users.Select(u => new UserDTO
+                    {
+                        Id = u.Id,
+                        ExternalId = u.ExternalId,
+                        UserName = u.UserName,
+                        Email = u.Email,
+                        Firstname = u.FirstName,
+                        Lastname = u.LastName,
+                        Active = u.Active
+                    })
+                });
         }
 
         private Model.ClientDatabase.UserGroup GetUserGroupEntity(int id)

@@ -135,7 +135,7 @@ namespace Evsano.Data.Helpers
             dtr.SetEndDate(toDateTime);
             dtr.SetEndTime(toDateTime);
 
-            return Torrira.Common.Sql.Tools.BuildDateRangeSqlCondition(fieldname, dtr, timeZoneInfo);
+            return Torrira.Common.Sql.Tools.BuildDateRangeSqlCondition(fieldname, dtr, (int)timeZoneInfo.GetUtcOffset(DateTime.UtcNow).TotalMinutes);
         }
         /// <summary>
         /// Writes FromDate and ToDate onto filterAnalytics from the chosen option; for a custom

@@ -295,9 +295,10 @@ namespace Evsano.Data.Helpers
 			{
 				if (HasSurveyVariableName(surveyId, text))
 				{
-					// Overwrites even locked responses and skips validation so panel data wins
-					// over any survey-side value.
-					DataContext.Current.Respondent.Get(surveyId).OverwriteResponse(0, respondentId, text, unprocessedLog.NewValue, unprocessedLog.ModificationDateTime, overrideLocked: true, ignoreValidation: true, VariableIsPII(surveyId, text));
+					// Panel data is written over the survey-side value (an older change is
+					// refused by OverwriteResponse); quotas and the respondent's modification
+					// time follow it.
+					DataContext.Current.Respondent.Get(surveyId).OverwriteResponse(0, respondentId, text, unprocessedLog.NewValue, unprocessedLog.ModificationDateTime, true, true, VariableIsPII(surveyId, text));
 				}
 			}
 			else
@@ -312,7 +313,7 @@ namespace Evsano.Data.Helpers
 			{
 				if (HasSurveyVariableName(surveyId, unprocessedLog.AttributeDefinition.Name))
 				{
-					DataContext.Current.Respondent.Get(surveyId).OverwriteResponse(0, respondentId, unprocessedLog.AttributeDefinition.Name, unprocessedLog.NewValue, unprocessedLog.ModificationDateTime, overrideLocked: true, ignoreValidation: true, VariableIsPII(surveyId, unprocessedLog.AttributeDefinition.Name));
+					DataContext.Current.Respondent.Get(surveyId).OverwriteResponse(0, respondentId, unprocessedLog.AttributeDefinition.Name, unprocessedLog.NewValue, unprocessedLog.ModificationDateTime, true, true, VariableIsPII(surveyId, unprocessedLog.AttributeDefinition.Name));
 				}
 			}
 			else

@@ -192,7 +192,7 @@ namespace Evsano.Data.Licensing
         {
             try
             {
-                return unitOfWork.SimulationConfigurations.Where(s => s.State == (int)ExecutionState.Running).Count();
+                return unitOfWork.SimulationConfigurations.Where(s => s.State == (int)Evsano.API.Exceptions.SurveySimulator.SimulationExecutionState.Running).Count();
             }
             catch (Exception ex)
             {

@@ -271,7 +271,7 @@ public class LicenseFeatureProvider : ILicenseFeatureProvider
     {
         try
         {
-            return unitOfWork.SimulationConfigurations.Count(s => s.State == (int)SimulationStates.Running);
+            return unitOfWork.SimulationConfigurations.Count(s => s.State == (int)Evsano.API.Exceptions.SurveySimulator.SimulationExecutionState.Running);
         }
         catch (Exception e)
         {

@@ -142,7 +142,7 @@ namespace Evsano.Data.Facades.MultiMode
                     {
                         // When the service returns no entries, a placeholder with no permissions
                         // is cached. Later checks then find it and deny without another request.
-                        var po = new PermissionObject() { Id = id, Permissions = Enumerable.Empty<Permission>(), Name = type.ToString(), USMType = (int)UsmObjectType.None };
+                        var po = new PermissionObject() { Id = id, Permissions = Enumerable.Empty<Permission>(), Name = type.ToString(), USMType = 0 };
                         permissions.PermissionObjects.Add(po);
                         newPermissions.PermissionObjects.Add(po);
                         result = newPermissions.PermissionObjects;

@@ -553,7 +553,7 @@ namespace Evsano.Data.Facades.Survey
                 RespondentFilter filter;
                 if (recipients.RespondentFilter != null)
                 {
-                    filter = recipients.RespondentFilter.Convert(false);
+                    filter = RespondentFilterConverter.Convert(recipients.RespondentFilter, false);
                 }
                 else
                 {

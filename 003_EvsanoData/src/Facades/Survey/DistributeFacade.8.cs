@@ -21,7 +21,7 @@ namespace Evsano.Data.Facades.Survey
         /// </summary>
         public int CreateSMSDistributionHistory(int surveyId, int distributionId, int respondentId, string recipientPhone, Evsano.API.Enums.SMSMessageStatus status, string message, string messageId, int? outgoingConfigIdUsed = null)
         {
-            Torrira.Diagnostic.Logger.Trace(distributionId: distributionId, message: "Create SMS History ");
+            Torrira.Diagnostic.Logger.Trace(distributionId, null, "Create SMS History ");
             using (SqlConnection connection = Evsano.Data.DataContext.Config.CreateNewConnection(ClientId))
             {
                 connection.Open();
@@ -82,7 +82,7 @@ namespace Evsano.Data.Facades.Survey
                                                        Status = i.Status,
                                                        StatusMessage = i.StatusMessage,
                                                        Recipients = i.RespondentFilterCount,
-                                                       Type = (byte)TaskType.SMSDistribution
+                                                       Type = (byte)TaskApplication.SMSDistribution
                                                    };
 
             return DataTableHelper.GetDataTableResult<SMSDistributionDTO>(tableParams, query);
@@ -305,7 +305,7 @@ namespace Evsano.Data.Facades.Survey
             }
             catch (OptimisticConcurrencyException ex)
             {
-                Torrira.Diagnostic.Logger.Error(emailInvitationId: emailInvitationEntity.Id, exception: ex, message: "Concurrency exception");
+                Torrira.Diagnostic.Logger.Error(emailInvitationEntity.Id, null, ex, "Concurrency exception");
             }
         }
 

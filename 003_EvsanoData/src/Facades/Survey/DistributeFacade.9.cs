@@ -31,7 +31,7 @@ namespace Evsano.Data.Facades.Survey
                  join ugp in UnitOfWork.VSM_UserGroupPermissionInherited
                      on esh.SurveyId equals ugp.ObjectId
                  where ugp.UserGroupId == userGroupId
-                       && ugp.ObjectTypeId == (int)API.User.Enums.ObjectType.EvsanoSurveys
+                       && ugp.ObjectTypeId == (int)API.Enums.Security.ObjectTypes.Survey
                        && esh.TimeStampGMT.Month == currentMonth
                        && esh.TimeStampGMT.Year == currentYear
                  select esh).Count();

@@ -32,6 +32,48 @@ namespace Evsano.Data.Facades.Survey
             return DataTableHelper.GetDataTableResult(tableParams, exclusions, false, "Id", true);
         }
 
+        /// <summary>
+        /// The exclusion list; a null active flag gives both active and inactive items.
+        /// </summary>
+        public IQueryable<ExclusionListItemDTO> GetExclusions(bool? active = null)
+        {
+            return UnitOfWork.Exclusions.Where(e => active == null || e.Active == active.Value)
+                .Select(e => new ExclusionListItemDTO
+                {
+                    Id = e.Id,
+                    Active = e.Active,
+                    Email = e.Email,
+                    Phone = e.Phone,
+                    SurveyId = e.SurveyId,
+                    RespondentId = e.RespondentId,
+                    Custom1 = e.Custom1,
+                    Custom2 = e.Custom2,
+                    Custom3 = e.Custom3,
+                    Custom4 = e.Custom4,
+                    Custom5 = e.Custom5,
+                    Custom6 = e.Custom6,
+                    Custom7 = e.Custom7,
+                    Custom8 = e.Custom8,
+                    Custom9 = e.Custom9,
+                    Custom10 = e.Custom10,
+                    CreatedById = e.CreatedBy,
+                    CreatedOn = e.CreationDate,
+                    ModifiedById = e.ModifiedBy,
+                    ModifiedOn = e.ModificationDate
+                });
+        }
+
+        /// <summary>
+        /// The survey's item with this email, else with this phone (blank values match nothing);
+        /// null when neither is listed.
+        /// </summary>
+        private ExclusionListItemDTO GetExclusionListByEmailOrPhone(string email, string phone, int surveyId)
+        {
+            var items = GetExclusions().Where(e => e.SurveyId == surveyId);
+            return (string.IsNullOrEmpty(email) ? null : items.FirstOrDefault(e => e.Email == email))
+                ?? (string.IsNullOrEmpty(phone) ? null : items.FirstOrDefault(e => e.Phone == phone));
+        }
+
         public IEnumerable<ExclusionListItemDTO> GetExclusionsForExport(string search)
         {
             // A row whose Email or Phone is null throws here, because Contains is called on the

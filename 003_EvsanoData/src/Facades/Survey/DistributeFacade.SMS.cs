@@ -87,7 +87,7 @@ namespace Evsano.Data.Facades.Survey
                     // For filter-based recipients the filter is updated when it already has an id,
                     // otherwise created; its id is read again after the create so a new id is
                     // stored.
-                    RespondentFilter respondentFilter = new RespondentFilterConverter(IntervalSatisfactionType.Percent, false).Convert(recipients.RespondentFilter);
+                    RespondentFilter respondentFilter = RespondentFilterConverter.Convert(recipients.RespondentFilter, false);
                     filterId = respondentFilter.FilterId;
                     if (filterId > 0)
                     {

@@ -115,6 +115,27 @@ namespace Evsano.Data.Facades.Survey
             return DataTableHelper.GetDataTableResult(tableParams, query, false, "Id", true);
         }
 
+        /// <summary>
+        /// The topics found in the variable's answers, one row per topic text (the smallest topic
+        /// id stands for it) with its frequency and mean score, most frequent first; the variable
+        /// matches regardless of case, as the other variable queries do.
+        /// </summary>
+        private IQueryable<OpenEndAnalysisTopicDTO> GetTopicsQuery(string variable)
+        {
+            return UnitOfWork.TextAnalyticsTopics.Where(t => t.TextAnalyticsSentence.TextAnalyticsDocument.Variable.ToLower() == variable.ToLower())
+                .GroupBy(t => t.Text)
+                .OrderByDescending(g => g.Count())
+                .Select(g => new OpenEndAnalysisTopicDTO
+                {
+                    Id = g.Min(t => t.Id),
+                    Text = g.Key,
+                    Frequency = g.Count(),
+                    Score = g.Average(t => (t.TextAnalyticsScore.PositiveScore ?? 0) - (t.TextAnalyticsScore.NegativeScore ?? 0)),
+                    NegativeScore = g.Average(t => t.TextAnalyticsScore.NegativeScore),
+                    PositiveScore = g.Average(t => t.TextAnalyticsScore.PositiveScore)
+                });
+        }
+
         public IEnumerable<OpenEndAnalysisTopicDTO> GetTopics(string variable)
         {
             return GetTopicsQuery(variable).ToArray();

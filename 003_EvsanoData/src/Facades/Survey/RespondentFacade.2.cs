@@ -453,7 +453,7 @@ namespace Evsano.Data.Facades.Survey
                 {
                     foreach (var variableId in variableIdsForSentimentReset)
                     {
-                        AdvancedAnalyticsHelper.RecreateTopicDataFromSentimentData(SurveyId, variableId, DataContext.Current);
+                        AdvancedAnalyticsHelper.RecreateTopicDataFromSentimentData(SurveyId, variableId, DataContext.Current, TimeZoneInfo.Utc);
                     }
                 }
 
@@ -539,7 +539,7 @@ namespace Evsano.Data.Facades.Survey
         private List<int> GetVariableIdsForSentimentAnalysisTopicDataReset(IEnumerable<int> respondentIds)
         {
             List<int> variableIdsForReset = new List<int>();
-            var openEndedQuestions = DataContext.Current.AdvancedAnalytics.GetResultsDisplayedQuestionsAnalytics(this.SurveyId, "en");
+            var openEndedQuestions = DataContext.Current.AdvancedAnalytics.GetResultsDisplayedQuestionsAnalytics(this.SurveyId, "en", true);
             if (openEndedQuestions != null && openEndedQuestions.Any())
             {
                 foreach (var openEndedQuestion in openEndedQuestions)

@@ -108,7 +108,7 @@ namespace Evsano.Data.Facades.Survey
                     {
                         foreach (int variableId in deletedVariableIds)
                         {
-                            Helpers.AdvancedAnalyticsHelper.RecreateTopicDataFromSentimentData(surveyId: SurveyId, variableId: variableId, context: Data.DataContext.Current);
+                            Helpers.AdvancedAnalyticsHelper.RecreateTopicDataFromSentimentData(SurveyId, variableId, Data.DataContext.Current, TimeZoneInfo.Utc);
                         }
                     }
                 }

@@ -147,13 +147,13 @@ namespace Evsano.Data.Facades.Survey
             {
                 if (respondent.RespondentCATI == null)
                 {
-                    // A new CATI record starts with regular dialing, the cell number first, no
+                    // A new CATI record starts with default dialing, phone cycling enabled, no
                     // predictive dialing and zero counters.
                     respondent.RespondentCATI = new RespondentCATI()
                     {
                         CallBackDate = respondentCati.CallBackDate,
-                        DialingMode = (int)DialingModeType.Regular,
-                        CyclePhoneNumber = (int)CyclePhoneNumberType.Cell,
+                        DialingMode = (int)Evsano.API.Projects.DialingModes.Default,
+                        CyclePhoneNumber = (int)Evsano.API.Projects.CyclePhoneNumberEnum.Enabled,
                         PredictiveDialing = false,
                         Counter = 0,
                         GroupNo = 0,

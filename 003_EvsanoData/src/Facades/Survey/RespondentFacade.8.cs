@@ -309,7 +309,7 @@ END
                     }
                     catch (Exception ex)
                     {
-                        Logger.Error(fileId, message: $"Error while deleting audio recording file id: {fileId}", ex: ex);
+                        Logger.Error(fileId, null, ex, $"Error while deleting audio recording file id: {fileId}");
                     }
                 }
             }
@@ -446,7 +446,7 @@ END
                 {
                     connection.Open();
 
-                    CreateCaseIdRespondent(connection, userId, respondent.Id);
+                    CreateCaseIdRespondent(connection, userId, respondent.Id, null);
                 }
             }
             catch (SqlException ex)

@@ -110,7 +110,7 @@ namespace Evsano.Data.Facades.Survey
             // Only ids that exist and are online or located offline are kept. Other ids are
             // dropped without error.
             var incompleteOfflineRespondentsIds = UnitOfWork.Respondents
-                .Where(r => respondentIds.Contains(r.Id) && (r.IsOnline || r.Location == ((DataRespondentLocation)RespondentLocation.Offline)))
+                .Where(r => respondentIds.Contains(r.Id) && (r.IsOnline || r.Location == (byte)RespondentLocation.Offline))
                 .Select(r => r.Id)
                 .ToList();
 

@@ -105,7 +105,7 @@ namespace Evsano.Data.Facades.Survey
                 q
             })
                 .Where(h => h.q.Block != null && h.q.Block.QuestionnaireId == questionnaireId && (h.v.VariableType == (byte)VariableType.Normal || (h.v.VariableType == (byte)VariableType.CategoryCalculation &&
-                (h.v.Question.Type.Id == (int)QuestionType.MultipleChoice || h.v.Question.Type.Id == (int)QuestionType.SingleChoice))))
+                (h.v.Question.Type.Id == (int)Evsano.Model.SAT.Enums.QuestionTypes.CheckBox || h.v.Question.Type.Id == (int)Evsano.Model.SAT.Enums.QuestionTypes.SingleChoice))))
                 .Select(h => h.v).ToList();
 
             // Make distinct call here because Oracle keeps duplicates rows in the database.
@@ -152,7 +152,7 @@ namespace Evsano.Data.Facades.Survey
                 variableProbabilityData.VariableId = variable.Id;
                 variableProbabilityData.VariableName = variable.Name;
                 variableProbabilityData.QuestionName = variable.Question.Name;
-                variableProbabilityData.QuestionText = (variable.Question.GetText(language) ?? string.Empty).StripHtmlTags();
+                variableProbabilityData.QuestionText = Torrira.Util.StringHelper.StripHtmlTags(variable.Question.GetText(language) ?? string.Empty);
 
                 // Example: a 300-character stripped text keeps its first 255 characters and then
                 // gets "(...)", for 260 characters in all.

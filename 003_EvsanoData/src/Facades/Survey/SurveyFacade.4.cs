@@ -228,9 +228,9 @@ namespace Evsano.Data.Facades.Survey
 
 		public IEnumerable<ICategory> GetPublicFolders()
 		{
-			var publicDataContext = EFDataManager.NewClientModel(SitesInfo.Current.EvsanoPublicContentDBConnectionString);
+			var publicDataContext = EFDataManager.NewClientModel(DataContext.Config.EvsanoPublicContentDBConnectionString);
 			var firstLevelCategories = publicDataContext.SurveyFolders.Where(f => f.ParentFolderId != 1).Select(f =>
-																												 new SurveyBrowserCategory
+																												 new Torrira.SAT.DAL.Entities.Category
 																												 {
 																													 Id = f.Id,
 																													 Name = f.Name
@@ -285,8 +285,8 @@ namespace Evsano.Data.Facades.Survey
 							{
 								objectPermissions.DeniedPermissions = data.SafeRead<long>(deniedPermissionIndex.Value);
 							}
-							folder.CanBeModified = Context.Security.HasPermission(Evsano.Data.Security.Permissions.LIST_MODIFY, objectPermissions, userId);
-							folder.CanBeDeleted = Context.Security.HasPermission(Evsano.Data.Security.Permissions.LIST_DELETE, objectPermissions, userId);
+							folder.CanBeModified = Context.Security.HasPermission(Evsano.API.Enums.Security.Permissions.Modify, objectPermissions, userId);
+							folder.CanBeDeleted = Context.Security.HasPermission(Evsano.API.Enums.Security.Permissions.Delete, objectPermissions, userId);
 							folders.Add(folder);
 						}
 					}
@@ -353,13 +353,13 @@ namespace Evsano.Data.Facades.Survey
 		public SurveyFolderDTO GetFolder(int userId, string folderName)
 		{
 			SurveyFolderDTO folder = GetFolderByPredicate(f => f.Name.ToUpper() == folderName.ToUpper());
-			Context.Security.CheckPermission(Permissions.LIST_READ, ObjectTypes.Folder, folder.Id, userId);
+			Context.Security.CheckPermission(Evsano.API.Enums.Security.Permissions.View, ObjectTypes.Folder, folder.Id, userId);
 			return folder;
 		}
 
 		public SurveyFolderDTO GetFolder(int userId, int folderId)
 		{
-			Context.Security.CheckPermission(Permissions.LIST_READ, ObjectTypes.Folder, folderId, userId);
+			Context.Security.CheckPermission(Evsano.API.Enums.Security.Permissions.View, ObjectTypes.Folder, folderId, userId);
 			return GetFolderByPredicate(f => f.Id == folderId);
 		}
 
@@ -370,7 +370,15 @@ namespace Evsano.Data.Facades.Survey
 
 		public SurveyFolderDTO GetFolderForApi(int folderId)
 		{
-			return UnitOfWork.SurveyFolders.Where(folder => folder.Id == folderId)
+			return GetFolderByPredicate(folder => folder.Id == folderId);
+		}
+
+		/// <summary>
+		/// The first folder that matches, as GetFolderForApi gives it; null when none does.
+		/// </summary>
+		private SurveyFolderDTO GetFolderByPredicate(System.Linq.Expressions.Expression<Func<SurveyFolder, bool>> predicate)
+		{
+			return UnitOfWork.SurveyFolders.Where(predicate)
 				.Select(folder => new SurveyFolderDTO
 				{
 					Id = folder.Id,
@@ -381,6 +389,29 @@ namespace Evsano.Data.Facades.Survey
 					SurveyFolderStatus = folder.Status
 				}
 			).FirstOrDefault();
+		}
+
+		/// <summary>
+		/// One survey with its folder and status as the survey lists give them; null when no
+		/// survey has the id.
+		/// </summary>
+		public SurveyDTO GetSurvey(int surveyId)
+		{
+			return UnitOfWork.Surveys.Where(s => s.Id == surveyId)
+				.Select(s => new SurveyDTO
+				{
+					Id = s.Id,
+					Name = s.Name,
+					Description = s.Description,
+					FolderId = s.SurveyFolderId,
+					FolderName = s.SurveyFolder.Name,
+					Status = s.Status,
+					DeployNeeded = s.DeployNeeded,
+					IsCompleted = s.IsCompleted,
+					PublishInMarketSight = s.PublishInMarketSight,
+					MarketSightDatasetId = s.MarketSightDatasetId,
+					UseS2 = s.UseS2
+				}).FirstOrDefault();
 		}
 
 		public bool FolderExists(int folderId)

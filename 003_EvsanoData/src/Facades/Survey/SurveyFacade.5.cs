@@ -539,6 +539,29 @@ namespace Evsano.Data.Facades.Survey
             return DataTableHelper.GetDataTableResult<SurveyCustomPropertyDefinitionDTO>(tableParams, customPropertyDefinitions, false, "Id", true);
         }
 
+        /// <summary>
+        /// All custom property definitions, with the names of the users who created and last
+        /// modified them.
+        /// </summary>
+        public IQueryable<SurveyCustomPropertyDefinitionDTO> GetCustomPropertyDefinitions()
+        {
+            return from definition in UnitOfWork.SurveyCustomPropertyDefinitions
+                   join creator in UnitOfWork.Users on definition.CreatedBy equals (int?)creator.Id into creators
+                   from creator in creators.DefaultIfEmpty()
+                   join modifier in UnitOfWork.Users on definition.ModifiedBy equals (int?)modifier.Id into modifiers
+                   from modifier in modifiers.DefaultIfEmpty()
+                   select new SurveyCustomPropertyDefinitionDTO
+                   {
+                       Id = definition.Id,
+                       Name = definition.Name,
+                       DefaultValue = definition.DefaultValue,
+                       CreatedBy = creator.UserName,
+                       CreatedOn = definition.CreationDate,
+                       ModifiedBy = modifier.UserName,
+                       ModifiedOn = definition.ModifiedDate
+                   };
+        }
+
         public void AddSurveyCustomPropertyDefinition(SurveyCustomPropertyDefinitionDTO surveyCustomPropertyDefinition, int userId)
         {
             // The name check runs before the insert. Two concurrent adds with the same name can

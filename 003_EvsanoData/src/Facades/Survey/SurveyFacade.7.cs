@@ -170,6 +170,30 @@ namespace Evsano.Data.Facades.Survey
             return tableParams.GetDataTableResult(GetSurveyProviders(), false, "Id", true);
         }
 
+        /// <summary>
+        /// All survey providers, with the names of the users who created and last modified them.
+        /// </summary>
+        public IQueryable<SurveyProviderDTO> GetSurveyProviders()
+        {
+            return from provider in UnitOfWork.SurveyProviders
+                   join creator in UnitOfWork.Users on provider.CreatedBy equals creator.Id into creators
+                   from creator in creators.DefaultIfEmpty()
+                   join modifier in UnitOfWork.Users on provider.ModifiedBy equals modifier.Id into modifiers
+                   from modifier in modifiers.DefaultIfEmpty()
+                   select new SurveyProviderDTO
+                   {
+                       Id = provider.Id,
+                       Name = provider.Name,
+                       CompletedURL = provider.CompletedURL,
+                       ScreenedOutURL = provider.ScreenedOutURL,
+                       OutOfQuotaURL = provider.OutOfQuotaURL,
+                       CreatedBy = creator.UserName,
+                       CreationDate = provider.CreationDate,
+                       ModifiedBy = modifier.UserName,
+                       ModificationDate = provider.ModificationDate
+                   };
+        }
+
         public SurveyProviderDTO GetSurveyProvider(int id)
         {
             // Filters in memory on the full provider list and returns null when no provider has
