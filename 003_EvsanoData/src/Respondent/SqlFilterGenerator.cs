@@ -10,8 +10,8 @@ namespace Evsano.Data.Respondent
     /// <summary>
     /// Builds the SQL that selects the respondents of one survey that a respondent filter keeps:
     /// one flat SELECT over the survey's Respondent table (alias resps) joined to its
-    /// RespondentActivitySummary (alias ActivitySummary), so that callers can name the columns of
-    /// both, wrap the query or group it. The filter's equation is parsed by EquationParser and turned
+    /// RespondentActivitySummary (alias ActivitySummary) and RespondentCATI (alias rc, which the
+    /// data exports name), so that callers can name their columns, wrap the query or group it. The filter's equation is parsed by EquationParser and turned
     /// into a condition by the parser's FilterSectionsGenerator over the survey's responses.
     /// Values are written into the text as literals that the generator formats itself (numbers,
     /// UTC dates, enum names) or quotes (codes), since the callers hand the query on as text.
@@ -62,7 +62,7 @@ namespace Evsano.Data.Respondent
                 where = Tools.ConcatSqlCondition(where, condition);
             }
 
-            string query = string.Format("SELECT {0} FROM {1}Respondent resps WITH(NOLOCK) LEFT JOIN {1}RespondentActivitySummary ActivitySummary WITH(NOLOCK) ON ActivitySummary.RespondentId = resps.ResRespondent",
+            string query = string.Format("SELECT {0} FROM {1}Respondent resps WITH(NOLOCK) LEFT JOIN {1}RespondentActivitySummary ActivitySummary WITH(NOLOCK) ON ActivitySummary.RespondentId = resps.ResRespondent LEFT JOIN {1}RespondentCATI rc WITH(NOLOCK) ON rc.Id = resps.ResRespondent",
                 string.Join(", ", fields), TablePrefix);
             return string.IsNullOrEmpty(where) ? query : query + " WHERE " + where;
         }
