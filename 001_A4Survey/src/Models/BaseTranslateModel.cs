@@ -1,10 +1,5 @@
-using Evsano.API.Collaboration;
-using Evsano.API.QuestionBuilder;
-using Evsano.API.Translation;
 using Evsano.Framework.Extensions;
-using Evsano.Framework.Globalization;
 using Evsano.Resources;
-using Evsano.API.Language;
 
 namespace A4Survey.Models
 {

@@ -1,6 +1,5 @@
 using Evsano.API.Exceptions;
 using Evsano.API.Exceptions.SurveyEngine;
-using A4Survey.Security;
 using Microsoft.ApplicationInsights;
 using System;
 using System.Net;

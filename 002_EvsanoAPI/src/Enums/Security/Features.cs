@@ -53,5 +53,7 @@ namespace Evsano.API.Enums.Security
         SurveySimulation = 536870912,
         ViewReports = ViewReporting,
         ViewUsers = 1073741824,
+        // The name the portal's login gives the panel permission.
+        PanelSecurity = ViewPanel,
     }
 }

@@ -23,5 +23,7 @@ namespace Evsano.Framework
         // The names the portal's filters give the same flag.
         CommandCenter = CommandCenterActive,
         WebCommandCenter = CommandCenterActive,
+        // The name the portal's login gives the survey (Evsano Survey) users' flag.
+        GroupManager = EvsanoSurvey,
     }
 }

@@ -117,7 +117,7 @@ namespace Evsano.Framework.Utilities
         }
 
 		[Veracode.Attributes.CRLFCleanserAttribute]
-        public static string RemoveCRLFSequences(string stringToSanitize)
+        public static string RemoveCRLFSequences(this string stringToSanitize)
         {
             if (string.IsNullOrEmpty(stringToSanitize))
             {
