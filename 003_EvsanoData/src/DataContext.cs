@@ -35,6 +35,7 @@ namespace Evsano.Data
         private AdvancedAnalyticsFacade advancedAnalytics;
         private Evsano.Data.Facades.Survey.Analyze.AnalyzeFacade analyze;
         private AuthenticationSessionFacade authenticationSession;
+        private MarketSightFacade marketSight;
         private ChangeLogFacade changeLog;
         private ConfigurationFacade configuration;
         private DistributeFacade distribute;
@@ -144,6 +145,8 @@ namespace Evsano.Data
         public virtual Evsano.Data.Facades.Survey.Analyze.AnalyzeFacade Analyze => analyze ?? (analyze = new Evsano.Data.Facades.Survey.Analyze.AnalyzeFacade(this));
 
         public virtual AuthenticationSessionFacade AuthenticationSessionFacade => authenticationSession ?? (authenticationSession = new AuthenticationSessionFacade(this));
+
+        public virtual MarketSightFacade MarketSight => marketSight ?? (marketSight = new MarketSightFacade(this, state, contextInfo, session));
 
         public virtual ChangeLogFacade ChangeLog => changeLog ?? (changeLog = new ChangeLogFacade(this));
 
