@@ -4,7 +4,6 @@ using Evsano.API.Security;
 using Evsano.Data.Facades.Licensing;
 using Evsano.Data.Facades.Security;
 using Evsano.Data.Facades.Survey;
-using Evsano.Model.Export;
 using Torrira.A4Panel.Core.DTO;
 using Torrira.A4Panel.Core.Interfaces;
 using Evsano.API.Exceptions;

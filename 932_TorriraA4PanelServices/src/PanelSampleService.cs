@@ -69,7 +69,7 @@ namespace Torrira.A4Panel.Services
 			return panelSampleRepository.GetById(id);
 		}
 
-		public int CreateSample(int panelId, string name, int maxSize, bool dynamic, string configuration, int userId, SampleStatus status = SampleStatus.To_Process)
+		public int CreateSample(int panelId, string name, int maxSize, bool dynamic, string configuration, int userId, SampleStatus status = SampleStatus.Processing)
 		{
 			if (panelSampleRepository.GetByName(panelId, name) != null)
 			{
@@ -79,7 +79,7 @@ namespace Torrira.A4Panel.Services
 			var sampleId = panelSampleRepository.CreateSample(panelId, name, maxSize, dynamic, configuration, status);
 			// Samples created with any other status get no processing task; the caller must queue
 			// one later.
-			if (status == SampleStatus.To_Process)
+			if (status == SampleStatus.Processing)
 			{
 				CreateSampleProcessingTask(userId, panelId, sampleId);
 			}
@@ -149,7 +149,7 @@ namespace Torrira.A4Panel.Services
 		{
 			// A null result means the status could not be set, and then no processing task is
 			// queued.
-			var panelSampleDto = panelSampleRepository.UpdateSampleStatus(panelId, sampleId, SampleStatus.To_Process);
+			var panelSampleDto = panelSampleRepository.UpdateSampleStatus(panelId, sampleId, SampleStatus.Processing);
 			if (panelSampleDto != null)
 			{
 				CreateSampleProcessingTask(userId, panelId, sampleId);
@@ -157,8 +157,8 @@ namespace Torrira.A4Panel.Services
 		}
 
 		public void CreateSampleProcessingTask(int userId, int panelId, int sampleId,
-			DateTime? executeDate = null, ScheduleType scheduleType = ScheduleType.ExecuteOnce,
-			TaskStatus status = TaskStatus.Active)
+			DateTime? executeDate = null, ScheduleType scheduleType = ScheduleType.Scheduled,
+			TaskStatus status = TaskStatus.Pending)
 		{
 			var taskData = new PanelSampleUpdateDTO { PanelId = panelId, SampleId = sampleId };
 

@@ -7,8 +7,6 @@ namespace Torrira.A4Panel.Services
     using Evsano.API.Enums.Security;
     using Evsano.API.Exceptions;
     using Evsano.API.Panel;
-    using Evsano.API.Panelist;
-    using Evsano.Data.Context.Client;
     using Evsano.Data.DataGrid;
     using Evsano.Data.Facades.Licensing;
     using Evsano.Data.Facades.Security;
@@ -159,7 +157,7 @@ namespace Torrira.A4Panel.Services
         /// <param name="userId">The user identifier.</param>
         /// <param name="panelId">The panel identifier.</param>
         /// <param name="sampleId">The sample identifier.</param>
-        public void CreateSampleProcessingTask(int userId, int panelId, int sampleId, DateTime? executeDate = null, ScheduleType scheduleType = ScheduleType.Manual, Evsano.API.Enums.TaskStatus status = Evsano.API.Enums.TaskStatus.Waiting)
+        public void CreateSampleProcessingTask(int userId, int panelId, int sampleId, DateTime? executeDate = null, ScheduleType scheduleType = ScheduleType.Scheduled, Evsano.API.Enums.TaskStatus status = Evsano.API.Enums.TaskStatus.Pending)
         {
             var task = new PanelSampleUpdateDTO
             {
@@ -315,9 +313,9 @@ namespace Torrira.A4Panel.Services
               surveyId: 0,
               name: $"LinkingSample{config.SampleId}Survey{config.DestinationSurveyId}" + DateTime.Now.Ticks.ToString(),
               description: $"Linking Sample {config.SampleId} To Survey {config.DestinationSurveyId}",
-              scheduleType: ScheduleType.Manual,
+              scheduleType: ScheduleType.Scheduled,
               executeDate: DateTime.UtcNow,
-              status: Evsano.API.Enums.TaskStatus.Waiting,
+              status: Evsano.API.Enums.TaskStatus.Pending,
               parameters: config.Serialize(),
               entityName: config.GetType().ToString(),
               application: TaskApplication.SampleLinking);
@@ -325,7 +323,7 @@ namespace Torrira.A4Panel.Services
             return task;
         }
 
-        public int EditPanelistExportTask(int? taskId, int userId, string taskName, PanelistExportationDTO exportationDefinition, ScheduleType scheduleType = ScheduleType.Manual, Evsano.API.Enums.TaskStatus taskStatus = Evsano.API.Enums.TaskStatus.Waiting, DateTime? executeDate = null,
+        public int EditPanelistExportTask(int? taskId, int userId, string taskName, PanelistExportationDTO exportationDefinition, ScheduleType scheduleType = ScheduleType.Scheduled, Evsano.API.Enums.TaskStatus taskStatus = Evsano.API.Enums.TaskStatus.Pending, DateTime? executeDate = null,
           TimeZoneInfo timeZone = null)
         {
             // A null or empty name falls back to a generated name that includes the panel id, so
@@ -403,7 +401,7 @@ namespace Torrira.A4Panel.Services
             return taskId.Value;
         }
 
-        public int CreatePanelistImportTask(int panelId, int userId, string taskName, PanelistImportationDTO importationDefinition, TaskApplication taskApplication, DateTime executeDate, ScheduleType scheduleType = ScheduleType.Manual, Evsano.API.Enums.TaskStatus taskStatus = Evsano.API.Enums.TaskStatus.Waiting)
+        public int CreatePanelistImportTask(int panelId, int userId, string taskName, PanelistImportationDTO importationDefinition, TaskApplication taskApplication, DateTime executeDate, ScheduleType scheduleType = ScheduleType.Scheduled, Evsano.API.Enums.TaskStatus taskStatus = Evsano.API.Enums.TaskStatus.Pending)
         {
             // The task is created with survey id 0; the panel id argument is not passed to the
             // task facade.
@@ -460,7 +458,7 @@ namespace Torrira.A4Panel.Services
             this.panelRepository.UpdatePanelistFilterExpandStatus(panelId, expandStatus);
         }
 
-        public int CreateSendConfirmationLinkTask(int userId, string taskName, PanelistSendConfirmationLinkDTO panelistSendConfirmationLinkDTO, TaskApplication taskApplication, DateTime executeDate, ScheduleType scheduleType = ScheduleType.Manual, Evsano.API.Enums.TaskStatus taskStatus = Evsano.API.Enums.TaskStatus.Waiting)
+        public int CreateSendConfirmationLinkTask(int userId, string taskName, PanelistSendConfirmationLinkDTO panelistSendConfirmationLinkDTO, TaskApplication taskApplication, DateTime executeDate, ScheduleType scheduleType = ScheduleType.Scheduled, Evsano.API.Enums.TaskStatus taskStatus = Evsano.API.Enums.TaskStatus.Pending)
         {
             var taskId = this.taskFacade.CreateTask(
             userId: userId,
@@ -477,7 +475,7 @@ namespace Torrira.A4Panel.Services
             return taskId;
         }
 
-        public int EditSendConfirmationLinkTask(int userId, string taskName, PanelistSendConfirmationLinkDTO panelistSendConfirmationLinkDTO, TaskApplication taskApplication, DateTime executeDate, ScheduleType scheduleType = ScheduleType.Manual, Evsano.API.Enums.TaskStatus taskStatus = Evsano.API.Enums.TaskStatus.Waiting)
+        public int EditSendConfirmationLinkTask(int userId, string taskName, PanelistSendConfirmationLinkDTO panelistSendConfirmationLinkDTO, TaskApplication taskApplication, DateTime executeDate, ScheduleType scheduleType = ScheduleType.Scheduled, Evsano.API.Enums.TaskStatus taskStatus = Evsano.API.Enums.TaskStatus.Pending)
         {
             // A panel has at most one confirmation-link task for a given application: an existing
             // pending task is reused and updated instead of a second one being created.

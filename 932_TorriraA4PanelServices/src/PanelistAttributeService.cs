@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Evsano.API;
 using Evsano.API.Panel;
 using Evsano.API.DTO;
-using Evsano.Model.Attributes;
 using Torrira.A4Panel.Core.Interfaces;
 
 namespace Torrira.A4Panel.Services

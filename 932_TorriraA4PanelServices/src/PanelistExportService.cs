@@ -1,8 +1,6 @@
 using Evsano.API.DTO;
 using System.IO;
-using Evsano.Data.Export;
 using Torrira.A4Panel.Core.Interfaces;
-using Evsano.API.Export;
 using Evsano.Data.Panel;
 using Aspose.Cells;
 using Evsano.API.DTO.Panel;

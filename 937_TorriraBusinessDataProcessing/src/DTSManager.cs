@@ -6,17 +6,8 @@ using System.Reflection;
 using Torrira.Diagnostic;
 using Torrira.Util;
 using Torrira.Business;
-using Torrira.Business.ClientManager;
-using Torrira.Business.ClientManager.Entities;
 using Torrira.Business.DataProcessing.Importation;
-using Torrira.Business.DataProcessing.Exportation;
 using Torrira.Business.DataProcessing.Adaptor;
-using Torrira.Business.DataProcessing.SAT;
-using Torrira.Business.SourceManagement.Entities;
-using Vx_Parser;
-using Torrira.Business.ClientManager.Entities.UsersManagement;
-using Torrira.Business.Interface;
-using Torrira.Business.SourceManagement;
 
 
 namespace Torrira.Business.DataProcessing

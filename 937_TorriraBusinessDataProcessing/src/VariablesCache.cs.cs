@@ -101,7 +101,7 @@ namespace Torrira.Business.DataProcessing
 
     public class VariablesCache : IDisposable
     {
-        private IUnitOfWork unitOfWork;
+        private Evsano.Model.SurveyData.IUnitOfWork unitOfWork;
         private Lazy<IQuestionnaireContext> questionnaireContext;
         private Dictionary<string, VariableInfo> cache;
         private DTSTaskConfiguration config;

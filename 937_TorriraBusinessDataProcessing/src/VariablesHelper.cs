@@ -4,7 +4,6 @@ using Evsano.Resources;
 using Evsano.Utilities;
 using Torrira.Business.DataProcessing.Adaptor;
 using Torrira.SAT.BLL;
-using Torrira.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;

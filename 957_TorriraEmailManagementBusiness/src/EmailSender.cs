@@ -1,6 +1,5 @@
 using Evsano.Data;
 using Evsano.Framework.Configuration;
-using Evsano.Model.EvsanoDatabase.Schema;
 using System;
 using System.Net.Mail;
 using System.Net.Mime;

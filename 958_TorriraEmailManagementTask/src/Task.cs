@@ -4,7 +4,6 @@ using System.Text;
 using System.Threading;
 using System.Security.Principal;
 using Evsano.API.Enums;
-using Evsano.Framework.Data;
 using Evsano.Framework.Security;
 using Evsano.Data.Helpers;
 using Evsano.Data.Respondent;

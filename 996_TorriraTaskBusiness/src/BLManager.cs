@@ -6,7 +6,6 @@ using Torrira.Diagnostic;
 using Evsano.Data;
 using Evsano.API;
 using Evsano.API.Exceptions;
-using Evsano.API.Constants;
 using Torrira.Globalization;
 
 namespace Torrira.Task.Business

@@ -9,7 +9,6 @@ namespace Torrira.Task.Business
     using System.Diagnostics;
     using System.IO;
     using System.Reflection;
-    using Evsano.API.Interfaces.IDataAccess;
     using Torrira.Diagnostic;
 
     /// <summary>

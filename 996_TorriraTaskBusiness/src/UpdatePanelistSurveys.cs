@@ -100,7 +100,7 @@ namespace Torrira.Task.Business
         #endregion
 
         #region Private methods
-        private void SetCurrentThreadClient(Client client)
+        private void SetCurrentThreadClient(Evsano.Model.EvsanoDatabase.Client client)
         {
             currentClientId = client.Id;
 

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Evsano.API.DTO.Panel;
+using Evsano.API.DTO;
+using Evsano.Data.DataGrid;
 using Evsano.API.Enums.Security;
 using Evsano.API.Exceptions;
 using Evsano.API.Panel;
@@ -79,6 +81,13 @@ namespace Torrira.A4Panel.Data.Repository
             }                
 
             return attributes.Select(ToDTO).ToArray();
+        }
+
+        public DataTableResultDTO GetPanelAttributes(int panelId, DataTableParamsDTO tableParams, bool includeSystemAttributes = false)
+        {
+            // The page of the grid, searched and sorted in memory over the attributes listed above.
+            var attributes = GetPanelAttributes(panelId, includeSystemAttributes).AsQueryable();
+            return DataTableHelper.GetDataTableResult(tableParams, attributes, false, nameof(PanelAttributeDTO.Id), true);
         }
 
         public PanelAttributeDTO[] GetPanelAttributes(int pageStart, int pageLength, int? panelId = null)

@@ -72,7 +72,7 @@ namespace Torrira.A4Panel.Data.Repository
         }
 
 
-        public int CreateSample(int panelId, string name, int maxSize, bool dynamic, string configuration, SampleStatus status = SampleStatus.Pending)
+        public int CreateSample(int panelId, string name, int maxSize, bool dynamic, string configuration, SampleStatus status = SampleStatus.Processing)
         {
             // The filter is named after the sample, for example "Wave1_SampleFilter" for name
             // "Wave1"; an existing filter with that name in the panel is reused and its

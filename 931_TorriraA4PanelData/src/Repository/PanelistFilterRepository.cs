@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Evsano.API.DTO;
 using Torrira.A4Panel.Core.DTO;
 using Torrira.A4Panel.Core.Entities;
 using Torrira.A4Panel.Core.Interfaces;
@@ -33,6 +34,14 @@ namespace Torrira.A4Panel.Data.Repository
                 context.PanelistFilters.Remove(filter);
                 context.SaveChanges();
             }
+        }
+
+        public IEnumerable<ValueLabelDTO<int>> GetPanelistFiltersForDropDown(int panelId)
+        {
+            // The panel's saved filters, by name, as the value/label pairs of a drop-down list.
+            return context.PanelistFilters.Where(f => f.PanelId == panelId).OrderBy(f => f.Name)
+                .Select(f => new { f.Id, f.Name }).ToArray()
+                .Select(f => new ValueLabelDTO<int>(f.Id, f.Name)).ToArray();
         }
 
         public int GetSampleFilterId(int sampleId)

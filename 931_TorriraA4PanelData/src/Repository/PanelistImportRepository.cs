@@ -428,6 +428,44 @@ namespace Torrira.A4Panel.Data.Repository
             return (errorCodes & (int)errorType) == (int)errorType;
         }
 
+        public PanelistImportDTO GetPanelistImportDetails(int importationId)
+        {
+            // Null when no importation has this id.
+            return GetPanelistImportsQuery(this.context.PanelistImports.Where(pi => pi.Id == importationId)).FirstOrDefault();
+        }
+
+        public DataTableResultDTO GetPanelistImports(int panelId, DataTableParamsDTO tableParams)
+        {
+            var query = GetPanelistImportsQuery(this.context.PanelistImports.Where(pi => pi.PanelId == panelId));
+            return DataTableHelper.GetDataTableResult(tableParams, query, false, nameof(PanelistImportDTO.Id), true);
+        }
+
+        /// <summary>
+        /// The importations with their group and the names of the users who created and last changed them.
+        /// </summary>
+        private IQueryable<PanelistImportDTO> GetPanelistImportsQuery(IQueryable<PanelistImport> imports)
+        {
+            return from pi in imports
+                   join c in this.context.Users on pi.CreatedBy equals c.Id into created
+                   from createdBy in created.DefaultIfEmpty()
+                   join m in this.context.Users on pi.ModifiedBy equals m.Id into modified
+                   from modifiedBy in modified.DefaultIfEmpty()
+                   select new PanelistImportDTO
+                   {
+                       Id = pi.Id,
+                       Filename = pi.Filename,
+                       PanelId = pi.PanelId,
+                       Status = (ImportStatus)pi.Status,
+                       Size = pi.Size,
+                       Group = pi.Group == null ? null : pi.Group.Name,
+                       CreatedOn = pi.CreatedOn,
+                       CreatedById = createdBy == null ? 0 : createdBy.Id,
+                       CreatedBy = createdBy == null ? null : createdBy.UserName,
+                       ModifiedOn = pi.ModifiedOn,
+                       ModifiedBy = modifiedBy == null ? null : modifiedBy.UserName
+                   };
+        }
+
         public IEnumerable<PanelistImportDTO> GetPanelistImports(int panelId)
         {
             // This is a left join on the creator. An import whose CreatedBy matches no user still

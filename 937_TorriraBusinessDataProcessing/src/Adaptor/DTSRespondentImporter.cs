@@ -1,11 +1,7 @@
 using Evsano.API;
 using Evsano.API.Entities;
-using Evsano.API.Reports;
 using Evsano.API.SAT;
 using Evsano.Data;
-using Evsano.Data.ClientAccess;
-using Evsano.Framework.Helpers;
-using Evsano.Framework.Helpers.SystemDataSetBuilders;
 using Evsano.Model.ClientDatabase;
 using Evsano.Resources;
 using System;
@@ -14,12 +10,8 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Threading.Tasks;
-using Vx_Parser.Qsf;
 using Torrira.SAT.BLL;
 using Torrira.SAT.BLL.DataServices;
-using Torrira.SAT.BLL.DataServices.ImportCases;
-using Torrira.SAT.BLL.DataServices.Sampling;
-using Torrira.SAT.BLL.Model;
 
 namespace Torrira.Business.DataProcessing.Adaptor
 {

@@ -81,6 +81,13 @@ namespace Torrira.Business.DataProcessing.Adaptor
         }
     }
 
+}
+
+// The observer and the configurations are named from Torrira.Business.DataProcessing by the task server's tasks (996).
+namespace Torrira.Business.DataProcessing
+{
+    using Torrira.Business.DataProcessing.Adaptor;
+
     /// <summary>
     /// Progress and outcome of one import or export, read by the task server while the task runs.
     /// </summary>

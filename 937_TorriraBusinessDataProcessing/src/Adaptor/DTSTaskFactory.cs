@@ -5,8 +5,6 @@ using System;
 using Evsano.API;
 using Evsano.API.Services;
 using Evsano.Utilities;
-using Evsano.Framework.Diagnostics;
-using Evsano.Utilities.Logging;
 using Torrira.SAT.BLL.DataServices;
 
 namespace Torrira.Business.DataProcessing.Adaptor

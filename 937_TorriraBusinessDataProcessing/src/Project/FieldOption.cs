@@ -1,5 +1,5 @@
 using Evsano.Data;
-using Torrira.DataAccessLayer;
+using Torrira.Common.DataAccessLayer;
 using System.Data;
 namespace Torrira.Business.DataProcessing.Project
 {

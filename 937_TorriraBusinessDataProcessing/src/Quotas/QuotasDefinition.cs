@@ -1,9 +1,8 @@
 using System;
 using System.Data;
 using Evsano.Data;
-using Torrira.DataAccessLayer;
+using Torrira.Common.DataAccessLayer;
 using Torrira.SAT.BLL;
-using Torrira.Types.Enums;
 
 namespace Torrira.Business.DataProcessing.Quotas
 {

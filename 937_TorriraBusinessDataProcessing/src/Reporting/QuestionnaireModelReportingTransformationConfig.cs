@@ -1,6 +1,5 @@
 using Evsano.API.SAT;
 using Evsano.Data;
-using Torrira.Types;
 
 namespace Torrira.Business.DataProcessing.Reporting
 {

@@ -12,7 +12,6 @@ using Evsano.Data.Respondent;
 using Evsano.Framework.Configuration;
 using Evsano.Model.ClientDatabase;
 using Evsano.Model.EvsanoDatabase;
-using Evsano.Data.Extensions;
 using QueuedTask = Evsano.Model.EvsanoDatabase.Task;
 using Evsano.API.Services;
 

@@ -4,7 +4,6 @@ using Evsano.API.Enums;
 using Evsano.API.Enums.Security;
 using Evsano.API.Security;
 using Evsano.Data;
-using Evsano.Data.SystemTaskDataModel;
 using Evsano.Framework;
 using Evsano.Framework.Configuration;
 using Torrira.Business.DataProcessing;

@@ -1,6 +1,5 @@
 using Evsano.API.Panel;
 using Evsano.Data;
-using Evsano.Framework.DesignPatterns;
 using System;
 using A4Logger = Torrira.Diagnostic.Logger;
 
@@ -9,7 +8,7 @@ namespace Torrira.Task.Business.Panel
     /// <summary>
     /// Represents a task which performs the validation of the panelist importation.
     /// </summary>
-    public class ImportPanelistsValidation : Evsano.Framework.Services.Task
+    public class ImportPanelistsValidation : Torrira.Task.Business.Task
     {
         private PanelistImportationDTO config;
  

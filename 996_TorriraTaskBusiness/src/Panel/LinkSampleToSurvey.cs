@@ -108,7 +108,7 @@ namespace Torrira.Task.Business.Panel
             {
                 // Any failure marks the sample ToBelinkedFailed; batches that were already linked
                 // are not undone here.
-                panel.UpdateSampleStatus(this.config.PanelId, this.config.SampleId, SampleStatus.ToBelinkedFailed);
+                panel.UpdateSampleStatus(this.config.PanelId, this.config.SampleId, SampleStatus.Failed);
 
                 observer.Status = Evsano.API.Enums.TaskStatus.Failed;
                 observer.Message = ex.Message;

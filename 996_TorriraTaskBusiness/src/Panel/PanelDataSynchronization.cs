@@ -4,7 +4,6 @@ using Evsano.API.Settings;
 using Evsano.Data;
 using Evsano.Data.DTO;
 using Evsano.Data.Facades.Panel;
-using Evsano.Framework.DesignPatterns;
 using Evsano.Model.Panel;
 using System;
 using System.Collections.Concurrent;
@@ -24,7 +23,7 @@ namespace Torrira.Task.Business.Panel
     /// behavior of the PanelDataSynchronizationDTO configuration.
     /// </summary>
     [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "Refactor after PG 7.0")]
-    public class PanelDataSynchronization : Evsano.Framework.Services.Task
+    public class PanelDataSynchronization : Torrira.Task.Business.Task
     {
         private readonly PanelDataSyncronizationDTO config;
         /// <summary>

@@ -1,7 +1,6 @@
 using Evsano.API.Enums;
 using Evsano.API.Panel;
 using Evsano.Data;
-using Evsano.Framework.DesignPatterns;
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics.CodeAnalysis;
@@ -13,7 +12,7 @@ namespace Torrira.Task.Business.Panel
     /// Performs the update of linked sample tasks.
     /// </summary>
     [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "Refactor after PG 7.0")]
-    public class PanelSampleUpdate : Evsano.Framework.Services.Task
+    public class PanelSampleUpdate : Torrira.Task.Business.Task
     {
         private readonly PanelSampleUpdateDTO config;
 

@@ -1,6 +1,5 @@
 using Evsano.API.Panel;
 using Evsano.Data;
-using Evsano.Framework.DesignPatterns;
 using System;
 using Torrira.A4Panel.Services;
 using Torrira.SurveyEngine.BLL.DataCollectionProjectFacade;
@@ -13,7 +12,7 @@ namespace Torrira.Task.Business.Panel
     /// <summary>
     /// Represents a task which perform the sending of a confirmation link.
     /// </summary>
-    public class SendConfirmationLink : Evsano.Framework.Services.Task
+    public class SendConfirmationLink : Torrira.Task.Business.Task
     {
         private readonly PanelistSendConfirmationLinkDTO config;
 

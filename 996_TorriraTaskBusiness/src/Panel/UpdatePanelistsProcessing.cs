@@ -1,9 +1,8 @@
 using Evsano.API.Panel;
 using Evsano.Data;
-using Evsano.Framework.DesignPatterns;
 using System;
 using System.IO;
-using A4Task = Evsano.Framework.Services.Task;
+using A4Task = Torrira.Task.Business.Task;
 using Torrira.A4Panel.Services;
 using A4Logger = Torrira.Diagnostic.Logger;
 

@@ -3,7 +3,6 @@ using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.SAT;
 using Evsano.Data;
-using Evsano.Data.Enums.Filter;
 using Evsano.Data.Respondent;
 using Evsano.Utilities;
 using System;

@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using Lorvelin.Model.ClientReportingDatabase;
-using Evsano.API.Constants;
 using Evsano.API.Entities;
 using Evsano.Data;
 using Evsano.Model.SAT.Converters;

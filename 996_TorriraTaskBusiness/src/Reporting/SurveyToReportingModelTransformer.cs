@@ -5,7 +5,6 @@ using Evsano.API.Enums;
 using Evsano.API.SAT;
 using Evsano.Model;
 using Evsano.Model.ReportingClient;
-using Torrira.Logging;
 using Torrira.SAT.DAL.Entities;
 using MelviVio.Web.Controls;
 using Torrira.SurveyEngine.BLL;

@@ -1,5 +1,4 @@
 using Evsano.Model;
-using Evsano.Model.Quotas;
 
 namespace Torrira.Business.DataProcessing.Adaptor.Access
 {

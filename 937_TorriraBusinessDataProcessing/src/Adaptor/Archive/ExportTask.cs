@@ -2,7 +2,6 @@ using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.SAT;
 using Evsano.Data;
-using Evsano.Data.Entities;
 using Aspose.Cells;
 using System;
 using System.Collections.Generic;

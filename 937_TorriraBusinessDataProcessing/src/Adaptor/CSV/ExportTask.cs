@@ -7,8 +7,6 @@ using System.Text;
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.Core.Utilities;
-using Evsano.Framework.Logging;
 using Torrira.Business.DataProcessing.Adaptor.DtsRespondentXmlReader;
 using Torrira.Business.DataProcessing.Extensions;
 using Torrira.Business.DataProcessing.Respondent;

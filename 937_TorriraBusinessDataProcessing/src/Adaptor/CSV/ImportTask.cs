@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Evsano.Core.Utilities;
 
 namespace Torrira.Business.DataProcessing.Adaptor.CSV
 {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 
-using Torrira.Common.EncodingTools.Utils;
 using Torrira.Common.String;
 
 namespace Torrira.Business.DataProcessing.Adaptor.CSV

@@ -1,6 +1,5 @@
 using Evsano.API;
 using Evsano.Data;
-using Evsano.Data.ClientAccess;
 using Evsano.Utilities;
 using System;
 using System.Globalization;

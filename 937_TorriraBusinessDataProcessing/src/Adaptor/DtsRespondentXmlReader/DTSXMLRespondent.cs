@@ -1,6 +1,5 @@
 using Evsano.Data;
 using Evsano.Utilities;
-using Evsano.Utilities.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;

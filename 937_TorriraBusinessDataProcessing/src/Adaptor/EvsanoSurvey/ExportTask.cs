@@ -2,15 +2,12 @@ using System;
 using System.Data;
 using System.IO;
 using System.Xml;
-using Torrira.Business.DataProcessing.Packaging;
 using Torrira.Business.DataProcessing.Project;
 using Torrira.Business.DataProcessing.Quotas;
 using System.Collections.Generic;
 using Torrira.SAT.BLL;
 using Evsano.API;
-using Evsano.SharedDefinition;
 using System.Linq;
-using Evsano.Diagnostics;
 
 namespace Torrira.Business.DataProcessing.Adaptor.EvsanoSurvey
 {

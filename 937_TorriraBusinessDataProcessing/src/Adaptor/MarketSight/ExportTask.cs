@@ -12,7 +12,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using Vx_Parser;
 using Evsano.Data;
 using Evsano.Model.SurveyData;
 using Torrira.Business.DataProcessing.Adaptor.DtsRespondentXmlReader;
@@ -20,9 +19,6 @@ using Torrira.Business.DataProcessing.Respondent;
 using Torrira.DTS.SPSS;
 using Torrira.Diagnostic;
 using Torrira.Util;
-using Torrira.Util.Encoding;
-using Torrira.Util.IO;
-using Torrira.Util.Time;
 
 namespace Torrira.Business.DataProcessing.Adaptor.MarketSight
 {

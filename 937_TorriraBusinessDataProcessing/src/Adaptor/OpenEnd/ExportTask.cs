@@ -7,10 +7,9 @@ using Evsano.API.Entities;
 using Evsano.Data;
 using Evsano.Data.SurveyDataModel;
 using Evsano.Framework;
-using Torrira.DataAccessLayer;
+using Torrira.Common.DataAccessLayer;
 using Torrira.Business.DataProcessing;
 using Torrira.Business.DataProcessing.Adaptor.DtsRespondentXmlReader;
-using Torrira.Business.DataProcessing.Encoding;
 
 namespace Torrira.Business.DataProcessing.Adaptor.OpenEnd
 {
@@ -75,7 +74,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.OpenEnd
             exportedQuestion = config.GetStringParameter("ExportedQuestion", "");
             openEndSqlQuery = config.GetStringParameter("OpenEndSqlQuery", "");
 
-            DataAccessLayer.VxDataReader reader = null;
+            Torrira.Common.DataAccessLayer.VxDataReader reader = null;
 
             try
             {

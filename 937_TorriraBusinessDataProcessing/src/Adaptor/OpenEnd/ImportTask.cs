@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using Evsano.Data;
 using Evsano.Model.SurveyData;
-using Torrira.DataAccessLayer;
+using Torrira.Common.DataAccessLayer;
 using Torrira.SAT.BLL;
 
 namespace Torrira.Business.DataProcessing.Adaptor.OpenEnd

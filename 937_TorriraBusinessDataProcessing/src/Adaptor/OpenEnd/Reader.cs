@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using Torrira.Business.DataProcessing.Encoding;
-using Torrira.Business.DataProcessing.Model.Imports;
-using Torrira.Common.EncodingTools.Utils;
 using Torrira.Common.String;
 
 namespace Torrira.Business.DataProcessing.Adaptor.OpenEnd

@@ -11,14 +11,12 @@ using System.Linq;
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.API.Qid;
 using Evsano.Data;
 using Evsano.Framework.Security;
 
 using System.Globalization;
 using Resources;
 using Torrira.Business.DataProcessing.Adaptor.DtsRespondentXmlReader;
-using Torrira.Business.DataProcessing.DataStore;
 using Torrira.DTS;
 using Torrira.DTS.SPSS;
 using ContextProvider = Torrira.SAT.BLL.ContextProvider;

@@ -11,13 +11,7 @@ using Evsano.API.Entities;
 using Evsano.API.Enums;
 using System.Data.SqlClient;
 using System.Collections.Generic;
-using Evsano.API.SAT.Optional;
-using Evsano.Framework.ProfileDatabase;
-using Evsano.Utils;
 using Torrira.StateManagement;
-using Evsano.Configuration.Profile;
-using Torrira.SAT.BLL.Utilities;
-using Evsano.Data.DataBase;
 using System.Text;
 using System.Text.RegularExpressions;
 

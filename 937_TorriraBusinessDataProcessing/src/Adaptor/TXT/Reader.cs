@@ -2,8 +2,6 @@
 
 using System;
 using System.IO;
-using Torrira.Common.EncodingTools.Utils;
-using static Torrira.Common.EncodingTools.Utils.EncodingTools;
 
 #endregion
 

@@ -6,7 +6,6 @@ using System.Linq;
 using Evsano.API.Entities;
 using Evsano.API.SAT;
 using Evsano.Data;
-using Torrira.Business.Core.Languages;
 using Torrira.SAT.BLL;
 
 namespace Torrira.Business.DataProcessing.Adaptor.TXT

@@ -8,8 +8,6 @@ using Evsano.API.SAT;
 using Evsano.Data;
 using Evsano.Model;
 
-using Torrira.Business.Core.Languages;
-using Torrira.Business.Providers;
 using Torrira.SAT.BLL;
 using Evsano.Resources;
 using Torrira.Business.DataProcessing;

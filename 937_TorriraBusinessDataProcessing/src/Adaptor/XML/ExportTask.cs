@@ -8,11 +8,9 @@ using System.Xml;
 using Evsano.API;
 using Evsano.API.Enums;
 using Evsano.Data;
-using Evsano.Data.QueryFilter;
 using Evsano.Model;
-using Torrira.Common.Interfaces;
 using Torrira.Common.Sql;
-using Torrira.DataAccessLayer;
+using Torrira.Common.DataAccessLayer;
 using System.IO;
 using System.IO.Compression;
 

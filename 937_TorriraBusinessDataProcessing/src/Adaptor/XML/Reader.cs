@@ -3,7 +3,6 @@ using Evsano.API.SAT;
 using Evsano.Data;
 using System;
 using System.Collections.Generic;
-using Torrira.Protocol.SAT.Data.API_API_Entities;
 using System.IO;
 using System.Xml;
 
