@@ -209,12 +209,12 @@ namespace Torrira.EmailManagement.Task
                 subject = message.DefaultTemplate.Content.Subject;
                 body = message.DefaultTemplate.Content.HtmlBody ?? message.DefaultTemplate.Content.TextBody;
             }
-            this.SendNotificationEmail(invite.ProjectId, invite.Name, invite.Description, subject, body, filter, schedule, nextExecutionDate, sent, status, TaskApplication.HTML_Email, errorMessage);
+            this.SendNotificationEmail(invite.ProjectId, invite.Name, invite.Description, subject, body, filter, schedule, nextExecutionDate, sent, status, TaskApplication.EmailInvitation, errorMessage);
         }
 
         protected void SendNotificationEmail(SMS_Distribution dist, RespondentFilter filter, ScheduleDefinition schedule, DateTime? nextExecutionDate, int sent, TaskStatus status, string errorMessage)
         {
-            this.SendNotificationEmail(dist.SurveyId, dist.Name, dist.Description, string.Empty, dist.Message, filter, schedule, nextExecutionDate, sent, status, TaskApplication.SMS, errorMessage);
+            this.SendNotificationEmail(dist.SurveyId, dist.Name, dist.Description, string.Empty, dist.Message, filter, schedule, nextExecutionDate, sent, status, TaskApplication.SMSInvitation, errorMessage);
         }
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace Torrira.EmailManagement.Task
                         nextExecutionDate = TimeZoneInfo.ConvertTimeFromUtc(nextExecutionDate.Value, userTimeZone);
                     }
 
-                    String scheduleText = schedule != null ? schedule.GetSummary(ScheduleForType.Survey) : global::Torrira.StateManagement.ApplicationInformation.ResourceManager.Translate("Global_None", mailLanguage);
+                    String scheduleText = schedule != null ? schedule.GetSummary(ScheduleForType.Email) : global::Torrira.StateManagement.ApplicationInformation.ResourceManager.Translate("Global_None", mailLanguage);
                     String nexExecuteIn = nextExecutionDate != null ? DateHelper.GetLongDateFormat(nextExecutionDate.Value) : global::Torrira.StateManagement.ApplicationInformation.ResourceManager.Translate("Global_None", mailLanguage);
                     string descriptionText = description;
                     // The separator is added only for a non-empty description, so an empty one
@@ -279,9 +279,9 @@ namespace Torrira.EmailManagement.Task
                     {
                         descriptionText = descriptionText + "<br/><br/>";
                     }
-                    if (application == TaskApplication.SMS)
+                    if (application == TaskApplication.SMSInvitation)
                     {
-                        if (status == TaskStatus.WithError)
+                        if (status == TaskStatus.Failed)
                         {
                             text = global::Torrira.StateManagement.ApplicationInformation.ResourceManager.Translate("Message_TaskSMSBodyFailure", mailLanguage);
                             // The argument order must match the placeholders in the translated
@@ -304,7 +304,7 @@ namespace Torrira.EmailManagement.Task
                     }
                     else
                     {
-                        if (status == TaskStatus.WithError)
+                        if (status == TaskStatus.Failed)
                         {
                             text = global::Torrira.StateManagement.ApplicationInformation.ResourceManager.Translate("Message_TaskEmailBodyFailure", mailLanguage);
                             text = string.Format(text, taskName, descriptionText, survey.Name, title, body, filterText, errorMessage, scheduleText, nexExecuteIn);

@@ -28,7 +28,7 @@ namespace Torrira.Task.Business
         /// Overwrites both static fields on every call, so the last caller wins for the whole
         /// process.
         /// </summary>
-        public static void Initialize(string applicationVersion, ResourceManager resourceManager)
+        public static void Initialize(string applicationVersion, ResourceManager resourceManager = null)
         {
             BLManager.applicationVersion = applicationVersion;
             BLManager.resourceManager = resourceManager;

@@ -147,7 +147,7 @@ namespace Torrira.Task.ServerSrv
                         // observers watched, up to 3 tasks are fetched.
                         int numOfTasksToExecute = maxTasks - TaskWatchList.Count;
 
-                        var nextTasks = Evsano.Data.DataContext.SystemTask.GetReadyToExecuteTasks(Evsano.API.Services.ServiceTaskType.All, numOfTasksToExecute);
+                        var nextTasks = Evsano.Data.DataContext.SystemTask.GetReadyToExecuteTasks(Evsano.API.Services.ServiceTaskType.MainQueueTaskType, numOfTasksToExecute);
 
                         foreach (var trackingTask in nextTasks)
                         {
@@ -185,7 +185,7 @@ namespace Torrira.Task.ServerSrv
                                     // message.
                                     Logger.Warning("Task was not created and will not be rescheduled.", task.Id, task.Name);
                                     Evsano.Data.DataContext.Get(trackingTask.ClientId).Task.UpdateTask(task.Id, 0, taskApp,
-                                        Evsano.API.Enums.TaskStatus.Error, null, string.Format("Cannot execute task Id={0} Name={1}", task.Id, task.Name), true);
+                                        Evsano.API.Enums.TaskStatus.Failed, null, string.Format("Cannot execute task Id={0} Name={1}", task.Id, task.Name), true);
                                 }
                                 else if (task.Reschedule && task.ScheduleDefinition != null)
                                 {
@@ -207,10 +207,10 @@ namespace Torrira.Task.ServerSrv
                             {
                                 // Any failure for one task marks its tracking entry as Error, and
                                 // the loop goes on to the next task.
-                                Logger.Error(trackingTask.TaskId, ex: ex);
+                                Logger.Error(trackingTask.TaskId, null, ex, null);
 
                                 Evsano.Data.DataContext.SystemTask.UpdateTrackingTask(trackingTask.TaskId, trackingTask.ClientId, (Evsano.API.Enums.TaskApplication)trackingTask.TaskApplication,
-                                    Evsano.API.Enums.TaskStatus.Error, null, null, null);
+                                    Evsano.API.Enums.TaskStatus.Failed, null, null, null);
                             }
 
                             // Stop is checked after each task, so shutdown does not wait for the
@@ -264,7 +264,7 @@ namespace Torrira.Task.ServerSrv
                             {
                                 foreach (TaskObserver taskObserver in TaskWatchList)
                                 {
-                                    if (taskObserver.Status != Evsano.API.Enums.TaskStatus.Completed || taskObserver.Status != Evsano.API.Enums.TaskStatus.Error || taskObserver.Status != Evsano.API.Enums.TaskStatus.Aborted)
+                                    if (taskObserver.Status != Evsano.API.Enums.TaskStatus.Completed || taskObserver.Status != Evsano.API.Enums.TaskStatus.Failed || taskObserver.Status != Evsano.API.Enums.TaskStatus.Stopped)
                                     {
                                         taskObserver.Status = Evsano.API.Enums.TaskStatus.Completed;
                                     }
@@ -277,8 +277,8 @@ namespace Torrira.Task.ServerSrv
                                 {
                                     TaskObserver taskObserver = TaskWatchList[i];
                                     if (taskObserver.Status == Evsano.API.Enums.TaskStatus.Completed ||
-                                        taskObserver.Status == Evsano.API.Enums.TaskStatus.Error ||
-                                        taskObserver.Status == Evsano.API.Enums.TaskStatus.Aborted)
+                                        taskObserver.Status == Evsano.API.Enums.TaskStatus.Failed ||
+                                        taskObserver.Status == Evsano.API.Enums.TaskStatus.Stopped)
                                     {
                                         TaskWatchList.Remove(taskObserver);
                                         // Remove shifts the later items left. Stepping back keeps

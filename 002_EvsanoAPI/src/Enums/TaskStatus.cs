@@ -23,5 +23,6 @@ namespace Evsano.API.Enums
         StandBy = 15,
         Suspended = 16,
         Unknown = 17,
+        Deleted = 18,
     }
 }

@@ -76,7 +76,7 @@ namespace Torrira.EmailManagement.Task.Sender
                         // Only the free slots are requested, e.g. limit 10 with 7 tracked asks for
                         // 3 jobs.
                         int numberOfTaskToBeGet = maxConcurrenttasks - lstTasks.Count;
-                        tasks = DataContext.SystemTask.GetReadyToExecuteTasks(ServiceTaskType.EmailInvitation, numberOfTaskToBeGet);
+                        tasks = DataContext.SystemTask.GetReadyToExecuteTasks(ServiceTaskType.EmailQueueTaskType, numberOfTaskToBeGet);
                         if (tasks.Count() > 0)
                         {
                             foreach (var task in tasks)

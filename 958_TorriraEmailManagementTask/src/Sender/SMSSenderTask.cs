@@ -226,7 +226,7 @@ namespace Torrira.EmailManagement.Task.Sender
             var dataContext = DataContext.Get(ClientId);
 
             //To update the surveys broken date system when the type of distribution is SMS
-            dataContext.Distribute.CreateSMSDistributionHistory(Distribution.SurveyId, Distribution.Id, recipientId ?? 0, recipientPhone, SMSMessageStatus.NoSent, null, null, outgoingConfigId);
+            dataContext.Distribute.CreateSMSDistributionHistory(Distribution.SurveyId, Distribution.Id, recipientId ?? 0, recipientPhone, SMSMessageStatus.None, null, null, outgoingConfigId);
 
             // In case of Twilio we try to translate the error code into the descriptive text
             if (providerType == SMSProviderType.Twilio)
@@ -246,7 +246,7 @@ namespace Torrira.EmailManagement.Task.Sender
 
             // Only Twilio codes can be turned into a specific error status; other providers get
             // Unknown.
-            dataContext.Distribute.CreateSMSDistributionHistory(Distribution.SurveyId, Distribution.Id, recipientId ?? 0, recipientPhone, providerType == SMSProviderType.Twilio ? new TwilioStatusHandler().GetSMSMessageErrorStatus(errorCode) : SMSMessageStatus.Unknown,
+            dataContext.Distribute.CreateSMSDistributionHistory(Distribution.SurveyId, Distribution.Id, recipientId ?? 0, recipientPhone, providerType == SMSProviderType.Twilio ? new TwilioStatusHandler().GetSMSMessageErrorStatus(errorCode) : SMSMessageStatus.Error,
                 reason, null, null);
             // Each invalid or failed number also counts as one bounce on the survey.
             dataContext.Survey.IncrementProjectBounceEmails(Distribution.SurveyId, 1);
@@ -292,7 +292,7 @@ namespace Torrira.EmailManagement.Task.Sender
                     sender.SendMessage(recipientPhone, message, res ?? 0, ref msgID, ref errorMessage, ref status, Distribution.Image);
 
                     // Update individual smshistory and track bounces
-                    DataContext.Get(ClientId).Distribute.CreateSMSDistributionHistory(Distribution.SurveyId, Distribution.Id, res ?? 0, recipientPhone, SMSMessageStatus.NoSent, null, msgID, sender.OutgoingConfigurationId);
+                    DataContext.Get(ClientId).Distribute.CreateSMSDistributionHistory(Distribution.SurveyId, Distribution.Id, res ?? 0, recipientPhone, SMSMessageStatus.None, null, msgID, sender.OutgoingConfigurationId);
 
                     if (!string.IsNullOrWhiteSpace(msgID) && (status != SMSMessageStatus.Sending && status != SMSMessageStatus.Sent))
                         DataContext.Get(ClientId).Distribute.CreateSMSDistributionHistory(Distribution.SurveyId, Distribution.Id, res ?? 0, recipientPhone, status, status == SMSMessageStatus.Delivered ? null : errorMessage,
@@ -424,19 +424,19 @@ namespace Torrira.EmailManagement.Task.Sender
                 questionnaireContext = null;
                 // A user stop gives Paused. Otherwise any recorded error gives Stopped and no
                 // error gives Executed.
-                TaskStatus status = mustBeStopped ? TaskStatus.Paused : (String.IsNullOrEmpty(executionError) ? TaskStatus.Executed : TaskStatus.Stopped); //Task paused if stopped by user, Task executed if everything goes normal
+                TaskStatus status = mustBeStopped ? TaskStatus.Suspended : (String.IsNullOrEmpty(executionError) ? TaskStatus.Completed : TaskStatus.Stopped); //Task paused if stopped by user, Task executed if everything goes normal
                 DataContext.Current.Distribute.UpdateInvitationTaskHistory(Distribution.Id, status, totalSent, executionError);
 
                 // A recurring task record is created or rescheduled only after a fully successful
                 // run.
-                if (status == TaskStatus.Executed)
+                if (status == TaskStatus.Completed)
                 {
                     //check if the last distribution is recurring distribution
                     var recurrTasks = DataContext.System.GetAllRecurringTaskForApplicationType(Distribution.Id, ClientId, Distribution.SurveyId, TaskApplication.SMSDistribution);
                     if (!recurrTasks.Any())
                     {
                         //if there is no recurring task already exist for current distribution and has recurring schedule then create recurring task
-                        DataContext.System.CreateRecurringTask(ClientId, Distribution.SurveyId, Distribution.Id, TaskApplication.SMSDistribution, TaskStatus.Scheduled.ToString(), RecurrenceTypeEnum.Auto, true);
+                        DataContext.System.CreateRecurringTask(ClientId, Distribution.SurveyId, Distribution.Id, TaskApplication.SMSDistribution, TaskStatus.Scheduled.ToString(), RecurrenceTypeEnum.RecurBasedOnClientConfiguration, true);
                     }
                     else
                     {
@@ -460,7 +460,7 @@ namespace Torrira.EmailManagement.Task.Sender
                 }
                 else if (mustBeStopped)
                 {
-                    DataContext.Current.Distribute.UpdateSMSDistributiontionStatus(Distribution.Id, TaskStatus.Paused);
+                    DataContext.Current.Distribute.UpdateSMSDistributiontionStatus(Distribution.Id, TaskStatus.Suspended);
                     Logger.Info("SMS Distribution stopped", Distribution.Id, Distribution.Name);
                 }
                 else
@@ -493,12 +493,12 @@ namespace Torrira.EmailManagement.Task.Sender
 
                             NextExecutionDate = ScheduleHelper.FindNextOccurence(Schedule, ScheduleDate, timeZone);
                             Logger.Info (string.Format("Rescheduling sms distribution {0} to {1} (UTC). User TimeZone:{2}.", Distribution.Name, this.NextExecutionDate, timeZone == null ? "None" : timeZone.StandardName), Distribution.Id, Distribution.Name);
-                            DataContext.Current.Distribute.UpdateSMSDistributiontionStatus(Distribution.Id, TaskStatus.Executed);
+                            DataContext.Current.Distribute.UpdateSMSDistributiontionStatus(Distribution.Id, TaskStatus.Completed);
                             if (NextExecutionDate != null)
                             {
                                 // The next run is stored as a single occurrence at the calculated
                                 // date. No date means the recurrence has ended.
-                                DataContext.Current.Distribute.UpdateDistributionStatus(0, Distribution.Id, TaskStatus.Scheduled, NextExecutionDate, Evsano.API.Enums.ScheduleType.SingleOccurence);
+                                DataContext.Current.Distribute.UpdateDistributionStatus(0, Distribution.Id, TaskStatus.Scheduled, NextExecutionDate, Evsano.API.Enums.ScheduleType.OneTimeOnly);
                             }
 
                             if (!failedBecauseSurveyIsInactive)
@@ -508,7 +508,7 @@ namespace Torrira.EmailManagement.Task.Sender
                         }
                         else
                         {
-                            DataContext.Current.Distribute.UpdateSMSDistributiontionStatus(Distribution.Id, TaskStatus.Executed);
+                            DataContext.Current.Distribute.UpdateSMSDistributiontionStatus(Distribution.Id, TaskStatus.Completed);
                             Logger.Info("SMS Distribution completed", Distribution.Id, Distribution.Name);
                         }
                     }

@@ -69,7 +69,7 @@ namespace Torrira.EmailManagement.Task.Sender
                 {
                     var taskRunner = new MailjetSenderService();
                     Evsano.Data.DataContext.System.UpdateRecurringTaskStatusById(this.CurrentTask.Id, TaskStatus.Running.ToString(), executionResult, false, false, false);
-                    taskStatus = taskRunner.UpdateSMSDistributionRespondentWithLatestStatus(this.CurrentTask.ClientId, this.CurrentTask.SurveyId, CurrentTask.TaskId, ref executionResult) ? TaskStatus.Completed.ToString() : TaskStatus.WithError.ToString();
+                    taskStatus = taskRunner.UpdateSMSDistributionRespondentWithLatestStatus(this.CurrentTask.ClientId, this.CurrentTask.SurveyId, CurrentTask.TaskId, ref executionResult) ? TaskStatus.Completed.ToString() : TaskStatus.Failed.ToString();
                 }
                 else if (!isRecurringTaskRunNotExpired)
                 {
@@ -81,7 +81,7 @@ namespace Torrira.EmailManagement.Task.Sender
                     // Too early to run: recorded as an error, but with the exception flags false
                     // so it is not counted as a failure.
                     isAnyExceptionOccurhappen = false;
-                    taskStatus = TaskStatus.WithError.ToString();
+                    taskStatus = TaskStatus.Failed.ToString();
                     executionResult = string.Format("Current task couldn't be executed right now ({0}) as it was last executed on {1}", DateTime.UtcNow, lastExecutionDate);
                 }
             }
@@ -90,7 +90,7 @@ namespace Torrira.EmailManagement.Task.Sender
 
                 Logger.Error(this.CurrentTask.Id, CurrentTask.TaskApplication, ex, string.Format("Could not execute SMS status fetch (name={0}, survey id={1}). Error message: {2}", CurrentTask.TaskApplication, CurrentTask.SurveyId, ex.Message));
                 executionResult = ex.Message;
-                taskStatus = TaskStatus.WithError.ToString();
+                taskStatus = TaskStatus.Failed.ToString();
             }
             finally
             {

@@ -87,7 +87,7 @@ namespace Torrira.EmailManagement.Task.Sender
                         int workerLeft = maxWorkers - allWorkers.Count;
 
                         // get tasks (distribution for which task is not yet generated)
-                        waitingTasks = DataContext.SystemTask.GetReadyToExecuteTasks(ServiceTaskType.OutboundSMS, workerLeft);
+                        waitingTasks = DataContext.SystemTask.GetReadyToExecuteTasks(ServiceTaskType.SMS, workerLeft);
 
                         // there are some jobs
                         if (waitingTasks.Count() > 0)
@@ -111,7 +111,7 @@ namespace Torrira.EmailManagement.Task.Sender
                                     if (distribution == null)
                                     {
                                         Logger.Warning(task.TaskId, null, "Could not execute SMS invitation. SMS_Distribution does not exists");
-                                        DataContext.Get(task.ClientId).Distribute.UpdateSMSDistributiontionStatus(task.TaskId, TaskStatus.WithError, errorText: "SMS Distribution does not exists");
+                                        DataContext.Get(task.ClientId).Distribute.UpdateSMSDistributiontionStatus(task.TaskId, TaskStatus.Failed, errorText: "SMS Distribution does not exists");
                                     }
                                     else
                                     {
@@ -133,7 +133,7 @@ namespace Torrira.EmailManagement.Task.Sender
                                 catch (Exception ex)
                                 {
                                     Logger.Error(distribution.Id, "Error SMS task - " + distribution.Name, ex, "Could not execute SMS invitation (name={0}). Error message: {1}", distribution.Name, ex.Message);
-                                    DataContext.Get(task.ClientId).Distribute.UpdateSMSDistributiontionStatus(task.TaskId, TaskStatus.WithError, errorText: ex.Message);
+                                    DataContext.Get(task.ClientId).Distribute.UpdateSMSDistributiontionStatus(task.TaskId, TaskStatus.Failed, errorText: ex.Message);
                                 }
                             }
                             #endregion

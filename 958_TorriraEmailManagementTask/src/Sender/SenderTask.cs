@@ -76,7 +76,7 @@ namespace Torrira.EmailManagement.Task.Sender
         {
             // The cached filter serves only as a check that recipients exist; the update itself
             // uses a filter that includes already-sent respondents, so they get the new date too.
-            if (AccessExpiration != DistributionSetRespondentAccessExpirationOption.NoExpiration && RespondentFilter != null)
+            if (AccessExpiration != DistributionSetRespondentAccessExpirationOption.Never && RespondentFilter != null)
             {
                 IRespondent respondentFacade = DataContext.Current.Respondent.Get(SurveyId);
                 respondentFacade.UpdateAccessExpirationToFilteredRespondents(this.GetRecipientFilter(false), this.GetAccessExpirationDate(), 0, null);
@@ -90,9 +90,9 @@ namespace Torrira.EmailManagement.Task.Sender
         protected DateTime? GetAccessExpirationDate()
         {
             DateTime? accessExpirationDate = null;
-            if (AccessExpiration != DistributionSetRespondentAccessExpirationOption.NoExpiration)
+            if (AccessExpiration != DistributionSetRespondentAccessExpirationOption.Never)
             {
-                if (AccessExpiration == DistributionSetRespondentAccessExpirationOption.FixedDate)
+                if (AccessExpiration == DistributionSetRespondentAccessExpirationOption.AbsoluteDate)
                 {
                     DateTime expirationDate;
                     if (!AccessExpirationDate.TryParse(AccessExpirationValue, out expirationDate))
