@@ -1,4 +1,5 @@
 namespace ASP {
+    using System.Web.Mvc.Html;
     /// <summary>
     /// Renders the live phone-interviewing overview: a header with a button for custom interviewer
     /// columns, and two empty containers that client scripts fill with the module and interviewer

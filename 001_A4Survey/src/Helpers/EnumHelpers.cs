@@ -16,7 +16,7 @@ namespace A4Survey.Helpers
     public static class EnumHelpers
     {
         /// <summary>The enum's members by name: var DtsTypes = {"Access": 1, ...}; with valuesAsStrings, "1".</summary>
-        public static MvcHtmlString RenderJavascriptEnum<T>(this HtmlHelper helper, bool valuesAsStrings) where T : struct
+        public static MvcHtmlString RenderJavascriptEnum<T>(this HtmlHelper helper, bool valuesAsStrings = true) where T : struct
         {
             var members = Enum.GetValues(typeof(T)).Cast<T>().ToDictionary(value => value.ToString(), value => Value(value, valuesAsStrings));
             return Script(typeof(T).Name, members);

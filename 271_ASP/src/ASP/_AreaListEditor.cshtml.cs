@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using System.Web.Helpers;
 using System.Web.Mvc;
+using System.Web.Mvc.Html;
 using System.Web.Mvc.Ajax;
 using System.Web.UI;
 using A4Survey;

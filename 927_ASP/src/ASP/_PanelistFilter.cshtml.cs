@@ -6,6 +6,7 @@ namespace ASP
     using System.IO.Compression;
     using System.Security;
     using System.Web;
+    using System.Web.Mvc.Html;
     using System.Web.Helpers;
     using System.Web.Security;
     using System.Web.UI;
@@ -17,7 +18,6 @@ namespace ASP
 
 
     #line 5 "..\..\Views\Panelists\Controls\_PanelistFilter.cshtml"
-        using A4Survey.Code;
 
     #line default
     #line hidden
