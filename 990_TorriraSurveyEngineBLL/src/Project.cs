@@ -136,7 +136,7 @@ namespace Torrira.SurveyEngine.BLL
 			PageDefinition pageDefinition;
 			switch (action)
 			{
-				case RespondentNavigationAction.Next:
+				case RespondentNavigationAction.Forward:
 					pageDefinition = QuestionnaireFlow.GoToNextPage();
 					// Nothing is passed here for the answered variable IDs, so the completion test
 					// inside always comes out false on this path. Completion is only marked from
@@ -151,7 +151,7 @@ namespace Torrira.SurveyEngine.BLL
 					}
 					break;
 
-				case RespondentNavigationAction.Previous:
+				case RespondentNavigationAction.Backward:
 					pageDefinition = QuestionnaireFlow.GoToPreviousPage();
 					break;
 
@@ -280,7 +280,7 @@ namespace Torrira.SurveyEngine.BLL
 					// A panelist earns points only when the survey has a Points value configured.
 					if (RespondentContext.Current.Project.Settings.Points != null)
 					{
-						Panel.GivePanelistReward((IPanelist)respondent, respondent.Id, RespondentContext.Current.Project.Settings.Points.Value, PointsSource.SurveyCompletion, RespondentContext.Current.Project.BaseSettings.Id, PointsOperation.Add, "##PanelistPoints_SurveyCompletion:" + Settings.Name + "##");
+						Panel.GivePanelistReward((IPanelist)respondent, respondent.Id, RespondentContext.Current.Project.Settings.Points.Value, PointsSource.SurveyCompletion, RespondentContext.Current.Project.BaseSettings.Id, PointsOperation.Credit, "##PanelistPoints_SurveyCompletion:" + Settings.Name + "##");
 					}
 				}
 			}
@@ -302,8 +302,8 @@ namespace Torrira.SurveyEngine.BLL
 					{
 						var clientId = RespondentContext.Current.Session?.ClientId ?? 0;
 						var respondentId = RespondentContext.Current.Session?.RespondentId ?? 0;
-						Logger.Info($"Decrement License MarkSurveyAsCompleted, CounterType {LicenseCounterType.Completes}, SessionClientId {clientId}, SessionRespondentId {respondentId}");
-						LicenseFacade.Decrement(LicenseCounterType.Completes);
+						Logger.Info($"Decrement License MarkSurveyAsCompleted, CounterType {LicenseCounterType.Responses}, SessionClientId {clientId}, SessionRespondentId {respondentId}");
+						LicenseFacade.Decrement(LicenseCounterType.Responses);
 					}
 					catch (Exception exception)
 					{
@@ -341,8 +341,8 @@ namespace Torrira.SurveyEngine.BLL
 				Logger.Debug("Validating project access ProjectId:{0}, PIN:{1}, Password:{2}, SessionProjectChanged:{3}", Settings.Id, pin, password != null ? "***" : null, sessionProjectChanged);
 				RespondentContext.Current.Session.SurveyId = Settings.Id;
 
-				if (ProjectDataSource.GetProjectState(Settings.Id) != SurveyStatus.Online)
-					throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.SurveyOffline);
+				if (ProjectDataSource.GetProjectState(Settings.Id) != SurveyStatus.Active)
+					throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.ProjectStopped);
 
 				// Both bounds are optional, and each is compared against DateTime.UtcNow, so the
 				// stored start and end dates must be UTC. A null bound leaves that side of the
@@ -351,22 +351,22 @@ namespace Torrira.SurveyEngine.BLL
 					(Settings.SurveyEndDate != null && Settings.SurveyEndDate < DateTime.UtcNow))
 				{
 					Logger.Debug("Survey only open from {0} to {1} UTC", Settings.SurveyStartDate, Settings.SurveyEndDate);
-					throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.SurveyOutsideCollectionPeriod);
+					throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.DateOutOrRange);
 				}
 
-				if (!LicenseFacade.Check(LicenseCounterType.Connections) ||
+				if (!LicenseFacade.Check(LicenseCounterType.ConcurrentRespondents) ||
 					!LicenseFacade.Check(LicenseCounterType.SurveyConcurrencyLimit, project: Settings.Id))
 				{
-					throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.ConcurrencyLimitationReached);
+					throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.MaxAllowedConcurentConnectionsReached);
 				}
 
-				clientSessionLimit = LicenseFacade.GetMaxValue(LicenseCounterType.Sessions);
+				clientSessionLimit = LicenseFacade.GetMaxValue(LicenseCounterType.ConcurrentRespondents);
 				// The "+ 1" counts the session now being validated. For example, with a limit of
 				// 10 and 10 sessions already active, the count becomes 11 and entry is refused.
 				activeSessionCount = SurveyProvider.SessionDataSource.GetActiveSessionCountByClient(Settings.ClientId) + 1;
 				if (!clientSessionLimit.IsUnlimited && activeSessionCount > clientSessionLimit.Value)
 				{
-					LicenseFacade.LogLicenseError(Settings.Id, LicenseCounterType.Sessions);
+					LicenseFacade.LogLicenseError(Settings.Id, LicenseCounterType.ConcurrentRespondents);
 					throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.LicenseOverSubscribe);
 				}
 
@@ -404,11 +404,11 @@ namespace Torrira.SurveyEngine.BLL
 			}
 			finally
 			{
-				LicenseFacade.SendNotifications(LicenseCounterType.Connections);
+				LicenseFacade.SendNotifications(LicenseCounterType.ConcurrentRespondents);
 				LicenseFacade.SendNotifications(LicenseCounterType.SurveyConcurrencyLimit, project: Settings.Id);
 				if (!clientSessionLimit.IsUnlimited)
 				{
-					LicenseFacade.SendNotifications(LicenseCounterType.Sessions, maximumValue: clientSessionLimit.Value, value: activeSessionCount);
+					LicenseFacade.SendNotifications(LicenseCounterType.ConcurrentRespondents, maximumValue: clientSessionLimit.Value, value: activeSessionCount);
 				}
 			}
 
@@ -431,7 +431,7 @@ namespace Torrira.SurveyEngine.BLL
 
 		public string GetSurveyTitle(string language)
 		{
-			var title = ThemeManager.GetThemeText(ThemeDefaultTextItem.Title, language, Settings.Language);
+			var title = ThemeManager.GetThemeText(ThemeDefaultTextItem.SurveyTitle, language, Settings.Language);
 			if (!string.IsNullOrWhiteSpace(title))
 				return title;
 			return Settings.Name;

@@ -337,7 +337,7 @@ namespace Torrira.SurveyEngine.BLL
                 // When synchronizing, the pattern and group settings come from the seed question
                 // rather than this one. Column randomization reads its column settings, and
                 // everything else reads its row settings, falling back to the general settings.
-                if (options.Pattern == RandomizationPattern.SynchronizeWithQuestion)
+                if (options.Pattern == RandomizationPattern.Synchronized)
                 {
                     IQuestionnaireDataProvider testQuestionProvider = project.GetQuestionnaireDataProvider();
                     var seedQuestion = testQuestionProvider.GetQuestion(options.SeedAjustment);
@@ -381,7 +381,7 @@ namespace Torrira.SurveyEngine.BLL
             }
             catch (ItemNotFoundException)
             {
-                if (options.Pattern == RandomizationPattern.SynchronizeWithQuestion)
+                if (options.Pattern == RandomizationPattern.Synchronized)
                 {
                     Logger.Debug($"Invalid Synchronization Configuration for question id : {GetQuestionId()}, synchronized with : {options.SeedAjustment}");
                     options.Pattern = RandomizationPattern.None;
@@ -454,7 +454,7 @@ namespace Torrira.SurveyEngine.BLL
                     // Each variable's code is its index before shuffling, which gives
                     // randomization a stable key.
                     variables = Randomize(variables.Select((v, i) => new RandomizableVariable(v, i, Language)), options).Select(rv => rv.Variable);
-                    Tracer.Add(new RandomizationTrace(Question.Id, Question.Name, pattern, RandomizationTrace.TraceType.Variable));
+                    Tracer.Add(new RandomizationTrace(Question.Id, Question.Name, pattern, RandomizationTrace.TraceType.Variables));
                 }
                 return variables;
             }

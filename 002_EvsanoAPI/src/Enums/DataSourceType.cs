@@ -8,6 +8,7 @@ namespace Evsano.API.Enums
         SQLServer = 0,
         OleDB     = 1,
         Oracle    = 2,
-        ODBC      = 3
+        ODBC      = 3,
+        Legacy = 4
     }
 }

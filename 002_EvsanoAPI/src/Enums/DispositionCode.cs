@@ -19,5 +19,7 @@ namespace Evsano.API.Enums
         Quota_Met = OutOfQuota,
         Reseted = Reset,
         Screen_Out = ScreenedOut,
+        DeviceNotSupported = 9,
+        Partial = 10
     }
 }

@@ -99,6 +99,7 @@ namespace Evsano.API.Enums
         GridColumnLowerBoundInvalid = 70008,
         GridColumnUpperBoundInvalid = 70009,
         NumericRanking_TotalShouldBeOne = 70010,
-        SysMsgNumRankingMinAnswerMsg = 70011
+        SysMsgNumRankingMinAnswerMsg = 70011,
+        AnswerASurveyQuestion = 70012
     }
 }

@@ -8,6 +8,21 @@ namespace Evsano.API.Enums
         Test = 0,
         Preview = 1,
         Normal = 2,
-        Simulation = 3
+        Simulation = 3,
+        Live = 4,
+        LiveData = Live,
+        LiveSurvey = Live,
+        Production = Live,
+        TestData = Test,
+        Current = 5,
+        Debug = 6,
+        View = 7,
+        Manage = 8,
+        Run = 9,
+        Survey = 10,
+        Module = 11,
+        Panel = 12,
+        DeActivated = 13,
+        LaunchTest = 14
     }
 }

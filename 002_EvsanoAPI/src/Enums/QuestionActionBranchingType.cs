@@ -11,6 +11,7 @@ namespace Evsano.API.Enums
         BackwardRelative = 4,
         AskSurveyComplete = 5,
         SkipOnce = 6,
-        Conditional = 7
+        Conditional = 7,
+        Terminate = 8
     }
 }

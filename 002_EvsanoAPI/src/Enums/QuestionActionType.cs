@@ -27,6 +27,10 @@ namespace Evsano.API.Enums
 		ExecuteQueryBuilder = 16,
 		SendHttpRequest = ExecUrl,
 		SetMultipleVariables = 15,
-		ClientSideScript = 17
+		ClientSideScript = 17,
+		Deprecated = 18,
+		None = 19,
+		SelectOption = 20,
+		UncheckOption = 21
 	}
 }

@@ -18,5 +18,6 @@ namespace Evsano.API.Enums
         Unsubscribed = 10,
         Sending = 11,
         Error = 12,
+        Active = 13
     }
 }

@@ -6,6 +6,7 @@ namespace Evsano.API.Enums
         /// CallingQuestion is zero, so by default a shortcut returns to its caller.
         /// </summary>
         CallingQuestion = 0,
-        NextQuestion = 1
+        NextQuestion = 1,
+        NextBlock = 2
     }
 }

@@ -9,6 +9,7 @@ namespace Evsano.API.Enums
         Skipped = 2,
         SkippedBlock = 3,
         Hidden = 4,
-        Inactive = 5
+        Inactive = 5,
+        Branching = 6
     }
 }

@@ -42,5 +42,8 @@ namespace Evsano.API.Enums
         String = 32,
         Text = 33,
         CategoryCalculation = 34,
+        Helper = 35,
+        QuestionSatisfaction = 36,
+        URL = 37
     }
 }

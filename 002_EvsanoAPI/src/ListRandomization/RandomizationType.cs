@@ -13,6 +13,7 @@ namespace Evsano.API.ListRandomization
         Column,
         Variable,
         OriginalCustomOrder = 4,
-        RendererOrder = 5
+        RendererOrder = 5,
+        Unknown = 6
     }
 }

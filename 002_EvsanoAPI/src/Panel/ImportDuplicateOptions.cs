@@ -33,6 +33,7 @@ namespace Evsano.API.Panel
         FirstLetterOfFirstLastName = 0x4,
         FirstLetterOfFirstNameLastName = FirstLetterOfFirstLastName,
         FirstLastNameSoundex = 0x8,
-        UserName = 0x10
+        UserName = 0x10,
+        Reject = 0x20
     }
 }

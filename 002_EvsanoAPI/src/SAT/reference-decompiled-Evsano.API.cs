@@ -362,7 +362,8 @@ namespace Evsano.API.Settings
 		Never = 2,
 		NoCookie = 3,
 		Off = 4,
-		DisplayCompletionHints = 5
+		DisplayCompletionHints = 5,
+		OnlyCompleted = 6
 	}
 
 	public enum AuditLogAction
@@ -440,6 +441,8 @@ namespace Evsano.API.Settings
 		SAML = 3,
 		Custom = 99,
 		Open = 100,
+		Pin = 4,
+		Preview = 5
 	}
 
 	/// <summary>

@@ -205,7 +205,7 @@ namespace Torrira.SurveyEngine.BLL.ClientManagement
 
                             if (projectMode != ProjectMode.LiveData)
                             {
-                                surveyProjectInfo.SurveyAccessMode = SurveyAccessModes.TestAccess;
+                                surveyProjectInfo.SurveyAccessMode = SurveyAccessModes.Test;
                             }
 
                             project = new Project(this,

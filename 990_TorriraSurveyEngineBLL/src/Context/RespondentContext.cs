@@ -277,10 +277,10 @@ namespace Torrira.SurveyEngine.BLL.Context
         /// </summary>
         private void ValidateSurveyEngineVersion(IProject project)
         {
-            if ((SurveyContext.Version == SurveyEngineVersion.S1 && project.UseS2) ||
-                SurveyContext.Version == SurveyEngineVersion.S2 && !project.UseS2)
+            if ((SurveyContext.Version == SurveyEngineVersion.Legacy && project.UseS2) ||
+                SurveyContext.Version == SurveyEngineVersion.New && !project.UseS2)
             {
-                this.SurveyContext.SwitchVersion(project.UseS2 ? SurveyEngineVersion.S2 : SurveyEngineVersion.S1);
+                this.SurveyContext.SwitchVersion(project.UseS2 ? SurveyEngineVersion.New : SurveyEngineVersion.Legacy);
             }
         }
     }

@@ -111,7 +111,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
                     {
                         // A new panelist version is created before the property is changed, so
                         // every write made through auto-sync is recorded as an attribute update.
-                        this.manager.CreatePanelistVersion(panelist.PanelistId, PanelistVersionChange.AttributeUpdate, 999999);
+                        this.manager.CreatePanelistVersion(panelist.PanelistId, PanelistVersionChange.RespondentAttributeUpdated, 999999);
                         //panelist attribute name
                         this.manager.UpdatePanelistProperty(panelist.PanelistId, answer.VariableName, singleValue);
                     }
@@ -125,7 +125,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
                                     answer.VariableName, out attributeDefinition) &&
                                     attributeDefinition.EnableAutoUpdate)
                         {
-                            this.manager.CreatePanelistVersion(panelist.PanelistId, PanelistVersionChange.AttributeUpdate, 999999);
+                            this.manager.CreatePanelistVersion(panelist.PanelistId, PanelistVersionChange.RespondentAttributeUpdated, 999999);
                             this.manager.UpdateOrCreatePanelistAttribute(panelist.PanelistId, attributeDefinition.Id, singleValue);
                         }
                     }
@@ -144,7 +144,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
         /// <param name="panelistId"></param>
         public void IncrementPanelistVersion(int panelistId)
         {
-            this.manager.CreatePanelistVersion(panelistId, Evsano.API.Panel.PanelistVersionChange.AttributeUpdate, 999999);
+            this.manager.CreatePanelistVersion(panelistId, Evsano.API.Panel.PanelistVersionChange.RespondentAttributeUpdated, 999999);
         }
 
 
@@ -217,7 +217,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
                 // status; otherwise the panelist is active straight away. A duplicate ends in the
                 // catch below instead of a return value.
                 var panelistId = this.manager.CreatePanelist(surveyId, respondentId, panelId, importDuplicateOptions, userName, password, firstName, lastName, email, phone, gender,
-                    dateOfBirth, language, timeZone, activationCode, sendConfirmationEmail ? PanelistStatus.EmailVerificationPending : PanelistStatus.Active);
+                    dateOfBirth, language, timeZone, activationCode, sendConfirmationEmail ? PanelistStatus.EmailActivationRequired : PanelistStatus.Active);
                 // A panelist id of zero or less counts as a failure. No attributes, version, email
                 // or session change is made in that case.
                 if (panelistId > 0)
@@ -230,7 +230,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
                         this.manager.UpdateOrCreatePanelistAttribute(panelistId, attributeId, attributes[attributeId]);
                     }
 
-                    this.manager.CreatePanelistVersion(panelistId, PanelistVersionChange.Registration, 999999);
+                    this.manager.CreatePanelistVersion(panelistId, PanelistVersionChange.Created, 999999);
                     if (sendConfirmationEmail)
                         this.SendPanelistEmail(panelId, panelistId, userName, email, activationCode);
 
@@ -249,11 +249,11 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             }
             catch (Evsano.API.Exceptions.PanelistDuplicationException)
             {
-                return CreatePanelistResult.DuplicatePanelist;
+                return CreatePanelistResult.Duplicate;
             }
             // This is reached only when panelistId is not positive; a duplication exception
             // returns DuplicatePanelist instead.
-            return CreatePanelistResult.Failed;
+            return CreatePanelistResult.Error;
         }
         /// <summary>
         /// Updates the panelist's built-in property

@@ -81,8 +81,8 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             switch (specificMode ?? project.Settings.SurveyAccessMode)
             {
                 case SurveyAccessModes.Pin:
-                case SurveyAccessModes.Anonymous:
-                case SurveyAccessModes.EmailResumeOnly:
+                case SurveyAccessModes.OpenAccess:
+                case SurveyAccessModes.InvitationOnly:
 
                     if (!string.IsNullOrEmpty(pin))
                     {
@@ -92,7 +92,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
                     // This checks the project's own access mode, not specificMode. With Pin or
                     // EmailResumeOnly, a pin that is empty or not found leaves the respondent
                     // null, and validation then throws RespondentPinNotFoundException.
-                    if (null == respondent && project.Settings.SurveyAccessMode == SurveyAccessModes.Anonymous)
+                    if (null == respondent && project.Settings.SurveyAccessMode == SurveyAccessModes.OpenAccess)
                     {
                         // Anonymous access makes a new respondent when no pin was given or the pin
                         // matched none.
@@ -234,7 +234,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             // completed respondent under OnlyCompleted is blocked in every project mode, whatever
             // the access count.
             if ((project.Settings.Mode == ProjectMode.Survey ? respondent.AccessCount : 0) > 0 &&
-                project.Settings.AllowSaveNContinue == AllowSaveNContinueOptions.OnlyUnfinished || (project.Settings.AllowSaveNContinue == AllowSaveNContinueOptions.OnlyCompleted && respondent.IsCompleted))
+                project.Settings.AllowSaveNContinue == AllowSaveNContinueOptions.NotCompleted || (project.Settings.AllowSaveNContinue == AllowSaveNContinueOptions.OnlyCompleted && respondent.IsCompleted))
             {
                 throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.SurveyUnreachable, respondent);
             }
@@ -253,7 +253,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
                 this.TranferToExitSurvey(DispositionCode.DeviceNotSupported);
                 return;
             }
-            if (currentDevice.Type == DeviceType.Mobile && project.Settings.MobileDeviceHandling != TerminationActions.NoAction)
+            if (currentDevice.Type == DeviceType.Smartphone && project.Settings.MobileDeviceHandling != TerminationActions.NoAction)
             {
                 this.TranferToExitSurvey(DispositionCode.DeviceNotSupported);
                 return;
@@ -793,7 +793,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
         private void ExecuteSurveyForOutOfQuota(IRespondent respondent)
         {
             // With the Continue action, full quotas are ignored and the respondent goes on.
-            if (project.Settings.QuotaMetOrCloseAction != QuotaMetOrCloseActions.Continue)
+            if (project.Settings.QuotaMetOrCloseAction != QuotaMetOrCloseActions.DoNothing)
             {
                 Logger.Trace("Quota full, ending survey for respondent (ID:{0})", RespondentContext.Current.Session.RespondentId);
 
@@ -840,7 +840,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             if (RespondentContext.Current.ProjectMode == ProjectMode.Survey)
             {
                 Boolean isRespondentCompleted = (respondent.DispositionCode == DispositionCode.Completed);
-                SurveyLicenseCompletedReason logReason = isRespondentCompleted ? SurveyLicenseCompletedReason.Completed : SurveyLicenseCompletedReason.MinimumAnswersMet;
+                SurveyLicenseCompletedReason logReason = isRespondentCompleted ? SurveyLicenseCompletedReason.DispositionCodeCompleted : SurveyLicenseCompletedReason.MinimumAnswered;
 
 
                 IEnumerable<DisplayedQuestion> displayedQuestions = GetDisplayedQuestions();
@@ -864,7 +864,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
                 }
                 else if (respondent.HasLicenseTicket && isRespondentCompleted && (respondent.LicenseAcquiredSession == respondent.AccessCount) && (respondent.IsNew || respondent.RetakesSurveyWithoutLicenseTicket))
                 {
-                    project.LicenseFacade.UpdateCompletedCaseLog(project.Settings.Id, respondent.Id, LicenseCounterType.ResponseEngagement, logReason);
+                    project.LicenseFacade.UpdateCompletedCaseLog(project.Settings.Id, respondent.Id, LicenseCounterType.Responses, logReason);
                 }
             }
         }
@@ -929,9 +929,9 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             try
             {
                 Logger.Info($"Decrement License DecrementResponsesLicenseAndAddCompletedCaseLog, RespondentId {respondentId}, Reason: {reason}");
-                project.LicenseFacade.Decrement(LicenseCounterType.ResponseEngagement);
-                int licenseId = project.LicenseFacade.GetLicenseId(LicenseCounterType.ResponseEngagement);
-                project.LicenseFacade.AddCompletedCaseLog(project.Settings.Id, respondentId, LicenseCounterType.ResponseEngagement, reason, licenseId);
+                project.LicenseFacade.Decrement(LicenseCounterType.Responses);
+                int licenseId = project.LicenseFacade.GetLicenseId(LicenseCounterType.Responses);
+                project.LicenseFacade.AddCompletedCaseLog(project.Settings.Id, respondentId, LicenseCounterType.Responses, reason, licenseId);
             }
             catch (Exception ex)
             {

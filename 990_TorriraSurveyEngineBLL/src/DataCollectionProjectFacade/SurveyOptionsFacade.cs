@@ -52,15 +52,15 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             // corrupt the result rather than leave it unchanged.
             SupportedDeviceTypes = DeviceTypeSupport.All;
             if (surveyOptions.DisableSmartPhoneMobileSupport)
-                SupportedDeviceTypes = SupportedDeviceTypes - (short)DeviceTypeSupport.MobileOnly;
+                SupportedDeviceTypes = SupportedDeviceTypes - (short)DeviceTypeSupport.SmartPhone;
             if (surveyOptions.DisableTabletMobileSupport)
-                SupportedDeviceTypes = SupportedDeviceTypes - (short)DeviceTypeSupport.TabletOnly;
+                SupportedDeviceTypes = SupportedDeviceTypes - (short)DeviceTypeSupport.Tablet;
             // Grid rendering flags are additive: each disabled device type adds its bit to None.
-            GridRenderingOptions = Evsano.API.Settings.GridRenderingOptions.None;
+            GridRenderingOptions = Evsano.API.Settings.GridRenderingOptions.Normal;
             if (surveyOptions.DisableSmartPhoneGridMobileRendering)
-                GridRenderingOptions |= Evsano.API.Settings.GridRenderingOptions.MobileOnly;
+                GridRenderingOptions |= Evsano.API.Settings.GridRenderingOptions.DisableSmartPhone;
             if (surveyOptions.DisableTabletGridMobileRendering)
-                GridRenderingOptions |= Evsano.API.Settings.GridRenderingOptions.TabletOnly;
+                GridRenderingOptions |= Evsano.API.Settings.GridRenderingOptions.DisableTablet;
             // The handling types are cast directly to TerminationActions, so the stored numeric
             // values must match that enum.
             UnknownDeviceHandling = (TerminationActions)surveyOptions.UnknownDeviceHandlingType;
@@ -103,7 +103,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
         /// </summary>
         public bool IsSAMLAuthentication
         {
-            get { return SurveyAccessMode == SurveyAccessModes.Anonymous && !string.IsNullOrEmpty(SAMLAttributeName); }
+            get { return SurveyAccessMode == SurveyAccessModes.OpenAccess && !string.IsNullOrEmpty(SAMLAttributeName); }
         }
 
         public int StartQuestionId { get; private set; }
@@ -487,11 +487,11 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
         {
             RecallEvaluator recallEvaluator = new RecallEvaluator();
             string val = string.Empty;
-            if (TerminationAction == TerminationActions.Redirect)
+            if (TerminationAction == TerminationActions.RedirectToUrl)
                 val = recallEvaluator.TransformRecalls(TerminationUrl, RecallMode.Wipe);
             else
             {
-                val = project.Messages.GetMessage(language, MessageCodeType.SURVEY_COMPLETE);
+                val = project.Messages.GetMessage(language, MessageCodeType.TerminationMessage);
                 if (!string.IsNullOrEmpty(val))
                     val = recallEvaluator.TransformRecalls(val, RecallMode.Evaluate);
             }
@@ -508,7 +508,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             if (QuotaMetOrCloseAction == QuotaMetOrCloseActions.RedirectToURL)
                 return recallEvaluator.TransformRecalls(QuotaMetOrCloseRedirectUrl, RecallMode.Wipe);
             else
-                return recallEvaluator.TransformRecalls(project.Messages.GetMessage(language, MessageCodeType.QUOTA_MET_OR_CLOSED), RecallMode.Evaluate);
+                return recallEvaluator.TransformRecalls(project.Messages.GetMessage(language, MessageCodeType.QuotaMetClosedMessage), RecallMode.Evaluate);
         }
     }
 }

@@ -68,13 +68,13 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
         private void InitializeRedirectUrls(ISurveyOptions surveyOptions)
         {
             redirectUrls = new Dictionary<DispositionCode, string>();
-            if (surveyOptions.ScreenedOutTerminationAction == TerminationActions.Redirect)
+            if (surveyOptions.ScreenedOutTerminationAction == TerminationActions.RedirectToUrl)
                 redirectUrls.Add(DispositionCode.ScreenedOut, surveyOptions.ScreenedOutRedirectUrl);
-            if (surveyOptions.InterruptedTerminationAction == TerminationActions.Redirect)
+            if (surveyOptions.InterruptedTerminationAction == TerminationActions.RedirectToUrl)
                 redirectUrls.Add(DispositionCode.Interrupted, surveyOptions.InterruptedRedirectUrl);
             if (settings.QuotaMetOrCloseAction == QuotaMetOrCloseActions.RedirectToURL)
                 redirectUrls.Add(DispositionCode.OutOfQuota, settings.QuotaMetOrCloseRedirectUrl);
-            if (surveyOptions.CompletedTerminationAction == TerminationActions.Redirect)
+            if (surveyOptions.CompletedTerminationAction == TerminationActions.RedirectToUrl)
                 redirectUrls.Add(DispositionCode.Completed, surveyOptions.CompletedRedirectUrl);
         }
 
@@ -88,17 +88,17 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
                 termination.Action = GetTerminationAction(code);
                 // A Default action uses the generic survey-complete message and title codes
                 // instead of the disposition-specific ones.
-                if (termination.Action == TerminationActions.Default)
+                if (termination.Action == TerminationActions.None)
                 {
                     termination.Action = Default;
                     isDefaultAction = true;
                 }
-                if (termination.Action == TerminationActions.Redirect)
+                if (termination.Action == TerminationActions.RedirectToUrl)
                     termination.Value = GetRedirectUrl(code);
                 else
                 {
-                    termination.MessageCode = isDefaultAction ? MessageCodeType.SURVEY_COMPLETE : GetMessageCodeType(code);
-                    termination.TitleCode = isDefaultAction ? MessageCodeType.SURVEY_COMPLETE_TITLE : GetTitleCodeType(code);
+                    termination.MessageCode = isDefaultAction ? MessageCodeType.TerminationMessage : GetMessageCodeType(code);
+                    termination.TitleCode = isDefaultAction ? MessageCodeType.SurveyTerminationMessageHeader : GetTitleCodeType(code);
                 }
                 // Device handling applies only to screened-out respondents and may replace the
                 // action, URL or message code.
@@ -110,7 +110,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             // Provider and device redirects go through this too, so every redirect URL has recalls
             // wiped. Message and title codes must be set on the message path; provider
             // terminations are always redirects, so they never reach .Value on a null code.
-            if (termination.Action == TerminationActions.Redirect)
+            if (termination.Action == TerminationActions.RedirectToUrl)
                 termination.Value = recallEvaluator.TransformRecalls(termination.Value, RecallMode.Wipe);
             else
             {
@@ -161,11 +161,11 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
                             switch (code)
                             {
                                 case DispositionCode.Completed:
-                                    return new Termination() { Action = TerminationActions.Redirect, Value = surveyProvider.CompletedURL };
+                                    return new Termination() { Action = TerminationActions.RedirectToUrl, Value = surveyProvider.CompletedURL };
                                 case DispositionCode.OutOfQuota:
-                                    return new Termination() { Action = TerminationActions.Redirect, Value = surveyProvider.OutOfQuotaURL };
+                                    return new Termination() { Action = TerminationActions.RedirectToUrl, Value = surveyProvider.OutOfQuotaURL };
                                 case DispositionCode.ScreenedOut:
-                                    return new Termination() { Action = TerminationActions.Redirect, Value = surveyProvider.ScreenedOutURL };
+                                    return new Termination() { Action = TerminationActions.RedirectToUrl, Value = surveyProvider.ScreenedOutURL };
                             }
                         }
                     }
@@ -192,12 +192,12 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
         {
             switch (quotaMetOrCloseAction)
             {
-                case QuotaMetOrCloseActions.ReturnQuotaClosedMessage:
-                    return TerminationActions.Message;
+                case QuotaMetOrCloseActions.DisplayMessageAndExit:
+                    return TerminationActions.DisplayMessage;
                 case QuotaMetOrCloseActions.RedirectToURL:
-                    return TerminationActions.Redirect;
+                    return TerminationActions.RedirectToUrl;
                 default:
-                    return TerminationActions.Default;
+                    return TerminationActions.None;
             }
         }
 
@@ -208,7 +208,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
         public string GetTerminationValue(TerminationActions action, DispositionCode code, string language)
         {
             RecallEvaluator recallEvaluator = new RecallEvaluator();
-            if (action == TerminationActions.Redirect)
+            if (action == TerminationActions.RedirectToUrl)
                 return recallEvaluator.TransformRecalls(GetRedirectUrl(code), RecallMode.Wipe);
             else
                 return recallEvaluator.TransformRecalls(project.Messages.GetMessage(language, GetMessageCodeType(code)), RecallMode.Evaluate);
@@ -226,15 +226,15 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             switch (code)
             {
                 case DispositionCode.Interrupted:
-                    return MessageCodeType.INTERRUPTED;
+                    return MessageCodeType.InterruptedTerminationMessage;
                 case DispositionCode.OutOfQuota:
-                    return MessageCodeType.QUOTA_MET_OR_CLOSED;
+                    return MessageCodeType.QuotaMetClosedMessage;
                 case DispositionCode.Completed:
-                    return MessageCodeType.COMPLETED;
+                    return MessageCodeType.CompletedTerminationMessage;
                 case DispositionCode.ScreenedOut:
-                    return MessageCodeType.SCREENED;
+                    return MessageCodeType.ScreenedOutTerminationMessage;
                 default:
-                    return MessageCodeType.SURVEY_COMPLETE;
+                    return MessageCodeType.TerminationMessage;
             }
         }
 
@@ -243,15 +243,15 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             switch (code)
             {
                 case DispositionCode.Interrupted:
-                    return MessageCodeType.INTERRUPTED_TITLE;
+                    return MessageCodeType.InterruptedMessageHeader;
                 case DispositionCode.OutOfQuota:
-                    return MessageCodeType.QUOTA_MET_OR_CLOSED_TITLE;
+                    return MessageCodeType.QuotaMetClosedMessageHeader;
                 case DispositionCode.Completed:
-                    return MessageCodeType.COMPLETED_TITLE;
+                    return MessageCodeType.CompletedMessageHeader;
                 case DispositionCode.ScreenedOut:
-                    return MessageCodeType.SCREENED_TITLE;
+                    return MessageCodeType.ScreenedOutMessageHeader;
                 default:
-                    return MessageCodeType.SURVEY_COMPLETE_TITLE;
+                    return MessageCodeType.SurveyTerminationMessageHeader;
             }
         }
 
@@ -262,37 +262,37 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             // Only the first matching device branch applies, and only when that device's handling
             // is not Default; otherwise the incoming termination is returned unchanged. The title
             // code is left as it was.
-            if (device.Type == DeviceType.Unknown && settings.UnknownDeviceHandling != TerminationActions.Default)
+            if (device.Type == DeviceType.Unknown && settings.UnknownDeviceHandling != TerminationActions.None)
             {
                 termination.Action = settings.UnknownDeviceHandling;
-                if (termination.Action == TerminationActions.Redirect)
+                if (termination.Action == TerminationActions.RedirectToUrl)
                     termination.Value = settings.UnknownDeviceRedirectURL;
                 else
-                    termination.MessageCode = MessageCodeType.UNKNOWN_DEVICE;
+                    termination.MessageCode = MessageCodeType.UnknownDeviceMessage;
             }
-            else if (device.Type == DeviceType.Desktop && settings.UnsupportedDeviceHandling != TerminationActions.Default)
+            else if (device.Type == DeviceType.Desktop && settings.UnsupportedDeviceHandling != TerminationActions.None)
             {
                 termination.Action = settings.UnsupportedDeviceHandling;
-                if (termination.Action == TerminationActions.Redirect)
+                if (termination.Action == TerminationActions.RedirectToUrl)
                     termination.Value = settings.UnsupportedDeviceRedirectURL;
                 else
-                    termination.MessageCode = MessageCodeType.UNSUPPORTED_DEVICE;
+                    termination.MessageCode = MessageCodeType.UnsupportedDeviceMessage;
             }
-            else if (device.Type == DeviceType.Tablet && settings.TabletDeviceHandling != TerminationActions.Default)
+            else if (device.Type == DeviceType.Tablet && settings.TabletDeviceHandling != TerminationActions.None)
             {
                 termination.Action = settings.TabletDeviceHandling;
-                if (termination.Action == TerminationActions.Redirect)
+                if (termination.Action == TerminationActions.RedirectToUrl)
                     termination.Value = settings.TabletDeviceRedirectURL;
                 else
-                    termination.MessageCode = MessageCodeType.TABLET_DEVICE;
+                    termination.MessageCode = MessageCodeType.TabletDeviceMessage;
             }
-            else if (device.Type == DeviceType.Mobile && settings.MobileDeviceHandling != TerminationActions.Default)
+            else if (device.Type == DeviceType.Smartphone && settings.MobileDeviceHandling != TerminationActions.None)
             {
                 termination.Action = settings.MobileDeviceHandling;
-                if (termination.Action == TerminationActions.Redirect)
+                if (termination.Action == TerminationActions.RedirectToUrl)
                     termination.Value = settings.MobileDeviceRedirectURL;
                 else
-                    termination.MessageCode = MessageCodeType.MOBILE_DEVICE;
+                    termination.MessageCode = MessageCodeType.MobileDeviceMessage;
             }
             return termination;
         }
@@ -309,15 +309,15 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             if (question != null && question.Type.Name.Equals("Timer"))
             {
                 TerminationActions terminationAction = question.GetSetting<TerminationActions>("TerminateSurveyAction");
-                if (terminationAction != TerminationActions.Default)
+                if (terminationAction != TerminationActions.None)
                 {
                     termination = new Termination();
                     termination.Action = terminationAction;
                     // Message text is stored in Value with MessageCode TIME_IS_UP, so callers can
                     // tell a timer ending from one resolved by code.
-                    termination.Value = terminationAction == TerminationActions.Message ? question.GetTranslatableSetting<string>(language, "TerminateSurveyActionMessage")
+                    termination.Value = terminationAction == TerminationActions.DisplayMessage ? question.GetTranslatableSetting<string>(language, "TerminateSurveyActionMessage")
                         : question.GetTranslatableSetting<string>(language, "TerminateSurveyActionURL");
-                    termination.MessageCode = MessageCodeType.TIME_IS_UP;
+                    termination.MessageCode = MessageCodeType.TerminationByTimerQuestion;
                 }
                 result = question.GetSetting<DispositionCode>("TerminateSurveyActionDisposition");
             }

@@ -46,13 +46,13 @@ namespace Torrira.SurveyEngine.BLL.Helper
 
                     // We set the respondent. As the user is already authenticated, the SAML SSO access mode
                     // lets the user bypass the login screen.
-                    respondent = project.Respondents.InitializeRespondent(SAMLIdentifier, string.Empty, 0, 0, false, Evsano.API.Settings.SurveyAccessModes.SamlSso);
+                    respondent = project.Respondents.InitializeRespondent(SAMLIdentifier, string.Empty, 0, 0, false, Evsano.API.Settings.SurveyAccessModes.SAML);
                 }
                 catch (RespondentPinNotFoundException)
                 {
                     // Only an unknown PIN is turned into SamlInvalidRespondent. Exceptions from
                     // the validator pass through unchanged.
-                    throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.SamlInvalidRespondent);
+                    throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.SAMLRespondentNotFound);
                 }
             }
 
@@ -72,7 +72,7 @@ namespace Torrira.SurveyEngine.BLL.Helper
             // If the given referenced name did not match any claim, we send the user to an error page
             if (claim == null)
             {
-                throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.SamlClaimNotFound);
+                throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.SAMLMissingClaimAttribute);
             }
 
             // When several claims share the type, the first one wins. The type comparison is

@@ -147,7 +147,7 @@ namespace Torrira.SurveyEngine.BLL.Parser
                         }
                         // Choices that allow open ends report the respondent's typed text, not the
                         // choice label.
-                        if (choice.OpenEnd != OpenEndType.No)
+                        if (choice.OpenEnd != OpenEndType.None)
                         {
                             return answer.Mentions[answerIndex].OpenEnd;
                         }

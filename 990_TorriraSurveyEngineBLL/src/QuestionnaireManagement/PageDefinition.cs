@@ -201,7 +201,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement {
 
                                          // Questions that do not require an answer pass without
                                          // any check of their variables.
-                                         return q.AnswerRequired == AnswerRequired.None || RespondentContext.Current.Project.Respondents.AllVariablesHaveAnswer(this, q.Variables);
+                                         return q.AnswerRequired == AnswerRequired.No || RespondentContext.Current.Project.Respondents.AllVariablesHaveAnswer(this, q.Variables);
                                      });
         }
     }

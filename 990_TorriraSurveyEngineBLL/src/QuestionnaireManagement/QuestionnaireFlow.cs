@@ -368,7 +368,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement
 
             // Navigation goes through the project so the page is finalized, including pre-load
             // actions, by the normal current-page path.
-            return RespondentContext.Current.Project.Navigate(RespondentNavigationAction.GoToCurrentPage);
+            return RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Current);
         }
         #endregion
 

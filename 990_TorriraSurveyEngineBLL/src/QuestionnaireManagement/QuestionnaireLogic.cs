@@ -108,8 +108,8 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement
                                     // A trace entry is written for each evaluated action, whether
                                     // or not its condition was met.
                                     Tracer.Add(new LogicTrace(pageQuestion.Question.Id, pageQuestion.Question.Name
-                                        , actionOrder == QuestionActionOrder.PreLoad ? LogicTrace.TraceType.PreloadActionExecution
-                                        : LogicTrace.TraceType.PostActionExecution)
+                                        , actionOrder == QuestionActionOrder.PreLoad ? LogicTrace.TraceType.PreLoadAction
+                                        : LogicTrace.TraceType.PostAnswerAction)
                                         {
                                             Result = isConditionMet,
                                             LogicObjectId = questionAction.Id
@@ -217,7 +217,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement
             QuestionnaireLogic.LogicExecutionResult logicExecutionResult = this.ExecuteSkipLogic(element, respondentSession, skipLogicDefinition);
             if (Tracer.IsEnabled && logicExecutionResult == QuestionnaireLogic.LogicExecutionResult.Succeed)
             {
-                Tracer.Add(new LogicTrace(element.Id, element.Name, LogicTrace.TraceType.AskIf));
+                Tracer.Add(new LogicTrace(element.Id, element.Name, LogicTrace.TraceType.ShowIf));
             }
             return logicExecutionResult == QuestionnaireLogic.LogicExecutionResult.Succeed || logicExecutionResult == QuestionnaireLogic.LogicExecutionResult.NoLogicDefined;
         }

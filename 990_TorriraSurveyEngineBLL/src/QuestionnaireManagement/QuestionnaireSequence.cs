@@ -260,10 +260,10 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement {
         /// </summary>
         private void ValidateBaseSequence() {
             if(this.questions.Count == 0) {
-                throw new InvalidQuestionnaireException(InvalidQuestionnaireException.InvalidQuestionnaireReason.NoActiveQuestions);
+                throw new InvalidQuestionnaireException(InvalidQuestionnaireException.InvalidQuestionnaireReason.NoQuestionFound);
             }
             if(this.variableIds.Count == 0) {
-                throw new InvalidQuestionnaireException(InvalidQuestionnaireException.InvalidQuestionnaireReason.NoVariables);
+                throw new InvalidQuestionnaireException(InvalidQuestionnaireException.InvalidQuestionnaireReason.NoVariableDefined);
             }
         }
 

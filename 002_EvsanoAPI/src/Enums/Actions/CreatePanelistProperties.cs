@@ -9,6 +9,8 @@ namespace Evsano.API.Enums.Actions
         PreventDuplicates,
         ActionResultVariableId,
         PanelId,
-        JSONDefinition
+        JSONDefinition,
+        AllowDuplicates = 5,
+        MarkAsPreCreated = 6
     }
 }

@@ -8,6 +8,7 @@ namespace Evsano.API.Enums.Actions
         JSONDefinition,
         AffectedRow,
         SelectionCount,
-        SelectionLabel = 3
+        SelectionLabel = 3,
+        MatrixMapping = 4
     }
 }

@@ -192,7 +192,8 @@ namespace Evsano.API.Enums.Client
         UserCount = Users,
         ActionsAllowedPerQuestion = MaxQuestionActions,
         ChoicesAllowedPerList = MaxQuestionChoices,
-        VariablesAllowedPerQuestion = MaxQuestionVariables
+        VariablesAllowedPerQuestion = MaxQuestionVariables,
+        SurveyConcurrencyLimit = 99117
     }
 
     /// <summary>

@@ -28,6 +28,10 @@ namespace Evsano.API.Exceptions.SurveyEngine
             SAMLMissingClaimAttribute = 800,
             SAMLRespondentNotFound = 801,
             SurveySessionExpired = 900,
+            LicenseOverSubscribe = 703,
+            LinkIsNotActive = 1000,
+            SurveyUnreachable = 1001,
+            TestIsDisabled = 1002
         }
 
         public ExceptionReason Reason { get; private set; }

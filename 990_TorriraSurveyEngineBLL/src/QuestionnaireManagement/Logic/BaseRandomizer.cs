@@ -37,7 +37,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
         public IEnumerable<T> Execute(IEnumerable<T> enumerable, RandomizationOptions options)
         {
             // Returns the input sequence itself, not a copy, and ignores GroupPattern.
-            if (options.Pattern == RandomizationPattern.Unchanged)
+            if (options.Pattern == RandomizationPattern.None)
                 return enumerable;
 
             // Materialised once so grouping and Ungroup walk the same items in the same order.
@@ -95,7 +95,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
         {
             // Per-group reordering happens only when every element is a group, i.e. only when
             // grouping was applied.
-            if (groups.All(g => g is ObjectGroup<T>) && options.GroupPattern != RandomizationPattern.Unchanged)
+            if (groups.All(g => g is ObjectGroup<T>) && options.GroupPattern != RandomizationPattern.None)
             {
                 // One generator seeded per respondent gives each group its own seed offset, so
                 // groups differ but stay reproducible for the same respondent.
@@ -179,11 +179,11 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
             IRandomizable[] enm = enumerable.ToArray();
             switch (options.Pattern)
             {
-                case RandomizationPattern.Random:
+                case RandomizationPattern.Permutation:
                     return Permutate(enm, options);
                 case RandomizationPattern.Rotation:
                     return Rotate(enm, options);
-                case RandomizationPattern.RandomReversal:
+                case RandomizationPattern.RandomReverse:
                     return RandomlyReverse(enm, options);
                 case RandomizationPattern.ReverseOrder:
                     return ReverseOrder(enm, options);

@@ -62,14 +62,14 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
                 case OperatorType.NotEqual:
                     return string.Format("e.DifferentThan('{0}',{1})", VariableName, FormatComparedValue());
 
-                case OperatorType.Less:
+                case OperatorType.LessThan:
                     return string.Format("e.LessThan('{0}',{1})", VariableName, FormatComparedValue());
-                case OperatorType.LessEqual:
+                case OperatorType.LessThanOrEqual:
                     return string.Format("e.LessThanOrEqual('{0}',{1})", VariableName, FormatComparedValue());
 
-                case OperatorType.More:
+                case OperatorType.MoreThan:
                     return string.Format("e.MoreThan('{0}',{1})", VariableName, FormatComparedValue());
-                case OperatorType.MoreEqual:
+                case OperatorType.MoreThanOrEqual:
                     return string.Format("e.MoreThanOrEqual('{0}',{1})", VariableName, FormatComparedValue());
 
                 default:

@@ -139,7 +139,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
 
 			else
 			{
-				return new EvaluatableSkipLogicCondition(condition.Id, condition.VariableName, condition.Operator, new RecallEvaluator().TransformRecalls(condition.Value, RecallMode.None), VariableDataType.Textual);
+				return new EvaluatableSkipLogicCondition(condition.Id, condition.VariableName, condition.Operator, new RecallEvaluator().TransformRecalls(condition.Value, RecallMode.None), VariableDataType.Text);
 			}
 		}
 
@@ -151,7 +151,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
 			{
 				return new EvaluatableSkipLogicCondition();
 			}
-			return new EvaluatableSkipLogicCondition(condition.Id, condition.VariableName, condition.Operator, condition.Value, VariableDataType.Textual);
+			return new EvaluatableSkipLogicCondition(condition.Id, condition.VariableName, condition.Operator, condition.Value, VariableDataType.Text);
 		}
 
 		#endregion
@@ -194,7 +194,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
 		/// </summary>
 		public string ToString(CultureInfo cultureInfo)
 		{
-			if (Operator == OperatorType.ValueIsEmpty || Operator == OperatorType.ValueIsNotEmpty)
+			if (Operator == OperatorType.Empty || Operator == OperatorType.NotEmpty)
 			{
 				return string.Format("{0} {1}", VariableName, Resources.Types.ResourceManager.GetString("Expression" + Operator.ToString(), cultureInfo));
 			}

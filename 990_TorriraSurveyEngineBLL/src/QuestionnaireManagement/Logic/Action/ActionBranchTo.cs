@@ -43,26 +43,26 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
             QuestionActionBranchingType branchingType;
             // Only the branching type is recall-transformed, so it can come from an answer; the
             // target id below is parsed as written.
-            if (!Enum.TryParse(source.RecallEvaluator.TransformRecalls(GetProperty(BranchToProperties.BranchingType)), out branchingType))
+            if (!Enum.TryParse(source.RecallEvaluator.TransformRecalls(GetProperty(BranchToProperties.BranchToType)), out branchingType))
             {
                 throw new InvalidActionPropertyException(
-                    BranchToProperties.BranchingType.ToString(),
-                    GetProperty(BranchToProperties.BranchingType));
+                    BranchToProperties.BranchToType.ToString(),
+                    GetProperty(BranchToProperties.BranchToType));
             }
 
             int id;
-            if (!int.TryParse(GetProperty(BranchToProperties.ExternalId), out id))
+            if (!int.TryParse(GetProperty(BranchToProperties.QuestionIdToBranchTo), out id))
             {
                 throw new InvalidActionPropertyException(
-                    BranchToProperties.ExternalId.ToString(),
-                    GetProperty(BranchToProperties.ExternalId));
+                    BranchToProperties.QuestionIdToBranchTo.ToString(),
+                    GetProperty(BranchToProperties.QuestionIdToBranchTo));
             }
 
             // Completion and Terminate keep their type; any other type is replaced by a direction
             // worked out from where the target sits relative to the calling question.
             switch (branchingType)
             {
-                case QuestionActionBranchingType.Completion:
+                case QuestionActionBranchingType.AskSurveyComplete:
                 case QuestionActionBranchingType.Terminate:
                 // Nothing to do
                 break;
@@ -72,24 +72,24 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                 if (targetQuestion == null)
                 {
                     throw new InvalidActionPropertyException(
-                        BranchToProperties.ExternalId.ToString(),
-                        GetProperty(BranchToProperties.ExternalId));
+                        BranchToProperties.QuestionIdToBranchTo.ToString(),
+                        GetProperty(BranchToProperties.QuestionIdToBranchTo));
                 }
 
                 // Block position is compared first and question position only breaks ties, so a
                 // target in the same block at or before the caller counts as Backward. Example:
                 // caller at block 2, question 5, target at block 2, question 5 gives Backward.
                 branchingType = targetQuestion.Block.Position < source.Question.Block.Position || (targetQuestion.Block.Position == source.Question.Block.Position && targetQuestion.Position <= source.Question.Position)
-                    ? QuestionActionBranchingType.Backward
-                    : QuestionActionBranchingType.Forward;
+                    ? QuestionActionBranchingType.BackwardAbsolute
+                    : QuestionActionBranchingType.ForwardAbsolute;
                 break;
             }
 
             // AutoClean is read only for Forward and Completion, so a missing or bad value fails
             // only those; Backward never cleans.
             bool autoClean = false;
-            if (branchingType == QuestionActionBranchingType.Forward ||
-                branchingType == QuestionActionBranchingType.Completion)
+            if (branchingType == QuestionActionBranchingType.ForwardAbsolute ||
+                branchingType == QuestionActionBranchingType.AskSurveyComplete)
             {
                 if (!bool.TryParse(GetProperty(BranchToProperties.AutoClean), out autoClean))
                 {
@@ -102,13 +102,13 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
             #endregion
             switch (branchingType)
             {
-                case QuestionActionBranchingType.Forward:
-                case QuestionActionBranchingType.Completion:
+                case QuestionActionBranchingType.ForwardAbsolute:
+                case QuestionActionBranchingType.AskSurveyComplete:
                 // Answers are cleaned only when both the action and the project setting allow it.
                 ExecuteForwardBranching(source, branchingType,
                     id, autoClean && source.Project.Settings.AutomaticDataCleaning);
                 break;
-                case QuestionActionBranchingType.Backward:
+                case QuestionActionBranchingType.BackwardAbsolute:
                 ExecuteBackwardBranching(source, branchingType, id);
                 break;
             }
@@ -166,7 +166,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                 SequenceQuestion currentQuestion = source.CurrentRespondentQuestionSequence.Current as SequenceQuestion;
                 if (currentQuestion != null)
                 {
-                    if (branchType == QuestionActionBranchingType.Forward)
+                    if (branchType == QuestionActionBranchingType.ForwardAbsolute)
                     {
                         // The target itself is never added to the cleaner, so its answers survive.
                         if (source.CurrentRespondentQuestionSequence.Current.Id == questionStopBranchingQuestion)
@@ -177,7 +177,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                         Torrira.Diagnostic.Logger.Trace("Survey Display History: record skipped questions on branching forward absolute");
                         SetSurveyDisplayHistory(currentQuestion, SurveyDisplayHistoryType.Branching);
                     }
-                    else if (branchType == QuestionActionBranchingType.Completion &&
+                    else if (branchType == QuestionActionBranchingType.AskSurveyComplete &&
                              cleaner.QuestionToCleanCount >= questionStopBranchingQuestion - 1) //users should receive question n-1 thru n to answer.  n is the Completion question
                     {
                         // Steps back onto the enclosing block element so the block is entered

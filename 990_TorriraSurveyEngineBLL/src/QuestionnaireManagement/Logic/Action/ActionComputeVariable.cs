@@ -48,7 +48,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
             #region Getting the properties
 
             string computedValue = string.Empty;
-            string property = GetProperty(ComputeVariableProperties.ValueToAssign);
+            string property = GetProperty(ComputeVariableProperties.Value);
 
             QuestionActionValueType valueType;
             // The value type is read through the SetVariableValueProperties key, not a
@@ -62,13 +62,13 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 
             // A value type other than Computed or Static leaves the value as an empty string, and
             // that empty value is still written.
-            if (valueType == QuestionActionValueType.Computed)
+            if (valueType == QuestionActionValueType.Formula)
             {
                 // Invariant culture keeps the decimal separator as a dot whatever the server
                 // culture is, e.g. 2.5 rather than 2,5.
                 computedValue = RespondentContext.Current.Project.LogicProvider.Compute(property, source.Question).ToString(CultureInfo.InvariantCulture);
             }
-            else if (valueType == QuestionActionValueType.Static)
+            else if (valueType == QuestionActionValueType.Absolute)
             {
                 computedValue = source.RecallEvaluator.TransformRecalls(property);
             }
@@ -101,7 +101,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                 yield return text;
             }
 
-            yield return GetProperty(ComputeVariableProperties.ValueToAssign);
+            yield return GetProperty(ComputeVariableProperties.Value);
         }
 
         #endregion

@@ -41,14 +41,14 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 
 			base.Execute(source);
 
-			CreatePanelistResult result = CreatePanelistResult.Failed;
+			CreatePanelistResult result = CreatePanelistResult.Error;
 
 			// Checks run in order: existing panelist, then a one-seat licence check for this
 			// panel, then creation.
 			if (source.RespondentSession.Respondent is IPanelist)
-				result = CreatePanelistResult.AlreadyPanelist;
-			else if (!source.Project.LicenseFacade.Check(LicenseCounterType.Panelists, 1, this.Panel.Id))
-				result = CreatePanelistResult.PanelistLicenseLimitReached;
+				result = CreatePanelistResult.RespondentAlreadyLinked;
+			else if (!source.Project.LicenseFacade.Check(LicenseCounterType.MaxPanelSize, 1, this.Panel.Id))
+				result = CreatePanelistResult.LicenseMaxPanelSize;
 			else
 				result = CreatePanelist(source);
 
@@ -81,7 +81,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 
 			if (!ValidatePanelistRequiredAttributes(source, panelistData))
 			{
-				return CreatePanelistResult.ValidationError;
+				return CreatePanelistResult.MissingRequiredAttribute;
 			}
 
 			// Missing or unparsable flags leave both false, so duplicates are rejected by default.
@@ -140,7 +140,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 		{
 			int resultVarable;
 			// Only a positive integer variable Id is used; otherwise no result is written.
-			if (int.TryParse(GetProperty(CreatePanelistProperties.ResultVariable), out resultVarable) && resultVarable > 0)
+			if (int.TryParse(GetProperty(CreatePanelistProperties.ActionResultVariableId), out resultVarable) && resultVarable > 0)
 			{
 				var variable = source.Project.GetQuestionnaireDataProvider().GetVariable(resultVarable);
 				if (variable != null)

@@ -77,7 +77,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
         {
             // The URL goes through recall substitution, and the callback removes the recalled
             // value of any secured temporary variable instead of using the caller's mode.
-            var targetUrl = this.TryGetProperty(ExecUrlProperties.Url, source.RecallEvaluator, GetRecallModeCallback(source));
+            var targetUrl = this.TryGetProperty(ExecUrlProperties.TargetUrl, source.RecallEvaluator, GetRecallModeCallback(source));
 
             // When the property is missing or unparsable, TryParse leaves the enum at its default
             // value, so an unknown method falls through to an unauthenticated request.
@@ -87,11 +87,11 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 
             switch (authMethod)
             {
-                case AuthenticationMethod.BasicAuthentication:
+                case AuthenticationMethod.Basic:
                     webRequest = CreateWebRequestWithBasicAuthentication(targetUrl, source);
                     break;
 
-                case AuthenticationMethod.ApiKeyAuthentication:
+                case AuthenticationMethod.ApiKey:
                     webRequest = CreateWebRequestWithApiKeyAuthentication(targetUrl, source);
                     break;
 
@@ -104,13 +104,13 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 
             // Setting up the request
             // Setting up the http method
-            Enum.TryParse(this.GetProperty(ExecUrlProperties.HttpMethod), out HttpRequestMethod requestMethod);
+            Enum.TryParse(this.GetProperty(ExecUrlProperties.Verb), out HttpRequestMethod requestMethod);
             // An unparsable method leaves the enum at its default, and its name becomes the HTTP
             // verb.
             webRequest.Method = requestMethod.ToString();
 
             // Setting up the timeout (configured in seconds)
-            int.TryParse(this.GetProperty(ExecUrlProperties.Timeout), out int timeInSeconds);
+            int.TryParse(this.GetProperty(ExecUrlProperties.RequestTimeout), out int timeInSeconds);
             // The timeout is configured in seconds, for example 30 becomes 30000 ms. A missing or
             // unparsable value gives 0, and HttpWebRequest treats a zero timeout as expiring at
             // once.
@@ -165,8 +165,8 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
             HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(targetUrl);
 
             // Get the autorization header to be added in the request
-            string userLogin = this.GetProperty(ExecUrlProperties.UserLogin, source.RecallEvaluator, GetRecallModeCallback(source));
-            string userPassword = this.GetProperty(ExecUrlProperties.UserPassword, source.RecallEvaluator, GetRecallModeCallback(source));
+            string userLogin = this.GetProperty(ExecUrlProperties.Username, source.RecallEvaluator, GetRecallModeCallback(source));
+            string userPassword = this.GetProperty(ExecUrlProperties.Password, source.RecallEvaluator, GetRecallModeCallback(source));
 
             // This follows the Basic scheme, "login:password" in Base64. For example, "a" and "b"
             // give "YTpi". ASCII encoding turns any non-ASCII character into '?'.
@@ -195,7 +195,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
             var endpoint = targetUrl;
             // The key name and value are appended as they are, with no URL encoding, so reserved
             // characters in either end up raw in the query.
-            if (apiLocation == ApiKeyLocation.QueryParameter)
+            if (apiLocation == ApiKeyLocation.QueryParams)
             {
                 string separator = string.Empty;
                 if (!targetUrl.Contains("?"))
@@ -229,7 +229,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
             // their dedicated properties instead.
             var restrictedHeaders = new List<string>() { "Accept", "Connection", "Content-Length", "Content-Type", "Expect", "Date", "Host", "If-Modified-Since", "Range", "Referer", "Transfer-Encoding", "User-Agent" };
 
-            string customHeaderValue = this.GetProperty(ExecUrlProperties.HttpHeaders);
+            string customHeaderValue = this.GetProperty(ExecUrlProperties.CustomHeaders);
             if (!string.IsNullOrWhiteSpace(customHeaderValue))
             {
                 // Each non-empty line is expected to be "Name=Value", and any of CRLF, CR or LF
@@ -361,7 +361,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
         {
             // The body goes through recall substitution like the URL, so secured temporary
             // variables are removed here too.
-            string requestContent = this.TryGetProperty(ExecUrlProperties.HttpRequestContent, source.RecallEvaluator, GetRecallModeCallback(source));
+            string requestContent = this.TryGetProperty(ExecUrlProperties.Command, source.RecallEvaluator, GetRecallModeCallback(source));
             if (!string.IsNullOrWhiteSpace(requestContent))
             {
                 // Set the request data only if there is any content
@@ -389,7 +389,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                 // An unparsable mode gives the enum default, which is handled as blocking unless
                 // that default is NonBlocking.
                 Enum.TryParse(this.GetProperty(ExecUrlProperties.RequestMode), out RequestMode requestMode);
-                if (requestMode == RequestMode.NonBlocking)
+                if (requestMode == RequestMode.Asynchronous)
                 {
                     //Send and forget
 #pragma warning disable 4014
@@ -457,18 +457,18 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
         {
             // Each output variable is optional; a missing or non-numeric variable id skips that
             // output.
-            if (int.TryParse(this.TryGetProperty(ExecUrlProperties.HttpStatus), out int statusCodeVariableId))
+            if (int.TryParse(this.TryGetProperty(ExecUrlProperties.RequestStatusCodeVariableId), out int statusCodeVariableId))
             {
                 // The status is stored by its enum name, for example "OK" rather than "200".
                 SetVariable(source, statusCodeVariableId, statusCode.ToString());
             }
 
-            if (int.TryParse(this.TryGetProperty(ExecUrlProperties.HttpResponse), out int responseContentVariableId))
+            if (int.TryParse(this.TryGetProperty(ExecUrlProperties.RequestResponseVariableId), out int responseContentVariableId))
             {
                 SetVariable(source, responseContentVariableId, responseContent);
             }
 
-            if (int.TryParse(this.TryGetProperty(ExecUrlProperties.HttpDuration), out int durationVariableId))
+            if (int.TryParse(this.TryGetProperty(ExecUrlProperties.RequestDurationVariableId), out int durationVariableId))
             {
                 // The duration is stored in whole milliseconds, as text.
                 SetVariable(source, durationVariableId, durationMilliseconds.ToString());

@@ -32,16 +32,16 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action {
                 throw new InvalidActionPropertyException(ExecuteSQLProperties.ConnectionString.ToString(), string.Empty);
             }
 
-            string query = new RecallEvaluatorSQLSafe().TransformRecalls(GetProperty<ExecuteSQLProperties>(ExecuteSQLProperties.SqlQuery));
+            string query = new RecallEvaluatorSQLSafe().TransformRecalls(GetProperty<ExecuteSQLProperties>(ExecuteSQLProperties.SQLStatement));
             if (string.IsNullOrEmpty(query)) {
-                throw new InvalidActionPropertyException(ExecuteSQLProperties.SqlQuery.ToString(), GetProperty<ExecuteSQLProperties>(ExecuteSQLProperties.SqlQuery));
+                throw new InvalidActionPropertyException(ExecuteSQLProperties.SQLStatement.ToString(), GetProperty<ExecuteSQLProperties>(ExecuteSQLProperties.SQLStatement));
             }
 
             // Mapping result (Property may not be defined for backward compatibility)
             ActionExecuteSQLResultMapping sqlResult = null;
             try {
-                if (!string.IsNullOrEmpty(GetProperty<ExecuteSQLProperties>(ExecuteSQLProperties.MappingDefinition))) {
-                    sqlResult = JsonConvert.DeserializeObject<ActionExecuteSQLResultMapping>(GetProperty<ExecuteSQLProperties>(ExecuteSQLProperties.MappingDefinition));
+                if (!string.IsNullOrEmpty(GetProperty<ExecuteSQLProperties>(ExecuteSQLProperties.ResultMapping))) {
+                    sqlResult = JsonConvert.DeserializeObject<ActionExecuteSQLResultMapping>(GetProperty<ExecuteSQLProperties>(ExecuteSQLProperties.ResultMapping));
                 }
             } catch (MissingActionPropertyException) {
             }

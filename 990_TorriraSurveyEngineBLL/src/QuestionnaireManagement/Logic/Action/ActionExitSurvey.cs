@@ -58,7 +58,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                 }
             }
 
-            string redirectUrl = TryGetProperty(ExitSurveyProperties.RedirectUrl, source.RecallEvaluator);
+            string redirectUrl = TryGetProperty(ExitSurveyProperties.RedirectURL, source.RecallEvaluator);
 
             if (!string.IsNullOrWhiteSpace(redirectUrl))
             {

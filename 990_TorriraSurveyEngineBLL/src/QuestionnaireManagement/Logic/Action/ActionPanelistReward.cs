@@ -19,14 +19,14 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action {
         public override void Execute(ActionExecutionSource source) {
             if (source.RespondentSession.Respondent is IPanelist) {
                 int points;
-                if (!int.TryParse(source.RecallEvaluator.TransformRecalls(GetProperty<PanelistRewardProperties>(PanelistRewardProperties.Rewards)), out points)) {
-                    throw new InvalidActionPropertyException(PanelistRewardProperties.Rewards.ToString(), GetProperty<PanelistRewardProperties>(PanelistRewardProperties.Rewards));
+                if (!int.TryParse(source.RecallEvaluator.TransformRecalls(GetProperty<PanelistRewardProperties>(PanelistRewardProperties.Points)), out points)) {
+                    throw new InvalidActionPropertyException(PanelistRewardProperties.Points.ToString(), GetProperty<PanelistRewardProperties>(PanelistRewardProperties.Points));
                 }
 
                 try {
                     IPanelist panelist = source.RespondentSession.Respondent as IPanelist;
                     if (panelist != null) {
-                        source.Project.Panel.GivePanelistReward(panelist, source.RespondentSession.RespondentId, points, PointsSource.LogicAction, source.Question.Id, PointsOperation.Add, $"##PanelistPoints_RewardAction:{source.Question.Name};{source.Project.Settings.Name}##");
+                        source.Project.Panel.GivePanelistReward(panelist, source.RespondentSession.RespondentId, points, PointsSource.RewardAction, source.Question.Id, PointsOperation.Credit, $"##PanelistPoints_RewardAction:{source.Question.Name};{source.Project.Settings.Name}##");
                     }
                 } catch (ItemNotFoundException) {
                     Torrira.Diagnostic.Logger.Info($"Panelist could not be found for panelist reward: {((IPanelist)source.RespondentSession.Respondent).PanelistId}");

@@ -24,7 +24,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 		{
 			QuestionActionExpressionType type;
 			// XPath is the default; only a JSON syntax type switches to the JSON path parser.
-			if (Enum.TryParse(TryGetProperty(ParseTextVariableProperties.SyntaxType), out type) && type.Equals(QuestionActionExpressionType.JSON))
+			if (Enum.TryParse(TryGetProperty(ParseTextVariableProperties.ExpressionType), out type) && type.Equals(QuestionActionExpressionType.JsonPath))
 			{
 				parser = new JsonPathTextVariableParser();
 			}
@@ -37,17 +37,17 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 			bool isValid = false;
 			int dependedVar_id;
 			// Both variable Ids must parse, otherwise the action silently does nothing.
-			isValid = Int32.TryParse(TryGetProperty(ParseTextVariableProperties.DependedVariable_id), out dependedVar_id);
+			isValid = Int32.TryParse(TryGetProperty(ParseTextVariableProperties.InputVariableId), out dependedVar_id);
 
 			int targetVar_id;
-			isValid &= Int32.TryParse(TryGetProperty(ParseTextVariableProperties.OverrideVariable_id), out targetVar_id);
+			isValid &= Int32.TryParse(TryGetProperty(ParseTextVariableProperties.TargetVariableId), out targetVar_id);
 
 			if (!isValid)
 				return;
 
 			try
 			{
-				string variableExpression = TryGetProperty(ParseTextVariableProperties.VariableExpression);
+				string variableExpression = TryGetProperty(ParseTextVariableProperties.SearchExpression);
 
 				string dependedVar_value = GetVariableFirstMentionValue(source, dependedVar_id);
 

@@ -43,9 +43,9 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action {
             if (!selectionLoaded) {
                 lock (sync) {
                     if (!selectionLoaded) {
-                        string definitionSerialized = GetProperty<SelectionProperties>(SelectionProperties.Definition);
+                        string definitionSerialized = GetProperty<SelectionProperties>(SelectionProperties.JSONDefinition);
                         if (string.IsNullOrEmpty(definitionSerialized))
-                            throw new MissingActionPropertyException(SelectionProperties.Definition.ToString());
+                            throw new MissingActionPropertyException(SelectionProperties.JSONDefinition.ToString());
 
                         JavaScriptSerializer serializer = new JavaScriptSerializer();
                         selectionDefinition = serializer.Deserialize<SelectionDefinition>(definitionSerialized);

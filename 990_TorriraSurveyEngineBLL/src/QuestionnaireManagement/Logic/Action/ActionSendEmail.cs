@@ -41,7 +41,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
             bool IsIncludeSurveyAnswers = false;
 
             // A missing or unparsable flag parses as false, so no attachment is made.
-            bool.TryParse(TryGetProperty(SendEmailProperties.IncludeSurveyAnswerAttachment), out IsIncludeSurveyAnswers);
+            bool.TryParse(TryGetProperty(SendEmailProperties.AttachResponses), out IsIncludeSurveyAnswers);
             // No report provider means the mail is sent without answers rather than failing.
             if (IsIncludeSurveyAnswers && AnswersReportProvider.Instance != null)
             {
@@ -59,12 +59,12 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                 SurveyId = source.Project.Settings.Id,
                 SurveyName = source.Project.Settings.Name,
                 RespondentId = source.RespondentSession.RespondentId,
-                CustomSubject = TryGetProperty(SendEmailProperties.CustomEmailSubject, source.RecallEvaluator),
-                CustomMessage = TryGetProperty(SendEmailProperties.CustomEmailMessage, source.RecallEvaluator),
+                CustomSubject = TryGetProperty(SendEmailProperties.Subject, source.RecallEvaluator),
+                CustomMessage = TryGetProperty(SendEmailProperties.Body, source.RecallEvaluator),
                 Recipients = GetRecipients(source),
-                FromEmailAddress = GetProperty(SendEmailProperties.FromEmailAddress, source.RecallEvaluator),
+                FromEmailAddress = GetProperty(SendEmailProperties.From, source.RecallEvaluator),
                 ReplyTo = GetReplyTo(source),
-                Cc = TryGetProperty(SendEmailProperties.Cc, source.RecallEvaluator),
+                Cc = TryGetProperty(SendEmailProperties.CC, source.RecallEvaluator),
                 SurveyAnswers = surveyAnswers
             };
 
@@ -85,7 +85,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
         {
             IEnumerable<string> recipients = Enumerable.Empty<string>();
 
-            string recipientAddresses = TryGetProperty(SendEmailProperties.ToEmailAddress, source.RecallEvaluator);
+            string recipientAddresses = TryGetProperty(SendEmailProperties.To, source.RecallEvaluator);
             if (!string.IsNullOrEmpty(recipientAddresses))
             {
                 recipients = recipientAddresses.Split(';');

@@ -27,8 +27,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 
         public override QuestionActionType GetActionType()
         {
-            // The action type reported is SetLoopSize even though the action sets a row.
-            return QuestionActionType.SetLoopSize;
+            return QuestionActionType.SetLoopRow;
         }
 
         public override void Execute(ActionExecutionSource source)
@@ -36,20 +35,20 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
             #region Getting the properties
 
             int loopId;
-            if (!int.TryParse(GetProperty(SetLoopRowProperties.Block), out loopId))
+            if (!int.TryParse(GetProperty(SetLoopRowProperties.BlockId), out loopId))
             {
                 throw new InvalidActionPropertyException(
-                    SetLoopRowProperties.Block.ToString(),
-                    GetProperty(SetLoopRowProperties.Block));
+                    SetLoopRowProperties.BlockId.ToString(),
+                    GetProperty(SetLoopRowProperties.BlockId));
             }
 
             int row;
             // The row may come from a recall; the block id may not.
-            if (!int.TryParse(source.RecallEvaluator.TransformRecalls(GetProperty(SetLoopRowProperties.LoopRow)), out row))
+            if (!int.TryParse(source.RecallEvaluator.TransformRecalls(GetProperty(SetLoopRowProperties.Row)), out row))
             {
                 throw new InvalidActionPropertyException(
-                    SetLoopRowProperties.LoopRow.ToString(),
-                    GetProperty(SetLoopRowProperties.LoopRow));
+                    SetLoopRowProperties.Row.ToString(),
+                    GetProperty(SetLoopRowProperties.Row));
             }
 
             #endregion

@@ -49,21 +49,21 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
 
             int variableId;
             IVariable variable;
-            if (!int.TryParse(GetProperty(SetVariableValueProperties.Variable), out variableId) ||
+            if (!int.TryParse(GetProperty(SetVariableValueProperties.VariableId), out variableId) ||
                 (variable = source.Project.GetQuestionnaireDataProvider().GetVariable(variableId)) == null)
             {
                 throw new InvalidActionPropertyException(
-                    SetVariableValueProperties.Variable.ToString(),
-                    GetProperty(SetVariableValueProperties.Variable));
+                    SetVariableValueProperties.VariableId.ToString(),
+                    GetProperty(SetVariableValueProperties.VariableId));
             }
 
             SequenceBlock block = source.Project.QuestionnaireFlow.QuestionnaireSequence.GetSequenceQuestion(variable.QuestionId).GetBlock();
-            if (TryGetProperty(SetVariableValueProperties.VariableRow) != null)
+            if (TryGetProperty(SetVariableValueProperties.MatrixIndex) != null)
             {
                 // An unparsable row, a non-looping block, or a row outside 1 to MaxLoopSize falls
                 // back to the block's current matrix row. Example: MaxLoopSize 5 and row 7 gives
                 // the current row.
-                if (!int.TryParse(source.RecallEvaluator.TransformRecalls(GetProperty(SetVariableValueProperties.VariableRow)), out row) ||
+                if (!int.TryParse(source.RecallEvaluator.TransformRecalls(GetProperty(SetVariableValueProperties.MatrixIndex)), out row) ||
                     !block.IsLooping || row < 1 || row > block.MaxLoopSize)
                 {
                     row = source.RespondentSession.GetBlockMatrix(block.Id);
@@ -93,9 +93,9 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
         /// </summary>
         public string GetAnswerValue(ActionExecutionSource source, IVariable variable, QuestionActionValueType valueType)
         {
-            string answerValue = TryGetProperty(SetVariableValueProperties.ValueToAssign) ?? string.Empty;
+            string answerValue = TryGetProperty(SetVariableValueProperties.Value) ?? string.Empty;
 
-            if (valueType == QuestionActionValueType.Computed)
+            if (valueType == QuestionActionValueType.Formula)
             {
                 answerValue = MatchChoiceCode(variable, RespondentContext.Current.Project.LogicProvider.Compute(answerValue, source.Question).ToString(CultureInfo.InvariantCulture));
             }
@@ -114,7 +114,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
         /// </summary>
         private string MatchChoiceCode(IVariable variable, string answerValue)
         {
-            if (variable.VariableTypeEnum == VariableType.Calc)
+            if (variable.VariableTypeEnum == VariableType.Computed)
             {
                 if (variable.ChoiceList != null)
                 {
@@ -140,7 +140,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
             }
 
             // May yield null when no value is set.
-            yield return TryGetProperty(SetVariableValueProperties.ValueToAssign);
+            yield return TryGetProperty(SetVariableValueProperties.Value);
         }
 
         #endregion

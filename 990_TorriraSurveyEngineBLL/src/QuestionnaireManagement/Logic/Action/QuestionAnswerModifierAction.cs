@@ -59,7 +59,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                 // one is created for the mention to go on.
                 answer = AnswerFactory.CreateEmptyAnswer(variable, matrixIndex);
             }
-            else if (variable.VariableTypeEnum == VariableType.SystemVariable && !(answer is SystemAnswer))
+            else if (variable.VariableTypeEnum == VariableType.System && !(answer is SystemAnswer))
             {
                 // Convert an Answer into a SystemAnswer
                 answer = AnswerFactory.CreateSystemAnswer(variable, answer);

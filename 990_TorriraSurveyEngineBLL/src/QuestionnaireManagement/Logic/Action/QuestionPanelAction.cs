@@ -121,10 +121,10 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                         // which IsDefinitionValid then reports.
                         this.definitionLoaded = true;
 
-                        var jsonPanelistDefinition = this.GetProperty(SetPanelistDataProperties.PanelistDataDefinition);
+                        var jsonPanelistDefinition = this.GetProperty(SetPanelistDataProperties.JSONDefinition);
                         if (string.IsNullOrEmpty(jsonPanelistDefinition))
                         {
-                            throw new MissingActionPropertyException(SelectionProperties.Selections.ToString());
+                            throw new MissingActionPropertyException(SelectionProperties.JSONDefinition.ToString());
                         }
 
                         JavaScriptSerializer serializer = new JavaScriptSerializer();
@@ -182,7 +182,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                 }
                 // Expression values are computed and formatted with the invariant culture, to
                 // match the invariant parsing in GetValueByType.
-                var valueToSet = data.ValueType != QuestionActionValueType.Expression ? source.RecallEvaluator.TransformRecalls(data.Value, recallMode) : source.Project.LogicProvider.Compute(data.Value, source.Question).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                var valueToSet = data.ValueType != QuestionActionValueType.Formula ? source.RecallEvaluator.TransformRecalls(data.Value, recallMode) : source.Project.LogicProvider.Compute(data.Value, source.Question).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                 // Values that fit a panelist property go onto the typed properties; all other
                 // names are treated as custom panel attributes.
@@ -309,16 +309,16 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
             var panel = source.Project.Panel.GetPanel(this.Panel.Id);
             // RequiredFields is a bit mask, and each flag that is set adds its name; for example,
             // a mask holding Email and Phone gives ["Email", "Phone"].
-            if ((int)PanelRequiredFields.Username == (panel.RequiredFields & (int)PanelRequiredFields.Username))
-                requiredFields.Add(PanelRequiredFields.Username.ToString());
+            if ((int)PanelRequiredFields.UserName == (panel.RequiredFields & (int)PanelRequiredFields.UserName))
+                requiredFields.Add(PanelRequiredFields.UserName.ToString());
             if ((int)PanelRequiredFields.Password == (panel.RequiredFields & (int)PanelRequiredFields.Password))
                 requiredFields.Add(PanelRequiredFields.Password.ToString());
             if ((int)PanelRequiredFields.FirstName == (panel.RequiredFields & (int)PanelRequiredFields.FirstName))
                 requiredFields.Add(PanelRequiredFields.FirstName.ToString());
             if ((int)PanelRequiredFields.Email == (panel.RequiredFields & (int)PanelRequiredFields.Email))
                 requiredFields.Add(PanelRequiredFields.Email.ToString());
-            if ((int)PanelRequiredFields.Phone == (panel.RequiredFields & (int)PanelRequiredFields.Phone))
-                requiredFields.Add(PanelRequiredFields.Phone.ToString());
+            if ((int)PanelRequiredFields.CellPhone == (panel.RequiredFields & (int)PanelRequiredFields.CellPhone))
+                requiredFields.Add(PanelRequiredFields.CellPhone.ToString());
             if ((int)PanelRequiredFields.Gender == (panel.RequiredFields & (int)PanelRequiredFields.Gender))
                 requiredFields.Add(PanelRequiredFields.Gender.ToString());
             if ((int)PanelRequiredFields.DateOfBirth == (panel.RequiredFields & (int)PanelRequiredFields.DateOfBirth))

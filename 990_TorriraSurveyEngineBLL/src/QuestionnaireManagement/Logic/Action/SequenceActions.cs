@@ -61,7 +61,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                     case QuestionActionType.PanelistReward:
                         this.actions.Add(new ActionPanelistReward(questionAction));
                         break;
-                    case QuestionActionType.ProcessAnswer:
+                    case QuestionActionType.Selection:
                         this.actions.Add(new ActionSelection(questionAction));
                         break;
                     case QuestionActionType.SendEmail:
@@ -82,7 +82,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                     case QuestionActionType.ResumeLastSession:
                         this.actions.Add(new ActionResumeLastSession(questionAction));
                         break;
-                    case QuestionActionType.ExecuteUrl:
+                    case QuestionActionType.ExecUrl:
                         this.actions.Add(new ActionExecUrl(questionAction));
                         break;
                     case QuestionActionType.ParseTextVariable:
@@ -150,7 +150,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                         // This is evaluated lazily, while the caller enumerates. A ComputeVariable
                         // action without VarName throws MissingActionPropertyException at that
                         // point, not at construction.
-                        yield return action.GetProperty(ComputeVariableProperties.VarName);
+                        yield return action.GetProperty(ComputeVariableProperties.VariableName);
                     }
                 }
             }

@@ -239,6 +239,7 @@ namespace Evsano.Model.SAT.Enums
         TextArea = 42,
         Open_End = OpenEndAnswer,
         ForeachGrid = 43,
-        TableController = 44
+        TableController = 44,
+        STxtGrd = 45
     }
 }

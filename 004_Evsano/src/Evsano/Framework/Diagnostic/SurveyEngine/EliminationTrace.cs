@@ -19,7 +19,9 @@ namespace Evsano.Framework.Diagnostic.SurveyEngine
 			Columns,
 			Variables,
 			Grid_Columns = Columns,
-			Grid_Rows = Rows
+			Grid_Rows = Rows,
+			EliminationLogic = 6,
+			Question = 7
 		}
 
 		#endregion
