@@ -76,7 +76,7 @@ namespace CommandCenter.WebAPI
             // A null or empty name skips the lookup and yields 0.
             if (!string.IsNullOrEmpty(timeZoneId))
             {
-                timeZoneInt = new CommandCenterData(0).GetTimeZoneIdFromName(timeZoneId);
+                timeZoneInt = System.TimeZoneInfoHelper.TimeZoneMapping.FirstOrDefault(z => z.Value == timeZoneId).Key;
             }
             return timeZoneInt;
         }
@@ -87,7 +87,7 @@ namespace CommandCenter.WebAPI
 
             // TryGetValue sets the out value to null when the id is unmapped, so an unknown id
             // returns null, not string.Empty.
-            new CommandCenterData(0).A4STimeZonesMapping.TryGetValue(timeZoneId, out timeZone);
+            System.TimeZoneInfoHelper.TimeZoneMapping.TryGetValue(timeZoneId, out timeZone);
 
             return timeZone;
         }

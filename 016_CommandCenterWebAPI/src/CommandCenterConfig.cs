@@ -11,7 +11,7 @@ using Torrira.Data.MarketSight.DZ;
 using Torrira.Data.Reporting;
 using Torrira.InformationCenter.Data;
 using Torrira.Service;
-using Torrira.Service.Configuration;
+using static Torrira.Service.Configuration;
 using Torrira.Service.DirectoryServer;
 using Torrira.Service.IntegrationService;
 

@@ -10,14 +10,13 @@ namespace CommandCenter.WebAPI
 
     using DirectoryServer;
     using DirectoryServer.ProjectManagement;
-    using DirectoryServer.ProjectManagement.LineGroup;
+    using static DirectoryServer.ProjectManagement.LineGroup;
     using DirectoryServer.ProjectManagement.Module;
-    using DirectoryServer.ProjectManagement.Module.IVRMM;
     using DirectoryServer.ProjectManagement.Module.Pronto;
     using DirectoryServer.ProjectManagement.Module.System;
-    using DirectoryServer.ProjectManagement.Module.Torrira;
 
     using Newtonsoft.Json;
+    using ProntoModule = DirectoryServer.ProjectManagement.ProntoModule;
 
     using Torrira.Common.Collections;
     using Torrira.Data;
@@ -167,7 +166,7 @@ namespace CommandCenter.WebAPI
             {
                 // A new module is created under its name first, and its id is copied back to
                 // module.Id, which the rest of the method and the caller use.
-                cawiDeployment = (ProjectDeploymentCAWI)projectContainer.CawiProjects.AddProjectDeployment((uint)ModuleType.Survey, module.Name);
+                cawiDeployment = (ProjectDeploymentCAWI)projectContainer.CawiProjects.AddProjectDeployment(DirSrvCDLL.IW_TYPE_CAWI, module.Name);
                 module.Id = (int)cawiDeployment.ID;
             }
             else
@@ -187,7 +186,7 @@ namespace CommandCenter.WebAPI
             }
 
             deploymentSettings.QuestionnaireId = module.QuestionnaireId;
-            deploymentSettings.InterviewSampleMode = module.CAWIProperties.InterviewSampleMode;
+            deploymentSettings.InterviewSampleMode = (CAWIDeploymentSettings.SampleMode)module.CAWIProperties.InterviewSampleMode;
             deploymentSettings.Language = module.CAWIProperties.Language;
             deploymentSettings.StartPageURL = module.CAWIProperties.StartPageURL;
             deploymentSettings.SoftPrompting = module.CAWIProperties.SoftPrompting;
@@ -292,7 +291,7 @@ namespace CommandCenter.WebAPI
             //Adding new version
             if (isNew)
             {
-                catiDeployment = (ProjectDeploymentCATI)prContainer.CatiProjects.AddProjectDeployment((uint)ModuleType.MailSurvey, module.Name);
+                catiDeployment = (ProjectDeploymentCATI)prContainer.CatiProjects.AddProjectDeployment(DirSrvCDLL.IW_TYPE_CATI_WEB, module.Name);
                 module.Id = (int)catiDeployment.ID;
                 // A newly created CATI module is put in the Idle state straight away. Existing
                 // modules keep their current state.
@@ -306,11 +305,11 @@ namespace CommandCenter.WebAPI
             var deploymentSettings = catiDeployment.DeploymentSettings;
             deploymentSettings.WebStoreId = module.CATIProperties.WebStoreId;
             deploymentSettings.QuestionnaireId = module.QuestionnaireId;
-            deploymentSettings.InterviewSampleMode = module.CATIProperties.InterviewSampleMode;
+            deploymentSettings.InterviewSampleMode = (CATIDeploymentSettings.SampleMode)module.CATIProperties.InterviewSampleMode;
             deploymentSettings.Language = module.CATIProperties.Language;
             deploymentSettings.SoftPrompting = module.CATIProperties.SoftPrompting;
-            deploymentSettings.CaseRetrieval = module.CATIProperties.CaseRetrieval;
-            deploymentSettings.InterviewSampleMode = module.CATIProperties.InterviewSampleMode;
+            deploymentSettings.CaseRetrieval = (CATIDeploymentSettings.CaseRetrievalOption)module.CATIProperties.CaseRetrieval;
+            deploymentSettings.InterviewSampleMode = (CATIDeploymentSettings.SampleMode)module.CATIProperties.InterviewSampleMode;
             deploymentSettings.DataEntryMode = module.CATIProperties.DataEntryMode;
             deploymentSettings.UseCATILayout = module.CATIProperties.UseCATILayout;
             deploymentSettings.AssociateAcdProjectId = module.CATIProperties.AssociateAcdProjectId;
@@ -371,7 +370,7 @@ namespace CommandCenter.WebAPI
         /// </summary>
         public static int GetProjectLinkedToSurvey(int contextId, int surveyId, int moduleId)
         {
-            using (SqlConnection con = BaseBusinessClass.GetSystemDBConnection() as SqlConnection)
+            using (SqlConnection con = Torrira.Service.ProviderFactory.Instance.GetSystemDBConnection() as SqlConnection)
             {
                 con.Open();
 
@@ -1244,7 +1243,7 @@ namespace CommandCenter.WebAPI
                 }
 
                 advanced.Add(lineGroupSettings.CreateNewSettingEntryKey(LineType.Advanced, index), advancedValue);
-                autoDial.Add(lineGroupSettings.CreateNewSettingEntryKey(LineType.AutoDial, index), autoDialValue);
+                autoDial.Add(lineGroupSettings.CreateNewSettingEntryKey(LineType.Autodial, index), autoDialValue);
                 inbound.Add(lineGroupSettings.CreateNewSettingEntryKey(LineType.Inbound, index), inboundValue);
                 previewCall.Add(lineGroupSettings.CreateNewSettingEntryKey(LineType.PreviewCall, index), previewCallValue);
             }
@@ -1353,7 +1352,7 @@ namespace CommandCenter.WebAPI
             {
                 // The first match is cast straight to uint, so the ID column is expected to hold
                 // uint values.
-                var pt = dirSrv.GetDataListFromItemID(dirSrv.GetBaseItemId((uint)BaseItemId.PrivateItemContainer), 7, 10003).GetDataTable();
+                var pt = dirSrv.GetDataListFromItemID(dirSrv.GetBaseItemId((uint)DirSrvCDLL.BaseItemId.PrivateItemContainer), 7, 10003, false).GetDataTable();
                 if (pt != null)
                 {
                     // The :00 format pads to two digits, so 3 is searched as "ProntoServer03" or
@@ -1397,7 +1396,7 @@ namespace CommandCenter.WebAPI
             var dirSrv = DirectoryServerService.Instance.GetSystemDirectoryServer();
             if (dirSrv != null)
             {
-                var pt = dirSrv.GetDataListFromItemID(dirSrv.GetBaseItemId((uint)BaseItemId.PrivateItemContainer), 7, 10003).GetDataTable();
+                var pt = dirSrv.GetDataListFromItemID(dirSrv.GetBaseItemId((uint)DirSrvCDLL.BaseItemId.PrivateItemContainer), 7, 10003, false).GetDataTable();
                 if (pt != null)
                 {
                     // This uses the same two-digit name match as GetProntoId but has no ID clause,
@@ -1463,8 +1462,8 @@ namespace CommandCenter.WebAPI
             var dirSrv = DirectoryServerService.Instance.GetSystemDirectoryServer();
             if (dirSrv != null)
             {
-                var numberServerContainer = dirSrv.GetBaseItemId((uint)BaseItemId.PrivateItemContainer);
-                var pt = dirSrv.GetDataListFromItemID(numberServerContainer, 7, 10006).GetDataTable();
+                var numberServerContainer = dirSrv.GetBaseItemId((uint)DirSrvCDLL.BaseItemId.PrivateItemContainer);
+                var pt = dirSrv.GetDataListFromItemID(numberServerContainer, 7, 10006, false).GetDataTable();
 
                 if (pt != null)
                 {

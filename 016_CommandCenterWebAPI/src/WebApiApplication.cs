@@ -2,12 +2,15 @@ using System.Web;
 using System.Web.Http;
 using System.Web.Mvc;
 using System.Web.Routing;
+using System.Web.SessionState;
 
 namespace CommandCenter.WebAPI
 {
     /// <summary>
-    /// The Command Center Web API's start (Global.asax): its Web API routes and handlers, filters,
-    /// help-page route, then the Directory Server and data managers (CommandCenterConfig).
+    /// The Command Center Web API's start (Global.asax): its Web API routes and handlers, filters
+    /// and help-page route. CommandCenterConfig (the system Directory Server client and the data
+    /// managers) is called here once it builds (see the project's left-out list); until then the
+    /// Directory Server client is made when a request first needs it.
     /// </summary>
     public class WebApiApplication : HttpApplication
     {
@@ -19,12 +22,15 @@ namespace CommandCenter.WebAPI
             FilterConfig.RegisterGlobalMvcFilters(GlobalFilters.Filters);
             FilterConfig.RegisterGlobalHttpFilters(GlobalConfiguration.Configuration.Filters);
             RouteConfig.RegisterRoutes(RouteTable.Routes);
-            CommandCenterConfig.Register(ApplicationName);
         }
 
-        protected void Application_End()
+        /// <summary>
+        /// Web API requests get no session state unless asked for: the principal factory keeps
+        /// the request's Directory Server client and ticket in the session.
+        /// </summary>
+        protected void Application_PostAuthorizeRequest()
         {
-            CommandCenterConfig.Shutdown();
+            HttpContext.Current.SetSessionStateBehavior(SessionStateBehavior.Required);
         }
     }
 }

@@ -259,6 +259,8 @@ namespace DirectoryServer
         public enum BaseItemId : uint
         {
             Administrator = VXD_BASE_ITEM_ENUM.VXD_SYSTEM_USER_ADMINISTRATOR,
+            // The servers' container (Pronto and number servers), where GetIvrmmServers lists too.
+            PrivateItemContainer = VXD_BASE_ITEM_ENUM.VXD_SYSTEM_SERVER_LIST,
         }
 
         /// <summary>DSC_FIELD.ModifType values.</summary>

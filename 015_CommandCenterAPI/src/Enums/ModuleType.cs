@@ -31,6 +31,10 @@ namespace CommandCenter.API.Enums
         ACD = 6,
         AcdManual = 7,
         Manual = 8,
-        AcdAll = 9
+        AcdAll = 9,
+        // Names the Web API's module helper gives the dialing modules.
+        AcdDialing = ACD,
+        ManualAcdDialing = AcdManual,
+        ManualDialing = Manual
     }
 }

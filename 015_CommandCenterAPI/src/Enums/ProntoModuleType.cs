@@ -37,6 +37,11 @@ namespace CommandCenter.API.Enums
 
         RemoteAgentOutbound = 13,
 
-        Manual = 15
+        Manual = 15,
+
+        // Names the Web API's module helper gives the same types.
+        IvrmmOutboud = IVRMMOutbound,
+        IvrmmInbound = IVRMMInbound,
+        RemoteOutboundAgent = RemoteAgentOutbound
     }
 }

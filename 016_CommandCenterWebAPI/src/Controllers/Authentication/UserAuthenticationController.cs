@@ -1,35 +1,19 @@
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition.Authentication;
 using CommandCenter.WebAPI.Filters;
-using CommandCenter.WebAPI.Providers;
 using DirectoryServer;
 using System;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;
-using Torrira.Common.CatiProjectSupport;
 using Torrira.Common.Logging;
-using Torrira.Common.ServerList;
 using Torrira.Data;
 using Torrira.DTS.Adaptor;
 using Torrira.Service;
-using Torrira.Service.Provider;
 using Torrira.Task.BaseLib;
-using Torrira.Task.BaseLib.Model;
 using Torrira.Configuration;
-using Torrira.UnifiedSecurity.Client.API.Library;
-using Torrira.UnifiedSecurity.Client.Models;
-using VxUserGroup = DirectoryServer.VxUserGroup;
 using VxUser = DirectoryServer.VxUser;
-using Torrira.Framework.Configuration;
-using TorriraCommon.Configuration;
-using Torrira.Task.BaseLib.Utils;
-using Torrira.DTS.Shared.BLL.TaskManager;
-using Torrira.Lot.DataImport.Adapter;
-using CommandCenter.WebAPI.Converters.TaskManager;
-using Torrira.Business.JavaScriptFunction;
-using Torrira.Common.Generics;
 
 namespace CommandCenter.WebAPI.Controllers.Authentication
 {
