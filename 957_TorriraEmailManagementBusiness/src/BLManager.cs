@@ -121,8 +121,8 @@ namespace Torrira.EmailManagement.Business
             // The key covers client and project, and the secret also includes the invitation Id,
             // so each invitation has its own secret. Client 5 and project 12 give the key input
             // "TorriraKey512".
-            var apiKey = Encrypter.Encrypt(APIKEY_PREFIX + clientId.ToString() + invitation.ProjectId.ToString());
-            var apiSecret = Encrypter.Encrypt(APISECRET_PREFIX + clientId.ToString() + invitation.ProjectId.ToString() + invitation.Id.ToString());
+            var apiKey = Torrira.Util.Encrypter.Encrypt(APIKEY_PREFIX + clientId.ToString() + invitation.ProjectId.ToString());
+            var apiSecret = Torrira.Util.Encrypter.Encrypt(APISECRET_PREFIX + clientId.ToString() + invitation.ProjectId.ToString() + invitation.Id.ToString());
 
 
             messageHeaderOptions.XSMTPAPI = new XSMTPAPIHeader
@@ -334,13 +334,13 @@ namespace Torrira.EmailManagement.Business
                 {
                     DataContext.Current.Distribute.GetRecipientEmails(invitationId);
 
-                    if (distributionEmail.InvitationRecipientType == EmailInvitationRecipientType.RecipientList)
+                    if (distributionEmail.InvitationRecipientType == EmailInvitationRecipientType.RecipientLists)
                     {
                         recipients = distributionEmail.RecipientLists
                             .SelectMany(x => x.Recipients.Select(r => r.Email))
                             .Distinct();
                     }
-                    else if (distributionEmail.InvitationRecipientType == EmailInvitationRecipientType.EmailRecipient)
+                    else if (distributionEmail.InvitationRecipientType == EmailInvitationRecipientType.EmailAddress)
                     {
                         // Direct recipients are not de-duplicated here, unlike recipient lists.
                         // Only entries differing from a history address or exclusion are removed.
@@ -414,7 +414,7 @@ namespace Torrira.EmailManagement.Business
                         // are applied here for both channels.
                         respondent = respondentFactory(recipient);
                         respondent.IsActive = true;
-                        respondent.Disposition = (byte)Disposition.New;
+                        respondent.Disposition = (byte)DispositionCode.New;
                         // New respondents are added to the context but have no Id until
                         // SaveChanges runs after the loop.
                         dataEntities.Respondents.Add(respondent);

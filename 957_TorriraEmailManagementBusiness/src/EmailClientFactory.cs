@@ -40,11 +40,11 @@ namespace Torrira.EmailManagement.Business
                     if (ConfigManager.ApplicationConfig.GetBoolean("Distribution_UseMailKit", true))
                     {
                         // A missing port becomes 0 and a missing UseSSL becomes false.
-                        return new MailKitSmtpClient(outgoing.ServerAddress, outgoing.ServerPort.GetValueOrDefault(), outgoing.Username, outgoing.Password, outgoing.UseSSL.GetValueOrDefault());
+                        return new MailKitSmtpClient(outgoing.ServerAddress, outgoing.ServerPort.GetValueOrDefault(), outgoing.Username, outgoing.Password, outgoing.UseSSL);
                     }
                     else
                     {
-                        return new SmtpClient(outgoing.ServerAddress, outgoing.ServerPort.GetValueOrDefault(), outgoing.Username, outgoing.Password, outgoing.UseSSL.GetValueOrDefault());
+                        return new SmtpClient(outgoing.ServerAddress, outgoing.ServerPort.GetValueOrDefault(), outgoing.Username, outgoing.Password, outgoing.UseSSL);
                     }
                 }
                 else if (outgoing.ServerTypeEnum == OutgoingServerType.AmazonSES)

@@ -11,5 +11,7 @@ namespace Evsano.API.Enums
         Survey     = 5,
         Email = 6,
         SurveyNotification = 7,
+        AdminNotification = 8,
+        SupportMessage = 9,
     }
 }

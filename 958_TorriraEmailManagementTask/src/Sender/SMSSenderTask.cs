@@ -156,7 +156,7 @@ namespace Torrira.EmailManagement.Task.Sender
         {
             IEnumerable<DataInfo> recipients = null;
             // With no configured batch size, each run sends at most 500 recipients.
-            var batchSize = DeliveryThroughput == DeliveryThroughput.FixedWindow ? Distribution.BatchSize ?? DEFAULT_BATCH_SIZE : DEFAULT_BATCH_SIZE;
+            var batchSize = DeliveryThroughput == DeliveryThroughput.SplitIntoBatch ? Distribution.BatchSize ?? DEFAULT_BATCH_SIZE : DEFAULT_BATCH_SIZE;
 
             if (RespondentFilter != null)
             {
@@ -331,11 +331,11 @@ namespace Torrira.EmailManagement.Task.Sender
 
         private bool InitializeTask()
         {
-            // A configured batch size switches to FixedWindow, which enables the distribution's
+            // A configured batch size switches to SplitIntoBatch, which enables the distribution's
             // own batch size and waiting period.
             if (Distribution.BatchSize != null)
             {
-                DeliveryThroughput = DeliveryThroughput.FixedWindow;
+                DeliveryThroughput = DeliveryThroughput.SplitIntoBatch;
             }
 
             LoadSurveyVariables();
@@ -412,7 +412,7 @@ namespace Torrira.EmailManagement.Task.Sender
                 executionError = ex.Message;
                 try
                 {
-                    DataContext.Current.Distribute.UpdateSMSDistributiontionStatus(Distribution.Id, TaskStatus.Stopped, error: ex.Message);
+                    DataContext.Current.Distribute.UpdateSMSDistributiontionStatus(Distribution.Id, TaskStatus.Stopped, message: ex.Message);
                 }
                 catch (Exception e)
                 {
@@ -456,7 +456,7 @@ namespace Torrira.EmailManagement.Task.Sender
             {
                 if (failedBecauseSurveyIsInactive)
                 {
-                    DataContext.Current.Distribute.UpdateSMSDistributiontionStatus(Distribution.Id, TaskStatus.Stopped, error: BlockTexts.SurveyNotActivated);
+                    DataContext.Current.Distribute.UpdateSMSDistributiontionStatus(Distribution.Id, TaskStatus.Stopped, message: BlockTexts.SurveyNotActivated);
                 }
                 else if (mustBeStopped)
                 {
@@ -471,7 +471,7 @@ namespace Torrira.EmailManagement.Task.Sender
                     {
                         // With FixedWindow and a waiting period, that many minutes pass between
                         // batches; otherwise 1 minute.
-                        int waitIngForMints = Distribution.WaitingPeriod != null && DeliveryThroughput == DeliveryThroughput.FixedWindow ? Distribution.WaitingPeriod.Value : DEFAULT_WAIT_PERIOD;
+                        int waitIngForMints = Distribution.WaitingPeriod != null && DeliveryThroughput == DeliveryThroughput.SplitIntoBatch ? Distribution.WaitingPeriod.Value : DEFAULT_WAIT_PERIOD;
                         DataContext.Current.Distribute.RescheduleSMSDistribution(Distribution.Id, DateTime.UtcNow.AddMinutes(waitIngForMints));
                         Logger.Info("SMS distribution batch completed. Next batch rescheduled.", Distribution.Id, Distribution.Name);
                     }
@@ -518,7 +518,7 @@ namespace Torrira.EmailManagement.Task.Sender
             {
                 // A failure while finalising stops the distribution with the error, and the
                 // exception is not passed on.
-                DataContext.Current.Distribute.UpdateSMSDistributiontionStatus(Distribution.Id, TaskStatus.Stopped, error: string.Format("Could not finalize task. Error message: {0}", ex.Message));
+                DataContext.Current.Distribute.UpdateSMSDistributiontionStatus(Distribution.Id, TaskStatus.Stopped, message: string.Format("Could not finalize task. Error message: {0}", ex.Message));
                 Logger.Error(Distribution.Id, "Error finalize send SMS " + Distribution.Name, ex, "Could not finalize task. Error message: {0}", ex.Message);
             }
         }

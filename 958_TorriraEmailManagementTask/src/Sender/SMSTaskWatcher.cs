@@ -111,7 +111,7 @@ namespace Torrira.EmailManagement.Task.Sender
                                     if (distribution == null)
                                     {
                                         Logger.Warning(task.TaskId, null, "Could not execute SMS invitation. SMS_Distribution does not exists");
-                                        DataContext.Get(task.ClientId).Distribute.UpdateSMSDistributiontionStatus(task.TaskId, TaskStatus.Failed, errorText: "SMS Distribution does not exists");
+                                        DataContext.Get(task.ClientId).Distribute.UpdateSMSDistributiontionStatus(task.TaskId, TaskStatus.Failed, message: "SMS Distribution does not exists");
                                     }
                                     else
                                     {
@@ -133,7 +133,7 @@ namespace Torrira.EmailManagement.Task.Sender
                                 catch (Exception ex)
                                 {
                                     Logger.Error(distribution.Id, "Error SMS task - " + distribution.Name, ex, "Could not execute SMS invitation (name={0}). Error message: {1}", distribution.Name, ex.Message);
-                                    DataContext.Get(task.ClientId).Distribute.UpdateSMSDistributiontionStatus(task.TaskId, TaskStatus.Failed, errorText: ex.Message);
+                                    DataContext.Get(task.ClientId).Distribute.UpdateSMSDistributiontionStatus(task.TaskId, TaskStatus.Failed, message: ex.Message);
                                 }
                             }
                             #endregion

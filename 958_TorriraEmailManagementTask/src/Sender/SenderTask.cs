@@ -78,7 +78,7 @@ namespace Torrira.EmailManagement.Task.Sender
             // uses a filter that includes already-sent respondents, so they get the new date too.
             if (AccessExpiration != DistributionSetRespondentAccessExpirationOption.Never && RespondentFilter != null)
             {
-                IRespondent respondentFacade = DataContext.Current.Respondent.Get(SurveyId);
+                var respondentFacade = DataContext.Current.Respondent.Get(SurveyId);
                 respondentFacade.UpdateAccessExpirationToFilteredRespondents(this.GetRecipientFilter(false), this.GetAccessExpirationDate(), 0, null);
             }
         }

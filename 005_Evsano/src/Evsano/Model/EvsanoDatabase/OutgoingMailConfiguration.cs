@@ -33,6 +33,10 @@ namespace Evsano.Model.EvsanoDatabase
         [DataMember] public virtual DateTime? ModificationDate { get; set; }
         /// <summary>The sender addresses of this server, loaded by the facade, not stored.</summary>
         [NotMapped] public virtual IEnumerable<string> SenderEmailAddresses { get; set; }
+        /// <summary>
+        /// The stored server type as its enum, as the e-mail client factory (957) reads it.
+        /// </summary>
+        [NotMapped] public virtual Evsano.API.Email.OutgoingServerType ServerTypeEnum => (Evsano.API.Email.OutgoingServerType)ServerType;
         [DataMember] public virtual Client Client { get; set; }
         [DataMember] public virtual AmazonSesOutgoingMailConfiguration AmazonSesOutgoingMailConfiguration { get; set; }
     }
