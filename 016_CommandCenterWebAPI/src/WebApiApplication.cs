@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+using System.Reflection;
 using System.Web;
 using System.Web.Http;
+using System.Web.Http.Dispatcher;
 using System.Web.Mvc;
 using System.Web.Routing;
 using System.Web.SessionState;
@@ -18,7 +21,14 @@ namespace CommandCenter.WebAPI
 
         protected void Application_Start()
         {
-            GlobalConfiguration.Configure(WebApiConfig.Register);
+            GlobalConfiguration.Configure(config =>
+            {
+                WebApiConfig.Register(config);
+                // The controllers are this assembly's. Looking through every assembly of bin/ for
+                // them fails under Mono on the task scheduler library, whose event types name
+                // System.Diagnostics.Eventing.Reader, which Mono does not have.
+                config.Services.Replace(typeof(IAssembliesResolver), new ApiAssembliesResolver());
+            });
             FilterConfig.RegisterGlobalMvcFilters(GlobalFilters.Filters);
             FilterConfig.RegisterGlobalHttpFilters(GlobalConfiguration.Configuration.Filters);
             RouteConfig.RegisterRoutes(RouteTable.Routes);
@@ -31,6 +41,15 @@ namespace CommandCenter.WebAPI
         protected void Application_PostAuthorizeRequest()
         {
             HttpContext.Current.SetSessionStateBehavior(SessionStateBehavior.Required);
+        }
+    }
+
+    /// <summary>Gives Web API the assemblies that hold the controllers: this one.</summary>
+    public class ApiAssembliesResolver : IAssembliesResolver
+    {
+        public ICollection<Assembly> GetAssemblies()
+        {
+            return new[] { typeof(WebApiApplication).Assembly };
         }
     }
 }
