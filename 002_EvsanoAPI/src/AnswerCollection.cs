@@ -7,7 +7,7 @@ namespace Evsano.API
     /// A respondent's answers, keyed by variable name and then by matrix.
     /// </summary>
     [System.Serializable]
-    public class AnswerCollection : Dictionary<string, Dictionary<int, Answer>>
+    public class AnswerCollection : Dictionary<string, SortedList<int, Answer>>
     {
         /// <summary>
         /// Adds the answer under its variable name and matrix; an answer already there for the same
@@ -15,13 +15,22 @@ namespace Evsano.API
         /// </summary>
         public void Add(Answer answer)
         {
-            Dictionary<int, Answer> byMatrix;
+            SortedList<int, Answer> byMatrix;
             if (!TryGetValue(answer.VariableName, out byMatrix))
             {
-                byMatrix = new Dictionary<int, Answer>();
+                byMatrix = new SortedList<int, Answer>();
                 Add(answer.VariableName, byMatrix);
             }
             byMatrix[answer.Matrix] = answer;
+        }
+
+        /// <summary>
+        /// The survey engine's name for Add: the answer replaces the one of the same variable and
+        /// matrix, or is added.
+        /// </summary>
+        public void AddOrUpdate(Answer answer)
+        {
+            Add(answer);
         }
     }
 
@@ -60,6 +69,17 @@ namespace Evsano.API
         public static Answer CreateEmptyAnswer(Entities.IVariable variable, int matrix = 0)
         {
             return new Answer(variable.Id, variable.Name, matrix, variable.IsSecuredTemporaryVariable);
+        }
+
+        /// <summary>The same answer (matrix and mentions) as a system answer of the variable.</summary>
+        public static SystemAnswer CreateSystemAnswer(Entities.IVariable variable, Answer answer)
+        {
+            var systemAnswer = new SystemAnswer(variable.Id, variable.Name, answer.Matrix);
+            foreach (KeyValuePair<int, Mention> mention in answer.Mentions)
+            {
+                systemAnswer.AddMention(mention.Key, mention.Value.Value, mention.Value.OpenEnd);
+            }
+            return systemAnswer;
         }
     }
 
@@ -119,6 +139,11 @@ namespace Evsano.API
         public Enums.MessageCodeType Code { get; set; }
 
         public string Message { get; set; }
+
+        public bool HasMessage
+        {
+            get { return !string.IsNullOrEmpty(Message); }
+        }
 
         public IDictionary<string, object> Parameters { get; private set; }
 

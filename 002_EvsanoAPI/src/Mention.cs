@@ -6,6 +6,11 @@ namespace Evsano.API
 	[Serializable]
 	public class Mention
 	{
+		/// <summary>
+		/// The mention number an action writes when it names none: the first, mentions being numbered from 1.
+		/// </summary>
+		public const int Any = 1;
+
 		private string mentionValue = "";
 		private string openEnd = "";
 		public Mention()

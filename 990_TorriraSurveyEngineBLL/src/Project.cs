@@ -104,7 +104,7 @@ namespace Torrira.SurveyEngine.BLL
 			QuestionnaireFlow = new QuestionnaireFlow(
 				project: this,
 				unitOfWork: unitOfWork,
-				questionnaireVersion: questionnaireVersion,
+				questionnaire: questionnaireVersion,
 				compiledQuestionnaire: compiledQuestionnaire
 			);
 			QuestionnaireLogic = new QuestionnaireLogic(this);
@@ -355,7 +355,7 @@ namespace Torrira.SurveyEngine.BLL
 				}
 
 				if (!LicenseFacade.Check(LicenseCounterType.ConcurrentRespondents) ||
-					!LicenseFacade.Check(LicenseCounterType.SurveyConcurrencyLimit, project: Settings.Id))
+					!LicenseFacade.Check(LicenseCounterType.SurveyConcurrencyLimit, id: Settings.Id))
 				{
 					throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.MaxAllowedConcurentConnectionsReached);
 				}
@@ -366,7 +366,7 @@ namespace Torrira.SurveyEngine.BLL
 				activeSessionCount = SurveyProvider.SessionDataSource.GetActiveSessionCountByClient(Settings.ClientId) + 1;
 				if (!clientSessionLimit.IsUnlimited && activeSessionCount > clientSessionLimit.Value)
 				{
-					LicenseFacade.LogLicenseError(Settings.Id, LicenseCounterType.ConcurrentRespondents);
+					LicenseFacade.LogLicenseError(Settings.Id, LicenseCounterType.ConcurrentRespondents, clientSessionLimit.Value - (activeSessionCount - 1), 1);
 					throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.LicenseOverSubscribe);
 				}
 
@@ -385,7 +385,7 @@ namespace Torrira.SurveyEngine.BLL
 					string.IsNullOrWhiteSpace(pin) && !hasRespondentViewStateInfo)
 				{
 					Logger.Debug("SurveyAccessMode is InvitationOnly and no pin is blank");
-					return loginProvider.RedirectToLogin(surveyToken);
+					return loginProvider.RedirectToLogin(surveyToken, false);
 				}
 
 				var currentActiveSessionCount = SurveyProvider.SessionDataSource.GetActiveSessionCountByModule(Settings.ClientId, Settings.Id);
@@ -405,10 +405,10 @@ namespace Torrira.SurveyEngine.BLL
 			finally
 			{
 				LicenseFacade.SendNotifications(LicenseCounterType.ConcurrentRespondents);
-				LicenseFacade.SendNotifications(LicenseCounterType.SurveyConcurrencyLimit, project: Settings.Id);
+				LicenseFacade.SendNotifications(LicenseCounterType.SurveyConcurrencyLimit, id: Settings.Id);
 				if (!clientSessionLimit.IsUnlimited)
 				{
-					LicenseFacade.SendNotifications(LicenseCounterType.ConcurrentRespondents, maximumValue: clientSessionLimit.Value, value: activeSessionCount);
+					LicenseFacade.SendNotifications(LicenseCounterType.ConcurrentRespondents, clientSessionLimit.Value, activeSessionCount, string.Empty);
 				}
 			}
 

@@ -8,6 +8,7 @@ using Evsano.API.SurveyEngine;
 using Evsano.Data;
 using Evsano.Framework.Diagnostic.SurveyEngine;
 using Evsano.Model.ClientDatabase;
+using Evsano.Model.SAT.Enums;
 using Evsano.Utilities;
 using System;
 using System.Collections.Generic;
@@ -206,7 +207,7 @@ namespace Torrira.SurveyEngine.BLL
             //grid soft prompts "No Answer"
             if (this.AnswerRequired == AnswerRequired.Soft || this.AnswerRequired == AnswerRequired.SoftMessageBox)
             {
-                var softPromptChoice = this.GetSetting<string>(nameof(SurveyQuestionTypeSettings.SoftPromptChoiceCode));
+                var softPromptChoice = this.GetSetting<string>("SoftPromptChoiceCode");
                 if (!string.IsNullOrEmpty(softPromptChoice) && !choicesToExclude.Contains(softPromptChoice))
                 {
                     choicesToExclude = choicesToExclude.Append(softPromptChoice).ToArray();
@@ -347,22 +348,22 @@ namespace Torrira.SurveyEngine.BLL
                     {
                         if (IsMultiColumnGridQuestion(seedQuestion))
                         {
-                            pattern = (RandomizationPattern)(seedQuestion.GetSetting<byte?>(nameof(SurveyQuestionTypeSettingHybridGridHorizontal.ColumnRandomizationPattern)) ?? 0);
-                            options.GroupCount = seedQuestion.GetSetting<int?>(nameof(SurveyQuestionTypeSettingHybridGridHorizontal.ColumnRandomizationGroupCount));
-                            groupPattern = (RandomizationPattern)(seedQuestion.GetSetting<byte?>(nameof(SurveyQuestionTypeSettingHybridGridHorizontal.ColumnRandomizationGroupPattern)) ?? 0);
+                            pattern = (RandomizationPattern)(seedQuestion.GetSetting<byte?>("ColumnRandomizationPattern") ?? 0);
+                            options.GroupCount = seedQuestion.GetSetting<int?>("ColumnRandomizationGroupCount");
+                            groupPattern = (RandomizationPattern)(seedQuestion.GetSetting<byte?>("ColumnRandomizationGroupPattern") ?? 0);
                         }
                         else
                         {
-                            pattern = (RandomizationPattern)(seedQuestion.GetSetting<byte?>(nameof(SurveyQuestionTypeSettings.RandomizationPattern)) ?? 0);
-                            options.GroupCount = seedQuestion.GetSetting<int?>(nameof(SurveyQuestionTypeSettings.RandomizationGroupCount));
-                            groupPattern = (RandomizationPattern)(seedQuestion.GetSetting<byte?>(nameof(SurveyQuestionTypeSettings.RandomizationGroupPattern)) ?? 0);
+                            pattern = (RandomizationPattern)(seedQuestion.GetSetting<byte?>("RandomizationPattern") ?? 0);
+                            options.GroupCount = seedQuestion.GetSetting<int?>("RandomizationGroupCount");
+                            groupPattern = (RandomizationPattern)(seedQuestion.GetSetting<byte?>("RandomizationGroupPattern") ?? 0);
                         }
                     }
                     else
                     {
-                        pattern = (RandomizationPattern)(seedQuestion.GetSetting<byte?>(nameof(SurveyQuestionTypeSettingGridVertical.RowRandomizationPattern)) ?? seedQuestion.GetSetting<byte?>(nameof(SurveyQuestionTypeSettings.RandomizationPattern)) ?? 0);
-                        options.GroupCount = seedQuestion.GetSetting<int?>(nameof(SurveyQuestionTypeSettingGridVertical.RowRandomizationGroupCount)) ?? seedQuestion.GetSetting<int?>(nameof(SurveyQuestionTypeSettings.RandomizationGroupCount));
-                        groupPattern = (RandomizationPattern)(seedQuestion.GetSetting<byte?>(nameof(SurveyQuestionTypeSettingGridVertical.RowRandomizationGroupPattern)) ?? seedQuestion.GetSetting<byte?>(nameof(SurveyQuestionTypeSettings.RandomizationGroupPattern)) ?? 0);
+                        pattern = (RandomizationPattern)(seedQuestion.GetSetting<byte?>("RowRandomizationPattern") ?? seedQuestion.GetSetting<byte?>("RandomizationPattern") ?? 0);
+                        options.GroupCount = seedQuestion.GetSetting<int?>("RowRandomizationGroupCount") ?? seedQuestion.GetSetting<int?>("RandomizationGroupCount");
+                        groupPattern = (RandomizationPattern)(seedQuestion.GetSetting<byte?>("RowRandomizationGroupPattern") ?? seedQuestion.GetSetting<byte?>("RandomizationGroupPattern") ?? 0);
                     }
                     options.Pattern = pattern;
                     options.GroupPattern = groupPattern;

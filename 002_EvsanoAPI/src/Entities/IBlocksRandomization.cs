@@ -24,6 +24,6 @@ namespace Evsano.API.Entities
         ISurveyOptions SurveyOption { get; set; }
         IBlocksRandomization SynchronizeWith { get; set; }
         int? GroupCount { get; }
-        int? SeedAjustment { get; set; }
+        new int? SeedAjustment { get; set; }
     }
 }

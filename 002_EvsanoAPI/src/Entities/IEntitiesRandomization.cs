@@ -16,5 +16,6 @@ namespace Evsano.API.Entities
         /// Number of groups for grouped patterns; null when the pattern uses no groups.
         /// </summary>
         int? GroupCount { get; }
+        int? SeedAjustment { get; }
     }
 }

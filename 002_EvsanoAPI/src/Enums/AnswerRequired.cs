@@ -24,6 +24,7 @@ namespace Evsano.API.Enums
         HardWithWarning = 9,
         NativePrompt = 10,
         PseudoHard = 11,
-        ANY = 12
+        ANY = 12,
+        SoftMessageBox = 13
     }
 }

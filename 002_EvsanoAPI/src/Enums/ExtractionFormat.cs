@@ -13,6 +13,7 @@ namespace Evsano.API.Enums
         OpenEndForCoding,
         Excel,
         Archive,
-        MarketSight
+        MarketSight,
+        VOAFile
     }
 }

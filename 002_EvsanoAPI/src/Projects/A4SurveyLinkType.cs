@@ -21,6 +21,9 @@ namespace Evsano.API.Projects
 		/// New is 0, so a default link is to a new survey.
 		/// </summary>
 		New = 0,
-		Existing
+		Existing,
+		// The names the portal's A4S module model gives them.
+		CreateNewSurvey = New,
+		LinkToASurvey = Existing
 	}
 }

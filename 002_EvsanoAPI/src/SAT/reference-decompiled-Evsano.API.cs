@@ -379,7 +379,7 @@ namespace Evsano.API.Settings
 	/// Tablet) != 0 is true for both Tablet and All, and None (0) matches no device.
 	/// </summary>
 	[Flags]
-	public enum DeviceTypeSupport : byte
+	public enum DeviceTypeSupport : short
 	{
 		None = 0,
 		SmartPhone = 1,
@@ -636,6 +636,8 @@ namespace Evsano.API.SurveyEngine
 		/// getRecallMode is optional. When given it receives the recall text and the current mode
 		/// and returns the mode to use. addVariableNameIfBlankValue is false by default.
 		/// </summary>
+		string TransformRecalls(string _value);
+
 		string TransformRecalls(string _value, RecallMode _mode, Func<string, RecallMode, RecallMode> getRecallMode = null, bool addVariableNameIfBlankValue = false);
 
 		T ConvertAndTransformRecalls<T>(string _value, RecallMode _mode);

@@ -415,12 +415,14 @@ namespace Torrira.SurveyEngine.BLL.ClientManagement
 
         public bool HasSurveyProviders()
         {
-            return clientDataSource.HasSurveyProviders();
+            return clientDataSource.GetSurveyProviders().Count > 0;
         }
 
         public SurveyProviderDTO GetSurveyProvider(string providerId)
         {
-            return clientDataSource.GetSurveyProvider(providerId);
+            SurveyProviderDTO surveyProvider;
+            clientDataSource.GetSurveyProviders().TryGetValue(providerId, out surveyProvider);
+            return surveyProvider;
         }
 
         /// <summary>

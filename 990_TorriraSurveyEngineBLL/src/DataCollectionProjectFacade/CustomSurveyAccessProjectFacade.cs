@@ -19,7 +19,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
 
         public ISurveyRespondent GetRespondent(string id)
         {
-            return this.project.Respondents.DataManager.GetRespondent(id);
+            return this.project.Respondents.DataManager.GetRespondent(id, false);
         }
 
         public ISurveyRespondent InitializeSAMLRespondent(Func<string, string> SAMLIdentifierValidator)

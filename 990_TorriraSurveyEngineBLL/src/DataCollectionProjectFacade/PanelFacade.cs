@@ -212,7 +212,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
                 // The activation code is 10 characters long, drawn from this alphabet. It is
                 // stored on the panelist and is only emailed when a confirmation email is
                 // requested.
-                var activationCode = Helper.GenerateRandomKey(10, false, "ABCDEFGHJKMNOPQRSTUVWXYZ23456789abcdefghjkmnopqrstuvwxyz");
+                var activationCode = Evsano.Utilities.Helper.GenerateRandomKey(10, false, "ABCDEFGHJKMNOPQRSTUVWXYZ23456789abcdefghjkmnopqrstuvwxyz");
                 // With a confirmation email the panelist starts in the email-verification-pending
                 // status; otherwise the panelist is active straight away. A duplicate ends in the
                 // catch below instead of a return value.

@@ -482,7 +482,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
                 // first element up to the last completed question.
                 respondentSequence.Reset();
                 respondentSequence.MoveNext();
-                project.QuestionnaireFlow.RecalculateRespondentQuestionsFlow(lastCompletedQuestion, respondentSequence);
+                project.QuestionnaireFlow.RecalculateRespondentQuestionsFlow(lastCompletedQuestion, respondentSequence, false, false);
             }
         }
 
@@ -494,7 +494,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             {
                 PageDefinition nextPage = null;
 
-                using (RespondentQuestionSequence respentSequence = new RespondentQuestionSequence(project, RespondentContext.Current.Session))
+                using (RespondentQuestionSequence respentSequence = new RespondentQuestionSequence(project, RespondentContext.Current.Session, null))
                 {
                     nextPage = project.QuestionnaireFlow.RecalculateRespondentQuestionsFlow(question, respentSequence, IsNextPageDisplayedOnResume(respondent, question), isStartOrResumeQuestion);
                 }

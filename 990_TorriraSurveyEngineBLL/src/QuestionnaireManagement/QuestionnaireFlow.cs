@@ -474,7 +474,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement
                 var questionSequence = new RespondentQuestionSequence(project, session, RespondentContext.Current.CurrentPage);
 
                 questionSequence.ResetModifiedState();
-                project.QuestionnaireLogic.ExecuteQuestionPreLoadAction(definition, questionSequence);
+                project.QuestionnaireLogic.ExecuteQuestionPreLoadAction(definition, questionSequence, -1);
 
                 if (questionSequence.IsModified)
                 {

@@ -60,7 +60,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement
 		public void InitializeQuotas(bool clearSessionStrata = true)
 		{
 			var respondentSession = RespondentContext.Current.Session;
-			var parserRespondentProvider = new ParserRespondentProvider(project, respondentSession);
+			var parserRespondentProvider = new ParserRespondentProvider(project, respondentSession, null);
 			if (clearSessionStrata)
 			{
 				// Counters for the old strata are decremented before the list is cleared, so

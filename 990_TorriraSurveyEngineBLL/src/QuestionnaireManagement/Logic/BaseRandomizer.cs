@@ -132,6 +132,14 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
                 false;
         }
 
+        /// <summary>
+        /// A grid title row is a header and keeps its position inside its group, as a choice header does.
+        /// </summary>
+        private bool IsRowHeader(T item)
+        {
+            return item is MelviVio.Web.Controls.Grids.TitleRow;
+        }
+
         private IEnumerable<IRandomizable> GetGroupItemsToRandomize(IEnumerable<T> initialGroupItems)
         {
             List<IRandomizable> groupItemsToRandomize = new List<IRandomizable>();

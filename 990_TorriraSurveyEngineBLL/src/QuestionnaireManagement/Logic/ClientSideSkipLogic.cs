@@ -83,7 +83,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic {
         /// The parser's word operators are turned into script operators. Only " and " and " or " in
         /// lower case with surrounding spaces are replaced.
         /// </summary>
-        public string ToJavascript() => Parser.NormalSkipLogicParser.Parse(GetSyntax(), GetClientSkipLogicCondition).ToString().Replace(" and ", " && ").Replace(" or ", " || ");
+        public string ToJavascript() => Torrira.SurveyEngine.Parser.NormalSkipLogicParser.Parse(GetSyntax(), GetClientSkipLogicCondition).ToString().Replace(" and ", " && ").Replace(" or ", " || ");
 
         public override string ToString()
         {

@@ -76,7 +76,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
         /// </summary>
         private void ExtractStrata(QuotaLogic quotaLogic, ISkipLogic skipLogic)
         {
-            if (skipLogic != null && skipLogic.SkipLogicSyntaxType == SkipLogicSyntaxType.Parseable)
+            if (skipLogic != null && skipLogic.SkipLogicSyntaxType == SkipLogicSyntaxType.Normal)
                 ExtractStrata(quotaLogic, skipLogic.Syntax);
         }
 

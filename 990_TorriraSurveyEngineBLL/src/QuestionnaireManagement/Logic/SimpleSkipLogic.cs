@@ -196,7 +196,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
 		{
 			if (Operator == OperatorType.Empty || Operator == OperatorType.NotEmpty)
 			{
-				return string.Format("{0} {1}", VariableName, Resources.Types.ResourceManager.GetString("Expression" + Operator.ToString(), cultureInfo));
+				return string.Format("{0} {1}", VariableName, global::Resources.Types.ResourceManager.GetString("Expression" + Operator.ToString(), cultureInfo));
 			}
 			else
 			{
@@ -210,9 +210,9 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
 				{
 					// The number is narrowed to a byte before the enum cast, so values above 255
 					// wrap.
-					value = Resources.Types.ResourceManager.GetString("DispositionCode" + ((DispositionCode)(byte)dispositionCode).ToString(), cultureInfo);
+					value = global::Resources.Types.ResourceManager.GetString("DispositionCode" + ((DispositionCode)(byte)dispositionCode).ToString(), cultureInfo);
 				}
-				return string.Format("{0} {1} {2}", VariableName, Resources.Types.ResourceManager.GetString("Expression" + Operator.ToString(), cultureInfo), value);
+				return string.Format("{0} {1} {2}", VariableName, global::Resources.Types.ResourceManager.GetString("Expression" + Operator.ToString(), cultureInfo), value);
 			}
 		}
 

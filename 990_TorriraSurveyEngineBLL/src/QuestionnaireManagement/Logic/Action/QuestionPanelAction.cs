@@ -174,7 +174,7 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action
                 // Values recalled from date-time questions are formatted in DateTime recall mode.
                 if(source?.Project != null && source.Project.QuestionnaireFlow.QuestionnaireSequence.VariableExists(attributeName))
                 {
-                    var variable = (Variable)source.Project.GetQuestionnaireDataProvider().GetVariable(attributeName);
+                    var variable = (Torrira.SAT.DAL.Entities.Variable)source.Project.GetQuestionnaireDataProvider().GetVariable(attributeName);
                     if (variable?.Question?.Type?.Name == "DateTimeAnswer")
                     {
                         recallMode = RecallMode.DateTime;
