@@ -171,16 +171,16 @@ namespace Torrira.A4Panel.Services
 
 			// Only one pending refresh task per sample is kept: any earlier one is removed before
 			// the new task is created, so repeated refreshes replace rather than stack.
-			var existingTask = taskFacade.GetPendingTaskId(sampleId, TaskApplication.PanelAudience);
+			var existingTask = taskFacade.GetPendingTaskId(sampleId, TaskApplication.PanelSampleUpdate);
 			if (existingTask != null)
 			{
-				taskFacade.DeleteTask(existingTask.Value, userId, TaskApplication.PanelAudience);
+				taskFacade.DeleteTask(existingTask.Value, userId, TaskApplication.PanelSampleUpdate);
 			}
 
 			// The ticks suffix keeps task names distinct when one sample is rescheduled, since the
 			// pending task is deleted but its name may still be stored.
 			var taskName = string.Format("Panel sample update {0} - {1}", sampleId, executeDate.Value.ToLocalTime().Ticks);
-			taskFacade.CreateTask(userId, sampleId, taskName, string.Empty, scheduleType, executeDate.Value, status, Torrira.Util.Serializer.Serialize(taskData), taskData.GetType().ToString(), TaskApplication.PanelAudience, null, null, null);
+			taskFacade.CreateTask(userId, sampleId, taskName, string.Empty, scheduleType, executeDate.Value, status, Torrira.Util.Serializer.Serialize(taskData), taskData.GetType().ToString(), TaskApplication.PanelSampleUpdate, null, null, null);
 		}
 
 		public int GetSamplePanelistCount(int panelId, int sampleId)
@@ -215,7 +215,7 @@ namespace Torrira.A4Panel.Services
 
 						// A pending task takes precedence over the linked task for the schedule
 						// shown, while the last execution date stays from the linked task.
-						task = taskFacade.GetPendingTask(sample.Id, TaskApplication.PanelAudience);
+						task = taskFacade.GetPendingTask(sample.Id, TaskApplication.PanelSampleUpdate);
 						if (task != null)
 						{
 							sample.ScheduleType = task.ScheduleType;

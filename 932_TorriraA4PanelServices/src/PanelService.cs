@@ -174,10 +174,10 @@ namespace Torrira.A4Panel.Services
             // A sample keeps at most one pending update task: any pending task for the same sample
             // is deleted before the new one is created, so repeated calls replace rather than
             // accumulate tasks.
-            var oldTaskId = this.taskFacade.GetPendingTaskId(sampleId, TaskApplication.PanelSample);
+            var oldTaskId = this.taskFacade.GetPendingTaskId(sampleId, TaskApplication.PanelSampleUpdate);
             if (oldTaskId.HasValue)
             {
-                this.taskFacade.DeleteTask(oldTaskId.Value, userId, TaskApplication.PanelSample);
+                this.taskFacade.DeleteTask(oldTaskId.Value, userId, TaskApplication.PanelSampleUpdate);
             }
 
             // The sample id is passed as the survey id of the task. The name ends with the
@@ -193,7 +193,7 @@ namespace Torrira.A4Panel.Services
                 status: status,
                 parameters: task.Serialize(),
                 entityName: task.GetType().ToString(),
-                application: TaskApplication.PanelSample);
+                application: TaskApplication.PanelSampleUpdate);
         }
 
         /// <summary>
@@ -318,7 +318,7 @@ namespace Torrira.A4Panel.Services
               status: Evsano.API.Enums.TaskStatus.Pending,
               parameters: config.Serialize(),
               entityName: config.GetType().ToString(),
-              application: TaskApplication.SampleLinking);
+              application: TaskApplication.LinkSampleToSurvey);
 
             return task;
         }
@@ -362,7 +362,7 @@ namespace Torrira.A4Panel.Services
                     status: taskStatus,
                     parameters: exportationDefinition.Serialize(),
                     entityName: exportationDefinition.GetType().ToString(),
-                    application: Evsano.API.Enums.TaskApplication.PanelistExport,
+                    application: Evsano.API.Enums.TaskApplication.PanelistExportation,
                     tags: exportationDefinition.ExportFormat.ToString(),
                     timeZone: timeZone);
                 }
@@ -378,7 +378,7 @@ namespace Torrira.A4Panel.Services
                     status: taskStatus,
                     parameters: exportationDefinition.Serialize(),
                     entityName: exportationDefinition.GetType().ToString(),
-                    application: Evsano.API.Enums.TaskApplication.PanelistExport,
+                    application: Evsano.API.Enums.TaskApplication.PanelistExportation,
                     tags: exportationDefinition.ExportFormat.ToString(),
                     timeZone: null);
                 }

@@ -24,7 +24,7 @@ namespace Torrira.Task.Business
             try
             {
                 var clients = DataContext.System.GetClients();
-                foreach (Client client in clients)
+                foreach (Evsano.Model.EvsanoDatabase.Client client in clients)
                 {
                     // The thread principal must carry the client before the purge runs under that
                     // client's context.

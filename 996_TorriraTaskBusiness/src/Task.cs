@@ -90,7 +90,7 @@ namespace Torrira.Task.Business {
 			CreateArchive = true;
 			EncryptArchiveWithPGP = false;
 			PGPArchivePassword = string.Empty;
-			ApplicationName = TaskApplication.Generic;
+			ApplicationName = TaskApplication.Unknown;
 		}
 
 		#endregion
@@ -195,14 +195,14 @@ namespace Torrira.Task.Business {
 
 		private void OnTaskStarted() {
 			if (observer != null) {
-				observer.Status = TaskStatus.Active;
+				observer.Status = TaskStatus.Running;
 				observer.ExecutionStartDateTime = DateTime.Now;
-				DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, status: TaskStatus.Active);
+				DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Running);
 				taskHistoryId = DataContext.Current.Task.CreateTaskHistory(taskId);
 			}
 		}
 		private void OnTaskStopped() {
-			if (observer != null && observer.Status == TaskStatus.Active) observer.Status = TaskStatus.Aborted;
+			if (observer != null && observer.Status == TaskStatus.Running) observer.Status = TaskStatus.Stopped;
 		}
 		/// <summary>
 		/// Runs on the task thread once StartTask ends, whether ExecuteTask returned or threw. The
@@ -216,22 +216,22 @@ namespace Torrira.Task.Business {
 					// Completed. Otherwise, a task row that is gone or marked Aborted in the
 					// client database forces Aborted, which catches a stop made from outside this
 					// process.
-					if (observer.Status == TaskStatus.Active) {
+					if (observer.Status == TaskStatus.Running) {
 						observer.Status = TaskStatus.Completed;
-					} else if (task == null || task.StatusEnum == TaskStatus.Aborted) {
-						if (observer.Status != TaskStatus.Aborted) observer.Status = TaskStatus.Aborted;
+					} else if (task == null || task.StatusEnum == TaskStatus.Stopped) {
+						if (observer.Status != TaskStatus.Stopped) observer.Status = TaskStatus.Stopped;
 					}
 					DataContext.SystemTask.UpdateTaskProgress(taskId, ClientId, observer.Progress);
 
 					DateTime? nextExecutionDate = null;
 					if (observer.Status == TaskStatus.Failed) {
-						DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, status: TaskStatus.Failed, message: Observer.Message, updateMessage: true);
+						DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Failed, message: Observer.Message, updateMessage: true);
 						nextExecutionDate = GetScheduleNextExecutionTime(task);
 						// A failed recurrent task is still moved to its next occurrence. An
 						// aborted task is never rescheduled here.
 						RescheduleTask(task, nextExecutionDate);
-					} else if (observer.Status == TaskStatus.Aborted) {
-						DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, status: TaskStatus.Aborted, message: "Task was aborted.", updateMessage: true);
+					} else if (observer.Status == TaskStatus.Stopped) {
+						DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Stopped, message: "Task was aborted.", updateMessage: true);
 					} else {
 						// After a successful task run we will deal with the output files
 						GenerateHistoryFiles();
@@ -256,7 +256,7 @@ namespace Torrira.Task.Business {
 					DataContext.Current.Task.UpdateTaskHistory(taskHistoryId, observer.Status, observer.FileName, caseCount, observer.Message);
 				} catch (Exception e) {
 					Logger.Error(e);
-					DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, status: TaskStatus.Failed, message: e.Message, updateMessage: true);
+					DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Failed, message: e.Message, updateMessage: true);
 					DataContext.Current.Task.UpdateTaskHistory(taskHistoryId, TaskStatus.Failed, null, null, null);
 				}
 			} catch (Exception ex) {
@@ -370,7 +370,7 @@ namespace Torrira.Task.Business {
 		/// </summary>
 		protected DateTime? GetScheduleNextExecutionTime(Evsano.Model.ClientDatabase.Task task) {
 			DateTime? nextExecutionDate = null;
-			if (Schedule != null && Schedule.ScheduleType == Evsano.API.Schedule.ScheduleType.Recurrent) {
+			if (Schedule != null && Schedule.ScheduleType == Evsano.API.Schedule.ScheduleType.Recurring) {
 				TimeZoneInfo tzi = GetTaskTimeZoneInfo(task, observer);
 				// The stored schedule time is read as UTC, so only its Kind is changed and the
 				// value is not converted.
@@ -392,16 +392,16 @@ namespace Torrira.Task.Business {
 				if (ApplicationName == TaskApplication.LinkSampleToSurvey) {
 					Evsano.API.Panel.LinkSampleToSurveyTaskConfig config = Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as Evsano.API.Panel.LinkSampleToSurveyTaskConfig;
 					Logger.Info($"Creating panel sample update task for next occurrence of link sample to survey task on {nextExecutionDate} (ID: {task.Id}, PanelId: {config.PanelId}, SampleId: {config.SampleId})", task.Id);
-					DataContext.Current.Panel.CreateSampleProcessingTask(config.UserId, config.PanelId, config.SampleId, nextExecutionDate, Evsano.API.Enums.ScheduleType.Recurrent, TaskStatus.Pending);
+					DataContext.Current.Panel.CreateSampleProcessingTask(config.UserId, config.PanelId, config.SampleId, nextExecutionDate, Evsano.API.Enums.ScheduleType.Recurring, TaskStatus.Pending);
 				} else {
-					DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, status: TaskStatus.Pending, executionDate: nextExecutionDate, updateMessage: true, ScheduleType: Evsano.API.Enums.ScheduleType.Recurrent);
+					DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Pending, executionDate: nextExecutionDate, updateMessage: true, ScheduleType: Evsano.API.Enums.ScheduleType.Recurring);
 				}
 			}
 		}
 
 		protected DateTime? CompleteTask(Evsano.Model.ClientDatabase.Task task) {
 			DateTime? nextExecutionDate = GetScheduleNextExecutionTime(task);
-			DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, status: observer.Status, executionDate: nextExecutionDate, message: observer.Message, updateMessage: true);
+			DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: observer.Status, executionDate: nextExecutionDate, message: observer.Message, updateMessage: true);
 			RescheduleTask(task, nextExecutionDate);
 			return nextExecutionDate;
 		}
@@ -474,7 +474,7 @@ namespace Torrira.Task.Business {
 					}
 				} catch (Exception ex) {
 					Logger.Error(taskId, "UploadFilesToFTP", ex);
-					DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, status: TaskStatus.Failed, message: ex.Message, updateMessage: true);
+					DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Failed, message: ex.Message, updateMessage: true);
 					observer.Status = TaskStatus.Failed;
 					observer.Message = ex.Message;
 					FTPTransferError = true;
@@ -539,9 +539,9 @@ namespace Torrira.Task.Business {
 
 					// Import and export tasks use their own content builders whatever the status.
 					// The generic status texts apply only to other task types.
-					if (task.TaskTypeEnum == TaskApplication.ImportSample) {
+					if (task.TaskTypeEnum == TaskApplication.ImportTask) {
 						messageContent = CreateSampleImportNotificationContent(task, nextExecutionDate, survey, user.Language);
-					} else if (task.TaskTypeEnum == TaskApplication.ExportData) {
+					} else if (task.TaskTypeEnum == TaskApplication.ExportTask) {
 						messageContent = CreateExportationNotificationContent(task, nextExecutionDate, survey, user.Language);
 					} else if (observer.Status == TaskStatus.Completed) {
 						messageContent = ApplicationInformation.ResourceManager.Translate("Message_TaskSuccessfulEmail", user.Language);
@@ -550,7 +550,7 @@ namespace Torrira.Task.Business {
 						string messageKey = FTPTransferError ? "Message_TaskFTPFailedEmail" : "Message_TaskFailedEmail";
 						messageContent = ApplicationInformation.ResourceManager.Translate(messageKey, user.Language);
 						messageContent = string.Format(messageContent, applicationName.ToLower(), taskName, survey.Name, this.Observer.Message);
-					} else if (observer.Status == TaskStatus.Aborted) {
+					} else if (observer.Status == TaskStatus.Stopped) {
 						messageContent = ApplicationInformation.ResourceManager.Translate("Message_TaskAbortedEmail", user.Language);
 						messageContent = string.Format(messageContent, applicationName.ToLower(), taskName, survey.Name);
 					}
@@ -575,7 +575,7 @@ namespace Torrira.Task.Business {
 
 			int? caseCount = observer != null && observer.DTSObserver != null ? observer.DTSObserver.CaseCount : 0;
 			string fileSize = Observer.FileSize > 0 ? Observer.FileSize.ToString() : ApplicationInformation.ResourceManager.Translate("Global_NotAvailable", language);
-			string scheduleSummary = Schedule != null ? Schedule.GetSummary(ScheduleForType.ScheduleImportSample) : ApplicationInformation.ResourceManager.Translate("Global_None", language);
+			string scheduleSummary = Schedule != null ? Schedule.GetSummary(ScheduleForType.Import) : ApplicationInformation.ResourceManager.Translate("Global_None", language);
 			//Next execution date value is stored in UTC in database and has been converted to user local time in SendNotificationEmail method
 			string nextExecution = nextExecutionDate.HasValue ? Evsano.API.Utilities.DateHelper.GetLongDateFormat(nextExecutionDate.Value) : ApplicationInformation.ResourceManager.Translate("Global_None", language);
 
@@ -626,7 +626,7 @@ namespace Torrira.Task.Business {
 			DTSBaseExportTaskConfiguration exportConfiguration = V.Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as DTSBaseExportTaskConfiguration;
 			string respondentFilterSummary = Evsano.Utilities.Html.StripHtmlTags(Evsano.Data.Helpers.RespondentFilterHelper.GetRespondentFilterSummary(Evsano.Data.Converters.RespondentFilterConverter.Convert(exportConfiguration.DataFilter)), false, false);
 
-			string scheduleSummary = Schedule != null ? Schedule.GetSummary(ScheduleForType.ScheduleExportation) : ApplicationInformation.ResourceManager.Translate("Global_None", language);
+			string scheduleSummary = Schedule != null ? Schedule.GetSummary(ScheduleForType.Export) : ApplicationInformation.ResourceManager.Translate("Global_None", language);
 			//Next execution date value is stored in UTC in database and has been converted to user local time in SendNotificationEmail method
 			string nextExecution = nextExecutionDate.HasValue ? Evsano.API.Utilities.DateHelper.GetLongDateFormat(nextExecutionDate.Value) : ApplicationInformation.ResourceManager.Translate("Global_None", language);
 

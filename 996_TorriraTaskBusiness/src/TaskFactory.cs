@@ -68,7 +68,7 @@ namespace Torrira.Task.Business
 
                 switch (taskApplication)
                 {
-                    case TaskApplication.Import:
+                    case TaskApplication.ImportTask:
 
                         // GetFileForSampleImportation fills in importOptions.SourceFileName, so it
                         // must run before the empty-name check below.
@@ -79,7 +79,7 @@ namespace Torrira.Task.Business
                         // task.Reschedule, so an out-of-date import is deferred rather than built.
                         if (!String.IsNullOrEmpty(importOptions.SourceFileName) && VerifyTaskDataIsUpToDate(clientId, task, true))
                         {
-                            if (importOptions.DataFormat == ImportationFormat.OpenEnd.ToString())
+                            if (importOptions.DataFormat == ImportationFormat.OpenEndForCoding.ToString())
                             {
                                 qt = new Torrira.Task.Business.Quotas.ImportOpenEnd(clientId, task.Id, task.ProjectId, task.Name, importOptions, observer);
                             }
@@ -93,13 +93,13 @@ namespace Torrira.Task.Business
 
                         break;
 
-                    case TaskApplication.Export:
+                    case TaskApplication.ExportTask:
 
                         var exportOptions = Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as DTSBaseExportTaskConfiguration;
 
                         if (VerifyTaskDataIsUpToDate(clientId, task, true))
                         {
-                            if (exportOptions.DataFormat == ExtractionFormat.OpenEnd.ToString())
+                            if (exportOptions.DataFormat == ExtractionFormat.OpenEndForCoding.ToString())
                             {
                                 qt = new Torrira.Task.Business.Quotas.ExportOpenEnd(clientId, task.Id, task.ProjectId, task.Name, exportOptions, observer);
                             }
@@ -113,7 +113,7 @@ namespace Torrira.Task.Business
 
                         break;
 
-                    case TaskApplication.MarketSight:
+                    case TaskApplication.MarketSightExportation:
 
                         var databaseOptions = Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as DTSBaseExportTaskConfiguration;
                         qt = new MarketSightExportTask(clientId, task.Id, task.ProjectId, task.Name, databaseOptions, observer);
@@ -131,25 +131,25 @@ namespace Torrira.Task.Business
                         qt = new CopyProject(clientId, task.Id, task.ProjectId, task.Name, copyProjectConfig, observer);
                         break;
 
-                    case TaskApplication.QuestionnaireModelReportingTransformation:
+                    case TaskApplication.ReportingQuestionnaireConvertion:
 
                         var reportingConfig = Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as Torrira.Business.DataProcessing.Reporting.QuestionnaireModelReportingTransformationConfig;
                         qt = new QuestionnaireModelReportingTransformation(clientId, task.Id, task.ProjectId, task.Name, reportingConfig, observer);
                         break;
 
-                    case TaskApplication.PanelistImportationValidation:
+                    case TaskApplication.ValidatePanelistImportation:
 
                         var importationOptions = Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as PanelistImportationDTO;
                         qt = new ImportPanelistsValidation(clientId, task.Id, task.ProjectId, task.Name, importationOptions, observer);
                         break;
 
-                    case TaskApplication.PanelistImportationCommit:
+                    case TaskApplication.CommitPanelistImportation:
 
                          var configOptions = Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as PanelistImportationDTO;
                         qt = new ImportPanelistsCommit(clientId, task.Id, task.ProjectId, task.Name, configOptions, observer); 
                         break;
 
-                    case TaskApplication.ExportPanelists:
+                    case TaskApplication.PanelistExportation:
 
                         var exportPanelistsConfig = Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as PanelistExportationDTO;
                         qt = new ExportPanelist(clientId, task.Id, task.ProjectId, task.Name, exportPanelistsConfig, observer);
@@ -170,7 +170,7 @@ namespace Torrira.Task.Business
                         qt = new LinkSampleToSurvey(clientId, task.Id, task.ProjectId, task.Name, linkSampleToSurveyConfig, observer);
                         break;
 
-                    case TaskApplication.PanelDataSynchronisation:
+                    case TaskApplication.PanelDataSynchronization:
 
                         var config = Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as PanelDataSyncronizationDTO;
                         qt = new PanelDataSynchronization(clientId, task.Id, task.ProjectId, task.Name, config, observer);
@@ -191,7 +191,7 @@ namespace Torrira.Task.Business
                         var renameUsersTaskConfig = Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as RenameUsersConfigDTO;
                         qt = new RenameUsersTask(clientId, task.Id, task.Name, renameUsersTaskConfig, observer);
                         break;
-                    case TaskApplication.ImportPanelistsProcessing:
+                    case TaskApplication.ProcessPanelistImportation:
                         {
                             var importationOptionsProcessing = Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as PanelistImportationDTO;
                             // Files stored with the task are copied into the temp folder; only the
@@ -204,7 +204,7 @@ namespace Torrira.Task.Business
                             }
                         }
                         break;
-                    case TaskApplication.UpdatePanelistsProcessing:
+                    case TaskApplication.ProcessPanelistBatchUpdate:
                         {
                             var importationOptionsProcessing = Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as PanelistImportationDTO;
                             var taskFiles = DownloadTaskFiles(task.Id, clientId);
@@ -227,7 +227,7 @@ namespace Torrira.Task.Business
                             qt = new DecrementLicense(clientId, task.Id, task.ProjectId, task.Name, licenseTAskConfig, observer);
                         }
                         break;
-                    case TaskApplication.LookupTableNameMerge:
+                    case TaskApplication.LookupTableNamesMerge:
                         {
                             var lookupTableNameMergeConfig = Serializer.Deserialize(task.XMLConfiguration, task.ConfigurationType) as LookupTableNamesMergeDTO;
                             qt = new MergeLookupTableNames(clientId, task.Id, task.ProjectId, task.Name, lookupTableNameMergeConfig, observer);
@@ -285,7 +285,7 @@ namespace Torrira.Task.Business
 
                         switch (config.Schedule.FileNameType)
                         {
-                            case ScheduleFileNameType.Date:
+                            case ScheduleFileNameType.CurrentDate:
                                 var user = DataContext.System.GetUser(clientId, config.UserId);
                                 var timeZoneInfo = user != null ? TimeZoneInfo.FindSystemTimeZoneById(user.TimeZoneName) : null;
                                 DateTime appServerTimeToClientTime = DateTime.UtcNow;
@@ -297,7 +297,7 @@ namespace Torrira.Task.Business
                                 newFileNameFromSchedule = newFileNameFromSchedule.Substring(0, extentionStart) + "_" + appServerDateTimeToClientDateTime.ToString("yyyy_MM_dd") + newFileNameFromSchedule.Substring(extentionStart);
                                 break;
 
-                            case ScheduleFileNameType.Incremental:
+                            case ScheduleFileNameType.HighestNumber:
                                 int fileCountNumber = 0;
 
                                 // The counter is read between the last '_' and the last '.' of the
@@ -406,7 +406,7 @@ namespace Torrira.Task.Business
 
                     if (user != null && survey != null)
                     {
-                        string taskName = ApplicationInformation.ResourceManager.Translate(string.Format("Task_{0}", TaskApplication.Import), cl.Language);
+                        string taskName = ApplicationInformation.ResourceManager.Translate(string.Format("Task_{0}", TaskApplication.ImportTask), cl.Language);
                         string emailsubject = ApplicationInformation.ResourceManager.Translate("Message_TaskEmailSubject", cl.Language);
                         emailsubject = string.Format(emailsubject, taskName, task.Name);
 
@@ -501,20 +501,20 @@ namespace Torrira.Task.Business
                 ICancellableTask cancellableTask = null;
                 switch (taskType)
                 {
-                    case SystemTaskType.UpdatePanelist:
+                    case SystemTaskType.ProcessPanelistChanges:
                         cancellableTask = new ProcessPanelistChanges();
                         break;
 
-                    case SystemTaskType.UpdateDevices:
+                    case SystemTaskType.ResetDeviceUsersAssociations:
                         cancellableTask = new ResetDeviceUsersAssociations();
                         break;
-                    case SystemTaskType.UpdatePanelistSurvey:
+                    case SystemTaskType.UpdatePanelistSurveys:
                         cancellableTask = new UpdatePanelistSurveys();
                         break;
                     case SystemTaskType.EmptyRecycleBinSurveys:
                         cancellableTask = new EmptyRecycleBinSurveys();
                         break;
-                    case SystemTaskType.SynchronizeMSDatabases:
+                    case SystemTaskType.SynchronizeMarketSightDataset:
                         cancellableTask = new SynchronizeMarketSightDatasets();
                         break;
                 }

@@ -29,7 +29,7 @@ namespace Torrira.Task.Business
                 lock (lockObject)
                 {
                     //check if task involves dts to update status from dts
-                    if (dtsOserver != null && status != TaskStatus.Cancelled)
+                    if (dtsOserver != null && status != TaskStatus.Stopped)
                     {
                         if (dtsOserver.Success)
                         {
@@ -41,7 +41,7 @@ namespace Torrira.Task.Business
                         }
                         else if (dtsOserver.Aborted)
                         {
-                            status = TaskStatus.Cancelled;
+                            status = TaskStatus.Stopped;
                         }
                     }
 
@@ -55,7 +55,7 @@ namespace Torrira.Task.Business
                     status = value;
 
                     // Setting Cancelled also aborts the attached DTS work.
-                    if (dtsOserver != null && status == TaskStatus.Cancelled)
+                    if (dtsOserver != null && status == TaskStatus.Stopped)
                     {
                         dtsOserver.Abort();
                     }

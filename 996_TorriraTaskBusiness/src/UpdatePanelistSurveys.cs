@@ -57,8 +57,8 @@ namespace Torrira.Task.Business
         {
             try
             {
-                Client[] clients = DataContext.System.GetClients();
-                foreach (Client client in clients)
+                Evsano.Model.EvsanoDatabase.Client[] clients = DataContext.System.GetClients();
+                foreach (Evsano.Model.EvsanoDatabase.Client client in clients)
                 {
                     // Set for every client, even those without a panel database, before any data
                     // access for that client.

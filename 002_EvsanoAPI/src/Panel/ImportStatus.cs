@@ -33,5 +33,7 @@ namespace Evsano.API.Panel
         Pending = 7,
         Commit = Commited,
         Failed = 8,
+        Completed = 9,
+        Warning = 10,
     }
 }

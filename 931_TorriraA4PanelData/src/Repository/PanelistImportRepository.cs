@@ -69,7 +69,7 @@ namespace Torrira.A4Panel.Data.Repository
             var entity = new PanelistImport
             {
                 Filename = filename,
-                Status = (byte)ImportStatus.Reading,
+                Status = (byte)ImportStatus.Analyzing,
                 Size = size,
                 Summary = summary,
                 CreatedOn = DateTime.UtcNow,

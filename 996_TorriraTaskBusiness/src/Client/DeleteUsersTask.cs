@@ -38,7 +38,7 @@ namespace Torrira.Task.Business.Client
             }
             catch (Exception ex)
             {
-                observer.Status = TaskStatus.Error;
+                observer.Status = TaskStatus.Failed;
                 observer.Message = ex.Message;
                 Diagnostic.Logger.Error(ex);
             }

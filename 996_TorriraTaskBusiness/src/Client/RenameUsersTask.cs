@@ -39,7 +39,7 @@ namespace Torrira.Task.Business.Client
             }
             catch (Exception ex)
             {
-                this.observer.Status = TaskStatus.Error;
+                this.observer.Status = TaskStatus.Failed;
                 this.observer.Message = ex.Message;
                 Logger.Error(ex);
             }
@@ -55,7 +55,7 @@ namespace Torrira.Task.Business.Client
         private void SetTaskToRunning()
         {
             this.observer.Message = string.Empty;
-            this.observer.Status = TaskStatus.Progress;
+            this.observer.Status = TaskStatus.InProgress;
             this.observer.Progress = 0;
         }
         private void SetTaskToCompleted()

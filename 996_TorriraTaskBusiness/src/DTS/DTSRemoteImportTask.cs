@@ -79,7 +79,7 @@ namespace Torrira.Task.Business.DTS
                             this.observer.DTSObserver.TerminatedOn = DateTime.MinValue;
 
                             // Set progress instead
-                            this.observer.Status = TaskStatus.Progress;
+                            this.observer.Status = TaskStatus.InProgress;
                             this.observer.Progress = 50;
 
                             // Completed progress will be handled by the quota calculator
@@ -101,7 +101,7 @@ namespace Torrira.Task.Business.DTS
             }
             catch (Exception ex)
             {
-                this.observer.Status = TaskStatus.Error;
+                this.observer.Status = TaskStatus.Failed;
                 this.observer.Message = ex.Message;
                 Logger.Error(ex, "Exeption while running a DTSRemoteImportTask");
             }

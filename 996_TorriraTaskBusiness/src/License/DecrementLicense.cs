@@ -31,7 +31,7 @@ namespace Torrira.Task.Business.License
             }
             catch (Exception ex)
             {
-                this.observer.Status = TaskStatus.Error;
+                this.observer.Status = TaskStatus.Failed;
                 this.observer.Message = ex.Message;
                 Logger.Error(ex);
             }
@@ -40,7 +40,7 @@ namespace Torrira.Task.Business.License
         private void ReportTaskAsStarting()
         {
             this.observer.Message = string.Empty;
-            this.observer.Status = TaskStatus.Progress;
+            this.observer.Status = TaskStatus.InProgress;
             this.observer.Progress = 0;
         }
         private void ReportTaskAsCompleted()

@@ -67,12 +67,12 @@ namespace Torrira.Task.Business.LookupTable
                     var internalIdVariable = variables.First(x => x.QuestionId == item.QuestionId && x.ColumnName == "InternalId");
                     var updatedRecords = DataContext.Current.Respondent[item.SurveyId]
                         .UpdateRespondentFieldForLookupTableMerge(item.VariableId, this.config.MergeIds, internalIdVariable.VariableName, fieldType, this.config.InternalId);
-                    this.observer.Status = TaskStatus.Progress;
+                    this.observer.Status = TaskStatus.InProgress;
                     this.observer.Message = $"Updated: {updatedRecords} item for {fieldType}";
                 }
                 catch (Exception ex)
                 {
-                    this.observer.Status = TaskStatus.Error;
+                    this.observer.Status = TaskStatus.Failed;
                     this.observer.Message = ex.Message;
                     Logger.Error(ex);
                 }
@@ -86,7 +86,7 @@ namespace Torrira.Task.Business.LookupTable
         private void ReportTaskAsStarting()
         {
             this.observer.Message = string.Empty;
-            this.observer.Status = TaskStatus.Progress;
+            this.observer.Status = TaskStatus.InProgress;
             this.observer.Progress = 0;
         }
 

@@ -175,8 +175,8 @@ namespace Torrira.Task.Business.Panel
                     // Resolution is reset before rescheduling so the import is resolved again from
                     // scratch.
                     panelService.Panelist.ResetPanelistsResolution(config.ImportationId);
-                    panelService.PanelistImport.UpdateImportationStatus(panelId, config.ImportationId, ImportStatus.Scheduled);
-                    panelService.Panel.CreatePanelistImportTask(panelId, config.UserId, nodeName, config, TaskApplication.PanelistImport,
+                    panelService.PanelistImport.UpdateImportationStatus(panelId, config.ImportationId, ImportStatus.Pending);
+                    panelService.Panel.CreatePanelistImportTask(panelId, config.UserId, nodeName, config, TaskApplication.ProcessPanelistImportation,
                                                                 DateTime.UtcNow, ScheduleType.Immediate, Evsano.API.Enums.TaskStatus.Queued);
                 }
                 catch (Exception ex)

@@ -46,13 +46,13 @@ namespace Torrira.Task.Business.Panel
 
             try
             {
-                service.PanelistImport.UpdateImportationStatus(this.config.PanelId, config.ImportationId, Evsano.API.Panel.ImportStatus.Running);
+                service.PanelistImport.UpdateImportationStatus(this.config.PanelId, config.ImportationId, Evsano.API.Panel.ImportStatus.Processing);
                 // The file stream opened here is not closed in this method.
                 service.PanelistImport.ImportPanelist(this.config.PanelId, config.ImportationId, config.Separator, System.IO.File.OpenRead(filename), this.config.UserId);
 
                 // A follow-up PanelImport task is scheduled to run once before the importation is
                 // marked Completed.
-                service.Panel.CreatePanelistImportTask(this.config.PanelId, this.config.UserId, taskName, this.config, TaskApplication.PanelImport, DateTime.UtcNow, ScheduleType.Once, Evsano.API.Enums.TaskStatus.NotStarted);
+                service.Panel.CreatePanelistImportTask(this.config.PanelId, this.config.UserId, taskName, this.config, TaskApplication.ValidatePanelistImportation, DateTime.UtcNow, Evsano.API.Enums.ScheduleType.OneTimeOnly, Evsano.API.Enums.TaskStatus.Pending);
                 service.PanelistImport.UpdateImportationStatus(this.config.PanelId, config.ImportationId, Evsano.API.Panel.ImportStatus.Completed);
                 SetTaskToCompleted();
             }

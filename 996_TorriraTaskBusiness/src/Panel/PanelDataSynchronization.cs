@@ -84,7 +84,7 @@ namespace Torrira.Task.Business.Panel
 
                 // A cancel observed during the loop must not be overwritten by Completed; the
                 // report is then never serialized.
-                if (observer.Status != A4TaskStatus.Canceled)
+                if (observer.Status != A4TaskStatus.Stopped)
                 {
                     SetTaskToCompleted();
                 }
@@ -149,7 +149,7 @@ namespace Torrira.Task.Business.Panel
             {
                 // Cancellation is checked only between respondents, so the respondent in progress
                 // always finishes.
-                if (observer.Status == A4TaskStatus.Canceled)
+                if (observer.Status == A4TaskStatus.Stopped)
                 {
                     return;
                 }

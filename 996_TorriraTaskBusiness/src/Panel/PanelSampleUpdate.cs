@@ -64,7 +64,7 @@ namespace Torrira.Task.Business.Panel
                     A4Logger.Info($"Queuing existing link sample to survey task (ID: {linkedTaskId.Value}, PanelId: {config.PanelId}, SampleId: {config.SampleId})", Id);
                     DataContext.SystemTask.UpdateTrackingTask(linkedTaskId.Value,
                                                                       ClientId,
-                                                                      TaskApplication.SurveyPanelSample,
+                                                                      TaskApplication.LinkSampleToSurvey,
                                                                       Evsano.API.Enums.TaskStatus.Queued,
                                                                       DateTime.UtcNow);
                 }

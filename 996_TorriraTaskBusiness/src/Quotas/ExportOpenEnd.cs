@@ -55,7 +55,7 @@ namespace Torrira.Task.Business.Quotas
         protected override void ExecuteTask()
         {
             observer.Message = string.Empty;
-            observer.Status = Evsano.API.Enums.TaskStatus.Executing;
+            observer.Status = Evsano.API.Enums.TaskStatus.Running;
             observer.Progress = 0.0;
             
             try
@@ -134,13 +134,13 @@ namespace Torrira.Task.Business.Quotas
                 }
 
                 observer.Progress = 100.0;
-                observer.Status = Evsano.API.Enums.TaskStatus.Finished;
+                observer.Status = Evsano.API.Enums.TaskStatus.Completed;
                 DataContext.SystemTask.UpdateTaskProgress(Id, ClientId, 100);
            }
 
             catch (Exception ex)
             {
-                observer.Status = Evsano.API.Enums.TaskStatus.Aborted;
+                observer.Status = Evsano.API.Enums.TaskStatus.Stopped;
                 observer.Message = ex.Message;
                 Logger.Error(ex);
             }

@@ -70,12 +70,12 @@ namespace Torrira.Task.Business.Quotas
             try
             {
                 observer.Message = string.Empty;
-                observer.Status = Evsano.API.Enums.TaskStatus.Executing;
+                observer.Status = Evsano.API.Enums.TaskStatus.Running;
                 observer.Progress = 0.0;
 
                 if (config == null)
                 {
-                    observer.Status = Evsano.API.Enums.TaskStatus.Aborted;
+                    observer.Status = Evsano.API.Enums.TaskStatus.Stopped;
                     observer.Message = "Invalid config file";
                     return;                                        
                 }
@@ -127,13 +127,13 @@ namespace Torrira.Task.Business.Quotas
                 }
 
                 observer.Progress = 100.0;
-                observer.Status = Evsano.API.Enums.TaskStatus.Finished;
+                observer.Status = Evsano.API.Enums.TaskStatus.Completed;
                 DataContext.SystemTask.UpdateTaskProgress(Id, ClientId, 100);
             }
 
             catch (Exception ex)
             {
-                observer.Status = Evsano.API.Enums.TaskStatus.Aborted;
+                observer.Status = Evsano.API.Enums.TaskStatus.Stopped;
                 observer.Message = ex.Message;
                 Logger.Error(ex);
             }

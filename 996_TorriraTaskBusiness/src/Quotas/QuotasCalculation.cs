@@ -39,7 +39,7 @@ namespace Torrira.Task.Business.Quotas
             }
             catch (Exception ex)
             {
-                observer.Status = TaskStatus.Aborted;
+                observer.Status = TaskStatus.Stopped;
                 observer.Message = ex.Message;
                 Logger.Error(ex);
             }
@@ -48,13 +48,13 @@ namespace Torrira.Task.Business.Quotas
         private void ReportTaskAsStarting()
         {
             observer.Message = string.Empty;
-            observer.Status = TaskStatus.Executing;
+            observer.Status = TaskStatus.Running;
             observer.Progress = 0.0;
         }
         private void ReportTaskAsCompleted()
         {
             observer.Progress = 100.0;
-            observer.Status = Evsano.API.Enums.TaskStatus.Finished;
+            observer.Status = Evsano.API.Enums.TaskStatus.Completed;
             DataContext.SystemTask.UpdateTaskProgress(Id, ClientId, 100);
         }
     }
