@@ -19,5 +19,11 @@ namespace Evsano.API.Enums
         Recycled = RecycleBin,
         Running = Active,
         Started = 14,
+        // The names the portal's module models give a module not yet opened, still editable.
+        NotOpened = NotOnline,
+        Development = NotOnline,
+        Editable = NotOnline,
+        NotYetPublished = NotOnline,
+        Stop = Stopped,
     }
 }

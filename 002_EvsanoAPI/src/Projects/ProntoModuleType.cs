@@ -91,6 +91,12 @@ namespace Evsano.API.Projects
         /// <summary>
         /// Manual mode such as in CATI Manual project or Pronto Manual project.
         /// </summary>
-        Manual = 15
+        Manual = 15,
+
+        // The names the portal's dialer module models give the same types.
+        Manual1 = Manual,
+        ACDDialer = ACD,
+        ProntoRemote = RemoteAgent,
+        ProntoRemoteOutbound = RemoteAgentOutbound
     }
 }

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using A4Survey.Areas.Projects.Models;
-using Evsano.API.Extensions;
 using Evsano.API.Projects;
 using Evsano.API.Projects.DTO;
 using Evsano.Data;
-using Evsano.Framework.Util;
 
 namespace A4Survey.Areas.Project.Models
 {
@@ -53,7 +51,7 @@ namespace A4Survey.Areas.Project.Models
             {
                 Id = Id,
                 Name = Name,
-                Type = ModuleType.A4s.ToInt(),
+                Type = (int)ModuleType.A4s,
                 QuestionnaireId = QuestionnaireId.GetValueOrDefault(),
                 A4SProperties =
                 {

@@ -406,7 +406,7 @@ namespace A4Survey.Areas.Project.Models
             {
                 Id = this.Id,
                 Name = this.Name,
-                Type = ModuleType.CAWI,
+                Type = (int)ModuleType.CAWI,
                 QuestionnaireId = this.QuestionnaireId.GetValueOrDefault(),
                 CAWIProperties = new CAWIModule()
                 {
@@ -512,7 +512,7 @@ namespace A4Survey.Areas.Project.Models
             {
                 Id = this.Id,
                 Name = this.Name,
-                Type = ModuleType.CAPI,
+                Type = (int)ModuleType.CAPI,
                 QuestionnaireId = this.QuestionnaireId.GetValueOrDefault()
             };
             // Assigning into CAPIProperties relies on a new ModuleDTO already holding a non-null
@@ -600,7 +600,7 @@ namespace A4Survey.Areas.Project.Models
             {
                 Id = this.Id,
                 Name = this.Name,
-                Type = ModuleType.CATI,
+                Type = (int)ModuleType.CATI,
                 QuestionnaireId = this.QuestionnaireId.GetValueOrDefault(),
             };
             // As with the in-person module, CATIProperties must already exist on a new ModuleDTO.
