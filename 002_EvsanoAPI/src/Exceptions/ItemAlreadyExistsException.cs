@@ -20,9 +20,10 @@ namespace Evsano.API.Exceptions
         {
         }
 
-        /// <summary>An item of this type already stands under this name.</summary>
+        /// <summary>An item of this type already stands under this name; a null type (the
+        /// exclusion list passes none, only the duplicate field) leaves the type out.</summary>
         public ItemAlreadyExistsException(Type itemType, string itemName)
-            : base(string.Format("{0} '{1}' already exists.", itemType.Name, itemName))
+            : base(string.Format("{0}'{1}' already exists.", itemType != null ? itemType.Name + " " : string.Empty, itemName))
         {
         }
     }

@@ -65,10 +65,14 @@ namespace Evsano.Data.Facades.Survey
 
         /// <summary>
         /// The survey's item with this email, else with this phone (blank values match nothing);
-        /// null when neither is listed.
+        /// null when neither is listed. Both are compared in the form AddExclusion stores them
+        /// (email trimmed and lower case, phone stripped to its digits), as its duplicate check
+        /// does.
         /// </summary>
         private ExclusionListItemDTO GetExclusionListByEmailOrPhone(string email, string phone, int surveyId)
         {
+            email = email?.Trim().ToLower();
+            phone = Validator.StripPhone(phone);
             var items = GetExclusions().Where(e => e.SurveyId == surveyId);
             return (string.IsNullOrEmpty(email) ? null : items.FirstOrDefault(e => e.Email == email))
                 ?? (string.IsNullOrEmpty(phone) ? null : items.FirstOrDefault(e => e.Phone == phone));
