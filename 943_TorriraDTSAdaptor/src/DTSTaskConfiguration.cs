@@ -174,6 +174,14 @@ namespace Torrira.DTS.Adaptor
         /// Records the bulk importer sends to the server at once; 0 sends them all at the end.
         /// </summary>
         public int ImportedRecordsBatchCount { get; set; }
+        /// <summary>
+        /// Imported cases may take new numbers.
+        /// </summary>
+        public bool AllowRenumbering { get; set; }
+        /// <summary>
+        /// Which cases of the source project (interviewer project, PNT project) are imported.
+        /// </summary>
+        public Torrira.Parser.RespondentFilterParameters SourceFilterDefinition { get; set; }
     }
 
     /// <summary>

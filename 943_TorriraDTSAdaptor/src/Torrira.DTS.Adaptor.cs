@@ -94,7 +94,10 @@ namespace Torrira.DTS.Adaptor
         // Other names the interviewer importers (955) give these options.
         Overwrite = Update,
         Stop = Abort,
-        Cancel = Abort
+        Cancel = Abort,
+        // Names the interviewer project import (947) gives them.
+        IgnoreAndUpdateDuplicateRecords = Ignore,
+        UpdateExistingRecords = Update
     }
 
     /// <summary>

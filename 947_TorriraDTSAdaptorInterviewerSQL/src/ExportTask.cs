@@ -2,22 +2,13 @@ using System;
 using System.IO;
 using System.Reflection;
 
-using Torrira.Common.Configuration;
-using Torrira.Common.Data;
-using Torrira.Common.Data.Export;
-using Torrira.Common.IO;
 using Torrira.Common.Monitoring;
-using Torrira.Common.OperationalData;
-using Torrira.Common.OperationalData.SqlModel;
 using Torrira.Common.Resources;
 using Torrira.Common.String;
-using Torrira.Common.Web;
-using Torrira.Common.Web.UI;
 using Torrira.Data.BusinessProcess;
 using Torrira.DTS.Adaptor;
 using Torrira.Service;
 using DataAccess = Torrira.Common.DataAccessLayer;
-using DirectoryServer = Torrira.Common.DirectoryServer;
 using TorriraConfiguration = Torrira.DTS.Configuration;
 
 namespace Torrira.DTS.Adaptor.InterviewerSQL
@@ -159,11 +150,11 @@ namespace Torrira.DTS.Adaptor.InterviewerSQL
             sql = sql.Replace("#destinationProjectDatabase#", interviewerConnection[0]);
             sql = sql.Replace("#targetProjectName#", interviewerConnection[1]);
             bool allowRenumbering = config.GetBoolParameter("AllowRenumbering", false);
-            sql = sql.Replace("#renumberRespondents#", Tools.BoolToNumericString(allowRenumbering)); //which says: if true, we need to renumber;
+            sql = sql.Replace("#renumberRespondents#", Torrira.Common.String.Tools.BoolToNumericString(allowRenumbering)); //which says: if true, we need to renumber;
 
             if (allowRenumbering)
             {
-                sql = sql.Replace("#selectedRespondentsIdentity#", "identity (" + Tools.BoolToNumericString(allowRenumbering) + ",1)");
+                sql = sql.Replace("#selectedRespondentsIdentity#", "identity (" + Torrira.Common.String.Tools.BoolToNumericString(allowRenumbering) + ",1)");
                 sql = sql.Replace("#startNumberingAt#", startAt.ToString());
             }
             else
@@ -172,10 +163,10 @@ namespace Torrira.DTS.Adaptor.InterviewerSQL
 
             }
 
-            sql = sql.Replace("#exportCallHistory#", Tools.BoolToNumericString(config.GetBoolParameter("IncludeCallHistory", false)));
-            sql = sql.Replace("#exportQuotas#", Tools.BoolToNumericString(config.GetBoolParameter("IncludeTimeQuotas", false)));
-            sql = sql.Replace("#exportTimeSlots#", Tools.BoolToNumericString(config.GetBoolParameter("IncludeTimeSlots", false)));
-            sql = sql.Replace("#exportCallBackSettings#", Tools.BoolToNumericString(config.GetBoolParameter("IncludeCallBackSettings", false)));
+            sql = sql.Replace("#exportCallHistory#", Torrira.Common.String.Tools.BoolToNumericString(config.GetBoolParameter("IncludeCallHistory", false)));
+            sql = sql.Replace("#exportQuotas#", Torrira.Common.String.Tools.BoolToNumericString(config.GetBoolParameter("IncludeTimeQuotas", false)));
+            sql = sql.Replace("#exportTimeSlots#", Torrira.Common.String.Tools.BoolToNumericString(config.GetBoolParameter("IncludeTimeSlots", false)));
+            sql = sql.Replace("#exportCallBackSettings#", Torrira.Common.String.Tools.BoolToNumericString(config.GetBoolParameter("IncludeCallBackSettings", false)));
 
             sql = sql.Replace("res.ResLastCallDate", Service.InternationalService.Instance.ConvertSqlUTCDateTimeToUserDateTime("res.ResLastCallDate", true, config.UserTimeZone));
             sql = sql.Replace("res.ResCallbackDate", Service.InternationalService.Instance.ConvertSqlUTCDateTimeToUserDateTime("res.ResCallbackDate", true, config.UserTimeZone));

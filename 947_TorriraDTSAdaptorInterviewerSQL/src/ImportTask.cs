@@ -2,17 +2,9 @@ using System;
 using System.Data;
 using System.Reflection;
 
-using Torrira.Common.Configuration;
-using Torrira.Common.Data;
-using Torrira.Common.Data.Export;
-using Torrira.Common.IO;
 using Torrira.Common.Monitoring;
-using Torrira.Common.OperationalData;
-using Torrira.Common.OperationalData.SqlModel;
 using Torrira.Common.Resources;
 using Torrira.Common.String;
-using Torrira.Common.Web;
-using Torrira.Common.Web.UI;
 using Torrira.Data.BusinessProcess;
 
 using CommonData = Torrira.Data.QuestionnaireManager;
@@ -21,10 +13,7 @@ using Torrira.DTS.Adaptor;
 using Torrira.Service;
 using Torrira.Common.FilterLib;
 using DataAccess = Torrira.Common.DataAccessLayer;
-using DirectoryServer = Torrira.Common.DirectoryServer;
 using TorriraConfiguration = Torrira.DTS.Configuration;
-using Torrira.Common.ResearchObjects;
-using Torrira.Common.FilterLib.Interview.Abstracts.Select;
 
 namespace Torrira.DTS.Adaptor.InterviewerSQL
 {
@@ -147,16 +136,16 @@ namespace Torrira.DTS.Adaptor.InterviewerSQL
             sql = sql.Replace("#startNumberingAt#", _startNumberingRespondent.ToString());
             sql = sql.Replace("#userId#", config.UserId.ToString());
             _config.AllowRenumbering = false;
-            sql = sql.Replace("#allowRenumbering#", Tools.BoolToNumericString(_config.AllowRenumbering));
-            sql = sql.Replace("#importCallHistory#", Tools.BoolToNumericString(_config.ImportCallHistory));
+            sql = sql.Replace("#allowRenumbering#", Torrira.Common.String.Tools.BoolToNumericString(_config.AllowRenumbering));
+            sql = sql.Replace("#importCallHistory#", Torrira.Common.String.Tools.BoolToNumericString(_config.ImportCallHistory));
             bool allowPaq = AssertNoAgentsInCurrentProject() == true && config.GetBoolParameter("ImportQuotas", false);
             if (config.GetBoolParameter("ImportQuotas", false) && AssertNoAgentsInCurrentProject() == false)
             {
                 config.SetParameter("SUCCESS_MESSAGE", "Import quotas was skip because the project was alive!");
             }
-            sql = sql.Replace("#importQuotas#", Tools.BoolToNumericString(allowPaq));
-            sql = sql.Replace("#importTimeSlots#", Tools.BoolToNumericString(config.GetBoolParameter("ImportTimeSlots", false)));
-            sql = sql.Replace("#importCallBackSettings#", Tools.BoolToNumericString(config.GetBoolParameter("ImportCallBackSettings", false)));
+            sql = sql.Replace("#importQuotas#", Torrira.Common.String.Tools.BoolToNumericString(allowPaq));
+            sql = sql.Replace("#importTimeSlots#", Torrira.Common.String.Tools.BoolToNumericString(config.GetBoolParameter("ImportTimeSlots", false)));
+            sql = sql.Replace("#importCallBackSettings#", Torrira.Common.String.Tools.BoolToNumericString(config.GetBoolParameter("ImportCallBackSettings", false)));
 
             sql = sql.Replace("res.ResLastCallDate", Service.InternationalService.Instance.ConvertSqlUserDateTimeToUTCDateTime("res.ResLastCallDate", config.UserTimeZone));
             sql = sql.Replace("res.ResCallbackDate", Service.InternationalService.Instance.ConvertSqlUserDateTimeToUTCDateTime("res.ResCallbackDate", config.UserTimeZone));
