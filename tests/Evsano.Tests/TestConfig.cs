@@ -14,7 +14,7 @@ namespace Evsano.Tests
         static TestConfig()
         {
             var map = new ExeConfigurationFileMap { ExeConfigFilename = new Uri(typeof(TestConfig).Assembly.CodeBase).LocalPath + ".config" };
-            Configuration own = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+            System.Configuration.Configuration own = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
             ConfigurationManager.GetSection("appSettings");
             object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             system.GetType().GetField("cfg", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(system, own);
