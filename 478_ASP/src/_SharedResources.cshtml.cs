@@ -14,22 +14,18 @@ namespace ASP
     using System.Web.Mvc.Html;
     using System.Web.Optimization;
     using System.Web.Routing;
-    using WebMatrix.Data;
     
     #line 1 "..\..\Views\_ViewStart.cshtml"
-    using Evsano.Security.Model;
     
     #line default
     #line hidden
     
     #line 2 "..\..\Views\_ViewStart.cshtml"
-    using A4Survey.CookieData;
     
     #line default
     #line hidden
     
     #line 3 "..\..\Views\_ViewStart.cshtml"
-    using A4Survey.CookieData.EntityCookies;
     
     #line default
     #line hidden
@@ -41,19 +37,16 @@ namespace ASP
     #line hidden
     
     #line 5 "..\..\Views\_ViewStart.cshtml"
-    using A4Survey.BundleConfigs;
     
     #line default
     #line hidden
     
     #line 6 "..\..\Views\_ViewStart.cshtml"
-    using Torrira.Integrations.Salesforce;
     
     #line default
     #line hidden
     
     #line 7 "..\..\Views\_ViewStart.cshtml"
-    using A4Survey.OfflineSync;
     
     #line default
     #line hidden
@@ -76,7 +69,6 @@ namespace ASP
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Shared/_SharedResources.cshtml")]
-    [System.Web.Mvc.ViewPageContextAttribute()]
     public class _Page_Views_Shared__SharedResources_cshtml : System.Web.Mvc.WebViewPage<dynamic>
     {
         protected global_asax ApplicationInstance

@@ -1,6 +1,5 @@
 namespace ASP {
     #line 1 "..\..\Areas\Project\Views\Home\TranslateVariables.cshtml"
-    using A4Survey.Areas.Project.Controllers;
     
     #line default
     #line hidden
@@ -12,13 +11,11 @@ namespace ASP {
     #line hidden
     
     #line 3 "..\..\Areas\Project\Views\Home\TranslateVariables.cshtml"
-    using A4Survey.Common;
     
     #line default
     #line hidden
     
     #line 4 "..\..\Areas\Project\Views\Home\TranslateVariables.cshtml"
-    using A4Survey.Constants;
     
     #line default
     #line hidden

@@ -18,7 +18,6 @@ namespace ASP
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Settings/Views/MultiMode/CAWIConnectionsLogs.cshtml")]
-    [System.Web.WebPages.PageVisualStudioSettingsAttribute()]
     public class _Page_Areas_Settings_Views_MultiMode_CAWIConnectionsLogs_cshtml : System.Web.Mvc.WebViewPage<int>
     {
         public _Page_Areas_Settings_Views_MultiMode_CAWIConnectionsLogs_cshtml()
