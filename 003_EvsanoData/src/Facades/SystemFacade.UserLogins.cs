@@ -50,7 +50,7 @@ namespace Evsano.Data.Facades
 
         /// <summary>
         /// A null password or AD flag keeps the stored one; the API token is only written when the
-        /// caller may change it.
+        /// caller may change it. Unlocking clears the failed login attempts.
         /// </summary>
         public virtual void UpdateUser(int? clientId, int userId, string userName, string email, string password, string firstName, string lastName,
             string language, string timeZoneName, bool active, bool locked, bool? useADAuthentication, bool mustChangePassword, bool passwordNeverExpires,
@@ -58,10 +58,8 @@ namespace Evsano.Data.Facades
         {
             var db = DataContext.Config.GetEvsanoEntities();
             UserLogin login = db.UserLogins.FirstOrDefault(x => x.Id == userId && x.ClientId == clientId);
-            if (login == null)
-            {
-                throw new ApplicationException("Cannot find specified user login - " + userId);
-            }
+            // As UpdateUserStatus does, a login that matches no client and id is left alone.
+            if (login == null) return;
 
             login.UserName = userName;
             login.Email = email;
