@@ -7,21 +7,27 @@ namespace Evsano.API
     /// A respondent's answers, keyed by variable name and then by matrix.
     /// </summary>
     [System.Serializable]
-    public class AnswerCollection : Dictionary<string, SortedList<int, Answer>>
+    public class AnswerCollection : Dictionary<string, MatrixAnswers>
     {
+        /// <summary>The object the survey engine locks while it reads and writes these answers.</summary>
+        public object SyncRoot
+        {
+            get { return ((System.Collections.ICollection)this).SyncRoot; }
+        }
+
         /// <summary>
         /// Adds the answer under its variable name and matrix; an answer already there for the same
         /// variable and matrix is replaced.
         /// </summary>
         public void Add(Answer answer)
         {
-            SortedList<int, Answer> byMatrix;
+            MatrixAnswers byMatrix;
             if (!TryGetValue(answer.VariableName, out byMatrix))
             {
-                byMatrix = new SortedList<int, Answer>();
+                byMatrix = new MatrixAnswers();
                 Add(answer.VariableName, byMatrix);
             }
-            byMatrix[answer.Matrix] = answer;
+            byMatrix.CreateOrUpdateAnswer(answer);
         }
 
         /// <summary>
@@ -31,6 +37,26 @@ namespace Evsano.API
         public void AddOrUpdate(Answer answer)
         {
             Add(answer);
+        }
+    }
+
+    /// <summary>
+    /// The answers of one variable, keyed and ordered by matrix (the loop iteration of its block).
+    /// </summary>
+    [System.Serializable]
+    public class MatrixAnswers : SortedList<int, Answer>
+    {
+        /// <summary>The answer of this matrix, or null.</summary>
+        public Answer GetAnswer(int matrix)
+        {
+            Answer answer;
+            return TryGetValue(matrix, out answer) ? answer : null;
+        }
+
+        /// <summary>The answer replaces the one of its matrix, or is added.</summary>
+        public void CreateOrUpdateAnswer(Answer answer)
+        {
+            this[answer.Matrix] = answer;
         }
     }
 

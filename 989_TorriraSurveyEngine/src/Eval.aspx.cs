@@ -1,3 +1,4 @@
+using Evsano.API;
 using Evsano.API.SurveyEngine;
 using Evsano.Data;
 using Newtonsoft.Json;

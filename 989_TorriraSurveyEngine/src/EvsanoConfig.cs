@@ -20,7 +20,7 @@ namespace Torrira.SurveyEngine
 		/// </summary>
 		/// <param name="applicationName">Application name.</param>
 		/// <param name="configuration">Configuration.</param>
-		public static void Register(string applicationName, Configuration configuration)
+		public static void Register(string applicationName, System.Configuration.Configuration configuration)
 		{
 			//
 			// Register the Config Manager with a DB object
