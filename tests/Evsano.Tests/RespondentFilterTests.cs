@@ -43,6 +43,16 @@ namespace Evsano.Tests
         }
 
         [Fact]
+        public void TimeZoneGivenAfterTheFilterIsMadeAppliesToItsPeriod()
+        {
+            // As the data export does: the filter exists, then gets the user's time zone.
+            var filter = new RespondentFilter(3, 7, false) { LastCallDateTimeRange = new Torrira.Util.DateTimeRange(new DateTime(2021, 3, 1), null) };
+            filter.SetUserTimeZone(TimeZoneInfo.CreateCustomTimeZone("UTC-5", TimeSpan.FromHours(-5), "UTC-5", "UTC-5"));
+
+            Assert.Contains("(resps.ResLastCallDate >= '2021-03-01T05:00:00')", filter.GenerateSQLQuery(new[] { "ResRespondent", "ResSeed" }));
+        }
+
+        [Fact]
         public void EquationThatDoesNotParseIsRefusedWithTheParsersMessage()
         {
             var filter = new RespondentFilter(3, 7, false) { Equation = "Q1=#1-5" };

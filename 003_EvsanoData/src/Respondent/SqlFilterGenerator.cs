@@ -86,9 +86,12 @@ namespace Evsano.Data.Respondent
             where = Tools.ConcatSqlCondition(where, NumberList("resps.SampleId", definition.Samples));
             where = Tools.ConcatSqlCondition(where, NumberList("resps.OfflineUserId", definition.Users));
 
-            where = Tools.ConcatSqlCondition(where, DateRange("resps.ResLastCallDate", definition.LastCallDateTime));
-            where = Tools.ConcatSqlCondition(where, DateRange("resps.[modified]", definition.LastModificationDateTime));
-            where = Tools.ConcatSqlCondition(where, DateRange("ActivitySummary.CompletedOn", definition.CompletedOn));
+            // The definition carries the filter's current time zone; the one given at construction
+            // stands in for a definition without one.
+            TimeZoneInfo zone = definition.UserTimeZone ?? userTimeZone;
+            where = Tools.ConcatSqlCondition(where, DateRange("resps.ResLastCallDate", definition.LastCallDateTime, zone));
+            where = Tools.ConcatSqlCondition(where, DateRange("resps.[modified]", definition.LastModificationDateTime, zone));
+            where = Tools.ConcatSqlCondition(where, DateRange("ActivitySummary.CompletedOn", definition.CompletedOn, zone));
 
             where = Tools.ConcatSqlCondition(where, EmailStatuses(definition.EmailDistributionStatuses));
 
@@ -139,7 +142,7 @@ namespace Evsano.Data.Respondent
         /// The range is given in the user's time zone, a start without time from 00:00:00 and an end
         /// without time to 23:59:59; the bounds are turned to UTC, as the columns hold it.
         /// </summary>
-        private string DateRange(string column, Torrira.Common.DateAndTime.DateTimeRange range)
+        private static string DateRange(string column, Torrira.Common.DateAndTime.DateTimeRange range, TimeZoneInfo zone)
         {
             string condition = string.Empty;
             if (range == null)
@@ -149,19 +152,19 @@ namespace Evsano.Data.Respondent
             if (range.HasStartDateInfo())
             {
                 DateTime start = range.StartDate().Date + (range.HasStartTimeInfo() ? range.StartTime().TimeOfDay : TimeSpan.Zero);
-                condition = Tools.ConcatSqlCondition(condition, column + " >= " + UtcLiteral(start), false, false);
+                condition = Tools.ConcatSqlCondition(condition, column + " >= " + UtcLiteral(start, zone), false, false);
             }
             if (range.HasEndDateInfo())
             {
                 DateTime end = range.EndDate().Date + (range.HasEndTimeInfo() ? range.EndTime().TimeOfDay : new TimeSpan(23, 59, 59));
-                condition = Tools.ConcatSqlCondition(condition, column + " <= " + UtcLiteral(end), false, false);
+                condition = Tools.ConcatSqlCondition(condition, column + " <= " + UtcLiteral(end, zone), false, false);
             }
             return condition;
         }
 
-        private string UtcLiteral(DateTime local)
+        private static string UtcLiteral(DateTime local, TimeZoneInfo zone)
         {
-            DateTime utc = TimeZoneInfo.ConvertTimeToUtc(DateTime.SpecifyKind(local, DateTimeKind.Unspecified), userTimeZone);
+            DateTime utc = TimeZoneInfo.ConvertTimeToUtc(DateTime.SpecifyKind(local, DateTimeKind.Unspecified), zone);
             return "'" + utc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "'";
         }
 
