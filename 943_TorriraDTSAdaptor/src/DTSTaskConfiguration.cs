@@ -206,5 +206,14 @@ namespace Torrira.DTS.Adaptor
         /// Which respondents are exported.
         /// </summary>
         public Torrira.Parser.RespondentFilterParameters DataFilter { get; set; } = new Torrira.Parser.RespondentFilterParameters();
+        /// <summary>
+        /// What a MarketSight export sends to the dataset.
+        /// </summary>
+        public Torrira.Business.Enums.MarketSightExtractionType ExportType { get; set; }
+        /// <summary>
+        /// The .sav file of the MarketSight dataset as it stands, to which a MarketSight export
+        /// appends its cases; null to make the file anew.
+        /// </summary>
+        public byte[] DatasetMetaData { get; set; }
     }
 }

@@ -1044,7 +1044,7 @@ namespace Torrira.DTS.Adaptor.MarketSight
 		{
 			string spssFileName = _sourceFileName.Replace(".xml", ".sav");
 			spssFileName = spssFileName.Replace(@"\\", @"\");
-			ReturnCode spssReturnCode = spssCtrl.AppendWrite(spssFileName);
+			ReturnCode spssReturnCode = spssCtrl.OpenAppend(spssFileName);
 
 			switch (spssReturnCode)
 			{
@@ -1530,10 +1530,10 @@ namespace Torrira.DTS.Adaptor.MarketSight
 			// and whose content equals the choice code at the given position; any count above zero
 			// means the dichotomized column gets an open-end variable.
 			return (int)Torrira.DTS.Configuration.DataAccess.GetProjectDbClient(config.ProjectId).RetrieveScalar("SELECT COUNT(*) FROM Response WHERE (RpsQuestion = @Alias) AND (RpsMatrix = @Matrix) AND (RpsOpened NOT LIKE '') AND RpsContent = (SELECT TOP (1) Code FROM QuestionCode WHERE (Questionnaire = @Questionnaire) AND (Alias = @Alias) AND (Position = @Mention))",
-				new VxDbParameter(Torrira.Common.DataAccessLayer.VxDbType.VxStringType, "@Alias", _alias),
-				new VxDbParameter(Torrira.Common.DataAccessLayer.VxDbType.VxStringType, "@Matrix", _matrix.Value),
-				new VxDbParameter(Torrira.Common.DataAccessLayer.VxDbType.VxStringType, "@Mention", _mention),
-				new VxDbParameter(Torrira.Common.DataAccessLayer.VxDbType.VxStringType, "@Questionnaire", (int)dBQuestionnaire.ID)) > 0;
+				new[] { new VxDbParameter(Torrira.Common.DataAccessLayer.VxDbType.VxStringType, "@Alias", _alias),
+				new VxDbParameter(Torrira.Common.DataAccessLayer.VxDbType.VxStringType, "@Matrix", (object)_matrix.Value),
+				new VxDbParameter(Torrira.Common.DataAccessLayer.VxDbType.VxStringType, "@Mention", (object)_mention),
+				new VxDbParameter(Torrira.Common.DataAccessLayer.VxDbType.VxStringType, "@Questionnaire", (object)(int)dBQuestionnaire.ID) }) > 0;
 		}
 
 		#endregion
