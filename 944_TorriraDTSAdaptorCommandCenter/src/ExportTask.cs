@@ -7,7 +7,6 @@ using System.Xml;
 
 using Torrira.Business;
 
-using Vx_DirSrvClientX;
 
 using Torrira.Service;
 namespace Torrira.DTS.Adaptor.CommandCenter

@@ -1,4 +1,3 @@
-using Vx_DirSrvClientX;
 using Torrira.Common;
 using Torrira.Common.DataAccessLayer;
 using Torrira.Common.FilterLib;
@@ -6,7 +5,6 @@ using Torrira.Data;
 using Torrira.DTS.Adaptor.DtsRespondentXmlReader;
 using Torrira.PNT;
 using Torrira.Service;
-using Torrira.Service.DirectoryServer;
 using System;
 using System.Collections;
 using System.Collections.Generic;
