@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using Torrira.Data;
+using Torrira.DTS.Configuration;
 using Torrira.Parser;
 
 namespace Torrira.Common.FilterLib
@@ -10,7 +11,7 @@ namespace Torrira.Common.FilterLib
     /// The SQL that selects a project's respondents (in its own database: tables respondent and
     /// response) through a respondent filter: its equation, parsed by VxParser with the question
     /// aliases of the project's questionnaire, and its case, date and code conditions, put
-    /// together by RespondentFilterGenerator.
+    /// together by RespondentFilterGenerator, or counted there.
     /// </summary>
     public class RespondentSqlStatementGeneratorFromFilter
     {
@@ -35,6 +36,23 @@ namespace Torrira.Common.FilterLib
         /// </summary>
         public string GetFilteredRespondentQuery(bool _idsOnly)
         {
+            ParsingResult parsingResult = Parse();
+            return _idsOnly
+                ? CreateGenerator().buildRespondentIdsQuery(string.Empty, parsingResult, filter, sortByResSeed)
+                : CreateGenerator().buildRespondentsQuery(string.Empty, parsingResult, filter, sortByResSeed);
+        }
+
+        /// <summary>
+        /// The number of the project's respondents that the filter selects.
+        /// </summary>
+        public int TestFilter()
+        {
+            string query = CreateGenerator().buildRespondentCountQuery(string.Empty, Parse(), filter);
+            return Convert.ToInt32(DataAccess.GetProjectDbClient(projectId).RetrieveScalar(query));
+        }
+
+        private ParsingResult Parse()
+        {
             VxParser parser = new VxParser();
             parser.OnQuestionAliasRecognized += QuestionAliasRecognized;
             parser.OnQuestionChoiceRecognized += (p, question, choice, rec) => rec.Recognized = true;
@@ -43,12 +61,14 @@ namespace Torrira.Common.FilterLib
             {
                 throw new ArgumentException("Invalid filter equation: " + string.Join(", ", parsingResult.Errors.Cast<object>()));
             }
+            return parsingResult;
+        }
 
+        private RespondentFilterGenerator CreateGenerator()
+        {
             RespondentFilterGenerator generator = new RespondentFilterGenerator(RespondentFilterGeneratorOptions.Default, maxResults);
             generator.OnResolveQuestionChoices += ResolveQuestionChoices;
-            return _idsOnly
-                ? generator.buildRespondentIdsQuery(string.Empty, parsingResult, filter, sortByResSeed)
-                : generator.buildRespondentsQuery(string.Empty, parsingResult, filter, sortByResSeed);
+            return generator;
         }
 
         private DBQuestionnaire Questionnaire
