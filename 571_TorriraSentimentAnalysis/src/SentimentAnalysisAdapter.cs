@@ -86,7 +86,7 @@ namespace Torrira.SentimentAnalysis
                 sentimentRequest.HasTopicAPI = hasTopics;
                 sentimentRequest.Language = language;
                 sentimentRequest.HasLanguageDetect = hasMsa;
-                sentimentRequest.SurveyMode = SentimentMode.Realtime.ToString();
+                sentimentRequest.SurveyMode = SentimentMode.RealTimeSA.ToString();
                 sentimentRequest.Source = SentimentAuthHelper.GetSentimentStoreApi();
                 sentimentRequest.CompletedResponsesCount = questionResponses.Count();
                 sentimentRequest.Responses = questionResponses;
