@@ -100,10 +100,10 @@ namespace CommandCenter.WebAPI
                     case (int)ProntoModuleType.Monitoring:
                         return "Supervisor";
 
-                    case (int)ProntoModuleType.IvrmmOutboud:
+                    case (int)ProntoModuleType.IVRMMOutbound:
                         return "IVR MM Outbound";
 
-                    case (int)ProntoModuleType.IvrmmInbound:
+                    case (int)ProntoModuleType.IVRMMInbound:
                         return "IVR MM Inbound";
                 }
             }
@@ -115,7 +115,7 @@ namespace CommandCenter.WebAPI
                 {
                     case (int)ProntoModuleType.IVR:
                         return "IVR";
-                    case (int)ProntoModuleType.IvrmmInbound:
+                    case (int)ProntoModuleType.IVRMMInbound:
                         return "IVR MM Inbound";
                 }
                 if (project.GetPageType((uint)ProjectKind.ProntoProject) == (int)ProntoModuleType.Manual)
@@ -482,15 +482,15 @@ namespace CommandCenter.WebAPI
                     prontoDeployment = (ProntoModule)projectContainer.ProntoProjects.GetDeployment((uint)module.Id);
                     break;
 
-                case ModuleType.ManualDialing:
+                case ModuleType.Manual:
                     prontoDeployment = (ProntoModule)projectContainer.ManualProjects.GetDeployment((uint)module.Id);
                     break;
 
-                case ModuleType.AcdDialing:
+                case ModuleType.ACD:
                     prontoDeployment = (ProntoModule)projectContainer.ACDProjects.GetDeployment((uint)module.Id);
                     break;
 
-                case ModuleType.ManualAcdDialing:
+                case ModuleType.AcdManual:
                     prontoDeployment = (ProntoModule)projectContainer.AcdManualProjects.GetDeployment((uint)module.Id);
                     break;
             }
@@ -512,7 +512,7 @@ namespace CommandCenter.WebAPI
                     deploymentSettings = hybridDeploymentSetting;
                     break;
 
-                case ProntoModuleType.IvrmmOutboud:
+                case ProntoModuleType.IVRMMOutbound:
                     var ivrmmOutboundDeploymentSetting = ((IVRMMOutbound)prontoDeployment).DeploymentSettings;
                     ivrmmOutboundDeploymentSetting.ExpertProjectId = module.ExpertProjectId;
                     ivrmmOutboundDeploymentSetting.MakeCpa = module.CallProgressAnalysis;
@@ -603,15 +603,15 @@ namespace CommandCenter.WebAPI
                     prontoDeployment = (ProntoModule)projectContainer.ProntoProjects.GetDeployment((uint)module.Id);
                     break;
 
-                case ModuleType.ManualDialing:
+                case ModuleType.Manual:
                     prontoDeployment = (ProntoModule)projectContainer.ManualProjects.GetDeployment((uint)module.Id);
                     break;
 
-                case ModuleType.AcdDialing:
+                case ModuleType.ACD:
                     prontoDeployment = (ProntoModule)projectContainer.ACDProjects.GetDeployment((uint)module.Id);
                     break;
 
-                case ModuleType.ManualAcdDialing:
+                case ModuleType.AcdManual:
                     prontoDeployment = (ProntoModule)projectContainer.AcdManualProjects.GetDeployment((uint)module.Id);
                     break;
             }
@@ -704,15 +704,15 @@ namespace CommandCenter.WebAPI
                         prontoDeployment = (ProntoModule)projectContainer.ProntoProjects.AddProjectDeployment((uint)module.ProntoModuleType, module.Name);
                         break;
 
-                    case ModuleType.ManualDialing:
+                    case ModuleType.Manual:
                         prontoDeployment = (ProntoModule)projectContainer.ManualProjects.AddProjectDeployment((uint)module.ProntoModuleType, module.Name);
                         break;
 
-                    case ModuleType.AcdDialing:
+                    case ModuleType.ACD:
                         prontoDeployment = (ProntoModule)projectContainer.ACDProjects.AddProjectDeployment(1, module.Name);
                         break;
 
-                    case ModuleType.ManualAcdDialing:
+                    case ModuleType.AcdManual:
                         prontoDeployment = (ProntoModule)projectContainer.AcdManualProjects.AddProjectDeployment(1, module.Name);
                         break;
                 }
@@ -728,15 +728,15 @@ namespace CommandCenter.WebAPI
                         prontoDeployment = (ProntoModule)projectContainer.ProntoProjects.GetDeployment((uint)module.Id);
                         break;
 
-                    case ModuleType.ManualDialing:
+                    case ModuleType.Manual:
                         prontoDeployment = (ProntoModule)projectContainer.ManualProjects.GetDeployment((uint)module.Id);
                         break;
 
-                    case ModuleType.AcdDialing:
+                    case ModuleType.ACD:
                         prontoDeployment = (ProntoModule)projectContainer.ACDProjects.GetDeployment((uint)module.Id);
                         break;
 
-                    case ModuleType.ManualAcdDialing:
+                    case ModuleType.AcdManual:
                         prontoDeployment = (ProntoModule)projectContainer.AcdManualProjects.GetDeployment((uint)module.Id);
                         break;
                 }
@@ -749,7 +749,7 @@ namespace CommandCenter.WebAPI
                 default:
                     if (module.ProntoModuleType == ProntoModuleType.ACD)
                     {
-                        if (module.Type == ModuleType.AcdDialing)
+                        if (module.Type == ModuleType.ACD)
                         {
                             var acdDeployment = (ACD)prontoDeployment;
                             acdDeployment.DeploymentSettings.AgentReasignementDelay = module.ProntoProperties.ProntoAcdModule.AgentReasignementDelay;
@@ -835,7 +835,7 @@ namespace CommandCenter.WebAPI
                     }
                     break;
 
-                case ProntoModuleType.IvrmmInbound:
+                case ProntoModuleType.IVRMMInbound:
                     var ivrmmInboundDeployment = (IVRMMInbound)prontoDeployment;
                     ivrmmInboundDeployment.DeploymentSettings.IvrMMProviderId = module.ProntoProperties.ProntoIvrmmInboudModule.IvrMMProviderId;
                     ivrmmInboundDeployment.DeploymentSettings.Language = module.ProntoProperties.ProntoIvrmmInboudModule.Language ?? "";
@@ -849,7 +849,7 @@ namespace CommandCenter.WebAPI
                     ivrmmInboundDeployment.IvrmmServerSettings.AssociateAcdProjectId = module.ProntoProperties.ProntoIvrmmInboudModule.AssociateAcdProjectId;
                     break;
 
-                case ProntoModuleType.IvrmmOutboud:
+                case ProntoModuleType.IVRMMOutbound:
                     var ivrmmOutboundDeployment = ((IVRMMOutbound)prontoDeployment);
                     ivrmmOutboundDeployment.DeploymentSettings.ANI = module.ProntoProperties.OriginatingPhoneNumber ?? "";
                     ivrmmOutboundDeployment.DeploymentSettings.IvrMMProviderId = module.ProntoProperties.ProntoIvrmmOutboundModule.IvrMMProviderId;
@@ -970,15 +970,15 @@ namespace CommandCenter.WebAPI
                     projectContainer.ProntoProjects.SaveProjectDeployments(module.Id);
                     break;
 
-                case ModuleType.ManualDialing:
+                case ModuleType.Manual:
                     projectContainer.ManualProjects.SaveProjectDeployments(module.Id);
                     break;
 
-                case ModuleType.AcdDialing:
+                case ModuleType.ACD:
                     projectContainer.ACDProjects.SaveAcdProjectDeployments(module.Id);
                     break;
 
-                case ModuleType.ManualAcdDialing:
+                case ModuleType.AcdManual:
                     projectContainer.AcdManualProjects.SaveAcdProjectDeployments(module.Id);
                     break;
             }
@@ -1082,7 +1082,7 @@ namespace CommandCenter.WebAPI
                             // PairedRemoteOutbound. Later saves load the companion by that id
                             // instead of creating another one.
                             var name = $"{module.Name}{RemoteOutboundAgentSuffixName}";
-                            remoteAgentPD = remoteAgent.ProjectContainer.ProntoProjects.AddProjectDeployment((uint)ProntoModuleType.RemoteOutboundAgent, name);
+                            remoteAgentPD = remoteAgent.ProjectContainer.ProntoProjects.AddProjectDeployment((uint)ProntoModuleType.RemoteAgentOutbound, name);
                             remoteAgent.DeploymentSettings.PairedRemoteOutbound = remoteAgentPD.ID;
                         }
                         else

@@ -21,17 +21,24 @@ namespace CommandCenter.WebAPI
 
         protected void Application_Start()
         {
-            GlobalConfiguration.Configure(config =>
-            {
-                WebApiConfig.Register(config);
-                // The controllers are this assembly's. Looking through every assembly of bin/ for
-                // them fails under Mono on the task scheduler library, whose event types name
-                // System.Diagnostics.Eventing.Reader, which Mono does not have.
-                config.Services.Replace(typeof(IAssembliesResolver), new ApiAssembliesResolver());
-            });
+            GlobalConfiguration.Configure(ConfigureWebApi);
             FilterConfig.RegisterGlobalMvcFilters(GlobalFilters.Filters);
             FilterConfig.RegisterGlobalHttpFilters(GlobalConfiguration.Configuration.Filters);
             RouteConfig.RegisterRoutes(RouteTable.Routes);
+        }
+
+        /// <summary>
+        /// The Web API's routes, message handlers and controller look-up, and the model validation
+        /// filter that answers 400 with the fields in error.
+        /// </summary>
+        public static void ConfigureWebApi(HttpConfiguration config)
+        {
+            WebApiConfig.Register(config);
+            // The controllers are this assembly's. Looking through every assembly of bin/ for
+            // them fails under Mono on the task scheduler library, whose event types name
+            // System.Diagnostics.Eventing.Reader, which Mono does not have.
+            config.Services.Replace(typeof(IAssembliesResolver), new ApiAssembliesResolver());
+            config.Filters.Add(new Filters.ValidationActionFilter());
         }
 
         /// <summary>

@@ -28,14 +28,7 @@ namespace WebApi.Tests
     {
         static CommandCenterSecurityTests()
         {
-            // The key and vector the Web.config gives ConfigService.
-            ServiceBroker.Initialize(new Configuration(new Hashtable
-            {
-                { "ConfigService.type", "Torrira.Service.DefaultConfigService, Torrira.Service.Config" }
-            }));
-            var doc = new XmlDocument();
-            doc.LoadXml("<c><CriptoKey>DBAu5w6L12p28i37cOLnVEze8SsFvhgA</CriptoKey><CriptoVector>t2YluQ0LMvo=</CriptoVector></c>");
-            ((DefaultConfigService)ConfigService.Instance).SetConfiguration(new Configuration(doc));
+            CommandCenterServices.Initialize();
         }
 
         private static string Key(int contextId, string context, int userId, string user, DateTime expiry, string issuer = "WebAPI")

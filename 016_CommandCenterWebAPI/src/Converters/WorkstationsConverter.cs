@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Vx_DirSrvClientX;
 
 namespace CommandCenter.WebAPI.Converters
 {

@@ -1,6 +1,5 @@
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition.OpenEnd;
-using CommandCenter.WebAPI.Converters.OpenEnds;
 using CommandCenter.WebAPI.Filters;
 using DirectoryServer;
 using System.Collections;
@@ -8,7 +7,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;
-using static Torrira.Data.Types.Enums;
 
 namespace CommandCenter.WebAPI.Controllers.OpenEnds
 {

@@ -30,7 +30,7 @@ namespace CommandCenter.WebAPI.Controllers.Questionnaires
         public HttpResponseMessage Get(int questionnaireId, int changeId)
         {
             var primarySqlServer = CurrentIdentity.DirectoryServerClient.GetPrimarySqlServer();
-            var vxDbClient = new VxDbClient(VxDbType.MSSql, primarySqlServer.SqlServer.GetConnectionString(primarySqlServer.SystemDatabase));
+            var vxDbClient = new VxDbClient(VxDbType.Sql, primarySqlServer.SqlServer.GetConnectionString(primarySqlServer.SystemDatabase));
             var manager = new QuestionnaireTransactionManager(vxDbClient, questionnaireId, CurrentIdentity.DSUserId);
             var change = new QuestionnaireTransaction(vxDbClient, changeId);
             var changeParameters = manager.GetTransactionParams(changeId);

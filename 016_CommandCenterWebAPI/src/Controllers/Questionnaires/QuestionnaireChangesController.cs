@@ -34,7 +34,7 @@ namespace CommandCenter.WebAPI.Controllers.Questionnaires
             string sort = null, string search = null)
         {
             var primarySqlServer = CurrentIdentity.DirectoryServerClient.GetPrimarySqlServer();
-            var vxDbClient = new VxDbClient(VxDbType.MSSql, primarySqlServer.SqlServer.GetConnectionString(primarySqlServer.SystemDatabase));
+            var vxDbClient = new VxDbClient(VxDbType.Sql, primarySqlServer.SqlServer.GetConnectionString(primarySqlServer.SystemDatabase));
             var manager = new QuestionnaireTransactionManager(vxDbClient, questionnaireId, CurrentIdentity.DSUserId);
             System.Data.DataTable dtChanges;
             if (status.HasValue)

@@ -27,7 +27,7 @@ namespace CommandCenter.WebAPI.Controllers.Questionnaires
         public HttpResponseMessage Post(int questionnaireId, [FromBody] int[] changeIds)
         {
             var primarySqlServer = CurrentIdentity.DirectoryServerClient.GetPrimarySqlServer();
-            var vxDbClient = new VxDbClient(VxDbType.MSSql, primarySqlServer.SqlServer.GetConnectionString(primarySqlServer.SystemDatabase));
+            var vxDbClient = new VxDbClient(VxDbType.Sql, primarySqlServer.SqlServer.GetConnectionString(primarySqlServer.SystemDatabase));
 
             var transactionManager = new QuestionnaireTransactionManager(vxDbClient, questionnaireId, CurrentIdentity.DSUserId);
             var commitedChanges = new ArrayList();

@@ -26,7 +26,7 @@ namespace CommandCenter.WebAPI.Controllers.Questionnaires
         public HttpResponseMessage Post(int questionnaireId, [FromBody] int[] changeIds)
         {
             var primaryServer = CurrentIdentity.DirectoryServerClient.GetPrimarySqlServer();
-            QuestionnaireTransactionManager transactionManager = new QuestionnaireTransactionManager(new VxDbClient(VxDbType.SQLServer, primaryServer.SqlServer.GetConnectionString(primaryServer.SystemDatabase, true)), questionnaireId, CurrentIdentity.DSUserId);
+            QuestionnaireTransactionManager transactionManager = new QuestionnaireTransactionManager(new VxDbClient(VxDbType.Sql, primaryServer.SqlServer.GetConnectionString(primaryServer.SystemDatabase, true)), questionnaireId, CurrentIdentity.DSUserId);
             foreach (var changeId in changeIds)
             {
                 transactionManager.RevertTransaction(changeId);

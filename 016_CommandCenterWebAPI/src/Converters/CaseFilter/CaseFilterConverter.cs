@@ -45,7 +45,7 @@ namespace CommandCenter.WebAPI.Converters.CaseFilter
                     filterDefinition.RespondentCase = RespondentFilterParameters.CaseEnumeration.Reminder;
                     break;
                 case API.Enums.CaseEnumeration.Completed:
-                    filterDefinition.RespondentCase = RespondentFilterParameters.CaseEnumeration.Completed;
+                    filterDefinition.RespondentCase = RespondentFilterParameters.CaseEnumeration.completed;
                     break;
                 case API.Enums.CaseEnumeration.MissingRecords:
                     filterDefinition.RespondentCase = RespondentFilterParameters.CaseEnumeration.MissingRecords;
@@ -351,7 +351,7 @@ namespace CommandCenter.WebAPI.Converters.CaseFilter
                     result.RespondentCase = RespondentFilterParameters.CaseEnumeration.Reminder;
                     break;
                 case API.Enums.CaseEnumeration.Completed:
-                    result.RespondentCase = RespondentFilterParameters.CaseEnumeration.Completed;
+                    result.RespondentCase = RespondentFilterParameters.CaseEnumeration.completed;
                     break;
                 case API.Enums.CaseEnumeration.MissingRecords:
                     result.RespondentCase = RespondentFilterParameters.CaseEnumeration.MissingRecords;
@@ -412,7 +412,7 @@ namespace CommandCenter.WebAPI.Converters.CaseFilter
                 case RespondentFilterParameters.CaseEnumeration.Reminder:
                     result.RespondentCase = API.Enums.CaseEnumeration.Reminder;
                     break;
-                case RespondentFilterParameters.CaseEnumeration.Completed:
+                case RespondentFilterParameters.CaseEnumeration.completed:
                     result.RespondentCase = API.Enums.CaseEnumeration.Completed;
                     break;
                 case RespondentFilterParameters.CaseEnumeration.MissingRecords:
@@ -574,7 +574,7 @@ namespace CommandCenter.WebAPI.Converters.CaseFilter
                 case RespondentFilterParameters.CaseEnumeration.Incomplete:
                     result.RespondentCase = API.Enums.CaseEnumeration.Incomplete;
                     break;
-                case RespondentFilterParameters.CaseEnumeration.Completed:
+                case RespondentFilterParameters.CaseEnumeration.completed:
                     result.RespondentCase = API.Enums.CaseEnumeration.Completed;
                     break;
                 case RespondentFilterParameters.CaseEnumeration.CallBack:

@@ -1,0 +1,196 @@
+extern alias ccw;
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Security.Principal;
+using System.Threading;
+using System.Web;
+using System.Web.Http;
+using System.Web.Http.Controllers;
+using System.Web.Http.Dispatcher;
+using ccw::CommandCenter.WebAPI;
+using ccw::CommandCenter.WebAPI.Filters;
+using ccw::CommandCenter.WebAPI.Handlers;
+using ccw::Evsano.Framework.Security;
+using DirectoryServer;
+using Torrira.Service;
+using Xunit;
+
+namespace WebApi.Tests
+{
+    /// <summary>
+    /// The Command Center API as its start joins it (WebApiApplication.ConfigureWebApi): the routes
+    /// of each job and the controller each selects, the message handlers that sign requests in,
+    /// and what the controllers answer without SQL Server (the Directory Server is the stand-in).
+    /// </summary>
+    public class CommandCenterApiTests
+    {
+        private static readonly HttpConfiguration config;
+
+        static CommandCenterApiTests()
+        {
+            CommandCenterServices.Initialize();
+            // The web host's configuration, whose routes are ASP.NET's, as under the web server,
+            // for an application at the root.
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            GlobalConfiguration.Configure(WebApiApplication.ConfigureWebApi);
+            config = GlobalConfiguration.Configuration;
+        }
+
+        private static string SystemKey(string user = "")
+        {
+            return TokenManager.GenerateToken(new AuthorizationTicket(1, "system", 1, user, "restore-1", 30));
+        }
+
+        private static HttpResponseMessage Send(HttpMethod method, string path, string scheme = null, string key = null, HttpContent content = null)
+        {
+            // The handlers set the principal on the request's HttpContext, as under the web server.
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/" + path, ""), new HttpResponse(TextWriter.Null));
+            var request = new HttpRequestMessage(method, "http://127.0.0.1/" + path) { Content = content };
+            request.SetRequestContext(new WebHostRequestContext { Configuration = config });
+            if (scheme != null)
+            {
+                request.Headers.Authorization = new AuthenticationHeaderValue(scheme, key);
+            }
+            using (var client = new HttpMessageInvoker(new HttpServer(config), false))
+            {
+                return client.SendAsync(request, CancellationToken.None).Result;
+            }
+        }
+
+        /// <summary>As under the web host, the request's principal is the HttpContext's user.</summary>
+        private class WebHostRequestContext : HttpRequestContext
+        {
+            public override IPrincipal Principal
+            {
+                get { return HttpContext.Current.User; }
+                set { HttpContext.Current.User = value; }
+            }
+        }
+
+        [Theory]
+        [InlineData("authentication/session/", "UserSessionAuthentication", typeof(AnonymousHandler))]      // 1 authenticate
+        [InlineData("users/7/permissions", "UserPermissions", typeof(AuthenticationHandler))]             // 2 users
+        [InlineData("users/7/permissions/42", "ObjectPermissions", typeof(AuthenticationHandler))]
+        [InlineData("system/servers/web", "WebServers", typeof(SystemHandler))]                            // 3 system
+        [InlineData("system/projects/5/datasets/abc", "ProjectMarketSightDataset", typeof(AuthenticationHandler))]
+        [InlineData("questionnairelist", "QuestionnaireList", typeof(AuthenticationHandler))]             // 7 questionnaires
+        [InlineData("questionnaires/3/changes/commit", "QuestionnaireChangesCommit", typeof(AuthenticationHandler))]
+        [InlineData("projects/5/stratas/copy", "ProjectStratasCopy", typeof(AuthenticationHandler))]      // 8 quotas
+        [InlineData("projects/5/respondents/9/dnc", "RespondentDnc", typeof(AuthenticationHandler))]      // 11 respondents
+        [InlineData("projects/5/respondents/sortsample", "RespondentsSortSample", typeof(AuthenticationHandler))]
+        [InlineData("phonetemplates/4/test", "PhoneTemplateTest", typeof(AuthenticationHandler))]         // 14 phone templates
+        [InlineData("diagnostics/sessions/recorded/8", "RecordedSession", typeof(AuthenticationHandler))] // 16 diagnostics
+        [InlineData("messages/inbox/unread", "MessagesUnreadCount", typeof(AuthenticationHandler))]       // 18 messages
+        [InlineData("projects/5/tasks/status", "TaskStatus", typeof(AuthenticationHandler))]              // 19 tasks
+        [InlineData("tasks/schedules/0f8fad5b-d9cb-469f-a165-70867728950e/run", "TaskScheduleRun", typeof(AuthenticationHandler))]
+        [InlineData("reports/folders/6", "ReportFolder", typeof(AuthenticationHandler))]                  // 22 reports
+        [InlineData("webspaces/folders", "WebSpaceFolders", typeof(AuthenticationHandler))]               // 23 web spaces
+        public void EachJobsRouteSelectsItsControllerBehindItsHandler(string path, string controller, Type handler)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1/" + path);
+            request.SetConfiguration(config);
+            var routeData = config.Routes.GetRouteData(request);
+            request.SetRouteData(routeData);
+
+            Assert.IsType(handler, routeData.Route.Handler);
+            Assert.Equal(controller, config.Services.GetHttpControllerSelector().SelectController(request).ControllerName);
+        }
+
+        [Fact]
+        public void AScheduleRouteTakesOnlyAGuidAndARouteWithoutControllerAnswers404()
+        {
+            var request = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1/tasks/schedules/42/run");
+            Assert.Null(config.Routes.GetRouteData(request));
+
+            // Mapped, but its controller is not in the program.
+            var extraction = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1/users/me");
+            extraction.SetConfiguration(config);
+            extraction.SetRouteData(config.Routes.GetRouteData(extraction));
+            var e = Assert.Throws<HttpResponseException>(() => config.Services.GetHttpControllerSelector().SelectController(extraction));
+            Assert.Equal(HttpStatusCode.NotFound, e.Response.StatusCode);
+        }
+
+        [Fact]
+        public void TheHandlersAnswer401WithoutAValidKeyOfTheirScheme()
+        {
+            Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Get, "messages/inbox/unread").StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Get, "messages/inbox/unread", "Client", "not-a-key").StatusCode);
+            // A well-formed key whose Directory Server session is unknown.
+            Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Get, "messages/inbox/unread", "Client", SystemKey("admin")).StatusCode);
+            // The system routes take only the System scheme.
+            Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Get, "system/servers/web", "Client", SystemKey()).StatusCode);
+        }
+
+        [Fact]
+        public void ASystemKeyReachesSystemActionsAndIsRefusedClientOnes()
+        {
+            var dsc = DirectoryServerService.Instance.GetSystemDirectoryServer();
+            uint projectId = dsc.CreateItem(dsc.GetRootNodeId(), VxItemType.TYPE_GROUP, DirSrvCDLL.KIND_PROJECT_CONTAINER, 0, "Survey 17");
+
+            var response = Send(HttpMethod.Put, "system/projects/" + projectId + "/datasets/ds-17", "System", SystemKey(), new StringContent(""));
+
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Equal("ds-17", dsc.GetStringItemPageField(projectId, DirSrvCDLL.KIND_PROJECT_CONTAINER, "MarketSightDatasetId", ""));
+            // Languages is for signed-in users (Client), though routed as a system route.
+            Assert.Equal(HttpStatusCode.Forbidden, Send(HttpMethod.Get, "system/languages", "System", SystemKey()).StatusCode);
+        }
+
+        [Fact]
+        public void TheSessionRouteSignsInWithAnEncryptedPasswordAndRefusesAPlainOne()
+        {
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, "authentication/session/?Context=acme&Username=jdoe&Password=" + Uri.EscapeDataString(Encrypter.Encrypt("secret")), content: new StringContent("")).StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Put, "authentication/session/?Context=acme&Username=jdoe&Password=secret", content: new StringContent("")).StatusCode);
+        }
+
+        [Fact]
+        public void AnInvalidModelIsAnswered400WithTheFieldsInError()
+        {
+            var request = new HttpRequestMessage(HttpMethod.Put, "http://127.0.0.1/projects/5/stratas/copy");
+            request.SetConfiguration(config);
+            var context = new HttpActionContext { ControllerContext = new HttpControllerContext { Request = request } };
+            context.ModelState.AddModelError("copy.Name", "The Name field is required.");
+
+            new ValidationActionFilter().OnActionExecuting(context);
+
+            Assert.Equal(HttpStatusCode.BadRequest, context.Response.StatusCode);
+            Assert.Contains("The Name field is required.", context.Response.Content.ReadAsStringAsync().Result);
+            Assert.Contains(config.Filters, f => f.Instance is ValidationActionFilter);
+        }
+
+        [Fact]
+        public void ColumnsAreRenamedToCodeLabelAndUniqueNames()
+        {
+            Assert.Equal("[c] as [Code],[l] as [Label],[id] as [id1],[Code] as [Code1]",
+                APIHelper.GetColumnsSelect(new[] { "c", "l", "id", "Code" }, "c", "l"));
+        }
+
+        [Fact]
+        public void DirectoryServerErrorsMapToHttpStatuses()
+        {
+            Assert.Equal(new[] { HttpStatusCode.Forbidden, HttpStatusCode.Conflict, HttpStatusCode.NotFound, HttpStatusCode.PreconditionFailed, HttpStatusCode.BadRequest },
+                new uint[] { 2, 14, 1001, 30, 99 }.Select(APIHelper.GetStatusCodeForDirectoryServerError).ToArray());
+        }
+
+        [Fact]
+        public void UserTimeZonesConvertBetweenTheCommandCenterAndThePortalNames()
+        {
+            Assert.Equal(13, APIHelper.ConvertToCCTimeZone("Eastern Standard Time"));
+            Assert.Equal("Eastern Standard Time", APIHelper.ConvertToA4STimeZone(13));
+            Assert.Equal(0, APIHelper.ConvertToCCTimeZone("Nowhere"));
+            Assert.Null(APIHelper.ConvertToA4STimeZone(-5));
+        }
+
+        [Fact]
+        public void AServerNumberIsReadAfterItsPrefix()
+        {
+            Assert.Equal(3, ModulesHelper.ExtractServerNumber(ModulesHelper.ProntoserverSuffix, "ProntoServer03"));
+            Assert.Equal(0, ModulesHelper.ExtractServerNumber(ModulesHelper.ProntoserverSuffix, "ProntoServerX"));
+            Assert.Equal(0, ModulesHelper.ExtractServerNumber(ModulesHelper.ProntoserverSuffix, null));
+        }
+    }
+}
