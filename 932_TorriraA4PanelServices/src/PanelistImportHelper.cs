@@ -273,7 +273,7 @@ namespace Torrira.A4Panel.Services
             {
                 ColumnName = "Resolution",
                 DataType = Type.GetType("System.Byte"),
-                DefaultValue = PanelistResolution.NotQualified
+                DefaultValue = PanelistResolution.NotChecked
             });
             panelistTable.Columns.Add(new DataColumn
             {

@@ -58,5 +58,6 @@ namespace Evsano.API.Panel
         InvalidColumns = 16777218,
         KeyDuplicate = 16777219,
         ValidationError = 16777220,
+        PanelDuplicate = 16777221,
     }
 }

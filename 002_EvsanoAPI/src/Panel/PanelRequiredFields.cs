@@ -41,5 +41,11 @@ namespace Evsano.API.Panel
         DoNotEmail = 2048,
         HomePhone = 4096,
         WorkPhone = 8192,
+        Title = 16384,
+        MiddleName = 32768,
+        PhoneNumber = 65536,
+        Company = 131072,
+        Custom1 = 262144,
+        Custom2 = 524288,
     }
 }

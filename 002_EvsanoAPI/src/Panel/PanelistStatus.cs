@@ -35,7 +35,6 @@ namespace Evsano.API.Panel
         /// </summary>
         EmailActivationRequired,
 		Active = Valid,
-		Removed = Inactive,
         BadCredentials = 8,
         DuplicateSuspected = 9,
         FileDuplicationSuspected = 10,
@@ -44,5 +43,6 @@ namespace Evsano.API.Panel
         Detached = 13,
         Invited = 14,
         InvitationBounced = 15,
+        Dequalified = 16,
     }
 }

@@ -32,10 +32,10 @@ namespace Torrira.A4Panel.Data.Repository
             new AttributeDefinition {Id = (int) SystemPanelAttribute.Lastname, Name = "Lastname", Type = (byte) AttributeType.Text},
             new AttributeDefinition {Id = (int) SystemPanelAttribute.Email, Name = "Email", Type = (byte) AttributeType.Text},
             new AttributeDefinition {Id = (int) SystemPanelAttribute.Phone, Name = "Phone", Type = (byte) AttributeType.Numeric},
-            new AttributeDefinition {Id = (int) SystemPanelAttribute.Gender, Name = "Gender", Type = (byte) AttributeType.Binary},
+            new AttributeDefinition {Id = (int) SystemPanelAttribute.Gender, Name = "Gender", Type = (byte) AttributeType.Boolean},
             new AttributeDefinition {Id = (int) SystemPanelAttribute.DateOfBirth, Name = "DateOfBirth", Type = (byte) AttributeType.Date},
-            new AttributeDefinition {Id = (int) SystemPanelAttribute.Anonymized, Name = "Anonymized", Type = (byte) AttributeType.Binary},
-            new AttributeDefinition {Id = (int) SystemPanelAttribute.Active, Name = "Active", Type = (byte) AttributeType.Binary},
+            new AttributeDefinition {Id = (int) SystemPanelAttribute.Anonymized, Name = "Anonymized", Type = (byte) AttributeType.Boolean},
+            new AttributeDefinition {Id = (int) SystemPanelAttribute.Active, Name = "Active", Type = (byte) AttributeType.Boolean},
             new AttributeDefinition {Id = (int) SystemPanelAttribute.Points, Name = "Points", Type = (byte) AttributeType.Numeric},
             new AttributeDefinition {Id = (int) SystemPanelAttribute.Language, Name = "Language", Type = (byte) AttributeType.Picklist},
             new AttributeDefinition {Id = (int) SystemPanelAttribute.TimeZone, Name = "TimeZone", Type = (byte) AttributeType.Picklist}
@@ -74,7 +74,7 @@ namespace Torrira.A4Panel.Data.Repository
 
                 // Tracing attributes are added only when this client setting is on. It defaults to
                 // false.
-                if (DataContext.Get(DataContext.Current.ClientId).Configuration.GetClientSetting(FeatureToggleKey.EnableTracingMetadata.ToString(), false))
+                if (DataContext.Get(DataContext.Current.ClientId).Configuration.GetClientSetting(FeatureToggleKey.EnablePanelistTraceability.ToString(), false))
                 {
                     attributes = attributes.Union(tracingPanelAttributes).ToArray();
                 }              

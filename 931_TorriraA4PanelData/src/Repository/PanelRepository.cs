@@ -51,7 +51,7 @@ namespace Torrira.A4Panel.Data.Repository
                                    Name = p.Name,
                                    Description = p.Description,
                                    RequiredFields = p.RequiredFields,
-                                   Size = p.Panelists.Count(pl => pl.Status == (byte)PanelistStatus.Active || pl.Status == (byte)PanelistStatus.Dequalified || (includeUnconfirmed && pl.Status == (byte)PanelistStatus.Unconfimed)),
+                                   Size = p.Panelists.Count(pl => pl.Status == (byte)PanelistStatus.Active || pl.Status == (byte)PanelistStatus.Dequalified || (includeUnconfirmed && pl.Status == (byte)PanelistStatus.EmailActivationRequired)),
                                    ModifiedOn = p.ModifiedOn,
                                    ModifiedBy = modifiedBy.UserName
                                };
@@ -126,7 +126,7 @@ namespace Torrira.A4Panel.Data.Repository
                        EnableVersioning = panel.EnableVersioning,
                        ImportDuplicateOptions = (ImportDuplicateOptions)panel.ImportDuplicateOptions,
                        ImportAutoResolveOptions = (ImportAutoResolveOptions)panel.ImportAutoResolveOptions,
-                       Size = panel.Panelists.Count(p => p.Status == (byte)PanelistStatus.Active || p.Status == (byte)PanelistStatus.Dequalified || p.Status == (byte)PanelistStatus.Unconfimed),
+                       Size = panel.Panelists.Count(p => p.Status == (byte)PanelistStatus.Active || p.Status == (byte)PanelistStatus.Dequalified || p.Status == (byte)PanelistStatus.EmailActivationRequired),
                        ModifiedOn = panel.ModifiedOn,
                        ModifiedBy = modifiedBy.UserName
                    };

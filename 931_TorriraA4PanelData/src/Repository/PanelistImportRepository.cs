@@ -151,7 +151,7 @@ namespace Torrira.A4Panel.Data.Repository
                         x.PanelistImportId == importationId &&
                         x.Status == (byte)PanelistStatus.FileDuplicate &&
                         (x.ImportError.Value & (int)ImportPanelistErrorType.FileDuplicate) == (int)ImportPanelistErrorType.FileDuplicate &&
-                        (x.ImportError.Value & (int)ImportPanelistErrorType.DuplicateIdentifiedByFileMatch) == (int)ImportPanelistErrorType.DuplicateIdentifiedByFileMatch
+                        (x.ImportError.Value & (int)ImportPanelistErrorType.FileDuplicate) == (int)ImportPanelistErrorType.FileDuplicate
                     ).Count();
 
                 // Suspected file duplicates are the file-duplicate rows left after taking out the
@@ -202,7 +202,7 @@ namespace Torrira.A4Panel.Data.Repository
                 summary.CreatedPanelistsCount =
                         this.context.Panelists.Where(x =>
                         x.PanelistImportId == importationId &&
-                        (x.Resolution == (byte)PanelistResolution.CreateNew || x.Resolution == (byte)PanelistResolution.CreateUniqueEmail)).Count();
+                        (x.Resolution == (byte)PanelistResolution.Add || x.Resolution == (byte)PanelistResolution.Create)).Count();
 
                 summary.MergedPanelistsCount =
                     this.context.Panelists.Where(x =>
@@ -213,13 +213,13 @@ namespace Torrira.A4Panel.Data.Repository
                         this.context.Panelists.Where(x =>
                         x.PanelistImportId == importationId &&
                         x.Status == (byte)PanelistStatus.FileDuplicate &&
-                        x.Resolution == (byte)PanelistResolution.DoNotImport).Count();
+                        x.Resolution == (byte)PanelistResolution.Ignored).Count();
 
                 summary.PanelDuplicatesFinalCount =
                     this.context.Panelists.Where(x =>
                         x.PanelistImportId == importationId &&
                         x.Status == (byte)PanelistStatus.PanelDuplicate &&
-                        x.Resolution == (byte)PanelistResolution.DoNotImport).Count();
+                        x.Resolution == (byte)PanelistResolution.Ignored).Count();
 
                 importation.Summary = JsonConvert.SerializeObject(summary);
                 importation.Status = (byte)ImportStatus.Committing;
@@ -375,13 +375,13 @@ namespace Torrira.A4Panel.Data.Repository
                     var attributes = Enumerable.Empty<string>();
                     if (PanelistHasError(panelistErrors, errorType))
                     {
-                        if (errorType == ImportPanelistErrorType.RequiredAttributeMissing)
+                        if (errorType == ImportPanelistErrorType.AttributeEmpty)
                         {
                             // A required attribute counts as missing when it is stored as an empty
                             // string.
                             attributes = this.context.PanelistAttributes.Where(x => x.PanelistId == panelist.Id && x.AttributeDefinition.IsRequired && x.Value == String.Empty).Select(x => x.AttributeDefinition.Name).ToArray();
                         }
-                        else if (errorType == ImportPanelistErrorType.AttributeFormatValidationFailed)
+                        else if (errorType == ImportPanelistErrorType.AttributeInvalid)
                         {
                             // A format failure shows up as a null Value, with the raw ImportValue
                             // kept, so the entry reads Name="raw". A missing raw value prints as
@@ -395,7 +395,7 @@ namespace Torrira.A4Panel.Data.Repository
             else if (panelist.Status == (byte)PanelistStatus.FileDuplicate)
             {
                 // The placeholder is a resource key that the caller resolves into display text.
-                yield return new ImportPanelistErrorDTO { ErrorType = ImportPanelistErrorType.DuplicateIdentifiedByFileMatch, Attributes = new string[] { "##ImportPanelistErrorType_FileDuplicate##" } }; //stored in resx
+                yield return new ImportPanelistErrorDTO { ErrorType = ImportPanelistErrorType.FileDuplicate, Attributes = new string[] { "##ImportPanelistErrorType_FileDuplicate##" } }; //stored in resx
             }
             else if (panelist.Status == (byte)PanelistStatus.PanelDuplicate)
             {

@@ -165,7 +165,7 @@ namespace Torrira.Task.Business.Panel
                     BatchSize = ConfigManager.ApplicationConfig.GetInt("ExportFileBatchSize", 10000),
                     SelectedAttributeIdsQuery = selectedAttributeIdsQuery,
                     SelectedSystemAttributeNamesQuery = selectedSystemAttributeNamesQuery,
-                    EnablePanelistTraceability = DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.IsPanelistTraceabilityEnabled.ToString()),
+                    EnablePanelistTraceability = DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnablePanelistTraceability.ToString()),
                     AdditionalOptions = config.AdditionalExportOptions
                 };
 
