@@ -141,6 +141,21 @@ namespace WebApi.Tests
         }
 
         [Fact]
+        public void TheProntoServersOfTheDirectoryAreListedAndNamedByNumber()
+        {
+            var dsc = DirectoryServerService.Instance.GetSystemDirectoryServer();
+            uint servers = dsc.GetBaseItemId((uint)DirSrvCDLL.BaseItemId.PrivateItemContainer);
+            uint serverId = dsc.CreateItem(servers, 7, DirSrvCDLL.KIND_MACHINE_PRONTO_SERVER_CONFIG, 1, "ProntoServer04");
+
+            var response = Send(HttpMethod.Get, "system/servers/pronto/2", "System", SystemKey()); // 2: any dialer
+
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains("\"Name\":\"ProntoServer04\"", response.Content.ReadAsStringAsync().Result);
+            Assert.Equal("ProntoServer04", ModulesHelper.GetProntoName(4));
+            Assert.Equal("", ModulesHelper.GetProntoName(5));
+        }
+
+        [Fact]
         public void TheSessionRouteSignsInWithAnEncryptedPasswordAndRefusesAPlainOne()
         {
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, "authentication/session/?Context=acme&Username=jdoe&Password=" + Uri.EscapeDataString(Encrypter.Encrypt("secret")), content: new StringContent("")).StatusCode);
