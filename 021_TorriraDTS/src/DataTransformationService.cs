@@ -19,7 +19,7 @@ using ADODB;
 using ADOX;
 using Torrira.Web.Messaging;
 using Torrira.DTS.Configuration;
-using CommandCenter.Resources;
+using ImportTaskConfigurationDTO = Evsano.API.Projects.DTO.ImportTaskConfigurationDTO;
 
 namespace Torrira.DTS
 {
