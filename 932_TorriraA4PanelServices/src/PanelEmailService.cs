@@ -94,10 +94,10 @@ namespace Torrira.A4Panel.Services
             {
                 switch (type)
                 {
-                    case EmailTemplateType.Activation:
+                    case EmailTemplateType.ActivationEmail:
                         throw new DuplicateDefaultActivationEmailTemplateException();
 
-                    case EmailTemplateType.PasswordReset:
+                    case EmailTemplateType.ResetPassword:
                         throw new DuplicateDefaultResetPasswordEmailTemplateException();
                 }
             }

@@ -224,7 +224,7 @@ namespace Torrira.A4Panel.Services
 						else if (sample.ScheduleDate != null && sample.LastExecutionDate != null && Math.Abs((sample.LastExecutionDate.Value - sample.ScheduleDate.Value).TotalSeconds) < 60)
 						{
 							sample.ScheduleDate = null;
-							sample.ScheduleType = ScheduleType.Immediacy.ToString();
+							sample.ScheduleType = ScheduleType.ExecuteNow.ToString();
 						}
 					}
 				}

@@ -66,7 +66,7 @@ namespace Torrira.A4Panel.Services
         public DataTableResultDTO<PanelDTO> GetPanels(DataTableParamsDTO tableParams, int userId)
         {
             var viewablePanes = panelRepository.GetPanels()
-                .Where(x => securityFacade.HasPermission(PanelPermissions.ViewPanel, x.Id, userId));
+                .Where(x => securityFacade.HasPermission(PanelPermissions.View, x.Id, userId));
             return DataTableHelper.GetDataTableResult(tableParams, viewablePanes.AsQueryable());
         }
 
@@ -77,7 +77,7 @@ namespace Torrira.A4Panel.Services
             return panelRepository.GetPanelNames()
                 .OrderBy(x => x.Name)
                 .Select(z => new ValueLabelDTO<int>() { Value = z.Id, Label = z.Name })
-                .Where(p => securityFacade.HasPermission(PanelPermissions.ViewPanel, p.Value, userId));
+                .Where(p => securityFacade.HasPermission(PanelPermissions.View, p.Value, userId));
         }
 
         public int GetPanelsCount()
@@ -185,15 +185,15 @@ namespace Torrira.A4Panel.Services
             // times get different names.
             this.taskFacade.CreateTask(
                 userId,
-                surveyId: sampleId,
+                projectId: sampleId,
                 name: $"Panel sample update {sampleId} - {executeDate.Value.ToLocalTime().Ticks}",
                 description: string.Empty,
                 scheduleType: scheduleType,
-                executeDate: executeDate.Value,
-                status: status,
-                parameters: task.Serialize(),
-                entityName: task.GetType().ToString(),
-                application: TaskApplication.PanelSampleUpdate);
+                scheduleDate: executeDate.Value,
+                taskStatus: status,
+                XMLConfiguration: Torrira.Util.Serializer.Serialize(task),
+                configurationType: task.GetType().ToString(),
+                taskApplication: TaskApplication.PanelSampleUpdate);
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace Torrira.A4Panel.Services
         {
             // The boolean maps to the stored enum: true resolves duplicates automatically, false
             // prompts the user to resolve them.
-            var autoResolveDuplicateFlag = autoResolveDuplicate ? ImportAutoResolveOptions.AutoResolve : ImportAutoResolveOptions.PromptForResolution;
+            var autoResolveDuplicateFlag = autoResolveDuplicate ? ImportAutoResolveOptions.WhenFirstLastNameAndEmailIdentical : ImportAutoResolveOptions.Never;
 
             this.panelRepository.UpdatePanel(
                 panelId,
@@ -245,7 +245,7 @@ namespace Torrira.A4Panel.Services
             // combined as flag bits. It turns off modification tracking and automatic duplicate
             // resolution, skips duplicate rows on import, and turns on versioning.
             var requiredFields = (int)(PanelRequiredFields.Email | PanelRequiredFields.FirstName | PanelRequiredFields.LastName);
-            return CreatePanel(name, description, false, requiredFields, false, ImportDuplicateOptions.DoNotImport, true);
+            return CreatePanel(name, description, false, requiredFields, false, ImportDuplicateOptions.Reject, true);
         }
 
         public int CreatePanel(
@@ -270,7 +270,7 @@ namespace Torrira.A4Panel.Services
             this.licenseFacade.Assert(LicenseCounterType.Panels, 1);
 
             // Same mapping as in UpdatePanel; keep the two in step.
-            var autoResolveDuplicateFlag = autoResolveDuplicate ? ImportAutoResolveOptions.AutoResolve : ImportAutoResolveOptions.PromptForResolution;
+            var autoResolveDuplicateFlag = autoResolveDuplicate ? ImportAutoResolveOptions.WhenFirstLastNameAndEmailIdentical : ImportAutoResolveOptions.Never;
 
             var newPanelId = this.panelRepository.CreatePanel(
                 name,
@@ -310,15 +310,15 @@ namespace Torrira.A4Panel.Services
             // repeated links of the same pair get distinct names.
             var task = this.taskFacade.CreateTask(
               userId: userId,
-              surveyId: 0,
+              projectId: 0,
               name: $"LinkingSample{config.SampleId}Survey{config.DestinationSurveyId}" + DateTime.Now.Ticks.ToString(),
               description: $"Linking Sample {config.SampleId} To Survey {config.DestinationSurveyId}",
               scheduleType: ScheduleType.Scheduled,
-              executeDate: DateTime.UtcNow,
-              status: Evsano.API.Enums.TaskStatus.Pending,
-              parameters: config.Serialize(),
-              entityName: config.GetType().ToString(),
-              application: TaskApplication.LinkSampleToSurvey);
+              scheduleDate: DateTime.UtcNow,
+              taskStatus: Evsano.API.Enums.TaskStatus.Pending,
+              XMLConfiguration: Torrira.Util.Serializer.Serialize(config),
+              configurationType: config.GetType().ToString(),
+              taskApplication: TaskApplication.LinkSampleToSurvey);
 
             return task;
         }
@@ -353,34 +353,34 @@ namespace Torrira.A4Panel.Services
 
                     this.taskFacade.UpdateTask(
                     userId: userId,
-                    surveyId: exportationDefinition.PanelId,
+                    projectId: exportationDefinition.PanelId,
                     taskId: taskId.Value,
                     name: taskName,
                     description: string.Empty,
                     scheduleType: scheduleType,
-                    executeDate: executeDate,
-                    status: taskStatus,
-                    parameters: exportationDefinition.Serialize(),
-                    entityName: exportationDefinition.GetType().ToString(),
-                    application: Evsano.API.Enums.TaskApplication.PanelistExportation,
-                    tags: exportationDefinition.ExportFormat.ToString(),
-                    timeZone: timeZone);
+                    scheduleDate: executeDate,
+                    taskStatus: taskStatus,
+                    XMLConfiguration: Torrira.Util.Serializer.Serialize(exportationDefinition),
+                    configurationType: exportationDefinition.GetType().ToString(),
+                    taskApplication: Evsano.API.Enums.TaskApplication.PanelistExportation,
+                    dataSourceFormat: exportationDefinition.ExportFormat.ToString(),
+                    tzi: timeZone);
                 }
                 else
                 {
                     taskId = this.taskFacade.CreateTask(
                     userId: userId,
-                    surveyId: exportationDefinition.PanelId,
+                    projectId: exportationDefinition.PanelId,
                     name: taskName,
                     description: string.Empty,
                     scheduleType: scheduleType,
-                    executeDate: DateTime.UtcNow,
-                    status: taskStatus,
-                    parameters: exportationDefinition.Serialize(),
-                    entityName: exportationDefinition.GetType().ToString(),
-                    application: Evsano.API.Enums.TaskApplication.PanelistExportation,
-                    tags: exportationDefinition.ExportFormat.ToString(),
-                    timeZone: null);
+                    scheduleDate: DateTime.UtcNow,
+                    taskStatus: taskStatus,
+                    XMLConfiguration: Torrira.Util.Serializer.Serialize(exportationDefinition),
+                    configurationType: exportationDefinition.GetType().ToString(),
+                    taskApplication: Evsano.API.Enums.TaskApplication.PanelistExportation,
+                    dataSourceFormat: exportationDefinition.ExportFormat.ToString(),
+                    tzi: null);
                 }
             }
             catch (Exception ex)
@@ -407,15 +407,15 @@ namespace Torrira.A4Panel.Services
             // task facade.
             var taskId = this.taskFacade.CreateTask(
             userId: userId,
-            surveyId: 0,
+            projectId: 0,
             name: taskName,
             description: string.Empty,
             scheduleType: scheduleType,
-            executeDate: executeDate,
-            status: taskStatus,
-            parameters: importationDefinition.Serialize(),
-            entityName: importationDefinition.GetType().ToString(),
-            application: taskApplication);
+            scheduleDate: executeDate,
+            taskStatus: taskStatus,
+            XMLConfiguration: Torrira.Util.Serializer.Serialize(importationDefinition),
+            configurationType: importationDefinition.GetType().ToString(),
+            taskApplication: taskApplication);
 
             return taskId;
         }
@@ -462,15 +462,15 @@ namespace Torrira.A4Panel.Services
         {
             var taskId = this.taskFacade.CreateTask(
             userId: userId,
-            surveyId: panelistSendConfirmationLinkDTO.PanelId,
+            projectId: panelistSendConfirmationLinkDTO.PanelId,
             name: taskName,
             description: string.Empty,
             scheduleType: scheduleType,
-            executeDate: executeDate,
-            status: taskStatus,
-            parameters: panelistSendConfirmationLinkDTO.Serialize(),
-            entityName: panelistSendConfirmationLinkDTO.GetType().ToString(),
-            application: taskApplication);
+            scheduleDate: executeDate,
+            taskStatus: taskStatus,
+            XMLConfiguration: Torrira.Util.Serializer.Serialize(panelistSendConfirmationLinkDTO),
+            configurationType: panelistSendConfirmationLinkDTO.GetType().ToString(),
+            taskApplication: taskApplication);
 
             return taskId;
         }
@@ -492,16 +492,16 @@ namespace Torrira.A4Panel.Services
                     // new task is created.
                     this.taskFacade.UpdateTask(
                     userId: userId,
-                    surveyId: panelistSendConfirmationLinkDTO.PanelId,
+                    projectId: panelistSendConfirmationLinkDTO.PanelId,
                     taskId: task.Id,
                     name: task.Name,
                     description: string.Empty,
                     scheduleType: scheduleType,
-                    executeDate: executeDate,
-                    status: taskStatus,
-                    parameters: panelistSendConfirmationLinkDTO.Serialize(),
-                    entityName: panelistSendConfirmationLinkDTO.GetType().ToString(),
-                    application: taskApplication);
+                    scheduleDate: executeDate,
+                    taskStatus: taskStatus,
+                    XMLConfiguration: Torrira.Util.Serializer.Serialize(panelistSendConfirmationLinkDTO),
+                    configurationType: panelistSendConfirmationLinkDTO.GetType().ToString(),
+                    taskApplication: taskApplication);
                 }
 
                 return task.Id;
@@ -510,15 +510,15 @@ namespace Torrira.A4Panel.Services
             {
                 var taskId = this.taskFacade.CreateTask(
                     userId: userId,
-                    surveyId: panelistSendConfirmationLinkDTO.PanelId,
+                    projectId: panelistSendConfirmationLinkDTO.PanelId,
                     name: taskName,
                     description: string.Empty,
                     scheduleType: scheduleType,
-                    executeDate: executeDate,
-                    status: taskStatus,
-                    parameters: panelistSendConfirmationLinkDTO.Serialize(),
-                    entityName: panelistSendConfirmationLinkDTO.GetType().ToString(),
-                    application: taskApplication);
+                    scheduleDate: executeDate,
+                    taskStatus: taskStatus,
+                    XMLConfiguration: Torrira.Util.Serializer.Serialize(panelistSendConfirmationLinkDTO),
+                    configurationType: panelistSendConfirmationLinkDTO.GetType().ToString(),
+                    taskApplication: taskApplication);
                 return taskId;
             }
         }
@@ -542,12 +542,12 @@ namespace Torrira.A4Panel.Services
             {
                 result.Add(new ValueLabelDTO<string>
                 {
-                    Label = Types.SurveySelectionOptionAll,
+                    Label = global::Resources.Types.SurveySelectionOptionAll,
                     Value = SurveySelectionOption.All.ToValueString()
                 });
                 result.Add(new ValueLabelDTO<string>
                 {
-                    Label = Types.SurveySelectionOptionOnlyTheLastSurvey,
+                    Label = global::Resources.Types.SurveySelectionOptionOnlyTheLastSurvey,
                     Value = SurveySelectionOption.OnlyTheLastSurvey.ToValueString()
                 });
             }

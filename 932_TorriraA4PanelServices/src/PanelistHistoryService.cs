@@ -48,15 +48,15 @@ namespace Torrira.A4Panel.Services
                     // The resource key is built from the numeric value, for example
                     // "DispositionCode3". A missing key makes GetString return null, which leaves
                     // Event null.
-                    item.Event = Resources.Types.ResourceManager.GetString(String.Format("DispositionCode{0}", item.DispositionCode.Value), culture);
+                    item.Event = global::Resources.Types.ResourceManager.GetString(String.Format("DispositionCode{0}", item.DispositionCode.Value), culture);
                 }
                 else if (item.EmailInvitationStatus.HasValue)
                 {
-                    item.Event = Resources.Types.ResourceManager.GetString(String.Format("EmailInvitationStatus{0}", item.EmailInvitationStatus.Value), culture);
+                    item.Event = global::Resources.Types.ResourceManager.GetString(String.Format("EmailInvitationStatus{0}", item.EmailInvitationStatus.Value), culture);
                 }
                 else if (item.SmsInvitationStatus.HasValue)
                 {
-                    item.Event = Resources.Types.ResourceManager.GetString(String.Format("SMSMessageStatus{0}", item.SmsInvitationStatus.Value), culture);
+                    item.Event = global::Resources.Types.ResourceManager.GetString(String.Format("SMSMessageStatus{0}", item.SmsInvitationStatus.Value), culture);
                 }
             }
 

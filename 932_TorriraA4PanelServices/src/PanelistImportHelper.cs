@@ -58,7 +58,7 @@ namespace Torrira.A4Panel.Services
                 throw new PanelistNoImportedDataException();
             }
 
-            licenseFacade.Assert(LicenseCounterType.Panelist, dataSet.Tables["Panelist"].Rows.Count, panelId);
+            licenseFacade.Assert(LicenseCounterType.MaxPanelSize, dataSet.Tables["Panelist"].Rows.Count, panelId);
 
             //Import panelist table
             repository.ImportationBulkCopy(dataSet.Tables["Panelist"], "dbo.Panelists");
@@ -623,13 +623,13 @@ namespace Torrira.A4Panel.Services
                 {
                     if (columnItems.Length != headerColumnCount)
                     {
-                        result.Errors.Add(new PanelistImportErrors(UpdatePanelistError.InvalidColumns, line));
+                        result.Errors.Add(new PanelistImportErrors(UpdatePanelistError.MissingColumn, line));
                         continue;
                     }
 
                     if (!int.TryParse(columnItems[0], out id))
                     {
-                        result.Errors.Add(new PanelistImportErrors(UpdatePanelistError.InvalidId, line));
+                        result.Errors.Add(new PanelistImportErrors(UpdatePanelistError.UnknownPanelist, line));
                         continue;
                     }
 
@@ -677,11 +677,11 @@ namespace Torrira.A4Panel.Services
                                 }
                                 else if (!string.IsNullOrEmpty(curColumn) && curHeader.Equals("timezone", StringComparison.OrdinalIgnoreCase) && !IsValidTimeZone(curColumn))
                                 {
-                                    panelistError = UpdatePanelistError.InvalidTimezone;
+                                    panelistError = UpdatePanelistError.InvalidTimeZone;
                                 }
                                 else if (!typeConverter.IsValid(curColumn) || (string.IsNullOrEmpty(curColumn) && requiredFields.Contains(curHeader, StringComparer.OrdinalIgnoreCase)))
                                 {
-                                    panelistError = UpdatePanelistError.PanelistImportInvalidColumns;
+                                    panelistError = UpdatePanelistError.InvalidValue;
                                 }
 
                                 if (panelistError != null)
@@ -706,7 +706,7 @@ namespace Torrira.A4Panel.Services
                                     else if (property.Name.Equals("Active", StringComparison.OrdinalIgnoreCase))
                                     {
                                         property = type.GetProperty("Status", bindingFlags);
-                                        coerceValue = (Convert.ToBoolean(coerceValue) ? (byte)PanelistStatus.Active : (byte)PanelistStatus.Paused).ToString();
+                                        coerceValue = (Convert.ToBoolean(coerceValue) ? (byte)PanelistStatus.Active : (byte)PanelistStatus.Inactive).ToString();
                                     }
                                     if (coerceValue == null)
                                     {
@@ -758,7 +758,7 @@ namespace Torrira.A4Panel.Services
                                 //Record an import error if the cell isn't empty and the attribute doesn't meet format requirements
                                 if (masterValue == null && masterType != null && !string.IsNullOrEmpty(curColumn))
                                 {
-                                    result.Errors.Add(new PanelistImportErrors(UpdatePanelistError.PanelistImportInvalidColumns, line));
+                                    result.Errors.Add(new PanelistImportErrors(UpdatePanelistError.InvalidValue, line));
                                     continue;
                                 }
 
@@ -773,7 +773,7 @@ namespace Torrira.A4Panel.Services
                                 }
                                 catch (Exception)
                                 {
-                                    result.Errors.Add(new PanelistImportErrors(UpdatePanelistError.InvalidId, string.Format("{0}={1}, ln# {2}={3}", curHeader, curColumn, lineCount, line)));
+                                    result.Errors.Add(new PanelistImportErrors(UpdatePanelistError.UnknownPanelist, string.Format("{0}={1}, ln# {2}={3}", curHeader, curColumn, lineCount, line)));
                                 }
                             }
                         }
