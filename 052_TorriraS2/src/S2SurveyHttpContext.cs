@@ -26,7 +26,7 @@ namespace Torrira.S2
                 {
                     Action = TerminationActions.RedirectToUrl,
                     Value = url,
-                    MessageCode = MessageCodeType.CompletedSuccessfully
+                    MessageCode = MessageCodeType.CompletedTerminationMessage
                 });
             }
         }

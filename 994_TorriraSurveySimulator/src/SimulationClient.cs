@@ -23,7 +23,7 @@ namespace Torrira.SurveySimulator
             (
                 clientData, 
                 new SqlClientDataSource(clientData.Id, new ObjectCacheManager(new MemoryCache("simulation"), new CacheItemPolicy { SlidingExpiration = System.TimeSpan.FromSeconds(6000) })),
-                new ConcurrentInMemoryCacheProvider()
+                new InMemoryCacheProvider()
             )
 
         {

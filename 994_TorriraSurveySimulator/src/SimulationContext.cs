@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using Evsano.API.Enums;
 using Evsano.API.SurveyEngine;
-using Torrira.SurveyEngine.Web.Util;
 using Torrira.SurveySimulator.Exceptions;
 
 namespace Torrira.SurveySimulator

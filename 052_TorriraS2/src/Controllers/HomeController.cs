@@ -494,7 +494,7 @@ namespace Torrira.S2.Controllers
 
         private ActionResult HandleTermination(Termination termination)
         {
-            return termination.Action == TerminationActions.Url
+            return termination.Action == TerminationActions.RedirectToUrl
                 ? Redirect(termination.Value)
                 : View("Error", new ErrorModel
                     {
