@@ -19,6 +19,8 @@ using Torrira.SurveyEngine.BLL.Parser;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic;
 using Torrira.SurveyEngine.BLL.SessionManagement;
+using ParserRespondentProvider = Torrira.SurveyEngine.BLL.Parser.ParserRespondentProvider;
+using ParserQuotasProvider = Torrira.SurveyEngine.BLL.Parser.ParserQuotasProvider;
 
 namespace Torrira.SurveyEngine.BLL
 {
@@ -205,7 +207,7 @@ namespace Torrira.SurveyEngine.BLL
             string[] choicesToKeep = GetChoicesToKeep(answerProvider, eliminateChoicesNotAnswered);
 
             //grid soft prompts "No Answer"
-            if (this.AnswerRequired == AnswerRequired.Soft || this.AnswerRequired == AnswerRequired.SoftMessageBox)
+            if (this.AnswerRequired == AnswerRequired.SoftPrompt || this.AnswerRequired == AnswerRequired.SoftMessageBox)
             {
                 var softPromptChoice = this.GetSetting<string>("SoftPromptChoiceCode");
                 if (!string.IsNullOrEmpty(softPromptChoice) && !choicesToExclude.Contains(softPromptChoice))

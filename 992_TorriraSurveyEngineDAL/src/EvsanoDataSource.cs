@@ -1,4 +1,4 @@
-using Evsano.Data.DataContext;
+using static Evsano.Data.DataContext;
 
 namespace Torrira.SurveyEngine.DAL
 {

@@ -3,7 +3,7 @@ using Evsano.API.Enums;
 using Evsano.API.Exceptions.SurveyEngine;
 using Evsano.API.Survey;
 using Evsano.API.SurveyEngine;
-using Evsano.Data.DataContext;
+using static Evsano.Data.DataContext;
 using Evsano.Framework;
 using Evsano.Framework.CommandExecutor;
 using Evsano.Framework.Configuration;

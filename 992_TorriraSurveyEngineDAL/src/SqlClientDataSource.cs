@@ -3,7 +3,7 @@ using Evsano.API.Exceptions.SurveyEngine;
 using Evsano.API.SurveyEngine;
 using Evsano.Data;
 using Evsano.Data.CacheManager;
-using Evsano.Data.DataContext;
+using static Evsano.Data.DataContext;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,6 +1,6 @@
 using Evsano.API.SurveyEngine;
 using Evsano.Data;
-using Evsano.Data.DataContext;
+using static Evsano.Data.DataContext;
 using System.Collections.Concurrent;
 using System.Data;
 using System.Data.SqlClient;

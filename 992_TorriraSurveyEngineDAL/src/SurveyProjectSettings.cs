@@ -4,7 +4,7 @@ using Evsano.API.Settings;
 using Evsano.API.Survey;
 using Evsano.API.SurveyEngine;
 using Evsano.Data;
-using Evsano.Data.DataContext;
+using static Evsano.Data.DataContext;
 using System;
 using System.Globalization;
 
@@ -59,11 +59,9 @@ namespace Torrira.SurveyEngine.DAL
             get { return base.ClientId; }
         }
 
-        /// <summary>
-        /// Write-only through the interface; reads go to the base property.
-        /// </summary>
         SurveyAccessModes ISurveyProjectSettings.SurveyAccessMode
         {
+            get { return base.SurveyAccessMode; }
             set { base.SurveyAccessMode = value; }
         }
 

@@ -14,7 +14,7 @@ using MelviVio.Web.Controls;
 using MelviVio.Web.Controls.Grids;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic;
 using System.Globalization;
-using Evsano.Resources.Types;
+using static Evsano.Resources.Types;
 using Axis = Evsano.API.WebAPI.Definition.Questionnaire.Axis;
 
 namespace Torrira.SAT.BLL.DataServices

@@ -17,10 +17,10 @@ using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Resources;
 using System.Web;
 using MelviVio.Web.Controls;
 using MelviVio.Web.Controls.Grids;
-using Theme = Evsano.Data.Theme;
 #endregion
 
 namespace Torrira.SAT.BLL.DataServices

@@ -17,6 +17,7 @@ using Torrira.SurveyEngine.BLL.Panel;
 using Torrira.SurveyEngine.DAL;
 using Torrira.SurveyEngine.DAL.Panel;
 using PanelistEmailDTO = Evsano.API.Panel.PanelistEmailDTO;
+using PanelDataCache = Torrira.SurveyEngine.DAL.Panel.PanelDataCache;
 using Evsano.API.Exceptions;
 
 namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade

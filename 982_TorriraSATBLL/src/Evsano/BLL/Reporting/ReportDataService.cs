@@ -11,6 +11,7 @@ using Evsano.API.Enums;
 using Evsano.API.MultiMode.DTO;
 using Evsano.API.Panel;
 using Evsano.API.Projects.DTO;
+using FilterDTO = Evsano.API.Analyze.DTO.FilterDTO;
 using Evsano.Data;
 using Evsano.Data.Analyze;
 using Evsano.Data.Facades.Panel;
@@ -64,7 +65,7 @@ namespace Evsano.BLL.Reporting
             dataSet.Tables.Add(GenerateSurveyStatusSummary(clientId, surveyId, language, filter, timeZoneInfo));
             dataSet.Tables.Add(GenerateDropOutResult(clientId, surveyId, language, filter, timeZoneInfo));
             dataSet.Tables.Add(GenerateStatisticsResult(clientId, surveyId, language, filter, timeZoneInfo, DistributionType.InternetEmail));
-            dataSet.Tables.Add(GenerateStatisticsResult(clientId, surveyId, language, filter, timeZoneInfo, DistributionType.Sms));
+            dataSet.Tables.Add(GenerateStatisticsResult(clientId, surveyId, language, filter, timeZoneInfo, DistributionType.SMS));
             dataSet.Tables.Add(GenerateDailyTrackingResult(clientId, surveyId, language, timeZoneInfo, filter));
             dataSet.Tables.Add(GenerateDeviceResult(clientId, surveyId, language, filter, timeZoneInfo));
 
@@ -158,7 +159,7 @@ namespace Evsano.BLL.Reporting
         {
             // The email and SMS statistics tables go into the same DataSet, so each channel needs
             // its own table name.
-            var table = new DataTable(distributionType.Equals(DistributionType.Sms) ? "Sms" : "Emails");
+            var table = new DataTable(distributionType.Equals(DistributionType.SMS) ? "Sms" : "Emails");
 
             table.Columns.AddRange(new[]
                 {
@@ -178,10 +179,10 @@ namespace Evsano.BLL.Reporting
                     Evsano.Resources.Labels.TotalBounced,
                     Evsano.Resources.Labels.ParticipationRate,
                     Evsano.Resources.Labels.BounceRate,
-                    distributionType.Equals(DistributionType.Sms)
+                    distributionType.Equals(DistributionType.SMS)
                         ? Evsano.Resources.Labels.AverageSmsPerResponse
                         : Evsano.Resources.Labels.AverageMailPerResponse,
-                    distributionType.Equals(DistributionType.Sms)
+                    distributionType.Equals(DistributionType.SMS)
                         ? Evsano.Resources.Labels.AverageSmsPerCompleted
                         : Evsano.Resources.Labels.AverageMailPerCompleted
                 });
