@@ -91,5 +91,14 @@ namespace Business.Tests
             Assert.Equal("Rapport_final.pdf", MimeEncoding.DecodeName("=?iso-8859-1?Q?Rapport_final.pdf?="));
             Assert.Equal("=ZZ", MimeEncoding.DecodeMessage("=ZZ", true, false, "us-ascii"));
         }
+
+        [Fact]
+        public void Invitation_text_takes_the_recipient_answers_and_drops_the_ones_it_lacks()
+        {
+            var recipient = new Evsano.Data.DataInfo(new System.Collections.Generic.Dictionary<string, object> { { "FirstName", "Ann" }, { "City", System.DBNull.Value } });
+            var text = new LookupFieldParser().ReplaceLookupFields("Dear [FirstName] of [city]/[Q9], [#firstname]. [endif]", recipient, 1, 2, 3, 4, 7, null, null, "en", false);
+
+            Assert.Equal("Dear Ann of /, Ann. [endif]", text);
+        }
     }
 }
