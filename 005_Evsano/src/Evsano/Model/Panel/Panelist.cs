@@ -61,7 +61,7 @@ namespace Evsano.Model.Panel
         /// </summary>
         public PanelistStatus MappedStatus
         {
-            get { return Active ? PanelistStatus.Active : PanelistStatus.Removed; }
+            get { return Active ? PanelistStatus.Active : PanelistStatus.Inactive; }
         }
         public virtual ICollection<Group> Groups { get; set; }
         public virtual ICollection<ActivityHistory> ActivityHistories { get; set; }
