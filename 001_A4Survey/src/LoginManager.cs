@@ -308,7 +308,7 @@ namespace A4Survey
                     // makes FindSystemTimeZoneById throw TimeZoneNotFoundException.
                     session.TimeZone = string.IsNullOrEmpty(loginInfo.TimeZoneName) ? TimeZoneInfo.Local : TimeZoneInfo.FindSystemTimeZoneById(loginInfo.TimeZoneName);
 
-                    if (dataContext.Security.HasPermission(Evsano.API.Enums.Security.Features.PanelSecurity, loginInfo.Id))
+                    if (dataContext.Security.HasPermission(Evsano.API.Enums.Security.Features.ViewPanel, loginInfo.Id))
                     {
                         PanelUserConfiguration puc = dataContext.Configuration.LoadPanelUserConfiguration(loginInfo.Id);
                         // Any failure loading the configured panel is swallowed, and PanelId stays
@@ -738,7 +738,7 @@ namespace A4Survey
                     area = "Project";
                 }
             }
-            else if (session.HasFlag(ApplicationMode.GroupManager))
+            else if (session.HasFlag(ApplicationMode.EvsanoSurvey))
             {
                 area = "Survey";
             }
@@ -760,7 +760,7 @@ namespace A4Survey
 
             if (session.HasFlag(ApplicationMode.MultiMode))
             {
-                if (MultiModeContext.Current.Security.HasFeature(Evsano.API.MultiMode.FeaturePermission.CommandCenter))
+                if (MultiModeContext.Current.Security.HasFeature(Evsano.API.MultiMode.FeaturePermission.USM_CC_CAN_USE_MONITORING))
                 {
                     MultiModeContext.GetMultiMode(session.ClientId).Diagnostics.LogoffMonitoring();
                 }

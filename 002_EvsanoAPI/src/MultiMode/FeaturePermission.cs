@@ -139,7 +139,5 @@ namespace Evsano.API.MultiMode
         Full = 22,
         USM_CC_ReadPIIPerm = 23,
         USM_Unlocklabel = 24,
-        // The name the portal's log-off gives the supervisor monitoring permission.
-        CommandCenter = USM_CC_CAN_USE_MONITORING,
     };
 }

@@ -104,7 +104,6 @@ namespace Evsano.API.MultiMode
         Modify = 67,
         NewTestModule = 68,
         Read = 69,
-        USM_Unlocklabel = USM_UnlockLabel,
         UserManagementGroupOperation = 70,
         View = 71,
     };

@@ -51,9 +51,6 @@ namespace Evsano.API.Enums.Security
         ModifyUsers = 134217728,
         PII_Read = 268435456,
         SurveySimulation = 536870912,
-        ViewReports = ViewReporting,
         ViewUsers = 1073741824,
-        // The name the portal's login gives the panel permission.
-        PanelSecurity = ViewPanel,
     }
 }

@@ -20,7 +20,6 @@ namespace Evsano.API.Enums.Security
         AdvanceAnalytics = 12,
         Folder = 13,
         Libraries = 14,
-        Reporting = Report,
         Survey = 15,
     }
 }

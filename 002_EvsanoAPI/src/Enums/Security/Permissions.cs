@@ -94,20 +94,13 @@ namespace Evsano.API.Enums.Security
         /// </summary>
         All = 0x1FF7FFFFF,
         Activate = 0x10000000000,
-        AutoTranslate = AutoTranslateQuestionnaire,
-        CanDelete = Delete,
         CanStartStopSurvey = 0x20000000000,
         Create = 0x40000000000,
         ModifyFolder = 0x80000000000,
-        ModifyTranslate = ModifyQuestionnaireTranslation,
         RemoveFolder = 0x100000000000,
         VSProjectMove = 0x200000000000,
         ViewCAPILog = 0x400000000000,
-        ViewCaseAssignmentRules = CaseAssignmentRules,
-        ViewQualityControl = QualityControl,
-        ViewRespondents = ViewRespondent,
         ViewRestrictions = 0x800000000000,
-        ViewTranslate = ViewQuestionnaireTranslation,
         ViewUserRestrictions = 0x1000000000000,
     }
 }

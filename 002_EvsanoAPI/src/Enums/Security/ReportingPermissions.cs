@@ -20,8 +20,6 @@ namespace Evsano.API.Enums.Security
         Quota = (int)ReportingFlags.Quota,
         OpenEnd = (int)ReportingFlags.OpenEnd,
         CrossTab = (int)ReportingFlags.CrossTab,
-        ViewCrosstab = CrossTab,
-        ViewOpenend = OpenEnd,
         ViewTableshells = 0x00008000,
     }
 }

@@ -184,7 +184,7 @@ namespace Evsano.Data.Facades.MultiMode
                     foreach (var p in po.Permissions)
                     {
                         string name;
-                        if (p.Name.Equals(ObjectPermission.USM_Unlocklabel.ToString(), StringComparison.CurrentCultureIgnoreCase))
+                        if (p.Name.Equals(ObjectPermission.USM_UnlockLabel.ToString(), StringComparison.CurrentCultureIgnoreCase))
                             name = "UNLOCK";
                         else
                             name = $"{p.Name.Replace("USM_CC_", string.Empty)}{(po.Name.EndsWith("_CTNR") ? "_GROUP" : string.Empty)}";
@@ -294,11 +294,11 @@ namespace Evsano.Data.Facades.MultiMode
             switch (type)
             {
                 case ObjectType.ProjectsContainer:
-                case ObjectType.USM_CC_PROJECTS:
+                case ObjectType.USM_CC_PROJECT:
                     result = "Projects";
                     break;
                 case ObjectType.UsersContainer:
-                case ObjectType.USM_CC_USERS:
+                case ObjectType.USM_CC_USER:
                     result = "Users";
                     break;
                 case ObjectType.AdministratorsWebspacesContainer:
@@ -314,7 +314,7 @@ namespace Evsano.Data.Facades.MultiMode
                     result = "Questionnaires";
                     break;
                 case ObjectType.ReportsContainer:
-                case ObjectType.USM_CC_Reports:
+                case ObjectType.USM_CC_REPORT:
                     result = "Reports";
                     break;
                 case ObjectType.DashboardReportsContainer:

@@ -86,8 +86,8 @@ namespace Evsano.Data.Facades.Reporting
                         folder.HasAccessToQuotas = Context.Security.HasPermission(ReportingPermissions.ViewTableshells, permissions, userId);
                         // These access flags come from the reporting permission set of the folder
                         // row, not from a project or report.
-                        folder.HasAccessToCrossTab = Context.Security.HasPermission(ReportingPermissions.ViewCrosstab, permissions, userId);
-                        folder.HasAccessToOpenEnd = Context.Security.HasPermission(ReportingPermissions.ViewOpenend, permissions, userId);
+                        folder.HasAccessToCrossTab = Context.Security.HasPermission(ReportingPermissions.CrossTab, permissions, userId);
+                        folder.HasAccessToOpenEnd = Context.Security.HasPermission(ReportingPermissions.OpenEnd, permissions, userId);
 
                         folders.Add(folder);
                     }

@@ -368,7 +368,7 @@ namespace Evsano.Data.Facades.Security
 
         public virtual bool HasPermission(ReportingPermissions permissions, int objectId, int userId)
         {
-            return this.HasPermission((int)permissions, ObjectTypes.Reporting, objectId, userId);
+            return this.HasPermission((int)permissions, ObjectTypes.Report, objectId, userId);
         }
 
         public virtual bool HasPermission(Features features, int userId)

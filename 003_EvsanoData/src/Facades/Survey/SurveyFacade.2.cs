@@ -27,7 +27,7 @@ namespace Evsano.Data.Facades.Survey {
             // missing, the flag is false for every row.
             bool enableSimulation = licenseFacade.HasFeature(API.Enums.Client.FeatureType.Simulation) && securityFacade.HasPermission(API.Enums.Security.Features.SurveySimulation, userId);
             bool enableChangeLog = Context.Security.HasPermission(API.Enums.Security.Features.ViewChangeLog, userId);
-            bool enableReporting = licenseFacade.HasFeature(API.Enums.Client.FeatureType.Reports) && securityFacade.HasPermission(API.Enums.Security.Features.ViewReports, userId);
+            bool enableReporting = licenseFacade.HasFeature(API.Enums.Client.FeatureType.Reports) && securityFacade.HasPermission(API.Enums.Security.Features.ViewReporting, userId);
             bool isSaaS = ConfigManager.ApplicationConfig.IsSaaS;
             bool enableTorriraAudience = Context.Configuration.GetClientSetting<bool>(API.Enums.Security.FeatureToggleKey.EnableTorriraAudience.ToString(), false);
             bool enableWordImport = Context.Configuration.GetClientSetting<bool>(API.Enums.Security.FeatureToggleKey.EnableWordImport.ToString(), false);
@@ -162,7 +162,7 @@ namespace Evsano.Data.Facades.Survey {
                                 survey.CanBeDeleted = securityFacade.HasPermission(API.Enums.Security.Permissions.Delete, permissions, userId);
                                 // Even with Delete permission, a running survey cannot be deleted.
                                 if (survey.CanBeDeleted) {
-                                    survey.CanBeDeleted = survey.StatusEnum != API.Enums.SurveyStatus.Running;
+                                    survey.CanBeDeleted = survey.StatusEnum != API.Enums.SurveyStatus.Active;
                                 }
                                 survey.CanViewSimulation = enableSimulation;
                                 survey.CanViewChangeLog = enableChangeLog;
@@ -172,21 +172,21 @@ namespace Evsano.Data.Facades.Survey {
                                 survey.SurveyToken = Evsano.Utilities.Encrypter.GetEncryptedSurveyToken(ClientId, survey.Id);
                                 survey.CanViewQuestionnaire = securityFacade.HasPermission(API.Enums.Security.Permissions.ViewQuestionnaire, permissions, userId);
                                 survey.CanModifyQuestionnaire = securityFacade.HasPermission(API.Enums.Security.Permissions.ModifyQuestionnaire, permissions, userId);
-                                survey.CanViewTranslate = securityFacade.HasPermission(API.Enums.Security.Permissions.ViewTranslate, permissions, userId);
-                                survey.CanModifyTranslate = securityFacade.HasPermission(API.Enums.Security.Permissions.ModifyTranslate, permissions, userId);
+                                survey.CanViewTranslate = securityFacade.HasPermission(API.Enums.Security.Permissions.ViewQuestionnaireTranslation, permissions, userId);
+                                survey.CanModifyTranslate = securityFacade.HasPermission(API.Enums.Security.Permissions.ModifyQuestionnaireTranslation, permissions, userId);
                                 // Auto-translate, quotas, sample import and result extraction each
                                 // need a client toggle or license feature in addition to the
                                 // per-survey permission.
-                                survey.CanAutoTranslate = Context.Configuration.GetClientSetting<bool>(API.Enums.Security.FeatureToggleKey.EnableAutoTranslate.ToString(), false) && securityFacade.HasPermission(API.Enums.Security.Permissions.AutoTranslate, permissions, userId);
+                                survey.CanAutoTranslate = Context.Configuration.GetClientSetting<bool>(API.Enums.Security.FeatureToggleKey.EnableAutoTranslate.ToString(), false) && securityFacade.HasPermission(API.Enums.Security.Permissions.AutoTranslateQuestionnaire, permissions, userId);
                                 survey.CanViewQuotas = licenseFacade.HasFeature(API.Enums.Client.FeatureType.QuotaControl) && securityFacade.HasPermission(API.Enums.Security.Permissions.ViewRestrictions, permissions, userId);
                                 survey.CanImportSample = licenseFacade.HasFeature(API.Enums.Client.FeatureType.SampleManager) && securityFacade.HasPermission(API.Enums.Security.Permissions.ImportSample, permissions, userId);
                                 survey.CanViewQuickResults = securityFacade.HasPermission(API.Enums.Security.Permissions.ViewQuickResults, permissions, userId);
                                 survey.CanViewOfflineActivity = securityFacade.HasPermission(API.Enums.Security.Permissions.ViewCAPILog, permissions, userId);
-                                survey.CanViewRespondents = securityFacade.HasPermission(API.Enums.Security.Permissions.ViewRespondents, permissions, userId);
+                                survey.CanViewRespondents = securityFacade.HasPermission(API.Enums.Security.Permissions.ViewRespondent, permissions, userId);
                                 survey.CanExtractResults = licenseFacade.HasFeature(API.Enums.Client.FeatureType.SampleManager) && securityFacade.HasPermission(API.Enums.Security.Permissions.ExtractResults, permissions, userId);
-                                survey.CanViewCaseAssignmentRules = securityFacade.HasPermission(API.Enums.Security.Permissions.ViewCaseAssignmentRules, permissions, userId);
+                                survey.CanViewCaseAssignmentRules = securityFacade.HasPermission(API.Enums.Security.Permissions.CaseAssignmentRules, permissions, userId);
                                 survey.CanViewUserQuotas = securityFacade.HasPermission(API.Enums.Security.Permissions.ViewUserRestrictions, permissions, userId);
-                                survey.CanViewQualityControl = securityFacade.HasPermission(API.Enums.Security.Permissions.ViewQualityControl, permissions, userId);
+                                survey.CanViewQualityControl = securityFacade.HasPermission(API.Enums.Security.Permissions.QualityControl, permissions, userId);
                                 survey.CanViewDistribution = securityFacade.HasPermission(API.Enums.Security.Permissions.ViewDistribution, permissions, userId);
                                 survey.CanViewSurveyStatus = securityFacade.HasPermission(API.Enums.Security.Permissions.ViewSurveyStatus, permissions, userId);
                                 survey.EnableTorriraAudience = enableTorriraAudience;

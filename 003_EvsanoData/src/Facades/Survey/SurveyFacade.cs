@@ -329,14 +329,14 @@ namespace Evsano.Data.Facades.Survey
                 {
                     // Either Assert may throw, in which case the status is not changed, but the
                     // finally block still sends license notifications for both counters.
-                    Context.License.Assert(LicenseCounterType.ActiveSurvey);
+                    Context.License.Assert(LicenseCounterType.ActiveSurveys);
                     Context.License.Assert(LicenseCounterType.ProjectMember);
 
                     UpdateSurveyStatus(surveyId, userId, SurveyStatus.Live);
                 }
                 finally
                 {
-                    Context.License.SendNotifications(LicenseCounterType.ActiveSurvey);
+                    Context.License.SendNotifications(LicenseCounterType.ActiveSurveys);
                     Context.License.SendNotifications(LicenseCounterType.ProjectMember);
                 }
             }
@@ -344,7 +344,7 @@ namespace Evsano.Data.Facades.Survey
 
         public void RestoreSurvey(int userId, int surveyId)
         {
-            if (Context.Security.HasPermission(Permissions.CanDelete, surveyId, userId))
+            if (Context.Security.HasPermission(Permissions.Delete, surveyId, userId))
             {
                 // Restoring sets the survey to Stopped, not to the status it had before deletion.
                 UpdateSurveyStatus(surveyId, userId, SurveyStatus.Stopped);
@@ -488,7 +488,7 @@ namespace Evsano.Data.Facades.Survey
                                 ParentId = dataReader.SafeRead<int>(parentIdOrdinal),
                                 Name = dataReader.GetString(folderNameOrdinal),
                                 SurveyFolderStatus = dataReader.SafeRead<int>(folderStatusOrdinal),
-                                CanBeDeleted = secFac.HasPermission(Permissions.CanDelete, permissions, userId),
+                                CanBeDeleted = secFac.HasPermission(Permissions.Delete, permissions, userId),
                                 LastestDeleteDate = dataReader.SafeRead<DateTime?>(latestDeleteDateOrdinal),
                                 DeleteModifiedByUserName = dataReader.SafeRead<string>(deleteModifiedByUserNameOrdinal),
                                 LastestRestoreDate = dataReader.SafeRead<DateTime?>(latestRestoreDateOrdinal),

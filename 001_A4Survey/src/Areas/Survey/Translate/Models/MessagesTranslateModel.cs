@@ -24,7 +24,7 @@ namespace A4Survey.Areas.Survey.Translate.Models
             // Same gate as the question screen: the client toggle, off by default, plus the
             // AutoTranslate permission on this survey.
             EnableAutoTranslate = DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.AutoTranslate.ToString(), false)
-                                    && DataContext.Current.Security.HasPermission(Permissions.AutoTranslate, surveyId, DataContext.Current.UserId);
+                                    && DataContext.Current.Security.HasPermission(Permissions.AutoTranslateQuestionnaire, surveyId, DataContext.Current.UserId);
             Base = new BaseTranslateModel { QuestionnaireId = surveyId, ReferenceLanguageCode = referenceLanguage, TranslateLanguageCode = translateLanguage, CanModifyTranslations = canModifyTranslations };
             SupportedLanguagesListItems = supportedLanguages;
             MessagesType = messageType;
