@@ -59,12 +59,12 @@ namespace Evsano.Data
 		public bool ValidateFileStorageSpace(FileUploadInfo fileInfo)
 		{
 			var license = DataContext.Current.License;
-			return license?.Check(LicenseCounterType.FileStorage, (int)Math.Round(fileInfo.SizeMB), 0) ?? true;
+			return license?.Check(LicenseCounterType.FileStorageSpace, (int)Math.Round(fileInfo.SizeMB), 0) ?? true;
 		}
 
 		public void SendFileStorageLicenseNotification()
 		{
-			DataContext.Current.License.SendNotifications(LicenseCounterType.FileStorage, 0);
+			DataContext.Current.License.SendNotifications(LicenseCounterType.FileStorageSpace, 0);
 		}
 
 		public int GetMaxFileSize()

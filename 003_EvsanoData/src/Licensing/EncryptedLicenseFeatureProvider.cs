@@ -87,13 +87,13 @@ namespace Evsano.Data.Licensing
                     var context = Data.DataContext.Get(id1);
                     switch (counterType)
                     {
-                        case LicenseCounterType.NumberOfSurveys:
+                        case LicenseCounterType.TotalSurveys:
                             used += context.Survey.GetSurveysCount();
                             break;
-                        case LicenseCounterType.NumberOfActiveSurveys:
+                        case LicenseCounterType.ActiveSurveys:
                             used += context.Survey.GetStartedSurveysCount();
                             break;
-                        case LicenseCounterType.NumberOfUsers:
+                        case LicenseCounterType.Users:
                             used += context.User.GetActiveUsersCount();
                             break;
                         case LicenseCounterType.NumberOfCompletedResponses:
@@ -104,7 +104,7 @@ namespace Evsano.Data.Licensing
                             // 1024 / 1024 = 3.5, which rounds to 4.
                             used += (int)Math.Round((double)context.Multimedia.GetMultimediaLibrarySize(id1, 0) / 1024 / 1024);
                             break;
-                        case LicenseCounterType.NumberOfEmailInvitations:
+                        case LicenseCounterType.EmailInvitations:
                             used += context.Distribute.GetMonthlyEmailInvitationsCount();
                             break;
                         case LicenseCounterType.NumberOfQuotas:
@@ -113,17 +113,17 @@ namespace Evsano.Data.Licensing
                             if (id > 0)
                                 used += context.Quota[id].GetStrataCount();
                             break;
-                        case LicenseCounterType.NumberOfRespondents:
+                        case LicenseCounterType.MaxRespondents:
                             if (id > 0 && context.Survey.SurveyExists(id))
                                 used += context.Respondent[id].GetRespondentCount();
                             break;
-                        case LicenseCounterType.NumberOfSimulations:
+                        case LicenseCounterType.MaxSimulations:
                             used += GetRunningSimulations(id1);
                             break;
-                        case LicenseCounterType.NumberOfPanels:
+                        case LicenseCounterType.Panels:
                             used += context.Panel.GetPanelsCount();
                             break;
-                        case LicenseCounterType.NumberOfPanelists:
+                        case LicenseCounterType.MaxPanelSize:
                             if (id > 0)
                                 used += context.Panelist.GetPanelistsCount(id);
                             break;

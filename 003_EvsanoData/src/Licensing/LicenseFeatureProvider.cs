@@ -74,13 +74,13 @@ public class LicenseFeatureProvider : ILicenseFeatureProvider
         {
             switch (counterType)
             {
-                case LicenseCounterType.SurveyCount:
+                case LicenseCounterType.TotalSurveys:
                     count = context.Survey.GetSurveysCount();
                     break;
                 case LicenseCounterType.StartedSurveyCount:
                     count = context.Survey.GetStartedSurveysCount();
                     break;
-                case LicenseCounterType.UserCount:
+                case LicenseCounterType.Users:
                     count = context.User.GetActiveUsersCount();
                     break;
                 case LicenseCounterType.MultimediaLimitInMB:
@@ -91,14 +91,14 @@ public class LicenseFeatureProvider : ILicenseFeatureProvider
                 case LicenseCounterType.EmailInvitationsPerMonth:
                     count = context.Distribute.GetMonthlyEmailInvitationsCount();
                     break;
-                case LicenseCounterType.QuotaStrata:
+                case LicenseCounterType.MaxStrata:
                     if (id > 0)
                     {
                         count = context.Quota[id].GetStrataCount();
                     }
 
                     break;
-                case LicenseCounterType.RespondentCount:
+                case LicenseCounterType.MaxRespondents:
                     if (id > 0)
                     {
                         count = context.Respondent[id].GetRespondentCount();
@@ -109,17 +109,17 @@ public class LicenseFeatureProvider : ILicenseFeatureProvider
                     count = GetRunningSimulations();
                     break;
 
-                case LicenseCounterType.PanelCount:
+                case LicenseCounterType.Panels:
                     count = context.Panel.GetPanelsCount();
                     break;
-                case LicenseCounterType.PanelistCount:
+                case LicenseCounterType.MaxPanelSize:
                     if (id > 0)
                     {
                         count = context.Panelist.GetPanelistsCount(id);
                     }
 
                     break;
-                case LicenseCounterType.CompletedSurveyCount:
+                case LicenseCounterType.CompletedSurveys:
                     count = context.Survey.GetCompletedSurveysCount();
                     break;
             }
@@ -147,7 +147,7 @@ public class LicenseFeatureProvider : ILicenseFeatureProvider
     /// </summary>
     public int DecrementLicense(LicenseCounterType counterType, int value)
     {
-        if (counterType == LicenseCounterType.EmailInvitationsCounter || counterType == LicenseCounterType.SMSCreditsCounter)
+        if (counterType == LicenseCounterType.EmailInvitations || counterType == LicenseCounterType.SMSCreditsCounter)
         {
             var counters = GetCounters(counterType, unitOfWork)
                                           .ToArray();

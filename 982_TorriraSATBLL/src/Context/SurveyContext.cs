@@ -193,7 +193,7 @@ namespace Torrira.SAT.BLL.Context
 
                 if (_status == SurveyStatus.Active)
                 {
-                    DataContext.Get(clientId).License.Assert(LicenseCounterType.ActiveSurvey, 1);
+                    DataContext.Get(clientId).License.Assert(LicenseCounterType.ActiveSurveys, 1);
                 }
 
                 _projectId = CreateSurvey(clientId, userId, name, folderId, _status, description, isOffline, publishInMarketSight, useS2, physicalPath);
@@ -222,7 +222,7 @@ namespace Torrira.SAT.BLL.Context
             finally
             {
                 DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.Survey);
-                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveSurvey);
+                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveSurveys);
             }
         }
 
@@ -273,7 +273,7 @@ namespace Torrira.SAT.BLL.Context
             finally
             {
                 DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.Survey);
-                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveSurvey);
+                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveSurveys);
             }
             return _projectId;
         }
@@ -497,7 +497,7 @@ namespace Torrira.SAT.BLL.Context
             finally
             {
                 DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.Survey);
-                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveSurvey);
+                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveSurveys);
             }
 
             return _projectId;
@@ -825,11 +825,11 @@ namespace Torrira.SAT.BLL.Context
                 {
                     if (_dto.StatusEnum != SurveyStatus.Active && status == SurveyStatus.Active)
                     {
-                        DataContext.Get(clientId).License.Assert(LicenseCounterType.ActiveSurvey, 1);
+                        DataContext.Get(clientId).License.Assert(LicenseCounterType.ActiveSurveys, 1);
                         DataContext.Get(clientId).License.Assert(LicenseCounterType.ActiveResponse, 1);
                     }
 
-                    DataContext.System.AppendChangeLogWithDescription(id, clientId, userId, ChangeLogEventType.Updated, ChangeLogObjectType.Project,
+                    DataContext.System.AppendChangeLogWithDescription(id, clientId, userId, ChangeLogEventType.Update, ChangeLogObjectType.Project,
                     _dto.Id, _dto.Name, string.Format("##ChangeLog_QuestionnaireStatusUpdate:{0};{1};{2}##", _dto.Name,
                     ((SurveyStatus)(byte)_dto.Status).ToString(), status.ToString()));
                 }
@@ -887,7 +887,7 @@ namespace Torrira.SAT.BLL.Context
             }
             finally
             {
-                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveSurvey);
+                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveSurveys);
                 DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveResponse);
             }
         }

@@ -214,23 +214,23 @@ namespace MelviVio.Web.Controls.Manager
             // When no licence facade has been set, no limits are checked.
             if (licenseFacade != null)
             {
-                CounterValue maxVariables = licenseFacade.GetMaxValue(LicenseCounterType.VariablesAllowedPerQuestion);
-                CounterValue maxChoices = licenseFacade.GetMaxValue(LicenseCounterType.ChoicesAllowedPerList);
-                CounterValue maxActions = licenseFacade.GetMaxValue(LicenseCounterType.ActionsAllowedPerQuestion);
+                CounterValue maxVariables = licenseFacade.GetMaxValue(LicenseCounterType.MaxQuestionVariables);
+                CounterValue maxChoices = licenseFacade.GetMaxValue(LicenseCounterType.MaxQuestionChoices);
+                CounterValue maxActions = licenseFacade.GetMaxValue(LicenseCounterType.MaxQuestionActions);
 
                 if (!maxVariables.IsUnlimited && question.Variables.Count() > maxVariables.Value)
                 {
-                    throw new OutOfLicenseException(LicenseCounterType.VariablesAllowedPerQuestion, maxVariables.Value);
+                    throw new OutOfLicenseException(LicenseCounterType.MaxQuestionVariables, maxVariables.Value);
                 }
                 if (!maxChoices.IsUnlimited &&
                     question.Variables.Any(v => v.ChoiceList != null && v.ChoiceList.Choices != null && v.ChoiceList.Choices.Count() > maxChoices.Value))
                 {
-                    throw new OutOfLicenseException(LicenseCounterType.ChoicesAllowedPerList, maxChoices.Value);
+                    throw new OutOfLicenseException(LicenseCounterType.MaxQuestionChoices, maxChoices.Value);
                 }
                 // Pre-load and post-answer actions count together against a single limit.
                 if (!maxActions.IsUnlimited && question.PostAnswerActions.Count() + question.PreLoadActions.Count() > maxActions.Value)
                 {
-                    throw new OutOfLicenseException(LicenseCounterType.ActionsAllowedPerQuestion, maxActions.Value);
+                    throw new OutOfLicenseException(LicenseCounterType.MaxQuestionActions, maxActions.Value);
                 }
             }
         }
@@ -345,7 +345,7 @@ namespace MelviVio.Web.Controls.Manager
         {
             // Compute variables are left out here, because they are numbered through their
             // actions.
-            foreach (IVariable variable in question.Variables.Where(variable => variable.VariableTypeEnum != VariableType.Compute))
+            foreach (IVariable variable in question.Variables.Where(variable => variable.VariableTypeEnum != VariableType.Computed))
             {
                 variable.Position = position++;
             }
@@ -558,7 +558,7 @@ namespace MelviVio.Web.Controls.Manager
                         // empty string rather than null.
                         _uiChoice.SetText(language, HttpUtility.HtmlDecode(choice.GetText(language) ?? string.Empty));
 
-                        if (_hasOpenEnd == false && _uiChoice.OpenEnd != OpenEndType.NoOpenEnd)
+                        if (_hasOpenEnd == false && _uiChoice.OpenEnd != OpenEndType.None)
                         {
                             _hasOpenEnd = true;
                         }

@@ -371,7 +371,7 @@ namespace Evsano.Data.Facades.Survey
         /// </summary>
         public bool HasRemainingLicenseCountForImageHeatMap(int requestCount)
         {
-            var counter = LicenseCounterType.ImageHeatMapsCount;
+            var counter = LicenseCounterType.ImageHeatMap;
             var hasRemainingCount = DataContext.Current.License.Check(counter, requestCount);
             return hasRemainingCount;
         }
@@ -383,14 +383,14 @@ namespace Evsano.Data.Facades.Survey
         {
             try
             {
-                var counter = LicenseCounterType.ImageHeatMapsCount;
+                var counter = LicenseCounterType.ImageHeatMap;
                 DataContext.Current.License.Decrement(counter, decrementCount);
             }
             finally
             {
                 // Notifications are sent in the finally block, so they go out even when the
                 // decrement throws; the exception still reaches the caller afterwards.
-                var counter = LicenseCounterType.ImageHeatMapsCount;
+                var counter = LicenseCounterType.ImageHeatMap;
                 DataContext.Current.License.SendNotifications(counter);
             }
         }

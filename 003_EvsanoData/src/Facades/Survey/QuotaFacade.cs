@@ -143,25 +143,25 @@ namespace Evsano.Data.Facades.Survey
             if (settings.Active.HasValue)
             {
                 UpdateSetting(userId, "QUOTASACTIFS", settings.Active.Value ? "1" : "0");
-                Context.ChangeLog.AppendUpdateChangeLog(SurveyId, userId, ChangeLogObjectType.Quota, 0, string.Format("{0}({1})", Labels.QuotaStatus, settings.Active.Value ? Labels.Active : Labels.Inactive));
+                Context.ChangeLog.AppendUpdateChangeLog(SurveyId, userId, ChangeLogObjectType.Quotas, 0, string.Format("{0}({1})", Labels.QuotaStatus, settings.Active.Value ? Labels.Active : Labels.Inactive));
             }
 
             if (settings.InPercent.HasValue)
             {
                 UpdateSetting(userId, "QUOTASINPURCENT", settings.InPercent.Value ? "1" : "0");
-                Context.ChangeLog.AppendUpdateChangeLog(SurveyId, userId, ChangeLogObjectType.Quota, 0, string.Format("{0}({1})", Labels.InPercent, settings.InPercent.Value ? Labels.Active : Labels.Inactive));
+                Context.ChangeLog.AppendUpdateChangeLog(SurveyId, userId, ChangeLogObjectType.Quotas, 0, string.Format("{0}({1})", Labels.InPercent, settings.InPercent.Value ? Labels.Active : Labels.Inactive));
             }
 
             if (settings.Synchronize.HasValue)
             {
                 UpdateSetting(userId, "QUOTASSYNCHRONIZE", settings.Synchronize.Value ? "1" : "0");
-                Context.ChangeLog.AppendUpdateChangeLog(SurveyId, userId, ChangeLogObjectType.Quota, 0, string.Format("{0}({1})", Labels.SynchronizeQuotas, settings.Synchronize.Value ? Labels.Active : Labels.Inactive));
+                Context.ChangeLog.AppendUpdateChangeLog(SurveyId, userId, ChangeLogObjectType.Quotas, 0, string.Format("{0}({1})", Labels.SynchronizeQuotas, settings.Synchronize.Value ? Labels.Active : Labels.Inactive));
             }
 
             if (settings.ClosedStrataRule.HasValue)
             {
                 UpdateSetting(userId, "CAPICLOSEDSTRATARULE", settings.ClosedStrataRule.Value.ToValueString());
-                Context.ChangeLog.AppendUpdateChangeLog(SurveyId, userId, ChangeLogObjectType.Quota, 0, string.Format("{0}({1})", Labels.ClosedStrataRule, settings.ClosedStrataRule.Value.ToValueString()));
+                Context.ChangeLog.AppendUpdateChangeLog(SurveyId, userId, ChangeLogObjectType.Quotas, 0, string.Format("{0}({1})", Labels.ClosedStrataRule, settings.ClosedStrataRule.Value.ToValueString()));
             }
         }
 
@@ -543,7 +543,7 @@ namespace Evsano.Data.Facades.Survey
 
                     InvalidateQuotasCalculatorCache();
 
-                    Context.ChangeLog.AppendUpdateChangeLog(SurveyId, userId, ChangeLogObjectType.Quota, stratum.Id, stratum.Label);
+                    Context.ChangeLog.AppendUpdateChangeLog(SurveyId, userId, ChangeLogObjectType.Quotas, stratum.Id, stratum.Label);
                 }
             }
         }
@@ -624,7 +624,7 @@ namespace Evsano.Data.Facades.Survey
         {
             if (stratum != null && !string.IsNullOrWhiteSpace(stratum.Criterion))
             {
-                Context.License.Assert(LicenseCounterType.Strata, 1);
+                Context.License.Assert(LicenseCounterType.MaxStrata, 1);
 
                 // Position 0 means "append after the highest position". Any other value shifts
                 // existing strata at that position and above up by one to make room.
@@ -670,7 +670,7 @@ namespace Evsano.Data.Facades.Survey
                     UnitOfWork.SaveChanges();
                     InvalidateQuotasCalculatorCache();
 
-                    Context.ChangeLog.AppendCreationChangeLog(SurveyId, userId, ChangeLogObjectType.Quota, newQuota.QuotaId, stratum.Label);
+                    Context.ChangeLog.AppendCreationChangeLog(SurveyId, userId, ChangeLogObjectType.Quotas, newQuota.QuotaId, stratum.Label);
                 }
             }
         }
@@ -685,7 +685,7 @@ namespace Evsano.Data.Facades.Survey
                 {
                     // The license is checked against the full input count, even though some
                     // entries may later fail validation and be skipped.
-                    Context.License.Assert(LicenseCounterType.Strata, strata.Count());
+                    Context.License.Assert(LicenseCounterType.MaxStrata, strata.Count());
                     var position = UnitOfWork.Quotas.OrderByDescending(q => q.StratumId).Select(q => q.StratumId).FirstOrDefault() + 1;
                     var user = Context.User.GetUser(userId);
                     IList<StratumChangeLogDTO> changeLogs = new List<StratumChangeLogDTO>();
@@ -774,7 +774,7 @@ namespace Evsano.Data.Facades.Survey
 
             // Unlike the other change logs, this one passes the stratum position, not the quota
             // id, as the object id.
-            Context.ChangeLog.AppendUpdateChangeLog(SurveyId, userId, ChangeLogObjectType.Quota, quota.StratumId, quota.Label);
+            Context.ChangeLog.AppendUpdateChangeLog(SurveyId, userId, ChangeLogObjectType.Quotas, quota.StratumId, quota.Label);
         }
 
         private IEnumerable<StratumCountersDTO> GetQuotaCounters(string criterion, string parserQuery = null)
@@ -1092,13 +1092,13 @@ namespace Evsano.Data.Facades.Survey
             // rescheduled with the new config, not duplicated.
             if (existingTask.Rows.Count == 0)
             {
-                taskId = Context.Task.CreateTask(userId, SurveyId, name, string.Format("Quotas Calculation for project Id {0}, User {1}", SurveyId, userId), ScheduleType.OneTime, DateTime.UtcNow, Evsano.API.Enums.TaskStatus.Pending, Torrira.Util.Serializer.Serialize(config), config.GetType().ToString(), TaskApplication.QuotasCalculation, null, "QuotasCalculation");
+                taskId = Context.Task.CreateTask(userId, SurveyId, name, string.Format("Quotas Calculation for project Id {0}, User {1}", SurveyId, userId), ScheduleType.OneTimeOnly, DateTime.UtcNow, Evsano.API.Enums.TaskStatus.Pending, Torrira.Util.Serializer.Serialize(config), config.GetType().ToString(), TaskApplication.QuotasCalculation, null, "QuotasCalculation");
             }
             else
             {
                 // The first matching row is assumed to hold an int Id column.
                 taskId = int.Parse(existingTask.Rows[0]["Id"].ToString());
-                Context.Task.UpdateTask(userId, SurveyId, taskId, name, string.Format("Quotas Calculation for project Id {0}, User {1}", SurveyId, userId), ScheduleType.OneTime, DateTime.UtcNow, Evsano.API.Enums.TaskStatus.Pending, Torrira.Util.Serializer.Serialize(config), config.GetType().ToString(), TaskApplication.QuotasCalculation, null, null, null);
+                Context.Task.UpdateTask(userId, SurveyId, taskId, name, string.Format("Quotas Calculation for project Id {0}, User {1}", SurveyId, userId), ScheduleType.OneTimeOnly, DateTime.UtcNow, Evsano.API.Enums.TaskStatus.Pending, Torrira.Util.Serializer.Serialize(config), config.GetType().ToString(), TaskApplication.QuotasCalculation, null, null, null);
             }
 
             return taskId;
@@ -1108,7 +1108,7 @@ namespace Evsano.Data.Facades.Survey
         {
             switch (operatorType)
             {
-                case QuotaOperatorType.Equal:
+                case QuotaOperatorType.Equals:
                     return "=";
                 case QuotaOperatorType.NotEqual:
                     return "<>";
@@ -1135,7 +1135,7 @@ namespace Evsano.Data.Facades.Survey
             {
                 foreach (var changeLog in changeLogs)
                 {
-                    Context.ChangeLog.AppendChangeLog(SurveyId, userId, changeLog.EventType, ChangeLogObjectType.Quota, changeLog.QuotaId, changeLog.Label);
+                    Context.ChangeLog.AppendChangeLog(SurveyId, userId, changeLog.EventType, ChangeLogObjectType.Quotas, changeLog.QuotaId, changeLog.Label);
                 }
             }
             catch (Exception ex)

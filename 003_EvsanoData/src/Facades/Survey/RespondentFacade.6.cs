@@ -178,7 +178,7 @@ namespace Evsano.Data.Facades.Survey
             {
                 // Checked before anything is saved, so a respondent with no licence available is
                 // never inserted.
-                Context.License.Assert(LicenseCounterType.Respondent, 1, SurveyId);
+                Context.License.Assert(LicenseCounterType.MaxRespondents, 1, SurveyId);
                 respondent = new SurveyDataModel.Respondent()
                 {
                     CodeResult = ((byte)0).ToString(CultureInfo.InvariantCulture),
@@ -198,7 +198,7 @@ namespace Evsano.Data.Facades.Survey
                     // A count sent by the device is preferred; otherwise answers are counted after
                     // excluding non-question variable types.
                     int nbrAnswered = apiRespondent.DisplayedAnsweredQuestionsCount ?? GetCountDisplayedAnsweredQuestions(apiRespondent.Answers);
-                    respondent.AcquiredLicense = (apiRespondent.DispositionCode == API.Enums.DispositionCode.Complete) || nbrAnswered >= 5;
+                    respondent.AcquiredLicense = (apiRespondent.DispositionCode == API.Enums.DispositionCode.Completed) || nbrAnswered >= 5;
                 }
 
                 UnitOfWork.Respondents.Add(respondent);
@@ -241,7 +241,7 @@ namespace Evsano.Data.Facades.Survey
                     // A licence once acquired is never taken back. It is gained by a Complete
                     // disposition or by at least five counted answers, e.g. 4 answers and not
                     // Complete leaves it false.
-                    respondent.AcquiredLicense = respondent.AcquiredLicense || (apiRespondent.DispositionCode == API.Enums.DispositionCode.Complete)
+                    respondent.AcquiredLicense = respondent.AcquiredLicense || (apiRespondent.DispositionCode == API.Enums.DispositionCode.Completed)
                         || nbrAnswered >= 5;
                 }
             }
@@ -256,10 +256,10 @@ namespace Evsano.Data.Facades.Survey
                 // Partial gives -1 on the global quota and Partial to Complete gives +1; staying
                 // Complete changes nothing. A null incoming disposition also counts as leaving
                 // Complete.
-                bool completionChanged = apiRespondent.DispositionCode != API.Enums.DispositionCode.Complete &&
-                    (int?)respondent.Disposition == (int)API.Enums.DispositionCode.Complete ||
-                    apiRespondent.DispositionCode == API.Enums.DispositionCode.Complete &&
-                    (int?)respondent.Disposition != (int)API.Enums.DispositionCode.Complete;
+                bool completionChanged = apiRespondent.DispositionCode != API.Enums.DispositionCode.Completed &&
+                    (int?)respondent.Disposition == (int)API.Enums.DispositionCode.Completed ||
+                    apiRespondent.DispositionCode == API.Enums.DispositionCode.Completed &&
+                    (int?)respondent.Disposition != (int)API.Enums.DispositionCode.Completed;
 
                 if (!string.IsNullOrWhiteSpace(apiRespondent.Email))
                     respondent.Email = apiRespondent.Email;
@@ -287,7 +287,7 @@ namespace Evsano.Data.Facades.Survey
 
                 if (apiRespondent.DispositionCode != null)
                 {
-                    respondent.IsCompleted = apiRespondent.DispositionCode == API.Enums.DispositionCode.Complete;
+                    respondent.IsCompleted = apiRespondent.DispositionCode == API.Enums.DispositionCode.Completed;
                     respondent.CodeResult = ((byte)apiRespondent.DispositionCode).ToString();
                     respondent.Disposition = (byte)apiRespondent.DispositionCode;
                 }
@@ -333,7 +333,7 @@ namespace Evsano.Data.Facades.Survey
                 // Runs after responses are saved so the quota moves only once the update has got
                 // this far; an exception earlier skips it.
                 if (completionChanged)
-                    IncrementGlobalQuota(apiRespondent.DispositionCode == API.Enums.DispositionCode.Complete ? 1 : -1);
+                    IncrementGlobalQuota(apiRespondent.DispositionCode == API.Enums.DispositionCode.Completed ? 1 : -1);
 
                 if (createHistory)
                 {
@@ -388,7 +388,7 @@ namespace Evsano.Data.Facades.Survey
             {
                 // Runs on every path, including rethrown errors, so licence notifications follow
                 // the Assert made for new respondents.
-                Context.License.SendNotifications(LicenseCounterType.Respondent, SurveyId);
+                Context.License.SendNotifications(LicenseCounterType.MaxRespondents, SurveyId);
             }
 
             return respondent;

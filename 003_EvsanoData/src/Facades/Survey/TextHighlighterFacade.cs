@@ -370,7 +370,7 @@ namespace Evsano.Data.Facades.Survey
 
         public bool HasRemainingLicenseCountForTextHighlight(int requestCount)
         {
-            var licenseType = LicenseCounterType.TextHighlighter;
+            var licenseType = LicenseCounterType.TextHighlight;
             return DataContext.Current.License.Check(licenseType, requestCount);
         }
 
@@ -378,11 +378,11 @@ namespace Evsano.Data.Facades.Survey
         {
             try
             {
-                DataContext.Current.License.Decrement(LicenseCounterType.TextHighlighter, decrementCount);
+                DataContext.Current.License.Decrement(LicenseCounterType.TextHighlight, decrementCount);
             }
             finally
             {
-                DataContext.Current.License.SendNotifications(LicenseCounterType.TextHighlighter);
+                DataContext.Current.License.SendNotifications(LicenseCounterType.TextHighlight);
             }
         }
 
