@@ -141,7 +141,7 @@ WriteLiteral(" ");
                    // Renders the raw selected attribute inside the option tag. Each option
                    // compares against a different ConditionType, so at most one option is
                    // preselected. If none matches, the browser falls back to the first option.
-                   Write(Model.ConditionOperator == ConditionType.AND ? "selected=\"selected\"" : string.Empty);
+                   Write(Model.ConditionOperator == ConditionType.And ? "selected=\"selected\"" : string.Empty);
 
             
             #line default
@@ -165,7 +165,7 @@ WriteLiteral(" ");
 
             
             #line 15 "..\..\..\Views\Shared\Logic\_LogicEditor.cshtml"
-                  Write(Model.ConditionOperator == ConditionType.OR ? "selected=\"selected\"" : string.Empty);
+                  Write(Model.ConditionOperator == ConditionType.Or ? "selected=\"selected\"" : string.Empty);
 
             
             #line default
@@ -189,7 +189,7 @@ WriteLiteral(" ");
 
             
             #line 18 "..\..\..\Views\Shared\Logic\_LogicEditor.cshtml"
-                       Write(Model.ConditionOperator == ConditionType.CUSTOM ? "selected=\"selected\"" : string.Empty);
+                       Write(Model.ConditionOperator == ConditionType.Custom ? "selected=\"selected\"" : string.Empty);
 
             
             #line default
@@ -234,7 +234,7 @@ WriteAttribute("style", Tuple.Create(" style=\"", 1466), Tuple.Create("\"", 1652
 , Tuple.Create(Tuple.Create("", 1474), Tuple.Create("display:", 1474), true)
             
             #line 27 "..\..\..\Views\Shared\Logic\_LogicEditor.cshtml"
-, Tuple.Create(Tuple.Create(" ", 1482), Tuple.Create<System.Object, System.Int32>((showBasic && Model.ConditionOperator == ConditionType.CUSTOM && Model.SkipLogicConditions != null && Model.SkipLogicConditions.Count() > 1 ? "block" : "none")
+, Tuple.Create(Tuple.Create(" ", 1482), Tuple.Create<System.Object, System.Int32>((showBasic && Model.ConditionOperator == ConditionType.Custom && Model.SkipLogicConditions != null && Model.SkipLogicConditions.Count() > 1 ? "block" : "none")
             
             #line default
             #line hidden

@@ -9,9 +9,6 @@ namespace Evsano.API.Enums
         And    = 1,
         Or     = 2,
         Custom = 3,
-        AND = And,
-        CUSTOM = Custom,
-        OR = Or,
         Syntax = 4,
         SpecificConditions = 5
     }

@@ -11,7 +11,6 @@ namespace Evsano.API.Enums
         MoreThan = 4,
         LessThanOrEqual = 5,
         MoreThanOrEqual = 6,
-        Equal = Equals,
         Greater = 7,
         GreaterEqual = 8,
         GreaterThan = 9,

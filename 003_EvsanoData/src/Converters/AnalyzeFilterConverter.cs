@@ -182,7 +182,7 @@ namespace Evsano.Data.Converters
 
                 Validate(filter);
 
-                if (filter.InterviewStatus != InterviewStatus.AnyInterview)
+                if (filter.InterviewStatus != InterviewStatus.All)
                 {
                     parameters.Add(string.Format("({0}.ResDisposition = {1})", !string.IsNullOrEmpty(respondentTableAlias) ? respondentTableAlias : "Respondent", (byte)filter.InterviewStatus));
                 }
@@ -242,11 +242,11 @@ namespace Evsano.Data.Converters
             else if (expression is EvaluatableSkipLogicCondition)
             {
                 var conditionExpression = (EvaluatableSkipLogicCondition)expression;
-                if(conditionExpression.Operator == OperatorType.NotContains)
+                if(conditionExpression.Operator == OperatorType.DoesNotContain)
                 {
                     return $"NOT ({GenerateExists(respondentTableAlias, surveyTablesPrefix, conditionExpression.VariableName, OperatorType.NotAnswered, null, null)} OR {GenerateExists(respondentTableAlias, surveyTablesPrefix, conditionExpression.VariableName, OperatorType.Contains, conditionExpression.ComparedValue)})";
                 }
-                else if(conditionExpression.Operator == OperatorType.NotEquals)
+                else if(conditionExpression.Operator == OperatorType.DifferentThan)
                 {
                     return $"NOT ({GenerateExists(respondentTableAlias, surveyTablesPrefix, conditionExpression.VariableName, OperatorType.NotAnswered, null, null)} OR {GenerateExists(respondentTableAlias, surveyTablesPrefix, conditionExpression.VariableName, OperatorType.Equals, conditionExpression.ComparedValue)})";
                 }
@@ -274,7 +274,7 @@ namespace Evsano.Data.Converters
                     {
                         return $"CHARINDEX('{comparedValue}', slr.RpsContent) != 0";
                     }
-                case OperatorType.NotContains:
+                case OperatorType.DoesNotContain:
                     {
                         return $"CHARINDEX('{comparedValue}', slr.RpsContent) == 0";
                     }
@@ -282,12 +282,12 @@ namespace Evsano.Data.Converters
                     {
                         return $"slr.RpsContent = '{comparedValue}'";
                     }
-                case OperatorType.NotEquals:
+                case OperatorType.DifferentThan:
                     {
                         return $"slr.RpsContent != '{comparedValue}'";
                     }
-                case OperatorType.GreaterThan:
-                case OperatorType.GreaterThanOrEqual:
+                case OperatorType.MoreThan:
+                case OperatorType.MoreThanOrEqual:
                 case OperatorType.LessThan:
                 case OperatorType.LessThanOrEqual:
                     {

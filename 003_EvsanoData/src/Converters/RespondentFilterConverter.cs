@@ -97,7 +97,7 @@ namespace Evsano.Data.Converters
                         {
                             ColumnNumber = c.ColumnNumber,
                             Name = c.Name,
-                            Operator = c.Operator == OperatorType.EqualTo ? "=" : "<>",
+                            Operator = c.Operator == OperatorType.Equals ? "=" : "<>",
                             Value = c.Value
                         }).ToList();
                     }
@@ -117,7 +117,7 @@ namespace Evsano.Data.Converters
         /// </summary>
         public static DayRange ConvertDayRangeDTO(DayRangeDTO dto)
         {
-            if (dto.DayRangeType == DayRangeType.Hour)
+            if (dto.DayRangeType == DayRangeType.Hours)
             {
                 return new DayRange
                 {
@@ -126,14 +126,14 @@ namespace Evsano.Data.Converters
                         Minimum = dto.UseCurrentDate ? 0 : dto.MinHours is not null ? dto.MinHours.Value : -1,
                         Maximum = dto.UseCurrentDate ? 0 : dto.MaxHours is not null ? dto.MaxHours.Value : -1
                     },
-                    DayRangeType = DayRangeType.Hour
+                    DayRangeType = DayRangeType.Hours
                 };
             }
 
             return new DayRange
             {
                 Range = new Range<int> { Minimum = dto.UseCurrentDate ? 0 : dto.MinDays is not null ? dto.MinDays.Value : -1, Maximum = dto.UseCurrentDate ? 0 : dto.MaxDays is not null ? dto.MaxDays.Value : -1 },
-                DayRangeType = DayRangeType.Day
+                DayRangeType = DayRangeType.Days
             };
         }
 
@@ -220,7 +220,7 @@ namespace Evsano.Data.Converters
                         {
                             ColumnNumber = c.ColumnNumber,
                             Name = c.Name,
-                            Operator = c.Operator == "=" ? OperatorType.EqualTo : OperatorType.NotEqualTo,
+                            Operator = c.Operator == "=" ? OperatorType.Equals : OperatorType.DifferentThan,
                             Value = c.Value
                         }).ToList()
                     };
@@ -252,7 +252,7 @@ namespace Evsano.Data.Converters
             }
             else
             {
-                if (dto.DayRangeType == DayRangeType.Hour)
+                if (dto.DayRangeType == DayRangeType.Hours)
                 {
                     dto.MinHours = dayRange?.Range is not null && dayRange.Range.Minimum >= 0 ? dayRange.Range.Minimum : null;
                     dto.MaxHours = dayRange?.Range is not null && dayRange.Range.Maximum >= 0 ? dayRange.Range.Maximum : null;

@@ -21,7 +21,7 @@ namespace Evsano.Data.DataService
             Type = (API.Enums.ConditionType)filter.ConditionType,
             Syntax = filter.Syntax,
             Conditions = filter.SkipLogicConditions
-                 .Where(condition => condition.VariableToEvaluate != null && !String.IsNullOrEmpty(condition.VariableToEvaluate.Name) && (condition.Operator == API.Enums.OperatorType.IsEmpty || condition.Operator == API.Enums.OperatorType.IsNotEmpty || !String.IsNullOrEmpty(condition.Value)))
+                 .Where(condition => condition.VariableToEvaluate != null && !String.IsNullOrEmpty(condition.VariableToEvaluate.Name) && (condition.Operator == API.Enums.OperatorType.Empty || condition.Operator == API.Enums.OperatorType.NotEmpty || !String.IsNullOrEmpty(condition.Value)))
                  .Select(condition => new SimpleExpressionFilterCondition
                  {
                      Position = startConditionIndex++,
@@ -105,7 +105,7 @@ namespace Evsano.Data.DataService
             }
             // IsEmpty becomes NOT EXISTS on the answer row unless doNotExists says otherwise, so a
             // respondent with no stored answer counts as empty.
-            return string.Format("{0} EXISTS (SELECT NULL FROM {2} AS {1} WHERE {3} AND {4} )", (doNotExists ?? (op == API.Enums.OperatorType.IsEmpty)) ? "NOT" : "", VariableTableSubQueryPrefix, VariableTableName, GetVariableTableCondition(conditionId), partialCondition);
+            return string.Format("{0} EXISTS (SELECT NULL FROM {2} AS {1} WHERE {3} AND {4} )", (doNotExists ?? (op == API.Enums.OperatorType.Empty)) ? "NOT" : "", VariableTableSubQueryPrefix, VariableTableName, GetVariableTableCondition(conditionId), partialCondition);
         }
 
         private string GenerateRespondentExists(API.Enums.OperatorType op, string comparedValue, bool? doNotExists = null, Func<string> GeneratePartialConditionCustom = null)
@@ -115,7 +115,7 @@ namespace Evsano.Data.DataService
             // The respondent table is found by replacing ".Response" with ".Respondent" in the
             // table name, so tableName must carry that suffix for disposition checks to hit
             // Respondent.
-            return string.Format("{0} EXISTS (SELECT NULL FROM {2} AS {1} WHERE {3} AND {4} )", (doNotExists ?? (op == API.Enums.OperatorType.IsEmpty)) ? "NOT" : "", VariableTableSubQueryPrefix, VariableTableName.Replace(".Response", ".Respondent"), GetRespondentTableCondition(), partialCondition);
+            return string.Format("{0} EXISTS (SELECT NULL FROM {2} AS {1} WHERE {3} AND {4} )", (doNotExists ?? (op == API.Enums.OperatorType.Empty)) ? "NOT" : "", VariableTableSubQueryPrefix, VariableTableName.Replace(".Response", ".Respondent"), GetRespondentTableCondition(), partialCondition);
         }
 
         protected string GetRespondentTableCondition()

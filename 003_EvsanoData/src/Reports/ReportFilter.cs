@@ -28,10 +28,10 @@ namespace Evsano.Data.Reports
         /// </summary>
         public ReportFilter()
         {
-            ResponseFilterType = ConditionType.AND;
+            ResponseFilterType = ConditionType.And;
             ResponseFilterConditions = Enumerable.Empty<FilterCondition>();
             DateFilterType = API.Analyze.Enums.DateFilterType.AllDates;
-            InterviewStatus = API.Analyze.Enums.InterviewStatus.Any;
+            InterviewStatus = API.Analyze.Enums.InterviewStatus.All;
         }
 
         public ReportFilter(ReportConfigurationFilter filter) : this()
@@ -40,7 +40,7 @@ namespace Evsano.Data.Reports
             {
                 // Null stored values fall back to the defaults; bytes are cast straight to the
                 // enums, so stored numbers must match enum values.
-                ResponseFilterType = (ConditionType)(filter.ResponseFilterType ?? (byte)ConditionType.AND);
+                ResponseFilterType = (ConditionType)(filter.ResponseFilterType ?? (byte)ConditionType.And);
                 ResponseFilterSyntax = filter.ResponseFilterSyntax;
                 ResponseFilterConditions = filter.ResponseFilterConditions.Select(x => new FilterCondition(x)).ToArray();
                 DateFilterType = (API.Analyze.Enums.DateFilterType)(filter.DateFilterType ?? 0);
@@ -87,9 +87,9 @@ namespace Evsano.Data.Reports
             {
                 // CUSTOM with zero or one condition reads as AND because there is nothing to
                 // combine; the stored value is left unchanged.
-                if (filterType == ConditionType.CUSTOM && ResponseFilterConditions.Count() <= 1)
+                if (filterType == ConditionType.Custom && ResponseFilterConditions.Count() <= 1)
                 {
-                    return ConditionType.AND;
+                    return ConditionType.And;
                 }
                 return filterType;
             }
@@ -108,7 +108,7 @@ namespace Evsano.Data.Reports
             {
                 // Stored syntax is used only for CUSTOM. Otherwise it is built from positions,
                 // e.g. positions 2, 1, 3 under AND give "1 AND 2 AND 3".
-                if (ResponseFilterType == ConditionType.CUSTOM)
+                if (ResponseFilterType == ConditionType.Custom)
                 {
                     return syntax ?? string.Empty;
                 }
@@ -274,7 +274,7 @@ namespace Evsano.Data.Reports
                 return string.Empty;
             }
 
-            if (InterviewStatus != API.Analyze.Enums.InterviewStatus.Any)
+            if (InterviewStatus != API.Analyze.Enums.InterviewStatus.All)
             {
                 // The status is compared as its byte value against Respondent.ResDisposition.
                 conditions.Add($"(Respondent.ResDisposition = {(byte)InterviewStatus})");
@@ -325,7 +325,7 @@ namespace Evsano.Data.Reports
                 var logicalGroup = (SkipLogicConditionalLogicalExpression)expression;
                 return String.Format("({0} {1} {2})"
                     , GenerateSkipLogicSql(logicalGroup.LeftExpression, respondentTableAlias, surveyTablesPrefix)
-                    , (logicalGroup.ConditionType == ConditionType.OR ? "OR" : "AND")
+                    , (logicalGroup.ConditionType == ConditionType.Or ? "OR" : "AND")
                     , GenerateSkipLogicSql(logicalGroup.RightExpression, respondentTableAlias, surveyTablesPrefix));
             }
             else if (expression is EvaluatableSkipLogicCondition)
@@ -334,13 +334,13 @@ namespace Evsano.Data.Reports
 
                 // Negative operators are written as NOT (unanswered OR positive match), so
                 // respondents with no answer never match them.
-                if (condition.Operator == API.Enums.OperatorType.DoesNotContains)
+                if (condition.Operator == API.Enums.OperatorType.DoesNotContain)
                 {
                     return $"NOT ({GenerateExists(respondentTableAlias, surveyTablesPrefix, condition.VariableName, API.Enums.OperatorType.Empty, null)} OR {GenerateExists(respondentTableAlias, surveyTablesPrefix, condition.VariableName, API.Enums.OperatorType.Contains, condition.ComparedValue)})";
                 }
-                else if (condition.Operator == API.Enums.OperatorType.NotEqual)
+                else if (condition.Operator == API.Enums.OperatorType.DifferentThan)
                 {
-                    return $"NOT ({GenerateExists(respondentTableAlias, surveyTablesPrefix, condition.VariableName, API.Enums.OperatorType.Empty, null)} OR {GenerateExists(respondentTableAlias, surveyTablesPrefix, condition.VariableName, API.Enums.OperatorType.Equal, condition.ComparedValue)})";
+                    return $"NOT ({GenerateExists(respondentTableAlias, surveyTablesPrefix, condition.VariableName, API.Enums.OperatorType.Empty, null)} OR {GenerateExists(respondentTableAlias, surveyTablesPrefix, condition.VariableName, API.Enums.OperatorType.Equals, condition.ComparedValue)})";
                 }
                 else
                 {
@@ -376,16 +376,16 @@ namespace Evsano.Data.Reports
             {
                 case API.Enums.OperatorType.Contains:
                     return String.Format("CHARINDEX('{0}', slr.RpsContent) != 0", comparedValue);
-                case API.Enums.OperatorType.DoesNotContains:
+                case API.Enums.OperatorType.DoesNotContain:
                     return String.Format("CHARINDEX('{0}', slr.RpsContent) == 0", comparedValue);
-                case API.Enums.OperatorType.Equal:
+                case API.Enums.OperatorType.Equals:
                     return String.Format("slr.RpsContent = '{0}'", comparedValue);
-                case API.Enums.OperatorType.NotEqual:
+                case API.Enums.OperatorType.DifferentThan:
                     return String.Format("slr.RpsContent != '{0}'", comparedValue);
-                case API.Enums.OperatorType.GreaterThan:
-                case API.Enums.OperatorType.GreaterThanOrEqualTo:
+                case API.Enums.OperatorType.MoreThan:
+                case API.Enums.OperatorType.MoreThanOrEqual:
                 case API.Enums.OperatorType.LessThan:
-                case API.Enums.OperatorType.LessThanOrEqualTo:
+                case API.Enums.OperatorType.LessThanOrEqual:
                     decimal outD;
                     var numberOk = decimal.TryParse(comparedValue, out outD);
                     // Only content made of digits, dots and minus signs is cast to FLOAT; anything
@@ -399,7 +399,7 @@ namespace Evsano.Data.Reports
                     return String.Format("ISNULL(slr.RpsContent, '') != ''");
                 case API.Enums.OperatorType.Like:
                     return String.Format("slr.RpsContent LIKE '{0}'", comparedValue);
-                case API.Enums.OperatorType.DoesnotLike:
+                case API.Enums.OperatorType.NotLike:
                     return String.Format("slr.RpsContent NOT LIKE '{0}'", comparedValue);
                 default:
                     // Unknown operators match every row.

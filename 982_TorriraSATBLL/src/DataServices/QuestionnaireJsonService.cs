@@ -65,16 +65,16 @@ namespace Torrira.SAT.BLL.DataServices
         /// </summary>
         IDictionary<string, OperatorType> logicOperators = new Dictionary<string, OperatorType>
         {
-            ["IS EMPTY"] = OperatorType.IsEmpty,
-            ["IS NOT EMPTY"] = OperatorType.IsNotEmpty,
+            ["IS EMPTY"] = OperatorType.Empty,
+            ["IS NOT EMPTY"] = OperatorType.NotEmpty,
             ["CONTAINS"] = OperatorType.Contains,
             ["DOES NOT CONTAIN"] = OperatorType.DoesNotContain,
-            ["="] = OperatorType.Equal,
-            ["!="] = OperatorType.NotEqual,
+            ["="] = OperatorType.Equals,
+            ["!="] = OperatorType.DifferentThan,
             ["<"] = OperatorType.LessThan,
             ["<="] = OperatorType.LessThanOrEqual,
-            [">"] = OperatorType.GreaterThan,
-            [">="] = OperatorType.GreaterThanOrEqual,
+            [">"] = OperatorType.MoreThan,
+            [">="] = OperatorType.MoreThanOrEqual,
             ["LIKE"] = OperatorType.Like,
             ["NOT LIKE"] = OperatorType.NotLike
         };

@@ -22,8 +22,8 @@ namespace MelviVio.Web.Controls.Logic
                 Conditions = tableFilter.SkipLogicConditions.Where(condition =>
                     condition.VariableToEvaluate != null
                     && !string.IsNullOrEmpty(condition.VariableToEvaluate.Name)
-                    && (condition.Operator == OperatorType.IsNull
-                        || condition.Operator == OperatorType.IsNotNull
+                    && (condition.Operator == OperatorType.Empty
+                        || condition.Operator == OperatorType.NotEmpty
                         || !string.IsNullOrEmpty(condition.Value)))
                     .Select(condition => new SimpleExpressionFilterCondition
                     {
@@ -79,13 +79,13 @@ namespace MelviVio.Web.Controls.Logic
                 case OperatorType.Contains:
                     condition = string.Format("{0} LIKE '%{1}%'", valueFieldName, comparedValue);
                     break;
-                case OperatorType.NotContain:
+                case OperatorType.DoesNotContain:
                     condition = string.Format("{0} NOT LIKE '%{1}%'", valueFieldName, comparedValue);
                     break;
-                case OperatorType.Equal:
+                case OperatorType.Equals:
                     condition = string.Format("{0} = '{1}'", valueFieldName, comparedValue);
                     break;
-                case OperatorType.NotEqual:
+                case OperatorType.DifferentThan:
                     condition = string.Format("{0} != '{1}'", valueFieldName, comparedValue);
                     break;
                 case OperatorType.LessThan:
@@ -94,22 +94,22 @@ namespace MelviVio.Web.Controls.Logic
                 case OperatorType.LessThanOrEqual:
                     condition = string.Format("{0} <= '{1}'", valueFieldName, comparedValue);
                     break;
-                case OperatorType.GreaterThan:
+                case OperatorType.MoreThan:
                     condition = string.Format("{0} > {1}", valueFieldName, GetNumericOrQuoted(comparedValue));
                     break;
-                case OperatorType.GreaterThanOrEqual:
+                case OperatorType.MoreThanOrEqual:
                     condition = string.Format("{0} >= {1}", valueFieldName, GetNumericOrQuoted(comparedValue));
                     break;
-                case OperatorType.IsNull:
+                case OperatorType.Empty:
                     condition = string.Format("ISNULL({0}, '') = ''", valueFieldName);
                     break;
-                case OperatorType.IsNotNull:
+                case OperatorType.NotEmpty:
                     condition = string.Format("ISNULL({0}, '') != ''", valueFieldName);
                     break;
-                case OperatorType.OneOf:
+                case OperatorType.In:
                     condition = string.Format("{0} IN ({1})", valueFieldName, this.GetValueList(valueFieldName, comparedValue));
                     break;
-                case OperatorType.NoneOf:
+                case OperatorType.NotIn:
                     condition = string.Format("{0} NOT IN ({1})", valueFieldName, this.GetValueList(valueFieldName, comparedValue));
                     break;
                 case OperatorType.StartsWith:

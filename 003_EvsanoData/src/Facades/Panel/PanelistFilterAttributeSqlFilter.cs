@@ -22,7 +22,7 @@ namespace Evsano.Data.Facades.Panel
             Syntax = attributeFilter.CustomCondition,
             Conditions = attributeFilter
             .Conditions
-            .Where(condition => condition.Operator == OperatorType.isempty || condition.Operator == OperatorType.notempty || !string.IsNullOrEmpty(condition.Value))
+            .Where(condition => condition.Operator == OperatorType.Empty || condition.Operator == OperatorType.NotEmpty || !string.IsNullOrEmpty(condition.Value))
             .Select(condition => new SimpleExpressionFilterCondition()
             {
                 Position = condition.Index,
@@ -67,7 +67,7 @@ namespace Evsano.Data.Facades.Panel
                         return string.Format("{0} AND ISDATE([Value]) = 1 AND {1}", attributeCondition, GeneratePartialConditionNonNumeric(op, $"CAST([Value] AS DATE)", comparedValue));
                     });
                 }
-                else if (attrFilterCondition.AttributeType == AttributeType.Number && decimal.TryParse(comparedValue, out decimal decimalVal) && (op == OperatorType.equals || op == OperatorType.lessthan || op == OperatorType.greaterthan || op == OperatorType.greaterthanorequal))
+                else if (attrFilterCondition.AttributeType == AttributeType.Number && decimal.TryParse(comparedValue, out decimal decimalVal) && (op == OperatorType.Equals || op == OperatorType.LessThan || op == OperatorType.MoreThan || op == OperatorType.MoreThanOrEqual))
                 {
                     sql = base.GenerateExists(conditionId, variableName, dt, op, comparedValue, doNotExists, () =>
                     {
@@ -112,7 +112,7 @@ namespace Evsano.Data.Facades.Panel
 
                 // The ?? binds looser than the conditional, so a non-null doNotExists alone picks
                 // NOT; only when it is null does isempty negate the EXISTS.
-                sql = string.Format("{0} EXISTS (SELECT NULL FROM [Panelists] AS {1} WITH (NOLOCK)  WHERE [panelist].[Id] = {1}.[Id] AND {2})", (doNotExists ?? op == OperatorType.isempty ? "NOT" : ""), "vt", condition);
+                sql = string.Format("{0} EXISTS (SELECT NULL FROM [Panelists] AS {1} WITH (NOLOCK)  WHERE [panelist].[Id] = {1}.[Id] AND {2})", (doNotExists ?? op == OperatorType.Empty ? "NOT" : ""), "vt", condition);
             }
 
             return sql;

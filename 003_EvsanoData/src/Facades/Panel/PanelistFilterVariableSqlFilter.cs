@@ -48,7 +48,7 @@ namespace Evsano.Data.Facades.Panel
             // Numeric comparison is used only when the value parses as a decimal and the operator
             // is an ordering one; everything else is compared as text.
             if(decimal.TryParse(comparedValue, out var maxValue) && (
-                op is OperatorType.LessThan or OperatorType.LessThanOrEqual || op is OperatorType.GreaterThan or OperatorType.GreaterThanOrEqual
+                op is OperatorType.LessThan or OperatorType.LessThanOrEqual || op is OperatorType.MoreThan or OperatorType.MoreThanOrEqual
             )) {
                 generatedPartialCondition = GeneratePartialConditionCustom != null ? GeneratePartialConditionCustom() : GeneratePartialCondition(op, $"{VariableTableSubQueryPrefix}.{ValueFieldName}", comparedValue);
             } else {

@@ -348,7 +348,7 @@ namespace Evsano.Data.Facades.Project
 
 			switch (operatorType)
 			{
-				case QuotaOperatorType.Equal:
+				case QuotaOperatorType.Equals:
 					return "=";
 				case QuotaOperatorType.NotEqual:
 					return "<>";

@@ -54,12 +54,12 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic
 
                 case OperatorType.Contains:
                     return string.Format("e.Contains('{0}',{1})", VariableName, FormatComparedValue());
-                case OperatorType.NotContains:
+                case OperatorType.DoesNotContain:
                     return string.Format("e.DoesNotContain('{0}',{1})", VariableName, FormatComparedValue());
 
-                case OperatorType.Equal:
+                case OperatorType.Equals:
                     return string.Format("e.Equals('{0}',{1})", VariableName, FormatComparedValue());
-                case OperatorType.NotEqual:
+                case OperatorType.DifferentThan:
                     return string.Format("e.DifferentThan('{0}',{1})", VariableName, FormatComparedValue());
 
                 case OperatorType.LessThan:

@@ -107,7 +107,7 @@ namespace Evsano.WebAPI.Converters.Panel
 
 			API.Enums.ConditionType conditionType = filter.ConditionType;
 			// The custom expression is dropped for any condition type other than CUSTOM.
-			string customCondition = conditionType.Equals(API.Enums.ConditionType.CUSTOM) ? filter.CustomCondition : string.Empty;
+			string customCondition = conditionType.Equals(API.Enums.ConditionType.Custom) ? filter.CustomCondition : string.Empty;
 
 			var filterDef = new PFD.PanelistAttributeFilter
 			{

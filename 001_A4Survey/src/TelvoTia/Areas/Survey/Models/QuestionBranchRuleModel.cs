@@ -49,14 +49,14 @@ namespace TelvoTia.Areas.Survey.Models
                               {
                                   return action.ExecutionCondition.SkipLogicConditions.Count() > 0 &&
                                          action.ExecutionCondition.SkipLogicConditions.All(x => x.VariableToEvaluate.QuestionId == question.Id &&
-                                               (x.Operator == OperatorType.Equal || x.VariableToEvaluate.ChoiceList == null || x.VariableToEvaluate.VariableTypeEnum == VariableType.Text));
+                                               (x.Operator == OperatorType.Equals || x.VariableToEvaluate.ChoiceList == null || x.VariableToEvaluate.VariableTypeEnum == VariableType.Text));
                               })();
 
             // Read before the null check below, so action must not be null even when newAction is
             // true.
             SimpleLogicModel = new BranchSimpleLogicModel(question, action, context.QuestionnaireVersion.SurveyOption.DefaultLanguage);
 
-            if (action != null && action.Action == QuestionActionType.Branch)
+            if (action != null && action.Action == QuestionActionType.BranchTo)
             {
                 var branchType = action.GetPropertyValue<BranchToProperties>(BranchToProperties.Type);
                 // A missing branch type defaults to Value; an unknown name makes Enum.Parse throw.

@@ -33,7 +33,7 @@ namespace Evsano.Model.SAT.Converters
             // member name exactly, or Enum.Parse throws and the whole read fails.
             var op = jsonObject["Operator"] != null
                 ? (OperatorType)Enum.Parse(typeof(OperatorType), jsonObject["Operator"].ToString())
-                : OperatorType.Equal;
+                : OperatorType.Equals;
             // A missing VariableName becomes an empty string, which the skip logic reader treats
             // as having no usable variable.
             var variableName = jsonObject["VariableName"] != null ? (string)jsonObject["VariableName"] : String.Empty;

@@ -345,7 +345,7 @@ namespace Evsano.WebAPI.Models.Definition.Panel.Panelist
         /// </summary>
         [Description("The type of the operator")]
         [DataMember]
-        [DefaultValue(OperatorType.EqualTo)]
+        [DefaultValue(OperatorType.Equals)]
         public OperatorType Operator { get; set; }
 
         /// <summary>
@@ -420,7 +420,7 @@ namespace Evsano.WebAPI.Models.Definition.Panel.Panelist
         /// </summary>
         [Description("The type of the operator")]
         [DataMember]
-        [DefaultValue(OperatorType.EqualTo)]
+        [DefaultValue(OperatorType.Equals)]
         public OperatorType Operator { get; set; }
 
         /// <summary>
