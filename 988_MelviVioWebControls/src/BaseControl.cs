@@ -540,7 +540,7 @@ namespace MelviVio.Web.Controls
                 bool choiceTextVertical = !string.IsNullOrWhiteSpace(choiceText) &&
                     !string.IsNullOrWhiteSpace(displayOrder) &&
                     displayOrder.Equals("vertical", StringComparison.CurrentCultureIgnoreCase) &&
-                    choice.OpenEnd == OpenEndType.RightOfthechoice;
+                    choice.OpenEnd == OpenEndType.Right;
 
                 // Render choice text if any
                 if (!string.IsNullOrWhiteSpace(choiceText))
@@ -579,7 +579,7 @@ namespace MelviVio.Web.Controls
             // A choice counts as having an open end if it has an OpenEnd type or an "OpenEnd"
             // settings object. The second covers open ends that RenderOpenEnd skips because their
             // type is NoOpenEnd.
-            bool hasOpenEnd = choice.OpenEnd != OpenEndType.NoOpenEnd || choice.GetSetting<OpenEndSettings>("OpenEnd") != null;
+            bool hasOpenEnd = choice.OpenEnd != OpenEndType.None || choice.GetSetting<OpenEndSettings>("OpenEnd") != null;
             htmlWriter.AddAttribute("data-has-open-end", hasOpenEnd.ToString().ToLower());
         }
 
@@ -826,12 +826,12 @@ namespace MelviVio.Web.Controls
 
         protected virtual void RenderOpenEnd(HtmlTextWriter htmlWriter, IVariable variable, IChoice choice, Answer answer, bool forceDisplayWhenSelected, bool inline = false)
         {
-            if (choice.OpenEnd == OpenEndType.NoOpenEnd)
+            if (choice.OpenEnd == OpenEndType.None)
             {
                 return;
             }
 
-            string cssClass = choice.OpenEnd == OpenEndType.RightOfthechoice ? "openEndRight" : "openEndBelow";
+            string cssClass = choice.OpenEnd == OpenEndType.Right ? "openEndRight" : "openEndBelow";
             bool displayWhenSelected = (choice.OpenEndDisplayWhenSelected ?? false) || forceDisplayWhenSelected;
             bool isChoiceSelected = IsChoiceSelected(choice, answer);
             string openEndValue = GetChoiceOpenEndValue(choice, answer);
@@ -865,15 +865,15 @@ namespace MelviVio.Web.Controls
         /// <param name="type">matrix open end type</param>
         protected virtual void RenderOpenEnd(HtmlTextWriter htmlWriter, string name, string label, GridOpenEndType type, int? maxLength, string width, string height, bool displayWhenSelected, string openEndValue, bool isChoiceSelected, bool inline = false)
         {
-            // This method does not handle the GridOpenEndType.NoOpenEnd case, in this case we
+            // This method does not handle the GridOpenEndType.None case, in this case we
             // do not render any open end
-            if (type == GridOpenEndType.NoOpenEnd)
+            if (type == GridOpenEndType.None)
             {
                 return;
             }
 
             // Any grid type other than RightOfRow and BelowRow gets "openEndRow".
-            string cssClass = type == GridOpenEndType.RightOfRow ? "openEndRight" : type == GridOpenEndType.BelowRow ? "openEndBelow" : "openEndRow";
+            string cssClass = type == GridOpenEndType.Right ? "openEndRight" : type == GridOpenEndType.Below ? "openEndBelow" : "openEndRow";
 
             RenderOpenEnd(htmlWriter, name, label, maxLength, width, height, displayWhenSelected, isChoiceSelected, openEndValue, cssClass, inline);
         }

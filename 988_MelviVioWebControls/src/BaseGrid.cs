@@ -85,8 +85,8 @@ namespace MelviVio.Web.Controls
 			{
 				// Soft-prompt and optional questions receive the soft-prompt code. Fully mandatory
 				// questions only get default mentions when the variable is ordinal.
-				if (Provider.AnswerRequired == AnswerRequired.MandatoryWithSoftPrompt ||
-				    Provider.AnswerRequired == AnswerRequired.NotMandatory)
+				if (Provider.AnswerRequired == AnswerRequired.MandatoryExceptSoftChoice ||
+				    Provider.AnswerRequired == AnswerRequired.No)
 				{
 					GetSoftPromptInvisibleMentions(variable, ref answer);
 				}
@@ -323,7 +323,7 @@ namespace MelviVio.Web.Controls
 					string openEndLabel = Provider.GetChoiceTitle(choice);
 					// Errors are shown for mandatory questions, and for a soft-prompt choice even
 					// when the question is optional.
-					bool showOpenEndErrors = Provider.AnswerRequired == AnswerRequired.Mandatory || Provider.AnswerRequired == AnswerRequired.MandatoryWithSoftPrompt || isSoftPrompt;
+					bool showOpenEndErrors = Provider.AnswerRequired == AnswerRequired.Yes || Provider.AnswerRequired == AnswerRequired.MandatoryExceptSoftChoice || isSoftPrompt;
 					RenderChoiceColumnOpenEnd(writer, openEnd, openEndLabel, column, choice, null, showOpenEndErrors);
 				}
 			}

@@ -272,11 +272,11 @@ namespace MelviVio.Web.Controls
             };
 
             // Syncing uses the other question's id as the seed, so both questions share one order.
-            if (rndOptions.Pattern == RandomizationPattern.SyncWithAnotherQuestion)
+            if (rndOptions.Pattern == RandomizationPattern.Synchronized)
                 rndOptions.SeedAjustment = SettingProvider.GetSetting<int?>(syncWithIdSetting) ?? SettingProvider.GetSetting<int>("RandomizationSynchronizedQuestionId");
 
-            if (Tracer.IsEnabled && rndOptions.Pattern != RandomizationPattern.Disabled)
-                Tracer.Add(new RandomizationTrace(Provider.GetQuestionId(), Provider.GetQuestionName(), rndOptions.Pattern, isColumnRandomization ? RandomizationTrace.TraceType.GridColumnRandomization : RandomizationTrace.TraceType.GridRowRandomization));
+            if (Tracer.IsEnabled && rndOptions.Pattern != RandomizationPattern.None)
+                Tracer.Add(new RandomizationTrace(Provider.GetQuestionId(), Provider.GetQuestionName(), rndOptions.Pattern, isColumnRandomization ? RandomizationTrace.TraceType.Columns : RandomizationTrace.TraceType.Rows));
 
             return rndOptions;
         }
@@ -392,7 +392,7 @@ namespace MelviVio.Web.Controls
             }
             if (Tracer.IsEnabled)
             {
-                Tracer.Add(new EliminationTrace(Provider.GetQuestionId(), Provider.GetQuestionName(), isColumn ? Evsano.Framework.Diagnostic.SurveyEngine.EliminationTrace.TraceType.Grid_Columns : Evsano.Framework.Diagnostic.SurveyEngine.EliminationTrace.TraceType.Grid_Rows)
+                Tracer.Add(new EliminationTrace(Provider.GetQuestionId(), Provider.GetQuestionName(), isColumn ? Evsano.Framework.Diagnostic.SurveyEngine.EliminationTrace.TraceType.Columns : Evsano.Framework.Diagnostic.SurveyEngine.EliminationTrace.TraceType.Rows)
                 {
                     ItemExcluded = excludedPositions != null ? excludedPositions.Select(item => item.ToString()).ToArray() : null,
                     ItemEliminated = ifAnswered != null ? ifAnswered.Select(item => item.ToString()).ToArray() : null,

@@ -15,13 +15,13 @@ namespace MelviVio.Web.Controls
 				// Base Required is kept only when both the variable row and the variable column
 				// require an answer. Otherwise it becomes Optional. A non-variable row or column
 				// keeps the base value.
-				if (base.AnswerRequired == AnswerRequired.Required && base.CurrentRow is VariableRow && base.CurrentColumn is VariableColumn)
+				if (base.AnswerRequired == AnswerRequired.Yes && base.CurrentRow is VariableRow && base.CurrentColumn is VariableColumn)
 				{
 					if (!(base.CurrentRow as VariableRow).AnswerRequired || !(base.CurrentColumn as VariableColumn).AnswerRequired)
 					{
-						return AnswerRequired.Optional;
+						return AnswerRequired.No;
 					}
-					return AnswerRequired.Required;
+					return AnswerRequired.Yes;
 				}
 				else
 				{

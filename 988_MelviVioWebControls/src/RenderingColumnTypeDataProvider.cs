@@ -444,7 +444,7 @@ namespace MelviVio.Web.Controls
         /// </summary>
         public bool IsSoftPromptChoice(IVariable variable, string choiceValue)
         {
-            if (AnswerRequired == AnswerRequired.Hard || AnswerRequired == AnswerRequired.Both)
+            if (AnswerRequired == AnswerRequired.Yes || AnswerRequired == AnswerRequired.Both)
             {
                 if (choiceValue.Equals(CurrentColumn.SettingProvider.GetSetting<string>("SoftPromptChoiceCode"), StringComparison.InvariantCultureIgnoreCase))
                 {

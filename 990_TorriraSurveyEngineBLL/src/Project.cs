@@ -250,7 +250,7 @@ namespace Torrira.SurveyEngine.BLL
 			// least one of that question's variables was answered in this request. Respondents who
 			// are already Complete are skipped.
 			if (currentPage != null
-				&& RespondentContext.Current.Session.Respondent.DispositionCode != DispositionCode.Complete
+				&& RespondentContext.Current.Session.Respondent.DispositionCode != DispositionCode.Completed
 				&& currentPage.Questions.Any(qId => qId.Question.IsCompletion && answeredVariableIds?.Intersect(qId.DataQuestion.Variables.Select(v => v.Id)).Any() == true))
 			{
 				MarkRespondentAsCompleted();
@@ -264,10 +264,10 @@ namespace Torrira.SurveyEngine.BLL
 			// This also runs again for a respondent who is already Complete but has no license
 			// ticket. In that case quotas, the invitation status and the panel reward are
 			// processed a second time.
-			if (respondent.DispositionCode != DispositionCode.Complete || !respondent.HasLicenseTicket)
+			if (respondent.DispositionCode != DispositionCode.Completed || !respondent.HasLicenseTicket)
 			{
 				Logger.Trace("Completion question answered. Launching quota calculation for respondent (ID:{0})", RespondentContext.Current.Session.RespondentId);
-				Respondents.UpdateRespondentDispositionCode(respondent, DispositionCode.Complete);
+				Respondents.UpdateRespondentDispositionCode(respondent, DispositionCode.Completed);
 				// The disposition is saved before quotas are calculated, so the quota calculation
 				// sees this respondent as complete.
 				Respondents.DataManager.UpdateRespondentDispositionOnly(respondent);

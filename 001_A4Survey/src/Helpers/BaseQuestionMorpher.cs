@@ -83,7 +83,7 @@ namespace A4Survey.Helpers
             // test here sees the new value, not the old one.
             if (type.Name == "DateTimeAnswer")
             {
-                variable.DataTypeEnum = VariableDataType.DateTime;
+                variable.DataTypeEnum = VariableDataType.Date;
             }
             else if (type.Name == "ImageAreaSelector" || type.Name == "ImageSelector")
             {

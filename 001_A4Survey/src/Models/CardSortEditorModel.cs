@@ -15,7 +15,7 @@ namespace A4Survey.Models
         {
             ThemeManager manager = new ThemeManager(theme);
             CardSortChoiceProperties = manager.GetThemeProperties(ThemeElementType.CardSortChoiceContainer);
-            CardSortCardProperties = manager.GetThemeProperties(ThemeElementType.CardSortCard);
+            CardSortCardProperties = manager.GetThemeProperties(ThemeElementType.Card);
 
             // Both background colours default to "inherit" when the theme has no value.
             ChoiceBackgroundColor = CardSortChoiceProperties.GetPropertyValue("background-color", "inherit");

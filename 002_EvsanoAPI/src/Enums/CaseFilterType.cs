@@ -10,7 +10,6 @@ namespace Evsano.API.Enums
         NotCompleted,
         Used,
         Unused,
-        Complete = Completed,
         Incomplete = 5,
         NoResult = 6,
         WithResult = 7,

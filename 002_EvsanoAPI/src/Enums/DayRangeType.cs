@@ -7,7 +7,5 @@ namespace Evsano.API.Enums
     {
         Days,
         Hours,
-        Day = Days,
-        Hour = Hours,
     }
 }

@@ -7,7 +7,5 @@ namespace Evsano.API.Enums
     {
         NotActivated = 0,
         Activated = 1,
-        Active = Activated,
-        AwaitingActivation = NotActivated,
     }
 }

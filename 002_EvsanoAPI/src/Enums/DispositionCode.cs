@@ -12,13 +12,8 @@ namespace Evsano.API.Enums
         Interrupted  = 4,
         OutOfQuota   = 5,
         Reset        = 6,
-        Complete = Completed,
-        Dropped_Out = Dropped,
         New = 7,
         NoResult = 8,
-        Quota_Met = OutOfQuota,
-        Reseted = Reset,
-        Screen_Out = ScreenedOut,
         DeviceNotSupported = 9,
         Partial = 10
     }

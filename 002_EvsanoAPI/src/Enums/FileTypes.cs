@@ -7,6 +7,5 @@ namespace Evsano.API.Enums
     {
         Imported = 1,
         Exported = 0,
-        Import = Imported
     }
 }

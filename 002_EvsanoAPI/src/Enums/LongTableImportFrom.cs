@@ -9,9 +9,5 @@ namespace Evsano.API.Enums
         Excel = 2,
         Access = 3,
         Sql = 4,
-        // The names the portal's long-table template page gives the same sources.
-        ExcelWorkbook = Excel,
-        AccessDatabase = Access,
-        SqlDatabase = Sql,
     }
 }

@@ -9,9 +9,5 @@ namespace Evsano.API.Enums
         Existing = 1,
         Deleted = 2,
         Updated = 3,
-        // The names the portal's models give the same states.
-        Added = New,
-        Unchanged = Existing,
-        Modified = Updated
     }
 }

@@ -8,8 +8,6 @@ namespace Evsano.API.Enums
         None = 0,
         Below = 1,
         Right = 2,
-        NoOpenEnd = None,
-        RightOfthechoice = Right,
         Custom = 3
     }
 }

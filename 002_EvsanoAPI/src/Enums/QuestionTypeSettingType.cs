@@ -10,7 +10,6 @@ namespace Evsano.API.Enums
         Boolean = 2,
         Numeric = 3,
         JSON = 4,
-        Json = JSON,
         HtmlInternal = 5,
         ObjectItems = 6
     }

@@ -13,9 +13,6 @@ namespace Evsano.API.Enums
 		SortByLabel = 5,
 		ReverseOrder = 6,
 		RandomReverse = 7,
-		Disabled = None,
-		Full = Permutation,
-		SyncWithAnotherQuestion = Synchronized,
 		Individual = 8,
 		RandomEachTime = 9
 	}

@@ -7,6 +7,5 @@ namespace Evsano.API.Enums
 		/// </summary>
 		Variable = 1,
 		Respondent = 2,
-		RespondentId = Respondent
 	}
 }

@@ -10,7 +10,6 @@ namespace Evsano.API.Enums
         Generic = 2,
         Grouping = 3,
         Scripting = 4,
-        JavaScript = Scripting,
         DotNet = 5,
         Express = 6,
         Filter = 7,

@@ -9,7 +9,6 @@ namespace Evsano.API.Enums
         RecycleBin = 2,
         Deleted = 3,
         DeletePermanently = 4,
-        Recyclebin = RecycleBin,
         Regular = 5,
     }
 }

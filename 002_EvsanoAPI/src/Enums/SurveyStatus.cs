@@ -16,14 +16,6 @@ namespace Evsano.API.Enums
         Closed = 9,
         InLab = 10,
         Live = 11,
-        Recycled = RecycleBin,
-        Running = Active,
         Started = 14,
-        // The names the portal's module models give a module not yet opened, still editable.
-        NotOpened = NotOnline,
-        Development = NotOnline,
-        Editable = NotOnline,
-        NotYetPublished = NotOnline,
-        Stop = Stopped,
     }
 }

@@ -8,7 +8,6 @@ namespace Evsano.API.Enums
     {
         SampleImportation = 0,
         ResultExtraction = 1,
-        Extraction = ResultExtraction,
         Quota = 2,
         QuotaImportation = 3,
         QuotaExportation = 4,

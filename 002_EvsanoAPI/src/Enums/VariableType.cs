@@ -18,8 +18,6 @@ namespace Evsano.API.Enums
         MultiList = 10,
         SingleList = 11,
         Variable = 12,
-        Compute = Computed,
-        CalculatedVariable = Computed,
         Answer = 13,
         Carrier = 14,
         Categorical = 15,

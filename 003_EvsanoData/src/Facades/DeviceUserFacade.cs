@@ -63,7 +63,7 @@ namespace Evsano.Data.Facades
                 ActivationCode = activationCode,
                 DeviceId = deviceId,
                 Email = email,
-                Status = (int)DeviceUserStatus.AwaitingActivation
+                Status = (int)DeviceUserStatus.NotActivated
             };
 
             UnitOfWork.DeviceUsers.Add(returnObj);
@@ -81,10 +81,10 @@ namespace Evsano.Data.Facades
             var deviceUser = UnitOfWork.DeviceUsers
                 .FirstOrDefault(x => x.DeviceId.Equals(deviceId) && x.Email.Equals(email) &&
                                      x.ActivationCode.Equals(activationCode) &&
-                                     x.Status == (int)DeviceUserStatus.AwaitingActivation);
+                                     x.Status == (int)DeviceUserStatus.NotActivated);
             if (deviceUser != null)
             {
-                deviceUser.Status = (int)DeviceUserStatus.Active;
+                deviceUser.Status = (int)DeviceUserStatus.Activated;
                 deviceUser.ActivationCode = string.Empty;
                 UnitOfWork.SaveChanges();
                 result = true;
@@ -152,7 +152,7 @@ namespace Evsano.Data.Facades
             // device. SaveChanges still runs when none is found.
             var deviceUser = UnitOfWork.DeviceUsers
                                                 .FirstOrDefault(x => x.Email == email && x.DeviceId == deviceId &&
-                                                x.Status == (int)DeviceUserStatus.Active);
+                                                x.Status == (int)DeviceUserStatus.Activated);
 
             if (deviceUser != null)
             {
@@ -298,7 +298,7 @@ namespace Evsano.Data.Facades
                     // Matching is by e-mail alone across all devices, and only the first active
                     // registration found gets the link.
                     var deviceUser = UnitOfWork.DeviceUsers.FirstOrDefault(x => x.Email == panelistData.Email &&
-                                                                                x.Status == (int) DeviceUserStatus.Active);
+                                                                                x.Status == (int) DeviceUserStatus.Activated);
                     if (deviceUser != null)
                     {
                         var deviceUserPanelist = new DeviceUserPanelist
@@ -487,7 +487,7 @@ namespace Evsano.Data.Facades
             // fails it is only logged, and re-fetching then runs on top of the existing links.
             ClearDeviceUserPanelists();
             // Re-populate DB
-            var deviceUsers = UnitOfWork.DeviceUsers.Where(x => x.Status == (int)DeviceUserStatus.Active).ToArray();
+            var deviceUsers = UnitOfWork.DeviceUsers.Where(x => x.Status == (int)DeviceUserStatus.Activated).ToArray();
             foreach (var deviceUser in deviceUsers)
             {
                 RetrievePlatformAssociations(deviceUser.Email, deviceUser.DeviceId);

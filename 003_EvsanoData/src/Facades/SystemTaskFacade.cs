@@ -71,7 +71,7 @@ namespace Evsano.Data.Facades
                             UpdateServiceMonitoring(serverName);
 
                             var pendingState = TaskStatus.Pending.ToString();
-                            var executeNow = ScheduleType.Immediate.ToString();
+                            var executeNow = ScheduleType.ExecuteNow.ToString();
 
                             // ToArray runs the query once. The Count, Take and loop below then
                             // work on that snapshot instead of querying the database again.

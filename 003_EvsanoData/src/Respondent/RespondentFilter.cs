@@ -247,25 +247,25 @@ namespace Evsano.Data.Respondent
                         dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.NoResult).ToString());
                         break;
 
-                    case Evsano.API.Enums.CaseFilterType.Complete:
+                    case Evsano.API.Enums.CaseFilterType.Completed:
                         dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Completed).ToString());
                         break;
 
                     case Evsano.API.Enums.CaseFilterType.Incomplete:
-                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Dropped_Out).ToString());
-                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Screen_Out).ToString());
+                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Dropped).ToString());
+                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.ScreenedOut).ToString());
                         dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Interrupted).ToString());
-                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Quota_Met).ToString());
-                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Reseted).ToString());
+                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.OutOfQuota).ToString());
+                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Reset).ToString());
                         break;
 
                     case Evsano.API.Enums.CaseFilterType.WithResult:
                         dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Completed).ToString());
-                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Dropped_Out).ToString());
-                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Screen_Out).ToString());
+                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Dropped).ToString());
+                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.ScreenedOut).ToString());
                         dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Interrupted).ToString());
-                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Quota_Met).ToString());
-                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Reseted).ToString());
+                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.OutOfQuota).ToString());
+                        dispositionsFilter.Add(((int)Evsano.API.Enums.DispositionCode.Reset).ToString());
                         break;
                 }
             }
@@ -626,7 +626,7 @@ namespace Evsano.Data.Respondent
             filterDefinition.Devices = ConvertToWhereCollection(this.Devices);
             filterDefinition.Samples = ConvertToWhereCollection(this.Samples);
             filterDefinition.UserTimeZone = this.UserTimeZone;
-            filterDefinition.RespondentCase = Torrira.Parser.RespondentFilterParameters.CaseEnumeration.All;
+            filterDefinition.RespondentCase = Torrira.Parser.RespondentFilterParameters.CaseEnumeration.all;
 
             if (this.optionLastActivityType != Evsano.API.Enums.OptionLastActivityType.Manual)
             {
@@ -652,7 +652,7 @@ namespace Evsano.Data.Respondent
             {
                 case Evsano.API.Enums.CaseStatusType.Active:
 
-                    filterDefinition.RespondentState = Torrira.Parser.RespondentFilterParameters.RespondentStateEnum.Active;
+                    filterDefinition.RespondentState = Torrira.Parser.RespondentFilterParameters.RespondentStateEnum.active;
 
                     break;
 
@@ -664,7 +664,7 @@ namespace Evsano.Data.Respondent
 
                 case Evsano.API.Enums.CaseStatusType.Inactive:
 
-                    filterDefinition.RespondentState = Torrira.Parser.RespondentFilterParameters.RespondentStateEnum.Inactive;
+                    filterDefinition.RespondentState = Torrira.Parser.RespondentFilterParameters.RespondentStateEnum.inactive;
 
                     break;
             }
@@ -925,19 +925,19 @@ namespace Evsano.Data.Respondent
 
             switch (filterDefinition.RespondentCase)
             {
-                case Torrira.Parser.RespondentFilterParameters.CaseEnumeration.All:
+                case Torrira.Parser.RespondentFilterParameters.CaseEnumeration.all:
 
                     this.Case = Evsano.API.Enums.CaseFilterType.All;
 
                     break;
 
-                case Torrira.Parser.RespondentFilterParameters.CaseEnumeration.Completed:
+                case Torrira.Parser.RespondentFilterParameters.CaseEnumeration.completed:
 
-                    this.Case = Evsano.API.Enums.CaseFilterType.Complete;
+                    this.Case = Evsano.API.Enums.CaseFilterType.Completed;
 
                     break;
 
-                case Torrira.Parser.RespondentFilterParameters.CaseEnumeration.Incompleted:
+                case Torrira.Parser.RespondentFilterParameters.CaseEnumeration.notCompleted:
 
                     this.Case = Evsano.API.Enums.CaseFilterType.Incomplete;
 
@@ -958,7 +958,7 @@ namespace Evsano.Data.Respondent
 
             switch (filterDefinition.RespondentState)
             {
-                case Torrira.Parser.RespondentFilterParameters.RespondentStateEnum.Active:
+                case Torrira.Parser.RespondentFilterParameters.RespondentStateEnum.active:
 
                     this.State = Evsano.API.Enums.CaseStatusType.Active;
 
@@ -970,7 +970,7 @@ namespace Evsano.Data.Respondent
 
                     break;
 
-                case Torrira.Parser.RespondentFilterParameters.RespondentStateEnum.Inactive:
+                case Torrira.Parser.RespondentFilterParameters.RespondentStateEnum.inactive:
 
                     this.State = Evsano.API.Enums.CaseStatusType.Inactive;
 
@@ -1532,13 +1532,13 @@ namespace Evsano.Data.Respondent
 
                             break;
 
-                        case Evsano.API.Enums.DispositionCode.Dropped_Out:
+                        case Evsano.API.Enums.DispositionCode.Dropped:
 
                             dispoCode = dispoCode + "##Label_DroppedOut##";
 
                             break;
 
-                        case Evsano.API.Enums.DispositionCode.Screen_Out:
+                        case Evsano.API.Enums.DispositionCode.ScreenedOut:
 
                             dispoCode = dispoCode + "##Label_ScreenedOut##";
 
@@ -1550,13 +1550,13 @@ namespace Evsano.Data.Respondent
 
                             break;
 
-                        case Evsano.API.Enums.DispositionCode.Quota_Met:
+                        case Evsano.API.Enums.DispositionCode.OutOfQuota:
 
                             dispoCode = dispoCode + "##Label_QuotaMetOrClosed##";
 
                             break;
 
-                        case Evsano.API.Enums.DispositionCode.Reseted:
+                        case Evsano.API.Enums.DispositionCode.Reset:
 
                             dispoCode = dispoCode + "##Label_Resetted##";
 

@@ -41,7 +41,7 @@ namespace Evsano.Data.Schedule
             DateTime? currentUTCDate = useDate != null ? (DateTime?)useDate.Value : timeProvider.GetUtcNow().UtcDateTime;
             TimeSpan timeZoneUTCOffset = GetTimezoneDefaultOffsetForDate(timeZoneInfo, currentUTCDate.Value);
 
-            if (definition.ScheduleType != ScheduleType.Onetime)
+            if (definition.ScheduleType != ScheduleType.Once)
             {
                 //Set the DateTimeKind.UTC by default, in case that the StartDate is null
                 result = currentUTCDate;

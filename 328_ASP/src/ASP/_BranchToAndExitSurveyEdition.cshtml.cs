@@ -466,7 +466,7 @@ WriteLiteral("                            ");
 WriteLiteral("</option>\r\n                        <option");
 
 WriteAttribute("value", Tuple.Create(" value=\"", 4794), Tuple.Create("\"", 4846)
-, Tuple.Create(Tuple.Create("", 4802), Tuple.Create<System.Object, System.Int32>(Evsano.API.Enums.DispositionCode.Complete.ToValueString()
+, Tuple.Create(Tuple.Create("", 4802), Tuple.Create<System.Object, System.Int32>(Evsano.API.Enums.DispositionCode.Completed.ToValueString()
 , 4802), false)
 );
 
@@ -474,7 +474,7 @@ WriteLiteral(" ");
 
             
             #line 81 "..\..\..\..\..\Areas\Survey\Views\Questionnaire\Logic\_BranchToAndExitSurveyEdition.cshtml"
-                                                                                    Write(disposition == (int)Evsano.API.Enums.DispositionCode.Complete ? "selected=\"selected\"" : string.Empty);
+                                                                                    Write(disposition == (int)Evsano.API.Enums.DispositionCode.Completed ? "selected=\"selected\"" : string.Empty);
 
             
             #line default
@@ -485,7 +485,7 @@ WriteLiteral("                            ");
 
             
             #line 82 "..\..\..\..\..\Areas\Survey\Views\Questionnaire\Logic\_BranchToAndExitSurveyEdition.cshtml"
-                       Write(Resources.Types.ResourceManager.GetString(Evsano.API.Enums.DispositionCode.Complete.ToString()));
+                       Write(Resources.Types.ResourceManager.GetString(Evsano.API.Enums.DispositionCode.Completed.ToString()));
 
             
             #line default

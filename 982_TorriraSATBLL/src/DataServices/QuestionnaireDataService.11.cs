@@ -298,7 +298,7 @@ namespace Torrira.SAT.BLL.DataServices
 
                     previousParentValue = choice.ParentValue;
                     AddRowToDataTable(QuestionnaireServiceKey.ANSWER, string.Empty, choice.GetText(this.language), string.Empty, choice.Value);
-                    if (choice.OpenEnd != OpenEndType.NoOpenEnd)
+                    if (choice.OpenEnd != OpenEndType.None)
                     {
                         AddRowToDataTable(QuestionnaireServiceKey.SETTING, "OpenEndType", string.Empty, string.Empty, choice.OpenEnd.ToString());
                         ExportSetting("MaxOpenEndLength", choice.OpenEndMaxLength);

@@ -508,7 +508,7 @@ namespace Torrira.SAT.BLL.DataServices
                     currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Continuous, GetUniqueVariableName(currentQuestion.Name), VariableDataType.Object);
                     break;
                 case "DateTimeAnswer":
-                    currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Continuous, GetUniqueVariableName(currentQuestion.Name), VariableDataType.DateTime);
+                    currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Continuous, GetUniqueVariableName(currentQuestion.Name), VariableDataType.Date);
                     break;
                 case "Signature":
                     currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Continuous, GetUniqueVariableName(currentQuestion.Name), VariableDataType.Object);

@@ -350,7 +350,7 @@ namespace Torrira.SAT.BLL.DataServices
                             }
                             else
                             {
-                                newChoice.OpenEnd = OpenEndType.NoOpenEnd;
+                                newChoice.OpenEnd = OpenEndType.None;
                             }
 
                         }

@@ -269,7 +269,7 @@ namespace Torrira.SAT.BLL.DataServices
 
             switch (actionItem.ActionType)
             {
-                case QuestionActionType.Branch:
+                case QuestionActionType.BranchTo:
                     ValidateBranchAction(actionItem, ref validAction);
                     break;
                 case QuestionActionType.ComputeVariable:
@@ -431,7 +431,7 @@ namespace Torrira.SAT.BLL.DataServices
             {
                 if (createVariable)
                 {
-                    VariableDataType varType = VariableDataType.String;
+                    VariableDataType varType = VariableDataType.Text;
                     // The variable's data type follows the question type name. Anything not listed
                     // defaults to String.
                     if (actionItem.Question.Type.Name == "NumericAnswer")
@@ -463,7 +463,7 @@ namespace Torrira.SAT.BLL.DataServices
 
         private void ValidateExitSurvey(ActionItem actionItem, ref bool validAction)
         {
-            DispositionCode dispositionCode = DispositionCode.Complete;
+            DispositionCode dispositionCode = DispositionCode.Completed;
             // "Interview" is removed before parsing, so a value like "InterviewComplete" parses
             // the same as "Complete". The code is then stored as its byte value.
             if (Enum.TryParse(actionItem.GetPropertyValue(ExitSurveyProperties.DispositionCode).Replace("Interview", ""), out dispositionCode))

@@ -60,7 +60,7 @@ public partial class QuestionnaireJsonService
             }
 
             if (_row.OpenEnd is not null
-                && _row.OpenEnd.TypeEnum != GridOpenEndType.NoOpenEnd)
+                && _row.OpenEnd.TypeEnum != GridOpenEndType.None)
             {
                 settings.Add("OpenEndType", _row.OpenEnd.TypeEnum.ToString());
                 settings.Add("OpenEndVariable", _row.OpenEnd.VariableName);
@@ -340,7 +340,7 @@ public partial class QuestionnaireJsonService
                 // open-end type yet. A type that does not parse, or None, also counts as no type.
                 // A choice-level open end therefore wins over this setting.
                 if (openEnd is not null
-                    && openEnd.TypeEnum != GridOpenEndType.NoOpenEnd
+                    && openEnd.TypeEnum != GridOpenEndType.None
                     && (choice.Settings is null
                         || !choice.Settings.TryGetValue("OpenEndType", out var v)
                         || !System.Enum.TryParse<OpenEndType>(v.ToString(), out var vType)

@@ -199,7 +199,7 @@ namespace Torrira.SAT.BLL.DataServices
         {
             var type = this.GetSettingValue<GridOpenEndType>(settings, "OpenEndType", GridOpenEndType.SingleLine);
 
-            if (type == GridOpenEndType.NoOpenEnd)
+            if (type == GridOpenEndType.None)
                 return null;
 
             var oe = new OpenEndSettings

@@ -107,7 +107,7 @@ namespace Torrira.SAT.BLL.DataServices {
                 case "TerminateSurveyActionDisposition":
                     // The second argument is the enum value passed along with the conversion.
                     // DisplayOrder and CaseMode below pass null instead.
-                    return ConvertEnum<DispositionCode>(value, DispositionCode.Complete);
+                    return ConvertEnum<DispositionCode>(value, DispositionCode.Completed);
                 case "ValueType":
                     return ConvertEnum<QuestionActionValueType>(value, QuestionActionValueType.Absolute);
                 case "ColumnRandomizationGroupPattern":

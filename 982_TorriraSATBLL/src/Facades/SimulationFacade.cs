@@ -51,7 +51,7 @@ namespace Torrira.SAT.BLL.Facades
 
             // Queues a one-time task, submitted now. The payload is the serialized DTO, and its
             // full type name is passed alongside it.
-            DataContext.Current.Task.CreateTask(userId, this.context.QuestionnaireId, taskName, string.Empty, ScheduleType.OneTime, DateTime.UtcNow,
+            DataContext.Current.Task.CreateTask(userId, this.context.QuestionnaireId, taskName, string.Empty, ScheduleType.OneTimeOnly, DateTime.UtcNow,
                 TaskStatus.Pending, Util.Serializer.Serialize(simulationTask),
                 simulationTask.GetType().ToString(), TaskApplication.Simulation, null, null, null);
         }

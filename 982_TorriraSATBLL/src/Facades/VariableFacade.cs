@@ -539,7 +539,7 @@ namespace Torrira.SAT.BLL.Facades
                     validWidth = answerCode.Length;
                 }
             }
-            else if (variable.DataTypeEnum == VariableDataType.Numerical || variable.Question.Type.Name == "Timer")
+            else if (variable.DataTypeEnum == VariableDataType.Numeric || variable.Question.Type.Name == "Timer")
             {
                 try
                 {

@@ -304,7 +304,7 @@ namespace Torrira.SAT.BLL.IntegrityValidators
                     deleted = false;
                     switch (questionAction.Action)
                     {
-                        case QuestionActionType.Branch:
+                        case QuestionActionType.BranchTo:
                             {
                                 var questionActionBranchingType = questionAction.GetPropertyValue(Enums.Actions.BranchToProperties.BranchToType);
                                 var parseXName = int.TryParse(questionAction.GetPropertyValue(Enums.Actions.BranchToProperties.QuestionIdToBranchTo), out actionQuestionId);

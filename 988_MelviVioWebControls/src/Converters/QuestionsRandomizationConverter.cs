@@ -24,7 +24,7 @@ namespace MelviVio.Web.Controls.Converters
             int id = 0;            
             int startQuestId = 0;            
             int endQuestId = 0;            
-            RandomizationPattern rp = RandomizationPattern.Full;            
+            RandomizationPattern rp = RandomizationPattern.Permutation;            
             int? synchronizeWith = null;            
             int? groupOrRotationCount = null;
 

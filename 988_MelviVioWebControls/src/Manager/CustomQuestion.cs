@@ -49,7 +49,7 @@ namespace MelviVio.Web.Controls.Manager
                         {
                             VariableType type = newVariable.Choices == null ? VariableType.Text : VariableType.Categorical;
 
-                            variable = _context.Variables.CreateVariable(_question, type, newVariable.Name, VariableDataType.String, true);
+                            variable = _context.Variables.CreateVariable(_question, type, newVariable.Name, VariableDataType.Text, true);
                         }
 
                         variable.HasOpenEnd = false;

@@ -38,7 +38,7 @@ namespace MelviVio.Web.Controls.Manager
             {
                 // Named after the question. It is created only when the question has no variable
                 // yet.
-                context.Variables.CreateVariable(question, VariableType.Single, question.Name, VariableDataType.DateTime, true);
+                context.Variables.CreateVariable(question, VariableType.Single, question.Name, VariableDataType.Date, true);
             }
         }
     }

@@ -187,7 +187,7 @@ namespace MelviVio.Web.Controls.Manager
 			{
 				// Open-end variables are claimed before cell variables so that a name shared with
 				// a cell is not matched twice.
-				SaveOpenEndVariable(qRow.OpenEnd, remainingVariables, name => context.Variables.CreateVariable(question, VariableType.Question, name, VariableDataType.String, true));
+				SaveOpenEndVariable(qRow.OpenEnd, remainingVariables, name => context.Variables.CreateVariable(question, VariableType.Question, name, VariableDataType.Text, true));
 			}
 
 			foreach (var cl in newColumns.OfType<ChoiceVariableColumn>().SelectMany(col =>
@@ -196,7 +196,7 @@ namespace MelviVio.Web.Controls.Manager
 				return l ?? Enumerable.Empty<ColumnChoice>();
 			}, (col, c) => c).ToArray())
 			{
-				SaveOpenEndVariable(cl.OpenEnd, remainingVariables, name => context.Variables.CreateVariable(question, VariableType.Question, name, VariableDataType.String, true));
+				SaveOpenEndVariable(cl.OpenEnd, remainingVariables, name => context.Variables.CreateVariable(question, VariableType.Question, name, VariableDataType.Text, true));
 			}
 
 			foreach (VariableColumn col in newColumns.OfType<VariableColumn>())
@@ -221,7 +221,7 @@ namespace MelviVio.Web.Controls.Manager
 					}
 					if (variable == null)
 						variable = remainingVariables.FirstOrDefault(v => v.Name.Equals(variableName, StringComparison.InvariantCultureIgnoreCase))
-								   ?? context.Variables.CreateVariable(question, VariableType.Response, variableName, VariableDataType.String, true);
+								   ?? context.Variables.CreateVariable(question, VariableType.Response, variableName, VariableDataType.Text, true);
 
 					remainingVariables.Remove(variable);
 
@@ -238,7 +238,7 @@ namespace MelviVio.Web.Controls.Manager
 						if (col.ColumnType == ColumnType.ImageSelector)
 							variable.DataTypeEnum = VariableDataType.Token;
 						else
-							variable.DataTypeEnum = VariableDataType.String;
+							variable.DataTypeEnum = VariableDataType.Text;
 					}
 					else if (col.ColumnType == ColumnType.NumericAnswer || col.ColumnType == ColumnType.StarRating)
 					{
@@ -254,7 +254,7 @@ namespace MelviVio.Web.Controls.Manager
 					else
 					{
 						variable.VariableTypeEnum = VariableType.Response;
-						variable.DataTypeEnum = VariableDataType.String;
+						variable.DataTypeEnum = VariableDataType.Text;
 					}
 
 					ISkipLogic displayIf = qRow.VariableHideIfs != null && qRow.VariableHideIfs.Length > col.Position ? qRow.VariableHideIfs[col.Position] : null;

@@ -48,7 +48,7 @@ namespace MelviVio.Web.Controls.Manager
         {
             // Calculated variables are always kept; names are matched case-insensitively. ToArray
             // snapshots the list so deleting does not change it during enumeration.
-            IEnumerable<IVariable> variablesToRemove = question.Variables.Where(v => v.VariableTypeEnum != VariableType.CalculatedVariable && !names.Contains(v.Name, StringComparer.OrdinalIgnoreCase)).ToArray();
+            IEnumerable<IVariable> variablesToRemove = question.Variables.Where(v => v.VariableTypeEnum != VariableType.Computed && !names.Contains(v.Name, StringComparer.OrdinalIgnoreCase)).ToArray();
 
             if (variablesToRemove.Count() > 0)
             {

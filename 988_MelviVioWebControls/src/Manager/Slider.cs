@@ -37,7 +37,7 @@ namespace MelviVio.Web.Controls.Manager
                 {
                     context.Variables.ChangeVariableType(variable, type);
                     // A Single variable gets numerical data. Every other type gets text.
-                    context.Variables.ChangeVariableDataType(variable, type == VariableType.Single ? VariableDataType.Numerical : VariableDataType.Text);
+                    context.Variables.ChangeVariableDataType(variable, type == VariableType.Single ? VariableDataType.Numeric : VariableDataType.Text);
                 }
 
                 return null;

@@ -160,7 +160,7 @@ namespace MelviVio.Web.Controls.Mobile
 			// check if its the soft prompt
 			if (!choice.Visible)
 			{
-				if (Provider.AnswerRequired == AnswerRequired.Hard || Provider.AnswerRequired == AnswerRequired.HardWithWarning)
+				if (Provider.AnswerRequired == AnswerRequired.Yes || Provider.AnswerRequired == AnswerRequired.HardWithWarning)
 				{
 					var softPrompt = Provider.GetSetting<string>("SoftPromptChoiceCode");
 					if (softPrompt != null && softPrompt.Equals(choice.Value, StringComparison.InvariantCultureIgnoreCase))

@@ -110,7 +110,7 @@ namespace MelviVio.Web.Controls.Mobile
 
 				if (choice.DisplayLogic != null)
 				{
-					if (choice.DisplayLogic.SkipLogicSyntaxType == Evsano.API.Enums.SkipLogicSyntaxType.JavaScript ||
+					if (choice.DisplayLogic.SkipLogicSyntaxType == Evsano.API.Enums.SkipLogicSyntaxType.Scripting ||
 						choice.DisplayLogic.SkipLogicConditions.Count() > 0)
 					{
 						cssClass = ConcatCssClasses(cssClass, "displayif", MelviVio.Web.Controls.Logic.ClientLogicRenderer.RenderDisplayIfLogic(htmlWriter, Provider, choice.DisplayLogic));

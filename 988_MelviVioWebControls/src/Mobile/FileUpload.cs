@@ -39,7 +39,7 @@ namespace MelviVio.Web.Controls.Mobile
 			}
 
 			htmlWriter.AddAttribute("data-maxfilesize", maxFileSize.ToString());
-			htmlWriter.AddAttribute("data-maxfilesizemessage", Provider.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.FileSizeLimitExceeded));
+			htmlWriter.AddAttribute("data-maxfilesizemessage", Provider.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.InvalidFileSize));
 
 			htmlWriter.AddAttribute(HtmlTextWriterAttribute.Class, "inputFileContainer");
 			htmlWriter.RenderBeginTag(HtmlTextWriterTag.Div);

@@ -19,7 +19,7 @@ namespace MelviVio.Web.Controls.Mobile
                 return null;
             }
 
-            SystemAnswer answer = new SystemAnswer(variable.Id, variable.Name, Provider.CurrentMatrix, SystemAnswerType.RespondentEmail);
+            SystemAnswer answer = new SystemAnswer(variable.Id, variable.Name, Provider.CurrentMatrix, SystemAnswerType.Email);
 
             string text = GetFormValue(GetValidControlName(variable));
 
@@ -43,7 +43,7 @@ namespace MelviVio.Web.Controls.Mobile
                 {
                     // With no current respondent the empty answer from the form is returned as it
                     // is.
-                    respondentAnswer = new SystemAnswer(variable.Id, variable.Name, SystemAnswerType.RespondentEmail, Provider.CurrentMatrix, Provider.CurrentRespondent.Email);
+                    respondentAnswer = new SystemAnswer(variable.Id, variable.Name, SystemAnswerType.Email, Provider.CurrentMatrix, Provider.CurrentRespondent.Email);
                 }
             }
             return respondentAnswer;            

@@ -17,7 +17,7 @@ namespace MelviVio.Web.Controls.Mobile
 
             if (answer != null && !answer.IsEmpty)
             {
-                answer.Type = SystemAnswerType.RespondentLanguage;
+                answer.Type = SystemAnswerType.Language;
             }
 
             return answer;
@@ -34,7 +34,7 @@ namespace MelviVio.Web.Controls.Mobile
                 //1. get language from current respondent
                 if (Provider.CurrentRespondent != null)
                 {
-                    answer = new SystemAnswer(variable.Id, variable.Name, SystemAnswerType.RespondentLanguage, Provider.CurrentMatrix, Provider.CurrentRespondent.Language);
+                    answer = new SystemAnswer(variable.Id, variable.Name, SystemAnswerType.Language, Provider.CurrentMatrix, Provider.CurrentRespondent.Language);
                 }
             }
 

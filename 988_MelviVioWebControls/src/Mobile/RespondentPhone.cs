@@ -23,7 +23,7 @@ public class RespondentPhone : BaseTextControl
         if (variable == null)
             return null;
 
-        var answer = new SystemAnswer(variable.Id, variable.Name, Provider.CurrentMatrix, SystemAnswerType.Telephone);
+        var answer = new SystemAnswer(variable.Id, variable.Name, Provider.CurrentMatrix, SystemAnswerType.Phone);
         var formValue = GetFormValue(GetValidControlName(variable));
         if (!string.IsNullOrEmpty(formValue))
         {
@@ -45,7 +45,7 @@ public class RespondentPhone : BaseTextControl
         {
             if (Provider.CurrentRespondent != null)
             {
-                answer = new SystemAnswer(variable.Id, variable.Name, SystemAnswerType.Telephone, Provider.CurrentMatrix,
+                answer = new SystemAnswer(variable.Id, variable.Name, SystemAnswerType.Phone, Provider.CurrentMatrix,
                     Provider.CurrentRespondent.Phone);
             }
         }

@@ -15,7 +15,7 @@ namespace MelviVio.Web.Controls.Mobile
             var answer = base.GetAnswerFromForm(variable) as SystemAnswer;
             if (answer != null && !answer.IsEmpty)
             {
-                answer.Type = SystemAnswerType.RespondentTimeZone;
+                answer.Type = SystemAnswerType.TimeZone;
             }
 
             return answer;
@@ -32,7 +32,7 @@ namespace MelviVio.Web.Controls.Mobile
             {
                 if (Provider.CurrentRespondent != null && !string.IsNullOrWhiteSpace(Provider.CurrentRespondent.TimeZone))
                 {
-                    answer = new SystemAnswer(variable.Id, variable.Name, SystemAnswerType.RespondentTimeZone, Provider.CurrentMatrix, Provider.CurrentRespondent.TimeZone.ToString());
+                    answer = new SystemAnswer(variable.Id, variable.Name, SystemAnswerType.TimeZone, Provider.CurrentMatrix, Provider.CurrentRespondent.TimeZone.ToString());
                 }
             }
 

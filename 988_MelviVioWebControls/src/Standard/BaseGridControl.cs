@@ -381,7 +381,7 @@ namespace MelviVio.Web.Controls.Standard
                         string softPromptChoiceCode = null;
                         // A soft-prompt choice code is looked up only for Soft and PseudoHard.
                         // That choice is then exempt from choice logic.
-                        if (this.Provider.AnswerRequired == AnswerRequired.Soft || this.Provider.AnswerRequired == AnswerRequired.PseudoHard)
+                        if (this.Provider.AnswerRequired == AnswerRequired.SoftPrompt || this.Provider.AnswerRequired == AnswerRequired.PseudoHard)
                         {
                             softPromptChoiceCode = this.Provider.GetSetting<string>("SoftPromptChoiceCode");
                         }
@@ -731,7 +731,7 @@ namespace MelviVio.Web.Controls.Standard
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, "clear");
                     writer.RenderBeginTag(HtmlTextWriterTag.Div);
 
-                    if (Provider.AnswerRequired != AnswerRequired.Soft || Provider.AnswerRequired != AnswerRequired.PseudoHard)
+                    if (Provider.AnswerRequired != AnswerRequired.SoftPrompt || Provider.AnswerRequired != AnswerRequired.PseudoHard)
                     {
                         if (Provider.VariableHasErrors(variable))
                         {
@@ -818,7 +818,7 @@ namespace MelviVio.Web.Controls.Standard
 
             newerWriter.AddAttribute("data-column-position", provider.CurrentColumn.Position.ToString());
 
-            if (InverseRendering && provider.CurrentRow is VariableRow && ((VariableRow)provider.CurrentRow).OpenEnd != null && ((VariableRow)provider.CurrentRow).OpenEnd.TypeEnum == GridOpenEndType.RowType)
+            if (InverseRendering && provider.CurrentRow is VariableRow && ((VariableRow)provider.CurrentRow).OpenEnd != null && ((VariableRow)provider.CurrentRow).OpenEnd.TypeEnum == GridOpenEndType.Row)
             {
                 // In the transposed layout, a row-type open end adds a cell that this cell must
                 // span as well.
@@ -1030,7 +1030,7 @@ namespace MelviVio.Web.Controls.Standard
         {
             // Under Soft, cells are always written, even without errors, so that the hidden error
             // row has a complete structure for the client to reveal.
-            if (Provider.HasErrors() || Provider.AnswerRequired == Evsano.API.Enums.AnswerRequired.Soft)
+            if (Provider.HasErrors() || Provider.AnswerRequired == Evsano.API.Enums.AnswerRequired.SoftPrompt)
             {
                 var row = Grid.FindRowOfVariable(variable);
                 var column = Grid.FindColumnOfVariable(variable);
@@ -1109,7 +1109,7 @@ namespace MelviVio.Web.Controls.Standard
             // The left label spans the extra right open-end column unless a row-type open end
             // fills that slot in its own cell.
             if(!(row is VariableRow) && Grid.HasRightOpenEnds || (row is VariableRow && Grid.HasRightOpenEnds 
-                && (row.OpenEnd == null || (row.OpenEnd != null && row.OpenEnd.TypeEnum != GridOpenEndType.None && row.OpenEnd.TypeEnum != GridOpenEndType.RowType))))
+                && (row.OpenEnd == null || (row.OpenEnd != null && row.OpenEnd.TypeEnum != GridOpenEndType.None && row.OpenEnd.TypeEnum != GridOpenEndType.Row))))
             {
                 writer.AddAttribute(HtmlTextWriterAttribute.Colspan, "2");
             }
@@ -1136,7 +1136,7 @@ namespace MelviVio.Web.Controls.Standard
 
                 // A row-type open end closes the header cell and writes the open end in the next
                 // cell, which takes the slot the colspan would otherwise cover.
-                if (row.OpenEnd.TypeEnum == GridOpenEndType.RowType)
+                if (row.OpenEnd.TypeEnum == GridOpenEndType.Row)
                 {
                     if (leftLabelRendered)
                     {
@@ -1519,7 +1519,7 @@ namespace MelviVio.Web.Controls.Standard
             // Matching is case-insensitive on the variable name, so row VariableNames may differ
             // in case from the defined variables.
             var anyError = Provider.GetVariables(false, false).Any(v => Provider.VariableHasErrors(v) && row.VariableNames.Any(name => v.Name.Equals(name, StringComparison.InvariantCultureIgnoreCase)));
-            if (anyError || Provider.AnswerRequired == Evsano.API.Enums.AnswerRequired.Soft)
+            if (anyError || Provider.AnswerRequired == Evsano.API.Enums.AnswerRequired.SoftPrompt)
             {
                 // The gridErrorRowHidden class is added only when there is no error, which keeps
                 // the Soft placeholder row out of view.
@@ -1703,7 +1703,7 @@ namespace MelviVio.Web.Controls.Standard
             var isColumn = true;
 
             var softPromptChoiceCode = string.Empty;
-            if (Provider.AnswerRequired == AnswerRequired.Soft || Provider.AnswerRequired == AnswerRequired.PseudoHard)
+            if (Provider.AnswerRequired == AnswerRequired.SoftPrompt || Provider.AnswerRequired == AnswerRequired.PseudoHard)
             {
                 softPromptChoiceCode = Provider.GetSetting<string>("SoftPromptChoiceCode");
             }
@@ -1739,7 +1739,7 @@ namespace MelviVio.Web.Controls.Standard
             bool anyError = Provider.HasErrors();
             // Under Soft, an error row is always written, hidden by a CSS class when there is no
             // error, so that client-side validation can reveal it without a postback.
-            if (anyError || Provider.AnswerRequired == Evsano.API.Enums.AnswerRequired.Soft)
+            if (anyError || Provider.AnswerRequired == Evsano.API.Enums.AnswerRequired.SoftPrompt)
             {
                 string content = ConcatCssClasses("gridErrorRow", isColumn ? "gridAlternateRow" : "gridRow", anyError ? String.Empty : "gridErrorRowHidden");
                 writer.AddAttribute(HtmlTextWriterAttribute.Class, content);

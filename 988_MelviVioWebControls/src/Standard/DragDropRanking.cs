@@ -206,7 +206,7 @@ namespace MelviVio.Web.Controls.Standard
                 // An invisible choice is hidden only when the page is soft prompted and its value
                 // equals the soft-prompt choice code, compared without case; otherwise it still
                 // renders.
-                if (Provider.AnswerRequired == AnswerRequired.Soft ||
+                if (Provider.AnswerRequired == AnswerRequired.SoftPrompt ||
                     Provider.AnswerRequired == AnswerRequired.AlwaysSoft)
                 {
                     var hiddenInSoftPrompt = Provider.GetSetting<string>("SoftPromptChoiceCode");

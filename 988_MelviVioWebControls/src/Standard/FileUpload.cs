@@ -37,7 +37,7 @@ namespace MelviVio.Web.Controls.Standard
 				maxFileSize = fileUploadValidator.GetMaxFileSize();
 			}
 			htmlWriter.AddAttribute("data-maxfilesize", maxFileSize.ToString());
-			htmlWriter.AddAttribute("data-maxfilesizemessage", Provider.GetDefaultErrorMessage(MessageCodeType.FileTooBig));
+			htmlWriter.AddAttribute("data-maxfilesizemessage", Provider.GetDefaultErrorMessage(MessageCodeType.InvalidFileSize));
 			htmlWriter.AddAttribute("data-nofilechosenmessage", Resources.Labels.NoFileChosen);
 			htmlWriter.AddAttribute(HtmlTextWriterAttribute.Class, "inputFileContainer");
 			htmlWriter.RenderBeginTag(HtmlTextWriterTag.Div);

@@ -562,8 +562,8 @@ namespace MelviVio.Web.Controls.Standard
             {
                 switch (Provider.AnswerRequired)
                 {
-                    case AnswerRequired.Soft:
-                    case AnswerRequired.Hard:
+                    case AnswerRequired.SoftPrompt:
+                    case AnswerRequired.Yes:
                         if (choice.Visible == false)
                         {
                             string softPromptChoice = Provider.GetSetting<string>("SoftPromptChoiceCode");

@@ -176,7 +176,7 @@ namespace MelviVio.Web.Controls.Standard
                     // failure code.
                     if (string.IsNullOrWhiteSpace(message))
                     {
-                        message = this.Provider.GetDefaultErrorMessage(MessageCodeType.FailMinValue);
+                        message = this.Provider.GetDefaultErrorMessage(MessageCodeType.LowerBoundNotFulfilled);
                     }
 
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, "errorMessageContainer lowerBoundError");
@@ -187,7 +187,7 @@ namespace MelviVio.Web.Controls.Standard
                     writer.RenderBeginTag(HtmlTextWriterTag.Div);
                     // The bound is passed as "min" (or "max" below) so AnswerError can substitute
                     // it into the message text.
-                    writer.Write(new AnswerError(MessageCodeType.FailMinValue, message, new Dictionary<string, object> { { "min", minValue } }).Message);
+                    writer.Write(new AnswerError(MessageCodeType.LowerBoundNotFulfilled, message, new Dictionary<string, object> { { "min", minValue } }).Message);
                     writer.RenderEndTag();
                     writer.RenderEndTag();
                 }
@@ -198,7 +198,7 @@ namespace MelviVio.Web.Controls.Standard
                     var message = column.SettingProvider.GetTranslatableSetting<string>(ControlSettingsKey.UpperBoundNotFulfilledMessage);
                     if (string.IsNullOrWhiteSpace(message))
                     {
-                        message = this.Provider.GetDefaultErrorMessage(MessageCodeType.FailMaxValue);
+                        message = this.Provider.GetDefaultErrorMessage(MessageCodeType.UpperBoundNotFulfilled);
                     }
 
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, "errorMessageContainer upperBoundError");
@@ -207,7 +207,7 @@ namespace MelviVio.Web.Controls.Standard
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, "errorMessage");
                     writer.AddAttribute("role", "alert");
                     writer.RenderBeginTag(HtmlTextWriterTag.Div);
-                    writer.Write(new AnswerError(MessageCodeType.FailMaxValue, message, new Dictionary<string, object> { { "max", maxValue } }).Message);
+                    writer.Write(new AnswerError(MessageCodeType.UpperBoundNotFulfilled, message, new Dictionary<string, object> { { "max", maxValue } }).Message);
 
                     writer.RenderEndTag();
                     writer.RenderEndTag();

@@ -91,14 +91,14 @@ namespace Torrira.SurveyEngine.BLL.ClientManagement
                     IProject project = null;
                     // Checked again inside the lock, so a project cached by another thread is not
                     // built twice.
-                    if ((project = GetProjectFromCache(surveyId, version, ProjectMode.LiveData)) == null)
+                    if ((project = GetProjectFromCache(surveyId, version, ProjectMode.Live)) == null)
                     {
                         try
                         {
                             DataCollectionProjectCache.Current.SetProjectIsLoading(this.Id, surveyId, version, true);
                             var loadstart = DateTime.Now;
                             var projectInfoSource = this.GetProjectDataSource(this.Id, surveyId, version,
-                                ProjectMode.LiveData,
+                                ProjectMode.Live,
                                 ProjectInfoCache.Current);
                             var surveyProjectInfo = projectInfoSource.GetProjectSettings();
                             
@@ -148,7 +148,7 @@ namespace Torrira.SurveyEngine.BLL.ClientManagement
 
             ProjectMode projectMode = RespondentContext.Current.ProjectMode;
 
-            if ((isTest && projectMode == ProjectMode.TestData) ||
+            if ((isTest && projectMode == ProjectMode.Test) ||
                 (version == 0 && projectMode != ProjectMode.DeActivated && projectMode != ProjectMode.LaunchTest))
             {
                 version = GetLatestQuestionnaireVersion(projectMode, this.Id, surveyId);
@@ -158,7 +158,7 @@ namespace Torrira.SurveyEngine.BLL.ClientManagement
 
             if (project == null)
             {
-                if (projectMode == ProjectMode.LiveData)
+                if (projectMode == ProjectMode.Live)
                 {
                     Exception loadException = null;
                     // The live load runs on another thread and the wait is capped by
@@ -203,7 +203,7 @@ namespace Torrira.SurveyEngine.BLL.ClientManagement
                             var projectInfoSource = this.GetProjectDataSource(this.Id, surveyId, version, projectMode, ProjectInfoCache.Current);
                             var surveyProjectInfo = projectInfoSource.GetProjectSettings();
 
-                            if (projectMode != ProjectMode.LiveData)
+                            if (projectMode != ProjectMode.Live)
                             {
                                 surveyProjectInfo.SurveyAccessMode = SurveyAccessModes.Test;
                             }
@@ -218,7 +218,7 @@ namespace Torrira.SurveyEngine.BLL.ClientManagement
                                 this.GetPanelManager(this.Id, surveyProjectInfo.Id),
                                 CompiledQuestionnaireCacheProvider.Current);
 
-                            if (projectMode == ProjectMode.LiveData)
+                            if (projectMode == ProjectMode.Live)
                             {
                                 DataCollectionProjectCache.Current.CacheProject(project);
                             }
@@ -240,7 +240,7 @@ namespace Torrira.SurveyEngine.BLL.ClientManagement
         /// </summary>
         private IProject GetProjectFromCache(int surveyId, int version, ProjectMode projectMode, string requestUniqueIdentifier = "nokey")
         {
-            if (projectMode == ProjectMode.LiveData)
+            if (projectMode == ProjectMode.Live)
             {
                 if (DataCollectionProjectCache.Current.GetProjectIsLoading(this.Id, surveyId, version))
                 {
@@ -285,7 +285,7 @@ namespace Torrira.SurveyEngine.BLL.ClientManagement
 
             // Live projects persist respondent data, except in a test environment, where data
             // stays in memory.
-            if (projectInfo.Mode == ProjectMode.LiveData && !SurveyProvider.IsTestEnvironment)
+            if (projectInfo.Mode == ProjectMode.Live && !SurveyProvider.IsTestEnvironment)
             {
                 result = new RespondentDataManager(
                     RespondentContext.Current.SurveyContext.RespondentDataProvider,
@@ -307,7 +307,7 @@ namespace Torrira.SurveyEngine.BLL.ClientManagement
 
             // Quota counts are written only for LiveData and LaunchTest outside a test
             // environment; every other case reads only.
-            if ((_projectInfo.Mode == ProjectMode.LiveData || _projectInfo.Mode == ProjectMode.LaunchTest) &&
+            if ((_projectInfo.Mode == ProjectMode.Live || _projectInfo.Mode == ProjectMode.LaunchTest) &&
                 !SurveyProvider.IsTestEnvironment)
             {
                 result = new QuotaDataManager(_projectInfo);

@@ -107,7 +107,7 @@ namespace Torrira.SurveyEngine.BLL.Context
                 var project = contextStateProvider.GetValue<IProject>(PROJECT_KEY);
                 if (project == null && Session != null)
                 {
-                    if (ProjectMode == ProjectMode.LiveData && Session.ClientId != 0 && Session.SurveyId != 0)
+                    if (ProjectMode == ProjectMode.Live && Session.ClientId != 0 && Session.SurveyId != 0)
                     {
                         project = SurveyProvider.GetProject(Session.ClientId, Session.SurveyId,
                             Session.Version);

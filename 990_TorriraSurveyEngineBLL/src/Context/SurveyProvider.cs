@@ -19,7 +19,7 @@ namespace Torrira.SurveyEngine.BLL.Context
         /// </summary>
         public static IProject GetLatestProject(int clientId, int surveyId)
         {
-            if (RespondentContext.Current.ProjectMode == ProjectMode.LiveData)
+            if (RespondentContext.Current.ProjectMode == ProjectMode.Live)
                 return GetProject(clientId, surveyId, 0);
             return GetTestProject(clientId, surveyId, "nokey", 0);
         }

@@ -93,7 +93,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
             return new AnswerError[0];
         }
 
-        public virtual bool IsAnswerRequired(IVariable variable) { return Provider.AnswerRequired == AnswerRequired.Required; }
+        public virtual bool IsAnswerRequired(IVariable variable) { return Provider.AnswerRequired == AnswerRequired.Yes; }
 
         public virtual bool IsSoftPrompt(IVariable variable) { return Provider.AnswerRequired == AnswerRequired.SoftPrompt; }
 

@@ -41,7 +41,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
 
             // Requires both the project-level and the question-level required flags before
             // reporting a missing answer.
-            if (Torrira.SurveyEngine.BLL.Context.RespondentContext.Current.Project.Settings.InputRequired && Provider.AnswerRequired == AnswerRequired.Required && maxMentionsCount == 0)
+            if (Torrira.SurveyEngine.BLL.Context.RespondentContext.Current.Project.Settings.InputRequired && Provider.AnswerRequired == AnswerRequired.Yes && maxMentionsCount == 0)
             {
                 errors.Add(new AnswerError(MessageCodeType.AnswerRequired));
             }

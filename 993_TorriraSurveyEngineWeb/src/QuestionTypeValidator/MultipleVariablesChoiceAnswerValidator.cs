@@ -75,7 +75,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
             var variables = Provider.GetVariables(getAllVariables);
             int? minRequiredAnswers = Provider.GetSetting<int?>("MinRequiredAnswers");
             int? maxAllowedAnswers = Provider.GetSetting<int?>("MaxAllowedAnswers");
-            var isAnswerRequired = isRequiredForAllSubQuestions && Provider.AnswerRequired == AnswerRequired.Required;
+            var isAnswerRequired = isRequiredForAllSubQuestions && Provider.AnswerRequired == AnswerRequired.Yes;
             if (questionType == "Carrousel")
             {
                 var subchceckboxType = Provider.GetSetting<string>("CarrouselChoiceListAnswerType");

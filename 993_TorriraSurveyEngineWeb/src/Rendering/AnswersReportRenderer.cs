@@ -62,7 +62,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
 
                 // With S2 enabled, responses are only shown in live mode. In any other project
                 // mode the report body is replaced with a message.
-                if (RespondentContext.Current.Project.UseS2 && RespondentContext.Current.ProjectMode != Evsano.API.Enums.ProjectMode.LiveSurvey)
+                if (RespondentContext.Current.Project.UseS2 && RespondentContext.Current.ProjectMode != Evsano.API.Enums.ProjectMode.Live)
                 {
                     htmlWriter.Write(Resources.ErrorMessages.ViewResponsesPreviewMode);
                 }

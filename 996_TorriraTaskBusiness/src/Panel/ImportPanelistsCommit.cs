@@ -177,7 +177,7 @@ namespace Torrira.Task.Business.Panel
                     panelService.Panelist.ResetPanelistsResolution(config.ImportationId);
                     panelService.PanelistImport.UpdateImportationStatus(panelId, config.ImportationId, ImportStatus.Pending);
                     panelService.Panel.CreatePanelistImportTask(panelId, config.UserId, nodeName, config, TaskApplication.ProcessPanelistImportation,
-                                                                DateTime.UtcNow, ScheduleType.Immediate, Evsano.API.Enums.TaskStatus.Queued);
+                                                                DateTime.UtcNow, ScheduleType.ExecuteNow, Evsano.API.Enums.TaskStatus.Queued);
                 }
                 catch (Exception ex)
                 {

@@ -196,7 +196,7 @@ namespace A4Survey.Controllers.Panel
 
                     // A newly created export is always saved as Active with an Immediate schedule,
                     // with no schedule date.
-                    panelService.Panel.EditPanelistExportTask(null, Session.User.Id, model.TaskName, extractionDTO, ScheduleType.Immediate, TaskStatus.Active);
+                    panelService.Panel.EditPanelistExportTask(null, Session.User.Id, model.TaskName, extractionDTO, ScheduleType.ExecuteNow, TaskStatus.Active);
                 }
 
                 return RedirectToAction("Index", new { id = Session.PanelId });
@@ -245,7 +245,7 @@ namespace A4Survey.Controllers.Panel
                 // If the schedule yields a first run date, the task becomes a one-time Active task
                 // from that date. Otherwise it waits for a schedule and keeps its current status.
                 // For example, a Disabled task whose schedule has no initial date stays Disabled.
-                var scheduleType = date.HasValue ? ScheduleType.OneTime : ScheduleType.WaitForSchedule;
+                var scheduleType = date.HasValue ? ScheduleType.OneTimeOnly : ScheduleType.WaitForSchedule;
                 var status = date.HasValue ? Evsano.API.Enums.TaskStatus.Active : detail.StatusEnum;
 
                 panelService.Panel.EditPanelistExportTask(detail.Id, Session.User.Id, detail.Name, extractionDTO, scheduleType, status, date, Session.TimeZone);

@@ -121,7 +121,7 @@ namespace Evsano.API.Analyze.DTO
                 // Empty means no date filter, no interview status and no first condition;
                 // StartDateFilter, EndDateFilter, IsDateOnly and SurveyId are not considered.
                 return (DateFilterType == DateFilterType.None &&
-                    InterviewStatus == Enums.InterviewStatus.None &&
+                    InterviewStatus == Enums.InterviewStatus.All &&
                     (ResponsesFilter == null
                     || ResponsesFilter.SkipLogicConditions == null
                     || ResponsesFilter.SkipLogicConditions.FirstOrDefault() == null));

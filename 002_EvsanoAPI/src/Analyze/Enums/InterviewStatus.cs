@@ -7,11 +7,8 @@ namespace Evsano.API.Analyze.Enums
     {
         All,
 
-        None = All,
 
-        Any = All,
 
-        AnyInterview = All,
 
         Completed,
 

@@ -8,8 +8,6 @@ namespace Evsano.API.Enums.NpsAnalytics
         Promoters = 0,
         Passives = 1,
         Detractors = 2,
-        Detractor = Detractors,
         Neutral = 3,
-        Promoter = Promoters,
     }
 }

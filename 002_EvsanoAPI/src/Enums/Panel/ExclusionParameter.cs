@@ -6,7 +6,6 @@ namespace Evsano.API.Enums.Panel
     public enum ExclusionParameter : byte
     {
         ExcludePanelistsInSample,
-        ExcludeAssignedToSample = ExcludePanelistsInSample,
         PanelistWithoutConfirmationDate,
         PanelistWithConfirmationDate,
         IncludeExculdeParticipatedSamples = 3,

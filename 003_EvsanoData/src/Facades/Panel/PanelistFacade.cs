@@ -103,7 +103,7 @@ namespace Evsano.Data.Facades.Panel
             Evsano.API.SAT.IUnitOfWork satUnitOfWork = DataContext.Config.GetQuestionnaireDataEntities(ClientId);
             surveyFilter ??= new PanelistSurveyFilterDTO();
 
-            var activeSurvey = (byte)SurveyState.Running;
+            var activeSurvey = (byte)SurveyState.Active;
 
             // Each survey id is taken once, since a panelist can hold several samples for the same
             // survey. ToArray loads the ids so the join with client surveys runs in memory. With
@@ -118,7 +118,7 @@ namespace Evsano.Data.Facades.Panel
                     SurveyId = a.survey.Id,
                     Name = a.survey.Name,
                     Description = a.survey.Description,
-                    Active = a.survey.Status == (byte)SurveyState.Running,
+                    Active = a.survey.Status == (byte)SurveyState.Active,
                     LastModification = a.survey.LastModificationDate
                 }).ToList();
 

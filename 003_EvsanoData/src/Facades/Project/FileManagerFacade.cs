@@ -21,7 +21,7 @@ namespace Evsano.Data.Facades.Project
             return files;
         }
 
-        public string GetFile(string fileName, FileTypes fileType = FileTypes.Import)
+        public string GetFile(string fileName, FileTypes fileType = FileTypes.Imported)
         {
             // The file name is URL-encoded so spaces, ampersands or question marks in it stay
             // inside the fileName query value instead of splitting the query string.
@@ -70,7 +70,7 @@ namespace Evsano.Data.Facades.Project
         /// </summary>
         private string GetNameFolderType(FileTypes fileType)
         {
-            return fileType == FileTypes.Import ? "imported": "exported";
+            return fileType == FileTypes.Imported ? "imported": "exported";
         }
     }
 }

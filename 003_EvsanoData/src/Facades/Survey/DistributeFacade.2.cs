@@ -139,7 +139,7 @@ namespace Evsano.Data.Facades.Survey
                             , userId
                             , timeZone);
                         break;
-                    case DistributionType.Sms:
+                    case DistributionType.SMS:
                         copiedDistribution = CopySMSDistribution(
                             (SMS_Distribution)d
                             , destinationSurveyId
@@ -214,7 +214,7 @@ namespace Evsano.Data.Facades.Survey
                     {
                         respondentFilterId = email.EmailInvitation.RespondentFilterId;
                     }
-                } else if (t.Item2.DistributionType == DistributionType.Sms)
+                } else if (t.Item2.DistributionType == DistributionType.SMS)
                 {
                     var sms = (SMS_Distribution)t.Item2;
                     if (sms != null)

@@ -264,7 +264,7 @@ namespace Evsano.Data.Facades.Survey
                     string objectId = distribution.DistributionType.ToString();
                     if (distribution.DistributionType == DistributionType.TaskInvitation)
                         objectId = "EmailInvitation";
-                    else if (distribution.DistributionType == DistributionType.Popup)
+                    else if (distribution.DistributionType == DistributionType.PopUp)
                         objectId = "WebsitePopup";
 
                     string descriptionId = "##ChangeLog_" + objectId + "DistributionDelete:{0}##";

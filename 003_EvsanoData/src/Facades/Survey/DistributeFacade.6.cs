@@ -252,9 +252,9 @@ namespace Evsano.Data.Facades.Survey
         public int CreateEmailNotification(int userId, int surveyId, int sourceId, IEnumerable<Recipient> recipients, TaskApplication taskType)
         {
             // Builds a notification with no custom text, no time zone, no sender and
-            // ScheduleType.None, so its send date stays null. A non-positive id skips the linking
+            // ScheduleType.NotScheduled, so its send date stays null. A non-positive id skips the linking
             // and recipient steps.
-            int id = CreateEmailNotification(surveyId, null, null, null, userId, null, ScheduleType.None, null);
+            int id = CreateEmailNotification(surveyId, null, null, null, userId, null, ScheduleType.NotScheduled, null);
 
             if (id > 0)
             {
@@ -287,7 +287,7 @@ namespace Evsano.Data.Facades.Survey
             EmailInvitation invitation = null;
             // An immediate send is stamped with the current UTC time, and that value is also
             // passed to the tracking task.
-            if (scheduleType == ScheduleType.Immediately)
+            if (scheduleType == ScheduleType.ExecuteNow)
             {
                 sendDate = DateTime.UtcNow;
 
@@ -350,7 +350,7 @@ namespace Evsano.Data.Facades.Survey
             {
                 ProjectId = surveyId,
                 InvitationType = EmailType.Survey.ToString(),
-                Status = ScheduleType.Immediately.ToString(),
+                Status = ScheduleType.ExecuteNow.ToString(),
                 CreatedBy = 0,
                 CreationDate = DateTime.UtcNow,
                 ReminderOfInvitationId = 0,
@@ -390,7 +390,7 @@ namespace Evsano.Data.Facades.Survey
 
             // Create a task for the email invitation, immediately set status to in-progress so that job service picks up the task.
             // The job service will assure that the notification is sent even when the application is restarted.
-            DataContext.SystemTask.CreateTrackingTask(invitation.Id, ClientId, ScheduleType.Immediately, DateTime.UtcNow, TaskStatus.InProgress, TaskApplication.Email);
+            DataContext.SystemTask.CreateTrackingTask(invitation.Id, ClientId, ScheduleType.ExecuteNow, DateTime.UtcNow, TaskStatus.InProgress, TaskApplication.Email);
             // Reloads the invitation from the database so the send below works on the stored row,
             // including the recipients, reply-to addresses and attachment written after the last
             // save, rather than on stale tracked values.

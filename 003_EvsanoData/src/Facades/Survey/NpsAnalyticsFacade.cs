@@ -180,7 +180,7 @@ namespace Evsano.Data.Facades.Survey
                 {
                     if (i == 9 || i == 10)
                     {
-                        distributionData.Add(new NpsDistributionData() {Label = i, Count = 0, Type = Labels.ResourceManager.GetString(NpsCategory.Promoter.ToString()), Color = "#43B17B" });
+                        distributionData.Add(new NpsDistributionData() {Label = i, Count = 0, Type = Labels.ResourceManager.GetString(NpsCategory.Promoters.ToString()), Color = "#43B17B" });
                     }
                     else
                     if (i == 7 || i == 8)
@@ -189,7 +189,7 @@ namespace Evsano.Data.Facades.Survey
                     }
                     else
                     {
-                        distributionData.Add(new NpsDistributionData() {Label = i, Count = 0, Type = Labels.ResourceManager.GetString(NpsCategory.Detractor.ToString()), Color = "#E94444" });
+                        distributionData.Add(new NpsDistributionData() {Label = i, Count = 0, Type = Labels.ResourceManager.GetString(NpsCategory.Detractors.ToString()), Color = "#E94444" });
                     }    
                 }
             }

@@ -39,7 +39,7 @@ namespace Evsano.Data.Facades.Survey
             {
                 // A clash with a recycled folder gets its own exception so the UI can suggest
                 // restoring the old folder instead.
-                if (folder.Status == (int)SurveyFolderStatus.Recyclebin)
+                if (folder.Status == (int)SurveyFolderStatus.RecycleBin)
                 {
                     // if folder exists in Recycle Bin, let user know the reason(folder name)
                     throw new InRecycleBinException();
@@ -108,7 +108,7 @@ namespace Evsano.Data.Facades.Survey
                 SurveyFolder existingFolder = UnitOfWork.SurveyFolders.FirstOrDefault(f => f.Id != folderId && f.ParentFolderId == folder.ParentFolderId && f.Name.ToLower() == name.ToLower());
                 if (existingFolder != null)
                 {
-                    if (existingFolder.Status == (int)SurveyFolderStatus.Recyclebin)
+                    if (existingFolder.Status == (int)SurveyFolderStatus.RecycleBin)
                     {
                         // if folder exists in Recycle Bin, let user know the reason(folder name)
                         throw new InRecycleBinException();
@@ -308,10 +308,10 @@ namespace Evsano.Data.Facades.Survey
                             break;
                         }
 
-                    case SurveyFolderStatus.Recyclebin:
+                    case SurveyFolderStatus.RecycleBin:
                         {
                             // Also Updates All the Child Folders Recursively
-                            UpdateChildrenFolders(folderId, folder.Name, userId, SurveyFolderStatus.Recyclebin);
+                            UpdateChildrenFolders(folderId, folder.Name, userId, SurveyFolderStatus.RecycleBin);
 
                             break;
                         }
@@ -364,7 +364,7 @@ namespace Evsano.Data.Facades.Survey
 
             // Update Status of Surveys IN the folder.
             // big assumpating here that EVERY survey can be deleted and recyled
-            SurveyStatus surveyStatus = (folderStatus == SurveyFolderStatus.Recyclebin) ? SurveyStatus.Recycled : SurveyStatus.Closed;
+            SurveyStatus surveyStatus = (folderStatus == SurveyFolderStatus.RecycleBin) ? SurveyStatus.RecycleBin : SurveyStatus.Closed;
             // Update Status of Folder
 
             SurveyFolder surveyFolder = UnitOfWork.SurveyFolders.FirstOrDefault(x => x.Id == folderId);
@@ -376,7 +376,7 @@ namespace Evsano.Data.Facades.Survey
             {
                 // On restore, only surveys that are currently Recycled are changed. Surveys in
                 // other states, such as live ones, keep their status.
-                surveys = surveys.Where(x => x.Status == (int)SurveyStatus.Recycled).ToList();
+                surveys = surveys.Where(x => x.Status == (int)SurveyStatus.RecycleBin).ToList();
             }
 
             surveys.ForEach(x => UpdateSurveyStatus(x.Id, userId, surveyStatus));

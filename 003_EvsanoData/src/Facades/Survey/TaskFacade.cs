@@ -42,7 +42,7 @@ namespace Evsano.Data.Facades.Survey
             UnitOfWork = unitOfWork;
         }
 
-        private IQueryable<ExtractionDTO> GetExtractionsQuery(int surveyId, int? ownerId, TaskApplication taskApplication = TaskApplication.Extraction)
+        private IQueryable<ExtractionDTO> GetExtractionsQuery(int surveyId, int? ownerId, TaskApplication taskApplication = TaskApplication.ResultExtraction)
         {
             byte taskType = (byte)taskApplication;
 
@@ -358,7 +358,7 @@ namespace Evsano.Data.Facades.Survey
             {
                 changeLogObjectType = ChangeLogObjectType.ImportJob;
             }
-            else if (taskApplication == TaskApplication.Extraction)
+            else if (taskApplication == TaskApplication.ResultExtraction)
             {
                 changeLogObjectType = ChangeLogObjectType.ExportJob;
             }
@@ -417,7 +417,7 @@ namespace Evsano.Data.Facades.Survey
                     }
                     else
                     {
-                        task.ScheduleType = ScheduleType.NeverScheduled.ToString();
+                        task.ScheduleType = ScheduleType.NotScheduled.ToString();
                     }
 
                     // When no sendDate is given, the schedule is cleared whatever scheduleType
@@ -431,7 +431,7 @@ namespace Evsano.Data.Facades.Survey
                     else
                     {
                         task.ScheduleDateTime = null;
-                        task.ScheduleType = ScheduleType.NeverScheduled.ToString();
+                        task.ScheduleType = ScheduleType.NotScheduled.ToString();
 
                         if (task.Status == TaskStatus.Pending.ToString())
                         {

@@ -762,7 +762,7 @@ namespace Evsano.API
             bool result = false;
             // Soft prompts apply only to Mandatory and MandatoryExceptSoftChoice questions. For
             // any other requirement the result is false.
-            if (Question.AnswerRequired == AnswerRequired.Mandatory || Question.AnswerRequired == AnswerRequired.MandatoryExceptSoftChoice)
+            if (Question.AnswerRequired == AnswerRequired.Yes || Question.AnswerRequired == AnswerRequired.MandatoryExceptSoftChoice)
             {
                 // a question need to be mandatory or mandatory_except_soft_choice to handle soft-Prompt
                 IQuestionSetting _softPromptSetting = GetQuestionSettings("SoftPromptChoiceCode").FirstOrDefault();

@@ -320,7 +320,7 @@ namespace Torrira.Util
                             case RespondentFileExtractionStructureType.Variable:
                                 folderName = file.Variable;
                                 break;
-                            case RespondentFileExtractionStructureType.RespondentId:
+                            case RespondentFileExtractionStructureType.Respondent:
                                 folderName = file.RespondentId.ToString();
                                 break;
                             // Any other structure type groups by variable.

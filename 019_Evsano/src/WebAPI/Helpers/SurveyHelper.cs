@@ -47,7 +47,7 @@ public static class SurveyHelper
         {
             DataContext.Get(clientId).Task.CreateTask(
                     userId, surveyId, taskName, taskDescription,
-                    ScheduleType.None, DateTime.UtcNow, TaskStatus.Pending, Serializer.Serialize(config), config.GetType().ToString(),
+                    ScheduleType.NotScheduled, DateTime.UtcNow, TaskStatus.Pending, Serializer.Serialize(config), config.GetType().ToString(),
                      TaskApplication.SQLToReporting, null, "SATModelConvertion");
         }
         else
@@ -56,7 +56,7 @@ public static class SurveyHelper
             var taskId = int.Parse(tasks.Rows[0]["Id"].ToString());
             DataContext.Get(clientId).Task.UpdateTask(
                        userId, surveyId, taskId, taskName, taskDescription,
-                       ScheduleType.None, DateTime.UtcNow, TaskStatus.Pending, Serializer.Serialize(config),
+                       ScheduleType.NotScheduled, DateTime.UtcNow, TaskStatus.Pending, Serializer.Serialize(config),
                        config.GetType().ToString(), TaskApplication.SQLToReporting);
         }
     }

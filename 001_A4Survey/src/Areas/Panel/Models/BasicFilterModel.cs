@@ -30,9 +30,9 @@ namespace A4Survey.Areas.Panel.Models
                 if (filterDefinition.Basic.ExcludePanelistsInSample)
                 {
                     ExclusionParameters = ExclusionParameters ?? new List<int>();
-                    if (!ExclusionParameters.Contains((int)Evsano.API.Enums.Panel.ExclusionParameter.ExcludeAssignedToSample))
+                    if (!ExclusionParameters.Contains((int)Evsano.API.Enums.Panel.ExclusionParameter.ExcludePanelistsInSample))
                     {
-                        ExclusionParameters.Add(((int)Evsano.API.Enums.Panel.ExclusionParameter.ExcludeAssignedToSample));
+                        ExclusionParameters.Add(((int)Evsano.API.Enums.Panel.ExclusionParameter.ExcludePanelistsInSample));
                     }
                 }
             }

@@ -17,10 +17,10 @@ namespace A4Survey.Areas.Project.Models
             ProjectQuestionnaireName = moduleDto.ProjectQuestionnaireName;
             Id = moduleDto.Id;
             Name = moduleDto.Name;
-            Type = ModuleType.A4s;
+            Type = ModuleType.A4S;
             // A module becomes read-only only once it is saved (Id above 0) and its survey status
             // has moved past NotOpened. A new module is never read-only.
-            IsReadOnly = Id > 0 && moduleDto.StatusEnum != Evsano.API.Enums.SurveyStatus.NotOpened;
+            IsReadOnly = Id > 0 && moduleDto.StatusEnum != Evsano.API.Enums.SurveyStatus.NotOnline;
             ExistingSurveyId = moduleDto.A4SProperties.SurveyId;
             SynchronizeQuotas = moduleDto.A4SProperties.SynchronizeQuotas;
             QuotasSynchronizationTaskId = moduleDto.A4SProperties.QuotasSynchronizationTaskId;
@@ -33,13 +33,13 @@ namespace A4Survey.Areas.Project.Models
             SyncHistoryJSON = moduleDto.A4SProperties.SyncHistoryJSON;
             // The mode comes from the stored survey id. A null or 0 id means create new, and any
             // positive id means link.
-            CreateNewOrLinkToASurvey = ExistingSurveyId > 0 ? A4SurveyLinkType.LinkToASurvey : A4SurveyLinkType.CreateNewSurvey;
+            CreateNewOrLinkToASurvey = ExistingSurveyId > 0 ? A4SurveyLinkType.Existing : A4SurveyLinkType.New;
             ProjectHasRespondent = MultiModeContext.Current.Project.GetRespondentCount(InterviewerProjectId) > 0;
         }
 
         public A4sModel()
         {
-            Type = ModuleType.A4s;
+            Type = ModuleType.A4S;
         }
 
         public ModuleDTO Convert()
@@ -51,7 +51,7 @@ namespace A4Survey.Areas.Project.Models
             {
                 Id = Id,
                 Name = Name,
-                Type = (int)ModuleType.A4s,
+                Type = (int)ModuleType.A4S,
                 QuestionnaireId = QuestionnaireId.GetValueOrDefault(),
                 A4SProperties =
                 {
@@ -98,7 +98,7 @@ namespace A4Survey.Areas.Project.Models
             else
             {
                 // With no survey id, link mode fails outright. Create mode needs a non-blank name.
-                if (CreateNewOrLinkToASurvey == A4SurveyLinkType.LinkToASurvey)
+                if (CreateNewOrLinkToASurvey == A4SurveyLinkType.Existing)
                     yield return new System.ComponentModel.DataAnnotations.ValidationResult(Resources.ErrorMessages.MustSelectSurvey, new[] { "ExistingSurveyName" });
                 else if(string.IsNullOrWhiteSpace(NewSurveyName))
                     yield return new System.ComponentModel.DataAnnotations.ValidationResult(Resources.ErrorMessages.RequiredField, new[] { "NewSurveyName" });

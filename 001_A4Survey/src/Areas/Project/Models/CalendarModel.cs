@@ -62,7 +62,7 @@ namespace A4Survey.Areas.Project.Models
                     Id = this.Id++,
                     DisabledDate = disabledDate.DisabledDate,
                     Position = this.Position++,
-                    ObjectState = Evsano.API.Enums.ObjectState.Unchanged
+                    ObjectState = Evsano.API.Enums.ObjectState.Existing
                 });
             }
         }
@@ -129,7 +129,7 @@ namespace A4Survey.Areas.Project.Models
         {
             this.Id = id;
             this.Position = postion;
-            this.ObjectState = Evsano.API.Enums.ObjectState.Added;
+            this.ObjectState = Evsano.API.Enums.ObjectState.New;
         }
     }
 

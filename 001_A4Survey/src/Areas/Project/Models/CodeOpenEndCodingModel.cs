@@ -16,7 +16,7 @@ public class CodeOpenEndCodingModel
     {
         return new CodeTextDTO
         {
-            ObjectState = ObjectState.Added,
+            ObjectState = ObjectState.New,
             NewlyCreated = true,
             CodeWidth = CodeWidth,
       };

@@ -42,7 +42,7 @@ namespace A4Survey.Areas.Project.Models
                     Dnis = ivrScript.Dnis,
                     ScriptName = ivrScript.ScriptName,
                     MaxLines = ivrScript.MaxLines,
-                    ObjectState = ObjectState.Modified
+                    ObjectState = ObjectState.Updated
                 }).ToList();
         }
 

@@ -385,7 +385,7 @@ namespace A4Survey.Areas.Project.Models
             StartPageURL = moduleDto.CAWIProperties.StartPageURL;
             // New modules (Id 0) are always editable; a saved module stays editable only while its
             // survey status is Development.
-            IsReadOnly = Id > 0 && moduleDto.StatusEnum != Evsano.API.Enums.SurveyStatus.Development;
+            IsReadOnly = Id > 0 && moduleDto.StatusEnum != Evsano.API.Enums.SurveyStatus.NotOnline;
 
         }
 
@@ -491,7 +491,7 @@ namespace A4Survey.Areas.Project.Models
 
             // Existing modules lock once their status leaves Development. New ones (Id 0) stay
             // editable.
-            IsReadOnly = Id > 0 && dto.StatusEnum != Evsano.API.Enums.SurveyStatus.Development;
+            IsReadOnly = Id > 0 && dto.StatusEnum != Evsano.API.Enums.SurveyStatus.NotOnline;
 
         }
 
@@ -580,7 +580,7 @@ namespace A4Survey.Areas.Project.Models
 
             // The same read-only rule as the other modules: editable when new, or while still in
             // Development.
-            IsReadOnly = Id > 0 && moduleDto.StatusEnum != Evsano.API.Enums.SurveyStatus.Development;
+            IsReadOnly = Id > 0 && moduleDto.StatusEnum != Evsano.API.Enums.SurveyStatus.NotOnline;
 
         }
 

@@ -116,14 +116,14 @@ namespace A4Survey.Areas.Project.Models
             LineAssignment = new LineAssignmentModel();
             Type = moduleDto.ProntoProperties.Type;
             // Manual and remote module types are both treated as manual.
-            IsManual = Type.Equals(ModuleType.ProntoManual) || Type.Equals(ModuleType.ProntoRemote);
+            IsManual = Type.Equals(ModuleType.Manual) || Type.Equals(ModuleType.Manual);
             ProntoModuleType = moduleDto.ProntoProperties.ProntoModuleType;
             Id = moduleDto.ProntoProperties.Id;
             Name = moduleDto.ProntoProperties.Name;
             Status = moduleDto.ProntoProperties.Status;
             // A saved module (Id above 0) is read-only unless its survey is still in Development;
             // new modules stay editable.
-            IsReadOnly = Id > 0 && moduleDto.StatusEnum != Evsano.API.Enums.SurveyStatus.Development;
+            IsReadOnly = Id > 0 && moduleDto.StatusEnum != Evsano.API.Enums.SurveyStatus.NotOnline;
             ProntoNo = moduleDto.ProntoProperties.ProntoNo;
             ProntoName = moduleDto.ProntoProperties.ProntoName;
             ProjectsToMonitor = moduleDto.ProntoProperties.ProjectsToMonitor != null

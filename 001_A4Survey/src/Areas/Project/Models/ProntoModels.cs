@@ -289,7 +289,7 @@ namespace A4Survey.Areas.Project.Models
                 Dnis = ivrScript.Dnis,
                 ScriptName = ivrScript.ScriptName,
                 MaxLines = ivrScript.MaxLines,
-                ObjectState = ObjectState.Unchanged,
+                ObjectState = ObjectState.Existing,
             });
         }
 

@@ -115,7 +115,7 @@ namespace A4Survey.Areas.Project.Models
                         LineIndex = item.LineIndex,
                         AdvancedPhonNumber = item.AdvancedPhonNumber,
                         AdvancedTransferLine = item.AdvancedTransferLine,
-                        ObjectState = ObjectState.Unchanged
+                        ObjectState = ObjectState.Existing
                     });
             }
         }
@@ -249,9 +249,9 @@ namespace A4Survey.Areas.Project.Models
         /// The field is required for every state except Deleted, so a row that is being removed can
         /// be left blank.
         /// </summary>
-        [RequiredWhen("ObjectState", ObjectState.New, ObjectState.Unchanged, ObjectState.Modified)]
+        [RequiredWhen("ObjectState", ObjectState.New, ObjectState.Existing, ObjectState.Updated)]
         public string AdvancedTransferLine { get; set; }
-        [RequiredWhen("ObjectState", ObjectState.New, ObjectState.Unchanged, ObjectState.Modified)]
+        [RequiredWhen("ObjectState", ObjectState.New, ObjectState.Existing, ObjectState.Updated)]
         public string AdvancedPhonNumber { get; set; }
         public byte State { get; set; }
 

@@ -23,7 +23,7 @@ namespace A4Survey.Areas.Project.Models
         public ProntoModuleModel()
         {
             LineAssignment = new LineAssignmentModel();
-            Type = ModuleType.ProntoDialer;
+            Type = ModuleType.Pronto;
 
             ProntoAcdModel = new ProntoAcdModel();
             ProntoHybridModel = new ProntoHybridModel();
@@ -58,18 +58,18 @@ namespace A4Survey.Areas.Project.Models
             {
                 // ACD maps to IVRBlend when manual and to IVRDialer otherwise; every other kind
                 // maps to ProntoManualBlend or ProntoDialer.
-                Type = prontoModuleType == ProntoModuleType.ACDDialer ? ModuleType.IVRBlend : ModuleType.ProntoManualBlend;
+                Type = prontoModuleType == ProntoModuleType.ACD ? ModuleType.AcdManual : ModuleType.Manual;
             }
             else
             {
-                Type = prontoModuleType == ProntoModuleType.ACDDialer ? ModuleType.IVRDialer : ModuleType.ProntoDialer;
+                Type = prontoModuleType == ProntoModuleType.ACD ? ModuleType.ACD : ModuleType.Pronto;
             }
 
             // This list of manual kinds is repeated in the DTO constructor; keep the two in step.
-            IsManual = ProntoModuleType == ProntoModuleType.ACDDialer
+            IsManual = ProntoModuleType == ProntoModuleType.ACD
                        || ProntoModuleType == ProntoModuleType.IVRMMInbound
                        || ProntoModuleType == ProntoModuleType.IVR
-                       || ProntoModuleType == ProntoModuleType.Manual1;
+                       || ProntoModuleType == ProntoModuleType.Manual;
             // A list cleaning module is limited to a single agent.
             if (prontoModuleType == ProntoModuleType.ListCleaning)
             {
@@ -86,10 +86,10 @@ namespace A4Survey.Areas.Project.Models
             // Overwritten below by ProntoProperties.Type, so the value from ProntoProperties wins.
             Type = moduleDto.TypeEnum;
             ProntoModuleType = moduleDto.ProntoProperties.ProntoModuleType;
-            IsManual = ProntoModuleType == ProntoModuleType.ACDDialer
+            IsManual = ProntoModuleType == ProntoModuleType.ACD
                        || ProntoModuleType == ProntoModuleType.IVRMMInbound
                        || ProntoModuleType == ProntoModuleType.IVR
-                       || ProntoModuleType == ProntoModuleType.Manual1;
+                       || ProntoModuleType == ProntoModuleType.Manual;
 
             Id = moduleDto.ProntoProperties.Id;
             Name = moduleDto.ProntoProperties.Name;
@@ -124,7 +124,7 @@ namespace A4Survey.Areas.Project.Models
                 ProntoModuleType.NonPredictive,
                 ProntoModuleType.Predictive,
                 ProntoModuleType.Preview,
-                ProntoModuleType.Manual1,
+                ProntoModuleType.Manual,
                 ProntoModuleType.Blend
             };
             var previewTypes = new List<ProntoModuleType>
@@ -142,14 +142,14 @@ namespace A4Survey.Areas.Project.Models
                 ProntoModuleType.ListCleaning,
                 ProntoModuleType.NonPredictive,
                 ProntoModuleType.Predictive,
-                ProntoModuleType.ProntoRemote,
-                ProntoModuleType.Manual1
+                ProntoModuleType.RemoteAgent,
+                ProntoModuleType.Manual
             };
             var inboundTypes = new List<ProntoModuleType>
             {
                 ProntoModuleType.IVR,
                 ProntoModuleType.IVRMMInbound,
-                ProntoModuleType.ProntoRemote,
+                ProntoModuleType.RemoteAgent,
                 ProntoModuleType.Monitoring
             };
 
@@ -179,7 +179,7 @@ namespace A4Survey.Areas.Project.Models
             // moduleDto.
             switch (ProntoModuleType)
             {
-                case ProntoModuleType.ACDDialer:
+                case ProntoModuleType.ACD:
                     ProntoAcdModel = new ProntoAcdModel(moduleDto);
                     break;
                 case ProntoModuleType.Hybrid:
@@ -212,10 +212,10 @@ namespace A4Survey.Areas.Project.Models
                 case ProntoModuleType.Monitoring:
                     ProntoMonitoringModel = moduleDto.ProntoProperties.ProntoMonitoringModule != null ? new ProntoMonitoringModel(moduleDto) : new ProntoMonitoringModel();
                     break;
-                case ProntoModuleType.ProntoRemote:
+                case ProntoModuleType.RemoteAgent:
                     ProntoRemoteAgentModel = moduleDto.ProntoProperties.ProntoRemoteAgentModule != null ? new ProntoRemoteAgentModel(moduleDto) : new ProntoRemoteAgentModel();
                     break;
-                case ProntoModuleType.Manual1:
+                case ProntoModuleType.Manual:
                     ProntoManualModel = moduleDto.ProntoProperties.ProntoManualModule != null ? new ProntoManualModel(moduleDto) : new ProntoManualModel();
                     break;
             }
@@ -226,7 +226,7 @@ namespace A4Survey.Areas.Project.Models
             CanAssignUsers = MultiModeContext.Current.Security.HasPermission(ProjectId, ObjectType.ProntoModule, ObjectPermission.AssignModuleUsers);
             // An existing module is read-only unless its survey is still editable; a new one (Id
             // 0) is never read-only.
-            IsReadOnly = Id > 0 && moduleDto.StatusEnum != SurveyStatus.Editable;
+            IsReadOnly = Id > 0 && moduleDto.StatusEnum != SurveyStatus.NotOnline;
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace A4Survey.Areas.Project.Models
                     MaxAgents = MaxAgents,
                     MaxLines = MaxLines,
 
-                    ProntoAcdModule = ProntoModuleType == ProntoModuleType.ACDDialer ? ProntoAcdModel.Convert() : new ProntoAcdModuleDTO(),
+                    ProntoAcdModule = ProntoModuleType == ProntoModuleType.ACD ? ProntoAcdModel.Convert() : new ProntoAcdModuleDTO(),
                     ProntoHybridModule = ProntoModuleType == ProntoModuleType.Hybrid ? ProntoHybridModel.Convert() : new ProntoHybridModuleDTO(),
                     ProntoIvrModule = ProntoModuleType == ProntoModuleType.IVR ? ProntoIvrModel.Convert() : new ProntoIvrModuleDTO(),
                     ProntoIvrmmInboudModule = ProntoModuleType == ProntoModuleType.IVRMMInbound ? ProntoIvrmmInboudModel.Convert() : new ProntoIvrmmInboudModuleDTO(),
@@ -270,10 +270,10 @@ namespace A4Survey.Areas.Project.Models
                     ProntoNonPredictiveModule = ProntoModuleType == ProntoModuleType.NonPredictive ? ProntoNonPredictiveModel.Convert() : new ProntoNonPredictiveModuleDTO(),
                     ProntoPredictiveModule = ProntoModuleType == ProntoModuleType.Predictive ? ProntoPredictiveModel.Convert() : new ProntoPredictiveModuleDTO(),
                     ProntoPreviewModule = ProntoModuleType == ProntoModuleType.Preview ? ProntoPreviewModel.Convert() : new ProntoPreviewModuleDTO(),
-                    ProntoManualModule = ProntoModuleType == ProntoModuleType.Manual1 ? ProntoManualModel.Convert() : new ProntoManualModuleDTO(),
+                    ProntoManualModule = ProntoModuleType == ProntoModuleType.Manual ? ProntoManualModel.Convert() : new ProntoManualModuleDTO(),
                     ProntoBlendModule = ProntoModuleType == ProntoModuleType.Blend ? ProntoBlendModel.Convert() : new ProntoBlendModuleDTO(),
                     ProntoMonitoringModule = ProntoModuleType == ProntoModuleType.Monitoring ? ProntoMonitoringModel.Convert() : new ProntoMonitoringModuleDTO(),
-                    ProntoRemoteAgentModule = ProntoModuleType == ProntoModuleType.ProntoRemote ? ProntoRemoteAgentModel.Convert() : new ProntoRemoteAgentModuleDTO()
+                    ProntoRemoteAgentModule = ProntoModuleType == ProntoModuleType.RemoteAgent ? ProntoRemoteAgentModel.Convert() : new ProntoRemoteAgentModuleDTO()
                 }
             };
 
@@ -318,7 +318,7 @@ namespace A4Survey.Areas.Project.Models
             {
                 switch (ProntoModuleType)
                 {
-                    case ProntoModuleType.ACDDialer:
+                    case ProntoModuleType.ACD:
                         return Resources.Types.ProntoModuleTypeACD;
                     case ProntoModuleType.Blend:
                         return Resources.Types.ProntoModuleTypeBlend;
@@ -332,7 +332,7 @@ namespace A4Survey.Areas.Project.Models
                         return Resources.Types.ProntoModuleTypeIVRMMOutbound;
                     case ProntoModuleType.ListCleaning:
                         return Resources.Types.ProntoModuleTypeListCleaning;
-                    case ProntoModuleType.Manual1:
+                    case ProntoModuleType.Manual:
                         return Resources.Types.ProntoModuleTypeManual;
                     case ProntoModuleType.Monitoring:
                         return Resources.Types.ProntoModuleTypeMonitoring;
@@ -342,9 +342,9 @@ namespace A4Survey.Areas.Project.Models
                         return Resources.Types.ProntoModuleTypePredictive;
                     case ProntoModuleType.Preview:
                         return Resources.Types.ProntoModuleTypePreview;
-                    case ProntoModuleType.ProntoRemote:
+                    case ProntoModuleType.RemoteAgent:
                         return Resources.Types.ProntoModuleTypeRemoteAgent;
-                    case ProntoModuleType.ProntoRemoteOutbound:
+                    case ProntoModuleType.RemoteAgentOutbound:
                         return Resources.Types.ProntoModuleTypeRemoteAgentOutbound;
                 }
                 return "";
@@ -369,7 +369,7 @@ namespace A4Survey.Areas.Project.Models
                             return string.Format(edit, Resources.Titles.PropertieSystemModuleBlend);
                         case ProntoModuleType.Monitoring:
                             return string.Format(edit, Resources.Titles.PropertieSystemModuleMonitoring);
-                        case ProntoModuleType.ProntoRemote:
+                        case ProntoModuleType.RemoteAgent:
                             return string.Format(edit, Resources.Titles.PropertieSystemModuleRemoteAgent);
                         default:
                             return "";
@@ -383,7 +383,7 @@ namespace A4Survey.Areas.Project.Models
                         return string.Format(add, Resources.Titles.NewSystemModuleBlend);
                     case ProntoModuleType.Monitoring:
                         return string.Format(add, Resources.Titles.NewSystemModuleMonitoring);
-                    case ProntoModuleType.ProntoRemote:
+                    case ProntoModuleType.RemoteAgent:
                         return string.Format(add, Resources.Titles.NewSystemModuleRemoteAgent);
                     default:
                         return "";

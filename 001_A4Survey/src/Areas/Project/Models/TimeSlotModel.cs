@@ -77,7 +77,7 @@ namespace A4Survey.Areas.Project.Models
                         RespondentLevel = tmpTimeSlotCounters.RespondentLevel,
                         Position = Position++,
                         RowId = TimeSlotCounterRowId++,
-                        ObjectState = ObjectState.Added
+                        ObjectState = ObjectState.New
                     });
                 }
             }

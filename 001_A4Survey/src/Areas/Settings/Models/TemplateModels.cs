@@ -147,7 +147,7 @@ namespace A4Survey.Areas.Settings.Models
         /// SourceFile is required only for the SQL, Access and Excel sources; text imports validate
         /// without it.
         /// </summary>
-        [RequiredWhen("ImportFrom", LongTableImportFrom.SqlDatabase, LongTableImportFrom.AccessDatabase, LongTableImportFrom.ExcelWorkbook)] public string SourceFile { get; set; }
+        [RequiredWhen("ImportFrom", LongTableImportFrom.Sql, LongTableImportFrom.Access, LongTableImportFrom.Excel)] public string SourceFile { get; set; }
 
         public string ImportFromLabel => Evsano.API.EnumHelper.GetEnumLabel(ImportFrom);
 

@@ -38,7 +38,7 @@ namespace A4Survey.Areas.Survey.Models
             this.Type = question.Type.Name;
             this.IsActive = question.Active;
             // Any AnswerRequired value other than Required maps to false.
-            this.IsRequired = (question.AnswerRequired == AnswerRequired.Required) ? true : false;
+            this.IsRequired = (question.AnswerRequired == AnswerRequired.Yes) ? true : false;
             this.DisplayText = displayText;
 
             this.Text = question.GetText(questionnaireContext.QuestionnaireVersion.SurveyOption.DefaultLanguage);

@@ -50,7 +50,7 @@ namespace A4Survey.Areas.Survey.Models
         {
             if(randomization != null)
             {
-                ObjectState = ObjectState.Unchanged;
+                ObjectState = ObjectState.Existing;
                 Id = randomization.Id;
                 Position = randomization.Position;
                 StartEntityId = randomization.StartBlockId;

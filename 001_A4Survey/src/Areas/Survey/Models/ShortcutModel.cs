@@ -36,7 +36,7 @@ namespace A4Survey.Areas.Survey.Models
         {
             if ( shortcut != null )
             {
-                this.ObjectState = ObjectState.Modified;
+                this.ObjectState = ObjectState.Updated;
                 this.Id = shortcut.Id;
                 // The stored position is a zero-based numeric string; it is shown one-based, so
                 // "0" becomes 1.

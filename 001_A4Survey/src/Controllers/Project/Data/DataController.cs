@@ -607,7 +607,7 @@ namespace A4Survey.Controllers.Project.Data
 			{
 				FileName = fileName,
 				FileContent = fileContent,
-				FileType = FileTypes.Import,
+				FileType = FileTypes.Imported,
 			};
 			return MultiModeContext.Current.FileManager[projectId].PostFileData(uploadFile);
 		}
@@ -631,7 +631,7 @@ namespace A4Survey.Controllers.Project.Data
 				CanUseDataProcessing = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.UseDataProcessing),
 				CanFindAndReplace = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.FindAndReplaceAnswers),
 				HasA4S = project.EnableA4S,
-				HasA4SActive = project.A4SModuleActive && project.WebSurveyId > 0 && DataContext.Current.Survey.SurveyExists(project.WebSurveyId) && (DataContext.Current.Survey.GetSurveyStatus(project.WebSurveyId) != SurveyStatus.NotYetPublished),
+				HasA4SActive = project.A4SModuleActive && project.WebSurveyId > 0 && DataContext.Current.Survey.SurveyExists(project.WebSurveyId) && (DataContext.Current.Survey.GetSurveyStatus(project.WebSurveyId) != SurveyStatus.NotOnline),
 				HasCAPI = project.EnableCAPI,
 				HasCATI = project.EnableCATI,
 				StratumId = stratumId,

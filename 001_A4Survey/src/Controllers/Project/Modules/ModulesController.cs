@@ -122,7 +122,7 @@ namespace A4Survey.Controllers.Project.Modules
 
                         // A missing survey is reported as stopped, so the grid never gets an empty
                         // status for A4Survey rows.
-                        item.A4SProperties.SurveyStatus = surveyDTO != null ? surveyDTO.EvaluatedStatus : (int)SurveyStatus.Stop;
+                        item.A4SProperties.SurveyStatus = surveyDTO != null ? surveyDTO.EvaluatedStatus : (int)SurveyStatus.Stopped;
 
                         // Check if we have pending changes
                         var deployInfo = SurveyContext.GetDeployInfo(MultiModeContext.Current.ClientId, item.A4SProperties.SurveyId,
@@ -1078,7 +1078,7 @@ namespace A4Survey.Controllers.Project.Modules
             {
                 // Appearance can be saved only in command-center mode and for a real project and
                 // module; otherwise a generic error is raised.
-                if (Context.Current.Session.HasFlag(ApplicationMode.CommandCenter) == false ||
+                if (Context.Current.Session.HasFlag(ApplicationMode.CommandCenterActive) == false ||
                    projectId == 0 || moduleId == 0)
                     throw new Exception(Resources.ErrorMessages.UnexpectedError);
 
@@ -1165,7 +1165,7 @@ namespace A4Survey.Controllers.Project.Modules
             bool success = false;
             int schemeId2 = 0;
 
-            if (Context.Current.Session.HasFlag(ApplicationMode.CommandCenter) == false)
+            if (Context.Current.Session.HasFlag(ApplicationMode.CommandCenterActive) == false)
                 throw new Exception(Resources.ErrorMessages.UnexpectedError);
 
             var converter = new ThemeConverter();

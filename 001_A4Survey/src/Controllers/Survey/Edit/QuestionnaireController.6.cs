@@ -313,9 +313,9 @@ namespace A4Survey.Controllers.Survey.Edit
         private static bool checkIfShouldDeleteVariable(IQuestionnaireContext context, IVariable variable, IQuestion question)
         {
 
-            if (variable.VariableTypeEnum != VariableType.Compute || context.QuestionActions.ComputeVariableExistForQuestion(question.Id, variable.Name) || variable.Question.Type.Name == QuestionTypes.Feedback.ToString())
+            if (variable.VariableTypeEnum != VariableType.Computed || context.QuestionActions.ComputeVariableExistForQuestion(question.Id, variable.Name) || variable.Question.Type.Name == QuestionTypes.Feedback.ToString())
             {
-                if (variable.VariableTypeEnum == VariableType.Compute)
+                if (variable.VariableTypeEnum == VariableType.Computed)
                 {
                     if (variable.Question.Type.Name == QuestionTypes.Feedback.ToString())
                         return variable.Question.Settings.FirstOrDefault(setting => setting.QuestionSettingDefinition.Name == "HasFeedbackQuestion").Value == "False";
@@ -333,7 +333,7 @@ namespace A4Survey.Controllers.Survey.Edit
             {
                 switch (action.Action)
                 {
-                    case QuestionActionType.Branch:
+                    case QuestionActionType.BranchTo:
 
                         var questionName0 = action.GetPropertyValue(BranchToProperties.QuestionID);
                         if (action.GetPropertyValue(BranchToProperties.BranchingType) != QuestionActionBranchingType.BranchToListVariable.ToString())

@@ -648,7 +648,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 }
 
                 projectSettings.QuotaMetOrCloseAction = model.QuotaMetOrClosedAction;
-                if (projectSettings.QuotaMetOrCloseAction == QuotaMetOrCloseActions.DisplayMessage)
+                if (projectSettings.QuotaMetOrCloseAction == QuotaMetOrCloseActions.DisplayMessageAndExit)
                 {
                     var quotaMetOrCloseMessage = Html.SanitizeHtmlFromTags(model.QuotaMetOrClosedMessage);
                     projectSettings.SetQuotaMetOrCloseMessage(Context.Session.Language, quotaMetOrCloseMessage);
@@ -897,7 +897,7 @@ namespace A4Survey.Controllers.Survey.Settings
                                                                           randomization.Pattern);
                         br1.Position = randomization.Position;
                         break;
-                    case ObjectState.Modified:
+                    case ObjectState.Updated:
                         var br2 = context.BlockRandomizations.GetById(randomization.Id);
                         br2.StartBlock = context.Blocks.GetById(randomization.StartEntityId);
                         br2.EndBlock = context.Blocks.GetById(randomization.EndEntityId);
@@ -918,7 +918,7 @@ namespace A4Survey.Controllers.Survey.Settings
 
             foreach (var randomization in orderedRandomizations)
             {
-                if (randomization.ObjectState == ObjectState.New || randomization.ObjectState == ObjectState.Modified)
+                if (randomization.ObjectState == ObjectState.New || randomization.ObjectState == ObjectState.Updated)
                 {
                     if (randomization.Pattern == RandomizationPattern.Synchronized)
                     {
@@ -955,7 +955,7 @@ namespace A4Survey.Controllers.Survey.Settings
                         var newShortcut = surveyOptions.AddShortcut(shortcut.BlockId, shortcut.ExitTo, defaultLanguage, shortcut.Caption);
                         newShortcut.Position = (shortcut.Position - 1).ToString();
                         break;
-                    case ObjectState.Modified:
+                    case ObjectState.Updated:
                         var existingShortcut = context.Shortcuts.GetById(shortcut.Id);
                         existingShortcut.BranchToBlock = context.Blocks.GetById(shortcut.BlockId);
                         existingShortcut.ExitTo = shortcut.ExitTo;
@@ -1075,7 +1075,7 @@ namespace A4Survey.Controllers.Survey.Settings
                         case ObjectState.New:
                             DataContext.Current.Survey.AddOfflineRespondentColumn(surveyId, dto);
                             break;
-                        case ObjectState.Modified:
+                        case ObjectState.Updated:
                             DataContext.Current.Survey.UpdateOfflineRespondentColumn(surveyId, column.Id, dto);
                             break;
                         case ObjectState.Deleted:

@@ -313,7 +313,7 @@ namespace Evsano.API.Themes
                         case ThemeElementType.ProgressBar:
                             css += string.Format(".{0} {{ {1} }} \n", elementClassName, GenerateCssRulesWithGradient(elementProperties, GradientDirection.LeftRight, 1.0));
                             break;
-                        case ThemeElementType.Radio:
+                        case ThemeElementType.RadioButton:
                             if (elementProperties.ContainsKey("color"))
                             {
                                 // !important makes the label colour win over the mobile
@@ -856,8 +856,8 @@ namespace Evsano.API.Themes
             switch (themeElementType)
             {
                 // Card sort
-                case ThemeElementType.CardSortCard: selector = ".cardSort.standard .{0}"; break;
-                case ThemeElementType.CardSortBucketList: selector = ".cardSort.standard .bucketList .{0}"; break;
+                case ThemeElementType.Card: selector = ".cardSort.standard .{0}"; break;
+                case ThemeElementType.Bucket: selector = ".cardSort.standard .bucketList .{0}"; break;
                 // Drag & Drop
                 case ThemeElementType.DragAndDropOptionBucket: selector = ".dragDropRanking.standard .{0}"; break;
                 case ThemeElementType.DragAndDropListBackSide: selector = ".dragDropRanking.standard .dragDropList .{0}"; break;
@@ -884,10 +884,10 @@ namespace Evsano.API.Themes
                 case ThemeElementType.StandardListBorder:
                 case ThemeElementType.TextInput:
                 case ThemeElementType.TableBorder:
-                case ThemeElementType.Radio:
+                case ThemeElementType.RadioButton:
                 case ThemeElementType.PageText:
                 case ThemeElementType.PageTextPopup:
-                case ThemeElementType.DropDownList:
+                case ThemeElementType.DropDown:
                 case ThemeElementType.ListBox:
                 case ThemeElementType.PageMessageDisplay:
                 case ThemeElementType.QuestionErrorMessage: selector = ".standard .{0}"; break;

@@ -39,18 +39,18 @@ namespace Evsano.API.Indexers
         {
             var indexedQuestionProperties = new List<IIndexedQuestionProperty>()
             {
-                context.Questions.CreateIndexedQuestionProperty(question, IndexedObjectType.Question, question.Id, question.Name)
+                context.Questions.CreateIndexedQuestionProperty(question, IndexedObjectType.QuestionName, question.Id, question.Name)
             };
 
-            indexedQuestionProperties.AddRange(question.Variables.Select(o => context.Questions.CreateIndexedQuestionProperty(o.Question, IndexedObjectType.Variable, o.Id, o.Name)));
+            indexedQuestionProperties.AddRange(question.Variables.Select(o => context.Questions.CreateIndexedQuestionProperty(o.Question, IndexedObjectType.VariableName, o.Id, o.Name)));
             indexedQuestionProperties.AddRange(question.Texts.Select(o => context.Questions.CreateIndexedQuestionProperty(o.Question, IndexedObjectType.QuestionText, o.Id, o.Text)));
 
-            indexedQuestionProperties.AddRange(question.PreLoadActions.Select(o => context.Questions.CreateIndexedQuestionProperty(o.Question, IndexedObjectType.PreLoadAction, o.Id, GetActionText(o))));
-            indexedQuestionProperties.AddRange(question.PostAnswerActions.Select(o => context.Questions.CreateIndexedQuestionProperty(o.Question, IndexedObjectType.PostAnswerAction, o.Id, GetActionText(o))));
+            indexedQuestionProperties.AddRange(question.PreLoadActions.Select(o => context.Questions.CreateIndexedQuestionProperty(o.Question, IndexedObjectType.QuestionPreLoadLogic, o.Id, GetActionText(o))));
+            indexedQuestionProperties.AddRange(question.PostAnswerActions.Select(o => context.Questions.CreateIndexedQuestionProperty(o.Question, IndexedObjectType.QuestionPostAnswerLogic, o.Id, GetActionText(o))));
 
             // This adds null when the question has no skip logic, because CreateIndexedSkipLogic
             // returns null in that case.
-            indexedQuestionProperties.Add(CreateIndexedSkipLogic(question, IndexedObjectType.SkipLogic, question.SkipQuestionLogic));
+            indexedQuestionProperties.Add(CreateIndexedSkipLogic(question, IndexedObjectType.QuestionSkipLogic, question.SkipQuestionLogic));
          
             indexedQuestionProperties.AddRange(CreateIndexedChoices(question));
 
@@ -85,7 +85,7 @@ namespace Evsano.API.Indexers
             string text5 = string.Empty;
             switch (action.Action)
             {
-                case QuestionActionType.Branch:
+                case QuestionActionType.BranchTo:
                     {
                         text5 = action.GetPropertyValue(Enums.Actions.BranchToProperties.BranchTo);
 
@@ -142,11 +142,11 @@ namespace Evsano.API.Indexers
                         break;
                     }
 
-                case QuestionActionType.AddPonitsToPanelist:
+                case QuestionActionType.PanelistReward:
                     text5 = string.Format(Resources.InlineTexts.ActionPointsReward, action.GetPropertyValue(Enums.Actions.PanelistRewardProperties.PointsToBeAwarded));
                     break;
 
-                case QuestionActionType.EmailAlert:
+                case QuestionActionType.SendEmail:
                     text5 = string.Format("To {0}", action.GetPropertyValue(Enums.Actions.SendEmailProperties.Recipient));
                     break;
 
@@ -193,7 +193,7 @@ namespace Evsano.API.Indexers
                     text5 = string.Empty;
                     break;
 
-                case QuestionActionType.SendHttpRequest:
+                case QuestionActionType.ExecUrl:
                     text5 = string.Format("{0} {1}", Resources.Labels.SendRequestTo, action.GetPropertyValue(Enums.Actions.ExecUrlProperties.AddressUrl));
                     break;
 
@@ -267,7 +267,7 @@ namespace Evsano.API.Indexers
                     {
                         // Each choice entry is attached to the question itself, not to the
                         // variable.
-                        yield return context.Questions.CreateIndexedQuestionProperty(question, IndexedObjectType.Choice, choice.Id, choice.Texts.GetText(defaultLanguage));
+                        yield return context.Questions.CreateIndexedQuestionProperty(question, IndexedObjectType.ChoiceText, choice.Id, choice.Texts.GetText(defaultLanguage));
                     }
                 }
             }
@@ -283,10 +283,10 @@ namespace Evsano.API.Indexers
                 {
                     // Grid columns and rows have no ids, so their position is used as the object
                     // id.
-                    context.Questions.CreateIndexedQuestionProperty(question, IndexedObjectType.ColumnLabel, column.Position, column.Label);
+                    context.Questions.CreateIndexedQuestionProperty(question, IndexedObjectType.GridColumnText, column.Position, column.Label);
                 }
 
-                CreateIndexedSkipLogic(question, IndexedObjectType.ColumnHideIf, column.HideIf);
+                CreateIndexedSkipLogic(question, IndexedObjectType.GridColumnLogic, column.HideIf);
 
             }
 
@@ -294,20 +294,20 @@ namespace Evsano.API.Indexers
             {
                 if (!string.IsNullOrEmpty(row.Label))
                 {
-                    context.Questions.CreateIndexedQuestionProperty(question, IndexedObjectType.RowLabel, row.Position, row.Label);
+                    context.Questions.CreateIndexedQuestionProperty(question, IndexedObjectType.GridRowText, row.Position, row.Label);
                 }
 
                 if (!string.IsNullOrEmpty(row.RightLabel))
                 {
-                    context.Questions.CreateIndexedQuestionProperty(question, IndexedObjectType.RowRightLabel, row.Position, row.RightLabel);
+                    context.Questions.CreateIndexedQuestionProperty(question, IndexedObjectType.GridRowRightText, row.Position, row.RightLabel);
                 }
 
                 if (!string.IsNullOrEmpty(row.LeftLabel))
                 {
-                    context.Questions.CreateIndexedQuestionProperty(question, IndexedObjectType.RowLeftLabel, row.Position, row.LeftLabel);
+                    context.Questions.CreateIndexedQuestionProperty(question, IndexedObjectType.GridRowLeftText, row.Position, row.LeftLabel);
                 }
 
-                CreateIndexedSkipLogic(question, IndexedObjectType.RowHideIf, row.HideIf);
+                CreateIndexedSkipLogic(question, IndexedObjectType.GridRowLogic, row.HideIf);
 
                 // Only VariableRow rows carry per-variable hide conditions.
                 if (row is VariableRow && ((VariableRow)row).VariableHideIfs != null && ((VariableRow)row).VariableHideIfs.Any())
@@ -342,7 +342,7 @@ namespace Evsano.API.Indexers
 
                         // The indexed skip logic is the one stored on the resolved variable, not
                         // the VariableHideIfs entry.
-                        CreateIndexedSkipLogic(question, IndexedObjectType.MatrixVariableHideIf, skipLogic);
+                        CreateIndexedSkipLogic(question, IndexedObjectType.GridVariableLogic, skipLogic);
 
                     }
                 }

@@ -282,7 +282,7 @@ namespace System.Web.Mvc.Html
                 filter.ClientId = clientId;
 
                 if(casesExtractionType == MarketSightCasesExtractionType.Completed)                
-                    filter.Dispositions = new List<string>() { DispositionCode.Complete.ToValueString() };
+                    filter.Dispositions = new List<string>() { DispositionCode.Completed.ToValueString() };
                
 
                 config.DataFilter = filter;

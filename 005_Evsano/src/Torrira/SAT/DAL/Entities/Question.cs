@@ -1448,7 +1448,7 @@ namespace Torrira.SAT.DAL.Entities
             }
             // JSON-typed definitions are deserialized into T. When T is string, the raw JSON text
             // is returned unchanged.
-            if (_definition.Type == QuestionTypeSettingType.Json && typeof(T) != typeof(string))
+            if (_definition.Type == QuestionTypeSettingType.JSON && typeof(T) != typeof(string))
             {
                 return Serialization.DeserializeJson<T>(_value);
             }

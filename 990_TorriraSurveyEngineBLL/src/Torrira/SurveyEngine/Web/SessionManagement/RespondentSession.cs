@@ -92,7 +92,7 @@ namespace Torrira.SurveyEngine.Web.SessionManagement {
                 if (respondent == null) {
                     // In production mode a respondent is loaded only when Information holds a
                     // positive RespondentId and a project exists; otherwise this returns null.
-                    if (RespondentContext.Current.ProjectMode == ProjectMode.Production) {
+                    if (RespondentContext.Current.ProjectMode == ProjectMode.Live) {
 
                         if (Information != null && Information.RespondentId > 0 && RespondentContext.Current.Project != null) {
 
