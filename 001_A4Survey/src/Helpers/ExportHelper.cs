@@ -214,7 +214,7 @@ namespace A4Survey.Helpers
 						messageHTML.Append("<br><br>").AppendFormat(ErrorMessages.InvalidEmailErrors, model.InvalidEmailErrors, model.GetErrorMessage(UpdatePanelistError.InvalidEmailAddress));
 
                     if (model.InvalidPhoneErrors > 0)
-						messageHTML.Append("<br><br>").AppendFormat(ErrorMessages.InvalidPhoneErrors, model.InvalidPhoneErrors, model.GetErrorMessage(UpdatePanelistError.InvalidPhoneNumber));
+						messageHTML.Append("<br><br>").AppendFormat(ErrorMessages.InvalidPhoneErrors, model.InvalidPhoneErrors, model.GetErrorMessage(UpdatePanelistError.InvalidPhone));
 
 					if (model.InvalidLanguageErrors > 0)
 						messageHTML.Append("<br><br>").AppendFormat(ErrorMessages.InvalidLanguageErrors, model.InvalidLanguageErrors, model.GetErrorMessage(UpdatePanelistError.InvalidLanguage));

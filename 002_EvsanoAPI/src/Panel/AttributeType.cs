@@ -26,8 +26,6 @@ namespace Evsano.API.Panel
 		Date,
 		Picklist,
 		PII,
-		String = Text,
-		DateTime = Date,
 		Number = 6,
 	}
 }

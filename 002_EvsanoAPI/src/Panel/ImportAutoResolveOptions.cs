@@ -28,6 +28,5 @@ namespace Evsano.API.Panel
 		/// Only records with identical first name, last name and e-mail qualify.
 		/// </summary>
 		WhenFirstLastNameAndEmailIdentical = 0x1,
-		AutoResolveDuplicates = WhenFirstLastNameAndEmailIdentical
 	}
 }

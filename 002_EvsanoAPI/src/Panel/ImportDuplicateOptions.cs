@@ -31,7 +31,6 @@ namespace Evsano.API.Panel
         Email = 0x1,
         FirstLastName = 0x2,
         FirstLetterOfFirstLastName = 0x4,
-        FirstLetterOfFirstNameLastName = FirstLetterOfFirstLastName,
         FirstLastNameSoundex = 0x8,
         UserName = 0x10,
         Reject = 0x20

@@ -31,7 +31,6 @@ namespace Evsano.API.Panel
         Error = 5,
         Processing = 6,
         Pending = 7,
-        Commit = Commited,
         Failed = 8,
         Completed = 9,
         Warning = 10,

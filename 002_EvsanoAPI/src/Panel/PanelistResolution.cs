@@ -28,7 +28,6 @@ namespace Evsano.API.Panel
 		Ignored,
 		Add = 6,
 		Create = 7,
-		Ignore = Ignored,
 		Merge = 8,
 		NotChecked = 9,
 	}

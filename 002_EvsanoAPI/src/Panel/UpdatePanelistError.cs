@@ -13,18 +13,12 @@ namespace Evsano.API.Panel
 		/// UnknownPanelist is 0; Error is the last, general value.
 		/// </summary>
 		UnknownPanelist = 0x0,
-		UnkownPanelist = UnknownPanelist,
 		MissingColumn,
-		MissingRequiredColumn = MissingColumn,
 		InvalidLanguage,
-		InvalidLanguageCode = InvalidLanguage,
 		InvalidTimeZone,
-		InvalidTimeZoneId = InvalidTimeZone,
 		InvalidValue,
-		InvalidPanelistValue = InvalidValue,
 		InvalidEmail,
 		InvalidPhone,
-		InvalidPhoneNumber = InvalidPhone,
 		Error
 
 	}

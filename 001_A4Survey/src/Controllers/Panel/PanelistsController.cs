@@ -538,7 +538,7 @@ namespace A4Survey.Controllers.Panel
 
                 for (int i = 0; i < attributeSetting.Length; i++)
                 {
-                    if (attributeSetting[i].Type == AttributeType.DateTime)
+                    if (attributeSetting[i].Type == AttributeType.Date)
                     {
                         string propertyName = "Attribute" + i;
                         PropertyInfo prop = typeof(PanelistDTO).GetProperty(propertyName); object value = prop.GetValue(panelistRow);

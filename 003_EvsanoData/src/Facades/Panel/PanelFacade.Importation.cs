@@ -260,18 +260,18 @@ namespace Evsano.Data.Facades.Panel
 
 				summary.FileDuplicatesFinalCount = UnitOfWork.Panelists.Where(p => p.PanelistImportId == importationId 
 																					&& p.Status == PanelistStatus.FileDuplicationSuspected 
-																					&& p.Resolution == PanelistResolution.Ignore)
+																					&& p.Resolution == PanelistResolution.Ignored)
 																					.Select(p => 1)
 																					.Count();
 
 				summary.PanelDuplicatesFinalCount = UnitOfWork.Panelists.Where(p => p.PanelistImportId == importationId 
 																				 && p.Status == PanelistStatus.PanelDuplicationSuspected 
-																				 && p.Resolution == PanelistResolution.Ignore)
+																				 && p.Resolution == PanelistResolution.Ignored)
 																				 .Select(p => 1)
 																				 .Count();
 
 				importation.Summary = JsonConvert.SerializeObject(summary);
-				importation.Status = ImportStatus.Commit;
+				importation.Status = ImportStatus.Commited;
 
 				UnitOfWork.SaveChanges();
 			}

@@ -36,15 +36,15 @@ namespace A4Survey.Areas.Panel.Helpers
             var attributes = new List<ValueLabelTypeDTO<string>>();
             if (canReadPII)
             {
-                attributes.Add(new ValueLabelTypeDTO<string>("FirstName", Resources.Labels.FirstName, AttributeType.String.ToString()));
-                attributes.Add(new ValueLabelTypeDTO<string>("LastName", Resources.Labels.LastName, AttributeType.String.ToString()));
-                attributes.Add(new ValueLabelTypeDTO<string>("Email", Resources.Labels.Email, AttributeType.String.ToString()));
-                attributes.Add(new ValueLabelTypeDTO<string>("Phone", Resources.Labels.Phone, AttributeType.String.ToString()));
+                attributes.Add(new ValueLabelTypeDTO<string>("FirstName", Resources.Labels.FirstName, AttributeType.Text.ToString()));
+                attributes.Add(new ValueLabelTypeDTO<string>("LastName", Resources.Labels.LastName, AttributeType.Text.ToString()));
+                attributes.Add(new ValueLabelTypeDTO<string>("Email", Resources.Labels.Email, AttributeType.Text.ToString()));
+                attributes.Add(new ValueLabelTypeDTO<string>("Phone", Resources.Labels.Phone, AttributeType.Text.ToString()));
             }
             // The remaining attributes are always offered, in this fixed order.
-            attributes.Add(new ValueLabelTypeDTO<string>("UserName", Resources.Labels.UserName, AttributeType.String.ToString()));
+            attributes.Add(new ValueLabelTypeDTO<string>("UserName", Resources.Labels.UserName, AttributeType.Text.ToString()));
             attributes.Add(new ValueLabelTypeDTO<string>("Gender", Resources.Labels.Gender, AttributeType.List.ToString()));
-            attributes.Add(new ValueLabelTypeDTO<string>("DateOfBirth", Resources.Labels.DateOfBirth, AttributeType.DateTime.ToString()));
+            attributes.Add(new ValueLabelTypeDTO<string>("DateOfBirth", Resources.Labels.DateOfBirth, AttributeType.Date.ToString()));
             attributes.Add(new ValueLabelTypeDTO<string>("Language", Resources.Labels.Language, AttributeType.List.ToString()));
             attributes.Add(new ValueLabelTypeDTO<string>("TimeZone", Resources.Labels.TimeZone, AttributeType.List.ToString()));
             attributes.Add(new ValueLabelTypeDTO<string>("IsAnonymized", Resources.Labels.Anonymized, AttributeType.Bool.ToString()));

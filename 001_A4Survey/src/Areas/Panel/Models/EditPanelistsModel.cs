@@ -55,25 +55,25 @@ namespace A4Survey.Areas.Panel.Models
         {
             switch (errorType)
             {
-                case UpdatePanelistError.UnkownPanelist:
+                case UpdatePanelistError.UnknownPanelist:
                     UnknownPanelistErrors++;
                     break;
-                case UpdatePanelistError.MissingRequiredColumn:
+                case UpdatePanelistError.MissingColumn:
                     MissingColumnErrors++;
                     break;
-                case UpdatePanelistError.InvalidLanguageCode:
+                case UpdatePanelistError.InvalidLanguage:
                     InvalidLanguageErrors++;
                     break;
-                case UpdatePanelistError.InvalidTimeZoneId:
+                case UpdatePanelistError.InvalidTimeZone:
                     InvalidTimeZoneErrors++;
                     break;
-                case UpdatePanelistError.InvalidPanelistValue:
+                case UpdatePanelistError.InvalidValue:
                     InvalidValueErrors++;
                     break;
                 case UpdatePanelistError.InvalidEmail:
                     InvalidEmailErrors++;
                     break;
-                case UpdatePanelistError.InvalidPhoneNumber:
+                case UpdatePanelistError.InvalidPhone:
                     InvalidPhoneErrors++;
                     break;
             }

@@ -24,11 +24,11 @@ namespace A4Survey.Areas.Panel.ViewModels
             Description = panel.Description;
             EnableModificationTracking = panel.EnableModificationTracking;
             AutoResolveDuplicate =
-                panel.ImportAutoResolveOptions.HasFlag(ImportAutoResolveOptions.AutoResolveDuplicates);
+                panel.ImportAutoResolveOptions.HasFlag(ImportAutoResolveOptions.WhenFirstLastNameAndEmailIdentical);
             DuplicateEmail = panel.ImportDuplicateOptions.HasFlag(ImportDuplicateOptions.Email);
             DuplicateFirstLastName = panel.ImportDuplicateOptions.HasFlag(ImportDuplicateOptions.FirstLastName);
             DuplicateFirstLetterOfFirstLastName =
-                panel.ImportDuplicateOptions.HasFlag(ImportDuplicateOptions.FirstLetterOfFirstNameLastName);
+                panel.ImportDuplicateOptions.HasFlag(ImportDuplicateOptions.FirstLetterOfFirstLastName);
             DuplicateFirstLastNameSoundex =
                 panel.ImportDuplicateOptions.HasFlag(ImportDuplicateOptions.FirstLastNameSoundex);
             EnableVersioning = panel.EnableVersioning;
@@ -125,7 +125,7 @@ namespace A4Survey.Areas.Panel.ViewModels
 
             if (DuplicateFirstLetterOfFirstLastName)
             {
-                options = options | ImportDuplicateOptions.FirstLetterOfFirstNameLastName;
+                options = options | ImportDuplicateOptions.FirstLetterOfFirstLastName;
             }
 
             if (DuplicateFirstLastNameSoundex)

@@ -221,13 +221,13 @@ namespace Evsano.Framework.Utilities
                              condition.Operator == OperatorType.InGroup ||
                              condition.Operator == OperatorType.NotInGroup)
                         {
-                            condition.AttributeType = AttributeType.String;
+                            condition.AttributeType = AttributeType.Text;
                         }
 
                         condition.Attribute = SanitizeString(condition.Attribute);
                         switch (condition.AttributeType)
                         {
-                            case AttributeType.String:
+                            case AttributeType.Text:
                                 condition.Value = SanitizeString(condition.Value);
                                 break;
                             case AttributeType.Numeric:
@@ -236,7 +236,7 @@ namespace Evsano.Framework.Utilities
                             case AttributeType.Boolean:
                                 condition.Value = SanitizeBooleanToString(condition.Value);
                                 break;
-                            case AttributeType.DateTime:
+                            case AttributeType.Date:
                                 if (condition.DateAsElapsedDays)
                                 {
                                     condition.Value = SanitizeNumericToString(condition.Value);

@@ -83,7 +83,7 @@ namespace TelvoTia.Areas.Panel.Views.Panelists.Controls
                     var showMidAlignItem = item.Operator == Evsano.API.Enums.OperatorType.Exists
                                             || item.Operator == Evsano.API.Enums.OperatorType.NotExists;
                     var isDateAttributeType = item.AttributeType == Evsano.API.Panel.AttributeType.Date
-                                                || item.AttributeType == Evsano.API.Panel.AttributeType.DateTime ? true : false;
+                                                || item.AttributeType == Evsano.API.Panel.AttributeType.Date ? true : false;
                     var valueAttribute = isDateAttributeType ? "data-value" : "value";
                     // The raw value is HTML-encoded and wrapped in single quotes because the whole
                     // fragment is written unescaped further down. Date attributes put the value in
