@@ -22,8 +22,5 @@ namespace Evsano.API.Projects
 		/// </summary>
 		New = 0,
 		Existing,
-		// The names the portal's A4S module model gives them.
-		CreateNewSurvey = New,
-		LinkToASurvey = Existing
 	}
 }

@@ -14,6 +14,5 @@ namespace Evsano.API.Projects
 		DoNotUse = 0,
 		Enforce,
 		EnforceWithExpiration,
-		Expire = EnforceWithExpiration
 	}
 }

@@ -36,15 +36,5 @@ namespace Evsano.API.Projects
         AcdManual,
         Manual,
         AcdAll,
-        // The names the portal's dialer module models give them: ACD is the IVR dialer, manual
-        // ACD its blend; the other dialer kinds are the Pronto dialer and, when manual (remote
-        // agents included), the manual module.
-        IVRDialer = ACD,
-        IVRBlend = AcdManual,
-        ProntoDialer = Pronto,
-        ProntoManualBlend = Manual,
-        ProntoManual = Manual,
-        ProntoRemote = Manual,
-        A4s = A4S
     }
 }

@@ -23,7 +23,5 @@ namespace Evsano.API.Projects
         Yes = 0,
         No,
         Only,
-		NONE = No,
-		None = No
     }
 }

@@ -93,10 +93,5 @@ namespace Evsano.API.Projects
         /// </summary>
         Manual = 15,
 
-        // The names the portal's dialer module models give the same types.
-        Manual1 = Manual,
-        ACDDialer = ACD,
-        ProntoRemote = RemoteAgent,
-        ProntoRemoteOutbound = RemoteAgentOutbound
     }
 }

@@ -24,6 +24,5 @@ namespace Evsano.API.Projects
 		All = 1,
 		Extraction,
 		Importation,
-		ALL = All
 	}
 }

@@ -17,6 +17,5 @@ namespace Evsano.API.Projects
 		All = 0,
 		Active,
 		Inactive,
-		InActive = Inactive
 	}
 }

@@ -27,10 +27,5 @@ namespace Evsano.API.Projects
         Update,
         UpdateSelected,
         UpdateUnselected,
-        // The names the portal's synchronize page gives the same modes.
-        SynchronizeNewQuestions = AppendNew,
-        UpdateExistingQuestions = Update,
-        UpdateSelectedQuestions = UpdateSelected,
-        UpdateUnselectedQuestions = UpdateUnselected
     }
 }

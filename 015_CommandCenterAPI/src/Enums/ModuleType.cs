@@ -32,9 +32,5 @@ namespace CommandCenter.API.Enums
         AcdManual = 7,
         Manual = 8,
         AcdAll = 9,
-        // Names the Web API's module helper gives the dialing modules.
-        AcdDialing = ACD,
-        ManualAcdDialing = AcdManual,
-        ManualDialing = Manual
     }
 }

@@ -39,9 +39,5 @@ namespace CommandCenter.API.Enums
 
         Manual = 15,
 
-        // Names the Web API's module helper gives the same types.
-        IvrmmOutboud = IVRMMOutbound,
-        IvrmmInbound = IVRMMInbound,
-        RemoteOutboundAgent = RemoteAgentOutbound
     }
 }

@@ -111,7 +111,7 @@ namespace Evsano.Data.Facades.MultiMode
         }
 
         #region Variables
-        public IEnumerable<MultiModeVariableDTO> GetVariables(int questionnaireId, string language, bool includeSystemVariables = false, OpenEndQuestionIncludeType openEndQuestionType = OpenEndQuestionIncludeType.NONE, QuestionSelectorType questionSelectorType = QuestionSelectorType.ALL, bool onlyQuestions = false, bool onlySystemVariables = false, int excludePiiFromProjectId = 0, bool piiPermissionFiltersOutResults = false, DtsTypes dtsType = DtsTypes.None)
+        public IEnumerable<MultiModeVariableDTO> GetVariables(int questionnaireId, string language, bool includeSystemVariables = false, OpenEndQuestionIncludeType openEndQuestionType = OpenEndQuestionIncludeType.No, QuestionSelectorType questionSelectorType = QuestionSelectorType.All, bool onlyQuestions = false, bool onlySystemVariables = false, int excludePiiFromProjectId = 0, bool piiPermissionFiltersOutResults = false, DtsTypes dtsType = DtsTypes.None)
         {
             // openEndQuestionType is sent as its number, while GetVariableNames sends the enum
             // name. excludePiiFromProjectId is sent as optionsFromProjectId. Values such as
@@ -127,7 +127,7 @@ namespace Evsano.Data.Facades.MultiMode
             return string.IsNullOrEmpty(result) ? Enumerable.Empty<MultiModeVariableDTO>() : JsonConvert.DeserializeObject<IEnumerable<MultiModeVariableDTO>>(result);
         }
 
-        public IEnumerable<MultiModeVariableDTO> GetVariableNames(int questionnaireId, bool includeSystemVariables = false, OpenEndQuestionIncludeType openEndQuestionType = OpenEndQuestionIncludeType.NONE, QuestionSelectorType questionSelectorType = QuestionSelectorType.ALL, bool onlyQuestions = false, bool onlySystemVariables = false, int excludePiiFromProjectId = 0, bool piiPermissionFiltersOutResults = false, DtsTypes dtsType = DtsTypes.None)
+        public IEnumerable<MultiModeVariableDTO> GetVariableNames(int questionnaireId, bool includeSystemVariables = false, OpenEndQuestionIncludeType openEndQuestionType = OpenEndQuestionIncludeType.No, QuestionSelectorType questionSelectorType = QuestionSelectorType.All, bool onlyQuestions = false, bool onlySystemVariables = false, int excludePiiFromProjectId = 0, bool piiPermissionFiltersOutResults = false, DtsTypes dtsType = DtsTypes.None)
         {
             var route = $"questionnaires/{questionnaireId}/questionnames?includeSystemVariables={includeSystemVariables}&optionsFromProjectId={excludePiiFromProjectId}&piiPermissionFiltersOutResults={piiPermissionFiltersOutResults}&openEndQuestionType={openEndQuestionType}&questionSelectorType={questionSelectorType}&onlyQuestions={onlyQuestions}&onlySystemVariables={onlySystemVariables}";
 

@@ -344,7 +344,7 @@ namespace Evsano.Data.Facades.Survey
                         // Status is compared with the numeric enum value as text. Any other value
                         // still counts as modified, so the timestamp is bumped while IsActive
                         // stays unchanged.
-                        if (value == ((byte)RespondentStatus.InActive).ToString())
+                        if (value == ((byte)RespondentStatus.Inactive).ToString())
                         {
                             respondent.IsActive = false;
                         }

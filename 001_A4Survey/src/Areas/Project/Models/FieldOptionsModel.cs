@@ -56,7 +56,7 @@ public class FieldOptionsModel : IValidatableObject
         DoNotCallList = fieldOptions.DoNotCallList;
         // The expiration only matters in Expire mode; any other mode stores 0, keeping it inside
         // Range(0, 9999).
-        DoNotCallListExpiration = (DoNotCallList != DoNotCallListType.Expire) ? 0 : fieldOptions.DoNotCallListExpiration;
+        DoNotCallListExpiration = (DoNotCallList != DoNotCallListType.EnforceWithExpiration) ? 0 : fieldOptions.DoNotCallListExpiration;
         // Zero or negative becomes 5, the lower bound of LeewayPeriod's Range(5, 240); a stored
         // 300 passes through and fails validation.
         LeewayPeriod = fieldOptions.LeewayPeriod > 0 ? fieldOptions.LeewayPeriod : 5;

@@ -23,7 +23,7 @@ namespace A4Survey.Areas.Project.Models
     /// <summary>
     /// QuestionIds is required only for the two modes that work on a chosen set of questions.
     /// </summary>
-    [RequiredWhen("Mode", SynchronizationMode.UpdateSelectedQuestions, SynchronizationMode.UpdateUnselectedQuestions)]
+    [RequiredWhen("Mode", SynchronizationMode.UpdateSelected, SynchronizationMode.UpdateUnselected)]
     public string QuestionIds { get; set; }
 
     /// <summary>
@@ -36,10 +36,10 @@ namespace A4Survey.Areas.Project.Models
         return new SelectList(
           new[]
                     {
-												new { Value = (int)SynchronizationMode.SynchronizeNewQuestions,  Label = Resources.Labels.SynchronizeNewQuestions },
-                                               new { Value = (int)SynchronizationMode.UpdateExistingQuestions, Label = Resources.Labels.UpdateExistingQuestions },
-                        new { Value = (int)SynchronizationMode.UpdateSelectedQuestions, Label = Resources.Labels.UpdateSelectedQuestions },
-                        new { Value = (int)SynchronizationMode.UpdateUnselectedQuestions, Label = Resources.Labels.UpdateUnselectedQuestions },
+												new { Value = (int)SynchronizationMode.AppendNew,  Label = Resources.Labels.SynchronizeNewQuestions },
+                                               new { Value = (int)SynchronizationMode.Update, Label = Resources.Labels.UpdateExistingQuestions },
+                        new { Value = (int)SynchronizationMode.UpdateSelected, Label = Resources.Labels.UpdateSelectedQuestions },
+                        new { Value = (int)SynchronizationMode.UpdateUnselected, Label = Resources.Labels.UpdateUnselectedQuestions },
                     }, "Value", "Label"
         );
       }

@@ -30,7 +30,7 @@ namespace A4Survey.Areas.Projects.Models
     {
       ShowFilters = false;
       LimitCount = 10;
-      OpenEndsIncludedType = OpenEndQuestionIncludeType.None;
+      OpenEndsIncludedType = OpenEndQuestionIncludeType.No;
       QuestionSelectorType = QuestionSelectorType.All;
     }
   }
