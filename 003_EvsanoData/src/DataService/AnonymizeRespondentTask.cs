@@ -56,7 +56,7 @@ namespace Evsano.Data.DataService
         {
             // The ids are re-selected from Respondent so only existing rows enter #respondents.
             this.ExecuteQuery($"SELECT [ResRespondent] FROM [Respondent] WHERE [ResRespondent] IN ({string.Join(",", respondentIds)})");
-            DataContext.Current.ChangeLog.AppendChangeLog(surveyId, userId, ChangeLogEventType.Anonymized, ChangeLogObjectType.Respondent, surveyId, nameof(Respondent));
+            DataContext.Current.ChangeLog.AppendChangeLog(surveyId, userId, ChangeLogEventType.Anonymize, ChangeLogObjectType.Respondent, surveyId, nameof(Respondent));
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace Evsano.Data.DataService
             respondentFilterEntity.ClientId = clientId;
             respondentFilterEntity.ProjectId = surveyId;
             this.ExecuteQuery(respondentFilterEntity.GenerateSQLQueryWithIdsOnly());
-            DataContext.Current.ChangeLog.AppendChangeLog(surveyId, userId, ChangeLogEventType.Anonymized, ChangeLogObjectType.Respondent, surveyId, nameof(Respondent));
+            DataContext.Current.ChangeLog.AppendChangeLog(surveyId, userId, ChangeLogEventType.Anonymize, ChangeLogObjectType.Respondent, surveyId, nameof(Respondent));
         }
 
         private void ExecuteQuery(string respondentFilter)

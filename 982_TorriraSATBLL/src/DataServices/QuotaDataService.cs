@@ -222,7 +222,7 @@ namespace Torrira.SAT.BLL.DataServices
 						DataContext.Current.Quota[surveyId].AddStrataFromImport(con, transaction, isNew, userId, unused, quotaPosition, criterion, label, quotaQuantity, status, variables);
 						result.IncrementImportedStrata();
 
-						DataContext.Current.ChangeLog.AppendCreationChangeLog(surveyId, userId, Evsano.Model.ClientDatabase.ChangeLogObjectType.Quota, quotaPosition, label);
+						DataContext.Current.ChangeLog.AppendCreationChangeLog(surveyId, userId, Evsano.Model.ClientDatabase.ChangeLogObjectType.Quotas, quotaPosition, label);
 					}
 				}
 

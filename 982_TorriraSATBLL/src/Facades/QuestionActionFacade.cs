@@ -64,7 +64,7 @@ namespace Torrira.SAT.BLL.Facades
 				preLoadAction.ExecutionCondition = context.SkipLogics.CreateQuestionActionExecutionCondition(question, preLoadAction);
 			}
 
-			context.AppendChangeLogWithDescription(ChangeLogEventType.Updated, ChangeLogObjectType.Question, question.Id, question.Name, string.Concat("##ChangeLog_QuestionPreLoadActionCreate:", question.Name, ";", Types.ResourceManager.GetString(actionType.ToString()), "##"));
+			context.AppendChangeLogWithDescription(ChangeLogEventType.Update, ChangeLogObjectType.Question, question.Id, question.Name, string.Concat("##ChangeLog_QuestionPreLoadActionCreate:", question.Name, ";", Types.ResourceManager.GetString(actionType.ToString()), "##"));
 
 			return preLoadAction;
 		}
@@ -95,7 +95,7 @@ namespace Torrira.SAT.BLL.Facades
 				postAnswerAction.ExecutionCondition = context.SkipLogics.CreateQuestionActionExecutionCondition(question, postAnswerAction);
 			}
 
-			context.AppendChangeLogWithDescription(ChangeLogEventType.Updated, ChangeLogObjectType.Question, question.Id, question.Name, string.Concat("##ChangeLog_QuestionPostAnswerActionCreate:" , question.Name , ";" , global::Resources.Types.ResourceManager.GetString(actionType.ToString()), "##"));
+			context.AppendChangeLogWithDescription(ChangeLogEventType.Update, ChangeLogObjectType.Question, question.Id, question.Name, string.Concat("##ChangeLog_QuestionPostAnswerActionCreate:" , question.Name , ";" , global::Resources.Types.ResourceManager.GetString(actionType.ToString()), "##"));
 
 			return postAnswerAction;
 		}
@@ -255,13 +255,13 @@ namespace Torrira.SAT.BLL.Facades
 			{
 				var question = (entity as IQuestionPreLoadAction).Question;
 				(entity as IQuestionPreLoadAction).Question = null;
-				context.AppendChangeLogWithDescription(ChangeLogEventType.Updated, ChangeLogObjectType.Question, question.Id, question.Name, string.Concat("##ChangeLog_QuestionPreLoadActionDelete:", question.Name, ";", global::Resources.Types.ResourceManager.GetString(entity.Action.ToString()), "##"));
+				context.AppendChangeLogWithDescription(ChangeLogEventType.Update, ChangeLogObjectType.Question, question.Id, question.Name, string.Concat("##ChangeLog_QuestionPreLoadActionDelete:", question.Name, ";", global::Resources.Types.ResourceManager.GetString(entity.Action.ToString()), "##"));
 			}
 			else if (entity is IQuestionPostAnswerAction)
 			{
 				var question = (entity as IQuestionPostAnswerAction).Question;
 				(entity as IQuestionPostAnswerAction).Question = null;
-				context.AppendChangeLogWithDescription(ChangeLogEventType.Updated, ChangeLogObjectType.Question, question.Id, question.Name, string.Concat("##ChangeLog_QuestionPostAnswerActionDelete:", question.Name, ";", global::Resources.Types.ResourceManager.GetString(entity.Action.ToString()), "##"));
+				context.AppendChangeLogWithDescription(ChangeLogEventType.Update, ChangeLogObjectType.Question, question.Id, question.Name, string.Concat("##ChangeLog_QuestionPostAnswerActionDelete:", question.Name, ";", global::Resources.Types.ResourceManager.GetString(entity.Action.ToString()), "##"));
 			}
 
 			if (entity.ExecutionCondition != null)
@@ -462,7 +462,7 @@ namespace Torrira.SAT.BLL.Facades
 					if (!AreActionsEqual(targetAction, action))
 					{
 						string type = (targetAction is IQuestionPreLoadAction) ? "PreLoad" : "PostAnswer";
-						context.AppendChangeLogWithDescription(ChangeLogEventType.Updated, ChangeLogObjectType.Question, targetQuestion.Id, targetQuestion.Name, string.Concat("##ChangeLog_Question" + type + "ActionUpdate:", targetQuestion.Name, ";", global::Resources.Types.ResourceManager.GetString(targetAction.Action.ToString()), "##"));
+						context.AppendChangeLogWithDescription(ChangeLogEventType.Update, ChangeLogObjectType.Question, targetQuestion.Id, targetQuestion.Name, string.Concat("##ChangeLog_Question" + type + "ActionUpdate:", targetQuestion.Name, ";", global::Resources.Types.ResourceManager.GetString(targetAction.Action.ToString()), "##"));
 					}
 
 					// validate action execution condition type, if case is a skip logic syntax

@@ -73,7 +73,7 @@ namespace MelviVio.Web.Controls.Grids
                 var openEndVariableNamesInChoiceGrid = allVariables.Where(v => v.HasOpenEnd)
                     .Where(v =>
                     {
-                        if (v.Question.Type.Name != Evsano.Model.SAT.Enums.QuestionTypes.Open_End.ToString())
+                        if (v.Question.Type.Name != Evsano.Model.SAT.Enums.QuestionTypes.OpenEndAnswer.ToString())
                         {
                             // A variable already used as a row open-end is excluded here so it is
                             // not listed twice.
@@ -83,7 +83,7 @@ namespace MelviVio.Web.Controls.Grids
                     }).Select(v => v.Name);
 
                 var nonOpenEndVariableNamesInChoiceGrid = allVariables.Where(v => v.HasOpenEnd)
-                   .Where(v => v.Question.Type.Name == Evsano.Model.SAT.Enums.QuestionTypes.Open_End.ToString())
+                   .Where(v => v.Question.Type.Name == Evsano.Model.SAT.Enums.QuestionTypes.OpenEndAnswer.ToString())
                    .Where(v =>
                    {
                      // Under S2 only Character-type Open_End variables are kept. Without S2 all of
@@ -165,7 +165,7 @@ namespace MelviVio.Web.Controls.Grids
             var openEndVariableNamesInChoiceGrid = allVariables.Where(v => v.HasOpenEnd)
                     .Where(v =>
                     {
-                        if (v.Question.Type.Name != Evsano.Model.SAT.Enums.QuestionTypes.Open_End.ToString())
+                        if (v.Question.Type.Name != Evsano.Model.SAT.Enums.QuestionTypes.OpenEndAnswer.ToString())
                         {
                             return !allRowOpenEnds.Any(oe => string.Equals(oe.VariableName, v.Name, System.StringComparison.InvariantCultureIgnoreCase));
                         }
@@ -173,7 +173,7 @@ namespace MelviVio.Web.Controls.Grids
                     }).Select(v => v.Name);
 
             var nonOpenEndVariableNamesInChoiceGrid = allVariables.Where(v => v.HasOpenEnd)
-                .Where(v => v.Question.Type.Name == Evsano.Model.SAT.Enums.QuestionTypes.Open_End.ToString())
+                .Where(v => v.Question.Type.Name == Evsano.Model.SAT.Enums.QuestionTypes.OpenEndAnswer.ToString())
                 .Where(v =>
                 {
                     if (!provider.UseS2 || (v.VariableTypeEnum == Evsano.API.Enums.VariableType.Character && provider.UseS2))
@@ -207,8 +207,8 @@ namespace MelviVio.Web.Controls.Grids
             // Without S2 every open-end passes. Under S2, the open-end's variable must exist, and
             // if its question type is Open_End it must also be of Character type.
             return !provider.UseS2 || allVariables.Any(v => string.Equals(v.Name, openEnd.VariableName, System.StringComparison.InvariantCultureIgnoreCase) &&
-                (v.Question.Type.Name != Evsano.Model.SAT.Enums.QuestionTypes.Open_End.ToString() || 
-                (v.Question.Type.Name == Evsano.Model.SAT.Enums.QuestionTypes.Open_End.ToString() && v.VariableTypeEnum == Evsano.API.Enums.VariableType.Character)));
+                (v.Question.Type.Name != Evsano.Model.SAT.Enums.QuestionTypes.OpenEndAnswer.ToString() || 
+                (v.Question.Type.Name == Evsano.Model.SAT.Enums.QuestionTypes.OpenEndAnswer.ToString() && v.VariableTypeEnum == Evsano.API.Enums.VariableType.Character)));
         }
 
         #region IControlDataProvider Members

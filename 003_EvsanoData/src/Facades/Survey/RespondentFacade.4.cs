@@ -234,7 +234,7 @@ namespace Evsano.Data.Facades.Survey
             }
             // A change-log entry is written every time this method runs, after the query has
             // finished. It is not written if the query throws.
-            DataContext.System.AppendChangeLogWithDescription(SurveyId, ClientId, userId, ChangeLogEventType.Updated, ChangeLogObjectType.ViewEditResponses, 0, "", "##ChangeLog_ViewEditResponsesFindAndReplace##");
+            DataContext.System.AppendChangeLogWithDescription(SurveyId, ClientId, userId, ChangeLogEventType.Update, ChangeLogObjectType.ViewEditResponses, 0, "", "##ChangeLog_ViewEditResponsesFindAndReplace##");
             return result;
         }
 

@@ -90,13 +90,11 @@ namespace Evsano.Model.ClientDatabase
         /// </summary>
         Anonymize = 16,
         AnonymizeRespondents = 17,
-        Anonymized = Anonymize,
         ClearRecord = 18,
         Insert = 19,
         ResetSurveyResponse = 20,
         StateChanged = 21,
         Survey_Changed = 22,
         UpdateResponse = 23,
-        Updated = Update,
     }
 }

@@ -39,7 +39,6 @@ namespace Evsano.Model.ClientDatabase
         Overview = 25,
         Project = 26,
         Property = 27,
-        Quota = Quotas,
         Response = 28,
         Responses_ViewEdit = 29,
         Survey = 30,

@@ -41,26 +41,26 @@ namespace Evsano.API.Indexers
         {
             var returnValue = new List<IIndexedQuestionReference>();
 
-            returnValue.Add(CreateQuestionSynchronizationReferences(question, "RandomizationSynchronizedQuestionId", ReferenceObjectType.RandomizationSynchronizedQuestion));
-            returnValue.Add(CreateQuestionSynchronizationReferences(question, "RowRandomizationSyncQuestionId", ReferenceObjectType.RowRandomizationSyncQuestion));
-            returnValue.Add(CreateQuestionSynchronizationReferences(question, "ColumnRandomizationSyncQuestionId", ReferenceObjectType.ColumnRandomizationSyncQuestion));
+            returnValue.Add(CreateQuestionSynchronizationReferences(question, "RandomizationSynchronizedQuestionId", ReferenceObjectType.QuestionRandomizationSynchronizedWith));
+            returnValue.Add(CreateQuestionSynchronizationReferences(question, "RowRandomizationSyncQuestionId", ReferenceObjectType.QuestionRowRandomizationSynchronizedWith));
+            returnValue.Add(CreateQuestionSynchronizationReferences(question, "ColumnRandomizationSyncQuestionId", ReferenceObjectType.QuestionColumnRandomizationSynchronizedWith));
 
-            returnValue.AddRange(CreateExecutionConditionsReferences(question, question.SkipQuestionLogic, ReferenceObjectType.QuestionSkipLogic));
-            returnValue.AddRange(CreateExecutionConditionsReferences(question, question.AskQuestionLogic, ReferenceObjectType.QuestionAskLogic));
+            returnValue.AddRange(CreateExecutionConditionsReferences(question, question.SkipQuestionLogic, ReferenceObjectType.QuestionSkipLogicCondition));
+            returnValue.AddRange(CreateExecutionConditionsReferences(question, question.AskQuestionLogic, ReferenceObjectType.QuestionAskLogicCondition));
 
-            CreateQuestionPreloadPostActionLogicReferences(question, question.PreLoadActions, returnValue, ReferenceObjectType.QuestionPreActionsJumpTo, ReferenceObjectType.QuestionPreActionSetLoopRow,
-                ReferenceObjectType.QuestionPreActionSetVariableValue, ReferenceObjectType.QuestionPreActionAction);
-            CreateQuestionPreloadPostActionLogicReferences(question, question.PostAnswerActions, returnValue, ReferenceObjectType.QuestionPostActionsJumpTo, ReferenceObjectType.QuestionPostActionSetLoopRow,
-                ReferenceObjectType.QuestionPostActionSetVariableValue, ReferenceObjectType.QuestionPostActionAction);
+            CreateQuestionPreloadPostActionLogicReferences(question, question.PreLoadActions, returnValue, ReferenceObjectType.QuestionPreloadLogicBranchToReference, ReferenceObjectType.QuestionPreloadLogicSetLoopRowVariable,
+                ReferenceObjectType.QuestionPreloadLogicSetVariableValue, ReferenceObjectType.QuestionPreloadLogicExecutionCondition);
+            CreateQuestionPreloadPostActionLogicReferences(question, question.PostAnswerActions, returnValue, ReferenceObjectType.QuestionPostAnswerLogicBranchToReference, ReferenceObjectType.QuestionPostAnswerLogicSetLoopRowVariable,
+                ReferenceObjectType.QuestionPostAnswerLogicSetVariableValue, ReferenceObjectType.QuestionPostAnswerLogicExecutionCondition);
             
-            CreateEliminationReferences(question, returnValue, "EliminateChoicesIfVariablesAnswered", ReferenceObjectType.QuestionEliminateChoicesIfVariablesAnswered);
-            CreateEliminationReferences(question, returnValue, "EliminateChoicesIfVariablesNotAnswered", ReferenceObjectType.QuestionEliminateChoicesIfVariablesNotAnswered);
+            CreateEliminationReferences(question, returnValue, "EliminateChoicesIfVariablesAnswered", ReferenceObjectType.QuestionEliminateChoicesIfAnswered);
+            CreateEliminationReferences(question, returnValue, "EliminateChoicesIfVariablesNotAnswered", ReferenceObjectType.QuestionEliminateChoicesIfNotAnswered);
 
-            CreateEliminationReferences(question, returnValue, "RowEliminationIfVariablesAnswered", ReferenceObjectType.QuestionRowEliminationIfVariablesAnswered);
-            CreateEliminationReferences(question, returnValue, "RowEliminationIfVariablesNotAnswered", ReferenceObjectType.QuestionRowEliminationIfVariablesNotAnswered);
+            CreateEliminationReferences(question, returnValue, "RowEliminationIfVariablesAnswered", ReferenceObjectType.QuestionEliminateRowsIfAnswered);
+            CreateEliminationReferences(question, returnValue, "RowEliminationIfVariablesNotAnswered", ReferenceObjectType.QuestionEliminateRowsIfNotAnswered);
 
-            CreateEliminationReferences(question, returnValue, "ColumnEliminationIfVariablesAnswered", ReferenceObjectType.QuestionColumnEliminationIfVariablesAnswered);
-            CreateEliminationReferences(question, returnValue, "ColumnEliminationIfVariablesNotAnswered", ReferenceObjectType.QuestionColumnEliminationIfVariablesNotAnswered);
+            CreateEliminationReferences(question, returnValue, "ColumnEliminationIfVariablesAnswered", ReferenceObjectType.QuestionEliminateColumnsIfAnswered);
+            CreateEliminationReferences(question, returnValue, "ColumnEliminationIfVariablesNotAnswered", ReferenceObjectType.QuestionEliminateColumnsIfNotAnswered);
 
 
             CreateColumnsEliminateChoicesReferences(question, returnValue);
@@ -84,12 +84,12 @@ namespace Evsano.API.Indexers
             GridWrapper wrapper = new GridWrapper(context, question, context.QuestionnaireVersion.SurveyOption.DefaultLanguage);
             foreach (var column in wrapper.Columns)
             {
-                references.AddRange(CreateExecutionConditionsReferences(question, column.HideIf, ReferenceObjectType.QuestionColumnHideIf));
+                references.AddRange(CreateExecutionConditionsReferences(question, column.HideIf, ReferenceObjectType.QuestionColumnsHideIf));
             }
 
             foreach (var row in wrapper.Rows)
             {
-                references.AddRange(CreateExecutionConditionsReferences(question, row.HideIf, ReferenceObjectType.QuestionRowHideIf));
+                references.AddRange(CreateExecutionConditionsReferences(question, row.HideIf, ReferenceObjectType.QuestionRowsHideIf));
 
                 // Only variable rows carry per-variable hide conditions. VariableHideIfs,
                 // VariableIds and VariableNames are read at the same index i, so the code assumes
@@ -114,7 +114,7 @@ namespace Evsano.API.Indexers
                             }
 
                             if (variable.SkipLogic != null)
-                                references.AddRange(CreateExecutionConditionsReferences(question, variable.SkipLogic, ReferenceObjectType.QuestionRowVariableHideIf));
+                                references.AddRange(CreateExecutionConditionsReferences(question, variable.SkipLogic, ReferenceObjectType.QuestionVariableHideIf));
                         }
                     }
                 }
@@ -181,7 +181,7 @@ namespace Evsano.API.Indexers
                     {
                         if (var.QuestionId != question.Id)
                         {
-                            references.Add(context.Questions.CreateIndexedQuestionReference(question, var.Question, 0, ReferenceObjectType.QuestionColumnEliminateChoicesAnswered));
+                            references.Add(context.Questions.CreateIndexedQuestionReference(question, var.Question, 0, ReferenceObjectType.QuestionColumnChoicesEliminateIfAnswered));
                         }
                     }
                 }
@@ -194,7 +194,7 @@ namespace Evsano.API.Indexers
                     {
                         if (var.QuestionId != question.Id)
                         {
-                            references.Add(context.Questions.CreateIndexedQuestionReference(question, var.Question, 0, ReferenceObjectType.QuestionColumnEliminateChoicesNotAnswered));
+                            references.Add(context.Questions.CreateIndexedQuestionReference(question, var.Question, 0, ReferenceObjectType.QuestionColumnChoicesEliminateIfNotAnswered));
                         }
                     }
                 }

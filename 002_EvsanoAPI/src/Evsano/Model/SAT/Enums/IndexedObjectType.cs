@@ -24,18 +24,5 @@ namespace Evsano.Model.SAT.Enums
         GridRowRightText = 34,
         GridRowLogic = 35,
         GridVariableLogic = 36,
-        Choice = ChoiceText,
-        ColumnHideIf = GridColumnLogic,
-        ColumnLabel = GridColumnText,
-        MatrixVariableHideIf = GridVariableLogic,
-        PostAnswerAction = QuestionPostAnswerLogic,
-        PreLoadAction = QuestionPreLoadLogic,
-        Question = QuestionName,
-        RowHideIf = GridRowLogic,
-        RowLabel = GridRowText,
-        RowLeftLabel = GridRowLeftText,
-        RowRightLabel = GridRowRightText,
-        SkipLogic = QuestionSkipLogic,
-        Variable = VariableName
     }
 }

@@ -237,7 +237,6 @@ namespace Evsano.Model.SAT.Enums
         SingleChoice = 40,
         Text = 41,
         TextArea = 42,
-        Open_End = OpenEndAnswer,
         ForeachGrid = 43,
         TableController = 44,
         STxtGrd = 45

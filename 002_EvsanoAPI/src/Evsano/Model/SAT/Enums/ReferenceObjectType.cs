@@ -87,29 +87,5 @@ namespace Evsano.Model.SAT.Enums
 
         ///<summary>An expression which determines the maximum value.</summary>
         QuestionColumnMaxValue = 91,
-        QuestionAskLogic = QuestionAskLogicCondition,
-        QuestionSkipLogic = QuestionSkipLogicCondition,
-        RandomizationSynchronizedQuestion = QuestionRandomizationSynchronizedWith,
-        RowRandomizationSyncQuestion = QuestionRowRandomizationSynchronizedWith,
-        ColumnRandomizationSyncQuestion = QuestionColumnRandomizationSynchronizedWith,
-        QuestionPreActionAction = QuestionPreloadLogicExecutionCondition,
-        QuestionPreActionsJumpTo = QuestionPreloadLogicBranchToReference,
-        QuestionPreActionSetLoopRow = QuestionPreloadLogicSetLoopRowVariable,
-        QuestionPreActionSetVariableValue = QuestionPreloadLogicSetVariableValue,
-        QuestionPostActionAction = QuestionPostAnswerLogicExecutionCondition,
-        QuestionPostActionsJumpTo = QuestionPostAnswerLogicBranchToReference,
-        QuestionPostActionSetLoopRow = QuestionPostAnswerLogicSetLoopRowVariable,
-        QuestionPostActionSetVariableValue = QuestionPostAnswerLogicSetVariableValue,
-        QuestionEliminateChoicesIfVariablesAnswered = QuestionEliminateChoicesIfAnswered,
-        QuestionEliminateChoicesIfVariablesNotAnswered = QuestionEliminateChoicesIfNotAnswered,
-        QuestionRowEliminationIfVariablesAnswered = QuestionEliminateRowsIfAnswered,
-        QuestionRowEliminationIfVariablesNotAnswered = QuestionEliminateRowsIfNotAnswered,
-        QuestionColumnEliminationIfVariablesAnswered = QuestionEliminateColumnsIfAnswered,
-        QuestionColumnEliminationIfVariablesNotAnswered = QuestionEliminateColumnsIfNotAnswered,
-        QuestionColumnHideIf = QuestionColumnsHideIf,
-        QuestionRowHideIf = QuestionRowsHideIf,
-        QuestionRowVariableHideIf = QuestionVariableHideIf,
-        QuestionColumnEliminateChoicesAnswered = QuestionColumnChoicesEliminateIfAnswered,
-        QuestionColumnEliminateChoicesNotAnswered = QuestionColumnChoicesEliminateIfNotAnswered
     }
 }
