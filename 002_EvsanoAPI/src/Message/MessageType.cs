@@ -29,6 +29,5 @@ namespace Evsano.API.Message
         /// Sent message
         /// </summary>
         Sent = 1,
-		Inbox = Received
     }
 }

@@ -23,6 +23,5 @@ namespace Evsano.API.Multimedia
 		/// media type html can be added for future (A4S video player) for embed iframe code
 		/// </summary>
 		HTML,
-		Html = HTML,
 	}
 }

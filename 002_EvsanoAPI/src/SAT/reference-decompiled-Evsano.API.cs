@@ -251,7 +251,6 @@ namespace Evsano.API.SAT
 		Resolve = 2,
 		None = 3,
 		NonNecessaryVariables = 4,
-		GenerateException = RaiseException,
 		Normal = RaiseException,
 		Integrity = RaiseException,
 		Verify = List,
@@ -310,7 +309,6 @@ namespace Evsano.API.Schedule
 		None = 0,
 		Once = 1,
 		Recurring = 2,
-		Onetime = Once,
 		Permanent = 3
 	}
 }
@@ -358,7 +356,6 @@ namespace Evsano.API.Settings
 	{
 		Always = 0,
 		NotCompleted = 1,
-		IfNotCompleted = NotCompleted,
 		Never = 2,
 		NoCookie = 3,
 		Off = 4,
@@ -371,7 +368,6 @@ namespace Evsano.API.Settings
 		Create = 0,
 		Update = 1,
 		Delete = 2,
-		UPDATE = Update
 	}
 
 	/// <summary>
@@ -424,9 +420,6 @@ namespace Evsano.API.Settings
 		DisplayMessageAndExit = 1,
 		RedirectToUrl = 2,
 		RedirectWithForwarding = 3,
-		// The names the portal's survey settings give the same actions.
-		DisplayMessage = DisplayMessageAndExit,
-		RedirectToURL = RedirectToUrl,
 	}
 
 	/// <summary>
@@ -461,8 +454,6 @@ namespace Evsano.API.Settings
 		DisplayMessage = 1,
 		RedirectToUrl = 2,
 		FromTopWithNewRecord = 3,
-		// The name the portal's survey settings give the same action.
-		RedirectToURL = RedirectToUrl,
 	}
 
 	/// <summary>
@@ -475,9 +466,6 @@ namespace Evsano.API.Settings
 		DisplayMessage = 1,
 		RedirectToUrl = 2,
 		EndMessageAndRedirect = 3,
-		// The names the portal's survey settings give the same actions.
-		NoAction = None,
-		RedirectToURL = RedirectToUrl,
 	}
 }
 

@@ -248,9 +248,6 @@ namespace Evsano.API.SurveyControls {
 			NoCase,
 			AllCaps,
 			FirstLetterCaps,
-			Upper = AllCaps,
-			UpperCase = AllCaps,
-			Title = FirstLetterCaps,
 			CamelCase = 3
 		}
 		public enum DisplayOrder {

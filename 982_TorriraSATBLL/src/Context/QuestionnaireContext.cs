@@ -386,7 +386,7 @@ namespace Torrira.SAT.BLL.Context
         }
         #endregion facades
         #region Integrity Management
-        public void VerifyQuestionnaireIntegrityBeforeDelete(int questionnaireId, IBlock deleteBlock, IEnumerable<int> questionIds, IEnumerable<IVariable> variables, List<string> conflicts, IntegrityCheckType checkType = IntegrityCheckType.GenerateException)
+        public void VerifyQuestionnaireIntegrityBeforeDelete(int questionnaireId, IBlock deleteBlock, IEnumerable<int> questionIds, IEnumerable<IVariable> variables, List<string> conflicts, IntegrityCheckType checkType = IntegrityCheckType.RaiseException)
         {
             new QuestionnaireIntegrityValidator(this, UnitOfWork).VerifyBeforeDelete(questionnaireId, deleteBlock, questionIds, variables, conflicts, checkType);
         }
@@ -396,7 +396,7 @@ namespace Torrira.SAT.BLL.Context
             // checkType decides the outcome: GenerateException rethrows the given exception,
             // Verify only collects a translated message, and any other value repairs the reference
             // by deleting or clearing the entity that holds it.
-            if (checkType == IntegrityCheckType.GenerateException)
+            if (checkType == IntegrityCheckType.RaiseException)
             {
                 // Throwing the passed exception object resets its stack trace to this point.
                 throw exception;

@@ -103,7 +103,7 @@ namespace Torrira.SAT.BLL.DataServices
             projectSettings.TerminationAction = GetSettingValue(settings, QuestionnaireServiceKey.TERMINATION_ACTION, TerminationActions.DisplayMessage);
             projectSettings.TerminationUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.TERMINATION_ACTION_REDIRECT_URL);
 
-            projectSettings.QuotaMetOrCloseAction = GetSettingValue(settings, QuestionnaireServiceKey.QUOTA_ACTION, QuotaMetOrCloseActions.DisplayMessage);
+            projectSettings.QuotaMetOrCloseAction = GetSettingValue(settings, QuestionnaireServiceKey.QUOTA_ACTION, QuotaMetOrCloseActions.DisplayMessageAndExit);
             projectSettings.QuotaMetOrCloseRedirectUrl = GetSettingValue<string>(settings, QuestionnaireServiceKey.QUOTA_ACTION_REDIRECT_URL);
 
             projectSettings.InactiveSurveyAction = GetSettingValue(settings, QuestionnaireServiceKey.INACTIVE_SURVEY_ACTION, TerminationActions.DisplayMessage);

@@ -27,9 +27,9 @@ namespace MelviVio.Web.Controls.Mobile
             {
                 // Only Upper and Title change the style. Other modes add nothing here.
                 CasingConstraint value = (CasingConstraint)setting2.Value;
-                if (value != CasingConstraint.Upper)
+                if (value != CasingConstraint.AllCaps)
                 {
-                    if (value == CasingConstraint.Title)
+                    if (value == CasingConstraint.FirstLetterCaps)
                     {
                         htmlWriter.AddStyleAttribute("text-transform", "capitalize");
                     }

@@ -57,7 +57,7 @@ namespace MelviVio.Web.Controls.Standard
                 // casing the respondent typed.
                 switch (caseMode as CasingConstraint?)
                 {
-                    case CasingConstraint.UpperCase:
+                    case CasingConstraint.AllCaps:
                         htmlWriter.AddStyleAttribute("text-transform", "uppercase");
                         break;
                     case CasingConstraint.CamelCase:

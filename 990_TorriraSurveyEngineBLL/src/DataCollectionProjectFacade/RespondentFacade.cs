@@ -243,22 +243,22 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
         private void ValidateDevice(IRespondent respondent)
         {
             Device currentDevice = RespondentContext.Current.Session.Device;
-            if (currentDevice.Type == DeviceType.Unknown && project.Settings.UnknownDeviceHandling != TerminationActions.NoAction)
+            if (currentDevice.Type == DeviceType.Unknown && project.Settings.UnknownDeviceHandling != TerminationActions.None)
             {
                 this.TranferToExitSurvey(DispositionCode.DeviceNotSupported);
                 return;
             }
-            if (currentDevice.Type == DeviceType.Unsupported && project.Settings.UnsupportedDeviceHandling != TerminationActions.NoAction)
+            if (currentDevice.Type == DeviceType.Unsupported && project.Settings.UnsupportedDeviceHandling != TerminationActions.None)
             {
                 this.TranferToExitSurvey(DispositionCode.DeviceNotSupported);
                 return;
             }
-            if (currentDevice.Type == DeviceType.Smartphone && project.Settings.MobileDeviceHandling != TerminationActions.NoAction)
+            if (currentDevice.Type == DeviceType.Smartphone && project.Settings.MobileDeviceHandling != TerminationActions.None)
             {
                 this.TranferToExitSurvey(DispositionCode.DeviceNotSupported);
                 return;
             }
-            if (currentDevice.Type == DeviceType.Tablet && project.Settings.TabletDeviceHandling != TerminationActions.NoAction)
+            if (currentDevice.Type == DeviceType.Tablet && project.Settings.TabletDeviceHandling != TerminationActions.None)
             {
                 this.TranferToExitSurvey(DispositionCode.DeviceNotSupported);
                 return;

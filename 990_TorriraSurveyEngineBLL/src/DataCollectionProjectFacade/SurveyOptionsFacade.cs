@@ -505,7 +505,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
         public virtual string GetQuotaMetOrClosedValue(string language)
         {
             RecallEvaluator recallEvaluator = new RecallEvaluator();
-            if (QuotaMetOrCloseAction == QuotaMetOrCloseActions.RedirectToURL)
+            if (QuotaMetOrCloseAction == QuotaMetOrCloseActions.RedirectToUrl)
                 return recallEvaluator.TransformRecalls(QuotaMetOrCloseRedirectUrl, RecallMode.Wipe);
             else
                 return recallEvaluator.TransformRecalls(project.Messages.GetMessage(language, MessageCodeType.QuotaMetClosedMessage), RecallMode.Evaluate);

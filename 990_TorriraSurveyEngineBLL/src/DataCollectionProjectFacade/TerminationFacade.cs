@@ -72,7 +72,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
                 redirectUrls.Add(DispositionCode.ScreenedOut, surveyOptions.ScreenedOutRedirectUrl);
             if (surveyOptions.InterruptedTerminationAction == TerminationActions.RedirectToUrl)
                 redirectUrls.Add(DispositionCode.Interrupted, surveyOptions.InterruptedRedirectUrl);
-            if (settings.QuotaMetOrCloseAction == QuotaMetOrCloseActions.RedirectToURL)
+            if (settings.QuotaMetOrCloseAction == QuotaMetOrCloseActions.RedirectToUrl)
                 redirectUrls.Add(DispositionCode.OutOfQuota, settings.QuotaMetOrCloseRedirectUrl);
             if (surveyOptions.CompletedTerminationAction == TerminationActions.RedirectToUrl)
                 redirectUrls.Add(DispositionCode.Completed, surveyOptions.CompletedRedirectUrl);
@@ -194,7 +194,7 @@ namespace Torrira.SurveyEngine.BLL.DataCollectionProjectFacade
             {
                 case QuotaMetOrCloseActions.DisplayMessageAndExit:
                     return TerminationActions.DisplayMessage;
-                case QuotaMetOrCloseActions.RedirectToURL:
+                case QuotaMetOrCloseActions.RedirectToUrl:
                     return TerminationActions.RedirectToUrl;
                 default:
                     return TerminationActions.None;

@@ -45,7 +45,7 @@ public class TextAnswerValidator : BaseAnswerValidator
         {
             switch ((CasingConstraint)casingConstraint)
             {
-                case CasingConstraint.Upper:
+                case CasingConstraint.AllCaps:
                     _mention.Value = _mention.Value.ToUpper();
                     break;
                 // Only the first character is upper-cased; the rest are left as typed, so "aBC"

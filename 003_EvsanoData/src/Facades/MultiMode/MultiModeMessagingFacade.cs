@@ -21,12 +21,12 @@ namespace Evsano.Data.Facades.MultiMode
             // The "type" quick-filter value is read as an int and cast to MessageType. Any value
             // other than Inbox, including an absent or unknown one, selects the outbox.
             var type = (MessageType) tableParams.GetQuickFilterParam<int>("type");
-            return CommandCenterProxy.ExecuteDataTableRequest<MessagingDTO>($"messages/{(type == MessageType.Inbox ? "inbox" : "outbox")}", Token, tableParams);
+            return CommandCenterProxy.ExecuteDataTableRequest<MessagingDTO>($"messages/{(type == MessageType.Received ? "inbox" : "outbox")}", Token, tableParams);
         }
 
-        public MessagingDTO GetMessage(Guid id, MessageType type = MessageType.Inbox)
+        public MessagingDTO GetMessage(Guid id, MessageType type = MessageType.Received)
         {
-            var queryResult = CommandCenterProxy.ExecuteGetRequest($"messages/{(type == MessageType.Inbox ? "inbox" : "outbox")}/{id}", Token);
+            var queryResult = CommandCenterProxy.ExecuteGetRequest($"messages/{(type == MessageType.Received ? "inbox" : "outbox")}/{id}", Token);
             if (string.IsNullOrEmpty(queryResult))
             {
                 return new MessagingDTO();
@@ -55,7 +55,7 @@ namespace Evsano.Data.Facades.MultiMode
 
         public void DeleteMessage(MessageType type, Guid messageId)
         {
-            CommandCenterProxy.ExecuteDeleteRequest($"messages/{(type == MessageType.Inbox ? "inbox" : "outbox")}/{messageId}", Token);
+            CommandCenterProxy.ExecuteDeleteRequest($"messages/{(type == MessageType.Received ? "inbox" : "outbox")}/{messageId}", Token);
         }
     }
 }

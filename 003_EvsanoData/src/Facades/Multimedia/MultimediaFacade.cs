@@ -470,7 +470,7 @@ namespace Evsano.Data.Facades.Multimedia {
                     return allowedExtensions_Video;
                 case MediaType.Image:
                     return allowedExtensions_Image;
-                case MediaType.Html:
+                case MediaType.HTML:
                     return allowedExtensions_Html;
                 default:
                     return new string[0];

@@ -87,7 +87,7 @@ public class CAWISettingsModel : IValidatableObject
         get => new SelectList(new[]
         {
             new { Value = AllowSaveNContinueOptions.Always, Label = Label.Always },
-            new { Value = AllowSaveNContinueOptions.IfNotCompleted, Label = Label.IfNotCompleted },
+            new { Value = AllowSaveNContinueOptions.NotCompleted, Label = Label.IfNotCompleted },
             new { Value = AllowSaveNContinueOptions.Never, Label = Label.Never }
         }, "Value", "Label");
     }

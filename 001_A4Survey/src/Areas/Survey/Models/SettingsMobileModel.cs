@@ -38,9 +38,9 @@ namespace A4Survey.Areas.Survey.Models
         public static SelectList GetTerminationActionsSelectList()
         {
             return new SelectList(new[]{
-                    new{ Value = TerminationActions.NoAction, Label = Resources.Labels.No  },
+                    new{ Value = TerminationActions.None, Label = Resources.Labels.No  },
                     new{ Value = TerminationActions.DisplayMessage, Label =  Resources.Labels.YesDisplayMessage},
-                    new{ Value = TerminationActions.RedirectToURL, Label =  Resources.Labels.YesRedirectURL}
+                    new{ Value = TerminationActions.RedirectToUrl, Label =  Resources.Labels.YesRedirectURL}
                 } ,"Value", "Label");
         }
 
@@ -52,21 +52,21 @@ namespace A4Survey.Areas.Survey.Models
         {
             if (FilterUnknownDeviceAction == TerminationActions.DisplayMessage && string.IsNullOrEmpty(FilterUnknownDeviceMessage))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "FilterUnknownDeviceMessage" });
-            else if (FilterUnknownDeviceAction == TerminationActions.RedirectToURL && string.IsNullOrEmpty(FilterUnknownDeviceURL))
+            else if (FilterUnknownDeviceAction == TerminationActions.RedirectToUrl && string.IsNullOrEmpty(FilterUnknownDeviceURL))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "FilterUnknownDeviceURL" });
             if (FilterUnsupportedDeviceAction == TerminationActions.DisplayMessage && string.IsNullOrEmpty(FilterUnsupportedDeviceMessage))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "FilterUnsupportedDeviceMessage" });
-            else if (FilterUnsupportedDeviceAction == TerminationActions.RedirectToURL && string.IsNullOrEmpty(FilterUnsupportedDeviceURL))
+            else if (FilterUnsupportedDeviceAction == TerminationActions.RedirectToUrl && string.IsNullOrEmpty(FilterUnsupportedDeviceURL))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "FilterUnsupportedDeviceURL" });
 
             if (FilterMobileDeviceAction == TerminationActions.DisplayMessage && string.IsNullOrEmpty(FilterMobileDeviceMessage))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "FilterMobileDeviceMessage" });
-            else if (FilterMobileDeviceAction == TerminationActions.RedirectToURL && string.IsNullOrEmpty(FilterMobileDeviceURL))
+            else if (FilterMobileDeviceAction == TerminationActions.RedirectToUrl && string.IsNullOrEmpty(FilterMobileDeviceURL))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "FilterMobileDeviceURL" });
 
             if (FilterTabletDeviceAction == TerminationActions.DisplayMessage && string.IsNullOrEmpty(FilterTabletDeviceMessage))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "FilterTabletDeviceMessage" });
-            else if (FilterTabletDeviceAction == TerminationActions.RedirectToURL && string.IsNullOrEmpty(FilterTabletDeviceURL))
+            else if (FilterTabletDeviceAction == TerminationActions.RedirectToUrl && string.IsNullOrEmpty(FilterTabletDeviceURL))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "FilterTabletDeviceURL" });
         }
     }

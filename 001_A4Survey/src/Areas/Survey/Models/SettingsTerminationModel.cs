@@ -42,40 +42,40 @@ namespace A4Survey.Areas.Survey.Models
             // isn't selected is never reported.
             if (TerminationAction == TerminationActions.DisplayMessage && string.IsNullOrEmpty(TerminationActionMessage))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "TerminationActionMessage" });
-            else if (TerminationAction == TerminationActions.RedirectToURL && string.IsNullOrEmpty(TerminationActionRedirectURL))
+            else if (TerminationAction == TerminationActions.RedirectToUrl && string.IsNullOrEmpty(TerminationActionRedirectURL))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "TerminationActionRedirectURL" });
 
             if (CompletedTerminationAction == TerminationActions.DisplayMessage && string.IsNullOrEmpty(CompletedTerminationActionMessage))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "CompletedTerminationActionMessage" });
-            else if (CompletedTerminationAction == TerminationActions.RedirectToURL && string.IsNullOrEmpty(CompletedTerminationActionRedirectURL))
+            else if (CompletedTerminationAction == TerminationActions.RedirectToUrl && string.IsNullOrEmpty(CompletedTerminationActionRedirectURL))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "CompletedTerminationActionRedirectURL" });
 
             if (ScreenedOutTerminationAction == TerminationActions.DisplayMessage && string.IsNullOrEmpty(ScreenedOutTerminationActionMessage))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "ScreenedOutTerminationActionMessage" });
-            else if (ScreenedOutTerminationAction == TerminationActions.RedirectToURL && string.IsNullOrEmpty(ScreenedOutTerminationActionRedirectURL))
+            else if (ScreenedOutTerminationAction == TerminationActions.RedirectToUrl && string.IsNullOrEmpty(ScreenedOutTerminationActionRedirectURL))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "ScreenedOutTerminationActionRedirectURL" });
 
             if (InterruptedTerminationAction == TerminationActions.DisplayMessage && string.IsNullOrEmpty(InterruptedTerminationActionMessage))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "InterruptedTerminationActionMessage" });
-            else if (InterruptedTerminationAction == TerminationActions.RedirectToURL && string.IsNullOrEmpty(InterruptedTerminationActionRedirectURL))
+            else if (InterruptedTerminationAction == TerminationActions.RedirectToUrl && string.IsNullOrEmpty(InterruptedTerminationActionRedirectURL))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "InterruptedTerminationActionRedirectURL" });
 
             // This one uses QuotaMetOrCloseActions rather than TerminationActions, so its
             // DisplayMessage and RedirectToURL are separate enum members.
-            if (QuotaMetOrClosedAction == QuotaMetOrCloseActions.DisplayMessage && string.IsNullOrEmpty(QuotaMetOrClosedMessage))
+            if (QuotaMetOrClosedAction == QuotaMetOrCloseActions.DisplayMessageAndExit && string.IsNullOrEmpty(QuotaMetOrClosedMessage))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "QuotaMetOrClosedMessage" });
-            else if (QuotaMetOrClosedAction == QuotaMetOrCloseActions.RedirectToURL && string.IsNullOrEmpty(QuotaMetOrClosedRedirectURL))
+            else if (QuotaMetOrClosedAction == QuotaMetOrCloseActions.RedirectToUrl && string.IsNullOrEmpty(QuotaMetOrClosedRedirectURL))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "QuotaMetOrClosedRedirectURL" });
 
             if (InactiveSurveyAction == TerminationActions.DisplayMessage && string.IsNullOrEmpty(InactiveSurveyActionMessage))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "InactiveSurveyActionMessage" });
-            else if (InactiveSurveyAction == TerminationActions.RedirectToURL && string.IsNullOrEmpty(InactiveSurveyActionRedirectURL))
+            else if (InactiveSurveyAction == TerminationActions.RedirectToUrl && string.IsNullOrEmpty(InactiveSurveyActionRedirectURL))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "InactiveSurveyActionRedirectURL" });
 
             // Re-access has its own enum too, SurveyReaccessActions.
             if (SurveyReaccessAction == SurveyReaccessActions.DisplayMessage && string.IsNullOrEmpty(SurveyReaccessActionMessage))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "SurveyReaccessActionMessage" });
-            else if (SurveyReaccessAction == SurveyReaccessActions.RedirectToURL && string.IsNullOrEmpty(SurveyReaccessActionRedirectURL))
+            else if (SurveyReaccessAction == SurveyReaccessActions.RedirectToUrl && string.IsNullOrEmpty(SurveyReaccessActionRedirectURL))
                 yield return new ValidationResult(Resources.ErrorMessages.ValueRequired, new[] { "SurveyReaccessActionRedirectURL" });
 
             // The variable name is needed only when a survey provider is in use.

@@ -353,7 +353,7 @@ namespace A4Survey.Controllers.Survey.Translate
                     else if (5101.Equals(int.Parse(key)))
                     {
                         var originalAction = projectSettings.QuotaMetOrCloseAction;
-                        projectSettings.QuotaMetOrCloseAction = QuotaMetOrCloseActions.DisplayMessage;
+                        projectSettings.QuotaMetOrCloseAction = QuotaMetOrCloseActions.DisplayMessageAndExit;
                         projectSettings.SetQuotaMetOrCloseMessage(toLanguage, JsonConvert.DeserializeObject<string>((string)errorMessages[key]));
                         projectSettings.QuotaMetOrCloseAction = originalAction;
                     }

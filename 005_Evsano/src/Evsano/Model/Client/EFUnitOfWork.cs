@@ -171,7 +171,7 @@ namespace Evsano.Model.Client
 				// procedure was called with counter.Id.
 				AuditLogDTO item = new AuditLogDTO
 				{
-					Action = AuditLogAction.UPDATE,
+					Action = AuditLogAction.Update,
 					Area = objectStateEntry.EntitySet.Name,
 					RecordId = counter.RecordId,
 					Property = "RemainingValue",
