@@ -29,7 +29,7 @@ namespace A4Survey
                 // well.
                 bool isProjectArea = Convert.ToString(controllerContext.RouteData.DataTokens["Area"]).Equals("Project", StringComparison.CurrentCultureIgnoreCase);
 
-                if (session != null && session.ApplicationMode.HasFlag(ApplicationMode.WebCommandCenter) && session.ClientId > 0 && session.CommandCenterUser.Id > 0 && !isProjectArea)
+                if (session != null && session.ApplicationMode.HasFlag(ApplicationMode.CommandCenterActive) && session.ClientId > 0 && session.CommandCenterUser.Id > 0 && !isProjectArea)
                 {
                     yield return new Filter(new CommandCenterKeepAliveAttribute(cacheExpirationMinutes), FilterScope.Action, null);
                 }

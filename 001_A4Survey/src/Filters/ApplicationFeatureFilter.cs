@@ -27,7 +27,7 @@ namespace A4Survey.Filters
         /// </summary>
         protected bool HasFeature(AuthorizationContext filterContext)
         {
-            if (Context.Current.Session.HasFlag(ApplicationMode.CommandCenter))
+            if (Context.Current.Session.HasFlag(ApplicationMode.CommandCenterActive))
             {
                 return MultiModeContext.Current.Security.HasFeature(CCFeature);
             }

@@ -14,7 +14,7 @@ namespace A4Survey.Filters
         /// </summary>
         protected bool HasPermissions(AuthorizationContext filterContext)
         {
-            if (Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.CommandCenter))
+            if (Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.CommandCenterActive))
             {
                 return (MultiModeContext.Current.Security.HasFeature(FeaturePermission.CanViewReports) ||
                     MultiModeContext.Current.Security.HasFeature(FeaturePermission.CanViewAdvancedReports));

@@ -121,7 +121,7 @@ namespace A4Survey.Helpers
 		/// </summary>
 		private static bool HasSettingsCommandCenter(string currentArea, string currentController)
 		{
-			return Context.Current.Session.HasFlag(ApplicationMode.CommandCenter) &&
+			return Context.Current.Session.HasFlag(ApplicationMode.CommandCenterActive) &&
 				   commandCenterRoute.Any(x => x.Key.Equals(currentArea) && x.Value.Exists(xx => xx.Equals(currentController) && currentController != "offline"));
 		}
 

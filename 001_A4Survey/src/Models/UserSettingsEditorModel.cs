@@ -209,7 +209,7 @@ namespace A4Survey.Models
 				}
 			}
 
-			HasCommandCenter = Context.Current.Session.HasFlag(ApplicationMode.CommandCenter);
+			HasCommandCenter = Context.Current.Session.HasFlag(ApplicationMode.CommandCenterActive);
 			CanModifyPermissions = HasCommandCenter ? MultiModeContext.Current.Security.HasFeature(FeaturePermission.Manage) : DataContext.Current.Security.HasPermission(Features.ProjectSecurity, Context.Current.Session.User.Id);
 
             if (HasCommandCenter)
@@ -294,12 +294,12 @@ namespace A4Survey.Models
 
 		public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
 		{
-			if (string.IsNullOrWhiteSpace(Email) && !Context.Current.Session.HasFlag(ApplicationMode.CommandCenter) && ConfigManager.ApplicationConfig.IsSaaS)
+			if (string.IsNullOrWhiteSpace(Email) && !Context.Current.Session.HasFlag(ApplicationMode.CommandCenterActive) && ConfigManager.ApplicationConfig.IsSaaS)
 			{
 				yield return new ValidationResult(ErrorMessages.RequiredField, new[] { "Email" });
 			}
 
-			if (string.IsNullOrWhiteSpace(Username) && (Context.Current.Session.HasFlag(ApplicationMode.CommandCenter) || !ConfigManager.ApplicationConfig.IsSaaS))
+			if (string.IsNullOrWhiteSpace(Username) && (Context.Current.Session.HasFlag(ApplicationMode.CommandCenterActive) || !ConfigManager.ApplicationConfig.IsSaaS))
 			{
 				yield return new ValidationResult(ErrorMessages.RequiredField, new[] { "Username" });
 			}

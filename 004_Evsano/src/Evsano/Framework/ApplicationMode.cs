@@ -20,10 +20,5 @@ namespace Evsano.Framework
         EvsanoSurvey = 256,
         EVSANOSURVEY_CLOUD = 512,
         CommandCenterActive = 1024,
-        // The names the portal's filters give the same flag.
-        CommandCenter = CommandCenterActive,
-        WebCommandCenter = CommandCenterActive,
-        // The name the portal's login gives the survey (Evsano Survey) users' flag.
-        GroupManager = EvsanoSurvey,
     }
 }

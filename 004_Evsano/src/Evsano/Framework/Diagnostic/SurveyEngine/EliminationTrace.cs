@@ -18,8 +18,6 @@ namespace Evsano.Framework.Diagnostic.SurveyEngine
 			Rows,
 			Columns,
 			Variables,
-			Grid_Columns = Columns,
-			Grid_Rows = Rows,
 			EliminationLogic = 6,
 			Question = 7
 		}

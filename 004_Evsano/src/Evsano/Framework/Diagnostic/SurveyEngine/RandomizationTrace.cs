@@ -35,8 +35,6 @@ namespace Evsano.Framework.Diagnostic.SurveyEngine
 			Rows,
 			Columns,
 			Variables,
-			GridColumnRandomization = Columns,
-			GridRowRandomization = Rows
 		}
 	}
 }
