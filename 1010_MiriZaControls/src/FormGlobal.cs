@@ -34,39 +34,39 @@ namespace MiriZa.Controls
             Text = "Torrira configuration";
             switch (dialog)
             {
-                case TORRIRA_CONTROL_ENUM.TORRIRA_NAMING_NODE:
+                case TORRIRA_CONTROL_ENUM.CONTROL_NAMING_SERVICE:
                     var naming = new NamingServiceControl();
                     hosted = naming;
                     AcceptButton = naming.GetAcceptButton();
                     CancelButton = naming.GetCancelButton();
                     break;
-                case TORRIRA_CONTROL_ENUM.TORRIRA_LINES_GROUP_NODE:
+                case TORRIRA_CONTROL_ENUM.CONTROL_LINE_GROUP:
                     hosted = new LineGroupControl();
                     break;
-                case TORRIRA_CONTROL_ENUM.TORRIRA_PROVIDER_NEW:
+                case TORRIRA_CONTROL_ENUM.CONTROL_PROVIDER:
                     hosted = new ProviderConfigControl(serviceType.ToString());
                     break;
-                case TORRIRA_CONTROL_ENUM.PRONTO_LICENCE_FORM:
+                case TORRIRA_CONTROL_ENUM.CONTROL_TORRIRA_LICENSE:
                     var licence = new LicenceViewControl();
                     hosted = licence;
                     AcceptButton = licence.GetButtonUpdate();
                     CancelButton = licence.GetButtonCancel();
                     break;
-                case TORRIRA_CONTROL_ENUM.ADDTO_SCM_WIZARD:
+                case TORRIRA_CONTROL_ENUM.CONTROL_ADD_SERVICE:
                     var wizard = new ServiceManagerControl(serviceType, serviceInformation);
                     hosted = wizard;
                     AcceptButton = wizard.GetAcceptButton();
                     CancelButton = wizard.GetCancelButton();
                     break;
-                case TORRIRA_CONTROL_ENUM.APP_OPTIONS_FORM:
+                case TORRIRA_CONTROL_ENUM.CONTROL_SERVER_PARAMETERS:
                     hosted = serviceInformation == null ? new ServerConfigControl("", "", "", serviceType)
                         : new ServerConfigControl(serviceInformation.m_serviceBaseName, serviceInformation.m_serviceLongName, serviceInformation.m_serviceRegKey, serviceType);
                     break;
-                case TORRIRA_CONTROL_ENUM.APP_ABOUT_FORM:
+                case TORRIRA_CONTROL_ENUM.CONTROL_ABOUTBOX:
                     status.Text = "Torrira configuration\r\n" + serviceType + "\r\nVersion " + typeof(FormGlobal).Assembly.GetName().Version;
                     hosted = status;
                     break;
-                case TORRIRA_CONTROL_ENUM.START_SERVICE_ANIMATION:
+                case TORRIRA_CONTROL_ENUM.CONTROL_ANIMATION:
                     hosted = status;
                     Shown += (sender, e) => RunCommand();
                     break;

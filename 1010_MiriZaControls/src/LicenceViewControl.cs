@@ -207,7 +207,7 @@ namespace MiriZa.Controls
             // ButtonUpdate carries DialogResult.OK, so clicking it also sets the host form's
             // result. ResetModalResult is called on every path where nothing was saved: the dialog
             // was not confirmed, the code was 0, or any step returned nonzero.
-            FormGlobal myDlg = new FormGlobal(TORRIRA_CONTROL_ENUM.TORRIRA_CONTROL_NONE, (Parent as FormGlobal).GetDialogServiceType(), null);
+            FormGlobal myDlg = new FormGlobal(TORRIRA_CONTROL_ENUM.CONTROL_INPUT_QUERY, (Parent as FormGlobal).GetDialogServiceType(), null);
 
             if (myDlg.ShowDialog() == DialogResult.OK)
             {

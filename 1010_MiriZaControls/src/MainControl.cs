@@ -253,9 +253,9 @@ namespace MiriZa.Controls
                 MenuToolsOptions.Enabled = _ServiceInformation.m_IsInstaled;
                 // License items appear only for an installed Pronto Server or TCPA Connect.
                 // Visible is used rather than Enabled, so other services never show them.
-                MenuStripLicensesOptions.Visible = (_ServiceInformation.m_IsInstaled && (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTO_SERVER || _ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.TORRIRA_TCPAC_SERVER));
-                MenuLicensesOptions.Visible = (_ServiceInformation.m_IsInstaled && (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTO_SERVER || _ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.TORRIRA_TCPAC_SERVER));
-                toolStripButtonLicense.Visible = (_ServiceInformation.m_IsInstaled && (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTO_SERVER || _ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.TORRIRA_TCPAC_SERVER));
+                MenuStripLicensesOptions.Visible = (_ServiceInformation.m_IsInstaled && (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTO_SERVER || _ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.VOXCOTCPACONNECT));
+                MenuLicensesOptions.Visible = (_ServiceInformation.m_IsInstaled && (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTO_SERVER || _ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.VOXCOTCPACONNECT));
+                toolStripButtonLicense.Visible = (_ServiceInformation.m_IsInstaled && (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTO_SERVER || _ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.VOXCOTCPACONNECT));
             }
             else
             {
@@ -321,7 +321,7 @@ namespace MiriZa.Controls
                 // closes.
                 if (this.m_AnimationForm == null)
                 {
-                    this.m_AnimationForm = new FormGlobal(TORRIRA_CONTROL_ENUM.START_SERVICE_ANIMATION, _ServiceInformation.m_torriraServiceType);
+                    this.m_AnimationForm = new FormGlobal(TORRIRA_CONTROL_ENUM.CONTROL_ANIMATION, _ServiceInformation.m_torriraServiceType);
 
                     string title = string.Format("Starting the service {0}...", _ServiceInformation.m_serviceLongName);
 
@@ -380,7 +380,7 @@ namespace MiriZa.Controls
 
                 if (this.m_AnimationForm == null)
                 {
-                    this.m_AnimationForm = new FormGlobal(TORRIRA_CONTROL_ENUM.START_SERVICE_ANIMATION, _ServiceInformation.m_torriraServiceType);
+                    this.m_AnimationForm = new FormGlobal(TORRIRA_CONTROL_ENUM.CONTROL_ANIMATION, _ServiceInformation.m_torriraServiceType);
 
                     string title = string.Format("Stopping the service {0}...", _ServiceInformation.m_serviceLongName);
 
@@ -413,7 +413,7 @@ namespace MiriZa.Controls
             }
 
             // The wizard receives this ServiceInformation with its names, paths and INI structure.
-            FormGlobal wizard = new FormGlobal(TORRIRA_CONTROL_ENUM.ADDTO_SCM_WIZARD, servInfo.m_torriraServiceType, servInfo);
+            FormGlobal wizard = new FormGlobal(TORRIRA_CONTROL_ENUM.CONTROL_ADD_SERVICE, servInfo.m_torriraServiceType, servInfo);
             // The list is rescanned only when the wizard reports OK; a cancelled wizard leaves the
             // rows unchanged.
             if (wizard.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -449,7 +449,7 @@ namespace MiriZa.Controls
 
                 if (this.m_AnimationForm == null)
                 {
-                    this.m_AnimationForm = new FormGlobal(TORRIRA_CONTROL_ENUM.START_SERVICE_ANIMATION, servInfo.m_torriraServiceType);
+                    this.m_AnimationForm = new FormGlobal(TORRIRA_CONTROL_ENUM.CONTROL_ANIMATION, servInfo.m_torriraServiceType);
 
                     string title = string.Format("Deleting the service {0}...", servInfo.m_serviceLongName);
 
@@ -575,7 +575,7 @@ namespace MiriZa.Controls
                 return;
             }
 
-            FormGlobal appOptionsForm = new FormGlobal(TORRIRA_CONTROL_ENUM.APP_OPTIONS_FORM, _ServiceInformation.m_torriraServiceType);
+            FormGlobal appOptionsForm = new FormGlobal(TORRIRA_CONTROL_ENUM.CONTROL_SERVER_PARAMETERS, _ServiceInformation.m_torriraServiceType);
             appOptionsForm.SetLineStructInfo(_ServiceInformation.m_iniFilesStructList);
             appOptionsForm.ShowDialog();
         }
@@ -584,7 +584,7 @@ namespace MiriZa.Controls
         {
             ServiceInformation servInfo = this.getSelectedService();
 
-            FormGlobal appOptionsForm = new FormGlobal(TORRIRA_CONTROL_ENUM.APP_ABOUT_FORM, servInfo.m_torriraServiceType);
+            FormGlobal appOptionsForm = new FormGlobal(TORRIRA_CONTROL_ENUM.CONTROL_ABOUTBOX, servInfo.m_torriraServiceType);
             appOptionsForm.ShowDialog();
         }
 
@@ -655,7 +655,7 @@ namespace MiriZa.Controls
                         servInfo.m_iniFilesStructList.AddRange(RegServNoA4SSrv.IniFilesStructure);
                         break;
                     }
-                case TORRIRA_SERVICE_TYPE.IVRMM_SERVER:
+                case TORRIRA_SERVICE_TYPE.IVRMMSERVER:
                     {
                         servInfo.m_serviceRegKey = "SOFTWARE\\TORRIRA\\IvrmmServer";
 
@@ -681,7 +681,7 @@ namespace MiriZa.Controls
                         servInfo.m_iniFilesStructList.AddRange(RegProntoServer.IniFilesStructure);
                         break;
                     }
-                case TORRIRA_SERVICE_TYPE.TORRIRA_TCPAC_SERVER:
+                case TORRIRA_SERVICE_TYPE.VOXCOTCPACONNECT:
                     {
                         servInfo.m_serviceRegKey = "SOFTWARE\\TORRIRA\\TorriraTCPAConnect";
 
@@ -730,7 +730,7 @@ namespace MiriZa.Controls
                         {
                             prontoInstalled = true;
                         }
-                        else if (servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.TORRIRA_TCPAC_SERVER)
+                        else if (servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.VOXCOTCPACONNECT)
                         {
                             torriraTCPAConnectInstalled = true;
                         }
@@ -760,7 +760,7 @@ namespace MiriZa.Controls
                 // Pronto Server and TCPA Connect exclude each other. Once one of them is
                 // installed, the other is shown as "Not available", and m_NAService makes
                 // UpdateMenu disable every action for it.
-                if(prontoInstalled && servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.TORRIRA_TCPAC_SERVER)
+                if(prontoInstalled && servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.VOXCOTCPACONNECT)
                 {
                     servInfo.m_Status = "Not available";
                     servInfo.m_NAService = true;
@@ -1102,7 +1102,7 @@ namespace MiriZa.Controls
                 return;
             }
 
-            FormGlobal appOptionsForm = new FormGlobal(TORRIRA_CONTROL_ENUM.PRONTO_LICENCE_FORM, servInfo.m_torriraServiceType);
+            FormGlobal appOptionsForm = new FormGlobal(TORRIRA_CONTROL_ENUM.CONTROL_TORRIRA_LICENSE, servInfo.m_torriraServiceType);
             appOptionsForm.ShowDialog();
         }
 

@@ -150,7 +150,7 @@ namespace MiriZa.Controls
                     // m_iniFilesStructList is treated as enum value n, so reordering either one
                     // changes which sections show fields or provider buttons.
                     DrameVio.TorriraConfigDef.REGISTRY_PRONTO_ENUM regPosType = (DrameVio.TorriraConfigDef.REGISTRY_PRONTO_ENUM)nPos;
-                    if (regPosType == DrameVio.TorriraConfigDef.REGISTRY_PRONTO_ENUM.TELEPHONY_PROVIDER)
+                    if (regPosType == DrameVio.TorriraConfigDef.REGISTRY_PRONTO_ENUM.REGISTRY_PRONTO_TELPROVIDER)
                     {
                         // The provider buttons apply only to the telephony section.
                         panelProntoButtons.Visible = true;
@@ -169,7 +169,7 @@ namespace MiriZa.Controls
                         case DrameVio.TorriraConfigDef.REGISTRY_PRONTO_ENUM.RECYCLER:
                         case DrameVio.TorriraConfigDef.REGISTRY_PRONTO_ENUM.MEDIA_MASTER:
                             break;
-                        case DrameVio.TorriraConfigDef.REGISTRY_PRONTO_ENUM.TELEPHONY_PROVIDER:
+                        case DrameVio.TorriraConfigDef.REGISTRY_PRONTO_ENUM.REGISTRY_PRONTO_TELPROVIDER:
                             iniFileStruct = this.m_iniFilesStructList[nPos];
                             AddProvidersToCell(iniFileStruct._section, iniFileStruct);
                             return;
@@ -593,7 +593,7 @@ namespace MiriZa.Controls
                             // value
                             sValue = m_myListView.Items[nSelIndex].SubItems[1].Text;
 
-                            frm = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.TORRIRA_NAMING_NODE,
+                            frm = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.CONTROL_NAMING_SERVICE,
                                                     this.m_torriraServiceType, null);
                             frm.SetNamingSrvInfo(sValue);
 
@@ -617,7 +617,7 @@ namespace MiriZa.Controls
                             // value
                             sValue = m_myListView.Items[nSelIndex].SubItems[1].Text;
 
-                            frm = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.TORRIRA_CALL_RESULTS_NODE,
+                            frm = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.CONTROL_CALL_RESULT,
                                                     this.m_torriraServiceType, null);
                             frm.SetCallResultInfo(sValue);
 
@@ -639,7 +639,7 @@ namespace MiriZa.Controls
                             // value
                             sValue = m_myListView.Items[nSelIndex].SubItems[1].Text;
 
-                            FormGlobal frm = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.TORRIRA_LINES_GROUP_NODE,
+                            FormGlobal frm = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.CONTROL_LINE_GROUP,
                                                     this.m_torriraServiceType, null);
                             frm.SetLineGroupInfo(sValue);
 
@@ -1659,7 +1659,7 @@ namespace MiriZa.Controls
                 {
                     var item = (DrameVio.TorriraListViewItem)m_myListView.Items[nFieldPos];
 
-                    if (IntToRegProntoEmun(nRegPos) == DrameVio.TorriraConfigDef.REGISTRY_PRONTO_ENUM.TELEPHONY_PROVIDER)
+                    if (IntToRegProntoEmun(nRegPos) == DrameVio.TorriraConfigDef.REGISTRY_PRONTO_ENUM.REGISTRY_PRONTO_TELPROVIDER)
                     {
                         panelProntoButtons.Visible = true;
                     }
@@ -2224,7 +2224,7 @@ namespace MiriZa.Controls
                 // as being edited.
                 item.inEditMode = true;
 
-                if (IntToRegProntoEmun(nRegPos) == DrameVio.TorriraConfigDef.REGISTRY_PRONTO_ENUM.TELEPHONY_PROVIDER)
+                if (IntToRegProntoEmun(nRegPos) == DrameVio.TorriraConfigDef.REGISTRY_PRONTO_ENUM.REGISTRY_PRONTO_TELPROVIDER)
                 {
                     bHideError = true;
                     panelProntoButtons.Visible = true;
@@ -2594,7 +2594,7 @@ namespace MiriZa.Controls
         /// </summary>
         private void btnNew_Click(object sender, EventArgs e)
         {
-            var form = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.TORRIRA_PROVIDER_NEW,this.m_torriraServiceType, null);
+            var form = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.CONTROL_PROVIDER,this.m_torriraServiceType, null);
 
             // populate current provider list
             form.SetProviderControls4New(m_ProviderList);
@@ -2682,7 +2682,7 @@ namespace MiriZa.Controls
             string sProvider = m_myListView.Items[nSelIndex].SubItems[1].Text;
             string sConfigName = m_myListView.Items[nSelIndex].SubItems[0].Text;
 
-            var form = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.TORRIRA_PROVIDER_NEW,this.m_torriraServiceType, null);
+            var form = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.CONTROL_PROVIDER,this.m_torriraServiceType, null);
 
             // set information on form
             form.SetProviderControls4Copy(sProvider, sConfigName);

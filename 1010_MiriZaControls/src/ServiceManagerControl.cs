@@ -258,7 +258,7 @@ namespace MiriZa.Controls
                 return;
             }
 
-            FormGlobal frm = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.Win_Service, m_SelectedServiceInformation.m_torriraServiceType, null);
+            FormGlobal frm = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.CONTROL_ANIMATION, m_SelectedServiceInformation.m_torriraServiceType, null);
             frm.StartAnimation(m_SelectedServiceInformation.m_serviceBaseName, prompt, TORRIRA_SERVICE_COMMAND.TORRIRA_SERVICE_ADD);
             // Centres the progress form over the parent. For example, a parent at Left 100 with
             // Width 500 and a form of Width 300 gives 100 + (500 - 300) / 2 = 200.

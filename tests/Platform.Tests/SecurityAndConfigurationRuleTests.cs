@@ -50,7 +50,7 @@ namespace Platform.Tests
             // The server configuration control reads a tree node's index as the section's enum value.
             var sections = RegProntoServer.IniFilesStructure;
             Assert.Equal("System", sections[(int)TorriraConfigDef.REGISTRY_PRONTO_ENUM.REGISTRY_PRONTO_SYSTEM]._section);
-            Assert.Equal("TelephonyProvider", sections[(int)TorriraConfigDef.REGISTRY_PRONTO_ENUM.TELEPHONY_PROVIDER]._section);
+            Assert.Equal("TelephonyProvider", sections[(int)TorriraConfigDef.REGISTRY_PRONTO_ENUM.REGISTRY_PRONTO_TELPROVIDER]._section);
             Assert.Equal("Lines", sections[(int)TorriraConfigDef.REGISTRY_PRONTO_ENUM.REGISTRY_PRONTO_LINES]._section);
         }
     }

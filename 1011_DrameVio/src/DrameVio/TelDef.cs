@@ -681,9 +681,7 @@ public class TorriraConfigDef {
         REGISTRY_PRONTO_D40PARM_CPB,
         REGISTRY_PRONTO_D40PARM_DCB,
         REGISTRY_PRONTO_UNSUPPORTED = -1,
-        // Section names the server configuration control uses: the telephony provider section of
-        // this list, and the sections of the newer server that this one does not write.
-        TELEPHONY_PROVIDER = REGISTRY_PRONTO_TELPROVIDER,
+        // The sections of the newer server that this one does not write.
         CONVERSATION_MANAGER = 11, MEDIA_SERVICE, PERMANENT_STORAGE, SCHEDULER, RECYCLER, MEDIA_MASTER, VMAIL_AGENT, VSCRIPT_VXISIM,
     }
 };
