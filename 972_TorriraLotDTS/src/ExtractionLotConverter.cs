@@ -55,19 +55,19 @@ namespace Torrira.Lot.DTS
 			switch (filterTypeString)
 			{
 				case 1:
-					taskConfiguration.DataFilter.RespondentCase = RespondentFilterParameters.CaseEnumeration.Call;
+					taskConfiguration.DataFilter.RespondentCase = RespondentFilterParameters.CaseEnumeration.used;
 					break;
 				case 2:
-					taskConfiguration.DataFilter.RespondentCase = RespondentFilterParameters.CaseEnumeration.CompletedOnly;
+					taskConfiguration.DataFilter.RespondentCase = RespondentFilterParameters.CaseEnumeration.completed;
 					break;
 				case 3:
-					taskConfiguration.DataFilter.RespondentCase = RespondentFilterParameters.CaseEnumeration.ProgressOnly;
+					taskConfiguration.DataFilter.RespondentCase = RespondentFilterParameters.CaseEnumeration.notCompleted;
 					break;
 				case 4:
-					taskConfiguration.DataFilter.RespondentCase = RespondentFilterParameters.CaseEnumeration.Recall;
+					taskConfiguration.DataFilter.RespondentCase = RespondentFilterParameters.CaseEnumeration.notCompleted_and_unused;
 					break;
 				case 5:
-					taskConfiguration.DataFilter.RespondentCase = RespondentFilterParameters.CaseEnumeration.All;
+					taskConfiguration.DataFilter.RespondentCase = RespondentFilterParameters.CaseEnumeration.all;
 					break;
 			}
 			// Everything after the first character becomes the filter equation. For example

@@ -33,7 +33,7 @@ namespace DTS.Tests
             Assert.Equal(Path.GetFileNameWithoutExtension(file), task.Name);
             Assert.Equal(12, config.ProjectId);
             Assert.Equal("out.txt", config.OutputFileName);
-            Assert.Equal(RespondentFilterParameters.CaseEnumeration.CompletedOnly, config.DataFilter.RespondentCase);
+            Assert.Equal(RespondentFilterParameters.CaseEnumeration.completed, config.DataFilter.RespondentCase);
             Assert.Equal("AGE>30", config.DataFilter.Equation);
             Assert.True(config.GetBoolParameter("SPS", false));
             Assert.True(config.GetBoolParameter("SAS", false));
@@ -75,7 +75,7 @@ namespace DTS.Tests
 
             var config = (DTSBaseExportTaskConfiguration)new ExtractionLotConverter().ConvertToTask(file, 1).Config;
 
-            Assert.Equal(RespondentFilterParameters.CaseEnumeration.All, config.DataFilter.RespondentCase);
+            Assert.Equal(RespondentFilterParameters.CaseEnumeration.all, config.DataFilter.RespondentCase);
         }
     }
 }

@@ -28,16 +28,6 @@ namespace Torrira.Parser
             notCompleted_and_unused,
             missing,
             missingPronto,
-            // The names lot files (972) give the cases: called, completed, called and not completed,
-            // not completed, all.
-            Call = used,
-            CompletedOnly = completed,
-            ProgressOnly = notCompleted,
-            Recall = notCompleted_and_unused,
-            All = all,
-            // The names the respondent filter of the survey data (003) gives the same cases.
-            Completed = completed,
-            Incompleted = notCompleted,
             // Cases the respondent filter of 003 reads back from a stored definition.
             WithResult = missingPronto + 1,
             NoResult = missingPronto + 2
@@ -47,9 +37,6 @@ namespace Torrira.Parser
             inactive,
             active,
             all,
-            // The names the respondent filter of the survey data (003) gives the same states.
-            Inactive = inactive,
-            Active = active,
             // The state the survey data (003) numbers 3 (CaseStatusType.ToBeDeleted).
             ToBeDeleted = 3
         }
