@@ -8,14 +8,9 @@ namespace Torrira.Common.DataAccessLayer
 	public enum VxDbType
 	{
 		Undefined = 0,
-		None = Undefined,
 		Sql = 1,
 		Oracle = 2,
 		Access = 3,
-		// Other names callers give SQL Server in this place.
-		SqlServer = Sql,
-		SQLServer = Sql,
-		MSSql = Sql,
 		// Callers that name a column type here (Int, VarChar...) send the parameter to SQL Server,
 		// whose SqlParameter takes the column type from the value.
 		Int = Sql,

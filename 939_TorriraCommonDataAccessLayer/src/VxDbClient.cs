@@ -201,7 +201,7 @@ namespace Torrira.Common.DataAccessLayer
 			VxDbConnection conn = null;
             try
             {
-                if (connectionString.Length > 0 && databaseType != VxDbType.None)
+                if (connectionString.Length > 0 && databaseType != VxDbType.Undefined)
                 {
 					conn = new VxDbConnection(databaseType, connectionString);
                 }
@@ -1649,9 +1649,9 @@ namespace Torrira.Common.DataAccessLayer
         {
             if (connection == null)
             {
-                // An empty connection string or VxDbType.None leaves the connection null, so
+                // An empty connection string or VxDbType.Undefined leaves the connection null, so
                 // callers return their failure value or throw.
-                if (this.connectionString.Length > 0 && this.databaseType != VxDbType.None)
+                if (this.connectionString.Length > 0 && this.databaseType != VxDbType.Undefined)
                 {
                     connection = new VxDbConnection(this.databaseType, this.connectionString);
                 }
