@@ -55,7 +55,7 @@ namespace Torrira.DTS.Adaptor.SEQ
                 dtsXmlReader.Read();
                 // Only a Terminated status counts as success; any other status reports the
                 // reader's last exception.
-                if (dtsXmlReader.Status == Torrira.DTS.Adaptor.DtsRespondentXmlReader.DTSXMLReader.DTSXMLReaderStatus.Terminated)
+                if (dtsXmlReader.Status == Torrira.DTS.Adaptor.DtsRespondentXmlReader.DTSXMLReader.DTSXMLReaderStatus.Finished)
                     observer.Success = true;
                 else
                 {

@@ -191,7 +191,7 @@ namespace Torrira.DTS.Adaptor.Access
                     // held in memory.
                     xmlReader.OnRespondentRead += new RespondentReadDelegate(OnReadRespondent);
                     xmlReader.Read(observer);
-                    if (xmlReader.Status == DTSXMLReader.DTSXMLReaderStatus.Completed)
+                    if (xmlReader.Status == DTSXMLReader.DTSXMLReaderStatus.Finished)
                     {
                         observer.Success = true;
                     }

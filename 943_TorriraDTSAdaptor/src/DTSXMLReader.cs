@@ -72,10 +72,6 @@ namespace Torrira.DTS.Adaptor.DtsRespondentXmlReader
             Reading,
             Finished,
             Error,
-            Success = Finished,
-            OK = Finished,
-            Completed = Finished,
-            Terminated = Finished
         }
 
         private readonly string sourceFileName;

@@ -91,13 +91,8 @@ namespace Torrira.DTS.Adaptor
         /// Importation will be aborted
         /// </summary>
         Abort = 2,
-        // Other names the interviewer importers (955) give these options.
-        Overwrite = Update,
-        Stop = Abort,
-        Cancel = Abort,
         // Names the interviewer project import (947) gives them.
         IgnoreAndUpdateDuplicateRecords = Ignore,
-        UpdateExistingRecords = Update
     }
 
     /// <summary>
@@ -130,10 +125,6 @@ namespace Torrira.DTS.Adaptor
         // Other names the interviewer importers (955) give these options: the ignored duplicates
         // are written in a file.
         WriteInFile = Ignore,
-        All = Allow,
-        AcceptDuplicates = Allow,
-        Stop = Abort,
-        Cancel = Abort
     }
         
 

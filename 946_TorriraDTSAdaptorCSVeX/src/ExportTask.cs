@@ -133,7 +133,7 @@ namespace Torrira.DTS.Adaptor.CSVeX
 				reader.OnRespondentRead += OnReadRespondent;
 				// On demande au reader de lire les répondants (ça va prendre du temps...)
 				reader.Read(observer);
-				if (reader.Status == DTSXMLReader.DTSXMLReaderStatus.OK)
+				if (reader.Status == DTSXMLReader.DTSXMLReaderStatus.Finished)
 				{
 					// Tout est bon, on informe qu'il n'y a pas eu d'erreur
 					observer.Success = true;

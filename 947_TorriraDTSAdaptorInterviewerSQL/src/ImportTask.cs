@@ -170,7 +170,7 @@ namespace Torrira.DTS.Adaptor.InterviewerSQL
             {
                 string updateClauseSql = string.Empty;
 
-                if (_config.DuplicateRecordNumbersOption.Equals(DuplicateRecordNumbersOptions.UpdateExistingRecords))
+                if (_config.DuplicateRecordNumbersOption.Equals(DuplicateRecordNumbersOptions.Update))
                 {
                     sql = sql.Replace("#UpdateDuplicate#", "1");
                     updateClauseSql = " inner join " + destinationProjectDatabase + ".dbo.respondent NewRespondent ";

@@ -143,7 +143,7 @@ namespace Torrira.DTS.Adaptor.MarketSight
 						// server or when no stored dataset exists. Otherwise the stored dataset
 						// bytes are written to disk and appended to, which keeps its existing
 						// dictionary.
-						if (_config.ExportType == MarketSightExtractionType.DistantServer || _config.DatasetMetaData == null)
+						if (_config.ExportType == MarketSightExtractionType.DataDictionaryOnly || _config.DatasetMetaData == null)
 						{
 							//Create spss file...
 							CreateSpssFile(_sourceFileName, _config.ProjectId);
@@ -155,7 +155,7 @@ namespace Torrira.DTS.Adaptor.MarketSight
 							AppendSpssFile(spssFile);
 						}
 
-						if (_config.ExportType != MarketSightExtractionType.DistantServer)
+						if (_config.ExportType != MarketSightExtractionType.DataDictionaryOnly)
 						{
 							// Unless a raw-data export is requested, the set is seeded with the
 							// respondent ids already in the remote dataset, so those respondents
@@ -172,7 +172,7 @@ namespace Torrira.DTS.Adaptor.MarketSight
 							DTSXMLReader xml = new DTSXMLReader(_sourceFileName.ToLower().Replace(".sav", ".xml"));
 							xml.OnRespondentRead += OnReadRespondent;
 							xml.Read();
-							if (xml.Status == DTSXMLReader.DTSXMLReaderStatus.Success)
+							if (xml.Status == DTSXMLReader.DTSXMLReaderStatus.Finished)
 							{
 								_observer.Success = true;
 							}

@@ -23,7 +23,6 @@ namespace Torrira.DTS.Adaptor.TXT
 		{
 			OnSeparateLine,
 			InTheRecord,
-			AtTheEnd = OnSeparateLine
 		}
 
 		#region Private member variables
@@ -117,7 +116,7 @@ namespace Torrira.DTS.Adaptor.TXT
 				// only final after Read returns, and the definition files need that count.
 				dtsXmlReader.Read(observer);
             
-				if (dtsXmlReader.Status == DTSXMLReader.DTSXMLReaderStatus.Success)
+				if (dtsXmlReader.Status == DTSXMLReader.DTSXMLReaderStatus.Finished)
 				{
                     observer.Success = true;
 				}

@@ -183,7 +183,7 @@ namespace Torrira.DTS.Adaptor.TXT
             }
             WriteIndent(_output, "");
 
-            if (includeOpenEnds && openEndDisposition == ExportTask.OpenEndDisposition.AtTheEnd)
+            if (includeOpenEnds && openEndDisposition == ExportTask.OpenEndDisposition.OnSeparateLine)
             {
                 // Open ends placed at the end start on the record after the last question record,
                 // and each matrix row takes MaxAnswers records.

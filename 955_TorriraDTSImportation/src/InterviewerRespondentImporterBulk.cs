@@ -551,7 +551,7 @@ namespace Torrira.DTS.Importation
 
         private void ProcessDuplicatePhoneNo(string _resRespondent, string _resPhone)
         {
-            if (options.DuplicatePhoneNumbersOption == DuplicatePhoneNumbersOptions.Cancel)
+            if (options.DuplicatePhoneNumbersOption == DuplicatePhoneNumbersOptions.Abort)
             {
                 throw new InterviewerRespondentImporterException("##DuplicatePhoneNumber## ##PhoneNo##:" + _resPhone + " ##Respondent##:" + _resRespondent);
             }
@@ -803,7 +803,7 @@ namespace Torrira.DTS.Importation
 
             // In overwrite mode, a later response for the same case and question replaces the one
             // already staged in this batch.
-            if (_existingRespondents.Contains(Convert.ToInt64(_resRespondent)) && options.DuplicateRecordNumbersOption == DuplicateRecordNumbersOptions.Overwrite)
+            if (_existingRespondents.Contains(Convert.ToInt64(_resRespondent)) && options.DuplicateRecordNumbersOption == DuplicateRecordNumbersOptions.Update)
             {
                 _responsesHashSet.RemoveWhere(x => x.RpsRespondent == _resRespondent && x.RpsQuestion == _dtsResponse.QuestionAlias);
             }
@@ -876,7 +876,7 @@ namespace Torrira.DTS.Importation
                 // Duplicate phones are checked only when the phone field is mapped. A duplicate is
                 // reported and then skipped, and returning false keeps it out of the imported
                 // count.
-                if (!(options.DuplicatePhoneNumbersOption == DuplicatePhoneNumbersOptions.AcceptDuplicates))
+                if (!(options.DuplicatePhoneNumbersOption == DuplicatePhoneNumbersOptions.Allow))
                 {
                     if (IsRespondentPhoneNumberMapped(_dataMapping))
                     {
@@ -1150,7 +1150,7 @@ namespace Torrira.DTS.Importation
             {
                 return;
             }
-            if (!(options.DuplicatePhoneNumbersOption == DuplicatePhoneNumbersOptions.AcceptDuplicates))
+            if (!(options.DuplicatePhoneNumbersOption == DuplicatePhoneNumbersOptions.Allow))
             {
                 if (IsRespondentPhoneNumberMapped(_dataMapping))
                 {
@@ -1308,7 +1308,7 @@ namespace Torrira.DTS.Importation
 
             // Priority, result code and completion are touched only in overwrite mode. A blank
             // priority resets to 0, and resCompleted must read "TRUE" or "FALSE" to be applied.
-            if (options.DuplicateRecordNumbersOption == DuplicateRecordNumbersOptions.Overwrite)
+            if (options.DuplicateRecordNumbersOption == DuplicateRecordNumbersOptions.Update)
             {
                 bool isPriorityValueSet = _respondent.GetValue("resPriority", "") != null && !_respondent.GetValue("resPriority", "").Trim().Equals(string.Empty);
 
@@ -1632,7 +1632,7 @@ namespace Torrira.DTS.Importation
                     _existingRespondents.Add(Convert.ToInt64(resNumber));
                 }
 
-                if (options.DuplicateRecordNumbersOption == DuplicateRecordNumbersOptions.Cancel
+                if (options.DuplicateRecordNumbersOption == DuplicateRecordNumbersOptions.Abort
                     & isExistingRespondent &
                     !options.UpdateResponsesOnly)
                 {
@@ -2202,8 +2202,8 @@ namespace Torrira.DTS.Importation
                 _importedRecordsBatchCount = _options.ImportedRecordsBatchCount;
 
                 //If we don't want to sort records than the existing respondents list it's useless to fetch the exiting IDS in our HashSet
-                if (options.DuplicateRecordNumbersOption != DuplicateRecordNumbersOptions.Overwrite ||
-                    options.DuplicatePhoneNumbersOption != DuplicatePhoneNumbersOptions.AcceptDuplicates)
+                if (options.DuplicateRecordNumbersOption != DuplicateRecordNumbersOptions.Update ||
+                    options.DuplicatePhoneNumbersOption != DuplicatePhoneNumbersOptions.Allow)
                 {
                     FetchExisting();
                 }
@@ -2395,8 +2395,8 @@ namespace Torrira.DTS.Importation
                 _importedRecordsBatchCount = _options.ImportedRecordsBatchCount;
 
                 //If we don't want to sort records than the existing respondents list it's useless to fetch the exiting IDS in our HashSet
-                if (options.DuplicateRecordNumbersOption != DuplicateRecordNumbersOptions.Overwrite ||
-                    options.DuplicatePhoneNumbersOption != DuplicatePhoneNumbersOptions.AcceptDuplicates)
+                if (options.DuplicateRecordNumbersOption != DuplicateRecordNumbersOptions.Update ||
+                    options.DuplicatePhoneNumbersOption != DuplicatePhoneNumbersOptions.Allow)
                 {
                     FetchExisting();
                 }

@@ -187,7 +187,7 @@ namespace Torrira.DTS.Importation
         {
             // Stop aborts the whole import through the exception. Ignore logs the number to a
             // file, and the caller still skips the record in both cases.
-            if (options.DuplicatePhoneNumbersOption == DuplicatePhoneNumbersOptions.Stop)
+            if (options.DuplicatePhoneNumbersOption == DuplicatePhoneNumbersOptions.Abort)
             {
                 throw new InterviewerRespondentImporterException("##DuplicatePhoneNumber##"
                 + " ##PhoneNo##:" + _resPhone
@@ -272,7 +272,7 @@ namespace Torrira.DTS.Importation
                 new VxDbParameter("@resWaveImportNo", importationWaveNo),
                 new VxDbParameter("@resActive", !options.ImportAsInactiveSample ? 1 : 0),
                 new VxDbParameter("@ExtractTimeZoneFromAreaCode", extractTimeZoneFromAreaCode),
-                new VxDbParameter("@CheckPhoneForDuplicate", (options.DuplicatePhoneNumbersOption != DuplicatePhoneNumbersOptions.All)), /*also check if phone already exists*/
+                new VxDbParameter("@CheckPhoneForDuplicate", (options.DuplicatePhoneNumbersOption != DuplicatePhoneNumbersOptions.Allow)), /*also check if phone already exists*/
                 new VxDbParameter("@resSeed", _resSeed),
                 new VxDbParameter("@resCodeResult", _resCodeResult),
                 new VxDbParameter("@DialingMode",(_dialingMode == -1 ? 0:_dialingMode)),
@@ -505,7 +505,7 @@ namespace Torrira.DTS.Importation
                 // The phone check runs only when duplicates are not allowed outright and $N is
                 // mapped. RespondentPhoneAlreadyExist also records the phone, so a second record
                 // with the same phone within one file is caught too.
-                bool importFirstMentionPin = options.DuplicatePhoneNumbersOption != DuplicatePhoneNumbersOptions.All;
+                bool importFirstMentionPin = options.DuplicatePhoneNumbersOption != DuplicatePhoneNumbersOptions.Allow;
 
                 // Check duplicate phone
                 if (importFirstMentionPin
@@ -884,7 +884,7 @@ namespace Torrira.DTS.Importation
 
             // The same duplicate-phone rule as for inserts applies. A null phone, meaning $N was
             // not read, fails in the Trim call.
-            if (options.DuplicatePhoneNumbersOption != DuplicatePhoneNumbersOptions.All
+            if (options.DuplicatePhoneNumbersOption != DuplicatePhoneNumbersOptions.Allow
               && IsRespondentPhoneNumberMapped(_dataMapping)
               && RespondentPhoneAlreadyExist(resPhone))
             {
@@ -1322,7 +1322,7 @@ namespace Torrira.DTS.Importation
             switch (options.DuplicateRecordNumbersOption)
             {
 
-                case DuplicateRecordNumbersOptions.Stop:
+                case DuplicateRecordNumbersOptions.Abort:
                     if (InsertRespondent(_RespondentID, resLang, resIntervCall, resConfidPhone, resPhone,
                         dataMapping, _respondent, questionnaire, currentSeed, dialingMode))
                     {
@@ -1350,7 +1350,7 @@ namespace Torrira.DTS.Importation
                     }
                     catch (InterviewerRespondentImporterException ex)
                     {
-                        if (options.DuplicatePhoneNumbersOption == DuplicatePhoneNumbersOptions.Stop)
+                        if (options.DuplicatePhoneNumbersOption == DuplicatePhoneNumbersOptions.Abort)
                         {
                             if (ex.Message.IndexOf(VOXCOSQLERROR_PHONEDUPLICATE) >= 0)
                             {

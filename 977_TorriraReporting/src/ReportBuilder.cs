@@ -2790,7 +2790,7 @@ namespace Torrira.Reporting
                 {
                     retourList.Add(this.ReportRequest.Report.ResultCodeGroups);
                 }
-                else if (type.id == (int)Torrira.Data.Reporting.ObjectType.Types.TimeSlice)
+                else if (type.id == (int)Torrira.Data.Reporting.ObjectType.Types.Time)
                 {
                     retourList.Add(this.ReportRequest.Report.TimeSliceGroups);
                 }

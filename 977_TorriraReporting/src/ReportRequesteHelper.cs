@@ -316,7 +316,7 @@ namespace Torrira.Reporting
                         // delete; it is only dropped from the XML.
                         if (group.id != 0)
                         {
-                            Data.Reporting.ObjectGroup objGroup = _report.GetObjectGroup(group.id, Data.Reporting.ObjectType.Types.Dates);
+                            Data.Reporting.ObjectGroup objGroup = _report.GetObjectGroup(group.id, Data.Reporting.ObjectType.Types.Date);
                             // Members are cleared before the group row is deleted.
                             objGroup.ClearReportObjects();
                             Data.Reporting.Manager.ObjectGroups.Delete(objGroup.Id);
@@ -331,7 +331,7 @@ namespace Torrira.Reporting
                     // are cleared so the loop below re-adds exactly the current set.
                     if (group.id != 0 && _updatingExisting)
                     {
-                        objGroup = _report.GetObjectGroup(group.id, Data.Reporting.ObjectType.Types.Dates);
+                        objGroup = _report.GetObjectGroup(group.id, Data.Reporting.ObjectType.Types.Date);
                         objGroup.Update(group.number, group.name);
                         objGroup.ClearReportObjects();
                     }
@@ -371,7 +371,7 @@ namespace Torrira.Reporting
                     {
                         if (group.id != 0)
                         {
-                            Data.Reporting.ObjectGroup objGroup = _report.GetObjectGroup(group.id, Data.Reporting.ObjectType.Types.Times);
+                            Data.Reporting.ObjectGroup objGroup = _report.GetObjectGroup(group.id, Data.Reporting.ObjectType.Types.Time);
                             objGroup.ClearReportObjects();
                             Data.Reporting.Manager.ObjectGroups.Delete(objGroup.Id);
                         }
@@ -383,7 +383,7 @@ namespace Torrira.Reporting
                     Data.Reporting.ObjectGroup objGroup = null;
                     if (group.id != 0 && _updatingExisting)
                     {
-                        objGroup = _report.GetObjectGroup(group.id, Data.Reporting.ObjectType.Types.Times);
+                        objGroup = _report.GetObjectGroup(group.id, Data.Reporting.ObjectType.Types.Time);
                         objGroup.Update(group.number, group.name);
                         objGroup.ClearReportObjects();
                     }
@@ -699,12 +699,12 @@ namespace Torrira.Reporting
                 {
                     // Date and time groups get no dataset, so their members keep the text saved
                     // with them.
-                    LoadObjectGroup(Data.Reporting.ObjectType.Types.Dates, group, _reportRequest, null);
+                    LoadObjectGroup(Data.Reporting.ObjectType.Types.Date, group, _reportRequest, null);
                 }
 
                 foreach (Data.Reporting.ObjectGroup group in _report.TimeSlices)
                 {
-                    LoadObjectGroup(Data.Reporting.ObjectType.Types.Times, group, _reportRequest, null);
+                    LoadObjectGroup(Data.Reporting.ObjectType.Types.Time, group, _reportRequest, null);
                 }
             }
             Data.Reporting.ReportLog.Logger.Trace("ReportRequestHelper: LoadReport done. ");
@@ -779,11 +779,11 @@ namespace Torrira.Reporting
                     xmlStat.name = stat.Value;
                 }
             }
-            else if (_objectType == Data.Reporting.ObjectType.Types.Times)
+            else if (_objectType == Data.Reporting.ObjectType.Types.Time)
             {
                 xmlGroup = _reportRequest.Report.TimeSliceGroups.Add(new ObjectGroup());
             }
-            else if (_objectType == Data.Reporting.ObjectType.Types.Dates)
+            else if (_objectType == Data.Reporting.ObjectType.Types.Date)
             {
                 xmlGroup = _reportRequest.Report.DateGroups.Add(new ObjectGroup());
             }
@@ -1023,11 +1023,11 @@ namespace Torrira.Reporting
             {
                 _report.ResultCodeGroups.Remove(_group);
             }
-            else if (_group.ObjectType.id == (int)Data.Reporting.ObjectType.Types.Times)
+            else if (_group.ObjectType.id == (int)Data.Reporting.ObjectType.Types.Time)
             {
                 _report.TimeSliceGroups.Remove(_group);
             }
-            else if (_group.ObjectType.id == (int)Data.Reporting.ObjectType.Types.Dates)
+            else if (_group.ObjectType.id == (int)Data.Reporting.ObjectType.Types.Date)
             {
                 _report.DateGroups.Remove(_group);
             }
@@ -1355,7 +1355,7 @@ namespace Torrira.Reporting
         /// <returns>The report object representing the added date entry.</returns>
         public static ReportObject AddDate(string _objectValue, string _objectText, int _groupNumber, string _groupName, Report _report)
         {
-            return AddReportObject(Data.Reporting.ObjectType.Types.Dates, _objectValue, _objectText, _groupNumber, _groupName, _report);
+            return AddReportObject(Data.Reporting.ObjectType.Types.Date, _objectValue, _objectText, _groupNumber, _groupName, _report);
         }
 
         /// <summary>
@@ -1369,7 +1369,7 @@ namespace Torrira.Reporting
         /// <returns>The report object representing the added time slice.</returns>
         public static ReportObject AddTimeSlice(string _objectValue, string _objectText, int _groupNumber, string _groupName, Report _report)
         {
-            return AddReportObject(Data.Reporting.ObjectType.Types.Times, _objectValue, _objectText, _groupNumber, _groupName, _report);
+            return AddReportObject(Data.Reporting.ObjectType.Types.Time, _objectValue, _objectText, _groupNumber, _groupName, _report);
         }
 
         /// <summary>
@@ -1749,7 +1749,7 @@ namespace Torrira.Reporting
         /// report.
         /// </summary>
         /// <remarks>The method returns the group collection for supported object types. For
-        /// <c>Types.ResultCode</c>, <c>Types.Dates</c>, and <c>Types.Times</c>, the corresponding group collections are
+        /// <c>Types.ResultCode</c>, <c>Types.Date</c>, and <c>Types.Time</c>, the corresponding group collections are
         /// returned. For <c>Types.Interviewer</c>, the interviewer groups are returned.</remarks>
         /// <param name="_objectType">The type of object whose group collection is required. Must be a valid value from the <see cref="Data.Reporting.ObjectType.Types"/> enumeration.</param>
         /// <param name="_report">The report from which to retrieve the group collection. Cannot be <see langword="null"/>.</param>
@@ -1767,11 +1767,11 @@ namespace Torrira.Reporting
             {
                 groupCollection = _report.ResultCodeGroups.GroupCollection;
             }
-            else if (_objectType == Data.Reporting.ObjectType.Types.Dates)
+            else if (_objectType == Data.Reporting.ObjectType.Types.Date)
             {
                 groupCollection = _report.DateGroups.GroupCollection;
             }
-            else if (_objectType == Data.Reporting.ObjectType.Types.Times)
+            else if (_objectType == Data.Reporting.ObjectType.Types.Time)
             {
                 groupCollection = _report.TimeSliceGroups.GroupCollection;
             }

@@ -101,7 +101,7 @@ namespace Torrira.Reporting
         {
             // Interviewers are required only when the layout uses them; otherwise the check passes
             // even with no interviewer groups.
-            if (!ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.INTERVIEWERS, _request.Report))
+            if (!ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.Interviewer, _request.Report))
                 return true;
 
             // One valid report object in one group that is not deleted is enough. Deleted groups
@@ -217,7 +217,7 @@ namespace Torrira.Reporting
         {
             // Dates are checked only when the layout uses them, and only when the filter option is
             // the exact string "Dates"; any other option skips the check.
-            if (ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.DATES, _request.Report))
+            if (ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.Date, _request.Report))
             {
                 // The comparison is ordinal and case-sensitive.
                 if (_request.Report.DateFilter.filterOption == "Dates")
@@ -262,7 +262,7 @@ namespace Torrira.Reporting
         private bool HasTimeSliceSelection(Torrira.Reporting.ReportRequest.xml.ReportRequest _request)
         {
             // The time slice check applies only when the layout uses time slices.
-            if (ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.TIME_SLICES, _request.Report))
+            if (ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.Time, _request.Report))
             {
                 bool foundOne = false;
 
@@ -315,13 +315,13 @@ namespace Torrira.Reporting
         {
             // This layout requires interviewers and dates and forbids time slices. The checks run
             // in that order, so only the first problem found is reported.
-            if (!ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.INTERVIEWERS, _request.Report))
+            if (!ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.Interviewer, _request.Report))
                 throw new SQLGeneratorException(Manager.SessionInformationProvider.Translate("InterviewerInLayoutNeeded"));
 
-            if (!ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.DATES, _request.Report))
+            if (!ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.Date, _request.Report))
                 throw new SQLGeneratorException(Manager.SessionInformationProvider.Translate("DateInLayoutNeeded"));
 
-            if (ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.TIME_SLICES, _request.Report))
+            if (ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.Time, _request.Report))
                 throw new SQLGeneratorException(Manager.SessionInformationProvider.Translate("RemoveTimeSliceInLayout"));
 
             return true;

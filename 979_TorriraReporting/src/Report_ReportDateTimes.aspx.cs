@@ -157,7 +157,7 @@ namespace Torrira.Reporting
         {
             int nextNumber = 0;
 
-            if (_objectType == ObjectType.Types.Dates)
+            if (_objectType == ObjectType.Types.Date)
             {
                 foreach (ObjectGroup og in SessionInformation.CurrentReportRequest.Report.DateGroups.GroupCollection)
                 {
@@ -167,7 +167,7 @@ namespace Torrira.Reporting
                     }
                 }
             }
-            else if (_objectType == ObjectType.Types.TimeSlice)
+            else if (_objectType == ObjectType.Types.Time)
             {
                 foreach (ObjectGroup og in SessionInformation.CurrentReportRequest.Report.TimeSliceGroups.GroupCollection)
                 {
@@ -231,7 +231,7 @@ namespace Torrira.Reporting
                 {
                     // This is called once per date so that each added date gets its own group
                     // number.
-                    groupNumber = GetNextGroupNumber(ObjectType.Types.Dates);
+                    groupNumber = GetNextGroupNumber(ObjectType.Types.Date);
                     ReportRequesteHelper.AddDate(date.Date.ToString("yyyy/MM/dd", _cinfo), date.Date.ToString("yyyy/MM/dd", _cinfo), groupNumber, "", SessionInformation.CurrentReportRequest.Report);
                 }
 
@@ -363,7 +363,7 @@ namespace Torrira.Reporting
                         {
                             end2 = startTime.ToString("HH:mm");
                         }
-                        groupNumber = GetNextGroupNumber(ObjectType.Types.TimeSlice);
+                        groupNumber = GetNextGroupNumber(ObjectType.Types.Time);
                         string nameAndValue = helpStart.ToString("HH:mm") + "-" + end2;
                         ReportRequesteHelper.AddTimeSlice(nameAndValue, nameAndValue, groupNumber, "", SessionInformation.CurrentReportRequest.Report);
 
@@ -375,7 +375,7 @@ namespace Torrira.Reporting
                     // midnight end already counts as next day here.
                     if (startTime < endtime)
                     {
-                        groupNumber = GetNextGroupNumber(ObjectType.Types.TimeSlice);
+                        groupNumber = GetNextGroupNumber(ObjectType.Types.Time);
                         string nameAndValue = startTime.ToString("HH:mm") + "-" + end;
                         ReportRequesteHelper.AddTimeSlice(nameAndValue, nameAndValue, groupNumber, "", SessionInformation.CurrentReportRequest.Report);
                     }

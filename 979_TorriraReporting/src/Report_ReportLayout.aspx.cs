@@ -182,7 +182,7 @@ protected void btnAddObjectTypeToColumns_Click(object sender, System.Web.UI.Imag
 {
 
     bool containsResult = false;
-    bool isSourceContainsResult = ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.RESULTCODE, SessionInformation.CurrentReportRequest.Report, ref containsResult);
+    bool isSourceContainsResult = ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.ResultCode, SessionInformation.CurrentReportRequest.Report, ref containsResult);
 
 
     if (grdObjectType.SelectedItems.Count != 0)
@@ -245,7 +245,7 @@ private bool SelectionContainsResultCodes()
     int objectTypeIdColumn = grdObjectType.Columns.FindByUniqueName("ObjectTypeId").OrderIndex;
     foreach (GridItem item in grdObjectType.SelectedItems)
     {
-        if (Int32.Parse(item.Cells[objectTypeIdColumn].Text) == (int)Torrira.Data.Reporting.ObjectType.Types.RESULTCODE)
+        if (Int32.Parse(item.Cells[objectTypeIdColumn].Text) == (int)Torrira.Data.Reporting.ObjectType.Types.ResultCode)
             return true;
     }
     return false;
@@ -290,7 +290,7 @@ protected void btnSwapColumnRows_Click(object sender, System.Web.UI.ImageClickEv
 protected void btnAddObjectTypeToRows_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 {
     bool containsResult = false;
-    bool isSourceContainsResult = ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.RESULTCODE, SessionInformation.CurrentReportRequest.Report, ref containsResult);
+    bool isSourceContainsResult = ReportRequesteHelper.ReportLayoutUsesObjectType(Torrira.Data.Reporting.ObjectType.Types.ResultCode, SessionInformation.CurrentReportRequest.Report, ref containsResult);
     if (grdObjectType.SelectedItems.Count != 0)
     {
         if (isSourceContainsResult)

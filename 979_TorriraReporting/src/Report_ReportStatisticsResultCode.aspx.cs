@@ -286,7 +286,7 @@ namespace Torrira.Reporting
 			RadTreeNode oNode = NodeEvents.Node;
 			string fieldValue = NodeEvents.Text;
 			oNode.Text = fieldValue;
-			ObjectGroup group = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCodes, int.Parse(GetGroupNodeId(oNode.Value)), SessionInformation.CurrentReportRequest.Report);
+			ObjectGroup group = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCode, int.Parse(GetGroupNodeId(oNode.Value)), SessionInformation.CurrentReportRequest.Report);
 			group.name = fieldValue;
 		}
 
@@ -351,7 +351,7 @@ namespace Torrira.Reporting
 					RadAjaxPanelResultCode.ResponseScripts.Add("displayAlert(\"" + message + "\")");
 					// int.Parse is used on _groupStatisticId and _statisticCustomID here. Both
 					// stay "" unless a custom statistic was actually added in the loop.
-					ObjectGroup og = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCodes, int.Parse(_groupStatisticId), SessionInformation.CurrentReportRequest.Report);
+					ObjectGroup og = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCode, int.Parse(_groupStatisticId), SessionInformation.CurrentReportRequest.Report);
 					Torrira.Reporting.ReportRequest.xml.CustomStatistic statistics = ReportRequesteHelper.GetCustomStatisticInGroup(int.Parse(_statisticCustomID), og);
 					if (statistics.numerator.Statistics.Count < 1 || statistics.denominator.Statistics.Count < 1 || String.IsNullOrEmpty(statistics.name))
 					{
@@ -556,7 +556,7 @@ namespace Torrira.Reporting
 					// Leaf nodes are removed through their parent group node. groupNode is null
 					// when no group has that number, and then the node is skipped.
 					int groupId = int.Parse(GetGroupNodeId(node.ParentNode.Value));
-					ObjectGroup groupNode = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCodes, groupId, SessionInformation.CurrentReportRequest.Report);
+					ObjectGroup groupNode = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCode, groupId, SessionInformation.CurrentReportRequest.Report);
 					if (groupNode != null)
 					{
 						if (node.Category == "Object")
@@ -583,7 +583,7 @@ namespace Torrira.Reporting
 				else if (node.Category == "ObjectGroup")
 				{
 					int groupId = int.Parse(GetGroupNodeId(node.Value));
-					ObjectGroup groupNode = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCodes, groupId, SessionInformation.CurrentReportRequest.Report);
+					ObjectGroup groupNode = ReportRequesteHelper.GetGroupByNumber(ObjectType.Types.ResultCode, groupId, SessionInformation.CurrentReportRequest.Report);
 					if (groupNode != null)
 					{
 						// As with single statistics, custom statistics that use this group are
@@ -672,7 +672,7 @@ namespace Torrira.Reporting
 
 		protected override ObjectType.Types CurrentObjectTypeSelection
 		{
-			get { return ObjectType.Types.ResultCodes; }
+			get { return ObjectType.Types.ResultCode; }
 		}
 		#endregion
 

@@ -18,17 +18,9 @@ namespace Torrira.Data.Reporting
         public enum Types
         {
             Interviewer = 1,
-            INTERVIEWERS = Interviewer,
             ResultCode = 2,
-            ResultCodes = ResultCode,
-            RESULTCODE = ResultCode,
             Date = 3,
-            Dates = Date,
-            DATES = Date,
             Time = 4,
-            Times = Time,
-            TimeSlice = Time,
-            TIME_SLICES = Time,
             Statistic = 5,
         }
 

@@ -434,7 +434,7 @@ namespace Torrira.Data.Reporting
 
         public List<ObjectGroup> TimeSlices
         {
-            get { return Manager.ObjectGroups.GetGroups(this, ObjectType.Types.TimeSlice); }
+            get { return Manager.ObjectGroups.GetGroups(this, ObjectType.Types.Time); }
         }
 
         public ReportLayout ReportLayout

@@ -13,11 +13,9 @@ namespace Torrira.Business.Enums
         /// </summary>
         Full = 0,
         /// <summary>
-        /// The dictionary alone, made anew from the questionnaire: no case is read. The MarketSight
-        /// adaptor (948) names it DistantServer.
+        /// The dictionary alone, made anew from the questionnaire: no case is read.
         /// </summary>
         DataDictionaryOnly = 1,
-        DistantServer = DataDictionaryOnly,
         /// <summary>
         /// Every case, those the dataset already holds too.
         /// </summary>

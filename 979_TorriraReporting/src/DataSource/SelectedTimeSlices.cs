@@ -10,7 +10,7 @@ namespace Torrira.Reporting.DataSource
     /// </summary>
     public class SelectedTimeSlices
     {
-        private static Torrira.Data.Reporting.ObjectType.Types classType = Torrira.Data.Reporting.ObjectType.Types.TimeSlice;
+        private static Torrira.Data.Reporting.ObjectType.Types classType = Torrira.Data.Reporting.ObjectType.Types.Time;
 
         public static DataSet Get()
         {
