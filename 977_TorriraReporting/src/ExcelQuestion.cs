@@ -542,14 +542,14 @@ namespace Torrira.Reporting
 				ArrayList aLine = new ArrayList();
 				lines.Add(aLine);
 
-				GridElement element = CreateGridElement(type, "structure", ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.String, GridElement.TextAlignment.Right);
+				GridElement element = CreateGridElement(type, "structure", ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.Text, GridElement.TextAlignment.Right);
 				aLine.Add(element);
 
 				aLine = new ArrayList();
 				lines.Add(aLine);
 
 				element = CreateGridElement(string.Format("Min = {0}   Max = {1}   L = {2}", MinAnswers, MaxAnswers, Length),
-													"structure", ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.String, GridElement.TextAlignment.Right);
+													"structure", ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.Text, GridElement.TextAlignment.Right);
 				aLine.Add(element);
 
 			}
@@ -617,21 +617,21 @@ namespace Torrira.Reporting
 				if (description["skipTo"].ToString() != string.Empty)
 				{
 					aLine.Add(CreateGridElement("==> " + description["skipTo"].ToString(), "skipTo",
-															ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.String, GridElement.TextAlignment.Left));
+															ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 					skipTo.Add(aLine);
 				}
 				if (description["elseTo"].ToString() != string.Empty)
 				{
 					aLine = new ArrayList();
 					aLine.Add(CreateGridElement(Manager.SessionInformationProvider.Translate("Else") + " ==> " + description["elseTo"].ToString(), "skipTo",
-															ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.String, GridElement.TextAlignment.Left));
+															ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 					skipTo.Add(aLine);
 				}
 				if (description["condition"].ToString() != string.Empty)
 				{
 					aLine = new ArrayList();
 					aLine.Add(CreateGridElement(description["condition"].ToString(), "skipTo",
-															ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.String, GridElement.TextAlignment.Left));
+															ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 					skipTo.Add(aLine);
 				}
 			}
@@ -656,21 +656,21 @@ namespace Torrira.Reporting
 				{
 					aLine = new ArrayList();
 					aLine.Add(CreateGridElement(OrderPresentation, "blocks", ExcelQuestion.arrayListDefaultLenght,
-																		GridElement.DataType.String, GridElement.TextAlignment.Left));
+																		GridElement.DataType.Text, GridElement.TextAlignment.Left));
 					blocks.Add(aLine);
 				}
 				if (Serie != string.Empty)
 				{
 					aLine = new ArrayList();
 					aLine.Add(CreateGridElement(Serie, "blocks", ExcelQuestion.arrayListDefaultLenght,
-																		GridElement.DataType.String, GridElement.TextAlignment.Left));
+																		GridElement.DataType.Text, GridElement.TextAlignment.Left));
 					blocks.Add(aLine);
 				}
 				if (Roster != string.Empty)
 				{
 					aLine = new ArrayList();
 					aLine.Add(CreateGridElement(Roster, "blocks", ExcelQuestion.arrayListDefaultLenght,
-																		GridElement.DataType.String, GridElement.TextAlignment.Left));
+																		GridElement.DataType.Text, GridElement.TextAlignment.Left));
 					blocks.Add(aLine);
 				}
 			}
@@ -688,10 +688,10 @@ namespace Torrira.Reporting
 				if (selectedChoiceOptions.Contains("choiceRotation"))
 				{
 					string line = Manager.SessionInformationProvider.Translate("Eliminate") + " -> " + description["eliminateChoicesUpTo"].ToString();
-					eliminate.Add(this.GetRowInfos(line, "eliminate", GridElement.DataType.String));
+					eliminate.Add(this.GetRowInfos(line, "eliminate", GridElement.DataType.Text));
 
 					line = Manager.SessionInformationProvider.Translate("AccordingTo") + " -> " + description["eliminateChoicesAccordingTo"].ToString();
-					eliminate.Add(this.GetRowInfos(line, "eliminate", GridElement.DataType.String));
+					eliminate.Add(this.GetRowInfos(line, "eliminate", GridElement.DataType.Text));
 				}
 			}
 			return eliminate;
@@ -721,7 +721,7 @@ namespace Torrira.Reporting
             {
                 if (this.selectedStatistics.Contains("TotalQuestionResponses"))
                 {
-                    ArrayList line = GetRowInfos(string.Format("N: {0}", this.responseCount.ToString()), "questionTotal", GridElement.DataType.String);
+                    ArrayList line = GetRowInfos(string.Format("N: {0}", this.responseCount.ToString()), "questionTotal", GridElement.DataType.Text);
                     totalNumber.Add(line);
                 }
             }
@@ -737,7 +737,7 @@ namespace Torrira.Reporting
             {
                 // The "N" format uses the current culture's separators and two decimals by
                 // default.
-                ArrayList line = GetRowInfos(Manager.SessionInformationProvider.Translate("Mean") + ": " + this.mean.Value.ToString("N"), "mean", GridElement.DataType.String);
+                ArrayList line = GetRowInfos(Manager.SessionInformationProvider.Translate("Mean") + ": " + this.mean.Value.ToString("N"), "mean", GridElement.DataType.Text);
                 mean.Add(line);
             }
             return mean;
@@ -748,7 +748,7 @@ namespace Torrira.Reporting
             ArrayList stddev = new ArrayList();
             if (this.stdDeviation.HasValue)
             {
-                ArrayList line = GetRowInfos(Manager.SessionInformationProvider.Translate("StandardDeviation") + ": " + this.stdDeviation.Value.ToString("N"), "stdDeviation", GridElement.DataType.String);
+                ArrayList line = GetRowInfos(Manager.SessionInformationProvider.Translate("StandardDeviation") + ": " + this.stdDeviation.Value.ToString("N"), "stdDeviation", GridElement.DataType.Text);
                 stddev.Add(line);
             }
             return stddev;
@@ -841,7 +841,7 @@ namespace Torrira.Reporting
         {
             ArrayList header = new ArrayList();
 
-            GridElement element = CreateGridElement("", "tableHeader", ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.String, GridElement.TextAlignment.Left);
+            GridElement element = CreateGridElement("", "tableHeader", ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.Text, GridElement.TextAlignment.Left);
             header.Add(element);
 
             if (selectedQuestionOptions.Contains("number"))
@@ -855,7 +855,7 @@ namespace Torrira.Reporting
                     // between two cells: 5 for the number and 6 for the label.
                     int half = ExcelQuestion.arrayListDefaultLenght / 2;
                     element.Width = half;
-                    element = CreateGridElement("", "tableHeader", ExcelQuestion.arrayListDefaultLenght - half, GridElement.DataType.String, GridElement.TextAlignment.Right);
+                    element = CreateGridElement("", "tableHeader", ExcelQuestion.arrayListDefaultLenght - half, GridElement.DataType.Text, GridElement.TextAlignment.Right);
                     header.Add(element);
                 }
 
@@ -872,7 +872,7 @@ namespace Torrira.Reporting
         {
             ArrayList header = new ArrayList();
 
-            GridElement element = CreateGridElement("", "tableHeader", ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.String, GridElement.TextAlignment.Left);
+            GridElement element = CreateGridElement("", "tableHeader", ExcelQuestion.arrayListDefaultLenght, GridElement.DataType.Text, GridElement.TextAlignment.Left);
             header.Add(element);
 
             // The header cell starts empty and the number is never written into it here. The split
@@ -883,7 +883,7 @@ namespace Torrira.Reporting
                 {
                     int half = ExcelQuestion.arrayListDefaultLenght / 2;
                     element.Width = half;
-                    element = CreateGridElement("", "tableHeader", ExcelQuestion.arrayListDefaultLenght - half, GridElement.DataType.String, GridElement.TextAlignment.Right);
+                    element = CreateGridElement("", "tableHeader", ExcelQuestion.arrayListDefaultLenght - half, GridElement.DataType.Text, GridElement.TextAlignment.Right);
                     header.Add(element);
                 }
 
@@ -1024,19 +1024,19 @@ namespace Torrira.Reporting
                 {
                     ArrayList totalLine = new ArrayList();
                     string style = "choiceRow";
-                    totalLine.Add(CreateGridElement("N =", style, 5, GridElement.DataType.String, GridElement.TextAlignment.Left));
-                    totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                    totalLine.Add(CreateGridElement("N =", style, 5, GridElement.DataType.Text, GridElement.TextAlignment.Left));
+                    totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
                     totalLine.Add(CreateGridElement((choiceSumCount + responseSumCount).ToString(), style, 1, GridElement.DataType.Integer, GridElement.TextAlignment.Left));
 
                     if (selectedStatistics != null && selectedStatistics.Contains("Percentages"))
                     {
                         if (choiceSumCount + responseSumCount > 0)
-                            totalLine.Add(CreateGridElement("100", style, 1, GridElement.DataType.Percentage, GridElement.TextAlignment.Left));
+                            totalLine.Add(CreateGridElement("100", style, 1, GridElement.DataType.Percent, GridElement.TextAlignment.Left));
                         else
-                            totalLine.Add(CreateGridElement("0", style, 1, GridElement.DataType.Percentage, GridElement.TextAlignment.Left));
+                            totalLine.Add(CreateGridElement("0", style, 1, GridElement.DataType.Percent, GridElement.TextAlignment.Left));
                     }
                     else
-                        totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.Percentage, GridElement.TextAlignment.Left));
+                        totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.Percent, GridElement.TextAlignment.Left));
                     // In the rich-text output the total goes first, while the spreadsheet output
                     // appends it last.
                     if (totalLine.Count > 0)
@@ -1118,22 +1118,22 @@ namespace Torrira.Reporting
                 {
                     ArrayList totalLine = new ArrayList();
                     string style = "choiceTotalRow";
-                    totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
-                    totalLine.Add(CreateGridElement("Total", style, 5, GridElement.DataType.String, GridElement.TextAlignment.Left));
-                    totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
-                    totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
-                    totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                    totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
+                    totalLine.Add(CreateGridElement("Total", style, 5, GridElement.DataType.Text, GridElement.TextAlignment.Left));
+                    totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
+                    totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
+                    totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
                     totalLine.Add(CreateGridElement((choiceSumCount + responseSumCount).ToString(), style, 1, GridElement.DataType.Integer, GridElement.TextAlignment.Left));
 
                     if (selectedStatistics != null && selectedStatistics.Contains("Percentages"))
                     {
                         if (choiceSumCount + responseSumCount > 0)
-                            totalLine.Add(CreateGridElement("100", style, 1, GridElement.DataType.Percentage, GridElement.TextAlignment.Left));
+                            totalLine.Add(CreateGridElement("100", style, 1, GridElement.DataType.Percent, GridElement.TextAlignment.Left));
                         else
-                            totalLine.Add(CreateGridElement("0", style, 1, GridElement.DataType.Percentage, GridElement.TextAlignment.Left));
+                            totalLine.Add(CreateGridElement("0", style, 1, GridElement.DataType.Percent, GridElement.TextAlignment.Left));
                     }
                     else
-                        totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.Percentage, GridElement.TextAlignment.Left));
+                        totalLine.Add(CreateGridElement("", style, 1, GridElement.DataType.Percent, GridElement.TextAlignment.Left));
                     if (totalLine.Count > 0)
                         choices.Add(totalLine);
                 }
@@ -1147,7 +1147,7 @@ namespace Torrira.Reporting
 
         private ArrayList CreateChoicesHeader()
         {
-            return GetRowInfos(Manager.Translate("Choices"), "choiceHeader", GridElement.DataType.String);
+            return GetRowInfos(Manager.Translate("Choices"), "choiceHeader", GridElement.DataType.Text);
         }
         private ArrayList CreateChoiceInfos(DataRow _choice, string _style)
         {
@@ -1161,17 +1161,17 @@ namespace Torrira.Reporting
 
                 // The leading blank cell keeps the label under the spreadsheet header's second
                 // column. The rich-text rows have no such cell.
-                aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
                 string info = string.Empty;
                 if (selectedChoiceOptions.Contains("choiceLabel"))
                     info = ChoiceLabel(_choice);
-                aLine.Add(CreateGridElement(info, _style, 5, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                aLine.Add(CreateGridElement(info, _style, 5, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
                 info = string.Empty;
                 if (selectedChoiceOptions.Contains("choiceCode"))
                     info = ChoiceCode(_choice);
-                aLine.Add(CreateGridElement(info, _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                aLine.Add(CreateGridElement(info, _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
                 info = string.Empty;
                 // The flags always appear in the fixed order X F N D O I C, with one letter per
@@ -1193,22 +1193,22 @@ namespace Torrira.Reporting
                     if (_choice["attC"].ToString() == "True")
                         info += "C";
                 }
-                aLine.Add(CreateGridElement(info, _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                aLine.Add(CreateGridElement(info, _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
                 info = string.Empty;
                 if (selectedChoiceOptions.Contains("choiceSkipTo"))
                     info = ChoiceSkipTo(_choice);
-                aLine.Add(CreateGridElement(info, _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                aLine.Add(CreateGridElement(info, _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
                 //end of question info
                 if (selectedStatistics != null && selectedStatistics.Contains("Frequencies"))
                     aLine.Add(CreateGridElement(ChoiceFrequency(_choice), _style, 1, GridElement.DataType.Integer, GridElement.TextAlignment.Left));
                 else
-                    aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                    aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
                 if (selectedStatistics != null && selectedStatistics.Contains("Percentages"))
-                    aLine.Add(CreateGridElement(ChoicePercentage(_choice), _style, 1, GridElement.DataType.Percentage, GridElement.TextAlignment.Left));
+                    aLine.Add(CreateGridElement(ChoicePercentage(_choice), _style, 1, GridElement.DataType.Percent, GridElement.TextAlignment.Left));
                 else
-                    aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                    aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
             }
             return aLine;
         }
@@ -1223,12 +1223,12 @@ namespace Torrira.Reporting
                 string choiceLabel = string.Empty;
                 if (selectedChoiceOptions.Contains("choiceLabel"))
                     choiceLabel = ChoiceLabel(_choice);
-                aLine.Add(CreateGridElement(choiceLabel, _style, 5, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                aLine.Add(CreateGridElement(choiceLabel, _style, 5, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
                 string choiceCode = string.Empty;
                 if (selectedChoiceOptions.Contains("choiceCode"))
                     choiceCode = ChoiceCode(_choice);
-                aLine.Add(CreateGridElement(choiceCode, _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                aLine.Add(CreateGridElement(choiceCode, _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
                 string attribute = string.Empty;
                 if (selectedChoiceOptions.Contains("choiceAttribute"))
@@ -1248,22 +1248,22 @@ namespace Torrira.Reporting
                     if (_choice["attC"].ToString() == "True")
                         attribute += "C";
                 }
-                aLine.Add(CreateGridElement(attribute, _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                aLine.Add(CreateGridElement(attribute, _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
                 string skipTo = string.Empty;
                 if (selectedChoiceOptions.Contains("choiceSkipTo"))
                     skipTo = ChoiceSkipTo(_choice);
-                aLine.Add(CreateGridElement(skipTo, _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                aLine.Add(CreateGridElement(skipTo, _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
                 if (selectedStatistics != null && selectedStatistics.Contains("Frequencies"))
                     aLine.Add(CreateGridElement(ChoiceFrequency(_choice), _style, 1, GridElement.DataType.Integer, GridElement.TextAlignment.Left));
                 else
-                    aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                    aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
                 if (selectedStatistics != null && selectedStatistics.Contains("Percentages"))
-                    aLine.Add(CreateGridElement(ChoicePercentage(_choice), _style, 1, GridElement.DataType.Percentage, GridElement.TextAlignment.Left));
+                    aLine.Add(CreateGridElement(ChoicePercentage(_choice), _style, 1, GridElement.DataType.Percent, GridElement.TextAlignment.Left));
                 else
-                    aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+                    aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
             }
             return aLine;
         }
@@ -1275,22 +1275,22 @@ namespace Torrira.Reporting
         {
             ArrayList aLine = new ArrayList();
 
-            aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+            aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
             // label
-            aLine.Add(CreateGridElement("", _style, 5, GridElement.DataType.String, GridElement.TextAlignment.Left));
+            aLine.Add(CreateGridElement("", _style, 5, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
             //Code
             if (_response["code"].ToString().Contains("."))
-                aLine.Add(CreateGridElement(ChoiceCode(_response), _style, 1, GridElement.DataType.Double, GridElement.TextAlignment.Left));
+                aLine.Add(CreateGridElement(ChoiceCode(_response), _style, 1, GridElement.DataType.Decimal, GridElement.TextAlignment.Left));
             else
                 aLine.Add(CreateGridElement(ChoiceCode(_response), _style, 1, GridElement.DataType.Integer, GridElement.TextAlignment.Left));
 
             //Not needed
-            aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+            aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
             // not needed
-            aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.String, GridElement.TextAlignment.Left));
+            aLine.Add(CreateGridElement("", _style, 1, GridElement.DataType.Text, GridElement.TextAlignment.Left));
 
             //end of question info
             string info = string.Empty;
@@ -1301,7 +1301,7 @@ namespace Torrira.Reporting
             info = string.Empty;
             if (selectedStatistics != null && selectedStatistics.Contains("Percentages"))
                 info = ResponsePercentage(_response);
-            aLine.Add(CreateGridElement(info, _style, 1, GridElement.DataType.Percentage, GridElement.TextAlignment.Left));
+            aLine.Add(CreateGridElement(info, _style, 1, GridElement.DataType.Percent, GridElement.TextAlignment.Left));
             return aLine;
         }
         private double? Mean()
@@ -1594,12 +1594,12 @@ namespace Torrira.Reporting
 
         private ArrayList GetCompleteLineInfos(string _propertyName, string _style)
         {
-            return GetCompleteLineInfos(_propertyName, _style, GridElement.DataType.String, false);
+            return GetCompleteLineInfos(_propertyName, _style, GridElement.DataType.Text, false);
         }
 
         private ArrayList GetCompleteLineInfos(string _propertyName, string _style, bool _HandleHTMLCodes)
         {
-            return GetCompleteLineInfos(_propertyName, _style, GridElement.DataType.String, _HandleHTMLCodes);
+            return GetCompleteLineInfos(_propertyName, _style, GridElement.DataType.Text, _HandleHTMLCodes);
         }
 
         private ArrayList GetCompleteLineInfos(string _propertyName, string _style, GridElement.DataType _dataType, bool _HandleHTMLCodes)

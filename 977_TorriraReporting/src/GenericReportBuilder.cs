@@ -1894,7 +1894,7 @@ namespace Torrira.Reporting
                 for (int headerIndex = 0; headerIndex < headerList.Count; headerIndex++)
                 {
                     ReportGrid.GridElement element = new ReportGrid.GridElement();
-                    element.ContentType = ReportGrid.GridElement.DataType.String;
+                    element.ContentType = ReportGrid.GridElement.DataType.Text;
                     element.Text = headerList[headerIndex];
 
                     element.Width = htmlReport.MatrixWidth;
@@ -1914,7 +1914,7 @@ namespace Torrira.Reporting
                 for (int footerIndex = 0; footerIndex < footerlist.Count; footerIndex++)
                 {
                     ReportGrid.GridElement element = new ReportGrid.GridElement();
-                    element.ContentType = ReportGrid.GridElement.DataType.String;
+                    element.ContentType = ReportGrid.GridElement.DataType.Text;
                     element.Text = footerlist[footerIndex];
                     element.Width = htmlReport.MatrixWidth;
                     element.Alignment = ReportGrid.GridElement.TextAlignment.Left;

@@ -1754,7 +1754,7 @@ namespace Torrira.Reporting
             ReportGrid.GridElement _newLineElement = new ReportGrid.GridElement();
             _newLineElement.Width = defaultReportLenght;
             _newLineElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.Line);
-            _newLineElement.ContentType = ReportGrid.GridElement.DataType.String;
+            _newLineElement.ContentType = ReportGrid.GridElement.DataType.Text;
             _rowArray.Add(_newLineElement);
 
             foreach (ExcelQuestion _excelQuestion in excelQuestions)
@@ -1795,14 +1795,14 @@ namespace Torrira.Reporting
             ReportGrid.GridElement _newLineElement = new ReportGrid.GridElement();
             _newLineElement.Width = defaultReportLenght;
             _newLineElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.Line);
-            _newLineElement.ContentType = ReportGrid.GridElement.DataType.String;
+            _newLineElement.ContentType = ReportGrid.GridElement.DataType.Text;
             _rowArray.Add(_newLineElement);
 
             ArrayList _newLineArray = new ArrayList();
             ReportGrid.GridElement _newLineElement1 = new ReportGrid.GridElement();
             _newLineElement1.Width = defaultReportLenght;
             _newLineElement1.ElementTypes.Add(ReportGrid.GridElement.ElementType.newLineRTFFormat);
-            _newLineElement1.ContentType = ReportGrid.GridElement.DataType.String;
+            _newLineElement1.ContentType = ReportGrid.GridElement.DataType.Text;
             _newLineArray.Add(_newLineElement1);
 
             foreach (ExcelQuestion _excelQuestion in excelQuestions)

@@ -750,20 +750,6 @@ namespace Torrira.Reporting.ReportRenderer
                 Date,
                 Percent,
                 Text,
-                // Names the report builders use for the same content types.
-                Int = Integer,
-                integerType = Integer,
-                dataTypeVariableInteger = Integer,
-                Numeric = Decimal,
-                Double = Decimal,
-                Float = Decimal,
-                floatType = Decimal,
-                dataTypeDouble = Decimal,
-                DateTime = Date,
-                Percentage = Percent,
-                String = Text,
-                stringType = Text,
-                dataTypeText = Text
             }
 
             //text alignment
@@ -772,9 +758,6 @@ namespace Torrira.Reporting.ReportRenderer
                 Left,
                 Center,
                 Right,
-                aligneLeft = Left,
-                Middle = Center,
-                aligneRight = Right
             }
 
             //element value

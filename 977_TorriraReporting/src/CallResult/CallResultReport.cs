@@ -123,7 +123,7 @@ namespace Torrira.Reporting.CallResult
                     if (i > col && j > 0)
                     {
                         ge[i, j].Text = "0";
-                        ge[i, j].ContentType = ReportGrid.GridElement.DataType.Numeric;
+                        ge[i, j].ContentType = ReportGrid.GridElement.DataType.Decimal;
                     }
                     else
                     {
@@ -416,7 +416,7 @@ namespace Torrira.Reporting.CallResult
             {
                 _reportGrid.Matrix[i, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.Bold);
                 _reportGrid.Matrix[i, 1].ElementTypes.Add(ReportGrid.GridElement.ElementType.Underlined);
-                _reportGrid.Matrix[i, 1].ContentType = ReportGrid.GridElement.DataType.Numeric;
+                _reportGrid.Matrix[i, 1].ContentType = ReportGrid.GridElement.DataType.Decimal;
             }
             for (int j = 0; j < _reportGrid.MatrixHeight; j++)
             {
@@ -466,7 +466,7 @@ namespace Torrira.Reporting.CallResult
                     {
                         _reportGrid.Matrix[j, i].ElementTypes.Add(ReportGrid.GridElement.ElementType.RoundedAcceptedZero);
                         _reportGrid.Matrix[j, i].Alignment = ReportGrid.GridElement.TextAlignment.Center;
-                        _reportGrid.Matrix[j, i].ContentType = ReportGrid.GridElement.DataType.Numeric;
+                        _reportGrid.Matrix[j, i].ContentType = ReportGrid.GridElement.DataType.Decimal;
                     }
                 }
             }

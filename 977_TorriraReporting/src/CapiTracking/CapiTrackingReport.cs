@@ -402,7 +402,7 @@ namespace Torrira.Reporting.CapiTracking
                     percent = (1.0 * completedInterviews) / (1.0 * receivedInterviews) * 100.0;
                 }
                 matrix[5, 5].Text = FormatValue(percent, ValueFormat.Percentage);
-                matrix[5, 5].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Percentage;
+                matrix[5, 5].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Percent;
 
                 double avgCmpInterviewer = 0;
 
@@ -634,23 +634,23 @@ namespace Torrira.Reporting.CapiTracking
                     matrix[5, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Text;
 
                     matrix[0, row2].Text = row["DateStart"].ToString();
-                    matrix[0, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                    matrix[0, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
                     matrix[1, row2].Text = row["NbFiche"].ToString();
-                    matrix[1, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                    matrix[1, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
 
                     matrix[2, row2].Text = row["NbAppointement"].ToString();
-                    matrix[2, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                    matrix[2, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
 
                     matrix[3, row2].Text = row["NbSyncSession"].ToString();
-                    matrix[3, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                    matrix[3, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
 
                     matrix[4, row2].Text = row["CompletedInterviews"].ToString();
-                    matrix[4, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                    matrix[4, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
 
                     // This is a running total that starts from the completions before the range
                     // (table 5). Each row shows the cumulative completed count up to that day.
                     matrix[5, row2].Text = pastcompletedinterviews.ToString();
-                    matrix[5, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                    matrix[5, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
                     
                     cnfichetot = cnfichetot + (int)row["NbFiche"];
                     nbappointment = nbappointment + (int)row["NbAppointement"];
@@ -873,7 +873,7 @@ namespace Torrira.Reporting.CapiTracking
                         matrix[1, row2].Height = 1;
                     }
                     
-                    matrix[1, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                    matrix[1, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
 
                     if (matrix[2, row2] == null)
                     {
@@ -882,7 +882,7 @@ namespace Torrira.Reporting.CapiTracking
                         matrix[2, row2].Height = 1;
                     }
                     
-                    matrix[2, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Percentage;
+                    matrix[2, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Percent;
 
                     matrix[0, row2].Text = row["RCLabel"].ToString();
                     matrix[1, row2].Text = row["Frequency"].ToString();
@@ -918,8 +918,8 @@ namespace Torrira.Reporting.CapiTracking
                 int row3 = iRow + GRAPH_HEIGHT + 3;
 
                 matrix[0, row3].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Text;
-                matrix[1, row3].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
-                matrix[2, row3].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Percentage;
+                matrix[1, row3].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
+                matrix[2, row3].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Percent;
 
                 // The parity is taken from iRow rather than the Others row index, so the Others
                 // row continues the alternating stripe after the last code row.
@@ -955,7 +955,7 @@ namespace Torrira.Reporting.CapiTracking
                 matrix[0, row4].ElementTypes.Add(Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.ElementType.ColumnHeaderColorTotal);
                 matrix[1, row4].ElementTypes.Add(Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.ElementType.CellMergeMiddle);
                 matrix[1, row4].ElementTypes.Add(Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.ElementType.ColumnTotalColorDarkGray);
-                matrix[1, row4].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                matrix[1, row4].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
                 matrix[2, row4].ElementTypes.Add(Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.ElementType.CellMergeMiddle);
                 matrix[2, row4].ElementTypes.Add(Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.ElementType.ColumnTotalColorDarkGray);
                 matrix[0, row4].Text = Manager.Translate("Total", reportLanguage);
@@ -1109,7 +1109,7 @@ namespace Torrira.Reporting.CapiTracking
                     }
 
                     matrix[0, row2].Text = row["Name"].ToString();
-                    matrix[1, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                    matrix[1, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
                     matrix[1, row2].Text = row["NumberOfCompleted"].ToString();
                     tinter = tinter + (int)row["NumberOfCompleted"];
                     if (iRow % 2 == 0)
@@ -1141,7 +1141,7 @@ namespace Torrira.Reporting.CapiTracking
                 matrix[1, row3].ElementTypes.Add(Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.ElementType.CellMergeMiddle);
                 matrix[0, row3].Text = Manager.Translate("Total", reportLanguage);
                 matrix[1, row3].Text = tinter.ToString();
-                matrix[1, row3].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                matrix[1, row3].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
                 matrix[1, row3].ElementTypes.Add(Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.ElementType.ColumnTotalColorDarkGray);
             }
 
@@ -1289,7 +1289,7 @@ namespace Torrira.Reporting.CapiTracking
                         matrix[1, row2].Width = 1;
                         matrix[1, row2].Height = 1;
                     }
-                    matrix[1, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                    matrix[1, row2].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
 
                     matrix[0, row2].Text = row["Name"].ToString();
                     matrix[1, row2].Text = row["NumberOfCompleted"].ToString();
@@ -1321,7 +1321,7 @@ namespace Torrira.Reporting.CapiTracking
                 matrix[1, row3].ElementTypes.Add(Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.ElementType.ColumnTotalColorDarkGray);
                 matrix[0, row3].Text = Manager.Translate("Total", reportLanguage);
                 matrix[1, row3].Text = tinter.ToString();
-                matrix[1, row3].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                matrix[1, row3].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
             }
 
             graphDataGrids.Add(tblName, lineChart);
@@ -1368,7 +1368,7 @@ namespace Torrira.Reporting.CapiTracking
                 // as text rather than numeric.
                 if (col != 8)
                 {
-                    _reportGrid.Matrix[2, col].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                    _reportGrid.Matrix[2, col].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
                 }
                 else
                 {
@@ -1377,7 +1377,7 @@ namespace Torrira.Reporting.CapiTracking
                 _reportGrid.Matrix[2, col].Alignment = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.TextAlignment.Right;
 
                 _reportGrid.Matrix[5, col].ElementTypes.Add(Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.ElementType.NoBorderTop);
-                _reportGrid.Matrix[5, col].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Numeric;
+                _reportGrid.Matrix[5, col].ContentType = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.DataType.Decimal;
                 _reportGrid.Matrix[5, col].Alignment = Torrira.Reporting.ReportRenderer.ReportGrid.GridElement.TextAlignment.Right;
             }
 

@@ -803,7 +803,7 @@ namespace Torrira.Reporting.CrossTab
                 _reportGrid.Matrix[paddings, 0].Height = headerRowCount;
                 _reportGrid.Matrix[paddings, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.CrossTabMatrixColumnHeader);
                 _reportGrid.Matrix[paddings, 0].Alignment = ReportGrid.GridElement.TextAlignment.Left;
-                _reportGrid.Matrix[paddings, 0].ContentType = ReportGrid.GridElement.DataType.String;
+                _reportGrid.Matrix[paddings, 0].ContentType = ReportGrid.GridElement.DataType.Text;
             }
 
             // When the top-left cell is empty, a blank box covers the empty corner formed by the
@@ -959,14 +959,14 @@ namespace Torrira.Reporting.CrossTab
                                     gridElement = new ReportGrid.GridElement();
                                     gridElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.Data);
                                     gridElement.Text = FormatValue(perc, ValueFormat.Percentage);
-                                    gridElement.ContentType = ReportGrid.GridElement.DataType.Percentage;
+                                    gridElement.ContentType = ReportGrid.GridElement.DataType.Percent;
                                     _reportGrid.Matrix[k, rowCounter] = gridElement;
                                 }
 
                                 var perc2 = code.Parent.TotalHit(question.Alias) * 100 / _ctGrid.SampleSize;
                                 gridElement = new ReportGrid.GridElement();
                                 gridElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.Data);
-                                gridElement.ContentType = ReportGrid.GridElement.DataType.Percentage;
+                                gridElement.ContentType = ReportGrid.GridElement.DataType.Percent;
                                 gridElement.Text = FormatValue(perc2, ValueFormat.Percentage);
                                 if (_reportGrid.Matrix.GetLength(0) > code.ColumnIndex + paddings)
 
@@ -1026,7 +1026,7 @@ namespace Torrira.Reporting.CrossTab
                                 {
                                     gridElement = new ReportGrid.GridElement();
                                     gridElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.Data);
-                                    gridElement.ContentType = ReportGrid.GridElement.DataType.Percentage;
+                                    gridElement.ContentType = ReportGrid.GridElement.DataType.Percent;
                                     _reportGrid.Matrix[k, rowCounter + 1] = gridElement;
                                 }
 
@@ -1086,7 +1086,7 @@ namespace Torrira.Reporting.CrossTab
                             gridElement = new ReportGrid.GridElement();
                             gridElement.Text = FormatValue(perc3, ValueFormat.Percentage);
 
-                            gridElement.ContentType = ReportGrid.GridElement.DataType.Percentage;
+                            gridElement.ContentType = ReportGrid.GridElement.DataType.Percent;
                             gridElement.ElementTypes.Add(GetElementType(type));
                             if (_reportGrid.Matrix.GetLength(0) > code.ColumnIndex + paddings)
                             {
@@ -1125,7 +1125,7 @@ namespace Torrira.Reporting.CrossTab
                             //cell in the grid
                             gridElement = new ReportGrid.GridElement();
                             gridElement.Text = FormatValue(perc4, ValueFormat.Percentage);
-                            gridElement.ContentType = ReportGrid.GridElement.DataType.Percentage;
+                            gridElement.ContentType = ReportGrid.GridElement.DataType.Percent;
                             gridElement.ElementTypes.Add(GetElementType(type));
                             if (_reportGrid.Matrix.GetLength(0) > code.ColumnIndex + paddings)
                             {
@@ -1145,14 +1145,14 @@ namespace Torrira.Reporting.CrossTab
 
                                     gridElement.Text = FormatValue(perc5, ValueFormat.Percentage);
 
-                                    gridElement.ContentType = ReportGrid.GridElement.DataType.Percentage;
+                                    gridElement.ContentType = ReportGrid.GridElement.DataType.Percent;
                                     gridElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.Data);
                                     _reportGrid.Matrix[k, rowCounter] = gridElement;
                                 }
                                 else
                                 {
                                     _reportGrid.Matrix[k, rowCounter].Text = FormatValue(perc5, ValueFormat.Percentage);
-                                    _reportGrid.Matrix[k, rowCounter].ContentType = ReportGrid.GridElement.DataType.Percentage;
+                                    _reportGrid.Matrix[k, rowCounter].ContentType = ReportGrid.GridElement.DataType.Percent;
                                 }
                             }
                             rowCounter++;
@@ -1187,7 +1187,7 @@ namespace Torrira.Reporting.CrossTab
 
                         gridElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.CrossTabMatrixColumnHeader);
                         gridElement.Alignment = ReportGrid.GridElement.TextAlignment.Left;
-                        gridElement.ContentType = ReportGrid.GridElement.DataType.String;
+                        gridElement.ContentType = ReportGrid.GridElement.DataType.Text;
                         gridElement.Width = code.ColumnSpan;
                         _reportGrid.Matrix[code.ColumnIndex + paddings, code.RowIndex] = gridElement;
 

@@ -269,7 +269,7 @@ namespace Torrira.Reporting.InboundCalls
                         summaryMatrix[i, j] = new ReportGrid.GridElement();
                         summaryMatrix[i, j].Width = 1;
                         summaryMatrix[i, j].Height = 1;
-                        summaryMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        summaryMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
                     }
                 }
                 else
@@ -279,7 +279,7 @@ namespace Torrira.Reporting.InboundCalls
                         summaryMatrix[i, j] = new ReportGrid.GridElement();
                         summaryMatrix[i, j].Width = 1;
                         summaryMatrix[i, j].Height = 1;
-                        summaryMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        summaryMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
                     }
                 }
             }
@@ -501,7 +501,7 @@ namespace Torrira.Reporting.InboundCalls
                     summaryMatrix[18, index].Text = projectNbOutOfSchedule.ToString();
 
                     summaryMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
-                    summaryMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                    summaryMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.Text;
 
                     // Even rows use the lowlight style, giving alternate shading.
                     if (index % 2 == 0)
@@ -521,11 +521,11 @@ namespace Torrira.Reporting.InboundCalls
                         // strings, because times are preformatted as h:mm:ss. The rest are
                         // integers.
                         if (i == 7 || i == 8 || i == 12)
-                            summaryMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.floatType;
+                            summaryMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Decimal;
                         else if (i == 1 || i == 13 || i == 14 || i == 15 || i == 16 || i == 17)
-                            summaryMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                            summaryMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Text;
                         else
-                            summaryMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.integerType;
+                            summaryMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Integer;
 
                         summaryMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
                     }
@@ -537,7 +537,7 @@ namespace Torrira.Reporting.InboundCalls
                 index++;
                 summaryMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.TotalCell);
                 summaryMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewRow);
-                summaryMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                summaryMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.Text;
                 for (int i = 1; i < 19; i++)
                 {
                     if (i == 3 || i == 4 || i == 7)
@@ -546,11 +546,11 @@ namespace Torrira.Reporting.InboundCalls
                         summaryMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.TotalCell);
 
                     if (i == 7 || i == 8 || i == 12)
-                        summaryMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.floatType;
+                        summaryMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Decimal;
                     else if (i == 1 || i == 13 || i == 14 || i == 15 || i == 16 || i == 17)
-                        summaryMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        summaryMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Text;
                     else
-                        summaryMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.integerType;
+                        summaryMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Integer;
                     summaryMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
                 }
 
@@ -628,7 +628,7 @@ namespace Torrira.Reporting.InboundCalls
                         statByTimeMatrix[i, j] = new ReportGrid.GridElement();
                         statByTimeMatrix[i, j].Width = 1;
                         statByTimeMatrix[i, j].Height = 1;
-                        statByTimeMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        statByTimeMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
                     }
                 }
                 else
@@ -639,7 +639,7 @@ namespace Torrira.Reporting.InboundCalls
                         statByTimeMatrix[i, j] = new ReportGrid.GridElement();
                         statByTimeMatrix[i, j].Width = 1;
                         statByTimeMatrix[i, j].Height = 1;
-                        statByTimeMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        statByTimeMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
                     }
                 }
             }
@@ -778,7 +778,7 @@ namespace Torrira.Reporting.InboundCalls
                         statByTimeMatrix[8, index].Text = TimeToString(wrapUpTimeConvertedInSeconds);
                         statByTimeMatrix[9, index].Text = percentEfficiency.ToString("N2");
                         statByTimeMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
-                        statByTimeMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        statByTimeMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.Text;
 
                         if (index % 2 == 0)
                             statByTimeMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.RowHeaderLowlight);
@@ -793,11 +793,11 @@ namespace Torrira.Reporting.InboundCalls
                                 statByTimeMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.Cell);
 
                             if (i == 9)
-                                statByTimeMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.floatType;
+                                statByTimeMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Decimal;
                             else if (i == 1 || i == 4 || i == 5 || i == 6 || i == 7 || i == 8)
-                                statByTimeMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                                statByTimeMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Text;
                             else
-                                statByTimeMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.integerType;
+                                statByTimeMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Integer;
 
                             statByTimeMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
                         }
@@ -807,17 +807,17 @@ namespace Torrira.Reporting.InboundCalls
                 index++;
                 statByTimeMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.TotalCell);
                 statByTimeMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewRow);
-                statByTimeMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                statByTimeMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.Text;
                 for (int i = 1; i < 10; i++)
                 {
                     statByTimeMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.TotalCell);
 
                     if (i == 9)
-                        statByTimeMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.floatType;
+                        statByTimeMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Decimal;
                     else if (i == 1 || i == 4 || i == 5 || i == 6 || i == 7 || i == 8)
-                        statByTimeMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        statByTimeMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Text;
                     else
-                        statByTimeMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.integerType;
+                        statByTimeMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Integer;
                     statByTimeMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
                 }
 
@@ -881,7 +881,7 @@ namespace Torrira.Reporting.InboundCalls
                         statByDateMatrix[i, j] = new ReportGrid.GridElement();
                         statByDateMatrix[i, j].Width = 1;
                         statByDateMatrix[i, j].Height = 1;
-                        statByDateMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        statByDateMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
                     }
                 }
                 else
@@ -893,7 +893,7 @@ namespace Torrira.Reporting.InboundCalls
                         statByDateMatrix[i, j] = new ReportGrid.GridElement();
                         statByDateMatrix[i, j].Width = 1;
                         statByDateMatrix[i, j].Height = 1;
-                        statByDateMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        statByDateMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
                     }
                 }
             }
@@ -1018,7 +1018,7 @@ namespace Torrira.Reporting.InboundCalls
                         statByDateMatrix[8, index].Text = TimeToString(wrapUpTimeConvertedInSeconds);
                         statByDateMatrix[9, index].Text = percentEfficiency.ToString("N2");
                         statByDateMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
-                        statByDateMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        statByDateMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.Text;
 
                         if (index % 2 == 0)
                             statByDateMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.RowHeaderLowlight);
@@ -1033,11 +1033,11 @@ namespace Torrira.Reporting.InboundCalls
                                 statByDateMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.Cell);
 
                             if (i == 9)
-                                statByDateMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.floatType;
+                                statByDateMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Decimal;
                             else if (i == 1 || i == 4 || i == 5 || i == 6 || i == 7 || i == 8)
-                                statByDateMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                                statByDateMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Text;
                             else
-                                statByDateMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.integerType;
+                                statByDateMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Integer;
 
                             statByDateMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
                         }
@@ -1047,17 +1047,17 @@ namespace Torrira.Reporting.InboundCalls
                 index++;
                 statByDateMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.TotalCell);
                 statByDateMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewRow);
-                statByDateMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                statByDateMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.Text;
                 for (int i = 1; i < 10; i++)
                 {
                     statByDateMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.TotalCell);
 
                     if (i == 9)
-                        statByDateMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.floatType;
+                        statByDateMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Decimal;
                     else if (i == 1 || i == 4 || i == 5 || i == 6 || i == 7 || i == 8)
-                        statByDateMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        statByDateMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Text;
                     else
-                        statByDateMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.integerType;
+                        statByDateMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Integer;
                     statByDateMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
                 }
 
@@ -1182,7 +1182,7 @@ namespace Torrira.Reporting.InboundCalls
                         interviewerCallMatrix[i, j] = new ReportGrid.GridElement();
                         interviewerCallMatrix[i, j].Width = 1;
                         interviewerCallMatrix[i, j].Height = 1;
-                        interviewerCallMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        interviewerCallMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
                     }
                 }
                 else
@@ -1194,7 +1194,7 @@ namespace Torrira.Reporting.InboundCalls
                         interviewerCallMatrix[i, j] = new ReportGrid.GridElement();
                         interviewerCallMatrix[i, j].Width = 1;
                         interviewerCallMatrix[i, j].Height = 1;
-                        interviewerCallMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        interviewerCallMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
                     }
                 }
             }
@@ -1328,7 +1328,7 @@ namespace Torrira.Reporting.InboundCalls
                         interviewerCallMatrix[8, index].Text = TimeToString(wrapUpTimeConvertedInSeconds);
                         interviewerCallMatrix[9, index].Text = percentEfficiency.ToString("N2");
                         interviewerCallMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
-                        interviewerCallMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        interviewerCallMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.Text;
 
                         if (index % 2 == 0)
                             interviewerCallMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.RowHeaderLowlight);
@@ -1343,11 +1343,11 @@ namespace Torrira.Reporting.InboundCalls
                                 interviewerCallMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.Cell);
 
                             if (i == 9)
-                                interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.floatType;
+                                interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Decimal;
                             else if (i == 1 || i == 4 || i == 5 || i == 6 || i == 7 || i == 8)
-                                interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                                interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Text;
                             else
-                                interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.integerType;
+                                interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Integer;
 
                             interviewerCallMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
                         }
@@ -1357,17 +1357,17 @@ namespace Torrira.Reporting.InboundCalls
                 index++;
                 interviewerCallMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.TotalCell);
                 interviewerCallMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewRow);
-                interviewerCallMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                interviewerCallMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.Text;
                 for (int i = 1; i < 10; i++)
                 {
                     interviewerCallMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.TotalCell);
 
                     if (i == 9)
-                        interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.floatType;
+                        interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Decimal;
                     else if (i == 1 || i == 4 || i == 5 || i == 6 || i == 7 || i == 8)
-                        interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Text;
                     else
-                        interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.integerType;
+                        interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Integer;
                     interviewerCallMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
                 }
 
@@ -1432,7 +1432,7 @@ namespace Torrira.Reporting.InboundCalls
                         interviewerCallMatrix[i, j] = new ReportGrid.GridElement();
                         interviewerCallMatrix[i, j].Width = 1;
                         interviewerCallMatrix[i, j].Height = 1;
-                        interviewerCallMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        interviewerCallMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
                     }
                 }
                 else
@@ -1442,7 +1442,7 @@ namespace Torrira.Reporting.InboundCalls
                         interviewerCallMatrix[i, j] = new ReportGrid.GridElement();
                         interviewerCallMatrix[i, j].Width = 1;
                         interviewerCallMatrix[i, j].Height = 1;
-                        interviewerCallMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        interviewerCallMatrix[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
                     }
                 }
             }
@@ -1556,7 +1556,7 @@ namespace Torrira.Reporting.InboundCalls
                     interviewerCallMatrix[8, index].Text = TimeToString(wrapUpTimeConvertedInSeconds);
                     interviewerCallMatrix[9, index].Text = percentEfficiency.ToString("N2");
                     interviewerCallMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
-                    interviewerCallMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                    interviewerCallMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.Text;
 
                     if (index % 2 == 0)
                         interviewerCallMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.RowHeaderLowlight);
@@ -1571,11 +1571,11 @@ namespace Torrira.Reporting.InboundCalls
                             interviewerCallMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.Cell);
 
                         if (i == 9)
-                            interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.floatType;
+                            interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Decimal;
                         else if (i == 1 || i == 4 || i == 5 || i == 6 || i == 7 || i == 8)
-                            interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                            interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Text;
                         else
-                            interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.integerType;
+                            interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Integer;
 
                         interviewerCallMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
                     }
@@ -1584,17 +1584,17 @@ namespace Torrira.Reporting.InboundCalls
                 index++;
                 interviewerCallMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.TotalCell);
                 interviewerCallMatrix[0, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewRow);
-                interviewerCallMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                interviewerCallMatrix[0, index].ContentType = ReportGrid.GridElement.DataType.Text;
                 for (int i = 1; i < 10; i++)
                 {
                     interviewerCallMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.TotalCell);
 
                     if (i == 9)
-                        interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.floatType;
+                        interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Decimal;
                     else if (i == 1 || i == 4 || i == 5 || i == 6 || i == 7 || i == 8)
-                        interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.stringType;
+                        interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Text;
                     else
-                        interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.integerType;
+                        interviewerCallMatrix[i, index].ContentType = ReportGrid.GridElement.DataType.Integer;
                     interviewerCallMatrix[i, index].ElementTypes.Add(ReportGrid.GridElement.ElementType.NewColumn);
                 }
 

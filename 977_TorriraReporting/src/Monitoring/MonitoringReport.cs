@@ -112,7 +112,7 @@ namespace Torrira.Reporting.Monitoring
                     rececol[colIndex, rowIndex] = new ReportGrid.GridElement();
                     rececol[colIndex, rowIndex].Width = 1;
                     rececol[colIndex, rowIndex].Height = 1;
-                    rececol[colIndex, rowIndex].ContentType = ReportGrid.GridElement.DataType.String;
+                    rececol[colIndex, rowIndex].ContentType = ReportGrid.GridElement.DataType.Text;
                 }
             }
 
@@ -176,25 +176,25 @@ namespace Torrira.Reporting.Monitoring
             for (int rececol = 0; rececol < _reportGrid.MatrixWidth; rececol++)
             {
                 _reportGrid.Matrix[rececol, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.BorderOnMe);
-                _reportGrid.Matrix[rececol, 0].ContentType = ReportGrid.GridElement.DataType.String;
+                _reportGrid.Matrix[rececol, 0].ContentType = ReportGrid.GridElement.DataType.Text;
                 _reportGrid.Matrix[rececol, 0].Alignment = ReportGrid.GridElement.TextAlignment.Left;
             }
 
             for (int rece = 1; rece < _reportGrid.MatrixHeight; rece++)
             {
                 _reportGrid.Matrix[0, rece].ElementTypes.Add(ReportGrid.GridElement.ElementType.Bold);
-                _reportGrid.Matrix[0, rece].ContentType = ReportGrid.GridElement.DataType.String;
+                _reportGrid.Matrix[0, rece].ContentType = ReportGrid.GridElement.DataType.Text;
                 _reportGrid.Matrix[0, rece].Alignment = ReportGrid.GridElement.TextAlignment.Left;
             }
 
             for (int rece = 1; rece < _reportGrid.MatrixHeight; rece++)
             {
                 _reportGrid.Matrix[1, rece].ElementTypes.Add(ReportGrid.GridElement.ElementType.Wrap);
-                _reportGrid.Matrix[1, rece].ContentType = ReportGrid.GridElement.DataType.Int;
+                _reportGrid.Matrix[1, rece].ContentType = ReportGrid.GridElement.DataType.Integer;
                 _reportGrid.Matrix[1, rece].Alignment = ReportGrid.GridElement.TextAlignment.Center;
 
                 _reportGrid.Matrix[2, rece].ElementTypes.Add(ReportGrid.GridElement.ElementType.Wrap);
-                _reportGrid.Matrix[2, rece].ContentType = ReportGrid.GridElement.DataType.Float;
+                _reportGrid.Matrix[2, rece].ContentType = ReportGrid.GridElement.DataType.Decimal;
                 _reportGrid.Matrix[2, rece].Alignment = ReportGrid.GridElement.TextAlignment.Center;
             }
             return _reportGrid;

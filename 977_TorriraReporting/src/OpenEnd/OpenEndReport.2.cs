@@ -121,7 +121,7 @@ namespace Torrira.Reporting.OpenEnd
             foreach (KeyValuePair<string, Records> grp in report)
             {
                 ReportGrid.GridElement group = new ReportGrid.GridElement();
-                group.ContentType = ReportGrid.GridElement.DataType.String;
+                group.ContentType = ReportGrid.GridElement.DataType.Text;
                 group.ElementTypes.Add(ReportGrid.GridElement.ElementType.MergeCells);
                 group.ElementTypes.Add(ReportGrid.GridElement.ElementType.Bold);
                 reportGrid.Matrix[0, recordNumber] = group;
@@ -154,7 +154,7 @@ namespace Torrira.Reporting.OpenEnd
                     {
                         //create new element and set properties
                         temp = new ReportGrid.GridElement();
-                        temp.ContentType = ReportGrid.GridElement.DataType.String;
+                        temp.ContentType = ReportGrid.GridElement.DataType.Text;
                         temp.ElementTypes.Add(ReportGrid.GridElement.ElementType.Wrap);
                         temp.ElementTypes.Add(ReportGrid.GridElement.ElementType.MergeCells);
                         temp.ElementTypes.Add(ReportGrid.GridElement.ElementType.Italic);
@@ -165,7 +165,7 @@ namespace Torrira.Reporting.OpenEnd
 
                     //main
                     reportGrid.Matrix[2, recordNumber] = new ReportGrid.GridElement();
-                    reportGrid.Matrix[2, recordNumber].ContentType = ReportGrid.GridElement.DataType.String;
+                    reportGrid.Matrix[2, recordNumber].ContentType = ReportGrid.GridElement.DataType.Text;
                     reportGrid.Matrix[2, recordNumber].ElementTypes.Add(ReportGrid.GridElement.ElementType.Wrap);
                     reportGrid.Matrix[2, recordNumber].ElementTypes.Add(ReportGrid.GridElement.ElementType.MergeCells);
                     reportGrid.Matrix[2, recordNumber].ElementTypes.Add(ReportGrid.GridElement.ElementType.Separator);
@@ -173,7 +173,7 @@ namespace Torrira.Reporting.OpenEnd
                     reportGrid.Matrix[2, recordNumber].Text = rec.MatrixIndex.ToString();
 
                     reportGrid.Matrix[3, recordNumber] = new ReportGrid.GridElement();
-                    reportGrid.Matrix[3, recordNumber].ContentType = ReportGrid.GridElement.DataType.String;
+                    reportGrid.Matrix[3, recordNumber].ContentType = ReportGrid.GridElement.DataType.Text;
                     reportGrid.Matrix[3, recordNumber].ElementTypes.Add(ReportGrid.GridElement.ElementType.Wrap);
                     reportGrid.Matrix[3, recordNumber].ElementTypes.Add(ReportGrid.GridElement.ElementType.MergeCells);
                     reportGrid.Matrix[3, recordNumber].ElementTypes.Add(ReportGrid.GridElement.ElementType.Separator);
@@ -181,7 +181,7 @@ namespace Torrira.Reporting.OpenEnd
                     reportGrid.Matrix[3, recordNumber].Text = rec.MentionIndex.ToString();
 
                     reportGrid.Matrix[4, recordNumber] = new ReportGrid.GridElement();
-                    reportGrid.Matrix[4, recordNumber].ContentType = ReportGrid.GridElement.DataType.String;
+                    reportGrid.Matrix[4, recordNumber].ContentType = ReportGrid.GridElement.DataType.Text;
                     reportGrid.Matrix[4, recordNumber].ElementTypes.Add(ReportGrid.GridElement.ElementType.Wrap);
                     reportGrid.Matrix[4, recordNumber].ElementTypes.Add(ReportGrid.GridElement.ElementType.MergeCells);
                     reportGrid.Matrix[4, recordNumber].ElementTypes.Add(ReportGrid.GridElement.ElementType.Separator);
@@ -189,7 +189,7 @@ namespace Torrira.Reporting.OpenEnd
                     reportGrid.Matrix[4, recordNumber].Text = rec.Mention;
 
                     reportGrid.Matrix[5, recordNumber] = new ReportGrid.GridElement();
-                    reportGrid.Matrix[5, recordNumber].ContentType = ReportGrid.GridElement.DataType.String;
+                    reportGrid.Matrix[5, recordNumber].ContentType = ReportGrid.GridElement.DataType.Text;
                     reportGrid.Matrix[5, recordNumber].ElementTypes.Add(ReportGrid.GridElement.ElementType.MergeCells);
                     reportGrid.Matrix[5, recordNumber].ElementTypes.Add(ReportGrid.GridElement.ElementType.Wrap);
                     reportGrid.Matrix[5, recordNumber].ElementTypes.Add(ReportGrid.GridElement.ElementType.Italic);
@@ -325,7 +325,7 @@ namespace Torrira.Reporting.OpenEnd
                 _reportGrid.Matrix[0, 0].Text = ReportResources.GetLabelFromResources(reportLanguage, "Respondent", "Respondent");
             }
             
-            _reportGrid.Matrix[0, 0].ContentType = ReportGrid.GridElement.DataType.String;
+            _reportGrid.Matrix[0, 0].ContentType = ReportGrid.GridElement.DataType.Text;
             _reportGrid.Matrix[0, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.Header);
             _reportGrid.Matrix[0, 0].Alignment = ReportGrid.GridElement.TextAlignment.Left;
 
@@ -339,7 +339,7 @@ namespace Torrira.Reporting.OpenEnd
             {
                 _reportGrid.Matrix[1, 0].Text = ReportResources.GetLabelFromResources(reportLanguage, "Question", "Question");
             }
-            _reportGrid.Matrix[1, 0].ContentType = ReportGrid.GridElement.DataType.String;
+            _reportGrid.Matrix[1, 0].ContentType = ReportGrid.GridElement.DataType.Text;
             _reportGrid.Matrix[1, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.Header);
 
             _reportGrid.Matrix[1, 0].Alignment = ReportGrid.GridElement.TextAlignment.Left;
@@ -347,7 +347,7 @@ namespace Torrira.Reporting.OpenEnd
             //Third Column
             _reportGrid.Matrix[2, 0] = new ReportGrid.GridElement();
             _reportGrid.Matrix[2, 0].Text = ReportResources.GetLabelFromResources(reportLanguage, "MatrixIndex", "Matrix index");
-            _reportGrid.Matrix[2, 0].ContentType = ReportGrid.GridElement.DataType.String;
+            _reportGrid.Matrix[2, 0].ContentType = ReportGrid.GridElement.DataType.Text;
             _reportGrid.Matrix[2, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.Header);
 
             _reportGrid.Matrix[2, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.AutoFit);
@@ -356,7 +356,7 @@ namespace Torrira.Reporting.OpenEnd
             //Fourth Column
             _reportGrid.Matrix[3, 0] = new ReportGrid.GridElement();
             _reportGrid.Matrix[3, 0].Text = ReportResources.GetLabelFromResources(reportLanguage, "MentionIndex", "Mention index");
-            _reportGrid.Matrix[3, 0].ContentType = ReportGrid.GridElement.DataType.String;
+            _reportGrid.Matrix[3, 0].ContentType = ReportGrid.GridElement.DataType.Text;
             _reportGrid.Matrix[3, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.Header);
 
             _reportGrid.Matrix[3, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.AutoFit);
@@ -365,14 +365,14 @@ namespace Torrira.Reporting.OpenEnd
             //Fifth Column
             _reportGrid.Matrix[4, 0] = new ReportGrid.GridElement();
             _reportGrid.Matrix[4, 0].Text = ReportResources.GetLabelFromResources(reportLanguage, "Mention", "Mention");
-            _reportGrid.Matrix[4, 0].ContentType = ReportGrid.GridElement.DataType.String;
+            _reportGrid.Matrix[4, 0].ContentType = ReportGrid.GridElement.DataType.Text;
             _reportGrid.Matrix[4, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.Header);
             _reportGrid.Matrix[4, 0].Alignment = ReportGrid.GridElement.TextAlignment.Left;
 
             //Sixth Column
             _reportGrid.Matrix[5, 0] = new ReportGrid.GridElement();
             _reportGrid.Matrix[5, 0].Text = ReportResources.GetLabelFromResources(reportLanguage, "Openend", "Open end");
-            _reportGrid.Matrix[5, 0].ContentType = ReportGrid.GridElement.DataType.String;
+            _reportGrid.Matrix[5, 0].ContentType = ReportGrid.GridElement.DataType.Text;
             _reportGrid.Matrix[5, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.Header);
             _reportGrid.Matrix[5, 0].Alignment = ReportGrid.GridElement.TextAlignment.Left;
 

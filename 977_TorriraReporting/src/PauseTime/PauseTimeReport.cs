@@ -128,7 +128,7 @@ namespace Torrira.Reporting.PauseTime
                     newMatrix[col, row] = new ReportGrid.GridElement();
                     newMatrix[col, row].Width = 1;
                     newMatrix[col, row].Height = 1;
-                    newMatrix[col, row].ContentType = ReportGrid.GridElement.DataType.String;
+                    newMatrix[col, row].ContentType = ReportGrid.GridElement.DataType.Text;
                 }
             }
             // Header
@@ -182,8 +182,8 @@ namespace Torrira.Reporting.PauseTime
             for (int row = 0; row < _reportGrid.MatrixWidth; row++)
             {
                 _reportGrid.Matrix[row, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.Header);
-                _reportGrid.Matrix[row, 0].ContentType = ReportGrid.GridElement.DataType.String;
-                _reportGrid.Matrix[row, 0].Alignment = ReportGrid.GridElement.TextAlignment.Middle;
+                _reportGrid.Matrix[row, 0].ContentType = ReportGrid.GridElement.DataType.Text;
+                _reportGrid.Matrix[row, 0].Alignment = ReportGrid.GridElement.TextAlignment.Center;
             }
 
             // Every data row is styled the same way, except column 4 (CallDate), which is marked
@@ -191,29 +191,29 @@ namespace Torrira.Reporting.PauseTime
             for (int col = 1; col < _reportGrid.MatrixHeight; col++)
             {
                 _reportGrid.Matrix[0, col].ElementTypes.Add(ReportGrid.GridElement.ElementType.GroupHeader);
-                _reportGrid.Matrix[0, col].ContentType = ReportGrid.GridElement.DataType.String;
-                _reportGrid.Matrix[0, col].Alignment = ReportGrid.GridElement.TextAlignment.Middle;
+                _reportGrid.Matrix[0, col].ContentType = ReportGrid.GridElement.DataType.Text;
+                _reportGrid.Matrix[0, col].Alignment = ReportGrid.GridElement.TextAlignment.Center;
                 _reportGrid.Matrix[1, col].ElementTypes.Add(ReportGrid.GridElement.ElementType.GroupHeader);
-                _reportGrid.Matrix[1, col].ContentType = ReportGrid.GridElement.DataType.String;
-                _reportGrid.Matrix[1, col].Alignment = ReportGrid.GridElement.TextAlignment.Middle;
+                _reportGrid.Matrix[1, col].ContentType = ReportGrid.GridElement.DataType.Text;
+                _reportGrid.Matrix[1, col].Alignment = ReportGrid.GridElement.TextAlignment.Center;
                 _reportGrid.Matrix[2, col].ElementTypes.Add(ReportGrid.GridElement.ElementType.GroupHeader);
-                _reportGrid.Matrix[2, col].ContentType = ReportGrid.GridElement.DataType.String;
-                _reportGrid.Matrix[2, col].Alignment = ReportGrid.GridElement.TextAlignment.Middle;
+                _reportGrid.Matrix[2, col].ContentType = ReportGrid.GridElement.DataType.Text;
+                _reportGrid.Matrix[2, col].Alignment = ReportGrid.GridElement.TextAlignment.Center;
                 _reportGrid.Matrix[3, col].ElementTypes.Add(ReportGrid.GridElement.ElementType.GroupHeader);
-                _reportGrid.Matrix[3, col].ContentType = ReportGrid.GridElement.DataType.String;
-                _reportGrid.Matrix[3, col].Alignment = ReportGrid.GridElement.TextAlignment.Middle;
+                _reportGrid.Matrix[3, col].ContentType = ReportGrid.GridElement.DataType.Text;
+                _reportGrid.Matrix[3, col].Alignment = ReportGrid.GridElement.TextAlignment.Center;
                 _reportGrid.Matrix[4, col].ElementTypes.Add(ReportGrid.GridElement.ElementType.GroupHeader);
-                _reportGrid.Matrix[4, col].ContentType = ReportGrid.GridElement.DataType.DateTime;
-                _reportGrid.Matrix[4, col].Alignment = ReportGrid.GridElement.TextAlignment.Middle;
+                _reportGrid.Matrix[4, col].ContentType = ReportGrid.GridElement.DataType.Date;
+                _reportGrid.Matrix[4, col].Alignment = ReportGrid.GridElement.TextAlignment.Center;
                 _reportGrid.Matrix[5, col].ElementTypes.Add(ReportGrid.GridElement.ElementType.GroupHeader);
-                _reportGrid.Matrix[5, col].ContentType = ReportGrid.GridElement.DataType.String;
-                _reportGrid.Matrix[5, col].Alignment = ReportGrid.GridElement.TextAlignment.Middle;
+                _reportGrid.Matrix[5, col].ContentType = ReportGrid.GridElement.DataType.Text;
+                _reportGrid.Matrix[5, col].Alignment = ReportGrid.GridElement.TextAlignment.Center;
                 _reportGrid.Matrix[6, col].ElementTypes.Add(ReportGrid.GridElement.ElementType.GroupHeader);
-                _reportGrid.Matrix[6, col].ContentType = ReportGrid.GridElement.DataType.String;
-                _reportGrid.Matrix[6, col].Alignment = ReportGrid.GridElement.TextAlignment.Middle;
+                _reportGrid.Matrix[6, col].ContentType = ReportGrid.GridElement.DataType.Text;
+                _reportGrid.Matrix[6, col].Alignment = ReportGrid.GridElement.TextAlignment.Center;
                 _reportGrid.Matrix[7, col].ElementTypes.Add(ReportGrid.GridElement.ElementType.GroupHeader);
-                _reportGrid.Matrix[7, col].ContentType = ReportGrid.GridElement.DataType.String;
-                _reportGrid.Matrix[7, col].Alignment = ReportGrid.GridElement.TextAlignment.Middle;
+                _reportGrid.Matrix[7, col].ContentType = ReportGrid.GridElement.DataType.Text;
+                _reportGrid.Matrix[7, col].Alignment = ReportGrid.GridElement.TextAlignment.Center;
             }
             return _reportGrid;
         }

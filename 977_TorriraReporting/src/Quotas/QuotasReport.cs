@@ -172,29 +172,29 @@ namespace Torrira.Reporting.Quotas
 					// text and SetStyle decides their styling later.
 					if (j < 3) // headers (1st 3 rows)
 					{
-						grid[i, j].ContentType = ReportGrid.GridElement.DataType.dataTypeText;
+						grid[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
 					}
 					else if (i == 0) //Label column
 					{
-						grid[i, j].ContentType = ReportGrid.GridElement.DataType.dataTypeText;
+						grid[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
 						grid[i, j].ElementTypes.Add(ReportGrid.GridElement.ElementType.elementTotalVariableSum);
-						grid[i, j].Alignment = ReportGrid.GridElement.TextAlignment.aligneLeft;
+						grid[i, j].Alignment = ReportGrid.GridElement.TextAlignment.Left;
 					}
 					else if (i == 1 && !config.Layout.hideQuotasDefinition) //Stratum Column
 					{
-						grid[i, j].ContentType = ReportGrid.GridElement.DataType.dataTypeText;
+						grid[i, j].ContentType = ReportGrid.GridElement.DataType.Text;
 						grid[i, j].ElementTypes.Add(ReportGrid.GridElement.ElementType.elementInlineHtml);
 						grid[i, j].ElementTypes.Add(ReportGrid.GridElement.ElementType.elementVariableEmphasis);
-						grid[i, j].Alignment = ReportGrid.GridElement.TextAlignment.aligneLeft;
+						grid[i, j].Alignment = ReportGrid.GridElement.TextAlignment.Left;
 					}
 					else if (config.Layout.hideQuotasDefinition && i == DEFAULTCOMPLETEDPERCENTCOLUMNINDEX - 1 || !config.Layout.hideQuotasDefinition && i == DEFAULTCOMPLETEDPERCENTCOLUMNINDEX) // Percent Column
 					{
-						grid[i, j].ContentType = ReportGrid.GridElement.DataType.dataTypeDouble;
+						grid[i, j].ContentType = ReportGrid.GridElement.DataType.Decimal;
 						grid[i, j].ElementTypes.Add(ReportGrid.GridElement.ElementType.elementInlineImage);
 					}
 					else
 					{
-						grid[i, j].ContentType = ReportGrid.GridElement.DataType.dataTypeVariableInteger;
+						grid[i, j].ContentType = ReportGrid.GridElement.DataType.Integer;
 						grid[i, j].ElementTypes.Add(ReportGrid.GridElement.ElementType.elementInlineImage);
 					}
 				}
@@ -238,7 +238,7 @@ namespace Torrira.Reporting.Quotas
 								// Output always uses an invariant "0.00" pattern. For example,
 								// 12.5 becomes "12.50" and 33.333 becomes "33.33".
 								_columnValue = _columnValueDouble.ToString("0.00", CultureInfo.InvariantCulture);
-								grid[i, j].ContentType = ReportGrid.GridElement.DataType.dataTypeDouble;
+								grid[i, j].ContentType = ReportGrid.GridElement.DataType.Decimal;
 							}
 							grid[i, j].Text = _columnValue;
 						}
@@ -311,29 +311,29 @@ namespace Torrira.Reporting.Quotas
 			for (int i = 0; i < _reportGrid.MatrixWidth; i++)
 			{
 				_reportGrid.Matrix[i, 0].ElementTypes.Add(ReportGrid.GridElement.ElementType.elementVariableBold);
-				_reportGrid.Matrix[i, 0].Alignment = ReportGrid.GridElement.TextAlignment.aligneLeft;
+				_reportGrid.Matrix[i, 0].Alignment = ReportGrid.GridElement.TextAlignment.Left;
 				if (i == 0)
 				{
 					_reportGrid.Matrix[i, 1].ElementTypes.Add(ReportGrid.GridElement.ElementType.elementTotalVariableSum);
-					_reportGrid.Matrix[i, 1].Alignment = ReportGrid.GridElement.TextAlignment.aligneLeft;
+					_reportGrid.Matrix[i, 1].Alignment = ReportGrid.GridElement.TextAlignment.Left;
 					_reportGrid.Matrix[i, 2].ElementTypes.Add(ReportGrid.GridElement.ElementType.elementTotalVariableSum);
-					_reportGrid.Matrix[i, 2].Alignment = ReportGrid.GridElement.TextAlignment.aligneLeft;
+					_reportGrid.Matrix[i, 2].Alignment = ReportGrid.GridElement.TextAlignment.Left;
 				}
 				else
 				{
 					_reportGrid.Matrix[i, 1].ElementTypes.Add(ReportGrid.GridElement.ElementType.elementVariableInteger);
-					_reportGrid.Matrix[i, 1].Alignment = ReportGrid.GridElement.TextAlignment.aligneRight;
+					_reportGrid.Matrix[i, 1].Alignment = ReportGrid.GridElement.TextAlignment.Right;
 					_reportGrid.Matrix[i, 2].ElementTypes.Add(ReportGrid.GridElement.ElementType.elementVariableInteger);
-					_reportGrid.Matrix[i, 2].Alignment = ReportGrid.GridElement.TextAlignment.aligneRight;
+					_reportGrid.Matrix[i, 2].Alignment = ReportGrid.GridElement.TextAlignment.Right;
 				}
 				// Total rows are typed as integers except in the label column, the stratum column
 				// and the percent column.
 				if (i > 1 && i != completedPercentValue)
 				{
-					_reportGrid.Matrix[i, 1].ContentType = ReportGrid.GridElement.DataType.dataTypeVariableInteger;
-					_reportGrid.Matrix[i, 1].Alignment = ReportGrid.GridElement.TextAlignment.aligneRight;
-					_reportGrid.Matrix[i, 2].ContentType = ReportGrid.GridElement.DataType.dataTypeVariableInteger;
-					_reportGrid.Matrix[i, 2].Alignment = ReportGrid.GridElement.TextAlignment.aligneRight;
+					_reportGrid.Matrix[i, 1].ContentType = ReportGrid.GridElement.DataType.Integer;
+					_reportGrid.Matrix[i, 1].Alignment = ReportGrid.GridElement.TextAlignment.Right;
+					_reportGrid.Matrix[i, 2].ContentType = ReportGrid.GridElement.DataType.Integer;
+					_reportGrid.Matrix[i, 2].Alignment = ReportGrid.GridElement.TextAlignment.Right;
 				}
 			}
 
@@ -379,8 +379,8 @@ namespace Torrira.Reporting.Quotas
 						statusElement.Text = Open;
 					}
 					statusElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.elementVariableEmphasis);
-					statusElement.Alignment = ReportGrid.GridElement.TextAlignment.aligneLeft;
-					statusElement.ContentType = ReportGrid.GridElement.DataType.dataTypeText;
+					statusElement.Alignment = ReportGrid.GridElement.TextAlignment.Left;
+					statusElement.ContentType = ReportGrid.GridElement.DataType.Text;
 				}
 				else
 				{
@@ -393,8 +393,8 @@ namespace Torrira.Reporting.Quotas
 						statusElement.ElementTypes.Clear();
 						statusElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.elementVariableGreen);
 						statusElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.elementVariableEmphasis);
-						statusElement.Alignment = ReportGrid.GridElement.TextAlignment.aligneLeft;
-						statusElement.ContentType = ReportGrid.GridElement.DataType.dataTypeText;
+						statusElement.Alignment = ReportGrid.GridElement.TextAlignment.Left;
+						statusElement.ContentType = ReportGrid.GridElement.DataType.Text;
 						statusElement.Text = Open;
 					}
 					else if (statusText.ToUpper().Equals(Closed.ToUpper()))
@@ -402,16 +402,16 @@ namespace Torrira.Reporting.Quotas
 						statusElement.ElementTypes.Clear();
 						statusElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.elementVariableRed);
 						statusElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.elementVariableEmphasis);
-						statusElement.Alignment = ReportGrid.GridElement.TextAlignment.aligneLeft;
-						statusElement.ContentType = ReportGrid.GridElement.DataType.dataTypeText;
+						statusElement.Alignment = ReportGrid.GridElement.TextAlignment.Left;
+						statusElement.ContentType = ReportGrid.GridElement.DataType.Text;
 					}
 					else if (statusText.ToUpper().Equals(HalfOpen.ToUpper()))
 					{
 						statusElement.ElementTypes.Clear();
 						statusElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.elementVariableOrange);
 						statusElement.ElementTypes.Add(ReportGrid.GridElement.ElementType.elementVariableEmphasis);
-						statusElement.Alignment = ReportGrid.GridElement.TextAlignment.aligneLeft;
-						statusElement.ContentType = ReportGrid.GridElement.DataType.dataTypeText;
+						statusElement.Alignment = ReportGrid.GridElement.TextAlignment.Left;
+						statusElement.ContentType = ReportGrid.GridElement.DataType.Text;
 					}
 				}
 			}
