@@ -77,6 +77,11 @@ namespace Torrira.A4Panel.Services
             return this.panelistImportRepository.GetPanelistImports(panelId, tableParams);
         }
 
+        public IEnumerable<PanelistImportDTO> GetPanelistImports(int panelId)
+        {
+            return this.panelistImportRepository.GetPanelistImports(panelId);
+        }
+
         public void ImportationBulkCopy(DataTable data, string tableName)
         {
             this.panelistImportRepository.ImportationBulkCopy(data, tableName);

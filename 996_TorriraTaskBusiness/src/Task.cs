@@ -225,13 +225,13 @@ namespace Torrira.Task.Business {
 
 					DateTime? nextExecutionDate = null;
 					if (observer.Status == TaskStatus.Failed) {
-						DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Failed, message: Observer.Message, updateMessage: true);
+						DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Failed, message: Observer.Message, updateTracking: true);
 						nextExecutionDate = GetScheduleNextExecutionTime(task);
 						// A failed recurrent task is still moved to its next occurrence. An
 						// aborted task is never rescheduled here.
 						RescheduleTask(task, nextExecutionDate);
 					} else if (observer.Status == TaskStatus.Stopped) {
-						DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Stopped, message: "Task was aborted.", updateMessage: true);
+						DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Stopped, message: "Task was aborted.", updateTracking: true);
 					} else {
 						// After a successful task run we will deal with the output files
 						GenerateHistoryFiles();
@@ -256,7 +256,7 @@ namespace Torrira.Task.Business {
 					DataContext.Current.Task.UpdateTaskHistory(taskHistoryId, observer.Status, observer.FileName, caseCount, observer.Message);
 				} catch (Exception e) {
 					Logger.Error(e);
-					DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Failed, message: e.Message, updateMessage: true);
+					DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Failed, message: e.Message, updateTracking: true);
 					DataContext.Current.Task.UpdateTaskHistory(taskHistoryId, TaskStatus.Failed, null, null, null);
 				}
 			} catch (Exception ex) {
@@ -394,14 +394,14 @@ namespace Torrira.Task.Business {
 					Logger.Info($"Creating panel sample update task for next occurrence of link sample to survey task on {nextExecutionDate} (ID: {task.Id}, PanelId: {config.PanelId}, SampleId: {config.SampleId})", task.Id);
 					DataContext.Current.Panel.CreateSampleProcessingTask(config.UserId, config.PanelId, config.SampleId, nextExecutionDate, Evsano.API.Enums.ScheduleType.Recurring, TaskStatus.Pending);
 				} else {
-					DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Pending, executionDate: nextExecutionDate, updateMessage: true, ScheduleType: Evsano.API.Enums.ScheduleType.Recurring);
+					DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Pending, sendDate: nextExecutionDate, updateTracking: true, scheduleType: Evsano.API.Enums.ScheduleType.Recurring);
 				}
 			}
 		}
 
 		protected DateTime? CompleteTask(Evsano.Model.ClientDatabase.Task task) {
 			DateTime? nextExecutionDate = GetScheduleNextExecutionTime(task);
-			DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: observer.Status, executionDate: nextExecutionDate, message: observer.Message, updateMessage: true);
+			DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: observer.Status, sendDate: nextExecutionDate, message: observer.Message, updateTracking: true);
 			RescheduleTask(task, nextExecutionDate);
 			return nextExecutionDate;
 		}
@@ -473,8 +473,8 @@ namespace Torrira.Task.Business {
 						}
 					}
 				} catch (Exception ex) {
-					Logger.Error(taskId, "UploadFilesToFTP", ex);
-					DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Failed, message: ex.Message, updateMessage: true);
+					Logger.Error(taskId, "UploadFilesToFTP", ex, null);
+					DataContext.Current.Task.UpdateTask(taskId, 0, ApplicationName, taskStatus: TaskStatus.Failed, message: ex.Message, updateTracking: true);
 					observer.Status = TaskStatus.Failed;
 					observer.Message = ex.Message;
 					FTPTransferError = true;

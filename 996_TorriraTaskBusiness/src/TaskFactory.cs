@@ -390,7 +390,7 @@ namespace Torrira.Task.Business
             catch (Exception ex)
             {
                 // Recurring schedules are kept for a retry even after the failed fetch.
-                task.Reschedule = (config.Schedule != null && config.Schedule.ScheduleType == ScheduleType.Recurring);
+                task.Reschedule = (config.Schedule != null && config.Schedule.ScheduleType == Evsano.API.Schedule.ScheduleType.Recurring);
                 task.ScheduleDefinition = config.Schedule;
                 config.SourceFileName = null;
 

@@ -57,7 +57,7 @@ namespace Torrira.Task.Business
         {
             try
             {
-                Evsano.Model.EvsanoDatabase.Client[] clients = DataContext.System.GetClients();
+                var clients = DataContext.System.GetClients();
                 foreach (Evsano.Model.EvsanoDatabase.Client client in clients)
                 {
                     // Set for every client, even those without a panel database, before any data

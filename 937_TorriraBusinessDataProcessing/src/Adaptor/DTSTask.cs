@@ -144,6 +144,16 @@ namespace Torrira.Business.DataProcessing
         public string TempFolder { get; set; }
 
         /// <summary>
+        /// The schedule of a recurring import or export, with the naming of its files.
+        /// </summary>
+        public Evsano.API.Schedule.ScheduleDefinition Schedule { get; set; }
+
+        /// <summary>
+        /// The FTP server an export sends its file to, or a scheduled import reads its file from.
+        /// </summary>
+        public Evsano.API.Security.FTPConnection FTPConnection { get; set; }
+
+        /// <summary>
         /// The named parameters, as they are stored.
         /// </summary>
         public DTSTaskParameter[] Parameters

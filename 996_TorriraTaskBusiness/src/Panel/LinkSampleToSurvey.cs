@@ -112,7 +112,7 @@ namespace Torrira.Task.Business.Panel
 
                 observer.Status = Evsano.API.Enums.TaskStatus.Failed;
                 observer.Message = ex.Message;
-                Logger.Error(Id, null, ex);
+                Logger.Error(Id, null, ex, null);
             }
         }
 

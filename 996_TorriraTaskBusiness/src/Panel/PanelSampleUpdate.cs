@@ -80,7 +80,7 @@ namespace Torrira.Task.Business.Panel
                 observer.Status = Evsano.API.Enums.TaskStatus.Failed;
                 observer.Message = ex.Message;
 
-                A4Logger.Error(Id, null, ex);
+                A4Logger.Error(Id, null, ex, null);
             }
         }
 
