@@ -12,16 +12,11 @@ using System.Web.Http.Controllers;
 using System.Web.UI;
 using Torrira.CatiProxy;
 using Torrira.Common.DataAccessLayer;
-using DA_Framework = Torrira.DataAccessLayer;
+using DA_Framework = Torrira.Common.DataAccessLayer;
 using Torrira.Common.DirSrvSecurity;
 using Torrira.Common.Logging;
-using Torrira.DataAccessLayer;
 using Torrira.Service;
-using Torrira.Service.IO;
-using Torrira.Service.Logging;
 using Torrira.UnifiedSecurity.Client;
-using Torrira.Service.Cryptography;
-using Torrira.Common.Collections.MultiValued;
 
 namespace CommandCenter.WebAPI
 {
@@ -196,13 +191,13 @@ namespace CommandCenter.WebAPI
 
             try
             {
-                dbClient = new DA_Framework.VxDbClient(DA_Framework.VxDbType.SqlServer, GetUSMConnectionString(identity));
+                dbClient = new DA_Framework.VxDbClient(DA_Framework.VxDbType.Sql, GetUSMConnectionString(identity));
                 if (dbClient == null)
                     throw new Exception("Connection to database not defined.");
 
                 object scalar = dbClient.RetrieveScalar(
                     "SELECT SystemGroup FROM USM_UserGroup WHERE GroupId = @GroupId",
-                    new DA_Framework.VxDbParameter(DA_Framework.VxDbType.SqlServer, "@GroupId", (int)userGroupId));
+                    new[] { new DA_Framework.VxDbParameter(DA_Framework.VxDbType.Sql, "@GroupId", (int)userGroupId) });
 
                 userIsSystemGroup = (scalar != null && scalar is bool) ? (bool)scalar : false;
             }
@@ -228,13 +223,13 @@ namespace CommandCenter.WebAPI
 
             try
             {
-                dbClient = new DA_Framework.VxDbClient(DA_Framework.VxDbType.SqlServer, GetUSMConnectionString(identity));
+                dbClient = new DA_Framework.VxDbClient(DA_Framework.VxDbType.Sql, GetUSMConnectionString(identity));
                 if (dbClient == null)
                     throw new Exception("Connection to database not defined.");
 
                 var scalar = dbClient.RetrieveScalar(
                     "SELECT SystemUser FROM USM_User WHERE UserId = @UserId",
-                    new DA_Framework.VxDbParameter(DA_Framework.VxDbType.SqlServer, "@UserId", (int)userId));
+                    new[] { new DA_Framework.VxDbParameter(DA_Framework.VxDbType.Sql, "@UserId", (int)userId) });
 
                 return scalar != null && scalar is bool && (bool)scalar;
             }
