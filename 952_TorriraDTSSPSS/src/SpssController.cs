@@ -73,6 +73,28 @@ namespace Torrira.DTS.SPSS
             return (ReturnCode)(returnCode);
         }
 
+        /// <summary>
+        /// Opens an existing data file to append cases, with the same sequence as OpenWrite.
+        /// </summary>
+        public ReturnCode OpenAppend(string _destFileName)
+        {
+            int returnCode = 0;
+            switch (spssVersion)
+            {
+                case SPSS_VERSION.SpssV10:
+                    returnCode = (int)Torrira.DTS.SPSS.V10.SpssSafeWrapper.spssOpenAppend(_destFileName, out spssFilehandle);
+                    returnCode = (int)Torrira.DTS.SPSS.V10.SpssThinWrapper.spssSetCompression(spssFilehandle, 1);
+                    break;
+                case SPSS_VERSION.SpssV16:
+                    returnCode = (int)Torrira.DTS.SPSS.V16.SpssSafeWrapper.spssOpenAppend(_destFileName, out spssFilehandle);
+                    returnCode = (int)Torrira.DTS.SPSS.V16.SpssThinWrapper.spssSetCompression(spssFilehandle, 1);
+                    break;
+                default:
+                    break;
+            }
+            return (ReturnCode)(returnCode);
+        }
+
         private ReturnCode SetInterfaceEncoding(int _encoding)
         {
             int returnCode = 0;
