@@ -33,7 +33,7 @@ namespace Torrira.S2
             SitesInfo.Initialize(ApplicationStateProvider.ContextInfo);
             DataContext.Initialize(ApplicationStateProvider.Context, ApplicationStateProvider.ContextInfo, ApplicationStateProvider.Session, applicationName);
 
-            Logger.Initialize(Evsano.Framework.Application.SE);
+            Logger.Initialize(Evsano.Framework.Application.SurveyEngine);
             Torrira.StateManagement.ApplicationInformation.LoadDebugVariables(configuration);
         }
     }

@@ -15,7 +15,7 @@ namespace Torrira.S2
     {
         public S2SurveyHttpContext(IRespondentDataProvider respondentDataProvider) : base(respondentDataProvider) { }
 
-        public override SurveyEngineVersion Version => SurveyEngineVersion.S2;
+        public override SurveyEngineVersion Version => SurveyEngineVersion.New;
 
         protected override void ExecuteRedirect(string url, bool terminateSession)
         {

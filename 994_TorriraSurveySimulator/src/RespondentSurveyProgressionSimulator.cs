@@ -57,7 +57,7 @@ namespace Torrira.SurveySimulator
 
         public void SimulateResponses()
         {
-            currentPage = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Start, 0);
+            currentPage = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.FirstPage, 0);
             var answersSimulator = new RespondentAnswersSimulator(simulator);
 
             RespondentContext.Current.Project.ProcessRespondent(currentPage, answersSimulator.GetAnswers(currentPage), GetQuestionControlDataProviders(), true);
@@ -68,12 +68,12 @@ namespace Torrira.SurveySimulator
             {
                 do
                 {
-                    currentPage = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Next, 0);
+                    currentPage = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Forward, 0);
                     RespondentContext.Current.Project.ProcessRespondent(currentPage, answersSimulator.GetAnswers(currentPage), GetQuestionControlDataProviders(), true);
                     // The last page with questions is submitted, then one more Next moves past it.
                     if (currentPage != null && currentPage.Questions.Count() > 0 && currentPage.IsLastPage)
                     {
-                        currentPage = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Next, 0);
+                        currentPage = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Forward, 0);
                         RespondentContext.Current.Project.ProcessRespondent(currentPage, answersSimulator.GetAnswers(currentPage), GetQuestionControlDataProviders(), true);
                     }
                     // A 1 ms pause per page.
@@ -90,7 +90,7 @@ namespace Torrira.SurveySimulator
             if (respondent != null)
             {
                 // Respondents still unresolved at the end are counted as completed.
-                if (respondent.DispositionCode == DispositionCode.Unresolved)
+                if (respondent.DispositionCode == DispositionCode.Empty)
                     RespondentContext.Current.Project.MarkRespondentAsCompleted();
 
                 RespondentContext.Current.Project.Respondents.UpdateRespondent(RespondentContext.Current.Session);

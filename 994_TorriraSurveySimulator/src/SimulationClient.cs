@@ -37,7 +37,7 @@ namespace Torrira.SurveySimulator
             // Settings are overridden after loading, so the simulation never uses the survey's own
             // access mode.
             projectInfo.DisableBackwardBranching = DisableBackwardBranching;
-            projectInfo.SurveyAccessMode = Evsano.API.Settings.SurveyAccessModes.None;
+            projectInfo.SurveyAccessMode = Evsano.API.Settings.SurveyAccessModes.OpenAccess;
 
             return new Project(
                 this,

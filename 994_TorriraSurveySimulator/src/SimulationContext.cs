@@ -86,7 +86,7 @@ namespace Torrira.SurveySimulator
 
         public SurveyEngineVersion Version
         {
-            get { return SurveyEngineVersion.None; }
+            get { return SurveyEngineVersion.Simulation; }
         }
 
         public void Clear()

@@ -64,7 +64,7 @@ namespace Torrira.SurveySimulator
         protected override void UpdateRespondentActivity(SqlTransaction _transaction, ISurveyRespondent _respondent)
         {
             // Do not update helper variable for simulated respondents
-            if (((IRespondent)_respondent).DispositionCode != Evsano.API.Enums.DispositionCode.Unresolved)
+            if (((IRespondent)_respondent).DispositionCode != Evsano.API.Enums.DispositionCode.Empty)
             {
                 ((IRespondent)_respondent).SimulationId = simulationId;
                 base.UpdateRespondentActivity(_transaction, _respondent);

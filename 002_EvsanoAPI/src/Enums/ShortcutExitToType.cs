@@ -7,6 +7,7 @@ namespace Evsano.API.Enums
         /// </summary>
         CallingQuestion = 0,
         NextQuestion = 1,
-        NextBlock = 2
+        NextBlock = 2,
+        QuitInterview = 3
     }
 }

@@ -275,7 +275,7 @@ namespace Torrira.S2.Controllers
                 Url = finalUrl,
                 ViewResponses = req.ViewResponses,
                 IsLoading = initialiseProject,
-                HideAccessibilityPanel = DataContext.Current.ClientId == 0 || DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.AccessibilityPanel.ToString(), true), 
+                HideAccessibilityPanel = DataContext.Current.ClientId == 0 || DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.DisableAccessibilityInS2.ToString(), true), 
                 AntiForgeryToken = antiforgeryToken,
                 SessionKey = HttpContext.Items["vx-skey"]?.ToString()
             };
@@ -305,7 +305,7 @@ namespace Torrira.S2.Controllers
                 PreviewQuestionId = -1,
                 ApiUrl = GetApiUrl(),
                 Mode = RespondentContext.Current.Session.RespondentId != 0 ? RespondentContext.Current.ProjectMode : ProjectMode.Live,
-                HideAccessibilityPanel = DataContext.Current.ClientId == 0 || DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.AccessibilityPanel.ToString(), true),
+                HideAccessibilityPanel = DataContext.Current.ClientId == 0 || DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.DisableAccessibilityInS2.ToString(), true),
                 AntiForgeryToken = antiforgeryToken,
                 SessionKey = HttpContext.Items["vx-skey"]?.ToString()
             };
@@ -426,7 +426,7 @@ namespace Torrira.S2.Controllers
             if (project != null)
             {
                 model.IsPasswordProtected = !string.IsNullOrEmpty(project.Settings.SurveyPassword);
-                model.IsInvitationOnly = project.Settings.SurveyAccessMode == SurveyAccessModes.InvitationCodeOnly;
+                model.IsInvitationOnly = project.Settings.SurveyAccessMode == SurveyAccessModes.InvitationOnly;
             }
 
             model.AuthenticationFailed = req.AuthentificationFailed;
@@ -512,7 +512,7 @@ namespace Torrira.S2.Controllers
             var client = ClientManager.Current.GetClient(ex.ClientId);
             if (client != null)
             {
-                message = client.GetDefaultErrorMessage(MessageCodeType.SurveyLoading, req.Language ?? "en", req.SurveyId);
+                message = client.GetDefaultErrorMessage(MessageCodeType.SurveyIsLoading, req.Language ?? "en", req.SurveyId);
             }
             else
             {

@@ -38,7 +38,7 @@ namespace Torrira.S2.Controllers
 
                 S2Request request = new S2Request();
                 RespondentContext.Current.Session.RespondentDateTimeOffset = request.BrowserTimeZoneOffset;
-                PageDefinition pageDefinition = GetPageDefinitionForRender(RespondentNavigationAction.Stay);
+                PageDefinition pageDefinition = GetPageDefinitionForRender(RespondentNavigationAction.Current);
 
                 if (RespondentContext.Current.ClientSideTrackedAnswers.Count() > 0)
                 {
@@ -83,7 +83,7 @@ namespace Torrira.S2.Controllers
         {
             Settings.SurveyAccessModes surveyAccessMode = RespondentContext.Current.Project.BaseSettings.SurveyAccessMode;
             string URLType = "LoggedInRespondentInput";
-            if (surveyAccessMode == Settings.SurveyAccessModes.Public)
+            if (surveyAccessMode == Settings.SurveyAccessModes.OpenAccess)
             {
                 URLType = "AnonymousRespondentInput";
             }
@@ -200,7 +200,7 @@ namespace Torrira.S2.Controllers
             rdp.SetAnswers(answers);
             RespondentContext.Current.Session.Respondent.Language = interview.Respondent.Language;
 
-            PageDefinition previousPage = GetPageDefinitionForRender(RespondentNavigationAction.Stay);
+            PageDefinition previousPage = GetPageDefinitionForRender(RespondentNavigationAction.Current);
 
             var timeZoneProvider = new S2TimeZoneProvider();
             var pageAnswers = new PageAnswersV2(previousPage, timeZoneProvider, answers, previousPage.Matrix);
@@ -221,7 +221,7 @@ namespace Torrira.S2.Controllers
                     if (newAnswers.Count > 0) // If new value was generated
                     {
                         pageAnswers.AddAnswers(newAnswers);
-                        previousPage = GetPageDefinitionForRender(RespondentNavigationAction.Stay); // update our model of our page
+                        previousPage = GetPageDefinitionForRender(RespondentNavigationAction.Current); // update our model of our page
                     }
 
                     FileTypeQuestionHelper.ConvertBytesAnswersToFiles(previousPage, pageAnswers);
@@ -322,7 +322,7 @@ namespace Torrira.S2.Controllers
             var answers = AnswersConverter.Convert(mentions);
             SurveyHttpContext.Current.RespondentDataProvider.SetAnswers(answers);
 
-            PageDefinition pageDefinition = GetPageDefinitionForRender(RespondentNavigationAction.Stay);
+            PageDefinition pageDefinition = GetPageDefinitionForRender(RespondentNavigationAction.Current);
             var timeZoneProvider = new S2TimeZoneProvider();
             var pageAnswers = new PageAnswersV2(pageDefinition, timeZoneProvider, answers, pageDefinition.Matrix);
 
@@ -332,7 +332,7 @@ namespace Torrira.S2.Controllers
                 RespondentContext.Current.Project.ProcessRespondent(pageDefinition, pageAnswers, pageAnswers.GetQuestionProviders(), isTriggeredByInterview: false);
             }
 
-            pageDefinition = GetPageDefinitionForRender(RespondentNavigationAction.Stay);
+            pageDefinition = GetPageDefinitionForRender(RespondentNavigationAction.Current);
 
             return new JsonNetActionResult(new NavigationResultModel
             {
@@ -344,7 +344,7 @@ namespace Torrira.S2.Controllers
 
         protected PageDefinition NavigateForward()
         {
-            PageDefinition pageDefinition = GetPageDefinitionForRender(RespondentNavigationAction.NextQuestion);
+            PageDefinition pageDefinition = GetPageDefinitionForRender(RespondentNavigationAction.Forward);
             VerifyEndOfSurvey(pageDefinition);
 
             return pageDefinition;
@@ -407,7 +407,7 @@ namespace Torrira.S2.Controllers
             while (pageDefinition == null)
             {
                 // Get Previous page
-                pageDefinition = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.PreviousQuestion);
+                pageDefinition = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Backward);
                 pageDefinition.RemoveQuestions(o => o.Question.HasNoRender);
 
                 // Skip empty pages
@@ -457,7 +457,7 @@ namespace Torrira.S2.Controllers
                     termination = terminationFacade.GetTerminationByQuestion(questionId.Value, language, out dispositionCode);
                 }
 
-                ExitSurveyHandler.UpdateDisposition(dispositionCode ?? DispositionCode.Screened);
+                ExitSurveyHandler.UpdateDisposition(dispositionCode ?? DispositionCode.ScreenedOut);
 
                 RespondentContext.Current.Project.CaseAssignmentManager.Evaluate(RespondentContext.Current.Session.Respondent.Id);
 
@@ -482,7 +482,7 @@ namespace Torrira.S2.Controllers
                 s.BranchToBlock.Name.Equals(shortcutModel.BlockName, StringComparison.InvariantCultureIgnoreCase) &&
                 s.ExitTo == exitTo);
 
-            PageDefinition pageDefinition = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.GoToBlock, shortcut.Id);
+            PageDefinition pageDefinition = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Shortcut, shortcut.Id);
 
             UpdateRespondent(pageDefinition);
 
@@ -504,7 +504,7 @@ namespace Torrira.S2.Controllers
                 RespondentContext.Current.RespondentDataProvider.SetAnswers(answerCollection);
             }
 
-            if (isQuitButton && project.Settings.QuitButtonAction == Settings.QuitButtonActions.DisplaysSpecifiedPage && project.Settings.QuitButtonBranchToQuestionId > 0)
+            if (isQuitButton && project.Settings.QuitButtonAction == Settings.QuitButtonActions.BranchTo && project.Settings.QuitButtonBranchToQuestionId > 0)
             {
                 SequenceQuestion sequenceQuestion = project.QuestionnaireFlow.QuestionnaireSequence.GetSequenceQuestion(project.Settings.QuitButtonBranchToQuestionId);
                 pageDefinition = project.QuestionnaireFlow.GoToQuestionPage(sequenceQuestion);

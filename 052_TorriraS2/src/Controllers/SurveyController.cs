@@ -68,7 +68,7 @@ namespace Torrira.S2.Controllers
                         Id = question.Id,
                         Name = question.Name,
                         Type = question.Type,
-                        Variables = question.Type == QuestionTypes.LANGUAGE ? question.Variables : new List<Variable>(),
+                        Variables = question.Type == QuestionTypes.RespondentLanguage ? question.Variables : new List<Variable>(),
                         Title = GetTranslatedText(question.TranslatedTexts, "TITLE"),
                         Text = GetTranslatedText(question.TranslatedTexts, textKey),
                         ShortText = GetTranslatedText(question.TranslatedTexts, "SHORT_TEXT"),
