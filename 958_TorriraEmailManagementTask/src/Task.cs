@@ -214,7 +214,7 @@ namespace Torrira.EmailManagement.Task
 
         protected void SendNotificationEmail(SMS_Distribution dist, RespondentFilter filter, ScheduleDefinition schedule, DateTime? nextExecutionDate, int sent, TaskStatus status, string errorMessage)
         {
-            this.SendNotificationEmail(dist.SurveyId, dist.Name, dist.Description, string.Empty, dist.Message, filter, schedule, nextExecutionDate, sent, status, TaskApplication.SMSInvitation, errorMessage);
+            this.SendNotificationEmail(dist.SurveyId, dist.Name, dist.Description, string.Empty, dist.Message, filter, schedule, nextExecutionDate, sent, status, TaskApplication.SMSDistribution, errorMessage);
         }
 
         /// <summary>
@@ -279,7 +279,7 @@ namespace Torrira.EmailManagement.Task
                     {
                         descriptionText = descriptionText + "<br/><br/>";
                     }
-                    if (application == TaskApplication.SMSInvitation)
+                    if (application == TaskApplication.SMSDistribution)
                     {
                         if (status == TaskStatus.Failed)
                         {
