@@ -144,6 +144,11 @@ namespace Torrira.Business.DataProcessing
         public string TempFolder { get; set; }
 
         /// <summary>
+        /// Version of the format of the file read or written (an ExtractionVersion name, or "A4S").
+        /// </summary>
+        public string ExportationVersion { get; set; }
+
+        /// <summary>
         /// The schedule of a recurring import or export, with the naming of its files.
         /// </summary>
         public Evsano.API.Schedule.ScheduleDefinition Schedule { get; set; }
@@ -175,6 +180,22 @@ namespace Torrira.Business.DataProcessing
                     parameters[parameter.Name] = parameter.Value;
                 }
             }
+        }
+
+        /// <summary>
+        /// Replaces the variables of a file name: {ProjectName}, {UserId}, {Date} (yyyyMMdd) and {Time} (HHmmss).
+        /// </summary>
+        public string ReplaceFileNameVariables(string fileName)
+        {
+            if (fileName == null)
+            {
+                return null;
+            }
+            DateTime now = DateTime.Now;
+            return fileName.Replace("{ProjectName}", ProjectName ?? string.Empty)
+                .Replace("{UserId}", UserId.ToString(CultureInfo.InvariantCulture))
+                .Replace("{Date}", now.ToString("yyyyMMdd"))
+                .Replace("{Time}", now.ToString("HHmmss"));
         }
 
         public string GetParameter(string name)
@@ -250,6 +271,14 @@ namespace Torrira.Business.DataProcessing
         public bool AutoGeneratePIN { get; set; }
         public string PINQuestion { get; set; }
         public string PINGenerationMASK { get; set; }
+        public Evsano.API.Enums.ImportationType ImportationType { get; set; }
+        public Evsano.API.Enums.DuplicateEmailsOptions DuplicateEmailsOption { get; set; }
+        /// <summary>
+        /// The loop mentions of the file are mapped by the reader rather than by the data map.
+        /// </summary>
+        public bool ImportLoopMentionMapping { get; set; }
+        public bool ImportQuotas { get; set; }
+        public string FieldDelimitor { get; set; }
     }
 
     /// <summary>
@@ -260,7 +289,12 @@ namespace Torrira.Business.DataProcessing
     {
         public DTSExportVariables ExportVariables { get; set; } = new DTSExportVariables();
         public string DataFilter { get; set; }
-        public int ExportationVersion { get; set; }
         public string OutputFileName { get; set; }
+
+        /// <summary>
+        /// Key that the export's file names begin with, and the folder they are written to.
+        /// </summary>
+        public string UniqueFileKey { get; set; }
+        public string OutputFileDir { get; set; }
     }
 }
