@@ -14,6 +14,7 @@ namespace Evsano.API.Enums
         Excel,
         Archive,
         MarketSight,
-        VOAFile
+        VOAFile,
+        XML
     }
 }

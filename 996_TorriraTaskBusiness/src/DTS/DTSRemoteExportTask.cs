@@ -34,7 +34,7 @@ namespace Torrira.Task.Business.DTS
             : base(clientId, taskId, projectId, taskName, config, observer)
         {
             // Excel exports without merged multiple open ends are handled as CSVeX instead.
-            if (config.DataFormat == ExtractionFormat.EXCEL.ToString() && !config.GetBoolParameter("MergeMultipleOpenEnd", false))
+            if (config.DataFormat == ExtractionFormat.Excel.ToString() && !config.GetBoolParameter("MergeMultipleOpenEnd", false))
             {
                 config.DataFormat = "CSVeX";
             }
@@ -49,7 +49,7 @@ namespace Torrira.Task.Business.DTS
             {
                 ext = "xml";
             }
-            else if (dataFormat == ExtractionFormat.ACCESS.ToString())
+            else if (dataFormat == ExtractionFormat.Access.ToString())
             {
                 ext = this.config.GetStringParameter("AccessFormat", "mdb");
             }
@@ -151,7 +151,7 @@ namespace Torrira.Task.Business.DTS
                 {
                     DataFormat = this.config.DataFormat;
 
-                    if (this.config.DataFormat == ExtractionFormat.ARCHIVE.ToString())
+                    if (this.config.DataFormat == ExtractionFormat.Archive.ToString())
                     {
                         AddArchiveExtractionToOutputFiles();
                     }
@@ -203,7 +203,7 @@ namespace Torrira.Task.Business.DTS
                                     // An Access export starts from an empty database template
                                     // embedded in the assembly, picked by the extension, e.g.
                                     // "Database.mdb".
-                                    if (this.config.DataFormat == ExtractionFormat.ACCESS.ToString())
+                                    if (this.config.DataFormat == ExtractionFormat.Access.ToString())
                                     { 
                                         string resourceName = $"Torrira.Task.Business.Resources.Database{ext}";
                                         FileHelper.WriteStreamToFile(Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName), outputFilePath);
