@@ -295,7 +295,7 @@ namespace CommandCenter.WebAPI
                 module.Id = (int)catiDeployment.ID;
                 // A newly created CATI module is put in the Idle state straight away. Existing
                 // modules keep their current state.
-                dirSrv.SetItemState((uint)module.Id, DirectoryServer.DirSrvCDLL.ItemState.Idle);
+                dirSrv.SetItemState((uint)module.Id, DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_STOP);
             }
             else
             {

@@ -23,7 +23,7 @@ namespace CommandCenter.WebAPI
                 // before any error is thrown, so a failed rename does not leave it suspended.
                 if (!isNew && usr.UserName != user.UserName) //if username has changed modify the states and update items and modify items back to what they originally were
                 {
-                    dsc.SetItemState(usr.UserDescriptionId, DirSrvCDLL.ItemState.Susp);
+                    dsc.SetItemState(usr.UserDescriptionId, DirSrvCDLL.ItemState.VXD_ITEM_PAUSED);
                     var setName = dsc.SetItemName(usr.UserDescriptionId, user.UserName);
                     dsc.SetItemState(usr.UserDescriptionId, status);
 
@@ -62,13 +62,13 @@ namespace CommandCenter.WebAPI
                 usr.AccountLock = (byte)(user.Locked != false ? 1 : 0);
 
                 //item state
-                if (user.Active && status != DirSrvCDLL.ItemState.Used)
+                if (user.Active && status != DirSrvCDLL.ItemState.VXD_ITEM_ACTIVE)
                 {
-                    dsc.SetItemState(usr.UserDescriptionId, DirSrvCDLL.ItemState.Used);
+                    dsc.SetItemState(usr.UserDescriptionId, DirSrvCDLL.ItemState.VXD_ITEM_ACTIVE);
                 }
-                else if (!user.Active && status != DirSrvCDLL.ItemState.Susp)
+                else if (!user.Active && status != DirSrvCDLL.ItemState.VXD_ITEM_PAUSED)
                 {
-                    dsc.SetItemState(usr.UserDescriptionId, DirSrvCDLL.ItemState.Susp);
+                    dsc.SetItemState(usr.UserDescriptionId, DirSrvCDLL.ItemState.VXD_ITEM_PAUSED);
                 }
 
                 // The password arrives encrypted; an empty one after decryption keeps the current
@@ -91,13 +91,13 @@ namespace CommandCenter.WebAPI
                 DirSrvCDLL.ItemState status = dsc.GetItemState(usr.UserDescriptionId); //user
 
                 //item state
-                if (active && status != DirSrvCDLL.ItemState.Used)
+                if (active && status != DirSrvCDLL.ItemState.VXD_ITEM_ACTIVE)
                 {
-                    dsc.SetItemState(usr.UserDescriptionId, DirSrvCDLL.ItemState.Used);
+                    dsc.SetItemState(usr.UserDescriptionId, DirSrvCDLL.ItemState.VXD_ITEM_ACTIVE);
                 }
-                else if (!active && status != DirSrvCDLL.ItemState.Susp)
+                else if (!active && status != DirSrvCDLL.ItemState.VXD_ITEM_PAUSED)
                 {
-                    dsc.SetItemState(usr.UserDescriptionId, DirSrvCDLL.ItemState.Susp);
+                    dsc.SetItemState(usr.UserDescriptionId, DirSrvCDLL.ItemState.VXD_ITEM_PAUSED);
                 }
                 //save
                 usr.Save();

@@ -426,12 +426,8 @@ namespace DirectoryServer
             VXD_ITEM_STOP = 0x1,
             VXD_ITEM_PAUSED = 0x2,
             VXD_ITEM_ACTIVE = 0x3,
-            // Names the other parts of the suite give the same states.
-            Stopped = VXD_ITEM_STOP, INACTIVE = VXD_ITEM_STOP, Idle = VXD_ITEM_STOP,
-            Paused = VXD_ITEM_PAUSED, Susp = VXD_ITEM_PAUSED,
-            Active = VXD_ITEM_ACTIVE, ACTIVE = VXD_ITEM_ACTIVE, Used = VXD_ITEM_ACTIVE, DEPLOYED = VXD_ITEM_ACTIVE,
             // The state an item is put in while it is being modified.
-            Modification = 0x4, STATE_MODIFY = Modification
+            Modification = 0x4
         };
 
         public const string VX_RESERVED_USERLIST = "_Reserved_Torrira_Users_PG_1963_";

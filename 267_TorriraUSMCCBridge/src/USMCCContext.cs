@@ -215,11 +215,11 @@ namespace Torrira.USMCC.Bridge
                                     // The item must be in modify state for the rename. Its
                                     // previous state is remembered so it can be restored
                                     // afterwards.
-                                    if (_itemState != DirectoryServer.DirSrvCDLL.ItemState.STATE_MODIFY)
+                                    if (_itemState != DirectoryServer.DirSrvCDLL.ItemState.Modification)
                                     {
                                         // Item needs to be modified to update the name in the Directory Server.
                                         // User can be checked out already.
-                                        _client.SetItemState(_dirSrvId, DirectoryServer.DirSrvCDLL.ItemState.STATE_MODIFY);
+                                        _client.SetItemState(_dirSrvId, DirectoryServer.DirSrvCDLL.ItemState.Modification);
                                     }
 
                                     _res = _client.SetItemName(_dirSrvId, _contextRow["ContextName"].ToString());
@@ -228,7 +228,7 @@ namespace Torrira.USMCC.Bridge
                                         // The earlier state is restored only if the rename
                                         // succeeded and the item was not already in modify state.
                                         // A failed rename leaves the item in modify state.
-                                        if (_itemState != DirectoryServer.DirSrvCDLL.ItemState.STATE_MODIFY)
+                                        if (_itemState != DirectoryServer.DirSrvCDLL.ItemState.Modification)
                                         {
                                             _client.SetItemState(_dirSrvId, _itemState);
                                         }

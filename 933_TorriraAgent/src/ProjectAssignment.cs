@@ -346,9 +346,9 @@ namespace Torrira.Agent
 
         public AgentProjectAssigments()
         {
-            m_StateName[DirectoryServer.DirSrvCDLL.ItemState.Active] = "Active";
-            m_StateName[DirectoryServer.DirSrvCDLL.ItemState.Stopped] = "Stopped";
-            m_StateName[DirectoryServer.DirSrvCDLL.ItemState.Paused] = "Paused";
+            m_StateName[DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_ACTIVE] = "Active";
+            m_StateName[DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_STOP] = "Stopped";
+            m_StateName[DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_PAUSED] = "Paused";
         }
 
         public List<Torrira.Agent.UIHelper.DTO.AgentAssignmentEntity> GetAssignmentsList()
@@ -453,12 +453,12 @@ namespace Torrira.Agent
             foreach (Torrira.Agent.UIHelper.DTO.AgentAssignmentEntity Assignment in this.m_Projets)
             {
                 if ((Assignment.CatiModuleId != 0) &&
-                    (Assignment.ObjectModuleCatiState != (int)DirectoryServer.DirSrvCDLL.ItemState.Active))
+                    (Assignment.ObjectModuleCatiState != (int)DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_ACTIVE))
                 {
                     continue;
                 }
                 if ((Assignment.ProntoModuleId != 0) &&
-                     (Assignment.ObjectModuleProntoState != (int)DirectoryServer.DirSrvCDLL.ItemState.Active))
+                     (Assignment.ObjectModuleProntoState != (int)DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_ACTIVE))
                 {
                     continue;
                 }
@@ -573,13 +573,13 @@ namespace Torrira.Agent
 
             switch ((DirectoryServer.DirSrvCDLL.ItemState)Assignment.ObjectModuleCatiState)
             {
-                case DirectoryServer.DirSrvCDLL.ItemState.Stopped:
+                case DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_STOP:
                     szErrorID = "##PH_AssigmentCatiStop##";
                     break;
-                case DirectoryServer.DirSrvCDLL.ItemState.Paused:
+                case DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_PAUSED:
                     szErrorID = "##PH_AssigmentCatiPause##";
                     break;
-                case DirectoryServer.DirSrvCDLL.ItemState.Active:
+                case DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_ACTIVE:
                     break;
                 default:
                     szErrorID = "##PH_AssigmentCatiDenied##";
@@ -598,13 +598,13 @@ namespace Torrira.Agent
 
             switch ((DirectoryServer.DirSrvCDLL.ItemState)Assignment.ObjectModuleProntoState)
             {
-                case DirectoryServer.DirSrvCDLL.ItemState.Stopped:
+                case DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_STOP:
                     szErrorID = "##PH_AssigmentProntoStop##";
                     break;
-                case DirectoryServer.DirSrvCDLL.ItemState.Paused:
+                case DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_PAUSED:
                     szErrorID = "##PH_AssigmentProntoPaused##";
                     break;
-                case DirectoryServer.DirSrvCDLL.ItemState.Active:
+                case DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_ACTIVE:
                     break;
                 default:
                     szErrorID = "##PH_AssigmentProntoDenied##";

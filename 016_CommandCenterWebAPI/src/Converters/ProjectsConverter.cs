@@ -126,7 +126,7 @@ namespace CommandCenter.WebAPI.Converters
 						webSurveyId = (int)projectDeployment.DeploymentSettings.SurveyId;
 						// Active means the deployment item is in the DEPLOYED state, not merely
 						// that one exists.
-						a4sModuleActive = dsc.GetItemState(projectDeployment.ID) == DirectoryServer.DirSrvCDLL.ItemState.DEPLOYED;
+						a4sModuleActive = dsc.GetItemState(projectDeployment.ID) == DirectoryServer.DirSrvCDLL.ItemState.VXD_ITEM_ACTIVE;
 					}
 				}
 			}

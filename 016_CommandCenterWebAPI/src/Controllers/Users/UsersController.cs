@@ -82,13 +82,13 @@ namespace CommandCenter.WebAPI.Controllers.Users
                 vxUser.Trusted = Convert.ToByte(user.Trusted);
                 vxUser.LDAPdomain = user.Domain;
 
-                if (user.Active && currentState != DirSrvCDLL.ItemState.ACTIVE)
+                if (user.Active && currentState != DirSrvCDLL.ItemState.VXD_ITEM_ACTIVE)
                 {
-                    CurrentIdentity.DirectoryServerClient.SetItemState(vxUser.UserDescriptionId, DirSrvCDLL.ItemState.ACTIVE);
+                    CurrentIdentity.DirectoryServerClient.SetItemState(vxUser.UserDescriptionId, DirSrvCDLL.ItemState.VXD_ITEM_ACTIVE);
                 }
-                else if (!user.Active && currentState != DirSrvCDLL.ItemState.INACTIVE)
+                else if (!user.Active && currentState != DirSrvCDLL.ItemState.VXD_ITEM_STOP)
                 {
-                    CurrentIdentity.DirectoryServerClient.SetItemState(vxUser.UserDescriptionId, DirSrvCDLL.ItemState.INACTIVE);
+                    CurrentIdentity.DirectoryServerClient.SetItemState(vxUser.UserDescriptionId, DirSrvCDLL.ItemState.VXD_ITEM_STOP);
                 }
 
                 vxUser.Save();
