@@ -101,7 +101,7 @@ namespace Evsano.Data.Converters
             {
                 parameters.Add(string.Format("DateFilterType={0}", (int)filter.DateFilterType));
 
-                if (filter.DateFilterType == DateFilterType.CustomInterval)
+                if (filter.DateFilterType == DateFilterType.Custom)
                 {
                     if (filter.StartDateFilter.HasValue)
                     {
@@ -342,13 +342,13 @@ namespace Evsano.Data.Converters
                         endDate = now.AddMilliseconds(-1d);
                         break;
                     }
-                case DateFilterType.ThisWeek:
+                case DateFilterType.CurrentWeek:
                     {
                         startDate = now.AddDays(-(((int)now.DayOfWeek + 6) % 7)); // because (int)DayOfWeek is zero based: Sunday=0
                         endDate = startDate.AddDays(7d).AddMilliseconds(-1d);
                         break;
                     }
-                case DateFilterType.ThisMonth:
+                case DateFilterType.CurrentMonth:
                     {
                         startDate = new DateTime(now.Year, now.Month, 1, 0, 0, 0, DateTimeKind.Unspecified);
                         endDate = startDate.AddMonths(1).AddMilliseconds(-1d);

@@ -30,7 +30,7 @@ namespace Evsano.Data.Reports
         {
             ResponseFilterType = ConditionType.And;
             ResponseFilterConditions = Enumerable.Empty<FilterCondition>();
-            DateFilterType = API.Analyze.Enums.DateFilterType.AllDates;
+            DateFilterType = API.Analyze.Enums.DateFilterType.None;
             InterviewStatus = API.Analyze.Enums.InterviewStatus.All;
         }
 
@@ -183,7 +183,7 @@ namespace Evsano.Data.Reports
             }
 
             //generate SQL for date filter
-            if (DateFilterType != API.Analyze.Enums.DateFilterType.AllDates)
+            if (DateFilterType != API.Analyze.Enums.DateFilterType.None)
             {
                 info.Add($"DateFilterType={(int)DateFilterType}");
                 if (DateFilterType == API.Analyze.Enums.DateFilterType.Custom)
@@ -281,7 +281,7 @@ namespace Evsano.Data.Reports
             }
 
             //generate SQL for date filter
-            if (DateFilterType != API.Analyze.Enums.DateFilterType.AllDates)
+            if (DateFilterType != API.Analyze.Enums.DateFilterType.None)
             {
                 conditions.Add(GenerateDateCondition(respondentTableAlias));
             }
@@ -426,18 +426,18 @@ namespace Evsano.Data.Reports
                     startDate = today;
                     endDate = today.AddDays(1).AddMilliseconds(-1);
                     break;
-                case API.Analyze.Enums.DateFilterType.Day:
+                case API.Analyze.Enums.DateFilterType.Yesterday:
                     // Day means the whole of yesterday.
                     startDate = today.AddDays(-1);
                     endDate = today.AddMilliseconds(-1);
                     break;
-                case API.Analyze.Enums.DateFilterType.Week:
+                case API.Analyze.Enums.DateFilterType.CurrentWeek:
                     // Weeks start on Monday: (DayOfWeek + 6) % 7 gives Monday 0 and Sunday 6, so a
                     // Wednesday (3) goes back 2 days.
                     startDate = today.AddDays(-(((int)today.DayOfWeek + 6) % 7));
                     endDate = startDate.AddDays(7).AddMilliseconds(-1);
                     break;
-                case API.Analyze.Enums.DateFilterType.Month:
+                case API.Analyze.Enums.DateFilterType.CurrentMonth:
                     startDate = new DateTime(today.Year, today.Month, 1, 0, 0, 0, DateTimeKind.Unspecified);
                     endDate = startDate.AddMonths(1).AddMilliseconds(-1);
                     break;

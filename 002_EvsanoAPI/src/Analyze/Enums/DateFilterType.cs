@@ -6,7 +6,5 @@ namespace Evsano.API.Analyze.Enums
     public enum DateFilterType : byte
     {
         None, Today, Yesterday, CurrentWeek, CurrentMonth, Custom,
-        AllDates = None, Day = Yesterday, Week = CurrentWeek, Month = CurrentMonth, CustomInterval = Custom,
-        ThisWeek = CurrentWeek, ThisMonth = CurrentMonth,
     }
 }
