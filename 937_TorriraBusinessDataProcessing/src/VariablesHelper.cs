@@ -34,7 +34,7 @@ namespace Torrira.Business.DataProcessing
 				// instance is yielded instead of the caller's object.
 				if (systemVariables.FirstOrDefault(x => x.Name.Equals(variable.Name, StringComparison.OrdinalIgnoreCase)) is var item && item != null)
 				{
-					item.DisplayName = Resources.Types.ResourceManager.GetString($"DTSSystemVariable_{item.Name.ToUpper()}");
+					item.DisplayName = global::Resources.Types.ResourceManager.GetString($"DTSSystemVariable_{item.Name.ToUpper()}");
 					item.ShortName = string.Empty;
 					item.PositionColumn = variable.PositionColumn;
 					item.PositionRecord = variable.PositionRecord;

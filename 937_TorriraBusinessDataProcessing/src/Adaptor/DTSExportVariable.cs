@@ -288,9 +288,9 @@ namespace Torrira.Business.DataProcessing.Adaptor
 			get
 			{
 				if (VariableType != VariableType.System)
-					return Resources.Types.ResourceManager.GetString(VariableDataType.ToString());
+					return global::Resources.Types.ResourceManager.GetString(VariableDataType.ToString());
 				else
-					return Resources.Types.System;
+					return global::Resources.Types.System;
 			}
 		}
 

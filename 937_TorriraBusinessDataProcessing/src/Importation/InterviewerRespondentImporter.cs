@@ -2180,7 +2180,7 @@ namespace Torrira.Business.DataProcessing.Importation
                                         {
                                             if (updateBaseFieldName == item.DollarName)
                                             {
-                                                updateBaseFieldName = string.Format("[{0}]", Torrira.Resources.Types.ResourceManager.GetString(string.Format("DTSSystemVariable_{0}", item.Name.ToUpper())));
+                                                updateBaseFieldName = string.Format("[{0}]", global::Resources.Types.ResourceManager.GetString(string.Format("DTSSystemVariable_{0}", item.Name.ToUpper())));
                                                 break;
                                             }
                                         }

@@ -1221,13 +1221,13 @@ namespace Torrira.Business.DataProcessing.Adaptor.MarketSight
                         spssCtrl.SetVarName(variableNameMarketsight, 0, true);
                         spssCtrl.SetVarLabel(variableNameMarketsight, labelMarketSight);
 
-                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 0, Resources.Types.DispositionCodeEmpty);
-                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 1, Resources.Types.DispositionCodeCompleted);
-                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 2, Resources.Types.DispositionCodeDropped);
-                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 3, Resources.Types.DispositionCodeScreenedOut);
-                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 4, Resources.Types.DispositionCodeInterrupted);
-                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 5, Resources.Types.DispositionCodeOutOfQuota);
-                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 6, Resources.Types.DispositionCodeReset);
+                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 0, global::Resources.Types.DispositionCodeEmpty);
+                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 1, global::Resources.Types.DispositionCodeCompleted);
+                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 2, global::Resources.Types.DispositionCodeDropped);
+                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 3, global::Resources.Types.DispositionCodeScreenedOut);
+                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 4, global::Resources.Types.DispositionCodeInterrupted);
+                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 5, global::Resources.Types.DispositionCodeOutOfQuota);
+                        spssCtrl.SetVarNValueLabel(variableNameMarketsight, 6, global::Resources.Types.DispositionCodeReset);
                     }
                     else if (exportVariable is DTSExportVariableLanguage)
                     {
