@@ -34,7 +34,7 @@ namespace Torrira.SurveyEngine.DAL
             Logger.Trace("FrameworkProjectDataWrapper clientId={0} moduleId={1} version={2}", clientId, surveyId, version);
             // The connection string must be set before any command runs, because it also creates
             // the executor.
-            SetConnectionString(Config.GetClientDBConnectionString(clientId, Evsano.Data.AcuityDbTypes.Client));
+            SetConnectionString(Config.GetClientDBConnectionString(clientId, Evsano.Data.AcuityDbTypes.A4S));
             this.cache = cache;
             projectSettings = InitializeSurveySettings(clientId, surveyId, version, projectMode);
             // The limit falls back to 50 when the config key is absent. UpdateProjectCompletedFlag
@@ -79,7 +79,7 @@ namespace Torrira.SurveyEngine.DAL
             }
             if (!state.HasValue)
             {
-                return Evsano.API.Enums.SurveyStatus.Unknown;
+                return Evsano.API.Enums.SurveyStatus.NotOnline;
             }
             else
             {

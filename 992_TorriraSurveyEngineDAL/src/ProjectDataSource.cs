@@ -22,7 +22,7 @@ namespace Torrira.SurveyEngine.DAL
             // Panel-user mode connects to the client-wide database instead of the per-project one,
             // but SurveyId is still recorded.
             if (usePanelUser)
-                SetConnectionString(DataContext.Config.GetClientDBConnectionString(clientId, AcuityDbTypes.VSE));
+                SetConnectionString(DataContext.Config.GetClientDBConnectionString(clientId, AcuityDbTypes.A4S));
             else
                 SetConnectionString(DataContext.Config.GetProjectDatabaseConnectionString(clientId, surveyId));
             SurveyId = surveyId;

@@ -24,7 +24,7 @@ namespace Torrira.SurveyEngine.DAL
 
         public SqlClientDataSource(int clientId, ICacheManager cacheManager)
         {
-            SetConnectionString(Config.GetClientDBConnectionString(clientId, AcuityDbTypes.Primary));
+            SetConnectionString(Config.GetClientDBConnectionString(clientId, AcuityDbTypes.A4S));
             this.cacheManager = cacheManager;
         }
 

@@ -19,7 +19,7 @@ namespace Torrira.SurveyEngine.DAL
 
         public SqlSurveyDataSource(int clientId, int surveyId, int version)
         {
-            SetConnectionString(Config.GetClientDBConnectionString(clientId, AcuityDbTypes.Primary));
+            SetConnectionString(Config.GetClientDBConnectionString(clientId, AcuityDbTypes.A4S));
             this.surveyId = surveyId;
             this.version = version;
             this.errorMessagesCache = new ConcurrentDictionary<string, ErrorMessageCollection>();

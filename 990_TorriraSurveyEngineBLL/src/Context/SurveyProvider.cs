@@ -46,7 +46,7 @@ namespace Torrira.SurveyEngine.BLL.Context
         /// </summary>
         public static IUnitOfWork GetUnitOfWork(int clientId, int version)
         {
-            string connectionString = DataContext.Config.GetClientDBConnectionString(clientId, AcuityDbTypes.SurveyResponse);
+            string connectionString = DataContext.Config.GetClientDBConnectionString(clientId, AcuityDbTypes.A4S);
             return testEnvironment ?? new EFUnitOfWork(connectionString, clientId, version);
         }
 
@@ -62,7 +62,7 @@ namespace Torrira.SurveyEngine.BLL.Context
         public static Evsano.Model.Client.IUnitOfWork GetClientUnitOfWork(int clientId)
         {
             return testEnvironmentClient ?? new Evsano.Model.Client.EFUnitOfWork(DataContext.Config
-                .GetClientDBConnectionString(clientId, AcuityDbTypes.ClientDBType));
+                .GetClientDBConnectionString(clientId, AcuityDbTypes.A4S));
         }
 
         private static SessionDataSource sessionDataSource = null;

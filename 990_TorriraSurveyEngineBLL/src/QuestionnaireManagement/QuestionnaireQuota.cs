@@ -10,6 +10,8 @@ using Torrira.Diagnostic;
 using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.BLL.Parser;
 using Torrira.SurveyEngine.BLL.SessionManagement;
+using ParserRespondentProvider = Torrira.SurveyEngine.BLL.Parser.ParserRespondentProvider;
+using ParserQuotasProvider = Torrira.SurveyEngine.BLL.Parser.ParserQuotasProvider;
 using Torrira.SurveyEngine.DAL;
 using Torrira.SurveyEngine.Parser;
 

@@ -247,14 +247,14 @@ namespace Torrira.SurveyEngine.DAL.Panel
                         cmd.Parameters.Add(new SqlParameter("dateOfBirth", (object)dateOfBirth ?? DBNull.Value));
                         cmd.Parameters.Add(new SqlParameter("status", (int)status));
                         // Active is derived from status, so the two cannot disagree on insert.
-                        cmd.Parameters.Add(new SqlParameter("active", status == PanelistStatus.Active));
+                        cmd.Parameters.Add(new SqlParameter("active", status == PanelistStatus.Valid));
                         cmd.Parameters.Add(new SqlParameter("language", language ?? string.Empty));
                         cmd.Parameters.Add(new SqlParameter("activationCode", activationCode));
                         cmd.Parameters.Add(new SqlParameter("timeZone", timeZone ?? string.Empty));
                         cmd.Parameters.Add(new SqlParameter("checkDuplicateEmails", importDuplicateOptions.HasFlag(ImportDuplicateOptions.Email)));
                         cmd.Parameters.Add(new SqlParameter("checkDuplicateFirstLastName", importDuplicateOptions.HasFlag(ImportDuplicateOptions.FirstLastName)));
-                        cmd.Parameters.Add(new SqlParameter("checkDuplicateFirstLetterLastName", importDuplicateOptions.HasFlag(ImportDuplicateOptions.FirstLetterLastName)));
-                        cmd.Parameters.Add(new SqlParameter("checkDuplicateSoundex", importDuplicateOptions.HasFlag(ImportDuplicateOptions.Soundex)));
+                        cmd.Parameters.Add(new SqlParameter("checkDuplicateFirstLetterLastName", importDuplicateOptions.HasFlag(ImportDuplicateOptions.FirstLetterOfFirstLastName)));
+                        cmd.Parameters.Add(new SqlParameter("checkDuplicateSoundex", importDuplicateOptions.HasFlag(ImportDuplicateOptions.FirstLastNameSoundex)));
 
                         conn.Open();
                         return (int)cmd.ExecuteScalar();
@@ -333,7 +333,7 @@ namespace Torrira.SurveyEngine.DAL.Panel
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.Parameters.Add(new SqlParameter("panelId", panelId));
-                    cmd.Parameters.Add(new SqlParameter("emailTemplateType", EmailTemplateType.OptIn));
+                    cmd.Parameters.Add(new SqlParameter("emailTemplateType", EmailTemplateType.ActivationEmail));
                     cmd.Parameters.Add(new SqlParameter("language", language));
 
                     conn.Open();

@@ -13,6 +13,9 @@ namespace Evsano.API.Client.DTO
         // #+m+#Nom du fournisseur de panel#-m-#
         public string Name { get; set; }
 
+        // The ids by which the provider's respondents arrive, one per line.
+        public string ProviderIdList { get; set; }
+
         // #+m+#URl pour les répondants complètés#-m-#
         public string CompletedURL { get; set; }
 
