@@ -35,7 +35,7 @@ namespace MiriZa.Controls
             public bool m_NAService;
             public MainControl m_ParentMain;
 
-            public TORRIRA_SERVICE_TYPE m_torriraServiceType = TORRIRA_SERVICE_TYPE.NA_GENERIC;
+            public TORRIRA_SERVICE_TYPE m_torriraServiceType = TORRIRA_SERVICE_TYPE.UNKNOWTYPE;
             /// <summary>
             /// 0-based position in the constructor's type list, equal to the row index.
             /// </summary>
@@ -253,9 +253,9 @@ namespace MiriZa.Controls
                 MenuToolsOptions.Enabled = _ServiceInformation.m_IsInstaled;
                 // License items appear only for an installed Pronto Server or TCPA Connect.
                 // Visible is used rather than Enabled, so other services never show them.
-                MenuStripLicensesOptions.Visible = (_ServiceInformation.m_IsInstaled && (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTO_SERVER || _ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.VOXCOTCPACONNECT));
-                MenuLicensesOptions.Visible = (_ServiceInformation.m_IsInstaled && (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTO_SERVER || _ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.VOXCOTCPACONNECT));
-                toolStripButtonLicense.Visible = (_ServiceInformation.m_IsInstaled && (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTO_SERVER || _ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.VOXCOTCPACONNECT));
+                MenuStripLicensesOptions.Visible = (_ServiceInformation.m_IsInstaled && (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTOSERVER || _ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.VOXCOTCPACONNECT));
+                MenuLicensesOptions.Visible = (_ServiceInformation.m_IsInstaled && (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTOSERVER || _ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.VOXCOTCPACONNECT));
+                toolStripButtonLicense.Visible = (_ServiceInformation.m_IsInstaled && (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTOSERVER || _ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.VOXCOTCPACONNECT));
             }
             else
             {
@@ -300,7 +300,7 @@ namespace MiriZa.Controls
         {
             // NA_GENERIC means the configured service type was not recognised; nothing is sent to
             // the SCM.
-            if (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.NA_GENERIC)
+            if (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.UNKNOWTYPE)
             {
                 MessageBox.Show(this.ParentForm, "The Torrira Server name is unknow. Please verify the APP config file. ", _ServiceInformation.m_serviceTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -325,7 +325,7 @@ namespace MiriZa.Controls
 
                     string title = string.Format("Starting the service {0}...", _ServiceInformation.m_serviceLongName);
 
-                    this.m_AnimationForm.StartAnimation(_ServiceInformation.m_serviceBaseName, title, TORRIRA_SERVICE_COMMAND.START_SERVICE);
+                    this.m_AnimationForm.StartAnimation(_ServiceInformation.m_serviceBaseName, title, TORRIRA_SERVICE_COMMAND.START);
 
                     this.m_AnimationForm.ShowDialog();
 
@@ -362,7 +362,7 @@ namespace MiriZa.Controls
 
         private void stopTheService(ServiceInformation _ServiceInformation)
         {
-            if (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.NA_GENERIC)
+            if (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.UNKNOWTYPE)
             {
                 MessageBox.Show(this.ParentForm, "The Torrira Server name is unknow. Please verify the APP config file. ", _ServiceInformation.m_serviceTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -384,7 +384,7 @@ namespace MiriZa.Controls
 
                     string title = string.Format("Stopping the service {0}...", _ServiceInformation.m_serviceLongName);
 
-                    this.m_AnimationForm.StartAnimation(_ServiceInformation.m_serviceBaseName, title, TORRIRA_SERVICE_COMMAND.STOP_SERVICE);
+                    this.m_AnimationForm.StartAnimation(_ServiceInformation.m_serviceBaseName, title, TORRIRA_SERVICE_COMMAND.STOP);
 
                     this.m_AnimationForm.ShowDialog();
 
@@ -406,7 +406,7 @@ namespace MiriZa.Controls
         private void MenuServiceAddToSCM_Click(object sender, EventArgs e)
         {
             ServiceInformation servInfo = this.getSelectedService();
-            if (servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.NA_GENERIC)
+            if (servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.UNKNOWTYPE)
             {
                 MessageBox.Show(this.ParentForm, "The Torrira Server name is unknow. Please verify the APP config file. ", servInfo.m_serviceTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -426,7 +426,7 @@ namespace MiriZa.Controls
         private void MenuServiceDeleteFromSCM_Click(object sender, EventArgs e)
         {
             ServiceInformation servInfo = this.getSelectedService();
-            if (servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.NA_GENERIC)
+            if (servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.UNKNOWTYPE)
             {
                 MessageBox.Show(this.ParentForm, "The Torrira Server name is unknow. Please verify the APP config file. ", servInfo.m_serviceTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -453,7 +453,7 @@ namespace MiriZa.Controls
 
                     string title = string.Format("Deleting the service {0}...", servInfo.m_serviceLongName);
 
-                    this.m_AnimationForm.StartAnimation(servInfo.m_serviceBaseName, title, TORRIRA_SERVICE_COMMAND.DELETE_SERVICE);
+                    this.m_AnimationForm.StartAnimation(servInfo.m_serviceBaseName, title, TORRIRA_SERVICE_COMMAND.REMOVE);
 
                     this.m_AnimationForm.ShowDialog();
 
@@ -478,7 +478,7 @@ namespace MiriZa.Controls
         private void MenuServiceStartupAutomatic_Click(object sender, EventArgs e)
         {
             ServiceInformation servInfo = this.getSelectedService();
-            if (servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.NA_GENERIC)
+            if (servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.UNKNOWTYPE)
             {
                 MessageBox.Show(this.ParentForm, "The Torrira Server name is unknow. Please verify the APP config file. ", servInfo.m_serviceTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -490,7 +490,7 @@ namespace MiriZa.Controls
         private void MenuServiceStartupManual_Click(object sender, EventArgs e)
         {
             ServiceInformation servInfo = this.getSelectedService();
-            if (servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.NA_GENERIC)
+            if (servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.UNKNOWTYPE)
             {
                 MessageBox.Show(this.ParentForm, "The Torrira Server name is unknow. Please verify the APP config file. ", servInfo.m_serviceTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -569,7 +569,7 @@ namespace MiriZa.Controls
 
         private void ShowOptions(ServiceInformation _ServiceInformation)
         {
-            if (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.NA_GENERIC)
+            if (_ServiceInformation.m_torriraServiceType == TORRIRA_SERVICE_TYPE.UNKNOWTYPE)
             {
                 MessageBox.Show(this.ParentForm, "The Torrira Server name is unknow. Please verify the APP config file. ", _ServiceInformation.m_serviceTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -600,7 +600,7 @@ namespace MiriZa.Controls
             servInfo.m_torriraServiceType = _torriraServiceType;
             switch (servInfo.m_torriraServiceType)
             {
-                case TORRIRA_SERVICE_TYPE.TORRIRA_BRIDGE_SERVER:
+                case TORRIRA_SERVICE_TYPE.VOXCOBRIDGESERVER:
                     {
                         // In each case m_serviceBaseName is the SCM service name, used for every
                         // service call and as the list-view row key. m_serviceLongName is replaced
@@ -616,7 +616,7 @@ namespace MiriZa.Controls
                         servInfo.m_iniFilesStructList.AddRange(RegServTorriraBridge.IniFilesStructure);
                         break;
                     }
-                case TORRIRA_SERVICE_TYPE.DIRECTORY_SERVER:
+                case TORRIRA_SERVICE_TYPE.DIRECTORYSERVER:
                     {
                         servInfo.m_serviceRegKey = "SOFTWARE\\TORRIRA\\DirectoryServer";
 
@@ -629,7 +629,7 @@ namespace MiriZa.Controls
                         servInfo.m_iniFilesStructList.AddRange(RegServDirectory.IniFilesStructure);
                         break;
                     }
-                case TORRIRA_SERVICE_TYPE.NO_SERVER:
+                case TORRIRA_SERVICE_TYPE.NUMBERSERVER:
                     {
                         servInfo.m_serviceRegKey = "SOFTWARE\\TORRIRA\\ServNoServer";
 
@@ -642,7 +642,7 @@ namespace MiriZa.Controls
                         servInfo.m_iniFilesStructList.AddRange(RegServNoSrv.IniFilesStructure);
                         break;
                     }
-                case TORRIRA_SERVICE_TYPE.NO_A4S:
+                case TORRIRA_SERVICE_TYPE.SERVNOA4SSERVER:
                     {
                         servInfo.m_serviceRegKey = "SOFTWARE\\TORRIRA\\ServNoA4SServer";
 
@@ -668,7 +668,7 @@ namespace MiriZa.Controls
                         servInfo.m_iniFilesStructList.AddRange(RegServIVRMM.IniFilesStructure);
                         break;
                     }
-                case TORRIRA_SERVICE_TYPE.PRONTO_SERVER:
+                case TORRIRA_SERVICE_TYPE.PRONTOSERVER:
                     {
                         servInfo.m_serviceRegKey = "SOFTWARE\\TORRIRA\\ProntoServer";
 
@@ -726,7 +726,7 @@ namespace MiriZa.Controls
                     servInfo.m_IsInstaled = servInfo.m_torriraWinService.IsServiceInstalled(servInfo.m_serviceBaseName, out errMessage);
                     if (servInfo.m_IsInstaled)
                     {
-                        if(servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTO_SERVER)
+                        if(servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTOSERVER)
                         {
                             prontoInstalled = true;
                         }
@@ -765,7 +765,7 @@ namespace MiriZa.Controls
                     servInfo.m_Status = "Not available";
                     servInfo.m_NAService = true;
                 }
-                else if(torriraTCPAConnectInstalled && servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTO_SERVER)
+                else if(torriraTCPAConnectInstalled && servInfo.m_torriraServiceType == TORRIRA_SERVICE_TYPE.PRONTOSERVER)
                 {
                     servInfo.m_Status = "Not available";
                     servInfo.m_NAService = true;

@@ -40,7 +40,7 @@ namespace MiriZa.Controls
         private DrameVio.TorriraListView m_myListView = null;
         private List<DrameVio.TorriraConfigDef.INIFilesStruct> m_iniFilesStructList = null;
 
-        DrameVio.TORRIRA_SERVICE_TYPE m_torriraServiceType = DrameVio.TORRIRA_SERVICE_TYPE.TORRIRA_TYPE_UNKNOWN;
+        DrameVio.TORRIRA_SERVICE_TYPE m_torriraServiceType = DrameVio.TORRIRA_SERVICE_TYPE.UNKNOWTYPE;
 
         /// <summary>
         /// servRegKey is the key under HKLM where every section is read and written.

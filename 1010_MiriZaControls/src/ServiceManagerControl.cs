@@ -43,7 +43,7 @@ namespace MiriZa.Controls
 		string m_ServiceAccount = string.Empty;
 		string m_ServicePwd = string.Empty;
 		string m_dlgTitle = string.Empty;
-		TORRIRA_SERVICE_TYPE m_torriraServiceType = DrameVio.TORRIRA_SERVICE_TYPE.TORRIRA_SERVICE_ANY;
+		TORRIRA_SERVICE_TYPE m_torriraServiceType = DrameVio.TORRIRA_SERVICE_TYPE.UNKNOWTYPE;
 		CallaBex.TorriraBase.TorriraWinServices m_torriraWinService;
         MainControl.ServiceInformation m_SelectedServiceInformation;
 
@@ -259,7 +259,7 @@ namespace MiriZa.Controls
             }
 
             FormGlobal frm = new FormGlobal(CallaBex.TorriraBase.TORRIRA_CONTROL_ENUM.CONTROL_ANIMATION, m_SelectedServiceInformation.m_torriraServiceType, null);
-            frm.StartAnimation(m_SelectedServiceInformation.m_serviceBaseName, prompt, TORRIRA_SERVICE_COMMAND.TORRIRA_SERVICE_ADD);
+            frm.StartAnimation(m_SelectedServiceInformation.m_serviceBaseName, prompt, TORRIRA_SERVICE_COMMAND.ADD);
             // Centres the progress form over the parent. For example, a parent at Left 100 with
             // Width 500 and a form of Width 300 gives 100 + (500 - 300) / 2 = 200.
             int left = this.ParentForm.Left + (this.ParentForm.Width - frm.Width) / 2;
@@ -422,18 +422,18 @@ namespace MiriZa.Controls
             string serviceBaseName = string.Empty;
             switch (torriraServiceType)
             {
-                case TORRIRA_SERVICE_TYPE.TORRIRA_SERVICE_DATAMANAGER:
+                case TORRIRA_SERVICE_TYPE.VOXCOBRIDGESERVER:
                     serviceBaseName = "TorriraBridgeService1";
                     break;
-                case TORRIRA_SERVICE_TYPE.TORRIRA_SERVICE_NO_SERVER:
+                case TORRIRA_SERVICE_TYPE.NUMBERSERVER:
                     serviceBaseName = "ServNoServer";
                     break;
-                case TORRIRA_SERVICE_TYPE.TORRIRA_SERVICE_A4S:
+                case TORRIRA_SERVICE_TYPE.SERVNOA4SSERVER:
                     serviceBaseName = "ServNoA4SServer";
                     break;
-                case TORRIRA_SERVICE_TYPE.TORRIRA_SERVICE_DIALER:
+                case TORRIRA_SERVICE_TYPE.PRONTOSERVER:
                     break;
-                case TORRIRA_SERVICE_TYPE.TORRIRA_SERVICE_MANAGER:
+                case TORRIRA_SERVICE_TYPE.DIRECTORYSERVER:
                     break;
             }
             return serviceBaseName;
