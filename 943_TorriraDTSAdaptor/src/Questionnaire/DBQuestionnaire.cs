@@ -73,6 +73,25 @@ namespace Torrira.Data
             int index = Languages.FindIndex(language => string.Equals(language, _language, StringComparison.InvariantCultureIgnoreCase));
             return index + 1;
         }
+
+        /// <summary>
+        /// The languages in order: code (LangCode) and the label of that choice of the question LANG in
+        /// the primary language (text, empty when it has none).
+        /// </summary>
+        public DataTable GetLanguageCodes()
+        {
+            DataTable table = new DataTable("Languages");
+            table.Columns.Add("LangCode", typeof(string));
+            table.Columns.Add("text", typeof(string));
+            DBQuestion languageQuestion = GetQuestionByAlias("LANG");
+            foreach (string language in Languages)
+            {
+                DBChoice choice = languageQuestion == null ? null : languageQuestion.GetChoices().FirstOrDefault(c => c.Code == language);
+                string text;
+                table.Rows.Add(language, choice != null && choice.Labels.TryGetValue(PrimaryLanguage, out text) ? text : string.Empty);
+            }
+            return table;
+        }
     }
 
     /// <summary>
