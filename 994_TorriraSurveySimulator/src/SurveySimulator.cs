@@ -10,6 +10,7 @@ using Evsano.Model.ClientDatabase;
 using Torrira.Diagnostic;
 using Torrira.StateManagement;
 using Torrira.SurveyEngine.BLL.Context;
+using Torrira.SurveyEngine.DAL;
 using Torrira.SurveyEngine.DAL.Client;
 using Torrira.SurveySimulator.Exceptions;
 
@@ -89,7 +90,6 @@ namespace Torrira.SurveySimulator
                     if (respondentSimulator.CurrentRespondentId == 0)
                         break;
                     usedRespondentIds.Add(respondentSimulator.CurrentRespondentId);
-                    RespondentContext.Current.Project = project;
 
                     try
                     {
