@@ -31,11 +31,13 @@ namespace Evsano.Data
         private static SystemTaskFacade systemTaskFacade;
         private static AdminFacade adminFacade;
         private static QuestionnaireMetadataFacade questionnaireMetadataFacade;
+        private static AwsFacade awsFacade;
 
         private AdvancedAnalyticsFacade advancedAnalytics;
         private Evsano.Data.Facades.Survey.Analyze.AnalyzeFacade analyze;
         private AuthenticationSessionFacade authenticationSession;
         private MarketSightFacade marketSight;
+        private TorriraSmsHubFacade torriraSmsHubFacade;
         private ChangeLogFacade changeLog;
         private ConfigurationFacade configuration;
         private DistributeFacade distribute;
@@ -134,6 +136,8 @@ namespace Evsano.Data
 
         public static QuestionnaireMetadataFacade QuestionnaireMetadata => questionnaireMetadataFacade ?? (questionnaireMetadataFacade = QuestionnaireMetadataFacade.Create());
 
+        public static AwsFacade Aws => awsFacade ?? (awsFacade = new AwsFacade());
+
         #endregion
 
         #region Client facades
@@ -147,6 +151,8 @@ namespace Evsano.Data
         public virtual AuthenticationSessionFacade AuthenticationSessionFacade => authenticationSession ?? (authenticationSession = new AuthenticationSessionFacade(this));
 
         public virtual MarketSightFacade MarketSight => marketSight ?? (marketSight = new MarketSightFacade(this, state, contextInfo, session));
+
+        public virtual TorriraSmsHubFacade TorriraSmsHubFacade => torriraSmsHubFacade ?? (torriraSmsHubFacade = new TorriraSmsHubFacade(this, new TorriraSmsHubProxy(state, contextInfo, session, global::Evsano.Framework.Configuration.ConfigManager.ApplicationConfig.GetString("TorriraSmsHubApiUrl"))));
 
         public virtual ChangeLogFacade ChangeLog => changeLog ?? (changeLog = new ChangeLogFacade(this));
 

@@ -599,15 +599,3 @@ namespace Evsano.Data.Facades.Panel
 
 	}
 }
-
-
-namespace Evsano.Data.DTO {
-    /// <summary>
-    /// Carries the panelist together with its panel id for synchronization.
-    /// </summary>
-    public class PanelistSyncDTO {
-        public virtual Panelist Panelist { get; set; }
-
-        public virtual int PanelId { get; set; }
-    }
-}
