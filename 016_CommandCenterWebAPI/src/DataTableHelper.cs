@@ -78,7 +78,7 @@ public static class DataTableHelper
         return dataTableParams;
     }
 
-    public static DataTableResult<T> GetDataTableResult<T>(IEnumerable<T> value, string language, int? offset, int? limit, string sort, string search, string filter = null, bool includePiiFieldsInSearch = true)
+    public static DataTableResult<T> GetDataTableResult<T>(this IEnumerable<T> value, string language, int? offset, int? limit, string sort, string search, string filter = null, bool includePiiFieldsInSearch = true)
     {
         var result = new DataTableResult<T>();
         // The source is materialised once, so the two counts and the paged read do not enumerate

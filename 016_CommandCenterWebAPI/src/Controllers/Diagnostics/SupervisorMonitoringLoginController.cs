@@ -1,7 +1,6 @@
 #region NameSpaceImports
 
 using Evsano.Framework.Security;
-using CommandCenter.API.Definition.Security;
 using CommandCenter.WebAPI.Filters;
 using Newtonsoft.Json;
 using System.Net;
