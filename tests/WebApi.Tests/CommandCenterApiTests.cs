@@ -78,18 +78,24 @@ namespace WebApi.Tests
         [InlineData("users/7/permissions/42", "ObjectPermissions", typeof(AuthenticationHandler))]
         [InlineData("system/servers/web", "WebServers", typeof(SystemHandler))]                            // 3 system
         [InlineData("system/projects/5/datasets/abc", "ProjectMarketSightDataset", typeof(AuthenticationHandler))]
+        [InlineData("system/servers/pronto/2", "ProntoServers", typeof(SystemHandler))]
+        [InlineData("projects/5/settings/pronto", "ProntoSettings", typeof(AuthenticationHandler))]       // 5 project settings
+        [InlineData("system/modules/12", "SystemModule", typeof(AuthenticationHandler))]                 // 6 modules
         [InlineData("questionnairelist", "QuestionnaireList", typeof(AuthenticationHandler))]             // 7 questionnaires
         [InlineData("questionnaires/3/changes/commit", "QuestionnaireChangesCommit", typeof(AuthenticationHandler))]
         [InlineData("projects/5/stratas/copy", "ProjectStratasCopy", typeof(AuthenticationHandler))]      // 8 quotas
         [InlineData("projects/5/respondents/9/dnc", "RespondentDnc", typeof(AuthenticationHandler))]      // 11 respondents
         [InlineData("projects/5/respondents/sortsample", "RespondentsSortSample", typeof(AuthenticationHandler))]
         [InlineData("phonetemplates/4/test", "PhoneTemplateTest", typeof(AuthenticationHandler))]         // 14 phone templates
+        [InlineData("phonetemplates/4", "PhoneTemplate", typeof(AuthenticationHandler))]
         [InlineData("diagnostics/sessions/recorded/8", "RecordedSession", typeof(AuthenticationHandler))] // 16 diagnostics
+        [InlineData("monitoring/createsession", "CreateSession", typeof(AuthenticationHandler))]
         [InlineData("messages/inbox/unread", "MessagesUnreadCount", typeof(AuthenticationHandler))]       // 18 messages
         [InlineData("projects/5/tasks/status", "TaskStatus", typeof(AuthenticationHandler))]              // 19 tasks
         [InlineData("tasks/schedules/0f8fad5b-d9cb-469f-a165-70867728950e/run", "TaskScheduleRun", typeof(AuthenticationHandler))]
         [InlineData("reports/folders/6", "ReportFolder", typeof(AuthenticationHandler))]                  // 22 reports
         [InlineData("webspaces/folders", "WebSpaceFolders", typeof(AuthenticationHandler))]               // 23 web spaces
+        [InlineData("webspaces/folders/3", "WebSpaceFolder", typeof(AuthenticationHandler))]
         public void EachJobsRouteSelectsItsControllerBehindItsHandler(string path, string controller, Type handler)
         {
             var request = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1/" + path);
