@@ -18,7 +18,7 @@ namespace A4Survey.Helpers
         /// <summary>The enum's members by name: var DtsTypes = {"Access": 1, ...}; with valuesAsStrings, "1".</summary>
         public static MvcHtmlString RenderJavascriptEnum<T>(this HtmlHelper helper, bool valuesAsStrings = true) where T : struct
         {
-            var members = Enum.GetValues(typeof(T)).Cast<T>().ToDictionary(value => value.ToString(), value => Value(value, valuesAsStrings));
+            var members = Enum.GetNames(typeof(T)).ToDictionary(name => name, name => Value((T)Enum.Parse(typeof(T), name), valuesAsStrings));
             return Script(typeof(T).Name, members);
         }
 
@@ -29,8 +29,8 @@ namespace A4Survey.Helpers
         public static MvcHtmlString RenderJavascriptEnumDetails<T>(this HtmlHelper helper, IEnumerable<T> excluded = null, bool valuesAsStrings = true) where T : struct
         {
             var skip = new HashSet<T>(excluded ?? Enumerable.Empty<T>());
-            var details = Enum.GetValues(typeof(T)).Cast<T>().Where(value => !skip.Contains(value))
-                .Select(value => new NameValueLabelDTO<object>(value.ToString(), Value(value, valuesAsStrings), TypeTranslator.TranslateEnum(value) ?? value.ToString()));
+            var details = Enum.GetNames(typeof(T)).Select(name => new { name, value = (T)Enum.Parse(typeof(T), name) }).Where(member => !skip.Contains(member.value))
+                .Select(member => new NameValueLabelDTO<object>(member.name, Value(member.value, valuesAsStrings), TypeTranslator.TranslateEnum(member.value) ?? member.name));
             return Script(typeof(T).Name + "Details", details);
         }
 
