@@ -38,12 +38,30 @@ namespace Torrira.StateManagement
 		static string applicationMainAssemblyName = "App_Code";
 		public static string ApplicationMainAssemblyName { get { return applicationMainAssemblyName; } set { applicationMainAssemblyName = value; } }
 
+		static Dictionary<string, string> debugVariables = new Dictionary<string, string>();
+
+		/// <summary>
+		/// Takes the appSettings of the configuration the application opens at its start (its
+		/// Web.config or App_Config) as its debug variables.
+		/// </summary>
+		public static void LoadDebugVariables(System.Configuration.Configuration configuration) {
+			var variables = new Dictionary<string, string>();
+			foreach (System.Configuration.KeyValueConfigurationElement setting in configuration.AppSettings.Settings) {
+				variables[setting.Key] = setting.Value;
+			}
+			debugVariables = variables;
+		}
+
 		/// <summary>
 		/// A value that a developer's machine sets in its configuration (appSettings) to stand in for
-		/// what the database gives in production; the default when the key is not set.
+		/// what the database gives in production: the loaded debug variables first, then the
+		/// process's appSettings; the default when the key is not set.
 		/// </summary>
 		public static string GetDebugVariable(string key, string defaultValue) {
-			string value = System.Configuration.ConfigurationManager.AppSettings[key];
+			string value;
+			if (!debugVariables.TryGetValue(key, out value) || string.IsNullOrEmpty(value)) {
+				value = System.Configuration.ConfigurationManager.AppSettings[key];
+			}
 			return string.IsNullOrEmpty(value) ? defaultValue : value;
 		}
 
