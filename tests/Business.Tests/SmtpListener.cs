@@ -14,13 +14,18 @@ namespace Business.Tests
     /// </summary>
     internal sealed class SmtpListener : IDisposable
     {
-        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly TcpListener listener;
         private readonly Thread thread;
         public readonly List<string> Messages = new List<string>();
         public string RejectReply = "550 5.1.1 Domain contains illegal character";
 
-        public SmtpListener()
+        public SmtpListener() : this(0)
         {
+        }
+
+        public SmtpListener(int port)
+        {
+            listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             thread = new Thread(Serve) { IsBackground = true };
             thread.Start();

@@ -181,6 +181,11 @@ namespace Torrira.EmailManagement.Business.Protocols.EmailClient {
             // of parameters of Send differs between framework builds, so both forms are handled.
             var type = typeof(SmtpClient).GetTypeInfo().Assembly.GetType("System.Net.Mail.MailWriter");
             var memoryStream = new MemoryStream();
+            if (type == null) {
+                // Mono's System.Net.Mail has no MailWriter: MimeKit (under MailKit) writes the message.
+                MimeKit.MimeMessage.CreateFromMailMessage(message).WriteTo(memoryStream);
+                return memoryStream;
+            }
             var instance = type.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(Stream) }, null).Invoke(new object[] { memoryStream });
             var met = typeof(MailMessage).GetMethod("Send", BindingFlags.Instance | BindingFlags.NonPublic);
             if (met.GetParameters().Count() > 2) {
