@@ -9,7 +9,6 @@ using System.Data.SqlClient;
 using System.Linq.Expressions;
 using Twilio;
 using Torrira.Diagnostic;
-using Torrira.SAT.BLL.Constants;
 using Torrira.SAT.BLL.SendGrid;
 using Torrira.SurveyEngine.SessionStateManagement;
 using Torrira.StateManagement;
@@ -17,7 +16,6 @@ using Torrira.Globalization;
 using Microsoft.ApplicationInsights.Extensibility;
 using System.Threading;
 using System.Web.Configuration;
-using MelviVio.Web.Classes;
 using A4Survey.StateManagement;
 using System.Data;
 

@@ -1,8 +1,5 @@
 using Evsano.API.Exceptions;
-using Evsano.API.Exceptions.Compliance;
 using Evsano.Framework;
-using Evsano.Framework.Compliance;
-using Evsano.Framework.Notification;
 using A4Survey.StateManagement;
 using System.Web;
 using System.Web.Mvc;

@@ -1,4 +1,3 @@
-using Evsano.API.Categories;
 using Evsano.API.Entities;
 using System.Web.Mvc;
 

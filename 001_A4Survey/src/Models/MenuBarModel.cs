@@ -4,15 +4,10 @@ using Evsano.API.Enums.Security;
 using Evsano.API.DTO;
 using Evsano.API.DTO.Client;
 using Evsano.API.DTO.Panel;
-using Evsano.API.DTO.Statistics;
 using Evsano.API.MultiMode;
 using Evsano.API.MultiMode.DTO;
-using Evsano.API.MultiMode.Security;
 using Evsano.Data;
 using Evsano.Framework;
-using Evsano.Framework.Membership;
-using Evsano.Framework.UI.Common;
-using Torrira.EM.Business;
 using Torrira.SurveyEngine.BLL;
 using System.Collections.Generic;
 using System.Web;
@@ -20,18 +15,12 @@ using System.Web.Mvc;
 using Evsano.API.DTO.Security;
 using A4Survey.StateManagement;
 using Evsano.Framework.Configuration;
-using Evsano.Framework.Data;
-using Evsano.Framework.Facades.Security;
-using Evsano.Framework.Helpers;
-using Evsano.Framework.SurveyAnalytics.Data.Services;
-using Evsano.Framework.UI.Helpers.UIServices;
 using Evsano.Framework.Utilities;
 using Evsano.Model;
 using Evsano.Data.Facades.Security;
 using Evsano.Data.Facades.Licensing;
 using Evsano.Resources;
 using Evsano.API.Enums.Client;
-using Evsano.Framework.Controllers;
 
 namespace A4Survey.Models
 {

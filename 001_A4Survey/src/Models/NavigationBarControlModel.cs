@@ -6,7 +6,6 @@ using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Themes;
-using Evsano.Framework.Logging;
 using A4Survey.Helpers;
 
 namespace A4Survey.Models

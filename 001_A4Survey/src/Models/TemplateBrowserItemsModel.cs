@@ -1,4 +1,3 @@
-using Evsano.API.Surveys.DTO;
 
 using System.Collections.Generic;
 

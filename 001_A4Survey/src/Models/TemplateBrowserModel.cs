@@ -1,7 +1,6 @@
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.SAT;
-using Evsano.API.Surveys.DTO;
 using Evsano.Data;
 using A4Survey.StateManagement;
 using System;

@@ -12,7 +12,6 @@ using Evsano.Model.ClientDatabase;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torrira.Error;
 using Torrira.SAT.BLL;
 
 namespace A4Survey.Models

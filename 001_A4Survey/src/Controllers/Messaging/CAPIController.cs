@@ -18,7 +18,7 @@ using Evsano.Data;
 
 namespace A4Survey.Controllers.Messaging
 {
-  [MultiModeFeatureFilter(FeaturePermission.Messaging)]
+  [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_MESSAGING)]
   public class CAPIController : Controller
   {
     public ActionResult Index()

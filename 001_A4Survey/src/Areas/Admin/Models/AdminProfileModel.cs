@@ -3,7 +3,6 @@ using A4Survey.Filters;
 using Evsano.Data;
 using Evsano.Model.EvsanoDatabase;
 using Evsano.Model.ClientDatabase;
-using Evsano.Model.RequestModels;
 using Resources;
 using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;

@@ -7,7 +7,6 @@ using System.Web;
 using System.Web.Mvc;
 using Evsano.API;
 using Evsano.API.Client.DTO;
-using Evsano.API.Client.RequestModels;
 using Evsano.API.Enums;
 using Evsano.Data;
 using Evsano.Framework;

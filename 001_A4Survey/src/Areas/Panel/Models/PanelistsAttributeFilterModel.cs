@@ -1,4 +1,3 @@
-using Evsano.API.DTO.PanelFilter;
 using Evsano.API.Enums;
 using Evsano.API.Panel;
 using Evsano.Data;

@@ -2,7 +2,6 @@ using Evsano.API.Enums;
 using Evsano.API.Projects;
 using Evsano.API.Projects.DTO;
 using Evsano.Data;
-using Evsano.Model.Enums;
 using Evsano.Resources;
 using A4Survey.ValidationAttributes;
 using System;

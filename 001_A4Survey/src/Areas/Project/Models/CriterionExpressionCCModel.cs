@@ -1,5 +1,4 @@
 using Evsano.API;
-using Evsano.API.Controllers.Application.Models;
 using Evsano.API.Enums;
 using Evsano.API.MultiMode;
 using Evsano.API.Projects;

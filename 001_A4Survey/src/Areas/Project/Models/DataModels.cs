@@ -16,7 +16,6 @@ using Evsano.API.Projects.DTO;
 using Evsano.API.Projects;
 using Resources;
 using Evsano.API.Enums;
-using Evsano.API.DTO.SessionData;
 using Evsano.API.MultiMode;
 using Evsano.Data;
 using System.Web.Mvc;

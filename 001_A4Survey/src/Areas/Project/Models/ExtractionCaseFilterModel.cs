@@ -1,5 +1,4 @@
 using System.Web;
-using Evsano.API.Filters.DTO;
 using Newtonsoft.Json;
 
 namespace A4Survey.Areas.Project.Models

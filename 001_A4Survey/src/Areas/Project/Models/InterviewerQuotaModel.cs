@@ -1,6 +1,5 @@
 using Evsano.API.Enums;
 using Evsano.API.Projects.DTO;
-using Evsano.Model.Enums;
 using Evsano.Resources;
 using System;
 using System.Web;

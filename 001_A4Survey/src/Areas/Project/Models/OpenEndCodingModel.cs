@@ -1,5 +1,3 @@
-using A4Survey.Areas.Project.Controllers;
-using A4Survey.Extensions;
 using A4Survey.Models;
 using Evsano.API.Enums;
 using Evsano.API.Projects;
@@ -10,8 +8,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;
 using Evsano.Data;
 using System.Security.Cryptography;
-using Evsano.API.Export.DTO;
-using Evsano.API.VulnerabilityAdvisor;
 using Evsano.Resources;
 using A4Survey.ValidationAttributes;
 

@@ -1,9 +1,5 @@
 using Evsano.API.Enums;
-using Evsano.API.Permissions;
 using Evsano.API.Projects.DTO;
-using Evsano.API.Projects.Entities;
-using Evsano.API.Projects.Services;
-using Evsano.Model.Projects;
 using A4Survey.App_Start.Converters;
 using A4Survey.StateManagement;
 using Newtonsoft.Json;

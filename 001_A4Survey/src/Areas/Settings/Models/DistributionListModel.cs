@@ -4,7 +4,6 @@ using System.Linq;
 using Evsano.Data;
 using Evsano.Model.EvsanoDatabase;
 using System.ComponentModel.DataAnnotations;
-using Evsano.Data.Elastic;
 
 namespace A4Survey.Areas.Settings.Models
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Web;
-using Evsano.API.Lookup.DTO;
 using Evsano.Data;
 using Evsano.Model.ClientDatabase;
 

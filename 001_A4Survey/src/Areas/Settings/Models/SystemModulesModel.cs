@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using Resources;
 using Evsano.API.Projects;
 using System.Web.Mvc;
-using Evsano.API.Base;
 using Evsano.API.MultiMode;
 
 namespace A4Survey.Areas.Settings.Models

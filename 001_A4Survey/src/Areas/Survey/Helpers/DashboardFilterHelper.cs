@@ -5,7 +5,6 @@ using Torrira.SAT.BLL;
 using Evsano.API.SAT;
 using Evsano.API.Enums;
 using Evsano.API.Logging;
-using Torrira.SAT.BLL.AdvancedAnalytics;
 using System.Web.Http;
 using A4Survey.Filters;
 using System.Web.Http.Description;
@@ -14,7 +13,6 @@ using Evsano.API.DTO.AdvancedAnalytics;
 using System.Net.Http;
 using Evsano.API.Entities;
 using Evsano.API.DTO;
-using Evsano.API.SAT.DTO;
 
 namespace A4Survey.Areas.Survey.Helpers
 {

@@ -2,7 +2,6 @@ using Evsano.API;
 using Evsano.API.DTO;
 using Evsano.API.DTO.TextHighlighter;
 using Evsano.API.Enums;
-using Evsano.API.SAT.DTO;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

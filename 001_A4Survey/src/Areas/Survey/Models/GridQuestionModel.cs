@@ -4,13 +4,11 @@ using System.Linq;
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.API.Models;
 using Evsano.API.SAT;
 using Evsano.API.SurveyControls;
 using MelviVio.Web.Controls;
 using MelviVio.Web.Controls.Grids;
 using System.Web.Script.Serialization;
-using A4Survey.Areas.Survey.Extensions;
 
 namespace A4Survey.Areas.Survey.Models
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using Evsano.API;
-using Evsano.API.DataConstruct;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Client;
@@ -8,12 +7,9 @@ using Evsano.API.SAT;
 using Evsano.Data;
 using Evsano.Data.Licensing;
 using Evsano.Framework.Configuration;
-using A4Survey.Components;
 using A4Survey.Areas.Panel.Models;
 using A4Survey.Models;
 using MelviVio.Web.Controls;
-using MelviVio.Web.Controls.Surveying.Common;
-using MelviVio.Web.Controls.Surveying.Common.PageElements;
 using System;
 
 namespace A4Survey.Areas.Survey.Models

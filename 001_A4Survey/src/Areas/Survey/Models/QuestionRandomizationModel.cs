@@ -2,7 +2,6 @@ using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.SAT;
 using Evsano.Data.Respondent;
-using A4Survey.Code;
 using A4Survey.StateManagement;
 using Resources;
 using Torrira.SAT.BLL;

@@ -1,6 +1,5 @@
 using Evsano.API.Entities;
 using Evsano.API.SAT;
-using A4Survey.Infrastructure.Security;
 
 
 namespace A4Survey.Areas.Survey.Models

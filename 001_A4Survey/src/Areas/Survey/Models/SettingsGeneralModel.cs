@@ -2,7 +2,6 @@ using Evsano.API.Enums;
 using Evsano.Data;
 using Evsano.Data.Respondent;
 using Evsano.Framework.Configuration;
-using A4Survey.Models.MetaModels;
 using Resources;
 using System;
 using System.Collections.Generic;

@@ -13,9 +13,7 @@ using Evsano.Data;
 using System.Linq;
 using Evsano.API.Entities;
 using Evsano.Data.Reports;
-using TelvoTia.Models.FreeSurvey;
 using Evsano.Data.Analyze;
-using TelvoTia.Filters;
 using Evsano.API.Enums;
 
 namespace TelvoTia.Controllers.Home

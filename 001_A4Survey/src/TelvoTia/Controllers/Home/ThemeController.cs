@@ -1,13 +1,10 @@
 using System;
 using System.Linq;
 using System.Web.Mvc;
-using TelvoTia.Filters;
 using Evsano.API;
 using Evsano.API.Enums.Security;
 using Evsano.API.Themes;
 using Evsano.Data;
-using TelvoTia.Models;
-using TelvoTia.Results;
 using System.Collections.Generic;
 using System.Web.Mvc.Html;
 using Evsano.API.DTO.Themes.V2;

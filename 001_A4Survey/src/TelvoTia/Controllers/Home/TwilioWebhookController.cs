@@ -1,15 +1,12 @@
-using TelvoTia.Filters;
 using TelvoTia.Helpers;
 using Evsano.API.Analyze;
 using Evsano.API.DTO.Themes.V2;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Security;
-using Evsano.API.Localization;
 using Evsano.API.Survey;
 using Evsano.Data;
 using Evsano.Data.Analyze;
 using Evsano.Data.Reports;
-using Evsano.Localization;
 using Evsano.Model.EvsanoDatabase;
 using Evsano.Model.ClientDatabase;
 using Evsano.Utilities;
@@ -25,8 +22,6 @@ using System.Web.Mvc;
 using Twilio.TwiML;
 using Torrira.SAT.BLL.SMS;
 using Torrira.SAT.BLL;
-using Torrira.Business.DataProcessing.Questionnaire.Controls.Validators;
-using Torrira.SAT.Service;
 using Torrira.Diagnostic;
 using Twilio.TwiML.Mvc;
 

@@ -1,5 +1,3 @@
-using Evsano.Data.DataScience;
-using Evsano.DataScience;
 using Evsano.Framework;
 
 namespace A4Survey.Areas.Survey.Analyze.Models

@@ -2,8 +2,6 @@ using Evsano.API.Survey;
 using System.Web;
 using System.Web.Configuration;
 using System.Web.Mvc;
-using A4Survey.Controllers.Survey.Distribute;
-using A4Survey.Helpers.Infragistics;
 using A4Survey.ValidationAttributes;
 using Resources;
 using Evsano.API.DTO;

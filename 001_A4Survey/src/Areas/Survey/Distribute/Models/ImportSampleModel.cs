@@ -15,7 +15,6 @@ using A4Survey.ValidationAttributes;
 using Evsano.API.Survey;
 
 using Torrira.Business.DataProcessing;
-using Torrira.Business.DataProcessing.Model;
 using Torrira.Business.DataProcessing.Adaptor;
 using System.Collections;
 

@@ -1,4 +1,3 @@
-using Evsano.API.Communications;
 using Evsano.API.Enums;
 using Evsano.API.Survey;
 using Evsano.Data;

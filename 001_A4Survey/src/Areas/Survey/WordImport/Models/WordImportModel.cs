@@ -1,4 +1,3 @@
-using Evsano.API.Designer.DTO;
 
 namespace A4Survey.Areas.Survey.WordImport.Models
 {

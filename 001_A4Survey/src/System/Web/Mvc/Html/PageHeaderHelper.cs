@@ -18,7 +18,6 @@ using Evsano.Data.Facades.Licensing;
 using Evsano.Data;
 using Evsano.API.Enums.Client;
 using System.Globalization;
-using Evsano.Data.Facades.System;
 using Evsano.API.MultiMode;
 using Evsano.API.Projects.DTO;
 using A4Survey.Areas.Project.Models;

@@ -1,6 +1,5 @@
 using Evsano.API.Entities;
 using Evsano.API.Enums;
-using Evsano.Common;
 using Evsano.Data;
 using System;
 using System.IO;

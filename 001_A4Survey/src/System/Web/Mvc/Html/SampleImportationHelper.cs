@@ -11,10 +11,8 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Mvc.Html;
-using Torrira.A4.Collector.ViewModels;
 using Torrira.Diagnostic;
 using Torrira.SAT.BLL;
-using MelviVio.Data;
 
 namespace System.Web.Mvc.Html
 {

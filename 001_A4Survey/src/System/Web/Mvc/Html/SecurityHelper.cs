@@ -2,7 +2,6 @@ using Evsano.API.DTO;
 using Evsano.API.MultiMode;
 using Evsano.API.Security;
 using Evsano.Data;
-using Evsano.Data.Extensions;
 using Microsoft.IdentityModel.Tokens;
 using Newtonsoft.Json;
 using System;

@@ -1,12 +1,8 @@
 using A4Survey;
-using A4Survey.Extensions.Web;
-using A4Survey.GlobalTypes;
 using A4Survey.StateManagement;
 using Evsano.API.Enums.Client;
-using Evsano.API.Interfaces.User;
 using Evsano.Data;
 using Evsano.Framework.StateManagement;
-using Evsano.Resources.Environment;
 using Evsano.Utilities;
 using System.Diagnostics;
 using System.Linq;

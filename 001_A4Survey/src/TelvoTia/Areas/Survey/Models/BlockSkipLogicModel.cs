@@ -1,14 +1,10 @@
 using Evsano.API.Entities;
-using Evsano.BLL.SurveyEngine.Load;
-using Evsano.BLL.SurveyEngine.PreView.Modes;
 using Evsano.Data;
 using TelvoTia.Helpers;
 using Newtonsoft.Json;
 using Torrira.SAT.DAL.Entities;
 using System.Web;
 using Evsano.API.SAT;
-using Evsano.API.SurveyEngine.Load;
-using Evsano.API.SurveyEngine.Parser;
 using Evsano.Model.SAT.Converters;
 
 namespace TelvoTia.Areas.Survey.Models

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Evsano.API.Enums.Client;
 using Evsano.API.Enums.Security;
 using Evsano.Data;
-using TelvoTia.HtmlHelpers.Controls;
-using TelvoTia.StateManagement;
 
 namespace TelvoTia.Areas.Survey.Models
 {

@@ -5,13 +5,10 @@ using Evsano.API.SAT;
 using Evsano.API.SurveyEngine;
 using Newtonsoft.Json;
 using Evsano.API.Enums;
-using Evsano.BLL.SurveyEngine.Load;
 using Evsano.Data;
-using TelvoTia.StateManagement;
 using Resources;
 using System.Linq;
 using Evsano.API.Enums.Actions;
-using Evsano.API.SurveyEngine.Load;
 
 namespace TelvoTia.Areas.Survey.Models
 {

@@ -4,16 +4,10 @@ using Evsano.API.Enums;
 using Evsano.API.Enums.Actions;
 using Evsano.API.Enums.Client;
 using Evsano.API.Enums.Security;
-using Evsano.API.Enums.Surveys;
 using Evsano.API.Exceptions;
-using Evsano.BLL.SurveyEngine.Load;
 using Evsano.Data;
-using TelvoTia.StateManagement;
 using System.Linq;
 using Evsano.API.SAT;
-using Evsano.API.SurveyEngine.Load;
-using Evsano.API.SurveyEngine.Parser;
-using Evsano.BLL.SurveyEngine.PreView.Modes;
 using Evsano.Model.SAT.Converters;
 using Resources;
 

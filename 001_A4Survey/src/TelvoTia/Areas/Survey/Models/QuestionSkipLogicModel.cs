@@ -1,17 +1,11 @@
 using Evsano.API.Entities;
 using Evsano.API.Enums.Security;
 using Evsano.API.SAT;
-using Evsano.API.SurveyEngine.Load;
-using Evsano.API.SurveyEngine.Parser;
-using Evsano.BLL.SurveyEngine.Load;
-using Evsano.BLL.SurveyEngine.PreView.Modes;
 using Evsano.Data;
 using Evsano.Model.SAT.Converters;
 using Evsano.Resources;
 using TelvoTia.Helpers;
-using TelvoTia.StateManagement;
 using Newtonsoft.Json;
-using Torrira.Integrations.Salesforce.Common;
 using Torrira.SAT.DAL.Entities;
 
 namespace TelvoTia.Areas.Survey.Models

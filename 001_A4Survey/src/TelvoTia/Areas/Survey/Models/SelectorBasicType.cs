@@ -3,17 +3,9 @@ using Evsano.API.Enums;
 using Evsano.API.Enums.Client;
 using Evsano.API.Enums.Security;
 using Evsano.API.SAT;
-using Evsano.API.SurveyEngine.Load;
-using Evsano.API.SurveyEngine.Parser;
-using Evsano.API.SurveyEngine.Preview;
-using Evsano.BLL.SurveyEngine.Load;
-using Evsano.BLL.SurveyEngine.PreView.Modes;
 using Evsano.Data;
 using Evsano.Resources;
 using TelvoTia.Helpers;
-using TelvoTia.HtmlHelpers.Controls;
-using TelvoTia.StateManagement;
-using Evsano.Model.SurveyEngine.Preview.Serializers;
 
 namespace TelvoTia.Areas.Survey.Models
 {

@@ -2,7 +2,6 @@ using Evsano.API.Entities;
 using Evsano.API.Enums.Security;
 using Evsano.Data;
 using TelvoTia.Helpers;
-using TelvoTia.StateManagement;
 
 namespace TelvoTia.Areas.Survey.Models
 {
