@@ -134,5 +134,21 @@ namespace Portal.Tests
             Assert.Equal(panel.ImportDuplicateOptions, model.GetImportDuplicateOptions());
             Assert.Equal(panel.RequiredFields, model.RequiredFields);
         }
+
+        [Fact]
+        public void CallbackSettingsNeedTheShiftTimeZoneOnlyWhenShiftsAreOn()
+        {
+            // Its constructors list the Command Center's time zones, which need the server; the
+            // validation does not.
+            var model = (A4Survey.Areas.Project.Models.CallBackSettingsModel)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(A4Survey.Areas.Project.Models.CallBackSettingsModel));
+            model.PriorityForFreshSample = 9;
+            Assert.True(Validator.TryValidateObject(model, new ValidationContext(model), null, true));
+            model.HasShifts = true;
+            Assert.False(Validator.TryValidateObject(model, new ValidationContext(model), null, true));
+            model.TimeZone = "5";
+            Assert.True(Validator.TryValidateObject(model, new ValidationContext(model), null, true));
+            model.PriorityForFreshSample = 10;
+            Assert.False(Validator.TryValidateObject(model, new ValidationContext(model), null, true));
+        }
     }
 }
