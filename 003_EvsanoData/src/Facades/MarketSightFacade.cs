@@ -16,7 +16,7 @@ namespace Evsano.Data.Facades
     /// comes back as ItemNotFoundException and a taken name as DuplicatePropertyException, as
     /// WebAPIErrorHandler maps them.
     /// </summary>
-    public class MarketSightFacade : DataContextFacade
+    public partial class MarketSightFacade : DataContextFacade
     {
         private readonly IStateProvider stateProvider;
         private readonly IContextInfoProvider contextInfoProvider;
