@@ -38,6 +38,24 @@ namespace Evsano.API
         {
             Add(answer);
         }
+
+        /// <summary>
+        /// AddOrUpdate for an answer the respondent data providers store: an answer of a secured
+        /// temporary variable is marked so.
+        /// </summary>
+        public void AddOrUpdate(Answer answer, bool isSecuredTemporaryVariable)
+        {
+            if (isSecuredTemporaryVariable)
+                answer.IsSecuredTemporaryVariable = true;
+            Add(answer);
+        }
+
+        /// <summary>The answer of the variable at this matrix, or null.</summary>
+        public Answer GetAnswer(string variableName, int matrix)
+        {
+            MatrixAnswers byMatrix;
+            return TryGetValue(variableName, out byMatrix) ? byMatrix.GetAnswer(matrix) : null;
+        }
     }
 
     /// <summary>
