@@ -43,10 +43,10 @@ namespace Torrira.S2
             // Initialize caching mechanisms
             DataCollectionProjectCache.Initialize(WebProjectCacheMemoryManager.Current.ProjectCache, WebProjectCacheMemoryManager.Current.TestProjectCache);
             RespondentDataManagerCache.Initialize(new ContextStateProvider());
-            ProjectInfoCache.Initialize(new CacheStateProvider(60));
+            ProjectInfoCache.Initialize(new CacheStateProvider(60, false));
 
             // Initialize Client manager
-            ClientManager.Initialize(new CacheStateProvider(600), ConfigManager.ApplicationConfig.GetInt("SurveyEngine_ProvidersCache", 300));
+            ClientManager.Initialize(new CacheStateProvider(600, false), ConfigManager.ApplicationConfig.GetInt("SurveyEngine_ProvidersCache", 300));
 
             // Initialize the survey rendering functionality
             RenderingProvider.Initialize(new Engine());
