@@ -56,6 +56,22 @@ namespace Evsano.API
             MatrixAnswers byMatrix;
             return TryGetValue(variableName, out byMatrix) ? byMatrix.GetAnswer(matrix) : null;
         }
+
+        /// <summary>
+        /// Sets one mention of the answer of the variable and matrix, creating the answer when it is not
+        /// there yet (as the answers are read back one stored mention a row).
+        /// </summary>
+        public void AddAnswer(int variableId, string variableName, int matrix, int mention, string value, string openEnd = null)
+        {
+            MatrixAnswers byMatrix;
+            Answer answer = TryGetValue(variableName, out byMatrix) ? byMatrix.GetAnswer(matrix) : null;
+            if (answer == null)
+            {
+                answer = new Answer(variableId, variableName, matrix);
+                Add(answer);
+            }
+            answer.AddMention(mention, value, openEnd);
+        }
     }
 
     /// <summary>

@@ -872,7 +872,7 @@ namespace Torrira.SurveyEngine.DAL
 					// mentions, or that now have none.
 					if (answer.MaxMention == null || answer.MaxMention > 1 || answer.Mentions.Count == 0)
 					{
-						if (answer.QuestionType != (byte)QuestionTypes.Upload)
+						if (answer.QuestionType != (byte)Evsano.Model.SAT.Enums.QuestionTypes.FileUpload)
 						{
 							IEnumerable<SqlDataRecord> mentionsToKeep = CreateExistingMentionsSqlDataRecords(answer);
 							// Mentions that are no longer present are cleared only when fewer are
@@ -902,7 +902,7 @@ namespace Torrira.SurveyEngine.DAL
 
 					// Upload answers delete every stored response for the question, whatever the
 					// matrix, before their mentions are re-inserted below.
-					if (answer.QuestionType == (byte)QuestionTypes.Upload)
+					if (answer.QuestionType == (byte)Evsano.Model.SAT.Enums.QuestionTypes.FileUpload)
 					{
 						SqlCommand cmd = new SqlCommand("VSE_sp_DeleteRespondentResponse", connection);
 						cmd.CommandType = CommandType.StoredProcedure;
@@ -935,7 +935,7 @@ namespace Torrira.SurveyEngine.DAL
 						cmd.Parameters.Add(new SqlParameter("RpsContent", m.Value ?? (object)DBNull.Value));
 						// An empty open-end text is stored as NULL, not as an empty string.
 						cmd.Parameters.Add(new SqlParameter("rpsOpened", string.IsNullOrEmpty(m.OpenEnd) ? (object)DBNull.Value : m.OpenEnd));
-						cmd.Parameters.Add(new SqlParameter("source", respondent.SimulationId != null ? (byte)Evsano.Data.Enums.RespondentResponseSource.Simulation : (byte)Evsano.Data.Enums.RespondentResponseSource.Unknown));
+						cmd.Parameters.Add(new SqlParameter("source", respondent.SimulationId != null ? (byte)ResponseSourceType.Simulation : (byte)ResponseSourceType.SurveyEngine));
 
 
 						transaction.QueueQuery(cmd);

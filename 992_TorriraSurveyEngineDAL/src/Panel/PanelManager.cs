@@ -169,7 +169,7 @@ namespace Torrira.SurveyEngine.DAL.Panel
                                     ((DateTime)value).ToString("yyyy-MM-ddTHH:mm") :
                                     value.ToString();
                             }
-                            answers.Add(new Evsano.API.Answer(0, attributeName.ToUpper(), VariableType.text, answerValue));
+                            answers.Add(new Evsano.API.Answer(0, attributeName.ToUpper(), 0, answerValue));
                         }
                     }
                 }
@@ -209,7 +209,7 @@ namespace Torrira.SurveyEngine.DAL.Panel
                                         ? ((DateTime)value).ToString("yyyy-MM-ddTHH:mm")
                                         : value.ToString();
                                 }
-                                answers.Add(new Evsano.API.Answer(0, propertyName.ToUpper(), VariableType.text, answerValue));
+                                answers.Add(new Evsano.API.Answer(0, propertyName.ToUpper(), 0, answerValue));
                             }
                         }
                     }

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Threading;
+using Torrira.Diagnostic;
 
 namespace Evsano.Framework.CommandExecutor
 {
@@ -27,11 +30,19 @@ namespace Evsano.Framework.CommandExecutor
 
     /// <summary>
     /// Runs commands in one transaction on the given connection; a deadlocked command is run
-    /// again (as SqlCommandExecutor does) while the transaction is still alive.
+    /// again (as SqlCommandExecutor does) while the transaction is still alive. Queued commands
+    /// run together in ExecuteTransaction, which commits them, or runs the whole batch again in
+    /// a new transaction when the options retry the error.
     /// </summary>
     public class SqlTransactionalExecutor : IDisposable
     {
         private readonly SqlCommandExecutor executor;
+
+        private readonly IsolationLevel isolationLevel;
+
+        private readonly int sleepTimeBetweenRetries;
+
+        private readonly List<SqlCommand> queuedCommands = new List<SqlCommand>();
 
         public SqlConnection Connection { get; private set; }
 
@@ -44,6 +55,47 @@ namespace Evsano.Framework.CommandExecutor
                 connection.Open();
             Transaction = connection.BeginTransaction(isolationLevel);
             executor = new SqlCommandExecutor(sleepTimeBetweenRetries);
+            this.isolationLevel = isolationLevel;
+            this.sleepTimeBetweenRetries = sleepTimeBetweenRetries;
+        }
+
+        public void QueueQuery(SqlCommand command)
+        {
+            queuedCommands.Add(command);
+        }
+
+        public void ExecuteTransaction()
+        {
+            ExecuteTransaction(DefaultReExecuteOptions.Instance);
+        }
+
+        public void ExecuteTransaction(IReExecuteOptions reExecuteOptions)
+        {
+            for (int executedCount = 0; ; executedCount++)
+            {
+                try
+                {
+                    foreach (SqlCommand command in queuedCommands)
+                    {
+                        Enlist(command).ExecuteNonQuery();
+                    }
+                    Transaction.Commit();
+                    queuedCommands.Clear();
+                    return;
+                }
+                catch (SqlException ex)
+                {
+                    // A deadlock victim's transaction is already rolled back by the server.
+                    if (Transaction.Connection != null)
+                        Transaction.Rollback();
+                    if (executedCount >= reExecuteOptions.MaxExecutionTry || !reExecuteOptions.ReExecute(ex))
+                        throw;
+                    Logger.Trace("Transaction failed (error {0}). Attempt to rexecute {1}/{2}.", ex.Number, executedCount, reExecuteOptions.MaxExecutionTry);
+                    Thread.Sleep(sleepTimeBetweenRetries);
+                    Transaction.Dispose();
+                    Transaction = Connection.BeginTransaction(isolationLevel);
+                }
+            }
         }
 
         private SqlCommand Enlist(SqlCommand command)
