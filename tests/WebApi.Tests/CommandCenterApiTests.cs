@@ -6,10 +6,12 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Runtime.CompilerServices;
 using System.Security.Principal;
 using System.Threading;
 using System.Web;
 using System.Web.Http;
+using System.Web.SessionState;
 using System.Web.Http.Controllers;
 using System.Web.Http.Dispatcher;
 using ccw::CommandCenter.WebAPI;
@@ -34,6 +36,9 @@ namespace WebApi.Tests
         static CommandCenterApiTests()
         {
             CommandCenterServices.Initialize();
+            // APIHelper's statistics cache reads the configuration once: before the tests'
+            // HttpContext, which stands in for the web host's, makes ASP.NET's configuration answer.
+            RuntimeHelpers.RunClassConstructor(typeof(APIHelper).TypeHandle);
             // The web host's configuration, whose routes are ASP.NET's, as under the web server,
             // for an application at the root.
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
@@ -46,10 +51,16 @@ namespace WebApi.Tests
             return TokenManager.GenerateToken(new AuthorizationTicket(1, "system", 1, user, "restore-1", 30));
         }
 
-        private static HttpResponseMessage Send(HttpMethod method, string path, string scheme = null, string key = null, HttpContent content = null)
+        private static HttpResponseMessage Send(HttpMethod method, string path, string scheme = null, string key = null, HttpContent content = null, bool session = false)
         {
-            // The handlers set the principal on the request's HttpContext, as under the web server.
+            // The handlers set the principal on the request's HttpContext, as under the web server;
+            // the start gives API requests their session.
             HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/" + path, ""), new HttpResponse(TextWriter.Null));
+            if (session)
+            {
+                SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("s1", new SessionStateItemCollection(),
+                    new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            }
             var request = new HttpRequestMessage(method, "http://127.0.0.1/" + path) { Content = content };
             request.SetRequestContext(new WebHostRequestContext { Configuration = config });
             if (scheme != null)
@@ -127,7 +138,8 @@ namespace WebApi.Tests
             Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Get, "messages/inbox/unread").StatusCode);
             Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Get, "messages/inbox/unread", "Client", "not-a-key").StatusCode);
             // A well-formed key whose Directory Server session is unknown.
-            Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Get, "messages/inbox/unread", "Client", SystemKey("admin")).StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Get, "messages/inbox/unread", "Client",
+                TokenManager.GenerateToken(new AuthorizationTicket(1, "acme", 7, "jdoe", "no-such-session", 30))).StatusCode);
             // The system routes take only the System scheme.
             Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Get, "system/servers/web", "Client", SystemKey()).StatusCode);
         }
@@ -159,6 +171,23 @@ namespace WebApi.Tests
             Assert.Contains("\"Name\":\"ProntoServer04\"", response.Content.ReadAsStringAsync().Result);
             Assert.Equal("ProntoServer04", ModulesHelper.GetProntoName(4));
             Assert.Equal("", ModulesHelper.GetProntoName(5));
+        }
+
+        [Fact]
+        public void AClientKeyOfADirectorySessionSignsTheUserIn()
+        {
+            // As the sign-in does: a Directory Server session, cached under its restore key.
+            var session = DirectoryServerCache.Instance.CreateDirectoryServerClient("acme", "jdoe", "secret");
+            string key = TokenManager.GenerateToken(new AuthorizationTicket(1, "acme", 7, "jdoe", session.GetRestoreGuid(), 30));
+
+            // Signed in, the user reaches the action, whose role filter keeps it for System keys.
+            var response = Send(HttpMethod.Put, "system/projects/5/datasets/ds-1", "Client", key, new StringContent(""), session: true);
+
+            Assert.Equal(HttpStatusCode.Forbidden, response.StatusCode);
+            Assert.Same(session, HttpContext.Current.Session["DirectoryServerClient"]);
+            Assert.Equal("jdoe", ((AuthenticatedIdentity)HttpContext.Current.User.Identity).DirectoryServerClient.UserName);
+            // The principal factory keeps the client in the session, which the start gives each request.
+            Assert.Equal(HttpStatusCode.Unauthorized, Send(HttpMethod.Put, "system/projects/5/datasets/ds-1", "Client", key, new StringContent("")).StatusCode);
         }
 
         [Fact]

@@ -1,6 +1,6 @@
 using Evsano.Framework.Security;
 using CommandCenter.WebAPI.Filters;
-using DirectoryServer.DirSrvCDLL;
+using static DirectoryServer.DirSrvCDLL;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
@@ -24,8 +24,8 @@ namespace CommandCenter.WebAPI.Controllers.Modules
         [AuthorizeObject("moduleId", "START_STOP")]
         public HttpResponseMessage Put(int projectId, int moduleId)
         {
-            CurrentIdentity.DirectoryServerClient.SetItemState((uint)moduleId, ItemState.kItemStateStop);
-            ModulesHelper.UpdateProntoModuleStatus(CurrentIdentity.DirectoryServerClient, projectId, moduleId, ItemState.kItemStateStop);
+            CurrentIdentity.DirectoryServerClient.SetItemState((uint)moduleId, ItemState.VXD_ITEM_STOP);
+            ModulesHelper.UpdateProntoModuleStatus(CurrentIdentity.DirectoryServerClient, projectId, moduleId, ItemState.VXD_ITEM_STOP);
 
             return Request.CreateResponse(HttpStatusCode.OK);
         }

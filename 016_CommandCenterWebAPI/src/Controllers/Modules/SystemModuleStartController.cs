@@ -1,6 +1,6 @@
 using Evsano.Framework.Security;
 using CommandCenter.WebAPI.Filters;
-using DirectoryServer.DirSrvCDLL;
+using static DirectoryServer.DirSrvCDLL;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
@@ -47,8 +47,8 @@ namespace CommandCenter.WebAPI.Controllers.Modules
                 return Request.CreateResponse(HttpStatusCode.Forbidden);
             }
 
-            CurrentIdentity.DirectoryServerClient.SetItemState((uint)moduleId, ItemState.kItemStateStart);
-            ModulesHelper.UpdateSystemModuleStatus(CurrentIdentity.DirectoryServerClient, moduleId, ItemState.kItemStateStart);
+            CurrentIdentity.DirectoryServerClient.SetItemState((uint)moduleId, ItemState.VXD_ITEM_ACTIVE);
+            ModulesHelper.UpdateSystemModuleStatus(CurrentIdentity.DirectoryServerClient, moduleId, ItemState.VXD_ITEM_ACTIVE);
 
             return Request.CreateResponse(HttpStatusCode.OK);
         }

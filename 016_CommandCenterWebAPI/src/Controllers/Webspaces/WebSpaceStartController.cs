@@ -5,7 +5,7 @@ using Evsano.Framework.Security;
 
 using CommandCenter.WebAPI.Filters;
 
-using DirectoryServer.DirSrvCDLL;
+using static DirectoryServer.DirSrvCDLL;
 
 namespace CommandCenter.WebAPI.Controllers.Webspaces
 {
@@ -16,7 +16,7 @@ namespace CommandCenter.WebAPI.Controllers.Webspaces
         [AuthorizeObject("webspaceId", "START_STOP")]
         public HttpResponseMessage Put(int webspaceId)
         {
-            CurrentIdentity.DirectoryServerClient.SetItemState((uint)webspaceId, ItemState.START_GROUP);
+            CurrentIdentity.DirectoryServerClient.SetItemState((uint)webspaceId, ItemState.VXD_ITEM_ACTIVE);
             return Request.CreateResponse(HttpStatusCode.OK);
         }
     }
