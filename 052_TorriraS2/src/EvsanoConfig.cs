@@ -16,7 +16,7 @@ namespace Torrira.S2
 {
     public static class EvsanoConfig
     {
-        public static void Register(string applicationName, Configuration configuration)
+        public static void Register(string applicationName, System.Configuration.Configuration configuration)
         {
             // Setup DBConfigService only if the configService was not already setup via  web.config AcuityConfigService handler
             var configSetting = configuration.ConnectionStrings.ConnectionStrings["CentralConfiguration"].ConnectionString;

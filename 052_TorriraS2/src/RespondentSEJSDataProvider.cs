@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Web;
 using Evsano.API;
 using Evsano.API.SurveyEngine;
-using Evsano.API.VariableManagement;
 using Evsano.Framework.Diagnostic.SurveyEngine;
 using Torrira.SurveyEngine;
 using Torrira.SurveyEngine.BLL.SessionManagement;

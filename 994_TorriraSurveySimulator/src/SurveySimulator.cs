@@ -9,6 +9,7 @@ using Evsano.Data;
 using Evsano.Model.ClientDatabase;
 using Torrira.Diagnostic;
 using Torrira.StateManagement;
+using Torrira.SurveyEngine.BLL;
 using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.DAL;
 using Torrira.SurveyEngine.DAL.Client;

@@ -4,7 +4,6 @@ using Evsano.API.Exceptions.SurveyEngine;
 using Evsano.API.SurveyEngine;
 using Evsano.API.Settings;
 using Evsano.Data;
-using Evsano.Framework.Middleware;
 using Evsano.Utilities;
 using System;
 using System.Configuration;
