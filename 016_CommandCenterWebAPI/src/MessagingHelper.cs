@@ -7,7 +7,6 @@ using CommandCenter.API.Definition;
 using CommandCenter.API.Enums;
 using CommandCenter.WebAPI.Converters.Messaging;
 using Torrira.Data;
-using Torrira.Data.DataManager;
 
 namespace CommandCenter.WebAPI
 {
@@ -15,7 +14,7 @@ namespace CommandCenter.WebAPI
 	{
 		public static IEnumerable<Messaging> GetMessages(MessageTypes messageTypes, string sort, int contextId, int userId)
 		{
-			var connection = BaseBusinessClass.GetSystemDBConnection() as SqlConnection;
+			var connection = Torrira.Service.ProviderFactory.Instance.GetSystemDBConnection() as SqlConnection;
 			try
 			{
 				// A leading "-" is removed here; the inbox query sorts ascending and the outbox
@@ -63,15 +62,15 @@ namespace CommandCenter.WebAPI
 		public static Guid SendMessage(Messaging messaging, int contextId, int userId)
 		{
 			// Stores the message once, then puts it into each recipient's inbox.
-			messaging.Id = MailData.StoreMessage(Convert.ToInt32(contextId), userId, messaging.Subject, messaging.Body, messaging.Recipients.ToList(), messaging.RecipientsNames);
+			messaging.Id = DataManager.MailData.StoreMessage(Convert.ToInt32(contextId), userId, messaging.Subject, messaging.Body, messaging.Recipients.ToList(), messaging.RecipientsNames);
 			foreach (var recipient in messaging.Recipients.ToList())
-				MailData.AddAllNewSentMessagesToInbox(Convert.ToInt32(contextId), recipient);
+				DataManager.MailData.AddAllNewSentMessagesToInbox(Convert.ToInt32(contextId), recipient);
 			return messaging.Id;
 		}
 
 		public static Messaging GetMessage(MessageTypes messageTypes, Guid messageId)
 		{
-			var connection = BaseBusinessClass.GetSystemDBConnection() as SqlConnection;
+			var connection = Torrira.Service.ProviderFactory.Instance.GetSystemDBConnection() as SqlConnection;
 			try
 			{
 				// Table name picked from the enum only; the id is bound as a parameter.
@@ -103,7 +102,7 @@ namespace CommandCenter.WebAPI
 
 		public static void DeleteMessage(MessageTypes messageTypes, Guid messageId)
 		{
-			var connection = BaseBusinessClass.GetSystemDBConnection() as SqlConnection;
+			var connection = Torrira.Service.ProviderFactory.Instance.GetSystemDBConnection() as SqlConnection;
 			try
 			{
 				// Messages are soft-deleted and later left out of listings by Deleted=0.

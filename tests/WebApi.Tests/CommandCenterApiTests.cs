@@ -102,6 +102,8 @@ namespace WebApi.Tests
         [InlineData("diagnostics/sessions/recorded/8", "RecordedSession", typeof(AuthenticationHandler))] // 16 diagnostics
         [InlineData("monitoring/createsession", "CreateSession", typeof(AuthenticationHandler))]
         [InlineData("messages/inbox/unread", "MessagesUnreadCount", typeof(AuthenticationHandler))]       // 18 messages
+        [InlineData("messages/inbox/0f8fad5b-d9cb-469f-a165-70867728950e", "MessageInbox", typeof(AuthenticationHandler))]
+        [InlineData("messages/outbox", "MessagesOutbox", typeof(AuthenticationHandler))]
         [InlineData("projects/5/tasks/status", "TaskStatus", typeof(AuthenticationHandler))]              // 19 tasks
         [InlineData("tasks/schedules/0f8fad5b-d9cb-469f-a165-70867728950e/run", "TaskScheduleRun", typeof(AuthenticationHandler))]
         [InlineData("reports/folders/6", "ReportFolder", typeof(AuthenticationHandler))]                  // 22 reports

@@ -4,7 +4,6 @@ using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;
 using CommandCenter.API.Definition;
-using CommandCenter.API.Definition.Messages;
 using CommandCenter.API.Enums;
 using CommandCenter.WebAPI.Filters;
 using Torrira.Data;
@@ -19,7 +18,7 @@ namespace CommandCenter.WebAPI.Controllers.Messages
 		[AuthorizeSecurityRole(Evsano.Framework.Security.SecurityRole.Client)]
 		public HttpResponseMessage Get(Guid messageId)
 		{
-			var message = MessagingHelper.GetMessage(MessageTypes.Received, messageId);
+			var message = MessagingHelper.GetMessage(MessageTypes.Inbox, messageId);
 			return Request.CreateResponse(HttpStatusCode.OK, message);
 		}
 
@@ -28,7 +27,7 @@ namespace CommandCenter.WebAPI.Controllers.Messages
 		public HttpResponseMessage Delete(Guid messageId)
 		{
 
-			MessagingHelper.DeleteMessage(MessageTypes.Received, messageId);
+			MessagingHelper.DeleteMessage(MessageTypes.Inbox, messageId);
 			return Request.CreateResponse(HttpStatusCode.OK);
 		}
     }

@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;
 using CommandCenter.API.Definition;
-using CommandCenter.API.Definition.Messages;
 using CommandCenter.API.Enums;
 using CommandCenter.WebAPI.Filters;
 using Torrira.Data;
@@ -20,7 +19,7 @@ namespace CommandCenter.WebAPI.Controllers.Messages
 		[AuthorizeSecurityRole(Evsano.Framework.Security.SecurityRole.Client)]
 		public HttpResponseMessage Get(int? offset = null, int? limit = null, string sort = null, string search = null)
 		{
-			var message = MessagingHelper.GetMessages(MessageTypes.Sent, sort, CurrentIdentity.DSContextId, CurrentIdentity.DSUserId);
+			var message = MessagingHelper.GetMessages(MessageTypes.Outbox, sort, CurrentIdentity.DSContextId, CurrentIdentity.DSUserId);
 			return Request.CreateResponse(DataTableHelper.GetDataTableResult(message, CurrentIdentity.Language, offset, limit, sort, search, null, true));
 		}
 

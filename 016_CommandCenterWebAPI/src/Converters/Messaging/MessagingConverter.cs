@@ -34,7 +34,7 @@ namespace CommandCenter.WebAPI.Converters.Messaging
                        MsgRead = messageType == MessageTypes.Inbox ? row.Field<bool?>("MsgRead") ?? false : false,
                        SenderName = row.Field<string>("SenderName") ?? "",
                        Subject = row.Field<string>("Subject") ?? "",
-                       RecipientsNames = messageType == MessageTypes.Sent ? row.Field<string>("RecipientsNames") ?? "" : "",
+                       RecipientsNames = messageType == MessageTypes.Outbox ? row.Field<string>("RecipientsNames") ?? "" : "",
                        MessageDate = messageType == MessageTypes.Inbox ? row.Field<DateTime>("DateReceived") : row.Field<DateTime>("CreationDate"),
                        MessageType = messageType
                    };
@@ -58,7 +58,7 @@ namespace CommandCenter.WebAPI.Converters.Messaging
                 MsgRead = messageType == MessageTypes.Inbox ? row.Field<bool?>("MsgRead") ?? false : false,
                 SenderName = row.Field<string>("SenderName") ?? "",
                 Subject = row.Field<string>("Subject") ?? "",
-                RecipientsNames = messageType == MessageTypes.Sent ? row.Field<string>("RecipientsNames") ?? "" : "",
+                RecipientsNames = messageType == MessageTypes.Outbox ? row.Field<string>("RecipientsNames") ?? "" : "",
                 MessageDate = messageType == MessageTypes.Inbox ? row.Field<DateTime>("DateReceived") : row.Field<DateTime>("CreationDate"),
                 MessageType = messageType
             };
