@@ -53,6 +53,26 @@ namespace Torrira.SAT.BLL.Context
             }
         }
 
+        /// <summary>
+        /// The publication data of the survey's questionnaire (null when never published), its dates
+        /// turned from UTC into the given time zone, as the survey's modification date is shown.
+        /// </summary>
+        public object GetDeployInfo(int clientId, int surveyId, TimeZoneInfo timeZone)
+        {
+            using (IQuestionnaireManagementContext ctx = ContextProvider.GetQuestionnaireManagementContext(clientId, false))
+            {
+                var info = (Evsano.Data.DTO.DeployInfoDTO)ctx.GetQuestionnaireDeployInfo(surveyId);
+                if (info != null)
+                {
+                    Func<DateTime?, DateTime?> toTimeZone = date => date.HasValue ? TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(date.Value, DateTimeKind.Utc), timeZone) : date;
+                    info.PublishedDate = toTimeZone(info.PublishedDate);
+                    info.QuestionnaireLastModificationDate = toTimeZone(info.QuestionnaireLastModificationDate);
+                    info.ThemeLastModificationDate = toTimeZone(info.ThemeLastModificationDate);
+                }
+                return info;
+            }
+        }
+
         private int CreateQuestionnaire(int clientId, int userId, int questionnaireId, string name, string description,
         bool useS2, string language, bool withCopy = false)
         {

@@ -28,7 +28,6 @@ namespace Torrira.SAT.BLL.DataServices
     using Evsano.Framework.Extensions;
     using Torrira.SurveyEngine.Parser;
     using Newtonsoft.Json.Linq;
-    using ErrorType = Evsano.API.Enums.ErrorType;
 
     public partial class QuestionnaireDataService
     {

@@ -102,7 +102,7 @@ namespace Torrira.SAT.BLL.Facades
             return CreateVariable(question, type, question.Name);
         }
 
-        public IVariable CreateVariable(IQuestion question, VariableType type, string name, VariableDataType dataType = VariableDataType.Discrete, bool validateUniqueName = true)
+        public IVariable CreateVariable(IQuestion question, VariableType type, string name, VariableDataType dataType = VariableDataType.Text, bool validateUniqueName = true)
         {
             ValidateVariableName(name);
 
@@ -369,6 +369,14 @@ namespace Torrira.SAT.BLL.Facades
             }
 
             return variables.Select(q => q.Name);
+        }
+
+        public IVariable GetByName(int questionnaireId, string name)
+        {
+            return (from _v in unitOfWork.Variables.GetQueryable()
+                    join _q in unitOfWork.BlockItems.OfType<global::Torrira.SAT.DAL.Entities.Question>().AsQueryable() on _v.QuestionId equals _q.Id
+                    where _q.Block.QuestionnaireId == questionnaireId && _v.Name == name
+                    select _v).FirstOrDefault();
         }
 
         public IVariable GetByName(string name)
