@@ -1,8 +1,5 @@
 namespace ASP
 {
-    using Evsano.MVCFramework;
-    using Evsano.MVCFramework.Abstractions;
-    using Evsano.MVCFramework.Abstractions.Controllers;
     using System.ComponentModel.DataAnnotations;
     using System.Security;
     using System.Security.Cryptography;
@@ -10,7 +7,6 @@ namespace ASP
     using System.Security.Principal;
     using System.Web;
     using System.Web.Configuration;
-    using System.Web.Http;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
@@ -19,16 +15,12 @@ namespace ASP
     using System.Web.Security;
     using System.Web.SessionState;
     using System.Web.UI;
-    using WebMatrix.Data;
-    using WebMatrix.WebData;
     using System.Web.Helpers;
     
     #line 2 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditorsStructure\_HeatMapAdvanceEditor.cshtml"
-    using Evsano.API.Types.CommonResult;
 
 #line default
 #line hidden
-    using Evsano.CommonResult;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/Questionnaire/AdvanceEditorsStructure/_HeatMapAdvanceEditor.cshtml")]
