@@ -7,6 +7,7 @@ using Evsano.API.Utilities;
 using MelviVio.Web.Controls.Grids;
 using MelviVio.Web.Controls.Logic;
 using Evsano.API.Exceptions;
+using Evsano.Data;
 
 namespace Torrira.SAT.BLL.DataServices
 {

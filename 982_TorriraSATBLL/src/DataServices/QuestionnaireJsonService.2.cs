@@ -47,7 +47,7 @@ namespace Torrira.SAT.BLL.DataServices
                         // With no stored text at all, each language gets the built-in resource
                         // string for this entry, looked up under that language's culture; the
                         // culture constructor throws for a name it does not recognize.
-                        texts = state.languages.ToDictionary(l => l, l => (Resources.Types.ResourceManager.GetString(string.Format("TranslateTheme_{0}Text", g.Name), new CultureInfo(l, false)))).Compact();
+                        texts = state.languages.ToDictionary(l => l, l => (global::Resources.Types.ResourceManager.GetString(string.Format("TranslateTheme_{0}Text", g.Name), new CultureInfo(l, false)))).Compact();
                     }
                     else
                     {
@@ -72,7 +72,7 @@ namespace Torrira.SAT.BLL.DataServices
 
                     if (themeTexts.Count() == 0)
                     {
-                        texts = themeLanguages.ToDictionary(l => l, l => (Resources.Types.ResourceManager.GetString(string.Format("TranslateTheme_{0}Text", g.Name), new CultureInfo(l, false)))).Compact();
+                        texts = themeLanguages.ToDictionary(l => l, l => (global::Resources.Types.ResourceManager.GetString(string.Format("TranslateTheme_{0}Text", g.Name), new CultureInfo(l, false)))).Compact();
                     }
                     else
                     {

@@ -10,6 +10,7 @@ using Evsano.API.Survey;
 using Evsano.API.WebAPI.Definition.Questionnaire;
 using Evsano.Framework.Extensions;
 using Evsano.Model;
+using Evsano.Data;
 using System.Globalization;
 
 namespace Torrira.SAT.BLL.DataServices

@@ -5,6 +5,7 @@ using System.Collections.Concurrent;
 using Torrira.SurveyEngine.Parser;
 using Evsano.Data;
 using Evsano.API.Exceptions;
+using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
 
 namespace Torrira.SAT.BLL.Facades
 {

@@ -19,6 +19,7 @@ using System.Linq;
 using System.Reflection;
 using Torrira.SAT.DAL.Entities;
 using Torrira.SurveyEngine.Parser;
+using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
 
 namespace Torrira.SAT.BLL.Facades
 {

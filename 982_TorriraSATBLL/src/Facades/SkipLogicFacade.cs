@@ -12,6 +12,7 @@ using Evsano.Model.ClientDatabase;
 using Torrira.SAT.DAL.Entities;
 using Torrira.SAT.DAL.Entities.Builders;
 using Torrira.SurveyEngine.Parser;
+using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
 using Resources;
 
 namespace Torrira.SAT.BLL.Facades
