@@ -8,6 +8,7 @@ namespace Evsano.API.Enums
         None = 0,
         Below = 1,
         Right = 2,
-        Custom = 3
+        Custom = 3,
+        YesWithoutSelectableList = 4
     }
 }

@@ -12,6 +12,8 @@ namespace Evsano.API.Enums
         AskSurveyComplete = 5,
         SkipOnce = 6,
         Conditional = 7,
-        Terminate = 8
+        Terminate = 8,
+        QuestionPosition = 9,
+        PreviousAnswerCode = 10
     }
 }

@@ -27,6 +27,9 @@ namespace Evsano.API.Enums
 		Deprecated = 18,
 		None = 19,
 		SelectOption = 20,
-		UncheckOption = 21
+		UncheckOption = 21,
+		LookUpVariableValue = 22,
+		Pause = 23,
+		DisplayMessage = 24
 	}
 }

@@ -14,6 +14,7 @@ namespace Evsano.API.Enums
 		ReverseOrder = 6,
 		RandomReverse = 7,
 		Individual = 8,
-		RandomEachTime = 9
+		RandomEachTime = 9,
+		AlwaysRandomStartToEnd = 10
 	}
 }

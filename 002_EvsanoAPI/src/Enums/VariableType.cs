@@ -42,6 +42,11 @@ namespace Evsano.API.Enums
         CategoryCalculation = 34,
         Helper = 35,
         QuestionSatisfaction = 36,
-        URL = 37
+        URL = 37,
+        Data = 38,
+        UniqueIdentifier = 39,
+        Other = 40,
+        FrequencyRead = 41,
+        Program = 42
     }
 }

@@ -43,12 +43,12 @@ namespace Torrira.SAT.BLL.DataServices
             {
                 // The panel is looked up by the name given on the action; if no panel has that
                 // name, the action stays as it was and validAction is left unchanged.
-                var panel = panelFacade.Value.GetPanelByName(actionItem.GetPropertyValue<SetPanelistDataProperties>(SetPanelistDataProperties.PanelName));
+                var panel = panelFacade.Value.GetPanelByName(actionItem.GetPropertyValue<SetPanelistDataProperties>(SetPanelistDataProperties.PanelId));
                 panelId = panel?.Id;
                 if (panelId != null)
                 {
                     PanelistDataDefinition panelistDataDefinition = new PanelistDataDefinition();
-                    QuestionActionValueType valueType = QuestionActionValueType.FixedValue;
+                    QuestionActionValueType valueType = QuestionActionValueType.Absolute;
                     string value = string.Empty;
 
                     foreach (var item in actionItem.ActionSubItems)
@@ -59,7 +59,7 @@ namespace Torrira.SAT.BLL.DataServices
                             value = item.GetPropertyValue("DataName");
                             if (!Enum.TryParse(item.GetPropertyValue("ValueType"), out valueType))
                             {
-                                valueType = QuestionActionValueType.FixedValue;
+                                valueType = QuestionActionValueType.Absolute;
                             }
                             // An exception while checking one name leaves that item out and moves
                             // on to the next sub-item rather than ending the whole check.
@@ -89,8 +89,8 @@ namespace Torrira.SAT.BLL.DataServices
                     {
                         // The panel name is replaced by the panel's numeric Id, and the kept items
                         // are serialized into the Value property.
-                        actionItem.SetPropertyValue(SetPanelistDataProperties.PanelName, panelId.ToString());
-                        actionItem.SetPropertyValue(SelectionProperties.Value, TorriraSerializer.Serialize<PanelistDataDefinition>(panelistDataDefinition));
+                        actionItem.SetPropertyValue(SetPanelistDataProperties.PanelId, panelId.ToString());
+                        actionItem.SetPropertyValue(SetPanelistDataProperties.JSONDefinition, TorriraSerializer.Serialize<PanelistDataDefinition>(panelistDataDefinition));
                         validAction = true;
                     }
                 }
@@ -120,8 +120,8 @@ namespace Torrira.SAT.BLL.DataServices
 
         private void ValidateExecuteSQL(ActionItem actionItem, ref bool validAction)
         {
-            string dbConnection = actionItem.GetPropertyValue<ExecuteSQLProperties>(ExecuteSQLProperties.DBConnectionString);
-            string dbConnectionType = actionItem.GetPropertyValue<ExecuteSQLProperties>(ExecuteSQLProperties.DBConnectionType);
+            string dbConnection = actionItem.GetPropertyValue<ExecuteSQLProperties>(ExecuteSQLProperties.ConnectionString);
+            string dbConnectionType = actionItem.GetPropertyValue<ExecuteSQLProperties>(ExecuteSQLProperties.DataSourceType);
             string resultMapping = actionItem.GetPropertyValue<ExecuteSQLProperties>(ExecuteSQLProperties.ResultMapping);
 
             // An action with no connection string or no connection type is left unchanged and
@@ -203,9 +203,9 @@ namespace Torrira.SAT.BLL.DataServices
         private bool IsChoiceColumnType(ColumnType value)
         {
             return value == ColumnType.CheckBox ||
-                value == ColumnType.DropDown ||
+                value == ColumnType.DropDownList ||
                 value == ColumnType.RadioButton ||
-                value == ColumnType.Image ||
+                value == ColumnType.ImageSelector ||
                 value == ColumnType.Chart;
         }
 
@@ -289,7 +289,7 @@ namespace Torrira.SAT.BLL.DataServices
         {
             // Computed variables are skipped here because the action passes number them, so no
             // variable gets two positions from the question's own list.
-            foreach (IVariable variable in question.Variables.Where(variable => variable.VariableTypeEnum != Evsano.API.Enums.VariableType.ComputedVariable))
+            foreach (IVariable variable in question.Variables.Where(variable => variable.VariableTypeEnum != Evsano.API.Enums.VariableType.Computed))
             {
                 variable.Position = position++;
             }

@@ -50,7 +50,7 @@ namespace Torrira.SAT.BLL.DataServices
                 ExportSetting("MinOpenEndLength", oeSettings.MinLength);
                 // Only the plain OpenEnd type carries a column label, and an empty title writes no
                 // row.
-                if (oeSettings.TypeEnum == GridOpenEndType.OpenEnd && !string.IsNullOrEmpty(openEndTitle))
+                if (oeSettings.TypeEnum == GridOpenEndType.ColumnType && !string.IsNullOrEmpty(openEndTitle))
                 {
                     ExportSetting(openEndLabelClass, openEndTitle);
                 }
@@ -453,7 +453,7 @@ namespace Torrira.SAT.BLL.DataServices
             // that TryParse rejects turns into the enum's default, not the previous value, because
             // TryParse always assigns its out parameter.
             var actionValueType = QuestionActionValueType.Absolute;
-            var disposition = DispositionCode.Screener;
+            var disposition = DispositionCode.ScreenedOut;
             int id = 0;
             string propertyName = string.Empty;
             string propertyValue = string.Empty;
@@ -565,7 +565,7 @@ namespace Torrira.SAT.BLL.DataServices
                         case "Question":
                             Evsano.API.Entities.IQuestion questionActionParam = null;
                             Evsano.API.Enums.QuestionActionBranchingType branchingType;
-                            var branchingTypeSet = Enum.TryParse(qAction.GetPropertyValue(BranchToProperties.BranchingType), out branchingType);
+                            var branchingTypeSet = Enum.TryParse(qAction.GetPropertyValue(BranchToProperties.BranchToType), out branchingType);
                             // With branching by previous answer code the value is not a question
                             // id, so it is exported unchanged. The same happens when BranchingType
                             // is missing or cannot be parsed.
@@ -594,8 +594,8 @@ namespace Torrira.SAT.BLL.DataServices
                                 propertyValue = propertyValue.Replace("[", string.Empty).Replace("]", string.Empty);
                             }
                             else if (!string.IsNullOrEmpty(propertyValue) && qAction.Properties.Any(x => x.Name == "ValueType") &&
-                                (qAction.GetPropertyValue("ValueType").Equals(QuestionActionValueType.Expression.ToString(), StringComparison.OrdinalIgnoreCase) ||
-                                qAction.GetPropertyValue("ValueType").Equals(((byte)QuestionActionValueType.Expression).ToString(), StringComparison.OrdinalIgnoreCase)))
+                                (qAction.GetPropertyValue("ValueType").Equals(QuestionActionValueType.Formula.ToString(), StringComparison.OrdinalIgnoreCase) ||
+                                qAction.GetPropertyValue("ValueType").Equals(((byte)QuestionActionValueType.Formula).ToString(), StringComparison.OrdinalIgnoreCase)))
                             {
                                 generatedSQL = propertyValue;
                             }
@@ -704,10 +704,10 @@ namespace Torrira.SAT.BLL.DataServices
             foreach (PanelistDataDefinition.PanelistData panelistData in panelistDataDefinition.PanelistDatas)
             {
                 AddRowToDataTable(QuestionnaireServiceKey.PANELDATA, string.Empty, string.Empty, "DataName", panelistData.AttributeName);
-                var isValueExpression = panelistData.ValueType == QuestionActionValueType.Expression;
+                var isValueExpression = panelistData.ValueType == QuestionActionValueType.Formula;
                 // Anything other than an expression is labelled "Value". Only expressions get
                 // compiled text.
-                var valueType = isValueExpression ? QuestionActionValueType.Expression.ToString() : "Value";
+                var valueType = isValueExpression ? QuestionActionValueType.Formula.ToString() : "Value";
                 AddRowToDataTable(QuestionnaireServiceKey.PROPERTY, string.Empty, string.Empty, "ValueType", valueType);
                 var generatedSQLValue = isValueExpression && exportLogicLegacyParser != null ? exportLogicLegacyParser.Value.GetExpressionStack(panelistData.Value) : string.Empty;
                 AddRowToDataTable(QuestionnaireServiceKey.PROPERTY, string.Empty, generatedSQLValue, "Value", panelistData.Value);

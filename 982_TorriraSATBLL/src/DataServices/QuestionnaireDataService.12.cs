@@ -46,7 +46,7 @@ namespace Torrira.SAT.BLL.DataServices
                     // synchronized block's position only for GroupHorizontal with a
                     // SynchronizeWith target. Every other pattern leaves it empty, so a position
                     // written for another pattern would not be read back consistently.
-                    AddRowToDataTable(QuestionnaireServiceKey.RANDOMIZATION, entry.StartBlock.Name + "-" + entry.EndBlock.Name, string.Empty, entry.RandomizationPattern.ToString(), entry.RandomizationPattern == RandomizationPattern.GroupHorizontal && entry.SynchronizeWith != null ? entry.SynchronizeWith.Position.ToString() : string.Empty);
+                    AddRowToDataTable(QuestionnaireServiceKey.RANDOMIZATION, entry.StartBlock.Name + "-" + entry.EndBlock.Name, string.Empty, entry.RandomizationPattern.ToString(), entry.RandomizationPattern == RandomizationPattern.Synchronized && entry.SynchronizeWith != null ? entry.SynchronizeWith.Position.ToString() : string.Empty);
 
                     // The start, end and seed rows repeat the same range as separate keyed rows.
                     // The block names appear both in the summary row and here.
@@ -194,7 +194,7 @@ namespace Torrira.SAT.BLL.DataServices
             {
                 AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.RESPONSE_TRACKING_MODE, string.Empty, string.Empty, (ResponseChangeTrackingMode)version.SurveyOption.ResponseChangeTrackingMode);
 
-                if (version.SurveyOption.ResponseChangeTrackingMode == (int)ResponseChangeTrackingMode.SelectedVariables)
+                if (version.SurveyOption.ResponseChangeTrackingMode == (int)ResponseChangeTrackingMode.TrackVariables)
                 {
                     // The variable list is written with every square bracket removed. For example,
                     // "[Q1],[Q2]" becomes "Q1,Q2".
@@ -262,49 +262,49 @@ namespace Torrira.SAT.BLL.DataServices
                 // URL is non-empty.
                 AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.TERMINATION_ACTION, string.Empty, string.Empty, projectSettings.Value.TerminationAction);
 
-                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.TERMINATION_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.TerminationImmediateMessage, language));
+                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.TERMINATION_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.TerminationMessage, language));
                 if (projectSettings.Value.TerminationUrl != null && projectSettings.Value.TerminationUrl.Length > 0)
                 {
                     AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.TERMINATION_ACTION_REDIRECT_URL, string.Empty, string.Empty, projectSettings.Value.TerminationUrl);
                 }
 
                 AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.QUOTA_ACTION, string.Empty, string.Empty, projectSettings.Value.QuotaMetOrCloseAction);
-                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.QUOTA_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.SurveyQuotaImmediateMessage, language));
+                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.QUOTA_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.QuotaMetClosedMessage, language));
                 if (projectSettings.Value.QuotaMetOrCloseRedirectUrl != null && projectSettings.Value.QuotaMetOrCloseRedirectUrl.Length > 0)
                 {
                     AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.QUOTA_ACTION_REDIRECT_URL, string.Empty, string.Empty, projectSettings.Value.QuotaMetOrCloseRedirectUrl);
                 }
 
                 AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.COMPLETED_ACTION, string.Empty, string.Empty, version.SurveyOption.CompletedTerminationAction);
-                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.COMPLETED_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.CompletedTerminationImmediateMessage, language));
+                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.COMPLETED_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.CompletedTerminationMessage, language));
                 if (version.SurveyOption.CompletedRedirectUrl != null && version.SurveyOption.CompletedRedirectUrl.Length > 0)
                 {
                     AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.COMPLETED_ACTION_REDIRECT_URL, string.Empty, string.Empty, version.SurveyOption.CompletedRedirectUrl);
                 }
 
                 AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.INTERRUPTED_ACTION, string.Empty, string.Empty, version.SurveyOption.InterruptedTerminationAction);
-                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.INTERRUPTED_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.TerminationInterruptedMessage, language));
+                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.INTERRUPTED_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.InterruptedTerminationMessage, language));
                 if (version.SurveyOption.InterruptedRedirectUrl != null && version.SurveyOption.InterruptedRedirectUrl.Length > 0)
                 {
                     AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.INTERRUPTED_ACTION_REDIRECT_URL, string.Empty, string.Empty, version.SurveyOption.InterruptedRedirectUrl);
                 }
 
                 AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.SCREENEDOUT_ACTION, string.Empty, string.Empty, version.SurveyOption.ScreenedOutTerminationAction);
-                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.SCREENEDOUT_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.TerminationScreenedOutMessage, language));
+                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.SCREENEDOUT_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.ScreenedOutTerminationMessage, language));
                 if (version.SurveyOption.ScreenedOutRedirectUrl != null && version.SurveyOption.ScreenedOutRedirectUrl.Length > 0)
                 {
                     AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.SCREENEDOUT_ACTION_REDIRECT_URL, string.Empty, string.Empty, version.SurveyOption.ScreenedOutRedirectUrl);
                 }
 
                 AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.INACTIVE_SURVEY_ACTION, string.Empty, string.Empty, projectSettings.Value.InactiveSurveyAction);
-                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.INACTIVE_SURVEY_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.SurveyInactiveMessage, language));
+                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.INACTIVE_SURVEY_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.InactiveSurveyMessage, language));
                 if (projectSettings.Value.InactiveSurveyUrl != null && projectSettings.Value.InactiveSurveyUrl.Length > 0)
                 {
                     AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.INACTIVE_SURVEY_ACTION_REDIRECT_URL, string.Empty, string.Empty, projectSettings.Value.InactiveSurveyUrl);
                 }
 
                 AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.SURVEY_REACCESS_ACTION, string.Empty, string.Empty, projectSettings.Value.SurveyReaccessAction);
-                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.SURVEY_REACCESS_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.SurveyReAccessMessage, language));
+                AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.SURVEY_REACCESS_ACTION_MESSAGE, string.Empty, string.Empty, context.Messages.GetMessageText(context.QuestionnaireId, MessageCodeType.SurveyReaccessMessage, language));
                 if (projectSettings.Value.SurveyReaccessUrl != null && projectSettings.Value.SurveyReaccessUrl.Length > 0)
                 {
                     AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.SURVEY_REACCESS_ACTION_REDIRECT_URL, string.Empty, string.Empty, projectSettings.Value.SurveyReaccessUrl);
@@ -316,7 +316,7 @@ namespace Torrira.SAT.BLL.DataServices
 
                 // The SAML attribute matters only for SAML2 access and is exported only in that
                 // mode.
-                if (projectSettings.Value.SurveyAccessMode == SurveyAccessModes.SAML2)
+                if (projectSettings.Value.SurveyAccessMode == SurveyAccessModes.SAML)
                 {
                     AddRowToDataTable(QuestionnaireServiceKey.SETTING, QuestionnaireServiceKey.SAML_ATTRIBUTE, string.Empty, string.Empty, version.SurveyOption.SAMLAttribute);
                 }

@@ -173,7 +173,7 @@ namespace Torrira.SAT.BLL.DataServices
         /// </summary>
         private bool IsInternalSetting(IQuestionSettingDefinition setting)
         {
-            return (setting.Type == QuestionTypeSettingType.Internal)
+            return (setting.Type == QuestionTypeSettingType.HtmlInternal)
                       || (setting.Name == "ColumnNames")
                       || (setting.Name == "RowLeftLabels")
                       || (setting.Name == "RowRightLabels")

@@ -36,7 +36,7 @@ namespace Torrira.SAT.BLL.DataServices
             if (questionnaireActionItems.Count > 0)
             {
                 Boolean isDuplicationRequired = false;
-                foreach (ActionItem item in questionnaireActionItems.Where(x => x.ActionType == QuestionActionType.AddVariable))
+                foreach (ActionItem item in questionnaireActionItems.Where(x => x.ActionType == QuestionActionType.ComputeVariable))
                     ValidateComputeVariable(item, ref isDuplicationRequired, true);
 
                 // AddVariable actions that created duplicates are saved first so the action
@@ -123,7 +123,7 @@ namespace Torrira.SAT.BLL.DataServices
             // Builder logic whose conditions all referenced unknown variables would be empty, so
             // it is removed instead of kept; text syntax keeps its Syntax even without resolved
             // conditions.
-            if (item.LogicSyntaxType == SkipLogicSyntaxType.Builder && conditionCount == 0)
+            if (item.LogicSyntaxType == SkipLogicSyntaxType.Normal && conditionCount == 0)
             {
                 if (item.SkipLogic is IQuestionSettingSkipLogic)
                     ClearInvalidQuestionSettingSkipLogic(item);
@@ -207,8 +207,8 @@ namespace Torrira.SAT.BLL.DataServices
                     // Only dynamic, random and rotation patterns are imported at questionnaire
                     // level. Value 0 means no synchronization; otherwise it must be in range
                     // 1..count and must not point at this entry's own position.
-                    if ((randomization.Pattern == RandomizationPattern.Dynamic ||
-                        randomization.Pattern == RandomizationPattern.Random ||
+                    if ((randomization.Pattern == RandomizationPattern.RandomEachTime ||
+                        randomization.Pattern == RandomizationPattern.Permutation ||
                         randomization.Pattern == RandomizationPattern.Rotation) &&
                         (randomization.Value == 0 ||
                         (randomization.Value != position &&
@@ -326,8 +326,8 @@ namespace Torrira.SAT.BLL.DataServices
                 if (grid.Columns.Any(c => !string.IsNullOrEmpty(c.Label)) || grid.Question.Type.Name == "ChoiceGrid" || grid.Question.Type.Name == "ImageChoiceGrid")
                 {
                     if (grid.Columns.Any(c => c.ColumnType == ColumnType.List ||
-                                              c.ColumnType == ColumnType.Dropdown ||
-                                              c.ColumnType == ColumnType.Image))
+                                              c.ColumnType == ColumnType.DropDownList ||
+                                              c.ColumnType == ColumnType.ImageSelector))
                     {
                         // Existing rows shift down by one so the inserted header row can take
                         // position 0.
@@ -393,7 +393,7 @@ namespace Torrira.SAT.BLL.DataServices
                     string originalName = name;
                     // The name is made unique again even when it came from the import; any rename
                     // is recorded so logic that uses the imported name can be remapped.
-                    var newGridVariable = context.Variables.CreateVariable(grid.Question, VariableType.BaseVariable, GetUniqueVariableName(name), VariableDataType.Nominal, false);
+                    var newGridVariable = context.Variables.CreateVariable(grid.Question, VariableType.Discrete, GetUniqueVariableName(name), VariableDataType.ChoiceList, false);
                     newGridVariable.MaxMention = 1;
                     newGridVariable.Question = grid.Question;
                     createdVariableNames[colIndex] = newGridVariable.Name;
@@ -404,12 +404,12 @@ namespace Torrira.SAT.BLL.DataServices
                     IChoiceList variableChoices = grid.Columns.ElementAt(colIndex).ChoiceListId.HasValue ? context.ChoiceLists.GetById(grid.Columns.ElementAt(colIndex).ChoiceListId.Value) : null;
                     if (variableChoices != null && variableChoices.Choices != null && variableChoices.Choices.Count() > 0)
                     {
-                        newGridVariable.VariableTypeEnum = VariableType.ChoiceListVariable;
+                        newGridVariable.VariableTypeEnum = VariableType.Choice;
                         newGridVariable.ChoiceList = variableChoices;
 
                         // List and image columns allow several answers, one per choice, so
                         // MaxMention becomes the choice count.
-                        if (grid.Columns[colIndex].ColumnType == ColumnType.List || grid.Columns[colIndex].ColumnType == ColumnType.Image)
+                        if (grid.Columns[colIndex].ColumnType == ColumnType.List || grid.Columns[colIndex].ColumnType == ColumnType.ImageSelector)
                         {
                             newGridVariable.MaxMention = variableChoices.Choices.Count();
                             currentQuestionMaxMentionIsChoiceCount = true;
@@ -418,7 +418,7 @@ namespace Torrira.SAT.BLL.DataServices
                     else if (
                         grid.Columns[colIndex].ColumnType == ColumnType.Date ||
                         grid.Columns[colIndex].ColumnType == ColumnType.Time ||
-                        grid.Columns[colIndex].ColumnType == ColumnType.Numeric)
+                        grid.Columns[colIndex].ColumnType == ColumnType.NumericAnswer)
                     {
                         newGridVariable.DataTypeEnum = VariableDataType.Numeric;
                     }

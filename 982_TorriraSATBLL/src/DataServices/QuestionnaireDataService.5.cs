@@ -306,7 +306,7 @@ namespace Torrira.SAT.BLL.DataServices
                         for (int i = 0; i < actions.Length; i++)
                         {
                             IQuestionAction action = actions[i];
-                            context.QuestionActions.Delete(action, DeleteItemLevel.ForceDelete);
+                            context.QuestionActions.Delete(action, DeleteItemLevel.Question);
                         }
                         context.VerifyQuestionnaireIntegrityBeforeDelete(questionnaireId, null, Enumerable.Empty<int>(), existingQuestion.Variables.ToArray());
                         IVariable[] variables = existingQuestion.Variables.ToArray();
@@ -394,9 +394,9 @@ namespace Torrira.SAT.BLL.DataServices
             switch (questionTypeName)
             {
                 case "LookupTable":
-                    return DataContext.Current.License.HasFeature(FeatureType.Lookup);
+                    return DataContext.Current.License.HasFeature(FeatureType.LookupTables);
                 case "FileUpload":
-                    return DataContext.Current.License.HasFeature(FeatureType.FileUpload);
+                    return DataContext.Current.License.HasFeature(FeatureType.FileUploadQuestion);
                 default:
                     return true;
             }
@@ -426,7 +426,7 @@ namespace Torrira.SAT.BLL.DataServices
                 }
             }
 
-            currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Regular, uniqueVariableName);
+            currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Normal, uniqueVariableName);
             currentVariable.ChoiceList = currentChoiceList;
             // For multi-mention types, MaxMention counts the choices that are not exclusive, with
             // a minimum of 1. For example, 4 choices with 1 exclusive give 3. This count only
@@ -469,7 +469,7 @@ namespace Torrira.SAT.BLL.DataServices
                     currentChoiceList = context.ChoiceLists.CreateChoiceList(context.QuestionnaireVersion);
                     // Choice types share one list between the question and its variable, so
                     // choices imported later land on both.
-                    currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Regular, GetUniqueVariableName(currentQuestion.Name));
+                    currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Normal, GetUniqueVariableName(currentQuestion.Name));
                     currentVariable.ChoiceList = currentChoiceList;
                     break;
                 case "Slider":
@@ -484,7 +484,7 @@ namespace Torrira.SAT.BLL.DataServices
                     currentChoiceList = context.ChoiceLists.CreateChoiceList(context.QuestionnaireVersion);
                     break;
                 case "HeatMap":
-                    currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Regular, GetUniqueVariableName(currentQuestion.Name));
+                    currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Normal, GetUniqueVariableName(currentQuestion.Name));
                     break;
                 case "RespondentEmail":
                 case "RespondentPhone":
@@ -501,17 +501,17 @@ namespace Torrira.SAT.BLL.DataServices
                     currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Continuous, GetUniqueVariableName(currentQuestion.Name), VariableDataType.Number);
                     break;
                 case "OpenEndAnswer":
-                    currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Regular, GetUniqueVariableName(currentQuestion.Name));
+                    currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Normal, GetUniqueVariableName(currentQuestion.Name));
                     currentVariable.HasOpenEnd = true;
                     break;
                 case "FileUpload":
-                    currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Continuous, GetUniqueVariableName(currentQuestion.Name), VariableDataType.Object);
+                    currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Continuous, GetUniqueVariableName(currentQuestion.Name), VariableDataType.File);
                     break;
                 case "DateTimeAnswer":
                     currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Continuous, GetUniqueVariableName(currentQuestion.Name), VariableDataType.Date);
                     break;
                 case "Signature":
-                    currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Continuous, GetUniqueVariableName(currentQuestion.Name), VariableDataType.Object);
+                    currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Continuous, GetUniqueVariableName(currentQuestion.Name), VariableDataType.File);
                     break;
                 case "RunningTotal":
                 case "ImageChoiceGrid":

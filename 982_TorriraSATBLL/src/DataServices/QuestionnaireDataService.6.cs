@@ -233,7 +233,7 @@ namespace Torrira.SAT.BLL.DataServices
                 // These variables are numbers that also take an open end; the setting stores the
                 // unique name.
                 var variableName = GetUniqueVariableName(settingValue);
-                var variable = context.Variables.CreateVariable(currentQuestion, VariableType.Number, variableName, VariableDataType.Number, false);
+                var variable = context.Variables.CreateVariable(currentQuestion, VariableType.Continuous, variableName, VariableDataType.Number, false);
                 variable.HasOpenEnd = true;
                 context.Questions.SetSetting<string>(currentQuestion, settingName, variableName);
                 AddVariable(variableName, variable);
@@ -502,14 +502,14 @@ namespace Torrira.SAT.BLL.DataServices
                     break;
 
                 case "minrequiredanswers":
-                    if ((column.ColumnType == ColumnType.CheckBox || column.ColumnType == ColumnType.Image) && int.TryParse(settingValue, out intValue))
+                    if ((column.ColumnType == ColumnType.CheckBox || column.ColumnType == ColumnType.ImageSelector) && int.TryParse(settingValue, out intValue))
                     {
                         ImportColumnTypeSetting(column, settingName, intValue);
                     }
                     break;
 
                 case "maxallowedanswers":
-                    if ((column.ColumnType == ColumnType.CheckBox || column.ColumnType == ColumnType.Image) && int.TryParse(settingValue, out intValue))
+                    if ((column.ColumnType == ColumnType.CheckBox || column.ColumnType == ColumnType.ImageSelector) && int.TryParse(settingValue, out intValue))
                     {
                         ImportColumnTypeSetting(column, settingName, intValue);
                     }
@@ -524,7 +524,7 @@ namespace Torrira.SAT.BLL.DataServices
                     // checked whole.
                     var imageSettingValue = settingValue.Substring(0, settingValue.Length - imageSettingValueUnit);
 
-                    if (column.ColumnType == ColumnType.Image && int.TryParse(imageSettingValue, out intValue))
+                    if (column.ColumnType == ColumnType.ImageSelector && int.TryParse(imageSettingValue, out intValue))
                     {
                         ImportColumnTypeSetting(column, settingName, settingValue);
                     }
@@ -541,7 +541,7 @@ namespace Torrira.SAT.BLL.DataServices
 
                 case "rightlabel":
                 case "leftlabel":
-                    if (column.ColumnType == ColumnType.Numeric || column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.Slider)
+                    if (column.ColumnType == ColumnType.NumericAnswer || column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.Slider)
                     {
                         ImportColumnTranslatableSetting(column, settingName, settingValue);
                     }
@@ -549,7 +549,7 @@ namespace Torrira.SAT.BLL.DataServices
 
                 case "minvalue":
                 case "maxvalue":
-                    if (column.ColumnType == ColumnType.Numeric || column.ColumnType == ColumnType.Slider || column.ColumnType == ColumnType.Rating)
+                    if (column.ColumnType == ColumnType.NumericAnswer || column.ColumnType == ColumnType.Slider || column.ColumnType == ColumnType.StarRating)
                     {
                         ImportColumnTypeSetting(column, settingName, settingValue);
                     }
@@ -571,21 +571,21 @@ namespace Torrira.SAT.BLL.DataServices
 
                 case "defaultvalue":
                     decimal decimalValue;
-                    if ((column.ColumnType == ColumnType.Numeric || column.ColumnType == ColumnType.Slider) && decimal.TryParse(settingValue, out decimalValue))
+                    if ((column.ColumnType == ColumnType.NumericAnswer || column.ColumnType == ColumnType.Slider) && decimal.TryParse(settingValue, out decimalValue))
                     {
                         ImportColumnTypeSetting(column, settingName, decimalValue);
                     }
                     break;
 
                 case "noanswervalue":
-                    if (column.ColumnType == ColumnType.Numeric && int.TryParse(settingValue, out intValue))
+                    if (column.ColumnType == ColumnType.NumericAnswer && int.TryParse(settingValue, out intValue))
                     {
                         ImportColumnTypeSetting(column, settingName, intValue);
                     }
                     break;
 
                 case "displaynoanswer":
-                    if (column.ColumnType == ColumnType.Numeric && bool.TryParse(settingValue, out booleanValue))
+                    if (column.ColumnType == ColumnType.NumericAnswer && bool.TryParse(settingValue, out booleanValue))
                     {
                         ImportColumnTypeSetting(column, settingName, booleanValue);
                     }
@@ -593,14 +593,14 @@ namespace Torrira.SAT.BLL.DataServices
 
                 case "cursorposition":
                 case "showcurrentvalue":
-                    if (column.ColumnType == ColumnType.Numeric)
+                    if (column.ColumnType == ColumnType.NumericAnswer)
                     {
                         ImportColumnTypeSetting(column, settingName, settingValue);
                     }
                     break;
 
                 case "styleid":
-                    if (column.ColumnType == ColumnType.Numeric)
+                    if (column.ColumnType == ColumnType.NumericAnswer)
                     {
                         var styleId = 0;
                         // A style id is kept only when it is an integer that names an existing
@@ -612,7 +612,7 @@ namespace Torrira.SAT.BLL.DataServices
 
                 case "selectvaluelabel":
                 case "noanswerlabel":
-                    if (column.ColumnType == ColumnType.Numeric)
+                    if (column.ColumnType == ColumnType.NumericAnswer)
                     {
                         ImportColumnTranslatableSetting(column, settingName, settingValue);
                     }
@@ -627,7 +627,7 @@ namespace Torrira.SAT.BLL.DataServices
                     break;
 
                 case "splitstarin":
-                    if (column.ColumnType == ColumnType.Rating && int.TryParse(settingValue, out intValue))
+                    if (column.ColumnType == ColumnType.StarRating && int.TryParse(settingValue, out intValue))
                     {
                         ImportColumnTypeSetting(column, settingName, intValue);
                     }
@@ -638,7 +638,7 @@ namespace Torrira.SAT.BLL.DataServices
                 case "selectedimageurl":
                 case "highlightedimageurl":
                 case "clearratinghoverimageurl":
-                    if (column.ColumnType == ColumnType.Rating)
+                    if (column.ColumnType == ColumnType.StarRating)
                     {
                         ImportColumnTranslatableSetting(column, settingName, settingValue);
                     }
@@ -649,7 +649,7 @@ namespace Torrira.SAT.BLL.DataServices
                 case "eliminationexcludedfields":
                     // Column elimination is read only for hybrid grids and for columns that hold a
                     // list of choices.
-                    if (currentQuestion.Type.Name == "HybridGrid" && (column.ColumnType == ColumnType.CheckBox || column.ColumnType == ColumnType.Search || column.ColumnType == ColumnType.DropDown || column.ColumnType == ColumnType.Image))
+                    if (currentQuestion.Type.Name == "HybridGrid" && (column.ColumnType == ColumnType.CheckBox || column.ColumnType == ColumnType.Search || column.ColumnType == ColumnType.DropDownList || column.ColumnType == ColumnType.ImageSelector))
                     {
                         ImportColumnTypeSetting(column, settingName, settingValue);
                     }

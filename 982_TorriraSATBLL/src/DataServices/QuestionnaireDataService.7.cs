@@ -58,7 +58,7 @@ namespace Torrira.SAT.BLL.DataServices
                     // The unique name may differ from the requested one, e.g. "Q1_C2_OE" may
                     // become a suffixed variant, so the block's name is reset to what was actually
                     // created.
-                    var opv = context.Variables.CreateVariable(currentQuestion, VariableType.Regular, GetUniqueVariableName(openEnd.VariableName), VariableDataType.QString);
+                    var opv = context.Variables.CreateVariable(currentQuestion, VariableType.Normal, GetUniqueVariableName(openEnd.VariableName), VariableDataType.Text);
 
                     //By default, every open-end has an other-specify variable. I can't control the variable type so I'll set it here
                     opv.HasOpenEnd = true;
@@ -228,7 +228,7 @@ namespace Torrira.SAT.BLL.DataServices
                         break;
                     case "color":
                         // Invalid colours are dropped silently, not stored.
-                        if (!ColorUtils.IsColorValid(settingValue))
+                        if (!Html.IsColorValid(settingValue))
                             break;
                         currentChoice.SetSetting<string>(settingName, settingValue);
                         break;
@@ -321,9 +321,9 @@ namespace Torrira.SAT.BLL.DataServices
                     // Placeholders without a choice part become Text variables. Those with choices
                     // become Regular variables that carry a choice list.
                     if (customVariable.Choices == null)
-                        currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Text, GetUniqueVariableName(customVariable.Name), VariableDataType.QString, showInHtml: true);
+                        currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Text, GetUniqueVariableName(customVariable.Name), VariableDataType.Text, showInHtml: true);
                     else
-                        currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Regular, GetUniqueVariableName(customVariable.Name), VariableDataType.QString, showInHtml: true);
+                        currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Normal, GetUniqueVariableName(customVariable.Name), VariableDataType.Text, showInHtml: true);
 
                     //By default, every open-end has an other-specify variable. I can't control the variable type so I'll set it here
                     currentVariable.HasOpenEnd = false;
@@ -478,7 +478,7 @@ namespace Torrira.SAT.BLL.DataServices
             var content = row.ItemArray.ElementAt(2).ToString();
             ColumnType type;
             if (!Enum.TryParse(row.ItemArray.ElementAt(3).ToString(), out type))
-                type = ColumnType.Hidden;
+                type = ColumnType.Unknown;
 
             // A ChoiceGrid keeps only its latest column, because the list is rebuilt on every
             // column row.
@@ -496,8 +496,8 @@ namespace Torrira.SAT.BLL.DataServices
                 default:
                     // An unparsable type falls back to Hidden. Outside RunningTotal and ChoiceGrid
                     // that becomes Number, so Hidden can never be chosen here.
-                    if (type == ColumnType.Hidden)
-                        type = ColumnType.Number;
+                    if (type == ColumnType.Unknown)
+                        type = ColumnType.NumericAnswer;
                     break;
             }
 

@@ -41,7 +41,7 @@ namespace Torrira.SAT.BLL.DataServices
                     // item.
                     case QuestionnaireServiceKey.SURVEY_TITLE:
                         projectSettings.Value.SetSurveyTitle(language, settingValue);
-                        var themeText = context.ThemeDefaultTexts.GetByItem(ThemeDefaultTextItem.ProjectTitle);
+                        var themeText = context.ThemeDefaultTexts.GetByItem(ThemeDefaultTextItem.SurveyTitle);
                         // Without a ProjectTitle default text there is no theme entry to update,
                         // so only the project setting changes.
                         if (themeText == null)

@@ -70,19 +70,19 @@ namespace Torrira.SAT.BLL.DataServices
             // never attach to the previous rule.
             currentSkipLogic = null;
             string logicDescription = row.ItemArray.ElementAt(3).ToString();
-            SkipLogicSyntaxType logicSyntaxType = SkipLogicSyntaxType.Descriptive;
-            ConditionType conditionType = ConditionType.Row;
+            SkipLogicSyntaxType logicSyntaxType = SkipLogicSyntaxType.Normal;
+            ConditionType conditionType = ConditionType.Empty;
             // The short-circuit matters here. When the text parses as a syntax type, conditionType
-            // keeps its Row default. When only the condition parse succeeds, logicSyntaxType has
-            // been reset to its default value by the failed TryParse, so it is that default, not
-            // Descriptive, that decides whether skip logic is created below.
+            // keeps its Empty default. When only the condition parse succeeds (an exported And/Or
+            // row), logicSyntaxType has been reset by the failed TryParse to its default, Normal,
+            // the builder (descriptive) syntax, so skip logic is created below.
             if (Enum.TryParse(logicDescription, true, out logicSyntaxType) || Enum.TryParse(logicDescription, true, out conditionType))
             {
                 string syntax = row.ItemArray.ElementAt(4).ToString();
                 // The condition type is stored as a byte, so its underlying values must fit in 0
                 // to 255.
                 questionnaireLogicItems.Add(new LogicItem(logicSyntaxType, (byte)conditionType, syntax));
-                if (logicSyntaxType == SkipLogicSyntaxType.Descriptive)
+                if (logicSyntaxType == SkipLogicSyntaxType.Normal)
                 {
                     currentParent = parent;
                     CreateSkipLogic();
@@ -140,7 +140,7 @@ namespace Torrira.SAT.BLL.DataServices
             {
                 if (!String.IsNullOrEmpty(propertyValue))
                 {
-                    currentAction.ExecutionCondition = new LogicItem(SkipLogicSyntaxType.Descriptive, 0, propertyValue);
+                    currentAction.ExecutionCondition = new LogicItem(SkipLogicSyntaxType.Normal, 0, propertyValue);
                 }
             }
             else
@@ -166,7 +166,7 @@ namespace Torrira.SAT.BLL.DataServices
                     // can follow sub-items.
                     if ((currentAction.ActionItemType == ActionItemType.None ||
                          (currentAction.ActionType == QuestionActionType.Selection && propertyName.Equals("AffectedRow")) ||
-                         (currentAction.ActionType == QuestionActionType.CreatePanelistData && propertyName.Equals("Panel")) ||
+                         (currentAction.ActionType == QuestionActionType.CreatePanelist && propertyName.Equals("Panel")) ||
                          (currentAction.ActionType == QuestionActionType.SetPanelistData && propertyName.Equals("Panel"))
                         ))
                     {
@@ -180,9 +180,9 @@ namespace Torrira.SAT.BLL.DataServices
                                || (currentAction.ActionType == QuestionActionType.SetVariableValue && propertyName.Equals("Variable", StringComparison.OrdinalIgnoreCase))
                                || currentAction.ActionType == QuestionActionType.ExecUrl
                                || (currentAction.ActionType == QuestionActionType.ParseTextVariable && (propertyName.Equals("RequestStatusCodeVariable", StringComparison.OrdinalIgnoreCase) || propertyName.Equals("RequestResponseVariable", StringComparison.OrdinalIgnoreCase) || propertyName.Equals("RequestDurationVariable", StringComparison.OrdinalIgnoreCase) || propertyName.Equals("InputVariable", StringComparison.OrdinalIgnoreCase) || propertyName.Equals("TargetVariable", StringComparison.OrdinalIgnoreCase)))
-                               || (currentAction.ActionType == QuestionActionType.CreatePanelistData && propertyName.Equals("Panel", StringComparison.OrdinalIgnoreCase))
+                               || (currentAction.ActionType == QuestionActionType.CreatePanelist && propertyName.Equals("Panel", StringComparison.OrdinalIgnoreCase))
                                || (currentAction.ActionType == QuestionActionType.SetPanelistData && propertyName.Equals("Panel", StringComparison.OrdinalIgnoreCase))
-                               || (currentAction.ActionType == QuestionActionType.CreatePanelistData && propertyName.Equals("ActionResultVariable", StringComparison.OrdinalIgnoreCase))
+                               || (currentAction.ActionType == QuestionActionType.CreatePanelist && propertyName.Equals("ActionResultVariable", StringComparison.OrdinalIgnoreCase))
                                ))
                         {
                             // These reference properties are stored with an "Id" suffix. For
@@ -296,7 +296,7 @@ namespace Torrira.SAT.BLL.DataServices
                 case QuestionActionType.SetPanelistData:
                     ValidateSetPanelistData(actionItem, ref validAction);
                     break;
-                case QuestionActionType.CreatePanelistData:
+                case QuestionActionType.CreatePanelist:
                     ValidateCreatePanelistData(actionItem, ref validAction);
                     break;
                 case QuestionActionType.ExecuteSQL:
@@ -323,7 +323,7 @@ namespace Torrira.SAT.BLL.DataServices
                 //expression validation
                 if (actionItem.ExecutionCondition != null)
                 {
-                    if (actionItem.ExecutionCondition.LogicSyntaxType == SkipLogicSyntaxType.Descriptive)
+                    if (actionItem.ExecutionCondition.LogicSyntaxType == SkipLogicSyntaxType.Normal)
                     {
                         // The parser is Lazy so it is built only once an action actually has a
                         // Descriptive condition.
@@ -341,17 +341,17 @@ namespace Torrira.SAT.BLL.DataServices
 
         private void ValidateParseTextVariable(ActionItem actionItem, ref bool validAction)
         {
-            var propertyValue = actionItem.GetPropertyValue(ParseTextVariableProperties.Variable).ToUpper();
+            var propertyValue = actionItem.GetPropertyValue(ParseTextVariableProperties.InputVariableId).ToUpper();
             var variableEntity = GetVariable(propertyValue);
 
-            var propertyValue2 = actionItem.GetPropertyValue(ParseTextVariableProperties.Target).ToUpper();
+            var propertyValue2 = actionItem.GetPropertyValue(ParseTextVariableProperties.TargetVariableId).ToUpper();
             var variableEntity2 = GetVariable(propertyValue2);
 
             // create the final action item
             if (variableEntity != null && variableEntity2 != null)
             {
-                actionItem.SetPropertyValue(ParseTextVariableProperties.Variable, variableEntity.Id.ToString());
-                actionItem.SetPropertyValue(ParseTextVariableProperties.Target, variableEntity2.Id.ToString());
+                actionItem.SetPropertyValue(ParseTextVariableProperties.InputVariableId, variableEntity.Id.ToString());
+                actionItem.SetPropertyValue(ParseTextVariableProperties.TargetVariableId, variableEntity2.Id.ToString());
                 validAction = true;
             }
         }
@@ -362,30 +362,30 @@ namespace Torrira.SAT.BLL.DataServices
             // and any name that is not found is kept as written.
             validAction = true;
 
-            // ExecUrlProperties.RequestStatusCodeVariable
-            string stringValue1 = actionItem.GetPropertyValue(ExecUrlProperties.RequestStatusCodeVariable).ToUpper();
+            // ExecUrlProperties.RequestStatusCodeVariableId
+            string stringValue1 = actionItem.GetPropertyValue(ExecUrlProperties.RequestStatusCodeVariableId).ToUpper();
             var variableEntity1 = GetVariable(stringValue1);
 
-            // ExecUrlProperties.RequestResponseVariable
-            string stringValue2 = actionItem.GetPropertyValue(ExecUrlProperties.RequestResponseVariable).ToUpper();
+            // ExecUrlProperties.RequestResponseVariableId
+            string stringValue2 = actionItem.GetPropertyValue(ExecUrlProperties.RequestResponseVariableId).ToUpper();
             var variableEntity2 = GetVariable(stringValue2);
 
-            // ExecUrlProperties.RequestDurationVariable
-            string stringValue3 = actionItem.GetPropertyValue(ExecUrlProperties.RequestDurationVariable).ToUpper();
+            // ExecUrlProperties.RequestDurationVariableId
+            string stringValue3 = actionItem.GetPropertyValue(ExecUrlProperties.RequestDurationVariableId).ToUpper();
             var variableEntity3 = GetVariable(stringValue3);
 
             // create the final action item
             if (variableEntity1 != null)
             {
-                actionItem.SetPropertyValue(ExecUrlProperties.RequestStatusCodeVariable, variableEntity1.Id.ToString());
+                actionItem.SetPropertyValue(ExecUrlProperties.RequestStatusCodeVariableId, variableEntity1.Id.ToString());
             }
             if (variableEntity2 != null)
             {
-                actionItem.SetPropertyValue(ExecUrlProperties.RequestResponseVariable, variableEntity2.Id.ToString());
+                actionItem.SetPropertyValue(ExecUrlProperties.RequestResponseVariableId, variableEntity2.Id.ToString());
             }
             if (variableEntity3 != null)
             {
-                actionItem.SetPropertyValue(ExecUrlProperties.RequestDurationVariable, variableEntity3.Id.ToString());
+                actionItem.SetPropertyValue(ExecUrlProperties.RequestDurationVariableId, variableEntity3.Id.ToString());
             }
         }
 
@@ -396,7 +396,7 @@ namespace Torrira.SAT.BLL.DataServices
             bool stop = false;
             // When the target type does not parse, TryParse sets branchType to its default, and
             // the branch is rejected through isDefined.
-            bool isDefined = Enum.TryParse(actionItem.GetPropertyValue(BranchToProperties.TargetType), out branchType);
+            bool isDefined = Enum.TryParse(actionItem.GetPropertyValue(BranchToProperties.BranchToType), out branchType);
             bool isQuestionPosition = branchType == QuestionActionBranchingType.QuestionPosition;
             string branchToValue = actionItem.GetPropertyValue(BranchToProperties.BranchTo).ToUpper();
             // Named targets are resolved only for non-position branches. A position target must
@@ -424,10 +424,10 @@ namespace Torrira.SAT.BLL.DataServices
 
         private void ValidateComputeVariable(ActionItem actionItem, ref bool validAction, bool createVariable = false)
         {
-            string propertyValue = actionItem.GetPropertyValue(ComputeVariableProperties.CompVariable).ToUpper();
+            string propertyValue = actionItem.GetPropertyValue(ComputeVariableProperties.CalculatedVariableName).ToUpper();
             if (!string.IsNullOrEmpty(propertyValue)
-                 && !string.IsNullOrEmpty(actionItem.GetPropertyValue(ComputeVariableProperties.CompFormula))
-                 && !string.IsNullOrEmpty(actionItem.GetPropertyValue(ComputeVariableProperties.ComputeOn)))
+                 && !string.IsNullOrEmpty(actionItem.GetPropertyValue(ComputeVariableProperties.Value))
+                 && !string.IsNullOrEmpty(actionItem.GetPropertyValue(ComputeVariableProperties.ValueType)))
             {
                 if (createVariable)
                 {
@@ -449,12 +449,12 @@ namespace Torrira.SAT.BLL.DataServices
 
                     // A name that is already taken is made unique. When it changes, the action is
                     // rewritten to the new name so it stays in step with the created variable.
-                    currentVariable = context.Variables.CreateVariable(actionItem.Question, VariableType.Regular, GetUniqueVariableName(propertyValue), varType, false);
+                    currentVariable = context.Variables.CreateVariable(actionItem.Question, VariableType.Normal, GetUniqueVariableName(propertyValue), varType, false);
                     AddVariable(currentVariable.Name, currentVariable);
 
                     if (propertyValue != currentVariable.Name)
                     {
-                        actionItem.SetPropertyValue(ComputeVariableProperties.CompVariable, currentVariable.Name);
+                        actionItem.SetPropertyValue(ComputeVariableProperties.CalculatedVariableName, currentVariable.Name);
                     }
                 }
                 validAction = true;
@@ -475,7 +475,7 @@ namespace Torrira.SAT.BLL.DataServices
 
         private void ValidatePanelistReward(ActionItem actionItem, ref bool validAction)
         {
-            string rewardValue = actionItem.GetPropertyValue(PanelistRewardProperties.RewardOn);
+            string rewardValue = actionItem.GetPropertyValue(PanelistRewardProperties.Points);
             if (!string.IsNullOrEmpty(rewardValue))
             {
                 validAction = true;
@@ -518,7 +518,7 @@ namespace Torrira.SAT.BLL.DataServices
 
             // At least one To recipient and a template are required. The trailing ";" is removed,
             // so "a@x;b@y;" becomes "a@x;b@y".
-            if (!string.IsNullOrEmpty(to) && !string.IsNullOrEmpty(actionItem.GetPropertyValue(SendEmailProperties.Template)))
+            if (!string.IsNullOrEmpty(to) && !string.IsNullOrEmpty(actionItem.GetPropertyValue(SendEmailProperties.Body)))
             {
                 actionItem.SetPropertyValue(SendEmailProperties.To, to.Remove(to.Length - 1));
                 actionItem.SetPropertyValue(SendEmailProperties.CC, !string.IsNullOrEmpty(cc) ? cc.Remove(cc.Length - 1) : string.Empty);
@@ -528,7 +528,7 @@ namespace Torrira.SAT.BLL.DataServices
 
         private void ValidateSetLoopRow(ActionItem actionItem, ref bool validAction)
         {
-            string blockProperty = actionItem.GetPropertyValue(SetLoopRowProperties.Block).ToUpper();
+            string blockProperty = actionItem.GetPropertyValue(SetLoopRowProperties.BlockId).ToUpper();
             var block = GetBlock(blockProperty);
             string valueType = actionItem.GetPropertyValue(SetLoopRowProperties.ValueType);
             string value = actionItem.GetPropertyValue(SetLoopRowProperties.Value).ToUpper();
@@ -539,11 +539,11 @@ namespace Torrira.SAT.BLL.DataServices
                 // value must name an existing variable and is then wrapped as "[NAME]".
                 if ((!string.IsNullOrEmpty(value) &&
                      (
-                         valueType == QuestionActionValueType.Value.ToString() ||
+                         valueType == "Value" ||
                          (valueType == QuestionActionValueType.Variable.ToString() && VariableExists(value))
                      )))
                 {
-                    actionItem.SetPropertyValue(SetLoopRowProperties.Block, block.Id.ToString());
+                    actionItem.SetPropertyValue(SetLoopRowProperties.BlockId, block.Id.ToString());
                     if (valueType == QuestionActionValueType.Variable.ToString())
                     {
                         actionItem.SetPropertyValue(SetLoopRowProperties.Value, "[" + value + "]");
@@ -555,7 +555,7 @@ namespace Torrira.SAT.BLL.DataServices
 
         private void ValidateSetVariableValue(ActionItem actionItem, ref bool validAction)
         {
-            string propertyValue = actionItem.GetPropertyValue(SetVariableValueProperties.Variable).ToUpper();
+            string propertyValue = actionItem.GetPropertyValue(SetVariableValueProperties.VariableId).ToUpper();
             var variableEntity = GetVariable(propertyValue);
             QuestionActionValueType valueType = QuestionActionValueType.Variable;
             string actionValueType = actionItem.GetPropertyValue(SetVariableValueProperties.ValueType);
@@ -567,15 +567,15 @@ namespace Torrira.SAT.BLL.DataServices
             {
                 if ((valueType == QuestionActionValueType.Variable || valueType == QuestionActionValueType.Formula) && !string.IsNullOrEmpty(actionValue))
                 {
-                    actionItem.SetPropertyValue(SetVariableValueProperties.Variable, variableEntity.Id.ToString());
+                    actionItem.SetPropertyValue(SetVariableValueProperties.VariableId, variableEntity.Id.ToString());
                     actionItem.SetPropertyValue(SetVariableValueProperties.ValueType, ((byte)valueType).ToString());
                     validAction = true;
                 }
             }
 
-            string actionBlock = actionItem.GetPropertyValue(SetVariableValueProperties.Row);
+            string actionBlock = actionItem.GetPropertyValue(SetVariableValueProperties.MatrixIndex);
             // Row defaults to "[$ROW]" whether or not the action turned out valid.
-            actionItem.SetPropertyValue(SetVariableValueProperties.Row, !string.IsNullOrEmpty(actionBlock) ? actionBlock : "[$ROW]");
+            actionItem.SetPropertyValue(SetVariableValueProperties.MatrixIndex, !string.IsNullOrEmpty(actionBlock) ? actionBlock : "[$ROW]");
         }
 
         private void ValidateSelection(ActionItem actionItem, ref bool validAction)
@@ -618,15 +618,15 @@ namespace Torrira.SAT.BLL.DataServices
                     if (selection.Selections.Count() > 0 && selection.Variables.Count() > 0)
                     {
                         //Update action
-                        string actionBlock = actionItem.GetPropertyValue(SelectionProperties.Row);
+                        string actionBlock = actionItem.GetPropertyValue(SelectionProperties.AffectedRow);
                         // Clearing drops every imported property, so the row is read beforehand
                         // and written back along with the serialized definition. NumColumns equals
                         // the number of selection values; for example, three Selection sub-items
                         // give "3".
                         actionItem.Properties.Clear();
-                        actionItem.SetPropertyValue(SelectionProperties.Row, !string.IsNullOrEmpty(actionBlock) ? actionBlock : "[$ROW]");
-                        actionItem.SetPropertyValue(SelectionProperties.SelectionDefinitionXml, TorriraSerializer.Serialize(selection));
-                        actionItem.SetPropertyValue(SelectionProperties.NumColumns, selection.Selections.Count().ToString());
+                        actionItem.SetPropertyValue(SelectionProperties.AffectedRow, !string.IsNullOrEmpty(actionBlock) ? actionBlock : "[$ROW]");
+                        actionItem.SetPropertyValue(SelectionProperties.JSONDefinition, TorriraSerializer.Serialize(selection));
+                        actionItem.SetPropertyValue(SelectionProperties.SelectionCount, selection.Selections.Count().ToString());
                         validAction = true;
                     }
                 }

@@ -511,10 +511,10 @@ namespace Torrira.SAT.BLL.DataServices
             // fetched again on the next call.
             if (maxQuestionsLimit == null)
             {
-                maxQuestionsLimit = DataContext.Current.License.GetMaxValue(Evsano.API.Enums.Client.LicenseCounterType.QUESTIONS);
-                maxVariablesLimit = DataContext.Current.License.GetMaxValue(Evsano.API.Enums.Client.LicenseCounterType.VARIABLES);
-                maxChoicesLimit = DataContext.Current.License.GetMaxValue(Evsano.API.Enums.Client.LicenseCounterType.CHOICES);
-                maxActionsLimit = DataContext.Current.License.GetMaxValue(Evsano.API.Enums.Client.LicenseCounterType.ACTIONS);
+                maxQuestionsLimit = DataContext.Current.License.GetMaxValue(Evsano.API.Enums.Client.LicenseCounterType.MaxQuestions);
+                maxVariablesLimit = DataContext.Current.License.GetMaxValue(Evsano.API.Enums.Client.LicenseCounterType.MaxQuestionVariables);
+                maxChoicesLimit = DataContext.Current.License.GetMaxValue(Evsano.API.Enums.Client.LicenseCounterType.MaxQuestionChoices);
+                maxActionsLimit = DataContext.Current.License.GetMaxValue(Evsano.API.Enums.Client.LicenseCounterType.MaxQuestionActions);
             }
         }
 

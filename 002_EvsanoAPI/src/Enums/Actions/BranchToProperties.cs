@@ -16,7 +16,8 @@ namespace Evsano.API.Enums.Actions
         QuestionIdToBranchTo = 3,
         BranchTo = 4,
         BranchToType = 5,
-        JumpToValueType = 6
+        JumpToValueType = 6,
+        Lastpage = 7
     }
 
     /// <summary>

@@ -11,6 +11,7 @@ namespace Evsano.API.Enums.Actions
         PanelId,
         JSONDefinition,
         AllowDuplicates = 5,
-        MarkAsPreCreated = 6
+        MarkAsPreCreated = 6,
+        PrimaryDataFieldAsQuestion = 7
     }
 }

@@ -9,6 +9,7 @@ namespace Evsano.API.Enums.Actions
         ConnectionString,
         SQLStatement,
         ResultMapping,
-        Mapping = 4
+        Mapping = 4,
+        CommandTimeOfExecution = 5
     }
 }
