@@ -11,6 +11,8 @@ namespace Evsano.API.Enums
         Numeric = 3,
         JSON = 4,
         HtmlInternal = 5,
-        ObjectItems = 6
+        ObjectItems = 6,
+        SingleTable = 7,
+        Card = 8
     }
 }

@@ -7,6 +7,7 @@ namespace Evsano.API.Enums
         /// </summary>
         Text = 0,
         RichText = 1,
-        Image = 2
+        Image = 2,
+        Url = 3
     }
 }

@@ -15,6 +15,7 @@ namespace Evsano.API.Enums
         Decimal = 7,
         None = 8,
         ChoiceList = 9,
-        Token = 10
+        Token = 10,
+        Binary = 11
     }
 }

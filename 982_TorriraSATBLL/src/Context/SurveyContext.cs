@@ -197,7 +197,7 @@ namespace Torrira.SAT.BLL.Context
 
             if (checkSecurity)
             {
-                DataContext.Get(clientId).Security.CheckPermission(Permissions.CreateSurvey, ObjectTypes.Survey, folderId, userId);
+                DataContext.Get(clientId).Security.CheckPermission(Permissions.Create, ObjectTypes.Survey, folderId, userId);
             }
 
             int _projectId = 0;
@@ -209,7 +209,7 @@ namespace Torrira.SAT.BLL.Context
 
             try
             {
-                DataContext.Get(clientId).License.Assert(LicenseCounterType.Survey, 1);
+                DataContext.Get(clientId).License.Assert(LicenseCounterType.TotalSurveys, 1);
 
                 if (_status == SurveyStatus.Active)
                 {
@@ -241,7 +241,7 @@ namespace Torrira.SAT.BLL.Context
             }
             finally
             {
-                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.Survey);
+                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.TotalSurveys);
                 DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveSurveys);
             }
         }
@@ -256,11 +256,11 @@ namespace Torrira.SAT.BLL.Context
 
             try
             {
-                DataContext.Get(clientId).License.Assert(LicenseCounterType.Survey, 1);
+                DataContext.Get(clientId).License.Assert(LicenseCounterType.TotalSurveys, 1);
 
                 // A survey created from a template always starts Inactive, so no active-survey
                 // license is asserted.
-                _projectId = CreateSurvey(clientId, userId, name, folderId, SurveyStatus.Inactive, string.Empty, isOffline, false, useS2);
+                _projectId = CreateSurvey(clientId, userId, name, folderId, SurveyStatus.NotOnline, string.Empty, isOffline, false, useS2);
                 // publicSource is true, so the template is read from public content, and its
                 // settings are read with the public-content flag below.
                 _questionnaireId = CopyQuestionnaire(clientId, userId, sourceId, _projectId, name, true, useS2, true);
@@ -292,7 +292,7 @@ namespace Torrira.SAT.BLL.Context
             }
             finally
             {
-                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.Survey);
+                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.TotalSurveys);
                 DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveSurveys);
             }
             return _projectId;
@@ -360,7 +360,7 @@ namespace Torrira.SAT.BLL.Context
             {
                 // Any SQL error first looks the survey up by name. If it is in the recycle bin,
                 // that exception takes precedence over the error numbers below.
-                if (DataContext.Get(clientId).Survey.GetSurvey(name).StatusEnum == SurveyStatus.ToDelete)
+                if (DataContext.Get(clientId).Survey.GetSurvey(name).StatusEnum == SurveyStatus.RecycleBin)
                 {
                     throw new InRecycleBinException();
                 }
@@ -456,17 +456,17 @@ namespace Torrira.SAT.BLL.Context
         public int CopySurvey(int clientId, int userId, string name, int? folderId, int sourceId, bool copyData, string language)
         {
             Torrira.Diagnostic.Logger.Trace("CopySurvey name={0} from id {1}", name, sourceId);
-            DataContext.Get(clientId).Security.CheckPermission(Permissions.CreateSurvey, ObjectTypes.Survey, sourceId, userId);
+            DataContext.Get(clientId).Security.CheckPermission(Permissions.Create, ObjectTypes.Survey, sourceId, userId);
             int _projectId = 0;
             int _questionnaireId = 0;
             try
             {
-                DataContext.Get(clientId).License.Assert(LicenseCounterType.Survey, 1);
+                DataContext.Get(clientId).License.Assert(LicenseCounterType.TotalSurveys, 1);
                 Evsano.Model.ClientDatabase.Survey source = GetSurvey(clientId, sourceId);
 
                 // The copy always starts Inactive. GetSurvey returns null for an unknown id, and
                 // reading its description then throws, which triggers the cleanup below.
-                _projectId = CreateSurvey(clientId, userId, name, folderId, SurveyStatus.Inactive, source.Description, source.IsCAPI, false, source.UseS2);
+                _projectId = CreateSurvey(clientId, userId, name, folderId, SurveyStatus.NotOnline, source.Description, source.IsCAPI, false, source.UseS2);
                 _questionnaireId = CopyQuestionnaire(clientId, userId, sourceId, _projectId, name, false, source.UseS2);
                 ProjectSettings sourceSettings = GetProjectSettings(clientId, sourceId);
                 ProjectSettings destinationSettings = GetProjectSettings(clientId, _projectId);
@@ -516,7 +516,7 @@ namespace Torrira.SAT.BLL.Context
             }
             finally
             {
-                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.Survey);
+                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.TotalSurveys);
                 DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveSurveys);
             }
 
@@ -534,7 +534,7 @@ namespace Torrira.SAT.BLL.Context
                 // The template row is created in the public content database with a generated id.
                 // The value 0 passed here fills the surveyId argument, which that method does not
                 // send.
-                _projectId = CreateSurveyTemplateWithoutSurveyId(0, userId, name, folderId, SurveyStatus.Inactive, description, source.IsCAPI, false, source.UseS2, parentCategoryId, imageString, timeToComplete);
+                _projectId = CreateSurveyTemplateWithoutSurveyId(0, userId, name, folderId, SurveyStatus.NotOnline, description, source.IsCAPI, false, source.UseS2, parentCategoryId, imageString, timeToComplete);
                 _questionnaireId = CopyQuestionnaireForSurveyTemplate(clientId, userId, sourceId, _projectId, name, source.UseS2);
 
                 ProjectSettings sourceSettings = GetProjectSettings(clientId, sourceId);
@@ -819,7 +819,7 @@ namespace Torrira.SAT.BLL.Context
             Torrira.Diagnostic.Logger.Info(string.Format("UpdateSurvey parameters: clientId={0}, userId={1}, id={2}, name={3}, statusValue={4}, folderId={5}, description={6}, isOffline={7}, publishInMarketSight={8}, useS2={9}"
                 , clientId, userId, id, name, statusValue, folderId, description, isOffline, publishInMarketSight, useS2));
 
-            DataContext.Get(clientId).Security.CheckPermission(Permissions.CreateSurvey, ObjectTypes.Survey, id, userId);
+            DataContext.Get(clientId).Security.CheckPermission(Permissions.Create, ObjectTypes.Survey, id, userId);
 
             SurveyDTO _dto = DataContext.Get(clientId).Survey.GetSurvey(id);
 
@@ -846,7 +846,7 @@ namespace Torrira.SAT.BLL.Context
                     if (_dto.StatusEnum != SurveyStatus.Active && status == SurveyStatus.Active)
                     {
                         DataContext.Get(clientId).License.Assert(LicenseCounterType.ActiveSurveys, 1);
-                        DataContext.Get(clientId).License.Assert(LicenseCounterType.ActiveResponse, 1);
+                        DataContext.Get(clientId).License.Assert(LicenseCounterType.Responses, 1);
                     }
 
                     DataContext.System.AppendChangeLogWithDescription(id, clientId, userId, ChangeLogEventType.Update, ChangeLogObjectType.Project,
@@ -888,7 +888,7 @@ namespace Torrira.SAT.BLL.Context
             {
                 // The name lookup runs before the error number is checked, so a name that now sits
                 // in the recycle bin is reported as such even for other SQL errors.
-                if (DataContext.Get(clientId).Survey.GetSurvey(name).StatusEnum == SurveyStatus.ToDelete)
+                if (DataContext.Get(clientId).Survey.GetSurvey(name).StatusEnum == SurveyStatus.RecycleBin)
                 {
                     throw new InRecycleBinException();
                 }
@@ -908,7 +908,7 @@ namespace Torrira.SAT.BLL.Context
             finally
             {
                 DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveSurveys);
-                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.ActiveResponse);
+                DataContext.Get(clientId).License.SendNotifications(LicenseCounterType.Responses);
             }
         }
 
@@ -917,7 +917,7 @@ namespace Torrira.SAT.BLL.Context
             SurveyDTO surveyDTO = DataContext.Get(clientId).Survey.GetSurvey(id);
 
             // if the survey is moved to recycle bin or permanentlyDeleteSurvey (which is used to move multiple survey from recycle bin to permanently delete) is set to true
-            if (surveyDTO.StatusEnum == SurveyStatus.ToDelete || permanentlyDeleteSurvey == true)
+            if (surveyDTO.StatusEnum == SurveyStatus.RecycleBin || permanentlyDeleteSurvey == true)
             // Then delete it permanently
             {
                 Torrira.Diagnostic.Logger.Trace("DeleteSurvey");
@@ -933,7 +933,7 @@ namespace Torrira.SAT.BLL.Context
 
         private void StopA4SModulesLinkedToSurvey(int surveyId)
         {
-            var projects = Evsano.Data.MultiModeContext.Current.Project.GetProjects(moduleEnabled: ModuleEnabled.A4S);
+            var projects = Evsano.Data.MultiModeContext.Current.Project.GetProjects(moduleEnabled: ModuleEnabled.ENABLED_A4S);
             foreach (var project in projects)
             {
                 var a4sModules = Evsano.Data.MultiModeContext.Current.Module[project.Id].GetModules(ModuleType.A4S)
@@ -984,8 +984,8 @@ namespace Torrira.SAT.BLL.Context
             // deleted permanently at once.
             if (_retentionDays > 0)
             {
-                DataContext.Get(clientId).Survey.UpdateSurveyStatus(id, userId, SurveyStatus.ToDelete);
-                Logger.Trace("Survey change status surveyId={0} UserId={1} Status={2}", id, userId, SurveyStatus.ToDelete);
+                DataContext.Get(clientId).Survey.UpdateSurveyStatus(id, userId, SurveyStatus.RecycleBin);
+                Logger.Trace("Survey change status surveyId={0} UserId={1} Status={2}", id, userId, SurveyStatus.RecycleBin);
 
                 // The status change above is already done. If stopping distributions, panel tasks
                 // or A4S modules fails, this is only logged and the survey stays in the recycle
@@ -993,7 +993,7 @@ namespace Torrira.SAT.BLL.Context
                 try
                 {
                     DataContext.Get(clientId).Distribute.StopDeletedSurveyDistributions(userId);
-                    if (DataContext.Get(clientId).License.HasFeature(FeatureType.Panelist))
+                    if (DataContext.Get(clientId).License.HasFeature(FeatureType.Panel))
                     {
                         // Stop transactionnal Panel Task linked to this projectId
                         var panelSampleIds = DataContext.Get(clientId).Panel.GetSurveySamples(id).Select(s => s.Id).ToArray();
@@ -1043,7 +1043,7 @@ namespace Torrira.SAT.BLL.Context
                 }
 
                 // Delete Panelist respondent
-                if (DataContext.Get(clientId).License.HasFeature(FeatureType.Panelist))
+                if (DataContext.Get(clientId).License.HasFeature(FeatureType.Panel))
                 {
                     DataContext.Get(clientId).Panelist.DeletePanelistRespondents(id);
                 }
@@ -1103,7 +1103,7 @@ namespace Torrira.SAT.BLL.Context
 
                 try
                 {
-                    using (SqlConnection _sqlConnection = DataContext.Config.CreateNewConnection(AcuityDbTypes.Client, clientId))
+                    using (SqlConnection _sqlConnection = DataContext.Config.CreateNewConnection(AcuityDbTypes.SAT, clientId))
                     {
                         using (System.Data.SqlClient.SqlCommand _cmd = new System.Data.SqlClient.SqlCommand("VX_sp_DeleteProjectSchema", _sqlConnection))
                         {
@@ -1221,7 +1221,7 @@ namespace Torrira.SAT.BLL.Context
             }
             else
             {
-                DataContext.Get(clientId).Survey.UpdateFolderStatus(folderId, userId, SurveyFolderStatus.ToDelete, false);
+                DataContext.Get(clientId).Survey.UpdateFolderStatus(folderId, userId, SurveyFolderStatus.RecycleBin, false);
             }
         }
 

@@ -104,7 +104,7 @@ namespace Torrira.SAT.BLL.DataServices
             shortcuts = version.SurveyOption.Shortcuts;
             // Resource lookups fall back to parent cultures only for the default language. Other
             // languages return just what their own culture holds.
-            resourceSets = languages.ToDictionary(lang => lang, lang => Types.ResourceManager.GetResourceSet(new CultureInfo(lang, false), true, lang == defaultLanguage));
+            resourceSets = languages.ToDictionary(lang => lang, lang => global::Resources.Types.ResourceManager.GetResourceSet(new CultureInfo(lang, false), true, lang == defaultLanguage));
 
             if (export)
             {
@@ -794,21 +794,21 @@ namespace Torrira.SAT.BLL.DataServices
                     // The setter presumably requires that action, and the import must not change
                     // the chosen action.
                     var termAction = projectSettings.TerminationAction;
-                    projectSettings.TerminationAction = TerminationActions.Message;
+                    projectSettings.TerminationAction = TerminationActions.DisplayMessage;
                     projectSettings.SetTerminationMessage(language, text);
                     projectSettings.TerminationAction = termAction;
                 }
                 else if (messageId == 5101) // quota met or closed message
                 {
                     var quotaClosedAction = projectSettings.QuotaMetOrCloseAction; ;
-                    projectSettings.QuotaMetOrCloseAction = QuotaMetOrCloseActions.Message;
+                    projectSettings.QuotaMetOrCloseAction = QuotaMetOrCloseActions.DisplayMessageAndExit;
                     projectSettings.SetQuotaMetOrCloseMessage(language, text);
                     projectSettings.QuotaMetOrCloseAction = quotaClosedAction;
                 }
                 else if (messageId == 5205) // survey reaccess message
                 {
                     var reaccessAction = projectSettings.SurveyReaccessAction;
-                    projectSettings.SurveyReaccessAction = SurveyReaccessActions.Message;
+                    projectSettings.SurveyReaccessAction = SurveyReaccessActions.DisplayMessage;
                     projectSettings.SetSurveyReaccessMessage(language, text);
                     projectSettings.SurveyReaccessAction = reaccessAction;
                 }
@@ -839,7 +839,7 @@ namespace Torrira.SAT.BLL.DataServices
                 }
                 if (currentTDT != null && questionnaireThemes.ContainsKey(id))
                 {
-                    UpdateTexts(row, (currentTDT.TypeEnum == ThemeDefaultTextType.Html), (lang, text) => questionnaireThemes[id].SetThemeText(currentTDT.Id, lang, text), true);
+                    UpdateTexts(row, (currentTDT.TypeEnum == ThemeDefaultTextType.RichText), (lang, text) => questionnaireThemes[id].SetThemeText(currentTDT.Id, lang, text), true);
                 }
             }
         }

@@ -287,7 +287,7 @@ namespace Torrira.SAT.BLL.Facades
         public int GetQuestionSynchronizationQuestionId(IQuestion question)
         {
             // The query result is thrown away, so this method always returns 0.
-            this.unitOfWork.QuestionsRandomizations.FindWhere(r => (int)r.RandomizationPattern == (int)QuestionRandomizationPattern.Synchronized && r.SynchronizeWithId.Value == question.Id);
+            this.unitOfWork.QuestionsRandomizations.FindWhere(r => (int)r.RandomizationPattern == (int)Evsano.API.Enums.RandomizationPattern.Synchronized && r.SynchronizeWithId.Value == question.Id);
 
             return 0;
         }
@@ -900,7 +900,7 @@ namespace Torrira.SAT.BLL.Facades
             {
                 // The connection is for the questionnaire's client database. Errors are logged and
                 // rethrown unchanged.
-                using (SqlConnection cn = DataContext.Config.CreateNewConnection(Evsano.Data.AcuityDbTypes.ClientData, context.Questionnaire.ContextId))
+                using (SqlConnection cn = DataContext.Config.CreateNewConnection(Evsano.Data.AcuityDbTypes.SAT, context.Questionnaire.ContextId))
                 {
                     using (SqlCommand cmd = new SqlCommand("VX_sp_CopyQuestionsTexts", cn))
                     {
@@ -1150,7 +1150,7 @@ namespace Torrira.SAT.BLL.Facades
 
                 // Tags are stripped so searches match visible text only. Empty values return null
                 // and leave any existing row untouched.
-                indexedObject.Value = value.StripHtmlTags();
+                indexedObject.Value = Html.StripHtmlTags(value);
 
                 return indexedObject;
             }
@@ -1265,7 +1265,7 @@ namespace Torrira.SAT.BLL.Facades
         {
             try
             {
-                using (SqlConnection cn = DataContext.Config.CreateNewConnection(Evsano.Data.AcuityDbTypes.ClientData, context.Questionnaire.ContextId))
+                using (SqlConnection cn = DataContext.Config.CreateNewConnection(Evsano.Data.AcuityDbTypes.SAT, context.Questionnaire.ContextId))
                 {
                     using (SqlCommand cmd = new SqlCommand("VX_sp_MoveQuestionToBlock", cn))
                     {

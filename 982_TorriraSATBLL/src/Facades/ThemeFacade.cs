@@ -98,7 +98,7 @@ namespace Torrira.SAT.BLL.Facades
         {
             try
             {
-                using (SqlConnection connection = DataContext.Config.CreateNewConnection(AcuityDbTypes.Client, _clientId))
+                using (SqlConnection connection = DataContext.Config.CreateNewConnection(AcuityDbTypes.SAT, _clientId))
                 {
                     using (SqlCommand command = new SqlCommand("VX_sp_CopyLookAndFeelMessages", connection))
                     {

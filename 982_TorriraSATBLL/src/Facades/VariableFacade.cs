@@ -45,7 +45,7 @@ namespace Torrira.SAT.BLL.Facades
                             && (onlyActiveVariables ? v.Question.Active == true : true) // Apply the active variable filter
                             && v.Question.Block.QuestionnaireId == context.QuestionnaireId
                             && (!onlyWithChoices || (v.ChoiceList != null && v.ChoiceList.Choices.Any(c => c.Visible)))
-                            && v.Question.Type.Id != (int)QuestionType.PageNo)
+                            && v.Question.Type.Id != (int)Evsano.Model.SAT.Enums.QuestionTypes.PageNo)
                 .OrderBy(v => v.Question.Block.Position)
                 .ThenBy(v => v.Question.Position);
 
@@ -508,7 +508,7 @@ namespace Torrira.SAT.BLL.Facades
         {
             return (from v in unitOfWork.Variables.GetQueryable()
                     join q in unitOfWork.BlockItems.OfType<global::Torrira.SAT.DAL.Entities.Question>().AsQueryable() on v.QuestionId equals q.Id
-                    where q.Block != null && q.Block.QuestionnaireId == questionnaireId && (v.VariableType == (int)VariableType.FrequencyRead || (v.VariableType == (int)VariableType.Program && (v.Question.Type.Id == (int)QuestionType.HeatMap || v.Question.Type.Id == (int)QuestionType.TextHighlighter)))
+                    where q.Block != null && q.Block.QuestionnaireId == questionnaireId && (v.VariableType == (int)VariableType.FrequencyRead || (v.VariableType == (int)VariableType.Program && (v.Question.Type.Id == (int)Evsano.Model.SAT.Enums.QuestionTypes.HeatMap || v.Question.Type.Id == (int)Evsano.Model.SAT.Enums.QuestionTypes.TextHighlighter)))
                     select v).ToList();
         }
 
@@ -619,7 +619,7 @@ namespace Torrira.SAT.BLL.Facades
                 if ((variable.ChoiceList?.Choices.Count() ?? 0) > 0)
                 {
                     width = variable.ChoiceList.Choices
-                                .Where(c => c.OpenEnd != OpenEndAttachedTo.Nothing)
+                                .Where(c => c.OpenEnd != OpenEndType.None)
                                 .Sum(c => c.OpenEndMaxLength ?? defaultWidth);
                 }
 

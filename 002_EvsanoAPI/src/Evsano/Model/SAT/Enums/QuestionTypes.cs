@@ -239,6 +239,7 @@ namespace Evsano.Model.SAT.Enums
         TextArea = 42,
         ForeachGrid = 43,
         TableController = 44,
-        STxtGrd = 45
+        STxtGrd = 45,
+        PageNo = 46
     }
 }
