@@ -490,7 +490,7 @@ namespace Torrira.SAT.BLL.DataServices
         {
             GridWrapper gridWrapper = new GridWrapper(context, question, language);
 
-            foreach (Row row in gridWrapper.Rows)
+            foreach (MelviVio.Web.Controls.Grids.Row row in gridWrapper.Rows)
             {
                 this.AddRowToDataTable(QuestionnaireServiceKey.ROW, string.Empty, row.LeftLabel ?? string.Empty, row.RowType.ToString(), string.Empty);
                 this.ExportSetting("RightLabel", row.RightLabel);

@@ -419,13 +419,13 @@ namespace Torrira.SAT.BLL.DataServices
             {
                 foreach (var gridColumn in grid.Columns)
                 {
-                    if (gridColumn.TypeSettings.ContainsKey(ColumnTypeSetting.EliminateChoicesIfVariablesAnswered.ToString()))
+                    if (gridColumn.TypeSettings.ContainsKey(Evsano.API.Enums.ColumnTypeSetting.EliminateChoicesIfVariablesAnswered.ToString()))
                     {
-                        gridColumn.TypeSettings[ColumnTypeSetting.EliminateChoicesIfVariablesAnswered.ToString()] = ValidateVariableListSetting(gridColumn.TypeSettings[ColumnTypeSetting.EliminateChoicesIfVariablesAnswered.ToString()].ToString());
+                        gridColumn.TypeSettings[Evsano.API.Enums.ColumnTypeSetting.EliminateChoicesIfVariablesAnswered.ToString()] = ValidateVariableListSetting(gridColumn.TypeSettings[Evsano.API.Enums.ColumnTypeSetting.EliminateChoicesIfVariablesAnswered.ToString()].ToString());
                     }
-                    if (gridColumn.TypeSettings.ContainsKey(ColumnTypeSetting.EliminateChoicesIfVariablesNotAnswered.ToString()))
+                    if (gridColumn.TypeSettings.ContainsKey(Evsano.API.Enums.ColumnTypeSetting.EliminateChoicesIfVariablesNotAnswered.ToString()))
                     {
-                        gridColumn.TypeSettings[ColumnTypeSetting.EliminateChoicesIfVariablesNotAnswered.ToString()] = ValidateVariableListSetting(gridColumn.TypeSettings[ColumnTypeSetting.EliminateChoicesIfVariablesNotAnswered.ToString()].ToString());
+                        gridColumn.TypeSettings[Evsano.API.Enums.ColumnTypeSetting.EliminateChoicesIfVariablesNotAnswered.ToString()] = ValidateVariableListSetting(gridColumn.TypeSettings[Evsano.API.Enums.ColumnTypeSetting.EliminateChoicesIfVariablesNotAnswered.ToString()].ToString());
                     }
                 }
             }

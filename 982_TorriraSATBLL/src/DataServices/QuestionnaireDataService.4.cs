@@ -527,7 +527,7 @@ namespace Torrira.SAT.BLL.DataServices
                         ? Math.Max(currentChoiceList.Choices.Where(c => c.Exclusive == false).Count(), 1)
                         : 1);
                 if (currentChoiceList != null)
-                    currentVariable.HasOpenEnd |= currentChoiceList.Choices.Any(c => c.Visible && c.OpenEnd != ChoiceOpenEndType.NoOpenEnd) && context.Variables.CanHaveOpenEnd(currentVariable);
+                    currentVariable.HasOpenEnd |= currentChoiceList.Choices.Any(c => c.Visible && c.OpenEnd != OpenEndType.None) && context.Variables.CanHaveOpenEnd(currentVariable);
             }
 
             // Reset for every question so a flag set by a grid does not carry into the next

@@ -250,9 +250,9 @@ namespace Torrira.SAT.BLL.DataServices
                 {
                     string text = row.ItemArray.ElementAt(2).ToString();
 
-                    if (importMode == QuestionnaireImportMode.Import && questionnaireBlocks.Any())
+                    if (importMode == QuestionnaireImportMode.Append && questionnaireBlocks.Any())
                     {
-                        // In Import mode, a new block goes after all known blocks. For example,
+                        // In Append mode, a new block goes after all known blocks. For example,
                         // block positions 0 and 3 give position 4.
                         currentBlockPosition = questionnaireBlocks.Values.Max(x => x.Position) + 1;
                     }

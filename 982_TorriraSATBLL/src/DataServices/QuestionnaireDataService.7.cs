@@ -155,7 +155,7 @@ namespace Torrira.SAT.BLL.DataServices
             }
             else if (currentQuestionIsGridQuestion && settingName.Equals("OpenEndColumnLabel", StringComparison.OrdinalIgnoreCase))
             {
-                currentChoice.SetTranslatableSetting<string>(language, "OpenEndColumnLabel", settingValue);
+                currentChoice.SetTranslatableSetting(language, "OpenEndColumnLabel", settingValue);
             }
             else
             {
@@ -224,7 +224,7 @@ namespace Torrira.SAT.BLL.DataServices
                         SetChoiceDisabledColumns(settingName, settingValue);
                         break;
                     case "imageurl":
-                        currentChoice.SetTranslatableSetting<string>(language, settingName, settingValue);
+                        currentChoice.SetTranslatableSetting(language, settingName, settingValue);
                         break;
                     case "color":
                         // Invalid colours are dropped silently, not stored.
@@ -321,9 +321,9 @@ namespace Torrira.SAT.BLL.DataServices
                     // Placeholders without a choice part become Text variables. Those with choices
                     // become Regular variables that carry a choice list.
                     if (customVariable.Choices == null)
-                        currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Text, GetUniqueVariableName(customVariable.Name), VariableDataType.Text, showInHtml: true);
+                        currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Text, GetUniqueVariableName(customVariable.Name), VariableDataType.Text);
                     else
-                        currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Normal, GetUniqueVariableName(customVariable.Name), VariableDataType.Text, showInHtml: true);
+                        currentVariable = context.Variables.CreateVariable(currentQuestion, VariableType.Normal, GetUniqueVariableName(customVariable.Name), VariableDataType.Text);
 
                     //By default, every open-end has an other-specify variable. I can't control the variable type so I'll set it here
                     currentVariable.HasOpenEnd = false;

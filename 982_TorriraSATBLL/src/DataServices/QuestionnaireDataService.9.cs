@@ -164,7 +164,7 @@ namespace Torrira.SAT.BLL.DataServices
                     // Plain properties are taken only while no sub-item is open. AffectedRow on
                     // Selection and Panel on the panelist actions are the exceptions, since those
                     // can follow sub-items.
-                    if ((currentAction.ActionItemType == ActionItemType.None ||
+                    if ((currentAction.ActionItemType == ActionItemType.Action ||
                          (currentAction.ActionType == QuestionActionType.Selection && propertyName.Equals("AffectedRow")) ||
                          (currentAction.ActionType == QuestionActionType.CreatePanelist && propertyName.Equals("Panel")) ||
                          (currentAction.ActionType == QuestionActionType.SetPanelistData && propertyName.Equals("Panel"))

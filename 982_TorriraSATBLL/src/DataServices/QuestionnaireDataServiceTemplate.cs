@@ -26,7 +26,7 @@ namespace Torrira.SAT.BLL.DataServices
             {
                 importMode = mode;
                 ResetQuestionImportVars();
-                InitializeQuestionnaireValues(version);
+                InitializeQuestionnaireValues(version, true);
                 CheckDataVariablesRequired(questionnaireTable);
                 InitializeQuestionnaireLimits();
 
