@@ -25,6 +25,7 @@ namespace Evsano.API.Survey
         public int? Status { get; set; }
         public QuotaStatus? StatusEnum { get; set; }
         public int? Objective { get; set; }
+        public int? ObjectivePercentage { get; set; }
         public int? Completed { get; set; }
         public int? ToDo { get; set; }
     }

@@ -112,7 +112,7 @@ namespace Torrira.SAT.BLL.Context
                     UserPageConfigurationType.QuestionnaireEditor,
                     createdBy,
                     questionnaireVersion.Id,
-                    serializedConfiguration: TorriraSerializer.Serialize(settings));
+                    key: null, settings: TorriraSerializer.Serialize(settings));
             }
 
             return questionnaire;

@@ -410,14 +410,13 @@ namespace Torrira.SAT.BLL.Context
                 DBManager.ClearAllPools();
                 using (DBManager projectMgr = new DBManager(client.OperatingDatabaseServer.ServerName,
                 DataContext.Config.GetClientDatabaseName(clientId),
-                GetProjectSchema(clientId, projectId), client.DatabasePassword))
+                GetProjectSchema(clientId, projectId), client.DatabasePassword, null, null, "TorriraProject_Database.xml"))
                 {
                     try
                     {
                         // A given physicalPath replaces DatabaseProjectPath. Either way, the
                         // scripts are read from its ProjectDatabase subfolder.
                         projectMgr.DBScriptFolder = Path.Combine(physicalPath ?? DatabaseProjectPath, "ProjectDatabase");
-                        projectMgr.DatabaseDefinitionFile = "TorriraProject_Database.xml";
                         projectMgr.Connect();
                         projectMgr.UpgradeDatabase("Project database creation", true);
                         projectMgr.UpdateApplicationSettings();
@@ -975,6 +974,21 @@ namespace Torrira.SAT.BLL.Context
             }
         }
 
+        /// <summary>
+        /// Stops the tasks that link the given panel samples to a survey.
+        /// </summary>
+        private void StopPanelTasks(int clientId, int userId, int[] sampleIds)
+        {
+            foreach (int sampleId in sampleIds)
+            {
+                var sample = DataContext.Get(clientId).Panel.GetSample(sampleId);
+                if (sample.LinkedTaskId.HasValue)
+                {
+                    DataContext.Get(clientId).Task.UpdateTaskStatus(sample.LinkedTaskId.Value, userId, TaskApplication.LinkSampleToSurvey, TaskStatus.Stopped);
+                }
+            }
+        }
+
         private void MoveSurveyToRecycleBin(int clientId, int userId, int id)
         {
             var client = DataContext.System.GetClient(clientId, true);
@@ -1049,7 +1063,7 @@ namespace Torrira.SAT.BLL.Context
                 }
 
                 // Delete MarketSight dataset export info
-                DataContext.Get(clientId).MarketSight.DeleteDatasetInfo(id);
+                DataContext.Get(clientId).MarketSight.DeleteDatasetInfo(id, false);
 
                 #region Delete Database Info In Client Database
 

@@ -43,6 +43,31 @@ namespace Evsano.Data.Facades.Panel
 			}
 		}
 
+		/// <summary>
+		/// The samples linked to a survey.
+		/// </summary>
+		public IEnumerable<PanelSampleDTO> GetSurveySamples(int surveyId)
+		{
+			return UnitOfWork.Samples
+					.Where(s => s.SurveyId == surveyId)
+					.Select(s => new PanelSampleDTO
+					{
+						Id = s.Id,
+						PanelId = s.PanelId,
+						LinkedSurveyId = s.SurveyId,
+						Name = s.Name,
+						Size = s.Size,
+						MaxSize = s.MaxSize,
+						Status = s.Status,
+						Dynamic = s.Dynamic,
+						LinkedTaskId = s.LinkedTaskId,
+						PanelistFilterId = s.PanelistFilterId,
+						SurveyName = s.SurveyName,
+						ModifiedOn = s.ModifiedOn
+					})
+					.ToArray();
+		}
+
 		public Sample GetSample(int id)
 		{
 			Sample sample = UnitOfWork.Samples.FirstOrDefault(s => s.Id == id);

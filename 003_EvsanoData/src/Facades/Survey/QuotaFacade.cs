@@ -1215,6 +1215,10 @@ namespace Evsano.Data.Facades.Survey
             int columnCompleted = reader.GetOrdinal("Completed");
             int columnToDo = reader.GetOrdinal("ToDo");
 
+            // The percentage of the global objective, as the strata give it (GetStrataQuery).
+            var globalQuota = GetGlobalQuota();
+            double? globalObjective = (globalQuota != null && globalQuota.Objective > 0) ? globalQuota.Objective : null;
+
             // Only the first result set is consumed here. The caller moves on with NextResult to
             // read the paging totals.
             while (reader.Read())
@@ -1240,6 +1244,7 @@ namespace Evsano.Data.Facades.Survey
                 userStratum.Status = reader.SafeRead<int?>(columnStatus);
                 userStratum.StatusEnum = userStratum.Status.HasValue ? (QuotaStatus?)userStratum.Status.Value : null;
                 userStratum.Objective = (int?)reader.SafeRead<double?>(columnObjective);
+                userStratum.ObjectivePercentage = (userStratum.Objective.HasValue && globalObjective.HasValue ? (int?)((userStratum.Objective / globalObjective) * 100) : null);
                 userStratum.Completed = (int?)reader.SafeRead<double?>(columnCompleted);
                 userStratum.ToDo = (int?)reader.SafeRead<double?>(columnToDo);
 

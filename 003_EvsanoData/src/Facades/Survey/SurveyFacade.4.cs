@@ -397,7 +397,20 @@ namespace Evsano.Data.Facades.Survey
 		/// </summary>
 		public SurveyDTO GetSurvey(int surveyId)
 		{
-			return UnitOfWork.Surveys.Where(s => s.Id == surveyId)
+			return GetSurvey(UnitOfWork.Surveys.Where(s => s.Id == surveyId));
+		}
+
+		/// <summary>
+		/// The survey of that name, as GetSurvey(int) gives it; null when none has it.
+		/// </summary>
+		public SurveyDTO GetSurvey(string name)
+		{
+			return GetSurvey(UnitOfWork.Surveys.Where(s => s.Name == name));
+		}
+
+		private static SurveyDTO GetSurvey(IQueryable<Evsano.Model.ClientDatabase.Survey> surveys)
+		{
+			return surveys
 				.Select(s => new SurveyDTO
 				{
 					Id = s.Id,
