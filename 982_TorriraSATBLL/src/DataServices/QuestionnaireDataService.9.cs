@@ -424,7 +424,7 @@ namespace Torrira.SAT.BLL.DataServices
 
         private void ValidateComputeVariable(ActionItem actionItem, ref bool validAction, bool createVariable = false)
         {
-            string propertyValue = actionItem.GetPropertyValue(ComputeVariableProperties.CalculatedVariableName).ToUpper();
+            string propertyValue = actionItem.GetPropertyValue(ComputeVariableProperties.VariableName).ToUpper();
             if (!string.IsNullOrEmpty(propertyValue)
                  && !string.IsNullOrEmpty(actionItem.GetPropertyValue(ComputeVariableProperties.Value))
                  && !string.IsNullOrEmpty(actionItem.GetPropertyValue(ComputeVariableProperties.ValueType)))
@@ -454,7 +454,7 @@ namespace Torrira.SAT.BLL.DataServices
 
                     if (propertyValue != currentVariable.Name)
                     {
-                        actionItem.SetPropertyValue(ComputeVariableProperties.CalculatedVariableName, currentVariable.Name);
+                        actionItem.SetPropertyValue(ComputeVariableProperties.VariableName, currentVariable.Name);
                     }
                 }
                 validAction = true;
