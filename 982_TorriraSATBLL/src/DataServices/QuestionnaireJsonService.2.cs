@@ -16,6 +16,8 @@ using Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic;
 using System.Globalization;
 using static Evsano.Resources.Types;
 using Axis = Evsano.API.WebAPI.Definition.Questionnaire.Axis;
+using Torrira.SAT.BLL.DataServices.Settings;
+using GridSettings = Torrira.SAT.BLL.DataServices.Settings.GridSettings;
 
 namespace Torrira.SAT.BLL.DataServices
 {

@@ -55,7 +55,7 @@ namespace Torrira.SAT.BLL.Facades
 		{
 			if (variableProvider == null)
 			{
-				variableProvider = new QuestionnaireDataProvider(context);
+				variableProvider = new Torrira.SAT.BLL.DataServices.QuestionnaireImportDataProvider(context, null);
 			}
 			return variableProvider;
 		}

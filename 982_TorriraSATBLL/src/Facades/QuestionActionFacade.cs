@@ -315,7 +315,7 @@ namespace Torrira.SAT.BLL.Facades
 		{
 			var existingIds = new List<int>();
 			var useLegacyParser = DataContext.Current.Configuration.GetClientSetting("UseLegacyExpressionParser", true);
-			var parser = new ExpressionParser(new QuestionnaireDataProvider(context), useLegacyParser);
+			var parser = new ExpressionParser(new Torrira.SAT.BLL.DataServices.QuestionnaireImportDataProvider(context, null), useLegacyParser);
 			var questionnaireId = targetQuestion.Block.QuestionnaireId;
 
 			// Any action other than BranchTo or ExitSurvey requires the Scripting licence feature.
@@ -653,7 +653,7 @@ namespace Torrira.SAT.BLL.Facades
 
 		public bool ValidateSelectionDefinition(SelectionDefinition selectionDefinition)
 		{
-			var provider = new QuestionnaireDataProvider(context);
+			var provider = new Torrira.SAT.BLL.DataServices.QuestionnaireImportDataProvider(context, null);
 			var useLegacyParser = DataContext.Current.Configuration.GetClientSetting("UseLegacyExpressionParser", true);
 			var parser = new ExpressionParser(provider, useLegacyParser);
 

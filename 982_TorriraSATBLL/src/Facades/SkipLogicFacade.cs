@@ -65,7 +65,7 @@ namespace Torrira.SAT.BLL.Facades
         {
             // The extractor records every variable name the parser meets, so parsing the syntax is
             // what fills its Variables list; the expression itself is not used further.
-            var variableDataProvider = new ParserVariableExtrator(new QuestionnaireDataProvider(context));
+            var variableDataProvider = new ParserVariableExtrator(new Torrira.SAT.BLL.DataServices.QuestionnaireImportDataProvider(context, null));
 
             // The client setting defaults to true, so the legacy parser is used unless the client
             // turns it off.
@@ -172,7 +172,7 @@ namespace Torrira.SAT.BLL.Facades
                 if (_sourceSkipLogic.SkipLogicSyntaxType == SkipLogicSyntaxType.Advanced)
                 {
                     bool UseLegacyExpressionParser = DataContext.Current.Configuration.GetClientSetting<bool>("UseLegacyExpressionParser", true);
-                    var expression = new ExpressionParser(new QuestionnaireDataProvider(this.context), UseLegacyExpressionParser).CreateExpression(_sourceSkipLogic.Syntax);
+                    var expression = new ExpressionParser(new Torrira.SAT.BLL.DataServices.QuestionnaireImportDataProvider(this.context, null), UseLegacyExpressionParser).CreateExpression(_sourceSkipLogic.Syntax);
                     if (!expression.IsValid)
                     {
                         // The parser error code picks the message resource, e.g. code 5 looks up
