@@ -315,7 +315,7 @@ namespace A4Survey
                         // 0.
                         try
                         {
-                            Evsano.API.DTO.PanelInformationDTO panel = dataContext.Panel.Get(puc.PanelId);
+                            Evsano.Model.Panel.Panel panel = dataContext.Panel.Get(puc.PanelId);
                             if (panel != null)
                             {
                                 session.PanelId = puc.PanelId;

@@ -88,6 +88,20 @@ namespace Evsano.Data.Facades
             db.SaveChanges();
         }
 
+        /// <summary>
+        /// True when the client's stored integration settings are complete: its MarketSight
+        /// account, the client credentials and an absolute base URL. MarketSight itself is not
+        /// asked.
+        /// </summary>
+        public bool ValidateIntegration()
+        {
+            var client = Client;
+            return !string.IsNullOrWhiteSpace(client.MarketSightId)
+                && !string.IsNullOrWhiteSpace(client.MarketSightClientId)
+                && !string.IsNullOrWhiteSpace(client.MarketSightClientSecret)
+                && Uri.IsWellFormedUriString(client.MarketSightBaseUrl, UriKind.Absolute);
+        }
+
         private Client Client => DataContext.System.GetClient(ClientId);
 
         private MarketSightProxy Proxy => proxy ?? (proxy = new MarketSightProxy(stateProvider, contextInfoProvider, sessionProvider, Client.MarketSightBaseUrl));
