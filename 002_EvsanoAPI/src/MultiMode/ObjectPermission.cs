@@ -106,5 +106,9 @@ namespace Evsano.API.MultiMode
         Read = 69,
         UserManagementGroupOperation = 70,
         View = 71,
+        /// <summary>
+        /// Assigning users to a project's module, as the command center names the permission.
+        /// </summary>
+        AssignModuleUsers = 72,
     };
 }

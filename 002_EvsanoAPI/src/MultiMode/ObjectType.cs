@@ -121,5 +121,9 @@ namespace Evsano.API.MultiMode
         WebSpaceFolder = 119,
         WorkStation = 120,
         WorkStationFolder = 121,
+        /// <summary>
+        /// A project's Pronto module, as the command center names its permission object.
+        /// </summary>
+        ProntoModule = 122,
     };
 }
