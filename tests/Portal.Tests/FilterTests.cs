@@ -57,5 +57,33 @@ namespace Portal.Tests
             Assert.InRange(results.Count(r => r == null), 20, 40);
             Assert.All(results.Where(r => r != null), r => Assert.Equal(429, ((System.Web.Mvc.HttpStatusCodeResult)r).StatusCode));
         }
+
+        class BrowserRequest : System.Web.HttpRequestBase
+        {
+            public override System.Web.HttpCookieCollection Cookies { get; } = new System.Web.HttpCookieCollection();
+            public override NameValueCollection Headers { get; } = new NameValueCollection();
+            public override string this[string key] => null;
+        }
+
+        class BrowserHttp : System.Web.HttpContextBase
+        {
+            readonly System.Web.HttpRequestBase request = new BrowserRequest();
+            public override System.Web.HttpRequestBase Request => request;
+        }
+
+        [Fact]
+        public void ExpiredSessionOnAPageLogsOffThroughTheAccountPagesOutsideMultiMode()
+        {
+            var controller = new PortalTestContext.PortalController();
+            controller.ControllerContext = new System.Web.Mvc.ControllerContext(new BrowserHttp(), new System.Web.Routing.RouteData(), controller);
+            var context = new System.Web.Mvc.ExceptionContext(controller.ControllerContext, new UserUnauthorizedException(false));
+
+            new HandleAndLogErrorAttribute().OnException(context);
+
+            Assert.True(context.ExceptionHandled);
+            var values = Assert.IsType<System.Web.Mvc.RedirectToRouteResult>(context.Result).RouteValues;
+            Assert.Equal("Account", values["controller"]);
+            Assert.Equal("LogOff", values["action"]);
+        }
     }
 }

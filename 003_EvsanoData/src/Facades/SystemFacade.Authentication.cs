@@ -10,9 +10,9 @@ namespace Evsano.Data.Facades
 {
     /// <summary>
     /// Portal sign-in against the system logins (UserLogins), whose passwords are stored as
-    /// Encrypter.Encrypt gives them. The context names the client; an empty context signs in a
-    /// login with no client (a system administrator) or else the user's first client outside the
-    /// command center. Logins tied to the command center are also signed in there, which hands
+    /// Encrypter.Encrypt gives them. The context names the client; with an empty context a login
+    /// with no client (a system administrator) signs in, or else the user's first client outside
+    /// the command center. Logins tied to the command center are also signed in there, which hands
     /// back the command center token.
     /// </summary>
     public partial class SystemFacade
@@ -33,12 +33,16 @@ namespace Evsano.Data.Facades
             }
             else
             {
-                int? clientId = GetClientId(context, userName);
-                if (!string.IsNullOrEmpty(context) && clientId == null)
-                {
-                    throw new InvalidLoginException(userName);
-                }
                 string name = (userName ?? string.Empty).Trim();
+                int? clientId = null;
+                if (!string.IsNullOrEmpty(context) || !db.UserLogins.Any(x => x.UserName == name && x.ClientId == null))
+                {
+                    clientId = GetClientId(context, name);
+                    if (clientId == null)
+                    {
+                        throw new InvalidLoginException(userName);
+                    }
+                }
                 login = db.UserLogins.FirstOrDefault(x => x.UserName == name && x.ClientId == clientId);
             }
 
