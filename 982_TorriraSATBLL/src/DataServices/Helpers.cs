@@ -266,7 +266,7 @@ namespace Torrira.SAT.BLL.DataServices
             this.SettingValue = _settingValue;
             this.UseSettingType = _settingType;
         }
-        public enum SettingType { Variable, ChoiceList, QuestionId }
+        public enum SettingType { Variable, ChoiceList, QuestionId, String }
     }
     public class UseVariableSettings
     {

@@ -136,7 +136,7 @@ namespace Torrira.SAT.BLL.DataServices
             {
                 // A slider's style is deferred with a placeholder question name, so it is applied
                 // only after all questions and the slider type have been imported.
-                questionnaireUseQuestionSettings.Add(new UseQuestionSettings(currentQuestion.Name, "*NOT_A_USE_QUESTION*", settingName, settingValue, UseQuestionSettings.SettingType.Variable));
+                questionnaireUseQuestionSettings.Add(new UseQuestionSettings(currentQuestion.Name, "*NOT_A_USE_QUESTION*", settingName, settingValue, UseQuestionSettings.SettingType.String));
             }
             else if (settingName.Equals("AnswerRequired", StringComparison.OrdinalIgnoreCase))
             {

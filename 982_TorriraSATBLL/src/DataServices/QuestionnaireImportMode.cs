@@ -10,5 +10,6 @@ namespace Torrira.SAT.BLL.DataServices
         Overwrite,
         AppendNew,
         Update,
+        Questions,
     }
 }

@@ -49,6 +49,12 @@ namespace MelviVio.Web.Controls.Grids
         /// Column containing star rating rates.
         /// </summary>
         StarRating = 8,
-        Choice = 9
+        Choice = 9,
+        Chart = 10,
+        List = 11,
+        Date = 12,
+        Time = 13,
+        Search = 14,
+        RunningTotal = 15
     }
 }

@@ -9,7 +9,8 @@ namespace MelviVio.Web.Controls.Grids
         Title = 1,
         Variable = 2,
         Text = 3,
-        Open = 4
+        Open = 4,
+        ContainedResponseTable = 5
     }
 
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web;
 
 namespace MelviVio.Web.Controls.Grids
@@ -53,6 +54,36 @@ namespace MelviVio.Web.Controls.Grids
         {
             get { return GetTranslatableSettingValue<string[][]>("Labels") ?? new string[0][]; }
             set { SetTranslatableSettingValue<string[][]>("Labels", value); }
+        }
+
+        public bool SetLabel(string labelKey, string value)
+        {
+            // Keys are 1-based column and line, so "Labels_3_2" writes the second line of the third column.
+            var match = Regex.Match(labelKey, @"^Labels_(\d+)_(\d+)$");
+            if (!match.Success)
+                return false;
+            var column = int.Parse(match.Groups[1].Value) - 1;
+            var line = int.Parse(match.Groups[2].Value) - 1;
+            if (column < 0 || line < 0)
+                return false;
+            var labels = Labels;
+            if (labels.Length <= column)
+            {
+                var temp = new string[column + 1][];
+                labels.CopyTo(temp, 0);
+                labels = temp;
+            }
+            var lines = labels[column] ?? new string[0];
+            if (lines.Length <= line)
+            {
+                var temp = new string[line + 1];
+                lines.CopyTo(temp, 0);
+                lines = temp;
+            }
+            lines[line] = value;
+            labels[column] = lines;
+            Labels = labels;
+            return true;
         }
 
         public override IDictionary<string, object> GetSerializableObjectForClient()
