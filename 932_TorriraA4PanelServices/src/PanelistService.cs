@@ -135,7 +135,7 @@ namespace Torrira.A4Panel.Services
             int userId)
         {
             //Check if adding a panelist will exceed panelist license limit or not
-            licenseFacade.Assert(LicenseCounterType.PanelistLimit, 1, panelId);
+            licenseFacade.Assert(LicenseCounterType.MaxPanelSize, 1, panelId);
             //Validate the username
             panelistRepository.ValidatePanelistName(panelId, 0, userName);
             //validate password and passwordconfirm 
@@ -151,7 +151,7 @@ namespace Torrira.A4Panel.Services
             {
                 // When email confirmation is on, it overrides isActive; the panelist waits for
                 // confirmation whatever flag was passed.
-                status = PanelistStatus.WaitingConfirmation;
+                status = PanelistStatus.EmailActivationRequired;
                 // The activation code is ten characters long; the second argument is passed as
                 // false.
                 activationCode = Helper.GenerateRandomKey(10, false);
@@ -311,9 +311,9 @@ namespace Torrira.A4Panel.Services
             }
 
             Gender newGender = TransformStringGenderToEnumValue(gender);
-            // An unrecognised or missing gender string maps to Undefined, so gender can never be
-            // reset to Undefined here.
-            if (newGender!= Gender.Undefined)
+            // An unrecognised or missing gender string maps to NotSpecified, so gender can never be
+            // reset to NotSpecified here.
+            if (newGender!= Gender.NotSpecified)
             {
                 panelist.Gender = newGender;
             }
@@ -797,9 +797,9 @@ namespace Torrira.A4Panel.Services
             ValidateRequiredField(requiredFieldSettings, PanelRequiredFields.FirstName, panelist.FirstName, validateForUpdate, missingFields);
             ValidateRequiredField(requiredFieldSettings, PanelRequiredFields.LastName, panelist.LastName, validateForUpdate, missingFields);
             ValidateRequiredField(requiredFieldSettings, PanelRequiredFields.Email, panelist.Email, validateForUpdate, missingFields);
-            ValidateRequiredField(requiredFieldSettings, PanelRequiredFields.Username, panelist.UserName, validateForUpdate, missingFields);
+            ValidateRequiredField(requiredFieldSettings, PanelRequiredFields.UserName, panelist.UserName, validateForUpdate, missingFields);
             ValidateRequiredField(requiredFieldSettings, PanelRequiredFields.Password, panelist.Password, validateForUpdate, missingFields);
-            ValidateRequiredField(requiredFieldSettings, PanelRequiredFields.Timezone, panelist.TimeZone, validateForUpdate, missingFields);
+            ValidateRequiredField(requiredFieldSettings, PanelRequiredFields.TimeZone, panelist.TimeZone, validateForUpdate, missingFields);
             ValidateRequiredField(requiredFieldSettings, PanelRequiredFields.Language, panelist.Language, validateForUpdate, missingFields);
             // Gender counts as present when its numeric value is non-zero; this relies on the zero
             // value meaning no gender was given.
@@ -847,7 +847,7 @@ namespace Torrira.A4Panel.Services
 
         /// <summary>
         /// Matching is exact and case-sensitive: only "Female" and "Male" map to values; everything
-        /// else, including null, gives Undefined.
+        /// else, including null, gives NotSpecified.
         /// </summary>
         private Gender TransformStringGenderToEnumValue(string gender)
         {
@@ -858,7 +858,7 @@ namespace Torrira.A4Panel.Services
                 case "Male":
                     return Gender.Male;
                 default:
-                    return Gender.Undefined;
+                    return Gender.NotSpecified;
             }
         }
     }

@@ -74,9 +74,31 @@ namespace Aspose.Cells
             }
             using (var workbook = new XLWorkbook())
             {
-                foreach (Worksheet sheet in worksheets)
-                    sheet.Cells.Write(workbook.Worksheets.Add(sheet.Name));
+                var provider = (saveOptions as OoxmlSaveOptions)?.LightCellsDataProvider;
+                for (int i = 0; i < worksheets.Count; i++)
+                {
+                    IXLWorksheet sheet = workbook.Worksheets.Add(worksheets[i].Name);
+                    worksheets[i].Cells.Write(sheet);
+                    if (provider != null && provider.StartSheet(i))
+                        WriteLightCells(provider, sheet);
+                }
                 workbook.SaveAs(stream);
+            }
+        }
+
+        /// <summary>Pulls the rows and cells of a sheet from the provider as it is written.</summary>
+        private static void WriteLightCells(LightCellsDataProvider provider, IXLWorksheet sheet)
+        {
+            for (int row = provider.NextRow(); row >= 0; row = provider.NextRow())
+            {
+                provider.StartRow(new Row { Index = row });
+                for (int column = provider.NextCell(); column >= 0; column = provider.NextCell())
+                {
+                    var cell = new Cell();
+                    provider.StartCell(cell);
+                    if (cell.Value != null)
+                        sheet.Cell(row + 1, column + 1).Value = cell.Value;
+                }
             }
         }
 
@@ -115,6 +137,9 @@ namespace Aspose.Cells
         }
 
         public bool ExportCellName { get; set; }
+
+        /// <summary>Supplies the rows of the sheets while the workbook is saved.</summary>
+        public LightCellsDataProvider LightCellsDataProvider { get; set; }
     }
 
     public class TxtSaveOptions : SaveOptions
