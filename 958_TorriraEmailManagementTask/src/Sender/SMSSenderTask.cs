@@ -226,7 +226,7 @@ namespace Torrira.EmailManagement.Task.Sender
             var dataContext = DataContext.Get(ClientId);
 
             //To update the surveys broken date system when the type of distribution is SMS
-            dataContext.Distribute.CreateSMSDistributionHistory(Distribution.SurveyId, Distribution.Id, recipientId ?? 0, recipientPhone, SMSMessageStatus.None, null, null, outgoingConfigId);
+            dataContext.Distribute.CreateSMSDistributionHistory(Distribution.SurveyId, Distribution.Id, recipientId ?? 0, recipientPhone, SMSMessageStatus.Sent, null, null, outgoingConfigId);
 
             // In case of Twilio we try to translate the error code into the descriptive text
             if (providerType == SMSProviderType.Twilio)
@@ -292,7 +292,7 @@ namespace Torrira.EmailManagement.Task.Sender
                     sender.SendMessage(recipientPhone, message, res ?? 0, ref msgID, ref errorMessage, ref status, Distribution.Image);
 
                     // Update individual smshistory and track bounces
-                    DataContext.Get(ClientId).Distribute.CreateSMSDistributionHistory(Distribution.SurveyId, Distribution.Id, res ?? 0, recipientPhone, SMSMessageStatus.None, null, msgID, sender.OutgoingConfigurationId);
+                    DataContext.Get(ClientId).Distribute.CreateSMSDistributionHistory(Distribution.SurveyId, Distribution.Id, res ?? 0, recipientPhone, SMSMessageStatus.Sent, null, msgID, sender.OutgoingConfigurationId);
 
                     if (!string.IsNullOrWhiteSpace(msgID) && (status != SMSMessageStatus.Sending && status != SMSMessageStatus.Sent))
                         DataContext.Get(ClientId).Distribute.CreateSMSDistributionHistory(Distribution.SurveyId, Distribution.Id, res ?? 0, recipientPhone, status, status == SMSMessageStatus.Delivered ? null : errorMessage,
