@@ -19,13 +19,11 @@ namespace ASP {
     #line hidden
     
     #line 14 "..\..\Areas\admin\Views\Distributions\Outgoing.cshtml"
-    using TelvoTia.Code;
     
     #line default
     #line hidden
     
     #line 15 "..\..\Areas\admin\Views\Distributions\Outgoing.cshtml"
-    using TelvoTia.Helpers;
     
     #line default
     #line hidden
@@ -50,7 +48,6 @@ namespace ASP {
     using System.Web.Optimization;
     
     #line 12 "..\..\Areas\admin\Views\Distributions\Outgoing.cshtml"
-    using TelvoTia.Areas.Admin;
     
     #line default
     #line hidden

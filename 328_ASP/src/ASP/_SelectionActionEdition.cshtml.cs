@@ -25,7 +25,6 @@ namespace ASP
     using System.Web.SessionState;
     using Evsano.Framework;
     using System.Web.Security.AntiXss;
-    using TelvoTia.Helpers;
     
     /// <summary>
     /// Renders the editor for a selection action: a table of assigned variables with mention
