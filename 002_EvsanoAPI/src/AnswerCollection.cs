@@ -57,6 +57,14 @@ namespace Evsano.API
             return TryGetValue(variableName, out byMatrix) ? byMatrix.GetAnswer(matrix) : null;
         }
 
+        /// <summary>Removes the answer of the variable at this matrix, when there is one.</summary>
+        public void Clear(string variableName, int matrix)
+        {
+            MatrixAnswers byMatrix;
+            if (TryGetValue(variableName, out byMatrix))
+                byMatrix.Remove(matrix);
+        }
+
         /// <summary>
         /// Sets one mention of the answer of the variable and matrix, creating the answer when it is not
         /// there yet (as the answers are read back one stored mention a row).

@@ -51,5 +51,15 @@ namespace Evsano.API
         {
             get { return Type == DeviceType.Smartphone || Type == DeviceType.Tablet; }
         }
+
+        public bool IsSmartPhone
+        {
+            get { return Type == DeviceType.Smartphone; }
+        }
+
+        public bool IsTablet
+        {
+            get { return Type == DeviceType.Tablet; }
+        }
     }
 }

@@ -64,13 +64,13 @@ namespace Torrira.SurveyEngine
                 tokenField = AntiForgeryTokenField.Value;
                 AntiForgery.Validate(tokenSession, tokenField);
 
-                Logger.Debug("Valid AntiForgeryToken.", methodName: "ValidateAntiForgeryToken");
+                Logger.Debug("Valid AntiForgeryToken.", action: "ValidateAntiForgeryToken");
             }
             catch (Exception ex)
             {
                 var message = $"Invalid AntiForgeryToken. {ex.Message}";
 
-                if (DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.AntiForgeryCsrf.ToString(), true))
+                if (DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnforceAntiForgeryValidation.ToString(), true))
                 {
                     Logger.Error(null, "ValidateAntiForgeryToken", ex, message);
                     throw ex;

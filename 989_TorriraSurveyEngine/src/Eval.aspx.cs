@@ -11,6 +11,8 @@ using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.BLL.Parser;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
 using Torrira.SurveyEngine.Parser;
+using ParserQuotasProvider = Torrira.SurveyEngine.BLL.Parser.ParserQuotasProvider;
+using ParserRespondentProvider = Torrira.SurveyEngine.BLL.Parser.ParserRespondentProvider;
 
 namespace Torrira.SurveyEngine
 {
@@ -32,7 +34,7 @@ namespace Torrira.SurveyEngine
             IQuestionnaireDataProvider dataProvider = RespondentContext.Current.Project.GetQuestionnaireDataProvider();
             ParserVariableExtrator variableExtrator = new ParserVariableExtrator(dataProvider);
             var useLegacyExpressionParser = DataContext.Current.Configuration.GetClientSetting<bool>
-                (nameof(Evsano.API.Enums.Security.FeatureToggleKey.UseLegacyExpressionParser), true);
+                ("UseLegacyExpressionParser", true);
             ExpressionParser parser = new ExpressionParser(variableExtrator, useLegacyExpressionParser);
             ParserExpression expression = parser.CreateExpression(syntax, true);
             expression.Log(syntax);

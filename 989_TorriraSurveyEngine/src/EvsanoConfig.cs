@@ -74,7 +74,7 @@ namespace Torrira.SurveyEngine
 			//
 
 			Logger.Initialize(
-				Application.SE
+				Application.SurveyEngine
 			);
 
 			//

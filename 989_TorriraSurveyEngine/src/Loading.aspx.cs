@@ -25,7 +25,7 @@ namespace Torrira.SurveyEngine
             // resource message is shown.
             var client = ClientManager.Current.GetClient(SERequest.ClientId);
             if (client != null)
-                message = client.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.SurveyLoadingException, GetUserLanguage(), SERequest.SurveyId);
+                message = client.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.SurveyIsLoading, GetUserLanguage(), SERequest.SurveyId);
             else
                 message = ErrorMessages.InvalidSurveyAccess_SurveyIsLoading;
 

@@ -175,11 +175,11 @@ namespace Torrira.SurveyEngine
             bool display = false;
             if (isTopLocation)
             {
-                display = location == ThemeElementLocation.Top || location == ThemeElementLocation.TopLeft || location == ThemeElementLocation.TopRight;
+                display = location == ThemeElementLocation.TopCenter || location == ThemeElementLocation.TopLeft || location == ThemeElementLocation.TopRight;
             }
             else
             {
-                display = location == ThemeElementLocation.Bottom || location == ThemeElementLocation.BottomLeft || location == ThemeElementLocation.BottomRight;
+                display = location == ThemeElementLocation.BottomCenter || location == ThemeElementLocation.BottomLeft || location == ThemeElementLocation.BottomRight;
             }
             return display;
         }

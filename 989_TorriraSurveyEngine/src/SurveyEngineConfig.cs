@@ -5,6 +5,7 @@ using System.Web.Mvc;
 using System.Web.Optimization;
 using System.Web.Routing;
 using Evsano.API.SurveyEngine;
+using Evsano.Data.Factory;
 using Evsano.Framework.Configuration;
 using Torrira.Diagnostic;
 using Torrira.SAT.BLL.DataServices;

@@ -48,12 +48,12 @@ namespace Torrira.SurveyEngine
                         Logger.Warning("{0}; Reason={1}; Info: {2}\r\n Redirecting to ProjectError.aspx;", exception.Message, (exception as SurveyEngineException).ErrorMessageCode.ToString(), FormatRespondentInformation());
                         // The page receives the numeric error code.
                         var destination = $"~/ProjectError.aspx?ErrorCode={(int)(exception as SurveyEngineException).ErrorMessageCode}";
-                        if (exception is RespondentException)
+                        if (exception is RespondentAccessExpiredException)
                         {
-                            var respondentException = exception as RespondentException;
-                            if (!string.IsNullOrEmpty(respondentException.RespondentLanguage))
+                            var respondentException = exception as RespondentAccessExpiredException;
+                            if (!string.IsNullOrEmpty(respondentException.Language))
                             {
-                                destination = $"{destination}&lang={respondentException.RespondentLanguage}";
+                                destination = $"{destination}&lang={respondentException.Language}";
                             }
                         }
 

@@ -27,7 +27,7 @@ namespace Torrira.SurveyEngine.Web {
 		private void TerminateSurvey(Termination termination) {
 			if (termination != null) {
 				// Go to url page defined in termination
-				if (termination.Action == TerminationActions.SpecificUrl) {
+				if (termination.Action == TerminationActions.RedirectToUrl) {
 					try {
 						// Termination values that UriBuilder cannot parse fall into the catch and
 						// are shown as a message instead of redirecting.

@@ -25,7 +25,7 @@ namespace Torrira.SurveyEngine.Web {
 					DeviceTypeSupport mobileTypeSettings = SurveyHttpContext.Current.Project.Settings.SupportedDeviceTypes;
 					// A setting that allows both device types admits any mobile device; otherwise
 					// the device kind must match its own flag. Desktops always get false.
-					if (mobileTypeSettings.HasFlag(DeviceTypeSupport.BothSmartPhoneAndTablet) ||
+					if (mobileTypeSettings.HasFlag(DeviceTypeSupport.All) ||
 						(device.IsSmartPhone && mobileTypeSettings.HasFlag(DeviceTypeSupport.SmartPhone)) ||
 						(device.IsTablet && mobileTypeSettings.HasFlag(DeviceTypeSupport.Tablet))) {
 						return true;
@@ -45,8 +45,8 @@ namespace Torrira.SurveyEngine.Web {
 				GridRenderingOptions options = RespondentContext.Current.Project.Settings.GridRenderingOptions;
 				// Mobile grid rendering applies unless the setting asks for normal grids on that
 				// device kind.
-				return device.IsSmartPhone && !options.HasFlag(GridRenderingOptions.NormalGridRenderingForSmartPhone) ||
-						device.IsTablet && !options.HasFlag(GridRenderingOptions.NormalGridRenderingForTablet);
+				return device.IsSmartPhone && !options.HasFlag(GridRenderingOptions.DisableSmartPhone) ||
+						device.IsTablet && !options.HasFlag(GridRenderingOptions.DisableTablet);
 			}
 		}
 	}

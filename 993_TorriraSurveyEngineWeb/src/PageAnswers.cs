@@ -70,7 +70,7 @@ namespace Torrira.SurveyEngine.Web {
 								continue;
 							}
 
-							if (variable.Question?.Type?.Name != QuestionTypes.SpecifyOther.ToString() || !variable.HasOpenEnd || GetAnswer(control, variable) is null) {
+							if (variable.Question?.Type?.Name != "SpecifyOther" || !variable.HasOpenEnd || GetAnswer(control, variable) is null) {
 								continue;
 							}
 						}

@@ -34,7 +34,7 @@ namespace Torrira.SurveyEngine.Web
         protected override Answer GetAnswer(ISurveyControl control, IVariable variable)
         {
             // The control is ignored; the answer is looked up by matrix and variable alone.
-            return this.answers.GetAnswer(matrix, variable);
+            return this.answers.GetAnswer(variable.Name, matrix);
         }
 
         protected override bool HasValueChanged(Answer answer)

@@ -180,7 +180,7 @@ namespace Torrira.SurveyEngine.Web
             return
                 currentContext.Project != null &&
                 (currentContext.ProjectMode == Evsano.API.Enums.ProjectMode.Run ||
-                currentContext.Project.Settings.AllowSaveNContinue != Evsano.API.Settings.AllowSaveNContinueOptions.NoCookies ||
+                currentContext.Project.Settings.AllowSaveNContinue != Evsano.API.Settings.AllowSaveNContinueOptions.NoCookie ||
                 surveyPage.SERequest.SurveyId == 0);
 		}
 

@@ -27,7 +27,7 @@ namespace Torrira.SurveyEngine.Web
                         {
                             // The disposition is set before the session is closed, so the
                             // respondent is recorded as QuotaOverflow.
-                            respondentContext.Project.Respondents.UpdateRespondentDispositionCode(respondentContext.Session.Respondent, DispositionCode.QuotaOverflow);
+                            respondentContext.Project.Respondents.UpdateRespondentDispositionCode(respondentContext.Session.Respondent, DispositionCode.OutOfQuota);
                             respondentContext.Project.Respondents.CloseRespondentSession(respondentContext.Session);
 
                             if (user.Identity.IsAuthenticated)

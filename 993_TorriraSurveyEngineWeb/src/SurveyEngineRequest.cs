@@ -638,7 +638,7 @@ namespace Torrira.SurveyEngine.Web
         /// </summary>
         public bool EnforceCookieLessSession =>
                 this.GetRequestValue(Query.Parameters.EnforceCookieless) != null || //command via query string -> cookieless forced by requested URL
-                (SurveyHttpContext.Current.Project != null && SurveyHttpContext.Current.Project.Settings.AllowSaveNContinue == Evsano.API.Settings.AllowSaveNContinueOptions.Refuse); //command via survey is no saveNexit -> cookieless forced by survey
+                (SurveyHttpContext.Current.Project != null && SurveyHttpContext.Current.Project.Settings.AllowSaveNContinue == Evsano.API.Settings.AllowSaveNContinueOptions.Off); //command via survey is no saveNexit -> cookieless forced by survey
 
         /// <summary>
         /// Generally used when the termination is forced from URL. Set by another system (sample supplier for example).

@@ -31,7 +31,7 @@ namespace Torrira.SurveyEngine.Web
 		/// </summary>
 		public virtual SurveyEngineVersion Version
 		{
-			get { return SurveyEngineVersion.V5; }
+			get { return SurveyEngineVersion.Legacy; }
 		}
 		#endregion
 
@@ -244,7 +244,7 @@ namespace Torrira.SurveyEngine.Web
 			{
 				// V4 goes to the S2 URL and every other version to the A4 engine, carrying the
 				// query string along unchanged.
-				var surveyEngineUrl = version == SurveyEngineVersion.V4 ? SitesInfo.Current.S2Url : SitesInfo.Current.A4SurveyEngineUrl;
+				var surveyEngineUrl = version == SurveyEngineVersion.New ? SitesInfo.Current.S2Url : SitesInfo.Current.A4SurveyEngineUrl;
 				var queryString = this.CurrentHttpContext.Request.QueryString.ToString();
 				this.CurrentHttpContext.Response.Redirect(surveyEngineUrl + "?" + queryString);
 			}

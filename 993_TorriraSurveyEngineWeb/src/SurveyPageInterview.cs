@@ -17,6 +17,7 @@ using Torrira.SurveyEngine.BLL;
 using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
 using Torrira.SurveyEngine.BLL.SessionManagement;
+using Torrira.SurveyEngine.Web.Helpers;
 using Torrira.SurveyEngine.Web.Rendering;
 
 #endregion
@@ -184,8 +185,8 @@ namespace Torrira.SurveyEngine.Web
             RenderPageStaticContent(pageRenderer.RenderHeader(), pageRenderer.RenderTitle(), GetBlockName(page.BlockId),
                 pageRenderer.RenderFooter(),
                 pageRenderer.RenderErrors(),
-                pageRenderer.GetTranslatableText(ThemeDefaultTextItem.SkipLinkAltText),
-                pageRenderer.GetTranslatableText(ThemeDefaultTextItem.SkipLinkText));
+                pageRenderer.GetTranslatableText(ThemeDefaultTextItem.ErrorMessageImage),
+                pageRenderer.GetTranslatableText(ThemeDefaultTextItem.SkipLink));
             Page.Header.Title = pageRenderer.GetSurveyTitle();
             // The error flag is true only when a non-empty error collection was passed, as happens
             // when validation fails in DisplayNextPage.
@@ -205,7 +206,7 @@ namespace Torrira.SurveyEngine.Web
             // respondent actually sees.
             foreach (PageQuestion pageQuestion in page.Questions.Where(q => !q.IsSkipped))
             {
-                IControlDataProvider pageQuestionDataProvider = ControlDataProviderFactory.Get(page, pageQuestion);
+                IControlDataProvider pageQuestionDataProvider = ControlDataProviderFactory.Get(page, pageQuestion, new TimeZoneProvider(SERequest));
                 visibleVariables.AddRange(PageHelper.GetQuestionVisibleVariableNames(pageQuestionDataProvider));
             }
 
@@ -255,11 +256,11 @@ namespace Torrira.SurveyEngine.Web
             if (RespondentContext.IsInitialized && RespondentContext.Current.Session != null &&
                 RespondentContext.Current.Session.DisplayedPages.Count > 0)
             {
-                page = GetPageDefinitionForRender(RespondentNavigationAction.RestartLastPage);
+                page = GetPageDefinitionForRender(RespondentNavigationAction.Current);
             }
             else
             {
-                page = GetPageDefinitionForRender(RespondentNavigationAction.Next);
+                page = GetPageDefinitionForRender(RespondentNavigationAction.Forward);
             }
 
             // The first page can itself be an empty last page, which completes the survey without
@@ -270,14 +271,14 @@ namespace Torrira.SurveyEngine.Web
 
         public void DisplayCurrentPage()
         {
-            RenderPage(GetPageDefinitionForRender(RespondentNavigationAction.RestartLastPage));
+            RenderPage(GetPageDefinitionForRender(RespondentNavigationAction.Current));
         }
 
         protected PageDefinition NavigateForward()
         {
             // Processed moves past the page whose answers were just saved; the result can be the
             // end of the survey.
-            PageDefinition page = GetPageDefinitionForRender(RespondentNavigationAction.Processed);
+            PageDefinition page = GetPageDefinitionForRender(RespondentNavigationAction.Forward);
             VerifyEndOfSurvey(page);
 
             return page;
@@ -328,7 +329,7 @@ namespace Torrira.SurveyEngine.Web
             // instead, which ends the loop.
             while (null == page)
             {
-                page = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Previous);
+                page = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Backward);
                 //Empty skip pages (usually render:{false} pages) do not show up, instead we continue backwards
                 /* We have to remove all questions and check count instead of just one question by one,
                  * we need to check not only if question is hidden, but also if skip logic applies to it */
@@ -356,9 +357,9 @@ namespace Torrira.SurveyEngine.Web
         {
             Logger.Trace("Respondent (ID:{0}) requested next question",
                 RespondentContext.Current.Session.RespondentId);
-            // RestartLastPage returns the page that was shown. Its answers are read from this
+            // Current returns the page that was shown. Its answers are read from this
             // postback and checked against it.
-            PageDefinition themePage = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.RestartLastPage);
+            PageDefinition themePage = RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Current);
 
             TimeZoneProvider timezoneProvider = new TimeZoneProvider(SERequest);
             // Answers carrying dates use the browser offset and generation timestamp sent with the
@@ -399,7 +400,7 @@ namespace Torrira.SurveyEngine.Web
                     foreach (PageQuestion pageQuestion in themePage.Questions.Where(q => !q.IsSkipped))
                     {
                         IControlDataProvider pageQuestionDataProvider =
-                            ControlDataProviderFactory.Get(themePage, pageQuestion);
+                            ControlDataProviderFactory.Get(themePage, pageQuestion, timezoneProvider);
                         visibleVariables.AddRange(PageHelper.GetQuestionVisibleVariableNames(pageQuestionDataProvider));
                     }
 
@@ -449,7 +450,7 @@ namespace Torrira.SurveyEngine.Web
         {
             Logger.Trace("Respondent (ID:{0}) requested shortcut (ID:{1})",
                 RespondentContext.Current.Session.RespondentId, _shortcutId);
-            RenderPage(RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Goto, _shortcutId));
+            RenderPage(RespondentContext.Current.Project.Navigate(RespondentNavigationAction.Shortcut, _shortcutId));
         }
 
         public void QuitSurvey()
@@ -459,7 +460,7 @@ namespace Torrira.SurveyEngine.Web
             // Branching applies only when the setting is BRANCH_TO_QUESTION and the question id is
             // positive. If the question is not found, the survey is closed instead.
             if (project.Settings.QuitButtonAction ==
-                Evsano.API.Settings.QuitButtonActions.BRANCH_TO_QUESTION &&
+                Evsano.API.Settings.QuitButtonActions.BranchTo &&
                 project.Settings.QuitButtonBranchToQuestionId > 0)
             {
                 quitButtonBranchToQuestion =

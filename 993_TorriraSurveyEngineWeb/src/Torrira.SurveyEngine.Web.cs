@@ -119,9 +119,9 @@ namespace Torrira.SurveyEngine.Web {
         } else {
           Torrira.Diagnostic.Logger.Trace("Module id <= 0");
           if (IsPostBack) {
-            throw new Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException(Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException.ExceptionReason.SessionExpired, null);
+            throw new Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException(Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException.ExceptionReason.SurveySessionExpired, null);
           }
-          throw new Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException(Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException.ExceptionReason.InvalidSurvey, null);
+          throw new Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException(Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException.ExceptionReason.InvalidArguments, null);
         }
       }
     }
@@ -149,7 +149,7 @@ namespace Torrira.SurveyEngine.Web {
         Torrira.Diagnostic.Logger.Warning("Session inactive");
         bool allowInactiveSession = Evsano.Data.DataContext.Current.ClientId != 0 && Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>("AllowInactiveSession", false);
         if (!allowInactiveSession) {
-          throw new Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException(Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException.ExceptionReason.SessionExpired, null);
+          throw new Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException(Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException.ExceptionReason.SurveySessionExpired, null);
         }
       } else if (!string.IsNullOrEmpty(SERequest.Language) && Torrira.SurveyEngine.BLL.Context.RespondentContext.Current.Session.Respondent != null) {
         Torrira.SurveyEngine.BLL.Context.RespondentContext.Current.Session.Respondent.Language = SERequest.Language.ToLowerInvariant();

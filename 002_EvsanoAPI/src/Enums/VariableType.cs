@@ -47,6 +47,7 @@ namespace Evsano.API.Enums
         UniqueIdentifier = 39,
         Other = 40,
         FrequencyRead = 41,
-        Program = 42
+        Program = 42,
+        GridColumnHeader = 43
     }
 }

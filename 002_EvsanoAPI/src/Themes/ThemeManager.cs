@@ -35,5 +35,27 @@ namespace Evsano.API.Themes
 
             return themeText == null ? string.Empty : themeText.Text;
         }
+
+        /// <summary>The style properties the current theme stores for the element.</summary>
+        public ThemeProperties GetThemeProperties(ThemeElementType elementType)
+        {
+            return new ThemeProperties(CurrentTheme, elementType);
+        }
+
+        /// <summary>
+        /// A setting of an S2 theme (stored in its settings JSON, such as TextFont), as text; null
+        /// when the theme has no such setting.
+        /// </summary>
+        public string GetThemeSetting(string name)
+        {
+            if (CurrentTheme == null || string.IsNullOrWhiteSpace(CurrentTheme.SettingsJSON))
+            {
+                return null;
+            }
+
+            var settings = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.Dictionary<string, object>>(CurrentTheme.SettingsJSON);
+            object value;
+            return settings != null && settings.TryGetValue(name, out value) && value != null ? value.ToString() : null;
+        }
     }
 }

@@ -55,6 +55,8 @@ namespace MelviVio.Web.Controls.Grids
         Date = 12,
         Time = 13,
         Search = 14,
-        RunningTotal = 15
+        RunningTotal = 15,
+        Ranking = 16,
+        MultiTextbox = 17
     }
 }

@@ -35,7 +35,7 @@ namespace Torrira.SurveyEngine.Debug
 		{
 			// Reads the resource manager before the labels are used; the value is thrown away.
 			_ = ApplicationInformation.ResourceManager;
-			QuestionnaireDebugTitle.Text = Resources.QuestionnaireDebug;
+			QuestionnaireDebugTitle.Text = Web.Resources.Labels.QuestionnaireDebug;
 		}
 		#endregion
 	}

@@ -82,7 +82,7 @@ namespace Torrira.SurveyEngine.Debug
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
-			Label_PreviewModeBannerMessage.Text = SurveyHttpContext.Current.Project.Messages.GetMessage(GetUserLanguage(), Evsano.API.Enums.MessageCodeType.TestModeBanner);
+			Label_PreviewModeBannerMessage.Text = SurveyHttpContext.Current.Project.Messages.GetMessage(GetUserLanguage(), Evsano.API.Enums.MessageCodeType.PreviewModeMessage);
 			// Posts go back to the debug page so the session stays in debug mode.
 			Form.Action = ResolveUrl("~/Debug/default.aspx");
 		}
@@ -93,7 +93,7 @@ namespace Torrira.SurveyEngine.Debug
 		{
 			// Forces a fixed desktop device whatever the real client is.
 			RespondentContext.Current.Session.SetDevice(
-				new Evsano.API.Device(Evsano.API.DeviceType.Desktop, Evsano.API.DeviceOS.MacOSX, "", Evsano.API.DeviceBrowserType.SRIWebBrowser, ""));
+				new Evsano.API.Device(Evsano.API.DeviceType.Desktop, Evsano.API.DeviceOS.Mac_OS_X, "", Evsano.API.DeviceBrowserType.Unknown, ""));
 		}
 		#endregion
 	}

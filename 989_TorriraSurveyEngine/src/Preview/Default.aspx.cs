@@ -65,7 +65,7 @@ namespace Torrira.SurveyEngine.Preview
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
-			Label_PreviewModeBannerMessage.Text = SurveyHttpContext.Current.Project.Messages.GetMessage(GetUserLanguage(), Evsano.API.Enums.MessageCodeType.TestModeBanner);
+			Label_PreviewModeBannerMessage.Text = SurveyHttpContext.Current.Project.Messages.GetMessage(GetUserLanguage(), Evsano.API.Enums.MessageCodeType.PreviewModeMessage);
 			Label_PreviewMode.Text = Web.Resources.Labels.PreviewMode;
 			// Posts go back to the desktop preview page so the session stays in preview.
 			Form.Action = ResolveUrl("~/Preview/default.aspx");
@@ -78,7 +78,7 @@ namespace Torrira.SurveyEngine.Preview
 		{
 			// Forces a fixed desktop device whatever the real client is.
 			RespondentContext.Current.Session.SetDevice(
-				new Evsano.API.Device(Evsano.API.DeviceType.Desktop, Evsano.API.DeviceOS.MacOSX ,"", Evsano.API.DeviceBrowserType.SRIWebBrowser, ""));
+				new Evsano.API.Device(Evsano.API.DeviceType.Desktop, Evsano.API.DeviceOS.Mac_OS_X ,"", Evsano.API.DeviceBrowserType.Unknown, ""));
 		}
 		#endregion
 	}

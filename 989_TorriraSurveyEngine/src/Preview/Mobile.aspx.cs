@@ -57,7 +57,7 @@ namespace Torrira.SurveyEngine.Preview
 			UseMobilePageRenderer = true;
 			base.OnLoad(e);
 			// Preview pages reuse the test mode banner message.
-			Label_PreviewModeBannerMessage.Text = SurveyHttpContext.Current.Project.Messages.GetMessage(GetUserLanguage(), Evsano.API.Enums.MessageCodeType.TestModeBanner);
+			Label_PreviewModeBannerMessage.Text = SurveyHttpContext.Current.Project.Messages.GetMessage(GetUserLanguage(), Evsano.API.Enums.MessageCodeType.PreviewModeMessage);
 			Label_PreviewMode.Text = "MOBILE";
 			// Posts go back to the mobile preview page so the preview stays in mobile mode.
 			Form.Action = ResolveUrl("~/Preview/mobile.aspx");
@@ -70,7 +70,7 @@ namespace Torrira.SurveyEngine.Preview
 		{
 			// Forces a phone device whatever the real client is.
 			RespondentContext.Current.Session.SetDevice(
-				new Evsano.API.Device(Evsano.API.DeviceType.Phone, Evsano.API.DeviceOS.Unknown, "", Evsano.API.DeviceBrowserType.NotAssigned, ""));
+				new Evsano.API.Device(Evsano.API.DeviceType.Smartphone, Evsano.API.DeviceOS.Unknown, "", Evsano.API.DeviceBrowserType.Unknown, ""));
 		}
 		#endregion
 	}

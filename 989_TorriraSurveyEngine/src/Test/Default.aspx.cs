@@ -70,7 +70,7 @@ namespace Torrira.SurveyEngine.Test
 		{
 			base.OnLoad(e);
 			Label_TestMode.Text = Web.Resources.Labels.TestMode;
-			Label_PreviewModeBannerMessage.Text = SurveyHttpContext.Current.Project.Messages.GetMessage(GetUserLanguage(), Evsano.API.Enums.MessageCodeType.TestModeBanner);
+			Label_PreviewModeBannerMessage.Text = SurveyHttpContext.Current.Project.Messages.GetMessage(GetUserLanguage(), Evsano.API.Enums.MessageCodeType.PreviewModeMessage);
 			// Posts go back to the test page, so the respondent stays in test mode after
 			// submitting.
 			Form.Action = "../Test/default.aspx";

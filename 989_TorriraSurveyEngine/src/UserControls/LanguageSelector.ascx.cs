@@ -38,7 +38,7 @@ namespace Torrira.SurveyEngine.UserControls
 
                     if (pageDefinition.Theme.LanguageSelectorShowLabel)
                     {
-                        var label = GetTranslatableText(ThemeDefaultTextItem.LanguageSelectorLabelText, true);
+                        var label = GetTranslatableText(ThemeDefaultTextItem.LanguageSelector, true);
                         html.AddAttribute(HtmlTextWriterAttribute.Class, "languageSelectorItem");
 						html.RenderBeginTag(HtmlTextWriterTag.Span);
 						// The translated label is written as-is with no HTML encoding.
@@ -46,7 +46,7 @@ namespace Torrira.SurveyEngine.UserControls
 						html.RenderEndTag();
                     }
 
-                    if (pageDefinition.Theme.LanguageSelector == ThemeLanguageSelectorType.HyperLinks)
+                    if (pageDefinition.Theme.LanguageSelector == ThemeLanguageSelectorType.Hyperlink)
 					{
 						RenderLanguagesHyperlinks(html);
 					}

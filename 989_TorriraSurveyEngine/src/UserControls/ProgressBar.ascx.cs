@@ -31,7 +31,7 @@ namespace Torrira.SurveyEngine.UserControls
 				if (pageDefinition.Theme.ProgressBarLocation == ControlPosition
 					|| pageDefinition.Theme.ProgressBarLocation == ThemeElementDisplayPosition.Both)
 				{
-					var label = GetTranslatableText(ThemeDefaultTextItem.ProgressText, true);
+					var label = GetTranslatableText(ThemeDefaultTextItem.Progress, true);
 					var writer = new StringWriter();
 					var html = new HtmlTextWriter(writer);
 

@@ -29,9 +29,9 @@ namespace Torrira.SurveyEngine.UserControls
             ITheme theme = pageDefinition.Theme;
 
             ChangeButtonsStates(
-                DisplayButton(project, ThemeElementType.BackButton, theme.BackButton, theme.BackButtonDisplayPosition, Back_Button, Back_ImageButton, Back_Button_Container, ThemeDefaultTextItem.BackButton, ThemeDefaultTextItem.BackButtonToolTip, ThemeDefaultTextItem.BackButtonImage),
-                DisplayButton(project, ThemeElementType.NextButton, theme.NextButton, theme.NextButtonDisplayPosition, Next_Button, Next_ImageButton, Next_Button_Container, ThemeDefaultTextItem.NextButton, ThemeDefaultTextItem.NextButtonToolTip, ThemeDefaultTextItem.NextButtonImage),
-                DisplayButton(project, ThemeElementType.QuitButton, theme.QuitButton, theme.QuitButtonDisplayPosition, Quit_Button, Quit_ImageButton, Quit_Button_Container, ThemeDefaultTextItem.QuitButton, ThemeDefaultTextItem.QuitButtonToolTip, ThemeDefaultTextItem.QuitButtonImage)
+                DisplayButton(project, ThemeElementType.BackButton, theme.BackButton, theme.BackButtonDisplayPosition, Back_Button, Back_ImageButton, Back_Button_Container, ThemeDefaultTextItem.BackButton, ThemeDefaultTextItem.BackTooltip, ThemeDefaultTextItem.BackButtonImage),
+                DisplayButton(project, ThemeElementType.NextButton, theme.NextButton, theme.NextButtonDisplayPosition, Next_Button, Next_ImageButton, Next_Button_Container, ThemeDefaultTextItem.NextButton, ThemeDefaultTextItem.NextTooltip, ThemeDefaultTextItem.NextButtonImage),
+                DisplayButton(project, ThemeElementType.QuitButton, theme.QuitButton, theme.QuitButtonDisplayPosition, Quit_Button, Quit_ImageButton, Quit_Button_Container, ThemeDefaultTextItem.QuitButton, ThemeDefaultTextItem.QuitTooltip, ThemeDefaultTextItem.QuitButtonImage)
             );
         }
 
@@ -102,18 +102,18 @@ namespace Torrira.SurveyEngine.UserControls
                     if (nextButton is Button)
                     {
                         (nextButton as Button).Text = GetTranslatableText(ThemeDefaultTextItem.SubmitButton);
-                        (nextButton as Button).ToolTip = GetTranslatableText(ThemeDefaultTextItem.FinishButtonToolTip);
+                        (nextButton as Button).ToolTip = GetTranslatableText(ThemeDefaultTextItem.SubmitTooltip);
                         (nextButton as Button).CssClass = "submitButton nextButton";
                     }
                     else if (nextButton is ImageButton)
                     {
                         var imgnextButton = (nextButton as ImageButton);
-                        var finishImageUrl = GetTranslatableText(ThemeDefaultTextItem.FinishButtonImage, false);
+                        var finishImageUrl = GetTranslatableText(ThemeDefaultTextItem.SubmitButtonImage, false);
                         if (!string.IsNullOrWhiteSpace(finishImageUrl))
                         {
                             imgnextButton.ImageUrl = finishImageUrl;
                         }
-                        imgnextButton.ToolTip = GetTranslatableText(ThemeDefaultTextItem.FinishButtonToolTip);
+                        imgnextButton.ToolTip = GetTranslatableText(ThemeDefaultTextItem.SubmitTooltip);
                         imgnextButton.CssClass = "submitButton nextButton";
                     }
                     quitButton.Visible = false;

@@ -88,6 +88,8 @@ namespace Torrira.SurveyEngine.BLL.SessionManagement
 	{
 		NotInitialized,
 		Initializing,
-		Initialized
+		Initialized,
+		Imported,
+		ToBeClosed
 	}
 }

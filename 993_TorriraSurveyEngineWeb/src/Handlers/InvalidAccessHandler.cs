@@ -37,26 +37,26 @@ namespace Torrira.SurveyEngine.Web.Handlers
             CultureInfo userCulture = new CultureInfo(userLanguage);
             // These three reasons share one resource key pattern, so a new reason added here needs
             // a matching InvalidSurveyAccess_ entry in ErrorMessages.
-            if (reason == InvalidSurveyAccessException.ExceptionReason.InvalidLink
-                || reason == InvalidSurveyAccessException.ExceptionReason.MissingLink
-                || reason == InvalidSurveyAccessException.ExceptionReason.NoAccessDuringTestMode
+            if (reason == InvalidSurveyAccessException.ExceptionReason.LinkIsNotActive
+                || reason == InvalidSurveyAccessException.ExceptionReason.InvalidArguments
+                || reason == InvalidSurveyAccessException.ExceptionReason.TestIsDisabled
                 )
             {
                 result.Value = ErrorMessages.ResourceManager.GetString($"InvalidSurveyAccess_{reason}", userCulture);
             }
-            else if (reason == InvalidSurveyAccessException.ExceptionReason.AnsweredEarlier)          //Answered.
+            else if (reason == InvalidSurveyAccessException.ExceptionReason.SurveyUnreachable)          //Answered.
             {
                 ISurveySettingsAndOptions surSettings = SurveyHttpContext.Current.Project.Settings;                
-                if (surSettings.SurveyReaccessAction == SurveyReaccessActions.GoTo)
+                if (surSettings.SurveyReaccessAction == SurveyReaccessActions.RedirectToUrl)
                 {
-                    result.Action = TerminationActions.GoTo;
+                    result.Action = TerminationActions.RedirectToUrl;
                     result.Value = new UriBuilder(surSettings.SurveyReaccessUrl).ToString();
                 }
                 else
                 {
                     // With a message action, the text comes from the project's own messages in the
                     // respondent's language, not from the shared resources.
-                    result.Value = SurveyHttpContext.Current.Project.Messages.GetMessage(userLanguage, MessageCodeType.ReAccess);
+                    result.Value = SurveyHttpContext.Current.Project.Messages.GetMessage(userLanguage, MessageCodeType.SurveyReaccessMessage);
                 }
             }
             else if((int)reason == 702 || (int)reason == 700) // Max connections reached
@@ -71,14 +71,14 @@ namespace Torrira.SurveyEngine.Web.Handlers
                 if (SurveyHttpContext.Current.Project != null)
                 {
                     ISurveySettingsAndOptions surSettings = SurveyHttpContext.Current.Project.Settings;
-                    if (surSettings.InactiveSurveyAction == TerminationActions.GoTo)
+                    if (surSettings.InactiveSurveyAction == TerminationActions.RedirectToUrl)
                     {
-                        result.Action = TerminationActions.GoTo;
+                        result.Action = TerminationActions.RedirectToUrl;
                         result.Value = new UriBuilder(surSettings.InactiveSurveyUrl).ToString();
                     }
                     else
                     {
-                        result.Value = SurveyHttpContext.Current.Project.Messages.GetMessage(userLanguage, MessageCodeType.InactiveSurvey);
+                        result.Value = SurveyHttpContext.Current.Project.Messages.GetMessage(userLanguage, MessageCodeType.InactiveSurveyMessage);
                     }
                 }
             }

@@ -16,7 +16,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
             // The result is false if any single mention is not a listed choice.
             var valid = ExecuteValidationOnEveryMention(ValidateChoice, variable, answer);
 
-            if (!valid && !hasOtherOption) errors.Add(new AnswerError(Evsano.API.Enums.MessageCodeType.InvalidChoice));
+            if (!valid && !hasOtherOption) errors.Add(new AnswerError(Evsano.API.Enums.MessageCodeType.InvalidAnswer));
             return errors;
         }
     }

@@ -269,8 +269,8 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
         protected AnswerError GetMinimumLengthError(int minimumLength)
         {
             return new AnswerError(
-                        MessageCodeType.MinimumLengthError,
-                        Provider.GetDefaultErrorMessage(MessageCodeType.MinimumLengthError),
+                        MessageCodeType.InvalidCharactersMin,
+                        Provider.GetDefaultErrorMessage(MessageCodeType.InvalidCharactersMin),
                         new Dictionary<string, object>
                             {
                                 {"min", minimumLength}
@@ -280,8 +280,8 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
         protected AnswerError GetMaximumLengthError(int maximumLength)
         {
             return new AnswerError(
-                        MessageCodeType.MaximumLengthError,
-                        Provider.GetDefaultErrorMessage(MessageCodeType.MaximumLengthError),
+                        MessageCodeType.InvalidCharactersMax,
+                        Provider.GetDefaultErrorMessage(MessageCodeType.InvalidCharactersMax),
                         new Dictionary<string, object>()
                             {
                                 {"max", maximumLength}

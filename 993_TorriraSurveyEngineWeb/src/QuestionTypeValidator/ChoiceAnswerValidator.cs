@@ -20,12 +20,12 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
 
             if (!ExecuteValidationOnEveryMention(ValidateChoice, variable, answer))
             {
-                errors.Add(new AnswerError(MessageCodeType.OUT_OF_RANGE_OPTION_ANSWER));
+                errors.Add(new AnswerError(MessageCodeType.InvalidAnswer));
             }
 
             if (!ExecuteValidationOnEveryMention(ValidateRequiredOpenEndIsNotEmpty, variable, answer))
             {
-                errors.Add(new AnswerError(MessageCodeType.EMPTY_OPEN_ANSWER));
+                errors.Add(new AnswerError(MessageCodeType.IncompleteAnswer));
             }
             else  //if the open end has mandatorily to have answer, don't check for min/max length
             {
@@ -159,7 +159,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
 
         private bool ChoiceHasOpenEnd(IChoice choice)
         {
-            return choice.OpenEnd != ChoiceOpenEnd.NONE;
+            return choice.OpenEnd != OpenEndType.None;
         }
     }
 }

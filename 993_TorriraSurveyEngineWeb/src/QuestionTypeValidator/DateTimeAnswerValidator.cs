@@ -33,7 +33,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                 // Check whether numeric value
                 if (!this.ExecuteValidationOnEveryMention(this.ValidateValue, variable, answer))
                 {
-                    errors.Add(new AnswerError(MessageCodeType.CustomerResponseValueInvalid));
+                    errors.Add(new AnswerError(MessageCodeType.InvalidDate));
                 }
                 else
                 {
@@ -46,14 +46,14 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                         string maxValue = GetSettingWithRecall("MaxValue");
                         // A missing minimum means only the maximum could have been crossed, and
                         // the reverse. With both set, the general range code is used.
-                        MessageCodeType errorCode = MessageCodeType.CustomerResponseValueNotWithinAllowedRange;
+                        MessageCodeType errorCode = MessageCodeType.OutOfBounds;
                         if (string.IsNullOrEmpty(minValue))
                         {
-                            errorCode = MessageCodeType.CustomerResponseValueAboveMaximum;
+                            errorCode = MessageCodeType.UpperBoundNotFulfilled;
                         }
                         else if (string.IsNullOrEmpty(maxValue))
                         {
-                            errorCode = MessageCodeType.CustomerResponseValueBelowMinimum;
+                            errorCode = MessageCodeType.LowerBoundNotFulfilled;
                         }
 
                         errors.Add(new AnswerError(errorCode, Provider.GetDefaultErrorMessage(errorCode), new Dictionary<string, object>{ { "min", minValue },
@@ -64,7 +64,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                         // Validate date availability(weekdays or dates blocking)
                         if (!this.ExecuteValidationOnEveryMention(this.ValidateAvailability, variable, answer))
                         {
-                            errors.Add(new AnswerError(MessageCodeType.CustomerResponseValueNotAllowed));
+                            errors.Add(new AnswerError(MessageCodeType.UnavailableDate));
                         }
                     }
                 }

@@ -34,7 +34,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
 
                 if (!this.ExecuteValidationOnEveryMention(this.ValidateEmailAddress, _variable, _answer))
                 {
-                    errors.Add(new AnswerError(MessageCodeType.CustomerResponseInvalidEmailAddress));
+                    errors.Add(new AnswerError(MessageCodeType.InvalidEmailAddress));
                 }
             }
             return errors;
@@ -52,7 +52,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
             bool? enforceValidation = this.GetSetting<bool?>("EnforceValidation");
             // Validation is enforced when the setting is absent. Only an explicit false turns it
             // off.
-            return enforceValidation ?? true ? Validator.ValidateEmail(_mention.Value, emailIsRequired: false) : true;
+            return enforceValidation ?? true ? Validator.ValidateEmail(_mention.Value) : true;
         }
     }
 }

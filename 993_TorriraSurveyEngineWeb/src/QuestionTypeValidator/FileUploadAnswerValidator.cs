@@ -19,11 +19,11 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
             // error is reported.
             if (!ExecuteValidationOnEveryMention(ValidateType, variable, answer))
             {
-                errors.Add(new AnswerError(MessageCodeType.FileTypeInvalid));
+                errors.Add(new AnswerError(MessageCodeType.InvalidFileType));
             }
             else if (!ExecuteValidationOnEveryMention(ValidateSize, variable, answer))
             {
-                errors.Add(new AnswerError(MessageCodeType.FileSizeTooLarge));
+                errors.Add(new AnswerError(MessageCodeType.InvalidFileSize));
             }
 
             return errors;

@@ -4,6 +4,7 @@ using System.Linq;
 using MelviVio.Web.Controls;
 using MelviVio.Web.Controls.Grids;
 using Torrira.SurveyEngine.BLL.Context;
+using Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic;
 
 using Evsano.API;
 using Evsano.API.Entities;
@@ -38,7 +39,7 @@ public class GridAnswerValidator : BaseAnswerValidator
         }
         else if (!HasAnswerValues(variable, answer))
         {
-            return new List<AnswerError> { new AnswerError(MessageCodeType.AnswerRequired) };
+            return new List<AnswerError> { new AnswerError(MessageCodeType.IncompleteAnswer) };
         }
         if (column != null)
         {
@@ -55,14 +56,14 @@ public class GridAnswerValidator : BaseAnswerValidator
                     column.SetColumnSettingValue("MinValue", 0);
                     validator = new NumericAnswerValidator();
                     break;
-                case ColumnType.Numeric:
+                case ColumnType.NumericAnswer:
                     validator = new NumericAnswerValidator();
                     break;
-                case ColumnType.Single:
-                case ColumnType.Dropdown:
+                case ColumnType.RadioButton:
+                case ColumnType.DropDownList:
                     validator = new ChoiceAnswerValidator();
                     break;
-                case ColumnType.Multiple:
+                case ColumnType.CheckBox:
                 case ColumnType.MultiTextbox:
                     validator = new MultipleChoiceAnswerValidator();
                     break;
@@ -294,7 +295,7 @@ public class GridAnswerValidator : BaseAnswerValidator
         {
             if (mention == null || mention.OpenEnd.Length < 1)
             {
-                return new[] { new AnswerError(MessageCodeType.AnswerRequired) };
+                return new[] { new AnswerError(MessageCodeType.IncompleteAnswer) };
             }
         }
 
@@ -346,7 +347,7 @@ public class GridAnswerValidator : BaseAnswerValidator
         {
             if (mention == null || mention.OpenEnd.Length < 1)
             {
-                return new[] { new AnswerError(MessageCodeType.AnswerRequired) };
+                return new[] { new AnswerError(MessageCodeType.IncompleteAnswer) };
             }
         }
 

@@ -43,7 +43,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
             // reporting a missing answer.
             if (Torrira.SurveyEngine.BLL.Context.RespondentContext.Current.Project.Settings.InputRequired && Provider.AnswerRequired == AnswerRequired.Yes && maxMentionsCount == 0)
             {
-                errors.Add(new AnswerError(MessageCodeType.AnswerRequired));
+                errors.Add(new AnswerError(MessageCodeType.IncompleteAnswer));
             }
             else
             {
@@ -55,9 +55,9 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                     var maxAnswers = Provider.GetSetting<int?>("MaxAllowedAnswers");
 
                     // Min or max values of zero or less are treated as unset.
-                    if (minAnswers.HasValue && minAnswers > 0 && maxMentionsCount < minAnswers) errors.Add(new AnswerError(MessageCodeType.MinimumChoicesError, Provider.GetDefaultErrorMessage(MessageCodeType.MinimumChoicesError), new Dictionary<string, object>() { { "min", minAnswers } }));
+                    if (minAnswers.HasValue && minAnswers > 0 && maxMentionsCount < minAnswers) errors.Add(new AnswerError(MessageCodeType.InvalidChoicesMin, Provider.GetDefaultErrorMessage(MessageCodeType.InvalidChoicesMin), new Dictionary<string, object>() { { "min", minAnswers } }));
 
-                    if (maxAnswers.HasValue && maxAnswers > 0 && maxMentionsCount > maxAnswers) errors.Add(new AnswerError(MessageCodeType.MaximumChoicesError, Provider.GetDefaultErrorMessage(MessageCodeType.MaximumChoicesError), new Dictionary<string, object>() { { "max", maxAnswers } }));
+                    if (maxAnswers.HasValue && maxAnswers > 0 && maxMentionsCount > maxAnswers) errors.Add(new AnswerError(MessageCodeType.InvalidChoicesMax, Provider.GetDefaultErrorMessage(MessageCodeType.InvalidChoicesMax), new Dictionary<string, object>() { { "max", maxAnswers } }));
                 }
             }
 

@@ -1,6 +1,7 @@
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
+using Evsano.Model.SAT.Enums;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -31,21 +32,21 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
             
             // Dynamic grids skip the exclusivity, choice and open-end checks but still get the
             // count checks.
-            if (answer.QuestionType != (int) QuestionType.DynamicGrid && !ExecuteValidationOnEveryMention(ValidateExclusiveness, variable, answer))
+            if (answer.QuestionType != (int)QuestionTypes.ForeachGrid && !ExecuteValidationOnEveryMention(ValidateExclusiveness, variable, answer))
             {
-                errors.Add(new AnswerError(MessageCodeType.OUT_OF_RANGE_OPTION_ANSWER));
+                errors.Add(new AnswerError(MessageCodeType.InvalidAnswer));
             }
 
-            if (answer.QuestionType != (int)QuestionType.DynamicGrid && !ExecuteValidationOnEveryMention(ValidateChoice, variable, answer))
+            if (answer.QuestionType != (int)QuestionTypes.ForeachGrid && !ExecuteValidationOnEveryMention(ValidateChoice, variable, answer))
             {
-                errors.Add(new AnswerError(MessageCodeType.OUT_OF_RANGE_OPTION_ANSWER));
+                errors.Add(new AnswerError(MessageCodeType.InvalidAnswer));
             }
 
-            if (answer.QuestionType != (int)QuestionType.DynamicGrid && !ExecuteValidationOnEveryMention(ValidateRequiredOpenEndIsNotEmpty, variable, answer))
+            if (answer.QuestionType != (int)QuestionTypes.ForeachGrid && !ExecuteValidationOnEveryMention(ValidateRequiredOpenEndIsNotEmpty, variable, answer))
             {
-                errors.Add(new AnswerError(MessageCodeType.EMPTY_OPEN_ANSWER));
+                errors.Add(new AnswerError(MessageCodeType.IncompleteAnswer));
             }
-            else if (answer.QuestionType != (int)QuestionType.DynamicGrid) //if the open end has mandatorily to have answer, don't check for min/max length
+            else if (answer.QuestionType != (int)QuestionTypes.ForeachGrid) //if the open end has mandatorily to have answer, don't check for min/max length
             {
                 errors.AddRange(GetValidationErrorsOnEveryMention(GetMinCharacterLengthError, variable, answer));
                 errors.AddRange(GetValidationErrorsOnEveryMention(GetMaxCharacterLengthError, variable, answer));
@@ -56,14 +57,14 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
             if (!ValidateMinRequiredAnswers(variable, answer))
             {
                 var minAnswers = GetSetting<int?>("MinRequiredAnswers", variable) ?? 0;
-                errors.Add(new AnswerError(MessageCodeType.MULTI_CHECKED_ANSWERS_BELOW_MIN_BOUND, Provider.GetDefaultErrorMessage(MessageCodeType.MULTI_CHECKED_ANSWERS_BELOW_MIN_BOUND),
+                errors.Add(new AnswerError(MessageCodeType.InvalidChoicesMin, Provider.GetDefaultErrorMessage(MessageCodeType.InvalidChoicesMin),
                     new Dictionary<string, object> { { "min", minAnswers } }));
             }
 
             if (!ValidateMaxAllowedAnswers(variable, answer))
             {
                 var maxAnswers = GetSetting<int?>("MaxAllowedAnswers", variable) ?? 0;
-                errors.Add(new AnswerError(MessageCodeType.MULTI_CHECKED_ANSWERS_ABOVE_MAX_BOUND, Provider.GetDefaultErrorMessage(MessageCodeType.MULTI_CHECKED_ANSWERS_ABOVE_MAX_BOUND),
+                errors.Add(new AnswerError(MessageCodeType.InvalidChoicesMax, Provider.GetDefaultErrorMessage(MessageCodeType.InvalidChoicesMax),
                     new Dictionary<string, object> { { "max", maxAnswers } }));
             }
 

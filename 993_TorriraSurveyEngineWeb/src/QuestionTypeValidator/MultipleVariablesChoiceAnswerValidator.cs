@@ -52,13 +52,13 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
             {
                 // Both length failures report the InvalidNumberFormat code rather than a separate
                 // length code.
-                errors.Add(new AnswerError(MessageCodeType.InvalidNumberFormat));
+                errors.Add(new AnswerError(MessageCodeType.InvalidNumber));
             }
 
             // ----- Validate Max Character Length ---------
             if (!ExecuteValidationOnEveryMention(ValidateMaxCharacterLength, variable, answer))
             {
-                errors.Add(new AnswerError(MessageCodeType.InvalidNumberFormat));
+                errors.Add(new AnswerError(MessageCodeType.InvalidNumber));
             }
 
             return errors;
@@ -93,20 +93,20 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
 
             // A missing answer is reported only when both the project setting and the question
             // require input.
-            if (isAnswerRequired && messageCode.HasValue && messageCode == MessageCodeType.NoDataFound)
+            if (isAnswerRequired && messageCode.HasValue && messageCode == MessageCodeType.IncompleteAnswer)
             {
-                errors.Add(new AnswerError(MessageCodeType.NoDataFound));
+                errors.Add(new AnswerError(MessageCodeType.IncompleteAnswer));
             }
             else if (mentionsCount > 0 && messageCode.HasValue)
             {
                 switch (messageCode.Value)
                 {
-                    case MessageCodeType.AnswerInvalidMax:
-                        errors.Add(new AnswerError(MessageCodeType.AnswerInvalidMax, Provider.GetDefaultErrorMessage(MessageCodeType.AnswerInvalidMax), new Dictionary<string, object> { { "max", maxAllowedAnswers } }));
+                    case MessageCodeType.InvalidChoicesMax:
+                        errors.Add(new AnswerError(MessageCodeType.InvalidChoicesMax, Provider.GetDefaultErrorMessage(MessageCodeType.InvalidChoicesMax), new Dictionary<string, object> { { "max", maxAllowedAnswers } }));
                         break;
-                    case MessageCodeType.AnswerInvalidMin:
+                    case MessageCodeType.InvalidChoicesMin:
                         // With no minimum setting, the message shows 1.
-                        errors.Add(new AnswerError(MessageCodeType.AnswerInvalidMin, Provider.GetDefaultErrorMessage(MessageCodeType.AnswerInvalidMin), new Dictionary<string, object> { { "min", minRequiredAnswers.GetValueOrDefault(1) } }));
+                        errors.Add(new AnswerError(MessageCodeType.InvalidChoicesMin, Provider.GetDefaultErrorMessage(MessageCodeType.InvalidChoicesMin), new Dictionary<string, object> { { "min", minRequiredAnswers.GetValueOrDefault(1) } }));
                         break;
                 }
             }
@@ -133,16 +133,16 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                             {
                                 continue;
                             }
-                            return MessageCodeType.NoDataFound;
+                            return MessageCodeType.IncompleteAnswer;
                         }
                         if (minRequiredAnswers.HasValue && answer.Mentions.Count < minRequiredAnswers)
                         {
-                            return MessageCodeType.AnswerInvalidMin;
+                            return MessageCodeType.InvalidChoicesMin;
                         }
 
                         if (maxAllowedAnswers.HasValue && answer.Mentions.Count > maxAllowedAnswers)
                         {
-                            return MessageCodeType.AnswerInvalidMax;
+                            return MessageCodeType.InvalidChoicesMax;
                         }
 
                         continue;
@@ -151,7 +151,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                     // to reach the minimum.
                     if (minRequiredAnswers.HasValue && answer.Mentions.Count > 0 && answer.Mentions.Count < minRequiredAnswers)
                     {
-                        return MessageCodeType.AnswerInvalidMin;
+                        return MessageCodeType.InvalidChoicesMin;
                     }
                 }
             }
@@ -161,17 +161,17 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                 // max 2 with 3 fails; a limit of zero or less is ignored.
                 if (mentionsCount == 0)
                 {
-                    return MessageCodeType.NoDataFound;
+                    return MessageCodeType.IncompleteAnswer;
                 }
 
                 if (minRequiredAnswers.HasValue && minRequiredAnswers > 0 && mentionsCount < minRequiredAnswers)
                 {
-                    return MessageCodeType.AnswerInvalidMin;
+                    return MessageCodeType.InvalidChoicesMin;
                 }
 
                 if (maxAllowedAnswers.HasValue && maxAllowedAnswers > 0 && mentionsCount > maxAllowedAnswers)
                 {
-                    return MessageCodeType.AnswerInvalidMax;
+                    return MessageCodeType.InvalidChoicesMax;
                 }
             }
             return null;

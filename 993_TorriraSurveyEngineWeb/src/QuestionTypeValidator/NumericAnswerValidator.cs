@@ -28,7 +28,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                 // Check whether numeric value
                 if (!this.ExecuteValidationOnEveryMention(this.ValidateNumericValue, variable, answer))
                 {
-                    errors.Add(new AnswerError(MessageCodeType.CustomerResponseValueNotANumber));
+                    errors.Add(new AnswerError(MessageCodeType.InvalidNumber));
                 }
                 else
                 {
@@ -36,7 +36,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                     if (!this.ExecuteValidationOnEveryMention(this.ValidateNumberOfDecimals, variable, answer))
                     {
                         // Too many decimals reuses the not-a-number code.
-                        errors.Add(new AnswerError(MessageCodeType.CustomerResponseValueNotANumber));
+                        errors.Add(new AnswerError(MessageCodeType.InvalidNumber));
                     }
 
                     // If numeric value, validate bounds
@@ -118,7 +118,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
 
                 if (this.IsOutOfBounds(value, minimum, maximum))
                 {
-                    return new AnswerError(Evsano.API.Enums.MessageCodeType.CustomerResponseValueNotWithinAllowedRange, Provider.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.CustomerResponseValueNotWithinAllowedRange), new Dictionary<string, object>{
+                    return new AnswerError(Evsano.API.Enums.MessageCodeType.OutOfBounds, Provider.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.OutOfBounds), new Dictionary<string, object>{
                     { "min", minimum },
                     { "max", maximum } });
                 }
@@ -128,7 +128,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                     // them.
                     if (minimum > maximum)
                     {
-                        return new AnswerError(Evsano.API.Enums.MessageCodeType.CustomerResponseValueNotWithinAllowedRange, Provider.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.CustomerResponseValueNotWithinAllowedRange), new Dictionary<string, object>{
+                        return new AnswerError(Evsano.API.Enums.MessageCodeType.OutOfBounds, Provider.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.OutOfBounds), new Dictionary<string, object>{
                     { "min", minimum },
                     { "max", maximum } });                    
                     }
@@ -137,13 +137,13 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                     // caught above.
                     if (value > maximum)
                     {
-                        return new AnswerError(Evsano.API.Enums.MessageCodeType.CustomerResponseValueAboveMaximum, Provider.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.CustomerResponseValueAboveMaximum), new Dictionary<string, object>{
+                        return new AnswerError(Evsano.API.Enums.MessageCodeType.UpperBoundNotFulfilled, Provider.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.UpperBoundNotFulfilled), new Dictionary<string, object>{
                         { "max", maximum } });
                     }
 
                     if (value < minimum)
                     {
-                        return new AnswerError(Evsano.API.Enums.MessageCodeType.CustomerResponseValueBelowMinimum, Provider.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.CustomerResponseValueBelowMinimum), new Dictionary<string, object>{
+                        return new AnswerError(Evsano.API.Enums.MessageCodeType.LowerBoundNotFulfilled, Provider.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.LowerBoundNotFulfilled), new Dictionary<string, object>{
                         { "min", minimum } });
                     }
                 }

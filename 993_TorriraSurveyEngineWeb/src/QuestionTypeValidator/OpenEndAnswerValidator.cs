@@ -29,12 +29,12 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                 // so it must run before the mask check.
                 if (!ExecuteValidationOnEveryMention(ValidateLetterConstraint, _variable, _answer))
                 {
-                    errors.Add(new AnswerError(Evsano.API.Enums.MessageCodeType.InvalidOpenEnd));
+                    errors.Add(new AnswerError(Evsano.API.Enums.MessageCodeType.InvalidTextFormat));
                 }
 
                 if (!ExecuteValidationOnEveryMention(ValidateInputMask, _variable, _answer))
                 {
-                    errors.Add(new AnswerError(Evsano.API.Enums.MessageCodeType.InvalidOpenEnd));
+                    errors.Add(new AnswerError(Evsano.API.Enums.MessageCodeType.InvalidTextFormat));
                 }
             }
 
@@ -88,7 +88,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                         _mention.Value = _mention.Value.ToUpper();
                         break;
 
-                    case CasingConstraint.FirstCap:
+                    case CasingConstraint.FirstLetterCaps:
                         if (_mention.Value.Length > 0)
                         {
                             var chars = _mention.Value.ToCharArray();

@@ -153,7 +153,7 @@ public class PageValidator
                             .FirstOrDefault(o => o.VariableId == variable.Id);
                         if (!validator.HasAnswerValues(variable, answer) && ShouldValidateAnswer(validator, variable, inputRequired))
                         {
-                            Errors.AddErrorMessage(questionName, variable.Name, new AnswerError(MessageCodeType.AnswerRequired));
+                            Errors.AddErrorMessage(questionName, variable.Name, new AnswerError(MessageCodeType.IncompleteAnswer));
                         }
                     }
                 }

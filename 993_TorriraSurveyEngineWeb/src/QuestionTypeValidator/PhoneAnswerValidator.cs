@@ -24,7 +24,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                 // together.
                 if (!ExecuteValidationOnEveryMention(ValidatePhoneNumber, _variable, _answer))
                 {
-                    errors.Add(new AnswerError(Evsano.API.Enums.MessageCodeType.InvalidPhoneNumber));
+                    errors.Add(new AnswerError(Evsano.API.Enums.MessageCodeType.InvalidTextFormat));
                 }
             }
             return errors;

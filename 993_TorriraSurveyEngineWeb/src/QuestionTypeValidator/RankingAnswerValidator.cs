@@ -22,7 +22,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                 // If no maximum is set, the count of visible, non-blank choices is used instead.
                 var maxAllowed = this.GetSetting<int?>("MaxAllowedAnswers", variable) ?? validChoices;
 
-                var error = new AnswerError(Evsano.API.Enums.MessageCodeType.RankingWithGapsOrRepeated, Provider.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.RankingWithGapsOrRepeated), new Dictionary<string, object>
+                var error = new AnswerError(Evsano.API.Enums.MessageCodeType.InvalidRankingValue, Provider.GetDefaultErrorMessage(Evsano.API.Enums.MessageCodeType.InvalidRankingValue), new Dictionary<string, object>
                                                                                         {
                                                                                             { "min", 1 },
                                                                                             { "max", maxAllowed },

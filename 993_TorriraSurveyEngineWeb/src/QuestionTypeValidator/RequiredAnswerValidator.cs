@@ -15,7 +15,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
             if (IsAnswerRequired(variable) && answer.IsEmpty)
             {
                 // Only the message code is set here, with no custom text or parameters.
-                errors.Add(new AnswerError(Evsano.API.Enums.MessageCodeType.AnswerRequired));
+                errors.Add(new AnswerError(Evsano.API.Enums.MessageCodeType.IncompleteAnswer));
             }
 
             return errors;

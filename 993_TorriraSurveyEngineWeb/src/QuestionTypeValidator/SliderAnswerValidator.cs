@@ -18,18 +18,18 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
         {
             var errors = new List<AnswerError>();
 
-            if (_variable.VariableType == VariableType.CLOSE_ENDED)
+            if (_variable.VariableTypeEnum == VariableType.Discrete)
             {
                 if (!ExecuteValidationOnEveryMention(ValidateChoice, _variable, _answer))
                 {
-                    errors.Add(new AnswerError(MessageCodeType.OUT_OF_RANGE_OPTION_ANSWER));
+                    errors.Add(new AnswerError(MessageCodeType.InvalidAnswer));
                 }
             }
             else
             {
                 if (!ExecuteValidationOnEveryMention(ValidateBounds, _variable, _answer))
                 {
-                    errors.Add(new AnswerError(MessageCodeType.BOUNDS_EXCEEDED));
+                    errors.Add(new AnswerError(MessageCodeType.OutOfBounds));
                 }
             }
             return errors;

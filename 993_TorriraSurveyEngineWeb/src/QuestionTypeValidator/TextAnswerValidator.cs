@@ -27,11 +27,11 @@ public class TextAnswerValidator : BaseAnswerValidator
             // never added.
             if (!ExecuteValidationOnEveryMention(ValidateLetterConstraint, _variable, _answer))
             {
-                errors.Add(new AnswerError(MessageCodeType.NumericCharactersWrongFormat));
+                errors.Add(new AnswerError(MessageCodeType.InvalidTextFormat));
             }
             if (!ExecuteValidationOnEveryMention(ValidateInputMask, _variable, _answer))
             {
-                errors.Add(new AnswerError(MessageCodeType.NumericCharactersWrongFormat));
+                errors.Add(new AnswerError(MessageCodeType.InvalidTextFormat));
             }
         }
 
@@ -40,7 +40,7 @@ public class TextAnswerValidator : BaseAnswerValidator
 
     protected bool ValidateLetterConstraint(IVariable _variable, Mention _mention)
     {
-        CasingConstraint? casingConstraint = GetSetting<CasingConstraint?>(SettingNames.Question.CaseMode);
+        CasingConstraint? casingConstraint = GetSetting<CasingConstraint?>("CaseMode");
         if (casingConstraint != null)
         {
             switch ((CasingConstraint)casingConstraint)
@@ -50,7 +50,7 @@ public class TextAnswerValidator : BaseAnswerValidator
                     break;
                 // Only the first character is upper-cased; the rest are left as typed, so "aBC"
                 // becomes "ABC" and "abc" becomes "Abc".
-                case CasingConstraint.Capitalized:
+                case CasingConstraint.FirstLetterCaps:
                     //Added length check to prevent error in case of complete numeric input.
                     if (_mention.Value.Length > 0)
                     {

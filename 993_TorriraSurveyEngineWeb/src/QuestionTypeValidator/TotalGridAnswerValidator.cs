@@ -72,7 +72,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                     var param = new Dictionary<string, object>() {
                         { "val", mention.Value}
                     };
-                    var error = new AnswerError(MessageCodeType.NON_NUMERICAL_ANSWER_FORBIDDEN, null, param);
+                    var error = new AnswerError(MessageCodeType.InvalidNumber, null, param);
                     errors.Add(error);
                 }
                 else
@@ -146,9 +146,9 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                         if (minimumValue.HasValue && totalValue < minimumValue)
                         {
                             string lowerBoundMessage = column.SettingProvider.GetTranslatableSetting<string>("LowerBoundNotFulfilledMessage");
-                            // When both bounds are set, the shared BOUNDS_EXCEEDED code is used so
+                            // When both bounds are set, the shared OutOfBounds code is used so
                             // the message can name the whole range.
-                            MessageCodeType messageCode = maximumValue != null ? MessageCodeType.BOUNDS_EXCEEDED : MessageCodeType.TOTAL_VALUE_NOT_ABOVE_LOWER_BOUND;
+                            MessageCodeType messageCode = maximumValue != null ? MessageCodeType.OutOfBounds : MessageCodeType.LowerBoundNotFulfilled;
                             // Falls back to the provider's default text when no custom message is
                             // configured.
                             if (string.IsNullOrWhiteSpace(lowerBoundMessage))
@@ -161,7 +161,7 @@ namespace Torrira.SurveyEngine.Web.QuestionTypeValidator
                         else if (maximumValue.HasValue && totalValue > maximumValue)
                         {
                             string upperBoundMessage = column.SettingProvider.GetTranslatableSetting<string>("UpperBoundNotFulfilledMessage");
-                            MessageCodeType messageCode = minimumValue != null ? MessageCodeType.BOUNDS_EXCEEDED : MessageCodeType.TOTAL_VALUE_NOT_UNDER_UPPER_BOUND;
+                            MessageCodeType messageCode = minimumValue != null ? MessageCodeType.OutOfBounds : MessageCodeType.UpperBoundNotFulfilled;
                             if (string.IsNullOrWhiteSpace(upperBoundMessage))
                             {
                                 upperBoundMessage = this.Provider.GetDefaultErrorMessage(messageCode);

@@ -147,7 +147,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
                                         if ((question != null) && (question.Active))
                                         {
                                             // Only render question if it has an answer, or is a description or data variable with open end in net promoter question
-                                            if (question.Variables.Where(v => !(excludedVariableNames.Contains(v.Name, StringComparer.InvariantCultureIgnoreCase) || v.VariableTypeEnum == Evsano.API.Enums.VariableType.Data || v.VariableTypeEnum == Evsano.API.Enums.VariableType.Recode) || (v.VariableTypeEnum == Evsano.API.Enums.VariableType.Data && v.Question?.Type?.Name == QuestionTypes.NetPromoter.ToString() && v.HasOpenEnd)).Where(x => !x.IsSecuredTemporaryVariable).Select(v => answers.GetAnswer(currentMatrix, v)).Any(a => a != null && !a.IsEmpty) || question.Type.Name == "Description")
+                                            if (question.Variables.Where(v => !(excludedVariableNames.Contains(v.Name, StringComparer.InvariantCultureIgnoreCase) || v.VariableTypeEnum == Evsano.API.Enums.VariableType.Data || v.VariableTypeEnum == Evsano.API.Enums.VariableType.Computed) || (v.VariableTypeEnum == Evsano.API.Enums.VariableType.Data && v.Question?.Type?.Name == QuestionTypes.NetPromoter.ToString() && v.HasOpenEnd)).Where(x => !x.IsSecuredTemporaryVariable).Select(v => answers.GetAnswer(v.Name, currentMatrix)).Any(a => a != null && !a.IsEmpty) || question.Type.Name == "Description")
                                             {
                                                 this.RenderQuestion(innerWriter, options, answers, question, maxBlockSize, currentMatrix);
                                                 hasContent = true;
@@ -233,7 +233,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
             {
                 // For legacy themes populate width from xml
                 var themeManager = new ThemeManager(RespondentContext.Current.Project.ThemeManager.CurrentTheme, false);
-                var properties = themeManager.GetThemeProperties(Evsano.API.Enums.ThemeElementType.QuestionnaireContainer);
+                var properties = themeManager.GetThemeProperties(Evsano.API.Enums.ThemeElementType.PageSetup);
 
                 // Width
                 int width;
@@ -519,10 +519,10 @@ namespace Torrira.SurveyEngine.Web.Rendering
                 // name.
                 if (question.Type.Name.ToString() == QuestionTypes.NetPromoter.ToString())
                 {
-                    var scoreVariable = question.Variables.LastOrDefault(v => v.HasOpenEnd && answers.GetAnswer(matrix, v) != null);
+                    var scoreVariable = question.Variables.LastOrDefault(v => v.HasOpenEnd && answers.GetAnswer(v.Name, matrix) != null);
                     if (scoreVariable != null)
                     {
-                        var answer = answers.GetAnswer(matrix, scoreVariable);
+                        var answer = answers.GetAnswer(scoreVariable.Name, matrix);
 
                         if (!String.IsNullOrEmpty(question.Settings.FirstOrDefault(x => x.QuestionSettingDefinition.Name == "FeedbackVariable")?.Value))
                         {
@@ -530,22 +530,22 @@ namespace Torrira.SurveyEngine.Web.Rendering
                             // cleared. Every later non-choice variable in the report therefore
                             // takes the npsFeedback rendering path once any net promoter question
                             // sets them.
-                            options.NpsFeedbackQuestion = question.GetQuestionTranslatableSetting(Evsano.API.Enums.MultiMode.NpsFeedbackQuestionTypes.Default.ToString(), options.Language)?.Text ?? "";
+                            options.NpsFeedbackQuestion = question.GetQuestionTranslatableSetting(Evsano.API.Enums.MultiMode.NpsFeedbackQuestionTypes.DefaultFeedbackQuestion.ToString(), options.Language)?.Text ?? "";
                             options.NpsFeedbackVariable = question.Settings.FirstOrDefault(x => x.QuestionSettingDefinition.Name == "FeedbackVariable")?.Value;
                         }
                         else if (!String.IsNullOrEmpty(question.Settings.FirstOrDefault(x => x.QuestionSettingDefinition.Name == "PromotersVariable")?.Value))
                         {
-                            options.NpsFeedbackQuestion = question.GetQuestionTranslatableSetting(Evsano.API.Enums.MultiMode.NpsFeedbackQuestionTypes.Promoter.ToString(), options.Language)?.Text ?? "";
+                            options.NpsFeedbackQuestion = question.GetQuestionTranslatableSetting(Evsano.API.Enums.MultiMode.NpsFeedbackQuestionTypes.PromotersFeedbackQuestion.ToString(), options.Language)?.Text ?? "";
                             options.NpsFeedbackVariable = question.Settings.FirstOrDefault(x => x.QuestionSettingDefinition.Name == "PromotersVariable")?.Value;
                         }
                         else if (!String.IsNullOrEmpty(question.Settings.FirstOrDefault(x => x.QuestionSettingDefinition.Name == "PassivesVariable")?.Value))
                         {
-                            options.NpsFeedbackQuestion = question.GetQuestionTranslatableSetting(Evsano.API.Enums.MultiMode.NpsFeedbackQuestionTypes.Passive.ToString(), options.Language)?.Text ?? "";
+                            options.NpsFeedbackQuestion = question.GetQuestionTranslatableSetting(Evsano.API.Enums.MultiMode.NpsFeedbackQuestionTypes.PassivesFeedbackQuestion.ToString(), options.Language)?.Text ?? "";
                             options.NpsFeedbackVariable = question.Settings.FirstOrDefault(x => x.QuestionSettingDefinition.Name == "PassivesVariable")?.Value;
                         }
                         else if (!String.IsNullOrEmpty(question.Settings.FirstOrDefault(x => x.QuestionSettingDefinition.Name == "DetractorsVariable")?.Value))
                         {
-                            options.NpsFeedbackQuestion = question.GetQuestionTranslatableSetting(Evsano.API.Enums.MultiMode.NpsFeedbackQuestionTypes.Detractor.ToString(), options.Language)?.Text ?? "";
+                            options.NpsFeedbackQuestion = question.GetQuestionTranslatableSetting(Evsano.API.Enums.MultiMode.NpsFeedbackQuestionTypes.DetractorsFeedbackQuestion.ToString(), options.Language)?.Text ?? "";
                             options.NpsFeedbackVariable = question.Settings.FirstOrDefault(x => x.QuestionSettingDefinition.Name == "DetractorsVariable")?.Value;
                         }
 
@@ -565,7 +565,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
             var variable = question.Variables.FirstOrDefault();
             if (variable != null)
             {
-                var answer = answers.GetAnswer(matrix, variable);
+                var answer = answers.GetAnswer(variable.Name, matrix);
                 if (answer != null)
                 {
                     this.RenderQuestionVariable(writer, options, variable, answer, matrix);
@@ -576,15 +576,15 @@ namespace Torrira.SurveyEngine.Web.Rendering
         private bool CanRenderRow(Evsano.API.AnswerCollection answers, MelviVio.Web.Controls.GridWrapper wrapper, MelviVio.Web.Controls.Grids.Row row, int matrix)
         {
             var render = false;
-            if (row.RowType == MelviVio.Web.Controls.Grids.RowType.VariableRow)
+            if (row.RowType == MelviVio.Web.Controls.Grids.RowType.Variable)
             {
                 // A variable row is shown only if any of its variables has a non-empty answer in
                 // this matrix. Title rows are always shown, and any other row type is hidden.
-                render = wrapper.GetRowVariables(row as MelviVio.Web.Controls.Grids.VariableRow).Select(v => answers.GetAnswer(matrix, v)).Any(a => a != null && !a.IsEmpty);
+                render = wrapper.GetRowVariables(row as MelviVio.Web.Controls.Grids.VariableRow).Select(v => answers.GetAnswer(v.Name, matrix)).Any(a => a != null && !a.IsEmpty);
             }
             else
             {
-                render = row.RowType == MelviVio.Web.Controls.Grids.RowType.TitleRow;
+                render = row.RowType == MelviVio.Web.Controls.Grids.RowType.Title;
             }
 
             return render;
@@ -644,7 +644,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
                 if (this.CanRenderRow(answers, wrapper, row, matrix))
                 {
                     string rowCss = "gridRowHeader gridItem";
-                    if (row.RowType == MelviVio.Web.Controls.Grids.RowType.TitleRow)
+                    if (row.RowType == MelviVio.Web.Controls.Grids.RowType.Title)
                     {
                         rowCss += " gridColumnHeader";
                     }
@@ -659,7 +659,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
                     // write cells
                     foreach (var column in wrapper.Columns)
                     {
-                        if (row.RowType == MelviVio.Web.Controls.Grids.RowType.VariableRow)
+                        if (row.RowType == MelviVio.Web.Controls.Grids.RowType.Variable)
                         {
                             writer.AddStyleAttribute("text-align", "center");
                             writer.AddAttribute(HtmlTextWriterAttribute.Class, "gridItem");
@@ -669,7 +669,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
 
                             // Give variable the correct matrix
                             var variable = wrapper.GetVariable(row as MelviVio.Web.Controls.Grids.VariableRow, column);
-                            var answer = answers.GetAnswer(matrix, variable);
+                            var answer = answers.GetAnswer(variable.Name, matrix);
 
                             if (answer != null)
                             {
@@ -696,7 +696,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
                                 }
                             }
                         }
-                        else if (row.RowType == MelviVio.Web.Controls.Grids.RowType.TitleRow)
+                        else if (row.RowType == MelviVio.Web.Controls.Grids.RowType.Title)
                         {
                             var titleRow = (MelviVio.Web.Controls.Grids.TitleRow)row;
 
@@ -748,7 +748,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
 
         private void RenderGridRowOpenEnd(HtmlTextWriter writer, Evsano.API.SurveyEngine.AnswersReportOptions options, Evsano.API.AnswerCollection answers, IVariable variable, int colspan, int matrix)
         {
-            var answer = answers.GetAnswer(matrix, variable);
+            var answer = answers.GetAnswer(variable.Name, matrix);
 
             if (answer != null)
             {
@@ -768,7 +768,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
 
         private void RenderGridColumnOpenEnd(HtmlTextWriter writer, Evsano.API.SurveyEngine.AnswersReportOptions options, Evsano.API.AnswerCollection answers, IVariable variable, int colspan, int matrix)
         {
-            var answer = answers.GetAnswer(matrix, variable);
+            var answer = answers.GetAnswer(variable.Name, matrix);
 
             if (answer != null)
             {
@@ -800,7 +800,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
 
             foreach (var variable in question.Variables)
             {
-                var answer = answers.GetAnswer(matrix, variable);
+                var answer = answers.GetAnswer(variable.Name, matrix);
                 if (answer != null)
                 {
                     var questionType = question.Type.Name;
@@ -891,7 +891,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
                     return;
                 }
 
-                if (variable.DataTypeEnum == Evsano.API.Enums.VariableDataType.ImageBase64)
+                if (variable.DataTypeEnum == Evsano.API.Enums.VariableDataType.Base64)
                 {
                     this.RenderBase64Image(writer, value);
                 }

@@ -165,14 +165,14 @@ namespace Torrira.SurveyEngine.Web.Rendering
                 html.AppendLine("<script type='text/javascript'>");
                 // Each call writes JavaScript globals named defaultXImage and alternateXImage,
                 // where X is the last argument, for the client scripts to read.
-                RenderButtonImages(html, page.Theme.RadioButtonType, ThemeDefaultTextItem.DefaultRadioOffImage, ThemeDefaultTextItem.AlternateRadioOffImage, "Radio");
-                RenderButtonImages(html, page.Theme.CheckBoxButtonType, ThemeDefaultTextItem.DefaultCheckboxOffImage, ThemeDefaultTextItem.AlternateCheckboxOffImage, "CheckBox");
-                RenderButtonImages(html, page.Theme.NextButtonType, ThemeDefaultTextItem.NextButtonText, ThemeDefaultTextItem.NextButtonImage, "NextButton");
-                RenderButtonImages(html, page.Theme.BackButtonType, ThemeDefaultTextItem.BackButtonText, ThemeDefaultTextItem.BackButtonImage, "BackButton");
-                RenderButtonImages(html, page.Theme.QuitButtonType, ThemeDefaultTextItem.QuitButtonText, ThemeDefaultTextItem.QuitButtonImage, "QuitButton");
+                RenderButtonImages(html, page.Theme.RadioButtonType, ThemeDefaultTextItem.RadioButtonImage, ThemeDefaultTextItem.RadioButtonSelectedImage, "Radio");
+                RenderButtonImages(html, page.Theme.CheckBoxButtonType, ThemeDefaultTextItem.CheckBoxImage, ThemeDefaultTextItem.CheckBoxSelectedImage, "CheckBox");
+                RenderButtonImages(html, page.Theme.NextButtonType, ThemeDefaultTextItem.NextButton, ThemeDefaultTextItem.NextButtonImage, "NextButton");
+                RenderButtonImages(html, page.Theme.BackButtonType, ThemeDefaultTextItem.BackButton, ThemeDefaultTextItem.BackButtonImage, "BackButton");
+                RenderButtonImages(html, page.Theme.QuitButtonType, ThemeDefaultTextItem.QuitButton, ThemeDefaultTextItem.QuitButtonImage, "QuitButton");
                 // The submit button follows the next button's type setting; there is no separate
                 // submit button type here.
-                RenderButtonImages(html, page.Theme.NextButtonType, ThemeDefaultTextItem.SubmitButtonText, ThemeDefaultTextItem.SubmitButtonImage, "SubmitButton");
+                RenderButtonImages(html, page.Theme.NextButtonType, ThemeDefaultTextItem.SubmitButton, ThemeDefaultTextItem.SubmitButtonImage, "SubmitButton");
                 html.AppendLine("</script>");
             }
         }
@@ -184,7 +184,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
         /// </summary>
         void RenderButtonImages(StringBuilder html, byte? themeType, ThemeDefaultTextItem defaultImage, ThemeDefaultTextItem alternateImage, string buttonName)
         {
-            if (themeType == (byte)StandardButtonTypes.Image)
+            if (themeType == (byte)ThemeButtonType.Image)
             {
                 string defaultButtonImage = GetTranslatableText(defaultImage, false);
                 string alternateButtonImage = GetTranslatableText(alternateImage, false);
@@ -321,7 +321,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
         {
             if (surveyTitle == null)
             {
-                surveyTitle = GetTranslatableText(ThemeDefaultTextItem.PageTitle, false);
+                surveyTitle = GetTranslatableText(ThemeDefaultTextItem.SurveyTitle, false);
 
                 if (string.IsNullOrEmpty(surveyTitle))
                 {
@@ -376,7 +376,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
             {
                 try
                 {
-                    html = RespondentContext.Current.Project.Messages.GetMessage(page.Language, MessageType.ERR_QUESTION_VALIDATIONFAILED);
+                    html = RespondentContext.Current.Project.Messages.GetMessage(page.Language, MessageCodeType.PageHasErrors);
                 }
                 catch (ErrorMessageNotFoundException er)
                 {
@@ -570,9 +570,9 @@ namespace Torrira.SurveyEngine.Web.Rendering
         public bool IsAutoAdvanceEnabled()
         {
             bool isEnabled = false;
-            // AutoDetect uses the block of the first question only; a page without questions never
+            // ByBlock uses the block of the first question only; a page without questions never
             // auto-advances.
-            if (RespondentContext.Current.Project.Settings.SurveyAutoAdvanceMode == SurveyAutoAdvanceModes.AutoDetect)
+            if (RespondentContext.Current.Project.Settings.SurveyAutoAdvanceMode == SurveyAutoAdvanceModes.ByBlock)
             {
                 PageQuestion pageQuestion = page.Questions.FirstOrDefault();
                 if (pageQuestion != null)
@@ -582,7 +582,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
             }
             else
             {
-                isEnabled = RespondentContext.Current.Project.Settings.SurveyAutoAdvanceMode == SurveyAutoAdvanceModes.True; 
+                isEnabled = RespondentContext.Current.Project.Settings.SurveyAutoAdvanceMode == SurveyAutoAdvanceModes.Enabled; 
             }
             return isEnabled;
         }

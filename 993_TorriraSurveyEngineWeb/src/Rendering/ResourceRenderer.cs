@@ -46,7 +46,7 @@ namespace Torrira.SurveyEngine.Web.Rendering
             string version = GetVersion();
             foreach (string file in files)
             {
-                sb.AppendFormat(resourceType == ResourceType.Script ? scriptFormat : cssFormat, basePath, file, version);
+                sb.AppendFormat(resourceType == ResourceType.Javascript ? scriptFormat : cssFormat, basePath, file, version);
             }
             return sb;
         }

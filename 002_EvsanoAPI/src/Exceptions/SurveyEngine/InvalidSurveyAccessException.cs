@@ -31,7 +31,8 @@ namespace Evsano.API.Exceptions.SurveyEngine
             LicenseOverSubscribe = 703,
             LinkIsNotActive = 1000,
             SurveyUnreachable = 1001,
-            TestIsDisabled = 1002
+            TestIsDisabled = 1002,
+            HttpError = 1003
         }
 
         public ExceptionReason Reason { get; private set; }

@@ -45,7 +45,7 @@ namespace Torrira.SurveyEngine.UserControls.Mobile
 					var writer = new StringWriter();
 					var html = new HtmlTextWriter(writer);
 
-					if (pageDefinition.Theme.LanguageSelector == ThemeLanguageSelectorType.HyperLinks)
+					if (pageDefinition.Theme.LanguageSelector == ThemeLanguageSelectorType.Hyperlink)
 					{
 						RenderLanguagesHyperlinks(html);
 					}
@@ -67,7 +67,7 @@ namespace Torrira.SurveyEngine.UserControls.Mobile
 
 			if (pageDefinition.Theme.LanguageSelectorShowLabel)
 			{
-				var label = GetTranslatableText(ThemeDefaultTextItem.LanguageSelectorLabelText, true);
+				var label = GetTranslatableText(ThemeDefaultTextItem.LanguageSelector, true);
 				writer.RenderBeginTag(HtmlTextWriterTag.Label);
 				writer.Write(label);
 				writer.RenderEndTag();
@@ -118,7 +118,7 @@ namespace Torrira.SurveyEngine.UserControls.Mobile
 			/* placeholder option holding the label */
 			if (pageDefinition.Theme.LanguageSelectorShowLabel)
 			{
-				var label = GetTranslatableText(ThemeDefaultTextItem.LanguageSelectorLabelText, true);
+				var label = GetTranslatableText(ThemeDefaultTextItem.LanguageSelector, true);
 				// jQuery Mobile treats this option as the menu's header text, not as a language
 				// choice. It has no value attribute.
 				writer.AddAttribute("data-placeholder", "true");

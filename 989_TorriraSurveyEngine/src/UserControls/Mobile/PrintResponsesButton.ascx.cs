@@ -24,7 +24,7 @@ namespace Torrira.SurveyEngine.UserControls.Mobile
 		{
             if (pageDefinition != null && pageDefinition.Theme != null)
             {
-                this.PrintResponses_Button.Text = GetTranslatableText(ThemeDefaultTextItem.PrintResponsesLabel, true);
+                this.PrintResponses_Button.Text = GetTranslatableText(ThemeDefaultTextItem.PrintResponsesButton, true);
                 this.PrintResponsesButtonContainer.Visible = pageDefinition.Theme.PrintResponsesButtonVisible;
             }
 		}

@@ -90,19 +90,19 @@ namespace Torrira.SurveyEngine.UserControls.Mobile
                 if (!anyHideBackButtonQuestions)
                 {
                     result.Add(CreateButton(theme, ThemeElementType.BackButton, theme.BackButton,
-                        "Back_Button", "backButton", ThemeDefaultTextItem.BackButtonText, ThemeDefaultTextItem.BackButtonImage));
+                        "Back_Button", "backButton", ThemeDefaultTextItem.BackButton, ThemeDefaultTextItem.BackButtonImage));
                 }
             }
             if (DisplayButton(theme.NextButtonDisplayPosition))
             {
-                var text = ThemeDefaultTextItem.NextButtonLabelText;
+                var text = ThemeDefaultTextItem.NextButton;
                 var image = ThemeDefaultTextItem.NextButtonImage;
                 var cssClass = "nextButton";
                 // On the last page the Next button becomes Submit, keeping the nextButton class
                 // and adding submitButton.
                 if (currentPageDefintion.IsLastPage)
                 {
-                    text = ThemeDefaultTextItem.SubmitButtonLabelText;
+                    text = ThemeDefaultTextItem.SubmitButton;
                     image = ThemeDefaultTextItem.SubmitButtonImage;
                     cssClass = cssClass + " submitButton";
                 }
@@ -113,7 +113,7 @@ namespace Torrira.SurveyEngine.UserControls.Mobile
             if (!currentPageDefintion.IsLastPage && DisplayButton(theme.QuitButtonDisplayPosition))
             {
                 result.Add(CreateButton(theme, ThemeElementType.QuitButton, theme.QuitButton,
-                    "Quit_Button", "quitButton", ThemeDefaultTextItem.QuitButtonText, ThemeDefaultTextItem.QuitButtonImage));
+                    "Quit_Button", "quitButton", ThemeDefaultTextItem.QuitButton, ThemeDefaultTextItem.QuitButtonImage));
             }
             return result;
         }

@@ -30,7 +30,7 @@ namespace Torrira.SurveyEngine.UserControls.Standard
 		{
 			if (pageDefinition != null && pageDefinition.Theme != null)
 			{
-				this.PrintResponses_Button.Text = GetTranslatableText(ThemeDefaultTextItem.PrintResponsesLabel, true);
+				this.PrintResponses_Button.Text = GetTranslatableText(ThemeDefaultTextItem.PrintResponsesButton, true);
 
 				this.PrintResponsesButtonContainer.Visible = pageDefinition.Theme.PrintResponsesButtonVisible;
 

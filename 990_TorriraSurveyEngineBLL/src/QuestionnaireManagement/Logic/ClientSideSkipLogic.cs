@@ -38,6 +38,14 @@ namespace Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic {
 
         #endregion Constructors
 
+        /// <summary>
+        /// True when the client-side logic holds conditions the server can evaluate (a row open end
+        /// with no display condition is not evaluated).
+        /// </summary>
+        public static bool PrepareForServerEvaluation(ISkipLogic skipLogic) {
+            return skipLogic != null && skipLogic.SkipLogicConditions != null && skipLogic.SkipLogicConditions.Any();
+        }
+
         #region Public Methods
 
         protected override string GetVariableName(ISkipLogicCondition condition) {

@@ -50,8 +50,8 @@ namespace Torrira.SurveyEngine.SessionStateManagement {
 
                         // Anonymous access, or SAML access with an attribute name configured, lets
                         // a session count as a survey session without a respondent id.
-                        sessionSupportUnauthentifiedMode = (settings.SurveyAccessMode == Evsano.API.Settings.SurveyAccessModes.AnonymousAccess) ||
-                                                            ((!string.IsNullOrEmpty(settings.SAMLAttributeName)) && (settings.SurveyAccessMode == Evsano.API.Settings.SurveyAccessModes.SamlToken));
+                        sessionSupportUnauthentifiedMode = (settings.SurveyAccessMode == Evsano.API.Settings.SurveyAccessModes.OpenAccess) ||
+                                                            ((!string.IsNullOrEmpty(settings.SAMLAttributeName)) && (settings.SurveyAccessMode == Evsano.API.Settings.SurveyAccessModes.SAML));
                     }
 
                     // Client and survey ids must always be non-zero; the respondent id may be zero

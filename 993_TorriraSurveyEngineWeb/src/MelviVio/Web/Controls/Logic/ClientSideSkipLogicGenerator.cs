@@ -4,6 +4,7 @@ using System.Text;
 using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.BLL.Caching;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement;
+using Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic;
 
 namespace MelviVio.Web.Controls.Logic {
     /// <summary>
@@ -36,11 +37,11 @@ namespace MelviVio.Web.Controls.Logic {
                     // Generated text is cached per definition UniqueId in the project cache, so a
                     // definition is translated to JavaScript once and reused across pages and
                     // respondents.
-                    var generated = RespondentContext.Current.Project.Cache.Get<string>(ProjectDataCache.Group.SETTINGS_AND_OPTIONS, cacheKey);
+                    var generated = RespondentContext.Current.Project.Cache.Get<string>(ProjectDataCache.Group.ClientSkipLogic, cacheKey);
 
                     // An empty cached string counts as a miss and is regenerated.
                     if (string.IsNullOrEmpty(generated)) {
-                        ClientSideSkipLogic clientSkipLogic = new ClientSideSkipLogic(definition.SkipLogic, variables);
+                        ClientSideSkipLogic clientSkipLogic = new ClientSideSkipLogic(definition.SkipLogic);
                         // Example output: CreateClientLogic(['c1','c2'], ['v1'], function (e) {
                         // return <expr>; }, true); the last argument is the HideControls flag in
                         // lower case, as JavaScript expects.
@@ -50,7 +51,7 @@ namespace MelviVio.Web.Controls.Logic {
                             clientSkipLogic.ToJavascript(),
                             definition.HideControls.ToString().ToLowerInvariant());
 
-                        RespondentContext.Current.Project.Cache.Add<string>(ProjectDataCache.Group.SETTINGS_AND_OPTIONS, cacheKey, generated);
+                        RespondentContext.Current.Project.Cache.Add<string>(ProjectDataCache.Group.ClientSkipLogic, cacheKey, generated);
                     }
 
                     builder.Append(generated);
