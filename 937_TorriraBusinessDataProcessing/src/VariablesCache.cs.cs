@@ -154,7 +154,7 @@ namespace Torrira.Business.DataProcessing
             var vi = new VariableInfo
             {
                 Variable = variable,
-                IsNumeric = variable.DataTypeEnum == VariableDataType.Numeric || (variable.VariableTypeEnum == VariableType.SAT && noOfChoice > 0 && allNumericchoiceCode),
+                IsNumeric = variable.DataTypeEnum == VariableDataType.Numeric || (variable.VariableTypeEnum == VariableType.Normal && noOfChoice > 0 && allNumericchoiceCode),
                 MaxLoopSize = variable.Question.Block.EnableLooping ? variable.Question.Block.MaxLoopSize : 1,
                 MaxMention = maxMention,
                 IsDichotomizable = isDichotomizable,
@@ -207,7 +207,7 @@ namespace Torrira.Business.DataProcessing
             {
                 mention = unitOfWork.Responses.Where(r => r.VariableName.Equals(variable.Name, StringComparison.InvariantCultureIgnoreCase))
                     .DefaultIfEmpty()
-                    .Max(r => r.Mention).GetValueOrDefault(1);
+                    .Max(r => (int?)r.Mention).GetValueOrDefault(1);
             }
             return Math.Max(1, mention);
         }
@@ -496,7 +496,7 @@ namespace Torrira.Business.DataProcessing
                             if (previous.VariableInfo.Variable.ChoiceList != null)
                             {
                                 maxOpenEndLength = previous.VariableInfo.Variable.ChoiceList.Choices
-                                    .Where(c => c.OpenEnd != BasicAnswerValueType.NotOpen)
+                                    .Where(c => c.OpenEnd != OpenEndType.None)
                                     .Sum(c => c.OpenEndMaxLength.GetValueOrDefault(255));
                             }
                             // When no choice adds a length, the variable's computed open-end

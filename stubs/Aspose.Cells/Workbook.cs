@@ -31,6 +31,24 @@ namespace Aspose.Cells
         }
 
         public LoadFormat LoadFormat { get; private set; }
+
+        /// <summary>What of the workbook is loaded; the stand-in loads the cell data in any case.</summary>
+        public LoadFilter LoadFilter { get; set; }
+    }
+
+    public enum LoadDataFilterOptions
+    {
+        All
+    }
+
+    public class LoadFilter
+    {
+        public LoadFilter(LoadDataFilterOptions options)
+        {
+            Options = options;
+        }
+
+        public LoadDataFilterOptions Options { get; private set; }
     }
 
     public class Workbook : IDisposable
@@ -140,6 +158,9 @@ namespace Aspose.Cells
 
         /// <summary>Supplies the rows of the sheets while the workbook is saved.</summary>
         public LightCellsDataProvider LightCellsDataProvider { get; set; }
+
+        /// <summary>Large files in the zip64 format; ClosedXML chooses the format itself.</summary>
+        public bool EnableZip64 { get; set; }
     }
 
     public class TxtSaveOptions : SaveOptions

@@ -7,6 +7,12 @@ namespace Evsano.API.Enums
     {
         Ignore = 0,
         Allow = 1,
-        Abort = 2
+        Abort = 2,
+        /// <summary>
+        /// The record of a duplicate e-mail is skipped, or the import stops on it when the
+        /// database refuses the duplicate (sample import).
+        /// </summary>
+        SkipRecord = 3,
+        OverwriteRecord = 4
     }
 }

@@ -16,7 +16,7 @@ namespace Torrira.Business.DataProcessing.Adaptor
         protected string dollarName = string.Empty;
         public DTSExportSystemInformationVariable()
         {
-            VariableType = VariableType.SystemInfo;
+            VariableType = VariableType.System;
             VariableDataType = VariableDataType.Text;
             IsSystemInfoVariable = true;
         }

@@ -153,7 +153,7 @@ namespace Torrira.Business.DataProcessing.Adaptor
 				if (block == null)
 				{
 					//IE2-1051 - IE3 New library import variables and updated import execute to move the block to the top of the questionnaire structure and set the position to 0 to avoid overlapping positions when moving blocks down.
-					context.QuestionnaireVersion.MoveDownAllUnder(0);
+					EntitySortingHelper.MoveDownAllUnder(context.QuestionnaireVersion, 0);
 					block = context.Blocks.CreateBlock(blockName, 0);
 				}
 
@@ -199,7 +199,7 @@ namespace Torrira.Business.DataProcessing.Adaptor
 								var newQuestion = importedQuestions.FirstOrDefault();
 								if(newQuestion != null)
 								{
-									context.AppendChangeLogWithDescription(ChangeLogEventType.QuestionCopy, ChangeLogObjectType.Question, newQuestion.Id, newQuestion.Name, $"##ChangeLog_QuestionCopyFromLibrary:{newQuestion.Name};{question.Name}##");
+									context.AppendChangeLogWithDescription(ChangeLogEventType.Copy, ChangeLogObjectType.Question, newQuestion.Id, newQuestion.Name, $"##ChangeLog_QuestionCopyFromLibrary:{newQuestion.Name};{question.Name}##");
 								}
 								// Changes are saved per question, so questions created before a
 								// failure stay in the questionnaire.

@@ -3,7 +3,18 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
 using System.Xml.Serialization;
+using Evsano.API.Entities;
+using Evsano.API.Enums;
+using Evsano.API.SAT;
+using Evsano.Data;
+using Torrira.Business.DataProcessing.DTS.Adaptor;
+using Torrira.SAT.BLL;
+using Torrira.Util;
 
 namespace Torrira.Business.DataProcessing.Adaptor
 {
@@ -58,7 +69,8 @@ namespace Torrira.Business.DataProcessing.Adaptor
         }
 
         /// <summary>
-        /// Without an observer (a preview) the task reports to one of its own.
+        /// Without an observer (a preview) the task reports to one of its own. The respondents
+        /// read are kept only when the export includes their files.
         /// </summary>
         protected virtual void Initialize(int clientId, int projectId, DTSTaskConfiguration config, DTSTaskObserver observer)
         {
@@ -66,6 +78,211 @@ namespace Torrira.Business.DataProcessing.Adaptor
             ProjectId = projectId;
             this.config = config;
             this.observer = observer ?? new DTSTaskObserver(SupportedFormat, config == null ? 0 : config.UserId, projectId);
+            if (config != null && config.GetBoolParameter("IncludeRespondentFiles", false))
+            {
+                Respondents = new DTSRespondentSet();
+            }
+        }
+
+        private IQuestionnaireContext context;
+        private VariablesCache cache;
+        private string language;
+
+        /// <summary>
+        /// The respondents the export has read, whose files ExtractRespondentAttachedFiles packs.
+        /// </summary>
+        public IDTSRespondentSet Respondents { get; set; }
+
+        /// <summary>
+        /// The questionnaire of the project, opened on first use for the user of the task.
+        /// </summary>
+        protected IQuestionnaireContext questionnaireContext
+        {
+            get { return context ?? (context = ContextProvider.GetQuestionnaireContext(ClientId, ProjectId, config.UserId, false)); }
+        }
+
+        /// <summary>
+        /// The variables of the project as the export reads them, made on first use.
+        /// </summary>
+        protected VariablesCache variablesCache
+        {
+            get { return cache ?? (cache = new VariablesCache(ClientId, ProjectId, config.UserId, config, questionnaireContext)); }
+        }
+
+        /// <summary>
+        /// Default language of the questionnaire.
+        /// </summary>
+        protected string questionnaireLanguage
+        {
+            get { return language ?? (language = DataContext.Current.Questionnaire[ProjectId, 0].GetDefaultLanguage()); }
+        }
+
+        public DTSBaseExportTaskConfiguration ExportTaskConfiguration
+        {
+            get { return config as DTSBaseExportTaskConfiguration; }
+        }
+
+        /// <summary>
+        /// Offset in hours of the user's time zone from UTC now; 0 when the task names no zone.
+        /// </summary>
+        protected double UtcOffset
+        {
+            get
+            {
+                return string.IsNullOrWhiteSpace(config.UserTimeZone) ? 0 : TimeZoneInfo.FindSystemTimeZoneById(config.UserTimeZone).GetUtcOffset(DateTime.UtcNow).TotalHours;
+            }
+        }
+
+        protected string UserTimeZone
+        {
+            get { return config.UserTimeZone; }
+        }
+
+        /// <summary>
+        /// The user of the task may read personal information (e-mail, phone, personal variables).
+        /// </summary>
+        protected bool TaskUserCanReadPII
+        {
+            get { return DataContext.Current.Security.CanReadPII(config.UserId); }
+        }
+
+        /// <summary>
+        /// The personal variables of the survey that the user of the task may not read; null when
+        /// the user may read them.
+        /// </summary>
+        protected ICollection<string> SurveyPiiVariables
+        {
+            get { return TaskUserCanReadPII ? null : DataContext.Current.Questionnaire[ProjectId].GetPersonalVariables(); }
+        }
+
+        protected VariableInfo GetVariable(string variableName)
+        {
+            return variablesCache.GetVariableInfo(variableName);
+        }
+
+        protected string GetQuestionText(IQuestion question, string language)
+        {
+            return question == null ? null : question.GetText(language);
+        }
+
+        protected string GetQuestionShortText(IQuestion question, string language)
+        {
+            return question == null ? null : question.GetShortText(language);
+        }
+
+        protected string GetChoiceText(IChoice choice, string language)
+        {
+            return choice == null ? null : choice.GetText(language);
+        }
+
+        protected string GetVariableAdditionalLabel(IVariable variable, string language)
+        {
+            return DataContext.Current.Analyze.GetVariableAdditionalLabel(variable, language);
+        }
+
+        /// <summary>
+        /// Name of a system variable in the culture of the task, as the export variables are
+        /// named (resource DTSSystemVariable_NAME, else the display name).
+        /// </summary>
+        protected string GetSystemVariableDisplayName(DTSExportVariable variable)
+        {
+            string name = global::Resources.Types.ResourceManager.GetString("DTSSystemVariable_" + variable.Name.ToUpper(), CultureInfo.CurrentUICulture);
+            return string.IsNullOrWhiteSpace(name) ? variable.DisplayName : name;
+        }
+
+        /// <summary>
+        /// A column name that no exported variable bears: the name, else the name followed by _1,
+        /// _2 ... (as the export variables of one name are told apart).
+        /// </summary>
+        protected string GetUniqueColumnName(string name, IEnumerable<ExportVariableInfo> variables)
+        {
+            string candidate = name;
+            for (int index = 1; variables != null && variables.Any(v => string.Equals(v.VariableName, candidate, StringComparison.OrdinalIgnoreCase)); index++)
+            {
+                candidate = name + "_" + index;
+            }
+            return candidate;
+        }
+
+        /// <summary>
+        /// The variables once each, in their order (the first of a name is kept).
+        /// </summary>
+        protected DTSExportVariables RemoveDoubleEntries(DTSExportVariables variables)
+        {
+            var result = new DTSExportVariables();
+            var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (DTSExportVariable variable in variables)
+            {
+                if (names.Add(variable.Name))
+                {
+                    result.Add(variable);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Labels and numbers of the task in the language given (left as they are when it names no culture).
+        /// </summary>
+        protected void SetTaskCulture(string language)
+        {
+            if (string.IsNullOrWhiteSpace(language))
+            {
+                return;
+            }
+            try
+            {
+                CultureInfo culture = CultureInfo.GetCultureInfo(language);
+                Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentUICulture = culture;
+            }
+            catch (CultureNotFoundException)
+            {
+            }
+        }
+
+        protected string StripHTMLFromText(string label)
+        {
+            return string.IsNullOrWhiteSpace(label) ? string.Empty : Regex.Replace(label, @"<(.|\n)*?>", string.Empty);
+        }
+
+        protected void WriteBOM_UTF8(Stream output)
+        {
+            byte[] bom = Encoding.UTF8.GetPreamble();
+            output.Write(bom, 0, bom.Length);
+        }
+
+        /// <summary>
+        /// Packs the files that the respondents read by the export uploaded, by variable or by
+        /// respondent as the task asks (RespondentFileExtractionStructure).
+        /// </summary>
+        protected void ExtractRespondentAttachedFiles(string zipFilePath)
+        {
+            var ids = new HashSet<int>(Respondents == null ? Enumerable.Empty<int>() : Respondents.GetIds());
+            var respondentFacade = DataContext.Current.Respondent[ProjectId];
+            var files = respondentFacade.GetRespondentFiles().Where(file => ids.Contains(file.RespondentId)).ToList();
+            var structure = (RespondentFileExtractionStructureType)config.GetIntParameter("RespondentFileExtractionStructure", (int)RespondentFileExtractionStructureType.Variable);
+            Compresser.CompressRespondentFiles(respondentFacade.GetSurveyFilesPath(), zipFilePath, files, structure);
+        }
+
+        /// <summary>
+        /// Closes the questionnaire and variables the task opened.
+        /// </summary>
+#pragma warning disable CS0465
+        protected new void Finalize()
+#pragma warning restore CS0465
+        {
+            if (cache != null)
+            {
+                cache.Dispose();
+                cache = null;
+                context = null;
+            }
+            if (context != null)
+            {
+                context.Dispose();
+                context = null;
+            }
         }
     }
 
@@ -136,7 +353,7 @@ namespace Torrira.Business.DataProcessing
 
         public int UserId { get; set; }
         public string UserLanguage { get; set; }
-        public int UserTimeZone { get; set; }
+        public string UserTimeZone { get; set; }
         public int TaskId { get; set; }
         public string ProjectName { get; set; }
         public string DataFormat { get; set; }
@@ -214,7 +431,7 @@ namespace Torrira.Business.DataProcessing
             return GetParameter(name) ?? defaultValue;
         }
 
-        public bool GetBoolParameter(string name, bool defaultValue)
+        public bool GetBoolParameter(string name, bool defaultValue = false)
         {
             string value = GetParameter(name);
             if (value == "1")
@@ -279,6 +496,21 @@ namespace Torrira.Business.DataProcessing
         public bool ImportLoopMentionMapping { get; set; }
         public bool ImportQuotas { get; set; }
         public string FieldDelimitor { get; set; }
+        /// <summary>
+        /// Source fields mapped to no question get a hidden question of their name.
+        /// </summary>
+        public bool AutoGenerateQuestions { get; set; }
+        /// <summary>
+        /// How the imported respondents are linked to the panelists of the survey's panel.
+        /// </summary>
+        public Evsano.API.Enums.LinkPanelistType LinkPanelistType { get; set; }
+        public bool ImportAsInactiveSample { get; set; }
+        public bool ImportCallHistory { get; set; }
+        public int FreshSamplePriority { get; set; }
+        /// <summary>
+        /// The file gives a multiple-answer question one column per choice.
+        /// </summary>
+        public bool DichotomizedMultiple { get; set; }
     }
 
     /// <summary>
@@ -288,7 +520,15 @@ namespace Torrira.Business.DataProcessing
     public class DTSBaseExportTaskConfiguration : DTSTaskConfiguration
     {
         public DTSExportVariables ExportVariables { get; set; } = new DTSExportVariables();
-        public string DataFilter { get; set; }
+        /// <summary>
+        /// Which respondents are exported; all when null.
+        /// </summary>
+        public Evsano.Data.Respondent.RespondentFilter DataFilter { get; set; }
+        /// <summary>
+        /// The exported respondents are numbered from StartNumberingRespondentAt.
+        /// </summary>
+        public bool UseStartNumberingRespondent { get; set; }
+        public string StartNumberingRespondentAt { get; set; }
         public string OutputFileName { get; set; }
 
         /// <summary>

@@ -174,7 +174,7 @@ namespace Torrira.Business.DataProcessing.Importation
 
         private void InitializeLinkSampleToPanel()
         {
-            this.linkSampleToPanel = this.options.LinkPanelistType != LinkPanelistType.None && this.options.ImportationType == ImportationType.Import;
+            this.linkSampleToPanel = this.options.LinkPanelistType != LinkPanelistType.DoNotLink && this.options.ImportationType == ImportationType.Insert;
             
             if (this.linkSampleToPanel)
             {
@@ -1399,22 +1399,22 @@ namespace Torrira.Business.DataProcessing.Importation
 
             switch (this.options.LinkPanelistType)
             {
-                case LinkPanelistType.Email:
+                case LinkPanelistType.LinkByEmail:
                     fieldType = "Email";
                     fieldValue = dtsRespondent.GetValue("$EMAIL");
                     break;
 
-                case LinkPanelistType.Phone:
+                case LinkPanelistType.LinkByPhone:
                     fieldType = "Phone";
                     fieldValue = dtsRespondent.GetValue("$PHONE");
                     break;
 
-                case LinkPanelistType.Id:
+                case LinkPanelistType.LinkByPanelistId:
                     fieldType = "Id";
                     fieldValue = dtsRespondent.GetValue("$PANELISTID");
                     break;
 
-                case LinkPanelistType.UserName:
+                case LinkPanelistType.LinkByUsername:
                     fieldType = "UserName";
                     var mappedSourceField =  this.GetMappedSourceField(dataMapping, "UserName");
                     if (!string.IsNullOrEmpty(mappedSourceField))
@@ -1738,7 +1738,7 @@ namespace Torrira.Business.DataProcessing.Importation
             // A record is inserted only when no existing match was found and the Import flag is
             // set. A matched record is updated only when the Update flag is set and it is on the
             // intranet location; otherwise it is skipped.
-            if (!respondentIdUpdate.HasValue && (((int)options.ImportationType & ((int)ImportationType.Import)) == ((int)ImportationType.Import)))
+            if (!respondentIdUpdate.HasValue && (((int)options.ImportationType & ((int)ImportationType.Insert)) == ((int)ImportationType.Insert)))
             {
                 // The seed grows by one for every insert attempt, including records that are later
                 // skipped.
@@ -1795,7 +1795,7 @@ namespace Torrira.Business.DataProcessing.Importation
             }
             else if (respondentIdUpdate.HasValue && 
                     (((int)options.ImportationType & ((int)ImportationType.Update)) == ((int)ImportationType.Update)) &&
-                    updateRespondent != null && updateRespondent.Location == RespondentLocation.Intranet)
+                    updateRespondent != null && updateRespondent.Location == RespondentLocation.Server)
             {
                 UpdateRespondent(respondentIdUpdate.Value, dataMapping, respondent, importedTimeZoneInfo);
 
@@ -1822,7 +1822,7 @@ namespace Torrira.Business.DataProcessing.Importation
             this.surveyEntities = DataContext.Config.GetSurveyDataEntities(ClientId, ProjectId);
             this.projectConnection = DataContext.Config.GetProjectDatabaseConnection(_clientId, ProjectId);
             this.projectConnection.Open();
-            if ((options.ImportationType == ImportationType.Import) || (options.ImportationType == ImportationType.ImportOrUpdate))
+            if ((options.ImportationType == ImportationType.Insert) || (options.ImportationType == ImportationType.InsertOrUpdate))
             {
                 this.importationWaveNo = InsertImportationWave(_sourceName);
             }
@@ -2069,7 +2069,7 @@ namespace Torrira.Business.DataProcessing.Importation
             catch (Exception )
             {
                 _hasError = true;
-                if ((options.ImportationType == ImportationType.Import) || (options.ImportationType == ImportationType.ImportOrUpdate))
+                if ((options.ImportationType == ImportationType.Insert) || (options.ImportationType == ImportationType.InsertOrUpdate))
                 {
                     RollBackImportation();
                 }

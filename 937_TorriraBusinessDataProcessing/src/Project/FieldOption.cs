@@ -92,7 +92,7 @@ namespace Torrira.Business.DataProcessing.Project
         /// </summary>
         VxDbClient CreateProjectDbClient(int clientId, int projectId)
         {
-            return new VxDbClient(DataContext.Config.GetProjectDatabaseConnectionString(clientId, projectId, null));
+            return new VxDbClient(VxDbType.Sql, DataContext.Config.GetProjectDatabaseConnectionString(clientId, projectId, null));
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace Torrira.Business.DataProcessing.Project
         /// </summary>
         public static string GetOptionStringValue(int clientId, int projectID, string section, string optionName, string defaultValue)
         {
-            VxDbClient client = new VxDbClient(DataContext.Config.GetProjectDatabaseConnectionString(clientId, projectID, null));
+            VxDbClient client = new VxDbClient(VxDbType.Sql, DataContext.Config.GetProjectDatabaseConnectionString(clientId, projectID, null));
             VxDbParameter[] parameters = { new VxDbParameter(VxDbType.String, "@inssection", section), new VxDbParameter(VxDbType.String, "@insident", optionName) };
 
             // Coalesce turns a null value into empty text, and RetrieveScalar gives null when no

@@ -45,7 +45,7 @@ namespace Torrira.Business.DataProcessing.Quotas
         private static VxDbClient CreateProjectDbClient(int clientId, int projectId)
         {
             string connectionStr = DataContext.Config.GetProjectDatabaseConnectionString(clientId, projectId);
-            return new VxDbClient(connectionStr);
+            return new VxDbClient(VxDbType.Sql, connectionStr);
         }
 
         public void FillStratum(int clientId, int projectId, DataSet dataset, string tablename)
@@ -86,7 +86,7 @@ namespace Torrira.Business.DataProcessing.Quotas
             {
                 // When no global quota row exists yet, it is created in the database and then read
                 // again, so the caller always gets one.
-                db.ExecuteNonQueryStoredProc("VX_sp_CreateGlobalQuota", new VxDbParameter(VxDbType.StoredProcedure, "@iSurveyId", projectID));
+                db.ExecuteNonQueryStoredProc("VX_sp_CreateGlobalQuota", new[] { new VxDbParameter(VxDbType.StoredProcedure, "@iSurveyId", projectID) });
                 db.ExecuteQuery(sqlCompletedInterviewsQuotas, dataset.Tables[tablename], false);
             }
         }
@@ -134,8 +134,8 @@ namespace Torrira.Business.DataProcessing.Quotas
             // The UPDATE writes only QtQuota, matched on stratum; the parameters read the QtQuota
             // and QtStratum columns of each changed row.
             var cmd = new VxDbCommand(VxDbType.StoredProcedure, stmt);
-            cmd.Parameters.Add("@QtQuota", SqlDbType.Float, 0, "QtQuota");
-            cmd.Parameters.Add("@QtStratum", SqlDbType.Int, 0, "QtStratum");
+            cmd.Parameters.Add("@QtQuota", (int)SqlDbType.Float, 0, "QtQuota");
+            cmd.Parameters.Add("@QtStratum", (int)SqlDbType.Int, 0, "QtStratum");
             return db.UpdateFromSelectWithTable(dataset, tablename, sqlCompletedInterviewsQuotas, cmd);
         }
 

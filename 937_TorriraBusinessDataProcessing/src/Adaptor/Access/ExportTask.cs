@@ -177,7 +177,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.Access
             var qcobj = ContextProvider.GetQuestionnaireContext(_clientId, _projectId, this.config.UserId, false);
             defaultViewedUnansweredQuestionCode = qcobj.QuestionnaireVersion.SurveyOption.DefaultViewedUnansweredQuestionCode ?? string.Empty;
             SetTaskCulture(labelLanguage);
-            this.RESRESPONDENT = FormatSystemVariableDisplayName(Resources.CaseId);
+            this.RESRESPONDENT = FormatSystemVariableDisplayName(Evsano.Resources.Labels.CaseId);
             this.dbFilePath = this.config.GetParameter(OUTPUTDB_PARAM);
 
             try
@@ -464,7 +464,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.Access
                         }
                         else if (obj is DTSExportVariableRecordNo)
                         {
-                            string name = Resources.CaseId;
+                            string name = Evsano.Resources.Labels.CaseId;
                             name = FormatSystemVariableDisplayName(name);
                             if (rosterDict.ContainsKey(name))
                             {

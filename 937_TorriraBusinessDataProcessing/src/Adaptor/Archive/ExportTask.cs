@@ -50,7 +50,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.Archive
                 observer.CreatedOn = DateTime.Now;
                 observer.Title += " " + config.OutputFileDir + config.ReplaceFileNameVariables(zipFileName);
                 List<string> outputFiles = new List<string>();
-                using (SqlConnection connection = new SqlConnection(DataContext.Config.GetClientDBConnectionString(this.ClientId, AcuityDbTypes.MsSql)))
+                using (SqlConnection connection = new SqlConnection(DataContext.Config.GetClientDBConnectionString(this.ClientId, AcuityDbTypes.A4S)))
                 {
                     connection.Open();
                     StreamWriter fileWriter = null;

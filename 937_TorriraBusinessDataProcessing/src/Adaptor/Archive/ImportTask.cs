@@ -93,7 +93,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.Archive
                 else
                 {
                     var e = new FileNotFoundException(Resources.ErrorMessages.MissingFileInArchive);
-                    Logger.Error(config.TaskId, exception: e, detail: "Extracted files: {0}. Missing tables: {1}.", args: new object[] { string.Join(", ", this.extractedFilesInfo), string.Join(", ", listNonExistInZip) });
+                    Logger.Error(config.TaskId, null, e, "Extracted files: {0}. Missing tables: {1}.", new object[] { string.Join(", ", this.extractedFilesInfo), string.Join(", ", listNonExistInZip) });
                     throw e;
                 }                
             }
@@ -313,8 +313,8 @@ namespace Torrira.Business.DataProcessing.Adaptor.Archive
                 context.ClearQuestionnaireVersion(true);
                 context = ContextProvider.GetQuestionnaireContext(this.clientID, questionnaireId, userID);
                 var dataService = new QuestionnaireDataService(context, userID, true);
-                DataContext.System.AppendChangeLogWithDescription(questionnaireId, this.clientID, userID, Evsano.Model.ClientDatabase.ChangeLogEventType.QuestionnaireImported, Evsano.Model.ClientDatabase.ChangeLogObjectType.Questionnaire, context.Questionnaire.Id, context.Questionnaire.Name, String.Format("##ChangeLog_QuestionnaireImport:{0};{1}##", context.Questionnaire.Name, fileName));
-                dataService.Import(dt, QuestionnaireImportMode.ColumnOriented); 
+                DataContext.System.AppendChangeLogWithDescription(questionnaireId, this.clientID, userID, Evsano.Model.ClientDatabase.ChangeLogEventType.Update, Evsano.Model.ClientDatabase.ChangeLogObjectType.Questionnaire, context.Questionnaire.Id, context.Questionnaire.Name, String.Format("##ChangeLog_QuestionnaireImport:{0};{1}##", context.Questionnaire.Name, fileName));
+                dataService.Import(dt, QuestionnaireImportMode.Overwrite); 
                 context.SaveChanges();
             }
             else

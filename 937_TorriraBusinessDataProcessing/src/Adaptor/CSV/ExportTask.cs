@@ -620,7 +620,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.CSV
                     }
 
 
-                    string toAdd = variableInfo.Variable.DataTypeEnum == VariableDataType.BinaryData ? "(Binary Data)" : mention.RpsContent;
+                    string toAdd = variableInfo.Variable.DataTypeEnum == VariableDataType.Binary ? "(Binary Data)" : mention.RpsContent;
 
                     if (!string.IsNullOrEmpty(val))
                         val += " ";
@@ -661,7 +661,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.CSV
         {
             get
             {
-                return config;
+                return (DTSBaseExportTaskConfiguration)config;
             }
         }
 

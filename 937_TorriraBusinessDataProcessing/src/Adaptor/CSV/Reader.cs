@@ -2,6 +2,7 @@ using System;
 using System.IO;
 
 using Torrira.Common.String;
+using Torrira.Common.EncodingTools.Utils;
 
 namespace Torrira.Business.DataProcessing.Adaptor.CSV
 {
@@ -126,7 +127,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.CSV
 
             DTSImportationDataMapCollection ipMap = config.ImportationDataMap;
 
-            string[] results = Tools.SplitQuotedEx(_line, fieldDelimitor);
+            string[] results = Torrira.Common.String.Tools.SplitQuotedEx(_line, fieldDelimitor);
 
             for (int i = 0; i < ipMap.Count; i++)
             {

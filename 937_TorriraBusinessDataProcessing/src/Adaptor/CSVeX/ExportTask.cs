@@ -609,7 +609,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.CSVeX
                 // Values made only of whitespace count as no answer and export as empty.
                 if (value.Trim().Length > 0)
                 {
-                    if (variable.DataTypeEnum == VariableDataType.BinaryData)
+                    if (variable.DataTypeEnum == VariableDataType.Binary)
                     {
                         return "(Binary Data)";
                     }

@@ -319,10 +319,10 @@ namespace Torrira.Business.DataProcessing.Adaptor.DtsRespondentXmlReader
                                 xmlReader.GetAttribute("hisresult"),
                                 xmlReader.GetAttribute("hisstartquestion"),
                                 xmlReader.GetAttribute("hisendquestion"),
-                                EnumHelper.SafeParse<DeviceType>(xmlReader.GetAttribute("devicetype")),
-                                EnumHelper.SafeParse<DeviceOS>(xmlReader.GetAttribute("deviceos")),
+                                EnumHelper.SafeParse<DeviceType>(xmlReader.GetAttribute("devicetype"), default(DeviceType)),
+                                EnumHelper.SafeParse<DeviceOS>(xmlReader.GetAttribute("deviceos"), default(DeviceOS)),
                                 xmlReader.GetAttribute("deviceosversion"),
-                                EnumHelper.SafeParse<DeviceBrowserType>(xmlReader.GetAttribute("devicebrowser")),
+                                EnumHelper.SafeParse<DeviceBrowserType>(xmlReader.GetAttribute("devicebrowser"), default(DeviceBrowserType)),
                                 xmlReader.GetAttribute("devicebrowserversion"),
                                 Decimal.Parse(xmlReader.GetAttribute("locationlongitude") ?? "0", NumberStyles.Number, CultureInfo.InvariantCulture),
                                 Decimal.Parse(xmlReader.GetAttribute("locationlatitude") ?? "0", NumberStyles.Number, CultureInfo.InvariantCulture)

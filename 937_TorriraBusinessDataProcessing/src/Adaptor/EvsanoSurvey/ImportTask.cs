@@ -84,7 +84,10 @@ namespace Torrira.Business.DataProcessing.Adaptor.EvsanoSurvey
                 
                 // Strata are replaced as a whole. Existing rows are marked deleted before the
                 // imported ones are added, so none survive unless they appear again in the file.
-                Tools.DeleteAllRows(quotasds.Tables[EvsanoSurveyAdaptorSharedInfo.QuotasStratum_Table]);
+                foreach (DataRow stratumRow in quotasds.Tables[EvsanoSurveyAdaptorSharedInfo.QuotasStratum_Table].Rows.Cast<DataRow>().ToList())
+                {
+                    stratumRow.Delete();
+                }
 
                 // here comes the global quotas definition update
                 if (QtGlobalQtNodes.Count > 0)

@@ -187,7 +187,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.MarketSight
                     output.Close();
                 }
 
-                int type = config.GetIntParameter("MarketSightExtractionType", (int)MarketSightExtractionType.Full);
+                int type = config.GetIntParameter("MarketSightExtractionType", (int)MarketSightExtractionType.ReplaceAll);
                 MarketSightDatasetInfoDTO info = DataContext.Get(ClientId).MarketSight.GetDatasetInfo(ProjectId, false);
                 byte[] metadata = null;
 
@@ -205,7 +205,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.MarketSight
                 // dictionary. Otherwise the stored metadata bytes are written out as the file and
                 // cases are appended to it, so the current variable list must still match that
                 // stored dictionary.
-                if (type == (int)MarketSightExtractionType.Full || metadata == null)
+                if (type == (int)MarketSightExtractionType.ReplaceAll || metadata == null)
                 {
                     Logger.Info("Marketsight creation of metadata started!");
                     CreateSpssFile(config.GetParameter("OutputFileName"), clientId, projectId);
@@ -221,7 +221,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.MarketSight
 
                 // A metadata-only extraction stops once the dictionary exists and reads no
                 // respondents.
-                if (type != (int)MarketSightExtractionType.MetaData)
+                if (type != (int)MarketSightExtractionType.AppendVariables)
                 {
                     Logger.Info("Marketsight append of respondent to the metadata started!");
                     DTSXMLReader reader = new DTSXMLReader(sourceFileName, config.UserTimeZone);
@@ -1278,7 +1278,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.MarketSight
                     // Choices are ordered by Position, here and in every writer, so that the
                     // column index n always refers to the same choice.
                     IChoice[] choiceList = variable.ChoiceList != null ? variable.ChoiceList.Choices.OrderBy(c => c.Position).ToArray() : new IChoice[0];
-                    IChoice[] openChoiceList = choiceList.Where(c => c.OpenEnd != ChoiceOpenEndOption.NoOpenEnd).ToArray();
+                    IChoice[] openChoiceList = choiceList.Where(c => c.OpenEnd != OpenEndType.None).ToArray();
 
                     if (variable != null)
                     {

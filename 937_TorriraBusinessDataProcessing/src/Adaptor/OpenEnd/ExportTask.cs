@@ -98,7 +98,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.OpenEnd
                     WriteHeader();
                 }
 
-                VxDbClient database = new VxDbClient(DataContext.Config.GetProjectDatabaseConnectionString(ClientId, ProjectId));
+                VxDbClient database = new VxDbClient(VxDbType.Sql, DataContext.Config.GetProjectDatabaseConnectionString(ClientId, ProjectId));
 
                 this.observer.ProgressPercentage = 20;
 

@@ -129,7 +129,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.OpenEnd
 
             #region Building the field record
 
-            string[] fields = _line.SplitQuotedEx(fieldDelimitor);
+            string[] fields = Torrira.Common.String.Tools.SplitQuotedEx(_line, fieldDelimitor);
 
             #endregion
 

@@ -737,7 +737,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.SAV
             {
                 if (spssCtrl.GetVarHandle(_variableName, out _variableHandle) == ReturnCode.SUCCESS)
                 {
-                    spssCtrl.SetValueChar(_variableHandle, variableInfo.Variable.DataTypeEnum == VariableDataType.BinaryData ? ("(Binary Data)") : mentionValue);
+                    spssCtrl.SetValueChar(_variableHandle, variableInfo.Variable.DataTypeEnum == VariableDataType.Binary ? ("(Binary Data)") : mentionValue);
                 }
             }
 
@@ -1278,7 +1278,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.SAV
                     IVariable variable = variableInfo.Variable;
 
                     IChoice[] choices = variable.ChoiceList != null?variable.ChoiceList.Choices.OrderBy(c => c.Position).ToArray() : new IChoice[] { };
-                    IChoice[] openEndChoices = choices.Where(c => c.OpenEnd != OpenEndChoice.No).ToArray();
+                    IChoice[] openEndChoices = choices.Where(c => c.OpenEnd != OpenEndType.None).ToArray();
 
                     if (variable != null)
                     {
@@ -1518,7 +1518,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.SAV
                                 {
                                     // The width is the code width. The last argument is passed as
                                     // false only for predefined variables.
-                                    this.spssCtrl.SetVarName(_tempVariableName, variableInfo.CodeWidth, variable.VariableTypeEnum != VariableType.Predefined);
+                                    this.spssCtrl.SetVarName(_tempVariableName, variableInfo.CodeWidth, variable.VariableTypeEnum != VariableType.Discrete);
                                 }
 
                                 string captionVal = myqTxt;
@@ -1638,7 +1638,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.SAV
                                 }
                                 else
                                 {
-                                    this.spssCtrl.SetVarName(varNameDefaultUnansweredCode, variableInfo.CodeWidth, variable.VariableTypeEnum != VariableType.Predefined);
+                                    this.spssCtrl.SetVarName(varNameDefaultUnansweredCode, variableInfo.CodeWidth, variable.VariableTypeEnum != VariableType.Discrete);
                                 }
                                 if (!dapresyDataFormat)
                                 {

@@ -274,7 +274,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.TXT
 					return FormatFieldNumeric(formattedValue, 5);
 				}
 
-				if (variable.DTSVariable.VariableDataType == Evsano.API.Enums.VariableDataType.Integer)
+				if (variable.DTSVariable.VariableDataType == Evsano.API.Enums.VariableDataType.Number)
 				{
 					return FormatFieldNumeric(formattedValue, variable.DTSVariable.FieldLength);
 				}
@@ -392,7 +392,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.TXT
 									}
 									else
 									{
-										var formattedValue = variable.DTSVariable.VariableDataType == Evsano.API.Enums.VariableDataType.Object ? "(Binary Data)" : mention.RpsContent;
+										var formattedValue = variable.DTSVariable.VariableDataType == Evsano.API.Enums.VariableDataType.Binary ? "(Binary Data)" : mention.RpsContent;
 										value.Append(FormatField(formattedValue, lenght));
 									}
 								}

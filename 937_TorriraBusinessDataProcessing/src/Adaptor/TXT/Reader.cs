@@ -2,6 +2,7 @@
 
 using System;
 using System.IO;
+using Torrira.Common.EncodingTools.Utils;
 
 #endregion
 

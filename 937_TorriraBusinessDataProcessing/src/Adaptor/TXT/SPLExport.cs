@@ -155,7 +155,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.TXT
                     int openEndColumnPosition = exportVariable.ColumnPosition + exportVariable.VariableInfo.AnswersCount * spaceTakenByExportedValue;
                     if (exportVariable.VariableInfo.Variable.ChoiceList != null)
                     {
-                        foreach (var choice in exportVariable.VariableInfo.Variable.ChoiceList.Choices.Where(c => c.OpenEnd == true).OrderBy(c => c.Position))
+                        foreach (var choice in exportVariable.VariableInfo.Variable.ChoiceList.Choices.Where(c => c.OpenEnd != Evsano.API.Enums.OpenEndType.None).OrderBy(c => c.Position))
                         {
                             // A choice with no maximum length is given 255 columns.
                             var openEndLength = choice.OpenEndMaxLength ?? 255;

@@ -456,7 +456,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.XML
             else
                 dbConStr = DataContext.Config.GetProjectDatabaseConnectionString(ClientId, ProjectId);
 
-            dbClient = new VxDbClient(dbConStr);
+            dbClient = new VxDbClient(VxDbType.Sql, dbConStr, VxDbClient.VxDbClientIsolationLevel.ReadUncommitted);
             observer.ProgressPercentage = 20;
 
 
@@ -467,7 +467,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.XML
                 // This rebuilds the last-call-date condition in its original case and swaps it
                 // into the query in place of its lower-cased form. It only has an effect when the
                 // generated query contains that exact lower-cased text.
-                string str = Tools.ConcatSqlCondition("", Tools.BuildDateRangeSqlCondition(LASTCALLDATEPARAM, ExportTaskConfiguration.DataFilter.GetLastCallDateTimeRange(), UserTimeZone), false);
+                string str = Torrira.Common.Sql.Tools.ConcatSqlCondition("", Torrira.Common.Sql.Tools.BuildDateRangeSqlCondition(LASTCALLDATEPARAM, ExportTaskConfiguration.DataFilter.GetLastCallDateTimeRange(), int.Parse(DTSManager.ConvertToCC3TimeZone(UserTimeZone))), false);
 
                 if (str.Length > 0)
                 {
@@ -479,7 +479,7 @@ namespace Torrira.Business.DataProcessing.Adaptor.XML
             // extraction yields to live interviewing. The rows read may include uncommitted
             // changes.
             dbClient.ExecuteNonQuery("SET DEADLOCK_PRIORITY LOW");
-            dbClient.BeginTransaction(IsolationLevel.ReadUncommitted);
+            dbClient.BeginTransaction();
             try
             {
                 var dataReader = dbClient.ExecuteReader(sqlQuery);

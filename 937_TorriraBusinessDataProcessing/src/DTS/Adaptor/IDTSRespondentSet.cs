@@ -14,5 +14,7 @@ namespace Torrira.Business.DataProcessing.DTS.Adaptor
         /// False when the respondent has no id or is already in the set.
         /// </summary>
         bool Add(DTSXMLRespondent respondent);
+
+        bool Contains(int id);
     }
 }
