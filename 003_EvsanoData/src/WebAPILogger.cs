@@ -29,15 +29,15 @@ namespace Evsano.Data
 
         public void LogRequest(HttpWebRequest request, string body = null)
         {
-            // Serializes the whole request object with the caller's settings, so what appears in
-            // the log depends on those settings.
-            string request_serialized = JsonConvert.SerializeObject(request, jsonSerializerSettings);
+            // The request's method, address and headers, serialized with the caller's settings
+            // (Mono cannot serialize the HttpWebRequest itself: it throws SerializationException).
+            string request_serialized = JsonConvert.SerializeObject(new { request.Method, request.RequestUri, Headers = request.Headers.ToString() }, jsonSerializerSettings);
             Logger.Debug("{0} API [{1}] request\n{2}\n\n{3}", webApiName, request.Method, request_serialized, body);
         }
 
         public void LogResponse(HttpWebResponse response, string content = null)
         {
-            string response_serialized = JsonConvert.SerializeObject(response, jsonSerializerSettings);
+            string response_serialized = JsonConvert.SerializeObject(new { response.StatusCode, response.ResponseUri, Headers = response.Headers.ToString() }, jsonSerializerSettings);
             Logger.Debug("{0} API [{1}] response\n{2}\n\n{3}", webApiName, response.Method, response_serialized, content);
         }
     }
