@@ -166,7 +166,7 @@ WriteLiteral("\r\n                    </div>\r\n");
             #line 27 "..\..\Areas\Survey\Views\Translate\Editors\Translators\_GeneralSettingsTranslator.cshtml"
                // The value passes through Validator.SanitizeHtml before Html.Raw, because Html.Raw
                // would otherwise emit the stored markup unchanged.
-               Write(Html.Raw(Validator.SanitizeHtml(Model.TranslateQuestionTitle)));
+               Write(Html.Raw(Evsano.Utilities.Validator.SanitizeHtml(Model.TranslateQuestionTitle)));
 
             
             #line default
@@ -190,7 +190,7 @@ WriteLiteral(">");
                                               // The reference title is always read-only and is
                                               // sanitized the same way, whatever rights the user
                                               // has.
-                                              Write(Html.Raw(Validator.SanitizeHtml(Model.ReferenceQuestionTitle)));
+                                              Write(Html.Raw(Evsano.Utilities.Validator.SanitizeHtml(Model.ReferenceQuestionTitle)));
 
             
             #line default
@@ -255,7 +255,7 @@ WriteLiteral("\r\n                    </div>\r\n");
             #line hidden
             
             #line 40 "..\..\Areas\Survey\Views\Translate\Editors\Translators\_GeneralSettingsTranslator.cshtml"
-               Write(Html.Raw(Validator.SanitizeHtml(Model.TranslateQuestionText)));
+               Write(Html.Raw(Evsano.Utilities.Validator.SanitizeHtml(Model.TranslateQuestionText)));
 
             
             #line default
@@ -278,7 +278,7 @@ WriteLiteral(">");
             #line 42 "..\..\Areas\Survey\Views\Translate\Editors\Translators\_GeneralSettingsTranslator.cshtml"
                                               // The reference text is never editable and is shown
                                               // as sanitized HTML.
-                                              Write(Html.Raw(Validator.SanitizeHtml(Model.ReferenceQuestionText)));
+                                              Write(Html.Raw(Evsano.Utilities.Validator.SanitizeHtml(Model.ReferenceQuestionText)));
 
             
             #line default

@@ -267,7 +267,7 @@ namespace ASP {
                                // The value is fetched unencoded and then passed through Write,
                                // which encodes it once. Asking the helper to encode as well would
                                // double-encode the text.
-                               Write(TranslateHelper.GetTranslatableSetting(Model.Question, item, Model.BaseTranslateModel.TranslateLanguageCode, Model.BaseTranslateModel.DefaultLanguageCode, encode: false)); 
+                               Write(TranslateHelper.GetTranslatableSetting(Model.Question, item, Model.BaseTranslateModel.TranslateLanguageCode, Model.BaseTranslateModel.DefaultLanguageCode, sanitizeHtml: false)); 
 
             
             #line default
@@ -301,7 +301,7 @@ namespace ASP {
             WriteAttribute("value", Tuple.Create(" value=\"", 2745), Tuple.Create("\"", 2922)
             
             #line 53 "..\..\Areas\Survey\Views\Translate\Editors\_Translators\_SettingsTranslator.cshtml"
-, Tuple.Create(Tuple.Create("", 2753), Tuple.Create<System.Object, System.Int32>(TranslateHelper.GetTranslatableSetting(Model.Question, item, Model.BaseTranslateModel.TranslateLanguageCode, Model.BaseTranslateModel.DefaultLanguageCode, encode: false)
+, Tuple.Create(Tuple.Create("", 2753), Tuple.Create<System.Object, System.Int32>(TranslateHelper.GetTranslatableSetting(Model.Question, item, Model.BaseTranslateModel.TranslateLanguageCode, Model.BaseTranslateModel.DefaultLanguageCode, sanitizeHtml: false)
             
             #line default
             #line hidden
@@ -332,7 +332,7 @@ namespace ASP {
             WriteAttribute("value", Tuple.Create(" value=\"", 3141), Tuple.Create("\"", 3318)
             
             #line 55 "..\..\Areas\Survey\Views\Translate\Editors\_Translators\_SettingsTranslator.cshtml"
-, Tuple.Create(Tuple.Create("", 3149), Tuple.Create<System.Object, System.Int32>(TranslateHelper.GetTranslatableSetting(Model.Question, item, Model.BaseTranslateModel.TranslateLanguageCode, Model.BaseTranslateModel.DefaultLanguageCode, encode: false)
+, Tuple.Create(Tuple.Create("", 3149), Tuple.Create<System.Object, System.Int32>(TranslateHelper.GetTranslatableSetting(Model.Question, item, Model.BaseTranslateModel.TranslateLanguageCode, Model.BaseTranslateModel.DefaultLanguageCode, sanitizeHtml: false)
             
             #line default
             #line hidden
@@ -360,7 +360,7 @@ namespace ASP {
             #line 59 "..\..\Areas\Survey\Views\Translate\Editors\_Translators\_SettingsTranslator.cshtml"
                    // The read-only path asks the helper to encode and then emits its result raw,
                    // so the helper's encoding is the only escaping applied to this text.
-                   Write(Html.Raw(TranslateHelper.GetTranslatableSetting(Model.Question, item, Model.BaseTranslateModel.TranslateLanguageCode, Model.BaseTranslateModel.DefaultLanguageCode, encode: true)));
+                   Write(Html.Raw(TranslateHelper.GetTranslatableSetting(Model.Question, item, Model.BaseTranslateModel.TranslateLanguageCode, Model.BaseTranslateModel.DefaultLanguageCode, sanitizeHtml: true)));
 
             
             #line default
@@ -394,7 +394,7 @@ namespace ASP {
                 // The reference text is encoded by the helper and emitted raw. It falls back to
                 // the default language like the target column, so the two columns can match when
                 // neither language has its own value.
-                Write(Html.Raw(TranslateHelper.GetTranslatableSetting(Model.Question, item, Model.BaseTranslateModel.ReferenceLanguageCode, Model.BaseTranslateModel.DefaultLanguageCode, encode: true)));
+                Write(Html.Raw(TranslateHelper.GetTranslatableSetting(Model.Question, item, Model.BaseTranslateModel.ReferenceLanguageCode, Model.BaseTranslateModel.DefaultLanguageCode, sanitizeHtml: true)));
 
             
             #line default

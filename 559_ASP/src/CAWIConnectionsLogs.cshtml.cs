@@ -230,9 +230,9 @@ WriteLiteral("    ");
             
             #line 39 "..\..\Areas\Project\Views\Diagnostics\CAWIConnectionsLogs.cshtml"
 // Html.Hidden writes an input with name and id PageModuleEnabled, whose value is the enum member's
-// string form. It marks which diagnostics module this page is, and renaming the enum member
-// changes that value.
-Write(Html.Hidden("PageModuleEnabled", ModuleEnabled.CAWIConnectionsLogs));
+// string form. It marks the module whose diagnostics this page shows (CAWI, as the project's
+// module pages mark theirs), and renaming the enum member changes that value.
+Write(Html.Hidden("PageModuleEnabled", ModuleEnabled.CAWI));
 
             
             #line default

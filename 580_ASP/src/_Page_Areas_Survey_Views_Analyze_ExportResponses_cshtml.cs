@@ -201,7 +201,7 @@ WriteLiteral(" <span class=\"icon-right fa fa-caret-down\"></span></div>\r\n    
                                      // id = 0 opens the wizard for a new export rather than an
                                      // existing one. Only the format value differs between these
                                      // links.
-                                     Write(Html.ActionLink(Types.Excel, "ExportResponsesWizard", new { surveyId, id = 0, format = ExtractionFormat.Xlsx2013 }));
+                                     Write(Html.ActionLink(Types.Excel, "ExportResponsesWizard", new { surveyId, id = 0, format = ExtractionFormat.Excel }));
 
 WriteLiteral("</li>\r\n                    <li class=\"h-newCsv\">");
 
@@ -209,11 +209,11 @@ WriteLiteral("</li>\r\n                    <li class=\"h-newCsv\">");
 
 WriteLiteral("</li>\r\n                    <li class=\"h-newSpss\">");
 
-                                    Write(Html.ActionLink(Types.SPSS, "ExportResponsesWizard", new { surveyId, id = 0, format = ExtractionFormat.SPSS }));
+                                    Write(Html.ActionLink(Types.SPSS, "ExportResponsesWizard", new { surveyId, id = 0, format = ExtractionFormat.SAV }));
 
 WriteLiteral("</li>\r\n                    <li class=\"h-newText\">");
 
-                                    Write(Html.ActionLink(Types.Text, "ExportResponsesWizard", new { surveyId, id = 0, format = ExtractionFormat.Unicode }));
+                                    Write(Html.ActionLink(Types.Text, "ExportResponsesWizard", new { surveyId, id = 0, format = ExtractionFormat.TXT }));
 
 WriteLiteral("</li>\r\n                    <li class=\"h-newAccess\">");
 
@@ -221,7 +221,7 @@ WriteLiteral("</li>\r\n                    <li class=\"h-newAccess\">");
 
 WriteLiteral("</li>\r\n                    <li class=\"h-newOpenEnd\">");
 
-                                       Write(Html.ActionLink(Types.OpenEndForCoding, "ExportResponsesWizard", new { surveyId, id = 0, format = ExtractionFormat.Coding }));
+                                       Write(Html.ActionLink(Types.OpenEndForCoding, "ExportResponsesWizard", new { surveyId, id = 0, format = ExtractionFormat.OpenEndForCoding }));
 
 // This item is always rendered but starts with the "hidden" class, so it stays out of view unless
 // something removes that class.

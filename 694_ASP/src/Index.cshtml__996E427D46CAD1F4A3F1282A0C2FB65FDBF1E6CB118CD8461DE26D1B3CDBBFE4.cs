@@ -221,7 +221,7 @@ WriteLiteral(">");
 
 // isAdvanced and extraction become query string values on the ExportPanelistWizard link; the two
 // menu entries differ only in the ExtractionFormat they pass.
-Write(Html.ActionLink(Resources.Types.Excel, "ExportPanelistWizard", new {isAdvanced = false, extraction = Evsano.API.Enums.ExtractionFormat.XlsxData}));
+Write(Html.ActionLink(Resources.Types.Excel, "ExportPanelistWizard", new {isAdvanced = false, extraction = Evsano.API.Enums.ExtractionFormat.Excel}));
 
 WriteLiteral("</li>\r\n                    <li");
 
@@ -229,7 +229,7 @@ WriteLiteral(" class=\"h-newCsv\"");
 
 WriteLiteral(">");
 
-Write(Html.ActionLink(Resources.Types.CSV, "ExportPanelistWizard", new {isAdvanced = false, extraction = Evsano.API.Enums.ExtractionFormat.CSVData}));
+Write(Html.ActionLink(Resources.Types.CSV, "ExportPanelistWizard", new {isAdvanced = false, extraction = Evsano.API.Enums.ExtractionFormat.CSV}));
 
 WriteLiteral(@"</li>
                 </ul>

@@ -71,7 +71,7 @@ WriteLiteral(" ");
 
                                                                  // The selected attribute is written raw, so exactly
                                                                  // one option is preselected only when Model.Operator
-                                                                 // is Equals or Different; any other value leaves the
+                                                                 // is Equals or DifferentThan; any other value leaves the
                                                                  // browser to pick the first option, Equals.
                                                                  Write(Model.Operator == OperatorType.Equals ? "selected=\"selected\"" : string.Empty);
 
@@ -84,11 +84,11 @@ WriteLiteral("                    ");
 WriteLiteral("\r\n                </option>\r\n                <option");
 
 WriteAttribute("value", Tuple.Create(" value=\"", 875), Tuple.Create("\"", 910),
-    Tuple.Create(Tuple.Create("", 883), Tuple.Create<System.Object, System.Int32>(OperatorType.Different, 883), false));
+    Tuple.Create(Tuple.Create("", 883), Tuple.Create<System.Object, System.Int32>(OperatorType.DifferentThan, 883), false));
 
 WriteLiteral(" ");
 
-                                                                 Write(Model.Operator == OperatorType.Different ? "selected=\"selected\"" : string.Empty);
+                                                                 Write(Model.Operator == OperatorType.DifferentThan ? "selected=\"selected\"" : string.Empty);
 
 WriteLiteral(" class=\"basicOperator\">\r\n");
 
