@@ -43,7 +43,7 @@ namespace Torrira.Task.Business
             public bool Evaluate(int surveyId, int respondentId, string expression)
             {
                 var context = this.contextCache.GetOrAdd(surveyId,
-                    (int sId) => { return ContextProvider.GetQuestionnaireContext(clientId, sId); });
+                    (int sId) => { return ContextProvider.GetQuestionnaireContext(clientId, sId, 0); });
 
                 return context.EquationParser.ExecuteAdvanced(respondentId, expression);
             }

@@ -25,12 +25,12 @@ namespace Torrira.Task.Business.Client
             {
                 // The check uses the requesting user from the config, not the accounts being
                 // deleted; denial is reported through the catch below like any other error.
-                if (!DataContext.Current.Security.HasPermission(Features.AdminUser, config.UserId))
+                if (!DataContext.Current.Security.HasPermission(Features.ModifyUsers, config.UserId))
                 {
                     throw new PermissionDeniedException();
                 }
 
-                // For panel clients the requesting user is signed in to the panel service before
+                // In multi-mode the requesting user is signed in to the panel service before
                 // any account is deleted, so a failed sign-in leaves every account in place.
                 AuthenticateExternalUser();
                 DataContext.Current.User.DeleteUsers(Id, config);
@@ -46,7 +46,7 @@ namespace Torrira.Task.Business.Client
 
         private void AuthenticateExternalUser()
         {
-            if (DataContext.System.GetApplicationMode(ClientId).HasFlag(ApplicationMode.Panel))
+            if (DataContext.System.GetApplicationMode(ClientId).HasFlag(ApplicationMode.MultiMode))
             {
                 MultiModeContext.System.AuthenticateExternalUser(ClientId, config.UserId);
             }

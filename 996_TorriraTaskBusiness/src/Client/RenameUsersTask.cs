@@ -29,7 +29,7 @@ namespace Torrira.Task.Business.Client
             {
                 // The permission is checked for the user in the configuration, not for any task
                 // identity.
-                if (!DataContext.Current.Security.HasPermission(Features.MassEditUsers, config.UserId))
+                if (!DataContext.Current.Security.HasPermission(Features.ModifyUsers, config.UserId))
                 {
                     throw new PermissionDeniedException();
                 }
@@ -46,8 +46,8 @@ namespace Torrira.Task.Business.Client
         }
         void AuthenticateExternalUser()
         {
-            // Only in multi-client mode is the external user authenticated before the rename.
-            if (DataContext.System.GetApplicationMode(this.ClientId).HasFlag(Evsano.Framework.ApplicationMode.MultiClient))
+            // Only in multi-mode is the external user authenticated before the rename.
+            if (DataContext.System.GetApplicationMode(this.ClientId).HasFlag(Evsano.Framework.ApplicationMode.MultiMode))
             {
                  MultiModeContext.System.AuthenticateExternalUser(this.ClientId, config.UserId);
             }

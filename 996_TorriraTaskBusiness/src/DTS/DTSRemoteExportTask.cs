@@ -53,7 +53,7 @@ namespace Torrira.Task.Business.DTS
             {
                 ext = this.config.GetStringParameter("AccessFormat", "mdb");
             }
-            else if (dataFormat == ExtractionFormat.ANALYSISASSISTANT.ToString())
+            else if (dataFormat == ExtractionFormat.Excel.ToString())
             {
                 ext = this.config.GetStringParameter("Excel", "xlsx");
             }
@@ -79,7 +79,7 @@ namespace Torrira.Task.Business.DTS
             // archive adaptor then writes to directory + fileKey + name + ".zip".
             string outputFileName = config.GetStringParameter("OutputFileName", Name);
             DTSBaseExportTaskConfiguration archiveConfig = (DTSBaseExportTaskConfiguration)config;
-            outputFileName = outputFileName.RemoveDiacritics();
+            outputFileName = Html.RemoveDiacritics(outputFileName);
             outputFileName = config.ReplaceFileNameVariables(outputFileName).Replace(" ", "_");
             DestinationFileName = outputFileName;
             archiveConfig.UniqueFileKey = fileKey;
@@ -89,7 +89,7 @@ namespace Torrira.Task.Business.DTS
             // Has to match the path the archive adaptor builds from UniqueFileKey, OutputFileDir
             // and OutputFileName, or the file added here will not exist.
             string archiveFilePath = directory + fileKey + outputFileName + ".zip";
-            this.task.Execute(this.ClientId, this.ProjectId, xmlFileName, null, archiveConfig, this.observer.DTSObserver);
+            ((IDTSExportTask)this.task).Execute(this.ClientId, this.ProjectId, xmlFileName, null, archiveConfig, this.observer.DTSObserver);
             this.AddOutputFile(archiveFilePath);
         }
         #endregion
@@ -99,7 +99,7 @@ namespace Torrira.Task.Business.DTS
         // flexibility in structuring multiple interview data more efficiently.
         private string ExportXmlPivotFile(string fileKey, string directory, string destinationFileName)
         {
-            string pivotfileName = fileKey + destinationFileName.RemoveDiacritics().Replace(" ", "_");
+            string pivotfileName = fileKey + Html.RemoveDiacritics(destinationFileName).Replace(" ", "_");
             string xmlFileName = directory + config.ReplaceFileNameVariables(CreateUniqueFileName(pivotfileName, ".xml"));
 
             var xmlTask = DTSTaskFactory.CreateExportTask(DTSRemoteExportTask.xmlAdaptorString);
@@ -108,7 +108,7 @@ namespace Torrira.Task.Business.DTS
             try
             {
                 xmlFile = new FileStream(xmlFileName, FileMode.Create);
-                xmlTask.Execute(this.ClientId, this.ProjectId, "", xmlFile, this.config, this.xmlTaskObserver);
+                xmlTask.Execute(this.ClientId, this.ProjectId, "", xmlFile, (DTSBaseExportTaskConfiguration)this.config, this.xmlTaskObserver);
                 this.observer.Progress = 50;
             }
             catch (Exception ex)
@@ -165,7 +165,7 @@ namespace Torrira.Task.Business.DTS
                         if (!directory.EndsWith(@"\"))
                             directory += @"\";
 
-                        if (this.config.IsExportXmlPivotFileRequired)
+                        if (((DTSBaseExportTaskConfiguration)this.config).IsExportXmlPivotFileRequired)
                         {
                             var pivotFileName = this.ExportXmlPivotFile(pivotFileKey, directory, outputFileName);
                             // A null observer means the pivot export never began, so nothing
@@ -184,7 +184,7 @@ namespace Torrira.Task.Business.DTS
                             string fileKey = pivotFileKey;
                             // For example the key "abc" with the output name "My Report" becomes
                             // "abcMy_Report", plus "_structure" for XML.
-                            fileKey += outputFileName.RemoveDiacritics().Replace(" ", "_"); // add output file name to post-fix for clarity
+                            fileKey += Html.RemoveDiacritics(outputFileName).Replace(" ", "_"); // add output file name to post-fix for clarity
                             if (this.config.DataFormat == ExtractionFormat.XML.ToString())
                             {
                                 fileKey += "_structure";
@@ -198,7 +198,7 @@ namespace Torrira.Task.Business.DTS
 
                             try
                             {
-                                if (this.config.IsExportGenerateOutputFile)
+                                if (((DTSBaseExportTaskConfiguration)this.config).IsExportGenerateOutputFile)
                                 {
                                     // An Access export starts from an empty database template
                                     // embedded in the assembly, picked by the extension, e.g.
@@ -214,9 +214,9 @@ namespace Torrira.Task.Business.DTS
                                         sourceFile = new FileStream(outputFilePath, FileMode.Create);
                                     }
 
-                                    if (this.config.DataFormat == ExtractionFormat.ANALYSISASSISTANT.ToString())
+                                    if (this.config.DataFormat == ExtractionFormat.Excel.ToString())
                                     {
-                                        // The analysis assistant also writes a CSV next to the
+                                        // The Excel export also writes a CSV next to the
                                         // main file, using the same key.
                                         string outputCSVFileName = directory + this.config.ReplaceFileNameVariables(CreateUniqueFileName(fileKey, ".csv"));
                                         this.config.SetParameter("OutputCsvFileName", outputCSVFileName);
@@ -224,11 +224,11 @@ namespace Torrira.Task.Business.DTS
 
                                     this.config.SetParameter("OutputFileName", outputFilePath);
 
-                                    this.task.Execute(this.ClientId, this.ProjectId, xmlFileName, sourceFile, this.config, this.observer.DTSObserver);
+                                    ((IDTSExportTask)this.task).Execute(this.ClientId, this.ProjectId, xmlFileName, sourceFile, (DTSBaseExportTaskConfiguration)this.config, this.observer.DTSObserver);
                                 }
                                 else
                                 {
-                                    this.task.Execute(this.ClientId, this.ProjectId, outputFilePath, null, this.config, this.observer.DTSObserver);
+                                    ((IDTSExportTask)this.task).Execute(this.ClientId, this.ProjectId, outputFilePath, null, (DTSBaseExportTaskConfiguration)this.config, this.observer.DTSObserver);
                                 }
                                 this.observer.DTSObserver.TerminatedOn = DateTime.Now;
                                 this.SendOutFile = this.config.GetBoolParameter("SendOutFile", false);
@@ -245,9 +245,9 @@ namespace Torrira.Task.Business.DTS
                                 }
                                 else
                                 {
-                                    if (this.config.DataFormat == ExtractionFormat.SSS.ToString())
+                                    if (this.config.DataFormat == ExtractionFormat.TXT.ToString())
                                     {
-                                        // SSS adaptors write companion files beside the pivot file
+                                        // The TXT adaptor writes its definition files beside the pivot file
                                         // under the same base name; only those that exist are
                                         // returned.
                                         foreach (var ext2 in new string[] { ".spl", ".SSS", ".SSS.xml", ".sps", ".sas", ".sct", ".qax", ".run", ".var", ".adl"})
@@ -300,7 +300,7 @@ namespace Torrira.Task.Business.DTS
                 // NOTE: This file has to be created after main file because it is dependant on the data
                 string res = TaskFactory.UniqueFileKey + DTSRemoteExportTask.respondentAttachmentFileName;
                 string fileName = System.IO.Path.Combine(TaskFactory.TempFolder, res);
-                this.task.ExecuteForIncludingAttachedFiles(fileName);
+                ((IDTSExportTask)this.task).ExecuteForIncludingAttachedFiles(fileName);
                 this.AddOutputFile(fileName);
             }
         }

@@ -40,13 +40,13 @@ namespace Torrira.Task.Business.DTS
                     this.task = DTSTaskFactory.CreateImportTask(config.DataFormat);
                     // Checked before the import so that going over the licence limit stops it
                     // before anything is written.
-                    DataContext.Current.License.Assert(LicenseCounterType.SampleRecords, _conf.NumberOfRecordsToImport, this.ProjectId);
+                    DataContext.Current.License.Assert(LicenseCounterType.MaxRespondents, _conf.NumberOfRecordsToImport, this.ProjectId);
 
                     if (this.task != null)
                     {
                         _conf.TempFolder = TaskFactory.TempFolder;
                         InterviewerRespondentImporter importer = new InterviewerRespondentImporter(this.taskId, this.Name, _conf.UserTimeZone);
-                        this.task.Execute(this.ClientId, this.ProjectId, importer, _conf, this.observer.DTSObserver);
+                        ((IDTSImportTask)this.task).Execute(this.ClientId, this.ProjectId, importer, _conf, this.observer.DTSObserver);
 
                         // Failing to delete the source file is ignored, because the import itself
                         // has already succeeded.
@@ -108,7 +108,7 @@ namespace Torrira.Task.Business.DTS
             finally
             {
                 // Licence notifications are sent whether the import succeeded or failed.
-                DataContext.Current.License.SendNotifications(LicenseCounterType.SampleRecords, this.ProjectId);
+                DataContext.Current.License.SendNotifications(LicenseCounterType.MaxRespondents, this.ProjectId);
             }
         }
 
@@ -117,7 +117,7 @@ namespace Torrira.Task.Business.DTS
             IUnitOfWork unitOfWork = EFDataManager.NewSurveyDataModel(this.ClientId, this.ProjectId);
             // The true flag makes the calculation include all quotas.
             QuotasCalculationConfigDTO config = new QuotasCalculationConfigDTO(true); // recalculate with all quotas
-            using (QuotasCalculator quotaCalculator = new QuotasCalculator(this.ClientId, this.ProjectId, unitOfWork, this.observer, config))
+            using (Quotas.QuotasCalculator quotaCalculator = new Quotas.QuotasCalculator(this.ClientId, this.ProjectId, unitOfWork, this.observer, config))
             {
                 quotaCalculator.Execute();
             }

@@ -85,13 +85,13 @@ namespace Torrira.Task.Business.DTS
                             }
 
                             if (!outputRootDir.EndsWith(@"\")) outputRootDir += @"\";
-                            var marketSightExtractionType = (MarketSightExtractionType)config.GetIntParameter("MarketSightExtractionType", (int)MarketSightExtractionType.New);
+                            var marketSightExtractionType = (MarketSightExtractionType)config.GetIntParameter("MarketSightExtractionType", (int)MarketSightExtractionType.AppendVariables);
                             // The XML pivot file is built only for extraction types other than
-                            // New.
-                            if (marketSightExtractionType != MarketSightExtractionType.New)
+                            // AppendVariables (the variables alone, no case).
+                            if (marketSightExtractionType != MarketSightExtractionType.AppendVariables)
                             {
                                 Logger.Info("Marketsight creation of xml respondent data started!");
-                                if (this.config.IsExportXmlPivotFileRequired)
+                                if (((DTSBaseExportTaskConfiguration)this.config).IsExportXmlPivotFileRequired)
                                 {
                                     xmlFileName = outputRootDir + this.config.ReplaceFileNameVariables(CreateUniqueFileName(fileKey, ".xml"));
 
@@ -102,7 +102,7 @@ namespace Torrira.Task.Business.DTS
                                     try
                                     {
                                         xmlFile = new FileStream(xmlFileName, FileMode.Create);
-                                        xmlTask.Execute(this.ClientId, this.ProjectId, "", xmlFile, this.config, this.xmlTaskObserver);
+                                        xmlTask.Execute(this.ClientId, this.ProjectId, "", xmlFile, (DTSBaseExportTaskConfiguration)this.config, this.xmlTaskObserver);
 
                                         this.observer.Progress = 50;
                                     }
@@ -153,28 +153,28 @@ namespace Torrira.Task.Business.DTS
                                     if (this.task is DTSBaseTask _dtsTask)
                                     {
                                         _dtsTask.Respondents = new DTSRespondentSet();
-                                        // Unless NoSkipRows is set, respondents already held in
+                                        // Unless cases are replaced, respondents already held in
                                         // the dataset are wrapped in a RespondentSet so the export
                                         // can leave them out, which makes the extraction
                                         // incremental.
-                                        if (!marketSightExtractionType.HasFlag(MarketSightExtractionType.NoSkipRows))
+                                        if (!marketSightExtractionType.HasFlag(MarketSightExtractionType.ReplaceCases))
                                         {
                                             var existingRespondentIds = DataContext.Current.MarketSight.GetDatasetRespondentIds(extractionId).ToHashSet();
                                             _dtsTask.Respondents = new RespondentSet(_dtsTask.Respondents, existingRespondentIds);
                                         }
                                     }
 
-                                    if (this.config.IsExportGenerateOutputFile)
+                                    if (((DTSBaseExportTaskConfiguration)this.config).IsExportGenerateOutputFile)
                                     {
                                         this.config.SetParameter("OutputFileName", outFilePath);
                                         // When generating an output file, the pivot XML is the
                                         // source and the target path goes in through the
                                         // OutputFileName parameter.
-                                        this.task.Execute(this.ClientId, this.ProjectId, xmlFileName, null, this.config, this.observer.DTSObserver);
+                                        ((IDTSExportTask)this.task).Execute(this.ClientId, this.ProjectId, xmlFileName, null, (DTSBaseExportTaskConfiguration)this.config, this.observer.DTSObserver);
                                     }
                                     else
                                     {
-                                        this.task.Execute(this.ClientId, this.ProjectId, outFilePath, null, this.config, this.observer.DTSObserver);
+                                        ((IDTSExportTask)this.task).Execute(this.ClientId, this.ProjectId, outFilePath, null, (DTSBaseExportTaskConfiguration)this.config, this.observer.DTSObserver);
                                     }
 
                                     this.observer.DTSObserver.TerminatedOn = DateTime.Now;

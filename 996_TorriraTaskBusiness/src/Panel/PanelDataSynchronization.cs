@@ -264,9 +264,7 @@ namespace Torrira.Task.Business.Panel
                             attribute.Name, pAttribute.Value, pAttribute.ModifiedOn,updateQuota: false, updateRespondentModified:false,
                             surveyPIIs.Contains(attribute.Name.ToUpper()),timeStamp);
                         ReportUpdate(respondentId, updateResult == Evsano.Data.Facades.Survey.OverwriteResponseResult.Success ? attribute.Name : $"{attribute.Name} ({updateResult.ToString()})", updateResult == Evsano.Data.Facades.Survey.OverwriteResponseResult.Success);
-                        // ForceUpdated counts as a change for forcing the respondent date, yet is
-                        // reported as not succeeded above.
-                        updatedResponse = updatedResponse || (updateResult == Evsano.Data.Facades.Survey.OverwriteResponseResult.Success || updateResult == Evsano.Data.Facades.Survey.OverwriteResponseResult.ForceUpdated);
+                        updatedResponse = updatedResponse || updateResult == Evsano.Data.Facades.Survey.OverwriteResponseResult.Success;
                     }
                 }
                 catch (Exception ex)

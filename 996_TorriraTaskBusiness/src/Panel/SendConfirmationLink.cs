@@ -44,7 +44,7 @@ namespace Torrira.Task.Business.Panel
                 // Project data source is built on the panel id, with a zero passed as the last
                 // argument.
                 var pManager = new PanelManager(new ProjectDataSource(ClientId, config.PanelId, true), new PanelDataSource(ClientId), 0);
-                var panelFacade = new PanelFacade(null, pManager);
+                var panelFacade = new PanelFacade(null, pManager, false);
                 var notConfirmedPanelists = service.Panelist.GetNotConfirmedPanelistsId(config.PanelId, config.PanelistIds);
 
                 foreach (var panelist in notConfirmedPanelists)

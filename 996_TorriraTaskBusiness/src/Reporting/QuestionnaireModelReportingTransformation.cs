@@ -38,7 +38,7 @@ namespace Torrira.Task.Business.Reporting
             // is null and source.Id fails below.
             ReportSource source = reportingEntities.ReportSources.SingleOrDefault(o => o.Name == SAT_SOURCE_IDENTIFIER);
 
-            using (EFUnitOfWork uow = new EFUnitOfWork(DataContext.Config.GetClientDBConnectionString(ClientId), ClientId, config.QuestionnaireVersion))
+            using (Torrira.SAT.DAL.UnitOfWork.EFUnitOfWork uow = new Torrira.SAT.DAL.UnitOfWork.EFUnitOfWork(DataContext.Config.GetClientDBConnectionString(ClientId), ClientId, config.QuestionnaireVersion))
             {
                 SurveyToReportingModelTransformer transformer = new SurveyToReportingModelTransformer(uow, reportingEntities);
 

@@ -125,7 +125,7 @@ namespace Torrira.Task.Business.Reporting
                 if (i++ % 50 == 0)
                 {
                     this.Destination.SaveChanges();
-                    ((EFUnitOfWork)this.Destination).DetachEntities(this.excludedEntitiesForCreateQuestions);
+                    ((Evsano.Model.ReportingClient.EFUnitOfWork)this.Destination).DetachEntities(this.excludedEntitiesForCreateQuestions);
                 }
             }
             // This final save is needed even when the count is a multiple of 50, because
@@ -139,12 +139,12 @@ namespace Torrira.Task.Business.Reporting
             var variables = question.Variables ?? Enumerable.Empty<Torrira.SAT.DAL.Entities.Variable>();
             // Other-specified variables are left out of the main loop and each becomes its own
             // report question, positioned right after its parent question.
-            var otherSpecifies = variables.Where(v => v.VariableTypeEnum == VariableType.OtherSpecified);
+            var otherSpecifies = variables.Where(v => v.VariableTypeEnum == VariableType.Other);
 
             // A variable is kept when it has a choice list, has no open end, or belongs to an
             // open-end answer question. Ordering by Id keeps the variable order repeatable between
             // runs.
-            foreach (var variable in variables.Where(v => (v.ChoiceList != null || !v.HasOpenEnd || v.Question.Type.Name == "OpenEndAnswer") && v.VariableTypeEnum != VariableType.OtherSpecified).OrderBy(x => x.Id))
+            foreach (var variable in variables.Where(v => (v.ChoiceList != null || !v.HasOpenEnd || v.Question.Type.Name == "OpenEndAnswer") && v.VariableTypeEnum != VariableType.Other).OrderBy(x => x.Id))
             {
                 var reportingVariable = new ReportVariable { Name = variable.Name, Source = ReportingSourceType, Type = variable.VariableType, SourceKey = variable.Id, MaxMention = variable.MaxMention };
                 reportingQuestion.Variables.Add(reportingVariable);
@@ -179,7 +179,7 @@ namespace Torrira.Task.Business.Reporting
             var reportingPositionCount = 0;
 
             // Open-end answer questions get a synthetic first choice standing for the open answer.
-            if (variable.VariableTypeEnum != VariableType.OtherSpecified && variable.Question.Type.Name == "OpenEndAnswer")
+            if (variable.VariableTypeEnum != VariableType.Other && variable.Question.Type.Name == "OpenEndAnswer")
             {
                 this.CreateOpenedDefaultChoice(variable, reportingVariable);
                 reportingPositionCount = 1;
@@ -209,7 +209,7 @@ namespace Torrira.Task.Business.Reporting
                     if (count++ % 500 == 0)
                     {
                         this.Destination.SaveChanges();
-                        ((EFUnitOfWork)this.Destination).DetachEntities(this.excludedEntitiesForCreateChoices);
+                        ((Evsano.Model.ReportingClient.EFUnitOfWork)this.Destination).DetachEntities(this.excludedEntitiesForCreateChoices);
                     }
                 }
             }
@@ -234,7 +234,7 @@ namespace Torrira.Task.Business.Reporting
                     if (i++ % 500 == 0)
                     {
                         this.Destination.SaveChanges();
-                        ((EFUnitOfWork)this.Destination).DetachEntities(this.excludedEntitiesForCreateChoices);
+                        ((Evsano.Model.ReportingClient.EFUnitOfWork)this.Destination).DetachEntities(this.excludedEntitiesForCreateChoices);
                     }
                 }
             }
