@@ -130,7 +130,8 @@ namespace Torrira.EmailManagement.Task.Sender
                 DataContext.Current.Distribute.UpdateEmailInvitationStatus(Invitation.Id, TaskStatus.Running);
 
                 DataInfo[] recipients = GetRecipients();
-                var sender = new EmailSender(ClientId, DataContext.System.GetOutgoingMailConfigurationForClient(ClientId, Invitation.EmailClientId), Invitation.Id);
+                var outgoingMailConfiguration = DataContext.System.GetOutgoingMailConfigurationForClient(ClientId, Invitation.EmailClientId);
+                var sender = new EmailSender(ClientId, outgoingMailConfiguration, Invitation.Id);
                 try
                 {
                     foreach (DataInfo recipient in recipients)
@@ -147,7 +148,12 @@ namespace Torrira.EmailManagement.Task.Sender
                 }
                 finally
                 {
-                    sender.CloseConnection();
+                    // With no outgoing server the sender has no connection to close, and the
+                    // invitation fails with the sender's own reason.
+                    if (outgoingMailConfiguration != null)
+                    {
+                        sender.CloseConnection();
+                    }
                     BLManager.IncrementProjectSentEmails(ClientId, SurveyId, totalSent);
                 }
 
