@@ -190,6 +190,26 @@ namespace Evsano.Data.Facades
 
 
         /// <summary>
+        /// The panelist associations stored for the activated registration of this e-mail and device
+        /// (those RetrievePlatformAssociations added); none when there is no such registration.
+        /// </summary>
+        public virtual IEnumerable<PanelistAssociationDTO> GetDeviceAssociations(string deviceId, string email)
+        {
+            return UnitOfWork.DeviceUsers
+                .Where(x => x.Email == email && x.DeviceId == deviceId && x.Status == (int)DeviceUserStatus.Activated)
+                .SelectMany(x => x.DeviceUserPanelists)
+                .Select(x => new PanelistAssociationDTO
+                {
+                    ClientId = x.DeviceUserPanel.ClientId,
+                    PanelId = x.DeviceUserPanel.PanelId ?? 0,
+                    Platform = x.DeviceUserPanel.Platform,
+                    PanelistId = x.PanelistId ?? 0,
+                    Email = email
+                })
+                .ToList();
+        }
+
+        /// <summary>
         /// Returns panelists association data for panelists having specified email address.
         /// </summary>
         /// <param name="email">searched panelist email</param>

@@ -5,6 +5,7 @@ using Evsano.Framework;
 using Evsano.Framework.Configuration;
 
 using Torrira.StateManagement;
+using Torrira.SurveyEngine.SessionStateManagement;
 using Torrira.Diagnostic;
 
 using Evsano.Framework.StateManagement;
@@ -31,7 +32,7 @@ namespace Evsano.WebAPI
         /// SitesInfo, DataContext, MultiModeContext and the synchronizer filter, because each of
         /// those is handed ApplicationStateProvider values.
         /// </summary>
-        public static void Register(string applicationName, Configuration configuration)
+        public static void Register(string applicationName, System.Configuration.Configuration configuration)
         {
             //Initialize application config provider.
             ConfigManager.ApplicationConfig = new DBConfigService(configuration.ConnectionStrings.ConnectionStrings["CentralConfiguration"].ConnectionString, applicationName);
@@ -40,7 +41,7 @@ namespace Evsano.WebAPI
             ApplicationStateProvider.Initialize(new ContextStateProvider(), new TicketContextInfoProvider(), null);
 
             //Initialize logger for the common module
-            Logger.Initialize(Application.SVConsole);
+            Logger.Initialize(Application.WebApi);
 
             // Setup cache state provider shared between all site instances on the server
             ApplicationCache.Initialize(new ContextCacheStateProvider(ContextCacheStateProviderExpiration.Medium));

@@ -19,7 +19,7 @@ namespace Evsano.WebAPI.App_Start
 
         public void HandleError(HttpRequestMessage request, HttpStatusCode statusCode, string message)
         {
-            Logger.Warning((int?)statusCode, text: "Deactivated WebAPI validation", category: $"{request.Method} {request.GetRouteData().Route.RouteTemplate}: {message}");
+            Logger.Warning((int?)statusCode, message: "Deactivated WebAPI validation", action: $"{request.Method} {request.GetRouteData().Route.RouteTemplate}: {message}");
         }
     }
 

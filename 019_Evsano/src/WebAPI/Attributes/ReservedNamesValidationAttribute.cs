@@ -1,4 +1,5 @@
 using Evsano.Utilities;
+using Validator = Evsano.Utilities.Validator;
 using System;
 
 using System.ComponentModel.DataAnnotations;

@@ -14,7 +14,7 @@ namespace Evsano.WebAPI.Filters {
     public class APIAccessFilter : AuthorizationFilterAttribute {
         public override void OnAuthorization(HttpActionContext actionContext) {
             base.OnAuthorization(actionContext);
-            if (!DataContext.Current.Security.HasPermission(Features.API, DataContext.Current.UserId)) {
+            if (!DataContext.Current.Security.HasPermission(Features.APIAccess, DataContext.Current.UserId)) {
                 actionContext.Response = actionContext.Request.CreateResponse(HttpStatusCode.Unauthorized);
             }
         }

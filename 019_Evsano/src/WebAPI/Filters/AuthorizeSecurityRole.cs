@@ -1,3 +1,4 @@
+using System;
 using Evsano.Framework.Security;
 using System.Linq;
 using System.Net;
@@ -37,7 +38,7 @@ namespace Evsano.WebAPI.Filters {
             if (Roles != null) {
                 if (!currentUser.IsInRole(SecurityRole.SuperUser) &&
                     !Roles.Any(role => currentUser.IsInRole(role))) {
-                    Logger.Error(message: "Web API unauthorized access");
+                    Logger.Error(ex: null, message: "Web API unauthorized access");
                     throw new HttpResponseException(new HttpResponseMessage(HttpStatusCode.Unauthorized) {
                         ReasonPhrase = "Web API user doesn't have an appropriate security role."
                     });

@@ -30,7 +30,7 @@ namespace Evsano.WebAPI.Filters
         public override void OnActionExecuting(HttpActionContext actionContext) {
             var mode = DataContext.System.GetApplicationMode(contextInfo.ClientId);
 
-            if (mode.HasFlag(ApplicationMode.Torrira_DesignDB) &&
+            if (mode.HasFlag(ApplicationMode.MultiMode) &&
                 state.GetValue<MultiModeContext>($"MultiModeContext_{contextInfo.ClientId}") == null) {
                 MultiModeContext.System.AuthenticateExternalUser(contextInfo.ClientId, contextInfo.UserId);
             }

@@ -33,7 +33,7 @@ namespace Evsano.WebAPI.Filters {
         }
 
         virtual protected void LogErrors(HttpActionContext context, JObject errors) {
-            Logger.Error(message: $"Web API - Validation Error - Request message {errors}");
+            Logger.Error(ex: null, message: $"Web API - Validation Error - Request message {errors}");
         }
     }
 

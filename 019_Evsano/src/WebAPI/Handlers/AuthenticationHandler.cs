@@ -2,6 +2,7 @@ using Evsano.Data;
 using Evsano.Framework;
 using Evsano.Framework.Security;
 using Evsano.WebAPI.App_Start.Message_Handlers;
+using Microsoft.Web.Http;
 using System;
 using System.Linq;
 using System.Net;
@@ -132,7 +133,7 @@ namespace Evsano.WebAPI.Handlers {
                         }, cancellationToken);
 
                 if (logRequest) {
-                    Logger.Info(requestLog, category: "API Request");
+                    Logger.Info(requestLog, action: "API Request");
                 }
 
                 // These headers are added to every response that reaches this point, including
@@ -194,9 +195,9 @@ namespace Evsano.WebAPI.Handlers {
             principal = null;
 
             try {
-                // Without the Panel_API licence feature, no principal is built, so every
+                // Without the Web API licence feature, no principal is built, so every
                 // authenticated request gets a 401.
-                if (DataContext.Current.License.HasFeature(API.Enums.Client.FeatureType.Panel_API)) {
+                if (DataContext.Current.License.HasFeature(API.Enums.Client.FeatureType.WebApi)) {
                     principal = requestManager.PrincipalFactory.FromTicket(ticket, HttpContext.Current.Request.Url.AbsolutePath);
                 }
             } catch (Exception e) {

@@ -41,8 +41,8 @@ namespace Evsano.WebAPI.Handlers {
                         // An interviewer needs the API feature, or OfflineInterviewing on an
                         // "/offline/" path. The user controller paths need no feature at all.
                         if (!isTokenExpired
-                            && (DataContext.Current.Security.HasPermission(Features.API, ticket.UserId)
-                                || (path.IndexOf("/offline/", StringComparison.OrdinalIgnoreCase) != -1 && DataContext.Current.Security.HasPermission(Features.OfflineInterviewing, ticket.UserId))
+                            && (DataContext.Current.Security.HasPermission(Features.APIAccess, ticket.UserId)
+                                || (path.IndexOf("/offline/", StringComparison.OrdinalIgnoreCase) != -1 && DataContext.Current.Security.HasPermission(Features.TorriraMobile, ticket.UserId))
                                 || userControllerRegex.IsMatch(path))) {
                             // FindSystemTimeZoneById throws for an unknown zone name.
                             // TryGetPrincipal catches this and treats it as a failed

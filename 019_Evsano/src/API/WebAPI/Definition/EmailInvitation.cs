@@ -1,6 +1,5 @@
 using Evsano.API.Enums;
 using Evsano.WebAPI.Attributes;
-using Evsano.WebAPI.Utility;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

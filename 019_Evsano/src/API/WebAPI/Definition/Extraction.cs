@@ -51,7 +51,7 @@ namespace Evsano.API.WebAPI.Definition
 
         [DataMember()]
         [Description("The requested format for extraction. Default: CSV")]
-        [DefaultValue(ExtractionFormat.Csv)]
+        [DefaultValue(ExtractionFormat.CSV)]
         public ExtractionFormat ExtractFormat { get; set; }
 
         [DataMember()]
@@ -134,13 +134,13 @@ namespace Evsano.API.WebAPI.Definition
         public bool LoopsInQuestionnaireOrder { get; set; }
 
         /// <summary>
-        /// Also defaulted by an initializer, so a new instance starts as File without help from the
+        /// Also defaulted by an initializer, so a new instance starts as Variable without help from the
         /// constructor.
         /// </summary>
         [DataMember()]
         [Description("Extract files per Variable or per Respondent.")]
-        [DefaultValue(RespondentFileExtractionStructureType.File)]
-        public RespondentFileExtractionStructureType RespondentFileExtractionStructure { get; set; } = RespondentFileExtractionStructureType.File;
+        [DefaultValue(RespondentFileExtractionStructureType.Variable)]
+        public RespondentFileExtractionStructureType RespondentFileExtractionStructure { get; set; } = RespondentFileExtractionStructureType.Variable;
 
         [DataMember()]
         [Description("Remove curly brackets and spaces of system variables.")]
@@ -164,7 +164,7 @@ namespace Evsano.API.WebAPI.Definition
         /// </summary>
         public Extraction()
         {
-            this.ExtractFormat = ExtractionFormat.Csv;
+            this.ExtractFormat = ExtractionFormat.CSV;
             this.FieldDelimiter = FieldDelimiterType.Comma;
             this.Encoding = EncodingType.Windows1252;
         }

@@ -36,7 +36,7 @@ namespace Evsano.API.WebAPI.Definition
 
         [DataMember()]
         [Description("Format of the provided binary data (FileData). Default: CSV")]
-        [DefaultValue(ImportationFormat.Csv)]
+        [DefaultValue(ImportationFormat.CSV)]
         public ImportationFormat ImportFormat { get; set; }
 
         [DataMember()]
@@ -124,7 +124,7 @@ namespace Evsano.API.WebAPI.Definition
         public ImportSample()
         {
             this.VariableMappings = new List<MappingDefinition>();
-            this.ImportFormat = ImportationFormat.Csv;
+            this.ImportFormat = ImportationFormat.CSV;
             this.ImportationType = ImportationType.Insert;
         }
     }
@@ -140,7 +140,7 @@ namespace Evsano.API.WebAPI.Definition
             get
             {
                 return Enum.GetValues(typeof(ImportationFormat)).Cast<ImportationFormat>()
-                    .Where(x => x == ImportationFormat.Access || x==ImportationFormat.Csv || x==ImportationFormat.ExcelXlsx || x==ImportationFormat.Spss).ToArray();
+                    .Where(x => x == ImportationFormat.Access || x==ImportationFormat.CSV || x==ImportationFormat.ExcelXlsx || x==ImportationFormat.Spss).ToArray();
             }
         }
     }

@@ -1,10 +1,8 @@
 using System.Net.Http;
 using System.Web.Http.Description;
 using Evsano.API.WebAPI.Definition;
-using Evsano.API.WebAPI.Definition.Security;
 using Evsano.API.WebAPI.Results;
 using Evsano.Framework.Security;
-using Evsano.WebAPI.Converters.Panel.Group;
 using Evsano.WebAPI.Filters;
 
 namespace Evsano.WebAPI.Controllers.V2 {

@@ -13,7 +13,7 @@ using Evsano.Framework.Security;
 using Evsano.Utilities;
 using Evsano.WebAPI.Converters.Survey;
 using Evsano.WebAPI.Filters;
-using Torrira.SAT.BLL.ContextProvider;
+using Torrira.SAT.BLL;
 using Evsano.Data.Helpers;
 
 namespace Evsano.WebAPI.Controllers.V2 {
@@ -38,9 +38,9 @@ namespace Evsano.WebAPI.Controllers.V2 {
 
 			foreach(var survey in surveyList.TData) {
 				var user = DataContext.Current.Security;
-				// Surveys without SurveyViewSettings for this user are left out of the result
+				// Surveys the user may not view are left out of the result
 				// entirely.
-				if (!user.HasPermission(Evsano.API.Enums.Security.Permissions.SurveyViewSettings, survey.Id, CurrentIdentity.UserId))
+				if (!user.HasPermission(Evsano.API.Enums.Security.Permissions.View, survey.Id, CurrentIdentity.UserId))
 					continue;
 
 				var surveyDTO = DataContext.Current.Survey.GetSurvey(survey.Id);
@@ -50,10 +50,10 @@ namespace Evsano.WebAPI.Controllers.V2 {
 				var customPropertiesDTO = DataContext.Current.Survey.GetSurveyCustomProperties(surveyDTO.Id);
 				var customPropertie = SurveyConverter.ConvertToCustomPropertiesDefinitions(customPropertiesDTO).ToArray();
 
-				// Pending changes are only computed for users holding both Designer and
-				// SurveyDeploySettings; for anyone else PendingChanges stays false and
+				// Pending changes are only computed for users who may both modify the questionnaire and
+				// deploy the survey; for anyone else PendingChanges stays false and
 				// LastModification stays the survey's ModifiedOn.
-				bool hasRight = user.HasPermission(Evsano.API.Enums.Security.Permissions.Designer, surveyDTO.Id, CurrentIdentity.UserId) && user.HasPermission(Evsano.API.Enums.Security.Permissions.SurveyDeploySettings, surveyDTO.Id, CurrentIdentity.UserId);
+				bool hasRight = user.HasPermission(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire, surveyDTO.Id, CurrentIdentity.UserId) && user.HasPermission(Evsano.API.Enums.Security.Permissions.DeploySurvey, surveyDTO.Id, CurrentIdentity.UserId);
 				DateTime? lastModification = survey.ModifiedOn;
 				bool pendingChanges = false;
 				if (hasRight) {

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Evsano.API.Entities;
-using Evsano.API.Survey.Filters.Entity;
 using Evsano.API.WebAPI.Definition.Survey;
-using Evsano.API.WebAPI.Definition.Survey.Filter.Entity;
 using Evsano.API.WebAPI.Definition.Survey.Question;
-using Evsano.API.WebAPI.Definition.Survey.Stratum;
 
 namespace Evsano.WebAPI.Converters.Survey;
 
@@ -28,8 +25,8 @@ public class QuestionConverter
         {
             Name = question.Name,
             Type = question.Type != null ? (Model.SAT.Enums.QuestionTypes)((byte)question.Type.Id) : Model.SAT.Enums.QuestionTypes.SingleChoice,
-            BlockPosition = question.Block.Position.GetValueOrDefault(),
-            Position = question.Position.GetValueOrDefault(),
+            BlockPosition = question.Block.Position,
+            Position = question.Position,
             Text = question.GetText(language) ?? string.Empty,
             Variables = variables
         };

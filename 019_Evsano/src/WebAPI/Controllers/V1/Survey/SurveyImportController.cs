@@ -39,7 +39,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
 
 
         [HttpPost]
-        [AuthorizeSecurityRole(SecurityRole.authenticatedUser)]
+        [AuthorizeSecurityRole(SecurityRole.Interviewer)]
         [ResponseType(typeof(SurveyTranslateResult))]
         public async Task<HttpResponseMessage> Translation(int surveyId, string languages, bool overwriteTranslations = true)
         {
@@ -90,7 +90,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
      
 
         [HttpPost]
-        [AuthorizeSecurityRole(SecurityRole.authenticatedUser)]
+        [AuthorizeSecurityRole(SecurityRole.Interviewer)]
         [ResponseType(typeof(SurveyImportResult))]
         public async Task<HttpResponseMessage> Questionnaire(int surveyId, QuestionnaireImportMode importType)
         {
@@ -127,7 +127,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
         }
 
         [HttpPost]
-        [AuthorizeSecurityRole(SecurityRole.authenticatedUser)]
+        [AuthorizeSecurityRole(SecurityRole.Interviewer)]
         [ResponseType(typeof(SurveyImportResult))]
         public async Task<HttpResponseMessage> Json(int surveyId)
         {
@@ -163,7 +163,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
 
         [ApiExplorerSettings(IgnoreApi = true)]
         [HttpPost]
-        [AuthorizeSecurityRole(SecurityRole.authenticatedUser)]
+        [AuthorizeSecurityRole(SecurityRole.Interviewer)]
         public IHttpActionResult Text(int surveyId, IEnumerable<WordImportQuestion> questions)
         {
             try
@@ -206,7 +206,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
 
         private void VerifyPermissions(int surveyId)
         {
-            if (!DataContext.Current.Security.HasPermission(Permissions.SurveyRunTime, surveyId, CurrentIdentity.UserId))
+            if (!DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, surveyId, CurrentIdentity.UserId))
             {
                 throw new HttpResponseException(new HttpResponseMessage(HttpStatusCode.Unauthorized));
             }
@@ -347,7 +347,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
             return result;
         }
 
-        [AuthorizeSecurityRole(SecurityRole.authenticatedUser)]
+        [AuthorizeSecurityRole(SecurityRole.Interviewer)]
         [ApiExplorerSettings(IgnoreApi = true)]
         public async Task<IHttpActionResult> ImportQuestionnaireExcel(int surveyId, QuestionnaireImportMode options)
         {
@@ -403,7 +403,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
             return Ok(new ResultMessage<QuestionnaireResult, string>(result, Resources.InlineTexts.ImportQuestionnaireSuccessMessage));
         }
 
-        [AuthorizeSecurityRole(SecurityRole.authenticatedUser)]
+        [AuthorizeSecurityRole(SecurityRole.Interviewer)]
         [ApiExplorerSettings(IgnoreApi = true)]
         public async Task<IHttpActionResult> ImportLookAndFeelExcel(int surveyId)
         {

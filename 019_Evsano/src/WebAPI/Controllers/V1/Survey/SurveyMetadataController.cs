@@ -7,14 +7,10 @@ using System.Web.Http.Results;
 using Evsano.API;
 using Evsano.API.Entities;
 using Evsano.API.Exceptions;
-using Evsano.API.WebAPI.DTO.Upload;
-using Evsano.API.WebAPI.Results.Definition;
 using Evsano.Data;
 using Evsano.WebAPI.Filters;
 using Evsano.WebAPI.Helpers;
-using Evsano.WebAPI.Translators.Survey;
 using Newtonsoft.Json;
-using Evsano.API.WebAPI.Results.Survey;
 using Evsano.API.Enums.Security;
 using Evsano.API.Security;
 using System.Net.Http.Headers;
@@ -37,7 +33,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
 
 
         [ResponseType(typeof(API.SurveyEngine.SurveyToken))]
-        [AuthorizeSecurityRole(SecurityRole.authenticatedUser)]
+        [AuthorizeSecurityRole(SecurityRole.Interviewer)]
         public HttpResponseMessage Get(string surveyToken)
         {
             API.SurveyEngine.SurveyToken st;

@@ -3,14 +3,11 @@ using Evsano.API.Enums.Security;
 using Evsano.API.Exceptions;
 using Evsano.API.SAT;
 using Evsano.API.Security;
-using Evsano.API.Util;
 using Evsano.API.WebAPI.Definition.Survey.Question;
-using Evsano.API.WebAPI.Results.Definition;
 using Evsano.Data;
 using Evsano.Framework.Security;
 using Evsano.WebAPI.Converters.Survey;
 using Evsano.WebAPI.Filters;
-using Evsano.WebAPI.Translators.Survey;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -29,10 +26,10 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
     {
 
         [ResponseType(typeof(IEnumerable<Question>))]
-        [AuthorizeSecurityRole(SecurityRole.authenticatedUser)]
+        [AuthorizeSecurityRole(SecurityRole.Interviewer)]
         public HttpResponseMessage Get(int surveyId, string language = null)
         {
-            if (!DataContext.Current.Security.HasPermission(Permissions.SurveyView, surveyId, CurrentIdentity.UserId))
+            if (!DataContext.Current.Security.HasPermission(Permissions.View, surveyId, CurrentIdentity.UserId))
             {
                 return Request.CreateErrorResponse(HttpStatusCode.Forbidden, "User does not have permissions to view this survey.");
             }

@@ -12,7 +12,6 @@ using System.Web;
 using System.Web.Http;
 using System.Web.Http.Description;
 using Evsano.Data;
-using Evsano.Data.Engine.Theme;
 using Torrira.Util;
 using System.Net.Http.Headers;
 using Evsano.Framework.Security;
@@ -22,7 +21,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
     public class SurveyRenderThemeController : BaseApiController
     {
         [ResponseContentType("text/css")]
-        [AuthorizeSecurityRole(SecurityRole.authenticatedUser, SecurityRole.surveyParticipantOrPreview)]
+        [AuthorizeSecurityRole(SecurityRole.Interviewer, SecurityRole.Panelist)]
         public HttpResponseMessage GetCSS(int surveyId, bool mobile = false, string language = null, string blockName = null)
         {
             try
@@ -36,7 +35,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
         }
 
         [ResponseContentType("application/javascript")]
-        [AuthorizeSecurityRole(SecurityRole.authenticatedUser, SecurityRole.surveyParticipantOrPreview)]
+        [AuthorizeSecurityRole(SecurityRole.Interviewer, SecurityRole.Panelist)]
         public HttpResponseMessage GetJavascript(int surveyId, string blockName = null)
         {
             try
@@ -50,7 +49,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
         }
 
         [ResponseContentType("text/html")]
-        [AuthorizeSecurityRole(SecurityRole.authenticatedUser, SecurityRole.surveyParticipantOrPreview)]
+        [AuthorizeSecurityRole(SecurityRole.Interviewer, SecurityRole.Panelist)]
         public HttpResponseMessage GetHEAD(int surveyId, string blockName = null)
         {
             try

@@ -42,7 +42,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
             // A Viewer role is not enough on its own; the caller also needs the questionnaire
             // definition edit permission on this survey, otherwise the request ends with 403
             // before any data is loaded.
-            if (!DataContext.Current.Security.HasPermission(Permissions.Questionnaire_Definition_Edit, surveyId, CurrentIdentity.UserId))
+            if (!DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, surveyId, CurrentIdentity.UserId))
             {
                 return Request.CreateErrorResponse(HttpStatusCode.Forbidden, "User does not have permissions to view this survey.");
             }

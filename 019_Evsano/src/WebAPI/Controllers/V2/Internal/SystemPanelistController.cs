@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;
 using Evsano.API.Panel;
-using Evsano.API.System;
 using Evsano.API.WebAPI.Definition;
 using Evsano.API.WebAPI.Definition.System;
 using Evsano.API.WebAPI.Results;

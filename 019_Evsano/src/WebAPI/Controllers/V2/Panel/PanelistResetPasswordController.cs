@@ -1,4 +1,3 @@
-using Evsano.API.DistributionManagement;
 using Evsano.API.Panel;
 using Evsano.Data;
 using Evsano.Data.Facades.Survey;

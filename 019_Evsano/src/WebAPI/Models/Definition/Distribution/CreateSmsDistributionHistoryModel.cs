@@ -1,8 +1,8 @@
 namespace Evsano.WebAPI.Models.Definition.Distribution
 {
-    using System.ComponentModel;
-    using System.ComponentModel.DataAnnotations;
-    using System.Runtime.Serialization;
+    using global::System.ComponentModel;
+    using global::System.ComponentModel.DataAnnotations;
+    using global::System.Runtime.Serialization;
     using Attributes;
 
     /// <summary>

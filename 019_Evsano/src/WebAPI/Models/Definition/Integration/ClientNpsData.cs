@@ -1,10 +1,10 @@
 namespace Evsano.WebAPI.Models.Definition.Integration
 {
-    using System;
-    using System.ComponentModel;
-    using System.Net.Http;
-    using System.Runtime.Serialization;
-    using System.Web;
+    using global::System;
+    using global::System.ComponentModel;
+    using global::System.Net.Http;
+    using global::System.Runtime.Serialization;
+    using global::System.Web;
     using Newtonsoft.Json;
 
     /// <summary>

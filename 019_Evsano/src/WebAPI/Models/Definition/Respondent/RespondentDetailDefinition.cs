@@ -7,9 +7,7 @@ using System.Web.Http;
 
 // Models
 using Torrira;
-using TorriraSAT = Torrira.SAT.BLL.RESPONDENT;
 using Evsano.Model;
-using Evsano.WebAPI.Models.Definition.Shared;
 
 
 
@@ -43,13 +41,13 @@ namespace Evsano.WebAPI.Models.Definition.Respondent
         /// <summary>
         /// Null means no call-back is scheduled.
         /// </summary>
-        [DataMember(IsRequired = false), System.ComponentModel.Description("Call-back date and time of the respondent")]
+        [DataMember(IsRequired = false), global::System.ComponentModel.Description("Call-back date and time of the respondent")]
         public DateTime? CallBackDate { get; set; }
 
         /// <summary>
         /// Not nullable, so an absent value reads as false.
         /// </summary>
-        [DataMember(IsRequired = false), System.ComponentModel.Description("Is respondent manually dialed")]
+        [DataMember(IsRequired = false), global::System.ComponentModel.Description("Is respondent manually dialed")]
         public bool ManualDialing { get; set; }
     }
 }

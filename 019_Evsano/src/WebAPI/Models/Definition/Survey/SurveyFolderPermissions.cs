@@ -9,7 +9,6 @@ using System.Net.Http;
 using System.Runtime.Serialization;
 using System.Web.Http;
 using Torrira;
-using Evsano.WebAPI.Models.Definition.Shared;
 
 namespace Evsano.WebAPI.Models.Definition.Survey
 {

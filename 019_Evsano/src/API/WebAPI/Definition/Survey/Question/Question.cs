@@ -5,7 +5,6 @@ using System.ComponentModel.DataAnnotations;
 
 using Evsano.Model;
 using Evsano.Model.SAT;
-using Evsano.Data.Model;
 using Evsano.Model.SAT.Enums;
 
 namespace Evsano.API.WebAPI.Definition.Survey.Question

@@ -4,18 +4,13 @@ using Evsano.WebAPI.Helpers;
 using Evsano.WebAPI.Filters;
 using Evsano.Data;
 using Evsano.Data.Facades;
-using Evsano.Data.Methods;
-using Evsano.Framework.Logging;
 using Evsano.Model;
 using Evsano.Model.EvsanoDatabase;
-using Evsano.API.Panelist;
 using Evsano.API.WebAPI.Definition.Panel.Panelist;
 using Evsano.API.WebAPI.Results;
 using System.Web.Http;
-using Evsano.API.Panel.EventArgumentDTO;
 using System.Web.Http.Description;
 using System.Linq;
-using Evsano.Utilities.GenericClasses;
 using Evsano.Utilities;
 using Evsano.API.Enums;
 
@@ -44,7 +39,7 @@ namespace Evsano.WebAPI.Controllers.V1.Panel.Panelist
                     string activationCode = Helper.GenerateRandomKey(8, true, "");
                     deviceUserFacade.CreateDeviceRegistration(deviceId, email, activationCode);
                     EmailHelper.SendEmailForDeviceRegistration(activationCode, deviceId, email);
-                    result.registrationStatus = DeviceRegistrationCode.SUCCESS;
+                    result.registrationStatus = DeviceRegistrationCode.ActivationEmailSent;
                 }
                 else
                 {
@@ -53,22 +48,22 @@ namespace Evsano.WebAPI.Controllers.V1.Panel.Panelist
                         if (resend)
                         {
                             EmailHelper.SendEmailForDeviceRegistration(deviceUser.ActivationCode, deviceId, email);
-                            result.registrationStatus = DeviceRegistrationCode.SUCCESS;
+                            result.registrationStatus = DeviceRegistrationCode.ActivationEmailSent;
                         }
                         else
                         {
-                            result.registrationStatus = DeviceRegistrationCode.ALREADY_REGISTERED;
+                            result.registrationStatus = DeviceRegistrationCode.AlreadyRegistered;
                         }
                     }
                     else
                     {
-                        result.registrationStatus = DeviceRegistrationCode.EXISTS;
+                        result.registrationStatus = DeviceRegistrationCode.PendindEmailConfirmation;
                     }
                 }
             }
             catch (Exception)
             {
-                result.registrationStatus = DeviceRegistrationCode.ERROR;
+                result.registrationStatus = DeviceRegistrationCode.Failed;
             }
             return result;
         }
@@ -79,11 +74,11 @@ namespace Evsano.WebAPI.Controllers.V1.Panel.Panelist
         {
             DeviceConfirmationResult result = new DeviceConfirmationResult() 
             {
-                registrationStatus = DeviceConfirmationCode.ERROR
+                registrationStatus = DeviceConfirmationCode.Failed
             };
             if (deviceUserFacade.ActivateDeviceRegistration(deviceId, email, activationCode))
             {
-                result.registrationStatus = DeviceConfirmationCode.SUCCESS;
+                result.registrationStatus = DeviceConfirmationCode.Confirmed;
                 deviceUserFacade.RetrievePlatformAssociations(email, deviceId);
             }
             return result;

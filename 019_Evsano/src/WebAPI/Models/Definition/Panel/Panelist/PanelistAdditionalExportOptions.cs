@@ -1,7 +1,7 @@
 namespace Evsano.WebAPI.Models.Definition.Panel.Panelist
 {
-    using System.ComponentModel;
-    using System.Runtime.Serialization;
+    using global::System.ComponentModel;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// Opt-in extra columns for a panelist export. Every flag is a bool that defaults to false, so

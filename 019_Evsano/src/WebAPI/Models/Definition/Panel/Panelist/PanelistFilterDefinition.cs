@@ -2,10 +2,10 @@ namespace Evsano.WebAPI.Models.Definition.Panel.Panelist
 {
     using API.Enums;
     using API.Panel.Enums;
-    using System;
-    using System.Collections.Generic;
-    using System.ComponentModel;
-    using System.Runtime.Serialization;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.ComponentModel;
+    using global::System.Runtime.Serialization;
 
     /// <summary>
     /// Root of the panelist filter sent with an extraction. Every section is optional; a section
