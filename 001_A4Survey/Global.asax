@@ -1,1 +1,1 @@
-<%@ Application Inherits="ASP.global_asax" Language="C#" %>
+<%@ Application Inherits="A4Survey.MvcApplication" Language="C#" %>

@@ -21,6 +21,8 @@ namespace Portal.Tests
         {
             readonly HttpRequestBase request = new Request();
             public override HttpRequestBase Request => request;
+            public override System.Collections.IDictionary Items { get; } = new System.Collections.Hashtable();
+            public override System.Security.Principal.IPrincipal User { get; set; } = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(""), new string[0]);
         }
 
         class Request : HttpRequestBase
