@@ -14,7 +14,6 @@ namespace ASP {
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
     using System.Web.UI.DataVisualization.Charting;
-    using Torrira.SurveyEngine.Web.UI;
     using System.Web.Routing;
 
 
@@ -300,7 +299,6 @@ namespace ASP {
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
     using System.Web.UI.DataVisualization.Charting;
-    using Torrira.SurveyEngine.Web.UI;
     using System.Web.Routing;
 
 
@@ -553,7 +551,6 @@ namespace ASP {
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
     using System.Web.UI.DataVisualization.Charting;
-    using Torrira.SurveyEngine.Web.UI;
     using System.Web.Routing;
 
 

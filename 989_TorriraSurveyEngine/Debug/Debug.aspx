@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="ASP.debug_debug_aspx" ClassName="SurveyEngine.DebugPage" %>

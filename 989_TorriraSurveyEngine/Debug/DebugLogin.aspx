@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="ASP.debug_debuglogin_aspx" ClassName="SurveyEngine.DebugLoginPage" %>

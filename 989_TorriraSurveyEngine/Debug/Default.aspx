@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="ASP.debug_default_aspx" ClassName="SurveyEngine.DebugDefaultPage" %>

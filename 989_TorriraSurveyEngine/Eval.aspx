@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="ASP.eval_aspx" ClassName="SurveyEngine.EvalPage" %>

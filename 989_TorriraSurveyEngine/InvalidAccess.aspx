@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="ASP.invalidaccess_aspx" ClassName="SurveyEngine.InvalidAccessPage" EnableSessionState="false" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="ASP.loading_aspx" ClassName="SurveyEngine.LoadingPage" EnableSessionState="false" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="ASP.preview_print_aspx" ClassName="SurveyEngine.PreviewPrintPage" %>
