@@ -16,6 +16,10 @@ namespace Evsano.API.Enums
         Version_5_6_0 = 4,
         Version_5_6_1 = 5,
         WithHistoric = 6,
-        Acuity3 = 7
+        Acuity3 = 7,
+        /// <summary>
+        /// The extraction of the Web API (019).
+        /// </summary>
+        ParallelizedExtract = 8
     }
 }

@@ -48,6 +48,11 @@ namespace Torrira.Business.DataProcessing.Adaptor
     public interface IDTSExportTask : IDTSTask
     {
         void Execute(int _clientId, int _projectId, string _sourceFileName, Stream _output, DTSBaseExportTaskConfiguration _config, DTSTaskObserver _observer);
+
+        /// <summary>
+        /// Packs the files uploaded by the respondents the last Execute exported into the zip file.
+        /// </summary>
+        void ExecuteForIncludingAttachedFiles(string zipFilePath);
     }
 
     /// <summary>
@@ -81,6 +86,15 @@ namespace Torrira.Business.DataProcessing.Adaptor
             if (config != null && config.GetBoolParameter("IncludeRespondentFiles", false))
             {
                 Respondents = new DTSRespondentSet();
+            }
+            var exportConfig = config as DTSBaseExportTaskConfiguration;
+            if (exportConfig != null && exportConfig.IncludeAllVariables && exportConfig.ExportVariables.Count == 0)
+            {
+                exportConfig.ExportVariables.AddAllSystemInformationVariables();
+                foreach (IVariable variable in questionnaireContext.Variables.GetAllVariables(false, false, false))
+                {
+                    exportConfig.ExportVariables.Add(new DTSExportVariable(variable.Name, variable.Name));
+                }
             }
         }
 
@@ -536,5 +550,27 @@ namespace Torrira.Business.DataProcessing
         /// </summary>
         public string UniqueFileKey { get; set; }
         public string OutputFileDir { get; set; }
+
+        /// <summary>
+        /// The respondent XML (pivot file) is exported first and read by the chosen adaptor.
+        /// </summary>
+        public bool IsExportXmlPivotFileRequired { get; set; } = true;
+
+        /// <summary>
+        /// The task server opens the output file and hands its stream to the adaptor; otherwise the
+        /// adaptor is given the output path in place of the pivot file.
+        /// </summary>
+        public bool IsExportGenerateOutputFile { get; set; } = true;
+
+        /// <summary>
+        /// Every variable of the project is exported (the portal and the Web API leave
+        /// ExportVariables empty then): the system variables, then the questionnaire's.
+        /// </summary>
+        public bool IncludeAllVariables { get; set; }
+
+        /// <summary>
+        /// Which responses the user chose to export, as the portal and the Web API show it.
+        /// </summary>
+        public Evsano.API.Enums.ResponsesSubsetType ResponsesSubsetType { get; set; }
     }
 }
