@@ -7,15 +7,13 @@ using System.Web.Mvc.Html;
 using System.Web.Routing;
 using System.Web.Security;
 using System.Web.UI;
-using Evsano.Framework.Localization;
-using Evsano.Model.Validation;
 namespace ASP
 {
     /// <summary>
     /// This view renders the advanced settings panel for a text highlighter question. It expects a
     /// TextHighlighterAdvanceModel.
     /// </summary>
-    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__TextHighlighterAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.TextHighlighterAdvanceModel>
+    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__TextHighlighterAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.TextHighlighterAdvanceModel>
     {
         public _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__TextHighlighterAdvanceEditor_cshtml()
         {

@@ -13,28 +13,16 @@ namespace ASP
     using System.Web.Profile;
     using System.ComponentModel.DataAnnotations;
     using TelvoTia;
-    using TelvoTia.Filters;
     using Evsano.API.Enums;
     using Evsano.API.Settings;
-    using Evsano.Controllers;
-    using Evsano.Filters;
-    using Evsano.Models;
-    using Evsano.Helpers;
-    using Evsano.HtmlParsing;
-    using Evsano.Properties;
     using Evsano.Resources;
-    using Evsano.Framework.Attributes;
-    using Infragistics.Web.Mvc;
-    using Infragistics.Web.UI;
-    using Infragistics.Web.UI.ListControls;
-    using Infragistics.Web.UI.NavigationControls;
 
     /// <summary>
     /// Renders the timer question's advanced settings panel. Every editable field carries a
     /// data-name matching a TimerQuestionAdvanceModel property, so renaming a property without
     /// renaming its data-name breaks the link between the field and the setting it edits.
     /// </summary>
-    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__TimerAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.TimerQuestionAdvanceModel>
+    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__TimerAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.TimerQuestionAdvanceModel>
     {
         public _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__TimerAdvanceEditor_cshtml()
         {
@@ -448,7 +436,7 @@ WriteLiteral(">");
 WriteLiteral("</option>\r\n                <option value=\"");
 
 
-                                         Write((byte)DispositionCode.ScreenOut);
+                                         Write((byte)DispositionCode.ScreenedOut);
 
             
             #line default
@@ -456,7 +444,7 @@ WriteLiteral("</option>\r\n                <option value=\"");
 WriteLiteral("\" ");
 
 
-                                    Write(Model.TerminateSurveyActionDisposition == DispositionCode.ScreenOut ? "selected=\"selected\"" : string.Empty );
+                                    Write(Model.TerminateSurveyActionDisposition == DispositionCode.ScreenedOut ? "selected=\"selected\"" : string.Empty );
 
             
             #line default

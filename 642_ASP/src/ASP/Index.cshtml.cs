@@ -9,7 +9,7 @@ namespace ASP
     /// <summary>
     /// _Page_Areas_Project_Views_Tasks_Index_cshtml
     /// </summary>
-    public class _Page_Areas_Project_Views_Tasks_Index_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Project.Models.TaskLogModel>
+    public class _Page_Areas_Project_Views_Tasks_Index_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.TaskLogModel>
     {
 
 

@@ -9,7 +9,7 @@ namespace ASP
     /// <summary>
     /// _Page_Areas_Project_Views_Tasks_TaskHistory_cshtml
     /// </summary>
-    public class _Page_Areas_Project_Views_Tasks_TaskHistory_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Project.Models.TaskHistoryModel>
+    public class _Page_Areas_Project_Views_Tasks_TaskHistory_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.TaskHistoryModel>
     {
 
 
