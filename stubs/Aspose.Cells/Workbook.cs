@@ -77,6 +77,11 @@ namespace Aspose.Cells
             get { return worksheets; }
         }
 
+        public Style CreateStyle()
+        {
+            return new Style();
+        }
+
         /// <summary>
         /// Writes the workbook in the format the options give: xlsx, or the first sheet as
         /// comma-separated text.
@@ -192,15 +197,102 @@ namespace Aspose.Cells
             Cells = cells;
         }
 
-        public string Name { get; private set; }
+        public string Name { get; set; }
 
         public Cells Cells { get; private set; }
+
+        /// <summary>The column takes the width of its content when the workbook is saved.</summary>
+        public void AutoFitColumn(int column)
+        {
+            Cells.autoFitColumns.Add(column);
+        }
+    }
+
+    public class ImportTableOptions
+    {
+        public bool IsFieldNameShown { get; set; }
+    }
+
+    public class Style
+    {
+        public Font Font { get; } = new Font();
+    }
+
+    public class Font
+    {
+        public bool IsBold { get; set; }
+    }
+
+    public class StyleFlag
+    {
+        public bool All { get; set; }
+    }
+
+    /// <summary>The rows of a sheet, by zero-based index.</summary>
+    public class RowCollection
+    {
+        private readonly Cells cells;
+
+        internal RowCollection(Cells cells)
+        {
+            this.cells = cells;
+        }
+
+        public Row this[int index]
+        {
+            get { return new Row { Index = index, Cells = cells }; }
+        }
     }
 
     /// <summary>The cells of a worksheet, by zero-based row and column.</summary>
     public class Cells
     {
         private readonly Dictionary<Tuple<int, int>, object> values = new Dictionary<Tuple<int, int>, object>();
+        internal readonly HashSet<int> boldRows = new HashSet<int>();
+        internal readonly Dictionary<int, double> rowHeights = new Dictionary<int, double>();
+        internal readonly Dictionary<int, double> columnWidths = new Dictionary<int, double>();
+        internal readonly HashSet<int> autoFitColumns = new HashSet<int>();
+
+        public Cells()
+        {
+            Rows = new RowCollection(this);
+        }
+
+        public RowCollection Rows { get; private set; }
+
+        /// <summary>Height of the rows that are given none of their own.</summary>
+        public double StandardHeight { get; set; }
+
+        public void SetRowHeight(int row, double height)
+        {
+            rowHeights[row] = height;
+        }
+
+        public void SetColumnWidth(int column, double width)
+        {
+            columnWidths[column] = width;
+        }
+
+        /// <summary>
+        /// Writes the table from the cell given: its column names first when the options ask for
+        /// them, then one row per table row.
+        /// </summary>
+        public void ImportData(DataTable table, int firstRow, int firstColumn, ImportTableOptions options)
+        {
+            int row = firstRow;
+            if (options != null && options.IsFieldNameShown)
+            {
+                for (int c = 0; c < table.Columns.Count; c++)
+                    SetValue(row, firstColumn + c, table.Columns[c].ColumnName);
+                row++;
+            }
+            foreach (DataRow dataRow in table.Rows)
+            {
+                for (int c = 0; c < table.Columns.Count; c++)
+                    SetValue(row, firstColumn + c, dataRow[c] == DBNull.Value ? null : dataRow[c]);
+                row++;
+            }
+        }
 
         internal static Cells Load(IXLWorksheet sheet)
         {
@@ -250,6 +342,16 @@ namespace Aspose.Cells
                 if (cell.Value != null)
                     sheet.Cell(cell.Key.Item1 + 1, cell.Key.Item2 + 1).Value = cell.Value;
             }
+            if (StandardHeight > 0)
+                sheet.RowHeight = StandardHeight;
+            foreach (int row in boldRows)
+                sheet.Row(row + 1).Style.Font.Bold = true;
+            foreach (var height in rowHeights)
+                sheet.Row(height.Key + 1).Height = height.Value;
+            foreach (var width in columnWidths)
+                sheet.Column(width.Key + 1).Width = width.Value;
+            foreach (int column in autoFitColumns)
+                sheet.Column(column + 1).AdjustToContents();
         }
 
         internal void WriteCsv(TextWriter writer)
@@ -360,6 +462,15 @@ namespace Aspose.Cells
     public class Row
     {
         public int Index { get; internal set; }
+
+        internal Cells Cells { get; set; }
+
+        /// <summary>The style's bold font is applied to the row of the sheet.</summary>
+        public void ApplyStyle(Style style, StyleFlag flag)
+        {
+            if (Cells != null && style != null && style.Font.IsBold)
+                Cells.boldRows.Add(Index);
+        }
     }
 
     /// <summary>
