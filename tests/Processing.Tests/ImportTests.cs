@@ -118,6 +118,33 @@ namespace Processing.Tests
         }
 
         [Fact]
+        public void SavImportSkipsItsHeaderLineWhenAsked()
+        {
+            string file = Path.Combine(folder, "sample.dat");
+            File.WriteAllText(file, "ID\tQ1\n7\t2\n");
+            var config = Config("SAV", file, new DTSImportationDataMap("$Q", 0), new DTSImportationDataMap("Q1", 1));
+            config.SetParameter("FieldDelimitor", "\t");
+            config.SetBoolParameter("SkipFirstLine", true);
+
+            Assert.Equal(new[] { "7|2" }, Import(config).Select(r => r.GetValue("$Q") + "|" + r.GetValue("Q1")).ToArray());
+        }
+
+        [Fact]
+        public void MarketSightImportReadsEveryLineWithoutAHeader()
+        {
+            string file = Path.Combine(folder, "dataset.csv");
+            File.WriteAllText(file, "1,a\n2,b\n");
+
+            Assert.Equal(new[] { "1", "2" }, Import(Config("MarketSight", file, new DTSImportationDataMap("$Q", 0))).Select(r => r.GetValue("$Q")).ToArray());
+        }
+
+        [Fact]
+        public void AUncSourceWithNoShareIsRefused()
+        {
+            Assert.Throws<Evsano.Framework.Security.TorriraUncPathException>(() => Import(Config("CSV", @"\\server", new DTSImportationDataMap("$Q", 0))));
+        }
+
+        [Fact]
         public void CaseGeneratorMakesTheNumberOfRecordsAsked()
         {
             var config = Config("CaseGenerator", null);
