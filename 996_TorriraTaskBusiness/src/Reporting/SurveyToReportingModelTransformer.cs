@@ -189,7 +189,7 @@ namespace Torrira.Task.Business.Reporting
             // loaded from the variable itself, ordered by position then Id, and the gap is logged.
             if(variable.ChoiceListId == null && variable.VariableType.EnforceFromQuestionLibrary())
             {
-                LogService.GetLogger(Logger.TaskLogger).Info($"Variable missing ChoiceList: Survey Id {this.reportingQuestionnaire.SourceKey}, Variable Id {reportingVariable.SourceKey} Variable Name {variable.Name}");
+                Torrira.Diagnostic.Logger.Info($"Variable missing ChoiceList: Survey Id {this.reportingQuestionnaire.SourceKey}, Variable Id {reportingVariable.SourceKey} Variable Name {variable.Name}");
 
                 var choices = new ChoiceBLL().GetMany(null, true, variable, $"{nameof(Torrira.SAT.DAL.Entities.Choice.Position)}, {nameof(Torrira.SAT.DAL.Entities.Choice.Id)}");
                 int count = 1;
