@@ -75,7 +75,7 @@ namespace Torrira.Business.DataProcessing.Adaptor
 
         /// <summary>
         /// Without an observer (a preview) the task reports to one of its own. The respondents
-        /// read are kept only when the export includes their files.
+        /// read are kept when the export includes their files, or in the set the task server gave.
         /// </summary>
         protected virtual void Initialize(int clientId, int projectId, DTSTaskConfiguration config, DTSTaskObserver observer)
         {
@@ -83,7 +83,7 @@ namespace Torrira.Business.DataProcessing.Adaptor
             ProjectId = projectId;
             this.config = config;
             this.observer = observer ?? new DTSTaskObserver(SupportedFormat, config == null ? 0 : config.UserId, projectId);
-            if (config != null && config.GetBoolParameter("IncludeRespondentFiles", false))
+            if (Respondents == null && config != null && config.GetBoolParameter("IncludeRespondentFiles", false))
             {
                 Respondents = new DTSRespondentSet();
             }
@@ -101,6 +101,8 @@ namespace Torrira.Business.DataProcessing.Adaptor
         private IQuestionnaireContext context;
         private VariablesCache cache;
         private string language;
+        private bool? canReadPII;
+        private ICollection<string> piiVariables;
 
         /// <summary>
         /// The respondents the export has read, whose files ExtractRespondentAttachedFiles packs.
@@ -157,7 +159,7 @@ namespace Torrira.Business.DataProcessing.Adaptor
         /// </summary>
         protected bool TaskUserCanReadPII
         {
-            get { return DataContext.Current.Security.CanReadPII(config.UserId); }
+            get { return (canReadPII ?? (canReadPII = DataContext.Current.Security.CanReadPII(config.UserId))).Value; }
         }
 
         /// <summary>
@@ -166,7 +168,7 @@ namespace Torrira.Business.DataProcessing.Adaptor
         /// </summary>
         protected ICollection<string> SurveyPiiVariables
         {
-            get { return TaskUserCanReadPII ? null : DataContext.Current.Questionnaire[ProjectId].GetPersonalVariables(); }
+            get { return TaskUserCanReadPII ? null : piiVariables ?? (piiVariables = DataContext.Current.Questionnaire[ProjectId].GetPersonalVariables()); }
         }
 
         protected VariableInfo GetVariable(string variableName)
