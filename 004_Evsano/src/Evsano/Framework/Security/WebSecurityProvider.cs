@@ -15,7 +15,7 @@ namespace Evsano.Framework.Security
     {
         /// <summary>
         /// The ticket of a header; the client id is the one the caller names for anonymous and system
-        /// tickets (a client ticket names its own). Throws when a client or system token can't be read.
+        /// tickets (a client ticket names its own). Throws when a client token can't be read.
         /// </summary>
         public virtual AuthorizationTicket GetAuthorizationTicket(string scheme, string token, int clientId = 0)
         {
@@ -28,9 +28,8 @@ namespace Evsano.Framework.Security
             }
             else if (string.Equals(scheme, "System", StringComparison.OrdinalIgnoreCase))
             {
-                string[] fields = Encrypter.Decrypt(token).Split(';');
-                ticket = new AuthorizationTicket(clientId, 0, null, ParseExpiration(fields[5]));
-                ticket.Context = fields[1];
+                // The platform's own call, bound to no user: AuthorizeSystemScheme checks its token.
+                ticket = new AuthorizationTicket(clientId, 0);
                 ticket.AddRole(SecurityRole.System);
             }
             else if (string.Equals(scheme, "Anonymous", StringComparison.OrdinalIgnoreCase))
