@@ -1,3 +1,8 @@
+using System;
+using System.Globalization;
+using System.Threading;
+using System.Web;
+
 namespace A4Survey.Controllers
 {
     /// <summary>
@@ -6,8 +11,48 @@ namespace A4Survey.Controllers
     /// </summary>
     public class Controller : System.Web.Mvc.Controller
     {
+        /// <summary>The cookie in which the Command Center keeps the workstation's id (read by the monitoring pages).</summary>
+        private const string WorkstationIdCookieName = "MelviVioPlatform_WorkStationId";
+
         public StateManagement.Context Context => StateManagement.Context.Current;
 
         public new StateManagement.Session Session => Context.Session;
+
+        /// <summary>A login page opened with a workstationId keeps it in the workstation cookie.</summary>
+        protected void CreateWorkstationCookieFromQueryString()
+        {
+            string workstationId = Request.QueryString["workstationId"];
+            if (!string.IsNullOrEmpty(workstationId))
+            {
+                Response.Cookies.Add(new HttpCookie(WorkstationIdCookieName, workstationId) { HttpOnly = true });
+            }
+        }
+
+        /// <summary>
+        /// The page's language: the one given (a user's, or the calling page's), else the lang value of the query
+        /// string. A known culture becomes the session's language and the thread's culture; none or an unknown one
+        /// changes nothing.
+        /// </summary>
+        protected void InitializeLanguageFromQueryString(string language = null)
+        {
+            if (string.IsNullOrEmpty(language))
+            {
+                language = Request.QueryString["lang"];
+            }
+            if (string.IsNullOrEmpty(language))
+            {
+                return;
+            }
+            try
+            {
+                var culture = new CultureInfo(language);
+                Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentUICulture = culture;
+                Session.Language = language;
+            }
+            catch (CultureNotFoundException)
+            {
+            }
+        }
     }
 }

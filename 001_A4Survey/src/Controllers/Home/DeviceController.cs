@@ -42,7 +42,7 @@ namespace A4Survey.Controllers.Home
                 }
 
                 var confirmedResponse = (httpResponse != null && !string.IsNullOrEmpty(result)) ? JsonConvert.DeserializeObject<DeviceConfirmationResult>(result) : null;
-                var confirmationMessage = confirmedResponse == null || confirmedResponse.registrationStatus == DeviceConfirmationCode.RegistrationFailed ? ErrorMessages.DeviceRegistrationFailed : InlineTexts.DeviceRegistrationCompleted;
+                var confirmationMessage = confirmedResponse == null || confirmedResponse.registrationStatus == DeviceConfirmationCode.Failed ? ErrorMessages.DeviceRegistrationFailed : InlineTexts.DeviceRegistrationCompleted;
 
                 return View("Confirmation", confirmationMessage);
             }

@@ -5,10 +5,8 @@ using Newtonsoft.Json;
 using System.Web.Mvc;
 using Evsano.API.Exceptions;
 using Evsano.Data;
-using Evsano.Data.Enums;
 using Evsano.Framework;
 using Evsano.Framework.Configuration;
-using Evsano.Utilities.Serializers;
 using A4Survey.Models;
 using Resources;
 using System.Web.Routing;
@@ -62,7 +60,7 @@ namespace A4Survey.Controllers.Home
         public ActionResult Contact(string currentPage, bool isWebCase = false)
         {
             bool isSessionValid = Session.User != null && Session.User.Id > 0;
-            var context = DataContext.Current.GetContextInfo();
+            var context = DataContext.System.GetClient(Session.ClientId);
 
             var user = isSessionValid
                 ? DataContext.Current.User.GetUser(Session.User.Id)

@@ -7,7 +7,6 @@ using A4Survey.Results;
 using System;
 using System.IO;
 using System.Net;
-using System.Web.Http.Results;
 using System.Web.Mvc;
 using Torrira.Diagnostic;
 using Torrira.SAT.BLL.SendGrid;
