@@ -37,7 +37,6 @@ namespace ASP {
     #line default
     #line hidden
     
-    using Torrira.SurveyEngine.Export;
     
     #line default
     #line hidden
