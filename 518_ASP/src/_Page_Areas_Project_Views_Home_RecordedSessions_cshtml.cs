@@ -49,7 +49,6 @@ namespace ASP {
     #line default
     #line hidden
     
-    using A4Survey.HelperClasses;
     
     #line 9 "..\..\Areas\Project\Views\Home\RecordedSessions.cshtml"
     using A4Survey.Models;
@@ -63,19 +62,14 @@ namespace ASP {
     #line default
     #line hidden
     
-    using A4Survey.Support;
     using Evsano.API.MultiMode;
-    using Evsano.API.MultiMode.Datasets;
-    using Evsano.API.MultiMode.Extensions;
     
     #line 12 "..\..\Areas\Project\Views\Home\RecordedSessions.cshtml"
-    using Evsano.Presenter.Survey;
     
     #line default
     #line hidden
     
     using global::Resources;
-    using System.Web.Mvc.UI.Alerts;
     
     #line 13 "..\..\Areas\Project\Views\Home\RecordedSessions.cshtml"
     using Resources;
@@ -83,11 +77,6 @@ namespace ASP {
     #line default
     #line hidden
     
-    using global::Resources.EditMode;
-    using global::Resources.Js;
-    using global::Resources.ListMode;
-    using global::Resources.Questionnaire;
-    using global::Resources.Survey;
     
     #line 14 "..\..\Areas\Project\Views\Home\RecordedSessions.cshtml"
     using System.Web.UI;
