@@ -1,9 +1,9 @@
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-// The views of four user controls whose compiled view class stands in no view folder, though the
-// compiled print template and debug pages build them: the controls' own fields (their designer
-// files) in the plainest markup.
+// The views of the user controls whose compiled view class stands in no view folder, though the
+// compiled print and mobile templates, debug pages, answers debugger and debug view factory build
+// them: the controls' own fields (their designer files) in the plainest markup.
 namespace ASP
 {
     /// <summary>~/UserControls/SurveyEngineInformation.ascx: the two hidden fields the control fills.</summary>
@@ -97,6 +97,67 @@ namespace ASP
             logOutput.InitializeAsUserControl(this.Page);
             this.LogOutputDebugger = logOutput;
             ((IParserAccessor)this).AddParsedSubObject(logOutput);
+        }
+    }
+    /// <summary>~/UserControls/SkipLink.ascx: the skip link's text.</summary>
+    public class usercontrols_skiplink_ascx : Torrira.SurveyEngine.UserControls.SkipLink
+    {
+        public usercontrols_skiplink_ascx() { this.AppRelativeVirtualPath = "~/UserControls/SkipLink.ascx"; }
+
+        protected override void FrameworkInitialize()
+        {
+            base.FrameworkInitialize();
+            this.SkipLinkLabel = new Label { ID = "SkipLinkLabel" };
+            ((IParserAccessor)this).AddParsedSubObject(this.SkipLinkLabel);
+        }
+    }
+
+    /// <summary>~/UserControls/Backlink.ascx: the control has no child controls of its own.</summary>
+    public class usercontrols_backlink_ascx : Torrira.SurveyEngine.UserControls.Backlink
+    {
+        public usercontrols_backlink_ascx() { this.AppRelativeVirtualPath = "~/UserControls/Backlink.ascx"; }
+    }
+
+    /// <summary>~/UserControls/ErrorMessage.ascx: the error image and the errors' text.</summary>
+    public class usercontrols_errormessage_ascx : Torrira.SurveyEngine.UserControls.ErrorMessage
+    {
+        public usercontrols_errormessage_ascx() { this.AppRelativeVirtualPath = "~/UserControls/ErrorMessage.ascx"; }
+
+        protected override void FrameworkInitialize()
+        {
+            base.FrameworkInitialize();
+            this.ErrorMessageImage = new Image { ID = "ErrorMessageImage" };
+            this.ErrorMessageLabel = new Label { ID = "ErrorMessageLabel" };
+            ((IParserAccessor)this).AddParsedSubObject(this.ErrorMessageImage);
+            ((IParserAccessor)this).AddParsedSubObject(this.ErrorMessageLabel);
+        }
+    }
+
+    /// <summary>~/UserControls/PageTitle.ascx: the page title's text.</summary>
+    public class usercontrols_pagetitle_ascx : Torrira.SurveyEngine.UserControls.PageTitle
+    {
+        public usercontrols_pagetitle_ascx() { this.AppRelativeVirtualPath = "~/UserControls/PageTitle.ascx"; }
+
+        protected override void FrameworkInitialize()
+        {
+            base.FrameworkInitialize();
+            this.PageTitleLabel = new Label { ID = "PageTitleLabel" };
+            ((IParserAccessor)this).AddParsedSubObject(this.PageTitleLabel);
+        }
+    }
+
+    /// <summary>~/UserControls/Mobile/PageFooter.ascx: the footer place holder and its text.</summary>
+    public class usercontrols_mobile_pagefooter_ascx : Torrira.SurveyEngine.UserControls.Mobile.PageFooter
+    {
+        public usercontrols_mobile_pagefooter_ascx() { this.AppRelativeVirtualPath = "~/UserControls/Mobile/PageFooter.ascx"; }
+
+        protected override void FrameworkInitialize()
+        {
+            base.FrameworkInitialize();
+            this.SurveyFooter = new PlaceHolder { ID = "SurveyFooter" };
+            this.PageFooterLabel = new Literal { ID = "PageFooterLabel" };
+            this.SurveyFooter.Controls.Add(this.PageFooterLabel);
+            ((IParserAccessor)this).AddParsedSubObject(this.SurveyFooter);
         }
     }
 }
