@@ -52,9 +52,9 @@ namespace ASP
         public _Page_Areas_Survey_Views_Simulation_EditorTemplates__ProportionEditor_cshtml()
         {
         }
-        protected global::global_asax ApplicationInstance {
+        protected global::ASP.global_asax ApplicationInstance {
             get {
-                return ((global::global_asax)(Context.ApplicationInstance));
+                return ((global::ASP.global_asax)(Context.ApplicationInstance));
             }
         }
         public override void Execute()
