@@ -81,7 +81,10 @@ namespace WebApi.Tests
         [InlineData("survey/question/5", "SurveyQuestion", typeof(AuthenticationHandler))]
         [InlineData("survey/variables/5", "SurveyVariables", typeof(AuthenticationHandler))]
         [InlineData("survey/render/theme/css/5", "SurveyRenderTheme", typeof(AuthenticationHandler))] // 2 theme
-        [InlineData("panel/panelist/device/registration/", "PanelistDevice", typeof(AnonymousHandler))] // 4 panelist device
+        [InlineData("panel/3/count", "PanelCount", typeof(AuthenticationHandler))]                    // 4 panel count, panelist device
+        [InlineData("panel/panelist/device/registration/", "PanelistDevice", typeof(AnonymousHandler))]
+        [InlineData("panel/panelist/password", "PanelistPassword", typeof(AuthenticationHandler))]    // 5 panelist password
+        [InlineData("panel/panelist/resetpassword", "PanelistResetPassword", typeof(AuthenticationHandler))]
         [InlineData("users/user/surveys", "UserSurvey", typeof(AuthenticationHandler))]               // 6 user's surveys, group users
         [InlineData("users/group/3/users", "UserGroupAssociations", typeof(AuthenticationHandler))]
         [InlineData("systemprivate/panelist/device/", "SystemPanelist", typeof(SystemHandler))]       // 7 system panelist changes

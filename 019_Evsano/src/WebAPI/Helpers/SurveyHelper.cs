@@ -42,13 +42,13 @@ public static class SurveyHelper
         var config = new QuestionnaireModelReportingTransformationConfig(surveyId, questionnaireVersion, userId);
         var taskName = $"Updating reporting database for user {userId}";
         var taskDescription = $"Updating reporting database for project Id {surveyId}, User {userId}";
-        var tasks = DataContext.Current.Task.GetTasksForApplication(surveyId, TaskApplication.SQLToReporting.ToString(), userId);
+        var tasks = DataContext.Current.Task.GetTasksForApplication(surveyId, TaskApplication.ReportingQuestionnaireConvertion.ToString(), userId);
         if (tasks.Rows.Count == 0)
         {
             DataContext.Get(clientId).Task.CreateTask(
                     userId, surveyId, taskName, taskDescription,
                     ScheduleType.NotScheduled, DateTime.UtcNow, TaskStatus.Pending, Serializer.Serialize(config), config.GetType().ToString(),
-                     TaskApplication.SQLToReporting, null, "SATModelConvertion");
+                     TaskApplication.ReportingQuestionnaireConvertion, null, "SATModelConvertion");
         }
         else
         {
@@ -57,7 +57,7 @@ public static class SurveyHelper
             DataContext.Get(clientId).Task.UpdateTask(
                        userId, surveyId, taskId, taskName, taskDescription,
                        ScheduleType.NotScheduled, DateTime.UtcNow, TaskStatus.Pending, Serializer.Serialize(config),
-                       config.GetType().ToString(), TaskApplication.SQLToReporting);
+                       config.GetType().ToString(), TaskApplication.ReportingQuestionnaireConvertion);
         }
     }
 }

@@ -1,6 +1,5 @@
 using Evsano.API.Panel;
 using Evsano.API.WebAPI.Definition.Panel;
-using Evsano.API.WebAPI.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -27,7 +27,7 @@ namespace Evsano.WebAPI.Controllers.V2.Panel {
         /// built-in default message is sent instead.
         /// </summary>
         private void CreatePanelistEmail(int panelId, string email, string language, string password) {
-            var emailTemplateDto = panelService.PanelEmail.GetEmailTemplate(panelId, EmailTemplateType.PASSWORD, language);
+            var emailTemplateDto = panelService.PanelEmail.GetEmailTemplate(panelId, EmailTemplateType.ResetPassword, language);
             Evsano.Model.ClientDatabase.EmailTemplate emailTemplate = null;
             if(emailTemplateDto != null) {
                 emailTemplate = distributeFacade.GetEmailTemplate(emailTemplateDto.TemplateId);
