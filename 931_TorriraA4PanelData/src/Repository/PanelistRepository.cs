@@ -28,11 +28,11 @@ namespace Torrira.A4Panel.Data.Repository
     /// </summary>
     public class PanelistRepository : IPanelistRepository
     {
-        private static readonly byte[] StagedStatuses =
+        private static readonly int[] StagedStatuses =
         {
-            (byte)PanelistStatus.Unprocessed, (byte)PanelistStatus.Error, (byte)PanelistStatus.FileDuplicate,
-            (byte)PanelistStatus.PanelDuplicate, (byte)PanelistStatus.DuplicateSuspected,
-            (byte)PanelistStatus.FileDuplicationSuspected, (byte)PanelistStatus.PanelDuplicationSuspected
+            (int)PanelistStatus.Unprocessed, (int)PanelistStatus.Error, (int)PanelistStatus.FileDuplicate,
+            (int)PanelistStatus.PanelDuplicate, (int)PanelistStatus.DuplicateSuspected,
+            (int)PanelistStatus.FileDuplicationSuspected, (int)PanelistStatus.PanelDuplicationSuspected
         };
 
         private readonly PanelContext context;
@@ -48,7 +48,7 @@ namespace Torrira.A4Panel.Data.Repository
 
         private IQueryable<Panelist> Members(int panelId)
         {
-            return context.Panelists.Where(p => p.PanelId == panelId && !StagedStatuses.Contains(p.Status));
+            return context.Panelists.Where(p => p.PanelId == panelId && !StagedStatuses.Contains((int)p.Status));
         }
 
         #region Reading
@@ -762,7 +762,7 @@ namespace Torrira.A4Panel.Data.Repository
         private void Anonymize(IQueryable<Panelist> panelists)
         {
             DateTime now = DateTime.UtcNow;
-            foreach (var panelist in panelists.Include("PanelistAttributes.AttributeDefinition").ToArray())
+            foreach (var panelist in System.Data.Entity.QueryableExtensions.Include(panelists, "PanelistAttributes.AttributeDefinition").ToArray())
             {
                 if (panelist.IsAnonymized)
                     continue;
