@@ -15,13 +15,13 @@ using System.Web.Mvc;
 
 namespace A4Survey.Controllers.Project.InterviewerAssignment
 {
-    [MultiModeFeatureFilter(FeaturePermission.AgentAssignment)]
+    [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_AGENT_ASSIGNMENT)]
     public class InterviewerAssignmentController : Controller
     {
         public ActionResult Index()
         {
             var model = new AgentAssignmentModel();
-            bool allPermission = MultiModeContext.Current.Security.HasFeature(FeaturePermission.AgentAssignment);
+            bool allPermission = MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_CAN_USE_AGENT_ASSIGNMENT);
             model.CanAssignWorkflow = allPermission;
             if (Context.Current.Session.HasFlag(ApplicationMode.Admin))
             {

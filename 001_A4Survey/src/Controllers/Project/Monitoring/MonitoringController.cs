@@ -13,7 +13,7 @@ namespace A4Survey.Controllers.Project.Monitoring
 {
     [Authorize]
     [CommandCenterFilter]
-    [MultiModeFeatureFilter(FeaturePermission.MonitoringToolsTab)]
+    [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_MONITORING)]
     [SessionState(SessionStateBehavior.ReadOnly)]
     public class MonitoringController : Controller
     {
