@@ -4,7 +4,7 @@ namespace Torrira.A4Panel.Data
     using Torrira.A4Panel.Core.Entities;
 
     /// <summary>
-    /// Maps Panelist to its table; the columns are named as the properties.
+    /// Maps Panelist to its table; the columns are named as the properties, but for the panel's key.
     /// </summary>
     public class PanelistConfiguration : EntityTypeConfiguration<Panelist>
     {
@@ -17,6 +17,9 @@ namespace Torrira.A4Panel.Data
         {
             ToTable("Panelists", schema);
             HasKey(x => x.Id);
+            // The panel's key column is Panel_Id, as the panelist filter, the importation and the
+            // respondent importer name it in their SQL.
+            Property(x => x.PanelId).HasColumnName("Panel_Id");
 
             // Foreign keys
             HasRequired(a => a.Panel).WithMany(b => b.Panelists).HasForeignKey(c => c.PanelId);
