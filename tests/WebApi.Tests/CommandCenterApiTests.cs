@@ -161,6 +161,17 @@ namespace WebApi.Tests
         }
 
         [Fact]
+        public void TheUsersOfTheWorkingCompanyAreListedFromTheDirectory()
+        {
+            var dsc = DirectoryServerService.Instance.GetSystemDirectoryServer();
+
+            var response = Send(HttpMethod.Get, "users", "System", SystemKey());
+
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains("\"UserName\":\"" + dsc.UserName + "\"", response.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
         public void TheProntoServersOfTheDirectoryAreListedAndNamedByNumber()
         {
             var dsc = DirectoryServerService.Instance.GetSystemDirectoryServer();

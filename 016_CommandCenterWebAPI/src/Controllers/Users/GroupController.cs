@@ -3,6 +3,7 @@ using CommandCenter.WebAPI.Filters;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
+using System.Web.Http.Description;
 using DirectoryServer;
 
 namespace CommandCenter.WebAPI.Controllers.Users
@@ -25,7 +26,7 @@ namespace CommandCenter.WebAPI.Controllers.Users
             }
 
             var item = CurrentIdentity.DirectoryServerClient.GetItem((uint)groupId);
-            if (item != null && item.ParentID > 0 && item.ItemDescription.ItemType == (long)DirectoryServerClient.ItemType.USER_GROUP)
+            if (item != null && item.ParentID > 0 && item.ItemDescription.ItemType == (long)VxItemType.TYPE_USERGROUP)
             {
                 // Delete
                 CurrentIdentity.DirectoryServerClient.DeleteItem(item.ID, true);

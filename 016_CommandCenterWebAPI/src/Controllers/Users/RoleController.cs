@@ -1,4 +1,3 @@
-using Evsano.Framework.Data;
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition.Users;
 using CommandCenter.WebAPI.Filters;
@@ -6,6 +5,7 @@ using System;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
+using System.Web.Http.Description;
 using Torrira.USM.ApplicationHierarchy;
 using Torrira.USM.Business;
 

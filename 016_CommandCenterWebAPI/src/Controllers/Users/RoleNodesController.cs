@@ -1,5 +1,3 @@
-using Evsano.Framework.Data;
-using Evsano.Framework.InformationCenter;
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition.Users;
 using CommandCenter.WebAPI.Converters.Users;
@@ -10,6 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
+using System.Web.Http.Description;
 using DirectoryServer;
 using Torrira.USM.ApplicationHierarchy;
 using Torrira.USM.Business;

@@ -1,4 +1,3 @@
-using Evsano.Framework.Data;
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition.Users;
 using CommandCenter.WebAPI.Converters.Users;
@@ -9,6 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
+using System.Web.Http.Description;
 using Torrira.USM.Business;
 
 namespace CommandCenter.WebAPI.Controllers.Users

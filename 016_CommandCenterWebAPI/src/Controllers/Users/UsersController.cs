@@ -9,6 +9,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
+using System.Web.Http.Description;
 
 namespace CommandCenter.WebAPI.Controllers.Users
 {
@@ -24,10 +25,10 @@ namespace CommandCenter.WebAPI.Controllers.Users
         public HttpResponseMessage Get()
         {
             var top = CurrentIdentity.DirectoryServerClient
-                .GetTopGroupWithKindForWorkingCompany((uint)DirectoryServerClient.ItemKind.TORRIRA_USERS);
+                .GetTopGroupWithKindForWorkingCompany(DirSrvCDLL.KIND_PLACE_HOLDER_USERS);
 
             var users = CurrentIdentity.DirectoryServerClient
-                .GetDataListFromItemID(top, (uint)DirectoryServerClient.ItemType.USER, 0, true)
+                .GetDataListFromItemID(top, VxItemType.TYPE_USER, 0, true)
                 .Datatable
                 .AsEnumerable()
                 .Select(row => row.Field<uint>("ID"))
