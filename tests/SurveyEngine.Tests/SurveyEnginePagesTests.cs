@@ -17,6 +17,23 @@ namespace SurveyEngine.Tests
         }
 
         [Fact]
+        public void ARespondentsUploadedFileIsDownloadedWithItsLinkToken()
+        {
+            // The handler finds the file as the survey engine keeps it: folder\client\survey\variable\matrix_respondent.
+            string path = SurveyEngineWeb.Setting("MultimediaPhysicalPath") + "\\7\\8\\Q5\\0_9";
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            System.IO.File.WriteAllText(path, "respondent file");
+
+            var response = SurveyEngineWeb.Get("DownloadFile.ashx", "n=photo.txt&t=" + SurveyEngineWeb.FileToken(7, 8, 9, "Q5", 0));
+            var unknown = SurveyEngineWeb.Get("DownloadFile.ashx", "n=photo.txt&t=" + SurveyEngineWeb.FileToken(7, 8, 10, "Q5", 0));
+            System.IO.File.Delete(path);
+
+            Assert.Equal(200, response.Status);
+            Assert.Equal("respondent file", response.Body);
+            Assert.Equal("", unknown.Body);
+        }
+
+        [Fact]
         public void AnHttpErrorOtherThanNotFoundSendsTheRespondentToTheInvalidAccessPage()
         {
             // A master page may not be requested: the refusal goes through the engine's error handler.

@@ -26,7 +26,7 @@ namespace SurveyEngine.Tests
             foreach (string file in Directory.GetFiles(webRoot, "*", SearchOption.AllDirectories))
             {
                 string relative = file.Substring(webRoot.Length + 1);
-                if (relative.StartsWith("src") || relative.StartsWith("bin") || !(relative.EndsWith(".config") || relative.EndsWith(".asax") || relative.EndsWith(".aspx") || relative.EndsWith(".Master")))
+                if (relative.StartsWith("src") || relative.StartsWith("bin") || !(relative.EndsWith(".config") || relative.EndsWith(".asax") || relative.EndsWith(".aspx") || relative.EndsWith(".ashx") || relative.EndsWith(".Master")))
                     continue;
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, relative)));
                 File.Copy(file, Path.Combine(root, relative));
@@ -46,6 +46,18 @@ namespace SurveyEngine.Tests
             return new Response { Status = int.Parse(result[0]), Location = result[1], Body = result[2] };
         }
 
+        /// <summary>The link token of a respondent's uploaded file, as the application encrypts it.</summary>
+        public static string FileToken(int clientId, int surveyId, int respondentId, string variable, int matrix)
+        {
+            return host.Value.FileToken(string.Format("{0};{1};{2};{3};{4}", clientId, surveyId, respondentId, variable, matrix));
+        }
+
+        /// <summary>A setting of the application's configuration.</summary>
+        public static string Setting(string name)
+        {
+            return host.Value.Setting(name);
+        }
+
         public class Response
         {
             public int Status;
@@ -57,6 +69,16 @@ namespace SurveyEngine.Tests
     public class SurveyEngineHost : MarshalByRefObject
     {
         public override object InitializeLifetimeService() { return null; }
+
+        public string FileToken(string fields)
+        {
+            return HttpUtility.UrlEncode(Torrira.Util.Encrypter.Encrypt(fields));
+        }
+
+        public string Setting(string name)
+        {
+            return Evsano.Framework.Configuration.ConfigManager.ApplicationConfig.GetString(name);
+        }
 
         public string[] Get(string page, string query)
         {
@@ -73,7 +95,18 @@ namespace SurveyEngine.Tests
             public int Status;
             public string Location;
 
-            public Request(string page, string query, TextWriter output) : base(page, query, output) { }
+            private readonly TextWriter output;
+
+            public Request(string page, string query, TextWriter output) : base(page, query, output) { this.output = output; }
+
+            /// <summary>A file the response transmits is written out, as a web server sends it.</summary>
+            public override void SendResponseFromFile(string filename, long offset, long length)
+            {
+                using (var reader = new StreamReader(filename))
+                {
+                    output.Write(reader.ReadToEnd().Substring((int)offset, length < 0 ? (int)(new FileInfo(filename).Length - offset) : (int)length));
+                }
+            }
 
             public override void SendStatus(int statusCode, string statusDescription)
             {
