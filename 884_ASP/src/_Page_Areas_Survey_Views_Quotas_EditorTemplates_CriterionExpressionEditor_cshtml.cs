@@ -10,14 +10,9 @@ using System.Web.UI;
 using System.Web.WebPages;
 using System.Web.WebPages.Html;
 using Evsano;
-using A4Survey.Core;
-using A4Survey.Core.Builders;
 using A4Survey.Helpers;
-using Evsano.API.Models;
 using Evsano.API.Services;
-using Evsano.API.Helpers;
 using Evsano.API.Interfaces;
-using Evsano.API.DataAccess;
 using Evsano.API.Enums;
 using A4Survey.Areas.Survey.Models;
 
@@ -464,7 +459,7 @@ WriteLiteral("                        ");
                    // The template's operator list uses a fixed name instead of an indexed one and
                    // preselects EqualTo. A new row therefore starts with EqualTo until the user
                    // picks another operator.
-                   Write(Html.EnumDropDownListCustom<QuotaOperatorType>("OperatorsDropDownList", QuotaOperatorType.EqualTo, new {
+                   Write(Html.EnumDropDownListCustom<QuotaOperatorType>("OperatorsDropDownList", QuotaOperatorType.Equals, new {
                                 @class = "v-conditionOperator",
                                 data_name = "Operator"
                             }));

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Web.Mvc;
+using System.Web.Mvc.Html;
 using Evsano.API.DTO;
 using Newtonsoft.Json;
 using Resources;
@@ -38,6 +40,43 @@ namespace A4Survey.Helpers
         public static MvcHtmlString RenderJavascriptEnumList<TValue>(string name, IEnumerable<NameValueLabelDTO<TValue>> items)
         {
             return Script(name, items);
+        }
+
+        /// <summary>
+        /// A select element of the enum's members for the model property, each labelled with its translated
+        /// text (else its name) and valued with its number, as the built-in enum drop-down lists write them;
+        /// with excludeNone, a member named None is left out.
+        /// </summary>
+        public static MvcHtmlString EnumDropDownListCustomFor<TModel, TEnum>(this HtmlHelper<TModel> htmlHelper, Expression<Func<TModel, TEnum>> expression, object htmlAttributes = null, bool exclude_none = false)
+        {
+            return htmlHelper.DropDownListFor(expression, Options(typeof(TEnum), null, exclude_none, null), Attributes(htmlAttributes));
+        }
+
+        /// <summary>The select element of the enum's members for the model property, less the excluded values.</summary>
+        public static MvcHtmlString EnumDropDownListCustomFor<TModel, TEnum>(this HtmlHelper<TModel> htmlHelper, Expression<Func<TModel, TEnum>> expression, IEnumerable<TEnum> excludeValues, object htmlAttributes = null)
+        {
+            var excluded = (excludeValues ?? Enumerable.Empty<TEnum>()).Select(value => (object)value);
+            return htmlHelper.DropDownListFor(expression, Options(typeof(TEnum), excluded, false, null), Attributes(htmlAttributes));
+        }
+
+        /// <summary>A select element of the enum's members under the given name, with the given member selected.</summary>
+        public static MvcHtmlString EnumDropDownListCustom<TEnum>(this HtmlHelper htmlHelper, string name, TEnum selectedValue, object htmlAttributes = null) where TEnum : struct
+        {
+            return htmlHelper.DropDownList(name, Options(typeof(TEnum), null, false, selectedValue), Attributes(htmlAttributes));
+        }
+
+        private static IEnumerable<SelectListItem> Options(Type type, IEnumerable<object> excluded, bool excludeNone, object selected)
+        {
+            Type enumType = Nullable.GetUnderlyingType(type) ?? type;
+            var skip = new HashSet<object>(excluded ?? Enumerable.Empty<object>());
+            return Enum.GetNames(enumType).Where(name => !(excludeNone && name == "None")).Select(name => Enum.Parse(enumType, name)).Where(value => !skip.Contains(value))
+                .Select(value => new SelectListItem { Text = TypeTranslator.TranslateEnum(value) ?? value.ToString(), Value = Convert.ToInt64(value).ToString(), Selected = value.Equals(selected) })
+                .ToList();
+        }
+
+        private static IDictionary<string, object> Attributes(object htmlAttributes)
+        {
+            return htmlAttributes as IDictionary<string, object> ?? HtmlHelper.AnonymousObjectToHtmlAttributes(htmlAttributes);
         }
 
         private static object Value<T>(T value, bool asString)
