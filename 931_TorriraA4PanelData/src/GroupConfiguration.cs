@@ -22,7 +22,7 @@ namespace Torrira.A4Panel.Data
             HasRequired(a => a.Panel).WithMany(b => b.Groups).HasForeignKey(c => c.PanelId);
             HasMany(t => t.Panelists).WithMany(t => t.Groups).Map(m =>
             {
-                m.ToTable("GroupPanelist", schema);
+                m.ToTable("PanelistGroup", schema);
                 m.MapLeftKey("Groups_Id");
                 m.MapRightKey("Panelists_Id");
             });

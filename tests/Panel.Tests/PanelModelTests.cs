@@ -10,7 +10,7 @@ namespace Panel.Tests
     public class PanelModelTests
     {
         [Fact]
-        public void The_panelists_of_a_panel_are_read_from_the_column_the_panel_sql_names()
+        public void Panelists_are_read_by_panel_and_group_from_the_columns_and_tables_the_panel_sql_names()
         {
             var builder = new DbModelBuilder();
             PanelContext.CreateModel(builder, "dbo");
@@ -21,6 +21,7 @@ namespace Panel.Tests
                 string sql = context.Panelists.Where(p => p.PanelId == 5).ToString();
 
                 Assert.Contains("[Panel_Id]", sql);
+                Assert.Contains("[dbo].[PanelistGroup]", context.Panelists.SelectMany(p => p.Groups).ToString());
             }
         }
     }
