@@ -8,7 +8,6 @@ using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.BLL.SessionManagement;
 using Torrira.SurveyEngine.SessionStateManagement;
 using Torrira.SurveyEngine.Web;
-using Torrira.SurveyEngine.Web.Logging;
 using Torrira.SurveyEngine.Web.SessionManagement;
 using Torrira.StateManagement;
 

@@ -90,19 +90,19 @@ namespace Torrira.S2.Controllers
             }
             catch (AuthentificationException ex)
             {
-                Logger.Error((int)ex.ErrorMessageCode, "InitializeProject.AuthentificationException", ex);
+                Logger.Error((int)ex.ErrorMessageCode, "InitializeProject.AuthentificationException", ex, null);
                 string redirectUrl = loginProvider.RedirectToLogin(req.SurveyToken, true);
                 return new JsonNetActionResult(InitializeProjectResultModel.RedirectToUrl(ToAbsoluteUrl(redirectUrl)), true, "G");
             }
             catch (InterruptedByTerminationException ex)
             {
-                Logger.Error((int)ex.ErrorMessageCode, "InitializeProject.InterruptedByTerminationException", ex);
+                Logger.Error((int)ex.ErrorMessageCode, "InitializeProject.InterruptedByTerminationException", ex, null);
                 return new JsonNetActionResult(new InitializeProjectResultModel { Termination = ex.Value }, true, "G");
                 
             }
             catch (InvalidSurveyAccessException ex)
             {
-                Logger.Error((int)ex.ErrorMessageCode, "InitializeProject.InvalidSurveyAccessException", ex);
+                Logger.Error((int)ex.ErrorMessageCode, "InitializeProject.InvalidSurveyAccessException", ex, null);
 
                 var terminationHelper = new TerminationHelper();
                 var term = terminationHelper.GetExceptionTermination(ex) ;
@@ -112,14 +112,14 @@ namespace Torrira.S2.Controllers
             }
             catch (SurveyLoadingException ex)
             {
-                Logger.Error((int)ex.ErrorMessageCode, "InitializeProject.SurveyLoadingException", ex);
+                Logger.Error((int)ex.ErrorMessageCode, "InitializeProject.SurveyLoadingException", ex, null);
 
                 return new JsonNetActionResult(new InitializeProjectResultModel { IsLoading = true }, true, "G");
             }
             catch (SurveyEngineException ex)
             {
                 var messageCode = ex.ErrorMessageCode;
-                Logger.Error((int)messageCode, "InitializeProject.SurveyEngineException", ex);
+                Logger.Error((int)messageCode, "InitializeProject.SurveyEngineException", ex, null);
 
                 var message = SurveyMessageFacade.SurveyTranslatableMessageCodeTypes.Contains(messageCode)
                     ? SurveyHttpContext.Current.Project.Messages.GetMessage(req.Language ?? "en", messageCode)
@@ -317,16 +317,16 @@ namespace Torrira.S2.Controllers
 
             if (req.ClientId == 0 || req.SurveyId == 0)
             {
-                throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.InvalidSurveyAccess);
+                throw new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.InvalidArguments);
             }
 
             if (req.ProjectMode == ProjectMode.Live && req.ClientId != 0 && req.SurveyId != 0)
             {
-                project = SurveyProvider.GetProject(req.ClientId, req.SurveyId);
+                project = SurveyProvider.GetProject(req.ClientId, req.SurveyId, 0);
             }
             else if (req.ClientId != 0 && req.SurveyId != 0)
             {
-                project = SurveyProvider.GetTestProject(req.ClientId, req.SurveyId, req.SessionCreationUniqueIdentifier);
+                project = SurveyProvider.GetTestProject(req.ClientId, req.SurveyId, req.SessionCreationUniqueIdentifier, 0);
             }
             return project;
         }
@@ -335,7 +335,7 @@ namespace Torrira.S2.Controllers
         {
             if (req.ProjectMode == ProjectMode.Live && !req.ViewResponses)
             {
-                return project.ValidateSurveyAccess(loginProvider, req.RespondentPin, req.SurveyPassword, req.SessionCreationUniqueIdentifier, force: (req.SurveyId != RespondentContext.Current.Session.SurveyId), tokenExpirationValidation: false, st: req.SurveyToken);
+                return project.ValidateSurveyAccess(loginProvider, req.RespondentPin, req.SurveyPassword, req.SessionCreationUniqueIdentifier, (req.SurveyId != RespondentContext.Current.Session.SurveyId), false, req.SurveyToken);
             }
 
             return null;
@@ -416,7 +416,7 @@ namespace Torrira.S2.Controllers
 
             if (req.SurveyId <= 0)
             {
-                return DisplayErrorMessage(req, new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.InvalidSurveyAccess));
+                return DisplayErrorMessage(req, new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.InvalidArguments));
             }
 
             RespondentContext.Current.ProjectMode = ProjectMode.Live;
@@ -448,7 +448,7 @@ namespace Torrira.S2.Controllers
         {
             LanguageHelper.InitializeCulture(Request);
 
-            return DisplayErrorMessage(new S2Request(), new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.InvalidSurveyAccess), code);
+            return DisplayErrorMessage(new S2Request(), new InvalidSurveyAccessException(InvalidSurveyAccessException.ExceptionReason.InvalidArguments), code);
         }
         
         private ActionResult DisplayErrorMessage(S2Request req, SurveyEngineException ex, MessageCodeType? code = null)

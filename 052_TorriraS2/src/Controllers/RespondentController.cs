@@ -81,9 +81,9 @@ namespace Torrira.S2.Controllers
 
         private string GetRespondentAccess()
         {
-            Settings.SurveyAccessModes surveyAccessMode = RespondentContext.Current.Project.BaseSettings.SurveyAccessMode;
+            Evsano.API.Settings.SurveyAccessModes surveyAccessMode = RespondentContext.Current.Project.BaseSettings.SurveyAccessMode;
             string URLType = "LoggedInRespondentInput";
-            if (surveyAccessMode == Settings.SurveyAccessModes.OpenAccess)
+            if (surveyAccessMode == Evsano.API.Settings.SurveyAccessModes.OpenAccess)
             {
                 URLType = "AnonymousRespondentInput";
             }
@@ -97,7 +97,7 @@ namespace Torrira.S2.Controllers
 
         private RespondentModel GetRespondent()
         {
-            var request = HttpContext.Current.Request;
+            var request = System.Web.HttpContext.Current.Request;
             string ipAddress = RespondentContext.Current.Project.Respondents.GetRespondentIpAddress(request);
 
             ISurveyRespondent respondent = RespondentContext.Current.Session.Respondent;
@@ -108,7 +108,7 @@ namespace Torrira.S2.Controllers
                 RespondentId = respondent.Id,
                 SurveyId = RespondentContext.Current.Project.BaseSettings.Id,
                 SurveyVersion = RespondentContext.Current.Project.BaseSettings.Version,
-                Simulated = RespondentContext.Current.ProjectMode != Enums.ProjectMode.Normal,
+                Simulated = RespondentContext.Current.ProjectMode != ProjectMode.Normal,
                 Email = respondent.Email,
                 Phone = respondent.Phone,
                 TimeZone = respondent.TimeZone,
@@ -329,7 +329,7 @@ namespace Torrira.S2.Controllers
             if (pageDefinition != null)
             {
                 FileTypeQuestionHelper.ConvertBytesAnswersToFiles(pageDefinition, pageAnswers);
-                RespondentContext.Current.Project.ProcessRespondent(pageDefinition, pageAnswers, pageAnswers.GetQuestionProviders(), isTriggeredByInterview: false);
+                RespondentContext.Current.Project.ProcessRespondent(pageDefinition, pageAnswers, pageAnswers.GetQuestionProviders(), false);
             }
 
             pageDefinition = GetPageDefinitionForRender(RespondentNavigationAction.Current);
@@ -504,7 +504,7 @@ namespace Torrira.S2.Controllers
                 RespondentContext.Current.RespondentDataProvider.SetAnswers(answerCollection);
             }
 
-            if (isQuitButton && project.Settings.QuitButtonAction == Settings.QuitButtonActions.BranchTo && project.Settings.QuitButtonBranchToQuestionId > 0)
+            if (isQuitButton && project.Settings.QuitButtonAction == Evsano.API.Settings.QuitButtonActions.BranchTo && project.Settings.QuitButtonBranchToQuestionId > 0)
             {
                 SequenceQuestion sequenceQuestion = project.QuestionnaireFlow.QuestionnaireSequence.GetSequenceQuestion(project.Settings.QuitButtonBranchToQuestionId);
                 pageDefinition = project.QuestionnaireFlow.GoToQuestionPage(sequenceQuestion);

@@ -1,5 +1,6 @@
 using Evsano.API.Enums;
 using Evsano.API.Exceptions.SurveyEngine;
+using Evsano.API.Settings;
 using Evsano.API.SurveyEngine;
 using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.Web;

@@ -8,7 +8,6 @@ using Torrira.SurveyEngine;
 using Torrira.SurveyEngine.BLL.Context;
 using Torrira.SurveyEngine.BLL.SessionManagement;
 using Torrira.SurveyEngine.Web;
-using Torrira.SurveyEngine.Web.Externals;
 using Torrira.SurveyEngine.Web.SessionManagement;
 
 namespace Torrira.SurveyEngine
