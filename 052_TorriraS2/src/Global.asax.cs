@@ -54,7 +54,7 @@ namespace Torrira.S2
         {
             Exception lastException = Server.GetLastError();
 
-            Logger.Error(null, "Application_Error", lastException);
+            Logger.Error(null, "Application_Error", lastException, null);
         }
 
         protected void Application_PreSendRequestHeaders()
