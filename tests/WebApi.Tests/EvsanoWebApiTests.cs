@@ -129,6 +129,9 @@ namespace WebApi.Tests
         {
             Assert.Equal(HttpStatusCode.Unauthorized, Send("users/user/surveys").StatusCode);
             Assert.Equal(HttpStatusCode.Unauthorized, Send("users/user/surveys", "Client", "not-a-key").StatusCode);
+            // A well-formed key whose client's Web API licence can't be read (no database) is refused too.
+            Assert.Equal(HttpStatusCode.Unauthorized, Send("users/user/surveys", "Client",
+                SecurityTicketEncrypter.Instance.EncryptClientTicket(new AuthorizationTicket(3, 42, "token-42"))).StatusCode);
             // Anonymous routes take no credentials at all.
             Assert.Equal(HttpStatusCode.BadRequest, Send("panel/panelist/device/registration/", "Client", "x").StatusCode);
             // System routes take the system's own ticket only.
