@@ -2,8 +2,6 @@ namespace ASP
 {
     using TelvoTia;
     using TelvoTia.Areas.Survey.Models;
-    using TelvoTia.Helpers;
-    using Evsano.API.Helpers;
     using Resources;
     using System.Runtime.CompilerServices;
     using System.Web;
@@ -29,7 +27,7 @@ namespace ASP
     /// read by name from the page's scripts, so renaming a key here means changing every script
     /// that reads it.
     /// </summary>
-    public class _Page_Areas_Survey_Views_Shared_DashboardFilters__dashboardFilters_cshtml : WebViewPage<AdvancedFiltersModel>
+    public class _Page_Areas_Survey_Views_Shared_DashboardFilters__dashboardFilters_cshtml : WebViewPage<A4Survey.Areas.Survey.Models.AdvancedFiltersModel>
     {
         /// <summary>
         /// Gets the application instance.
@@ -125,7 +123,7 @@ namespace ASP
    // other property the survey-data partial reads will have its default value there. This line
    // also dereferences Model, so a null model fails here, unlike the partials above that receive
    // Model unchanged or none at all.
-   Write(Html.Partial("Controls/_DashboardSurveyData", new AdvancedFiltersModel { Filter = Model.Filter }));
+   Write(Html.Partial("Controls/_DashboardSurveyData", new A4Survey.Areas.Survey.Models.AdvancedFiltersModel { Filter = Model.Filter }));
 
 #line default
 #line hidden
