@@ -81,6 +81,7 @@ namespace WebApi.Tests
         [InlineData("survey/question/5", "SurveyQuestion", typeof(AuthenticationHandler))]
         [InlineData("survey/variables/5", "SurveyVariables", typeof(AuthenticationHandler))]
         [InlineData("survey/render/theme/css/5", "SurveyRenderTheme", typeof(AuthenticationHandler))] // 2 theme
+        [InlineData("survey/import/json/5", "SurveyImport", typeof(AuthenticationHandler))]           // 3 survey import
         [InlineData("panel/3/count", "PanelCount", typeof(AuthenticationHandler))]                    // 4 panel count, panelist device
         [InlineData("panel/panelist/device/registration/", "PanelistDevice", typeof(AnonymousHandler))]
         [InlineData("panel/panelist/password", "PanelistPassword", typeof(AuthenticationHandler))]    // 5 panelist password

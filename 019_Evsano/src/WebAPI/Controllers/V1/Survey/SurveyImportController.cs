@@ -65,15 +65,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
                 var actualImportResult = importResult;
                 result = new SurveyTranslateResult
                 {
-                    AppendedQuestions = importResult.AppendedQuestions,
-                    AppendedUnids = importResult.AppendedUnids,
-                    CreatedQuestions = importResult.CreatedQuestions,
-                    CreatedUnids = importResult.CreatedUnids,
-                    UpdatedQuestions = importResult.UpdatedQuestions,
-                    UpdatedUnids = importResult.UpdatedUnids,
-                    Total = importResult.Total,
-                    ResultStatus = importResult.ResultStatus,
-                    Languages = userLanguages.Select(l => new SurveyTranslateLanguageResult
+                    ImportedLanguages = userLanguages.Select(l => new SurveyTranslateLanguageResult
                     {
                         Count = actualImportResult != null
                             ? actualImportResult.GetCount(l)
@@ -232,7 +224,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
                 if (data != null && data.Rows.Count > 1 && data.Columns.Count == 5)
                 {
                     var tempContext = context;
-                    if (options == QuestionnaireImportMode.All ||
+                    if (options == QuestionnaireImportMode.Overwrite ||
                         (tempContext.Questions.GetQuestionCount() == 0 &&
                          tempContext.Blocks.GetAllBlocks().Count() > 0))
                     {
@@ -245,7 +237,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
                         surveyId,
                         CurrentIdentity.ClientId,
                         CurrentIdentity.UserId,
-                        ChangeLogEventType.Imported,
+                        ChangeLogEventType.Update,
                         ChangeLogObjectType.Questionnaire,
                         tempContext.Questionnaire.Id,
                         tempContext.Questionnaire.Name,
@@ -360,14 +352,14 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
                     if (Request.Content.Headers.ContentType.MediaType == "text/csv")
                     {
                         
-                        var reader = new CsvReader(new MemoryStream(await Request.Content.ReadAsByteArrayAsync()), ',', new[] { "Item" });
+                        var reader = new CsvReader(new MemoryStream(await Request.Content.ReadAsByteArrayAsync()), ',', new[] { "Item" }, null);
                         var data = reader.GetData();
                         if (data != null && data.Columns.Count >= 5)
                         {
                             using (var context = ContextProvider.GetQuestionnaireContext(CurrentIdentity.ClientId, surveyId, CurrentIdentity.UserId, true))
                             {
                                 var tempContext = context;
-                                if (options == QuestionnaireImportMode.All ||
+                                if (options == QuestionnaireImportMode.Overwrite ||
                                     (tempContext.Questions.GetQuestionCount() == 0 &&
                                      tempContext.Blocks.GetAllBlocks().Count() > 0))
                                 {
@@ -415,7 +407,7 @@ namespace Evsano.WebAPI.Controllers.V1.Survey
                 {
                     if (Request.Content.Headers.ContentType.MediaType == "text/csv")
                     {
-                        var reader = new CsvReader(new MemoryStream(await Request.Content.ReadAsByteArrayAsync()), ',', new[] { "ThemeElement" });
+                        var reader = new CsvReader(new MemoryStream(await Request.Content.ReadAsByteArrayAsync()), ',', new[] { "ThemeElement" }, null);
                         var data = reader.GetData();
                         if (data != null)
                         {
