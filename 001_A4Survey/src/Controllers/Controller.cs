@@ -18,6 +18,24 @@ namespace A4Survey.Controllers
 
         public new StateManagement.Session Session => Context.Session;
 
+        /// <summary>The action's data as the portal's JSON answer (JsonNetActionResult).</summary>
+        protected Results.JsonNetActionResult JsonNetResult(object data)
+        {
+            return new Results.JsonNetActionResult(data);
+        }
+
+        /// <summary>A grid's page of rows, with its date conversion and format, as the grids read it (JsonNetGridActionResult).</summary>
+        protected Results.JsonNetGridActionResult JsonNetResult(object data, bool convertFromUtc, string dateTimeFormat)
+        {
+            return new Results.JsonNetGridActionResult(data, convertFromUtc, dateTimeFormat);
+        }
+
+        /// <summary>The answer of an action that went through (JsonNetSuccessActionResult).</summary>
+        protected Results.JsonNetSuccessActionResult JsonNetSuccessResult(string displayMessage = "")
+        {
+            return new Results.JsonNetSuccessActionResult(displayMessage);
+        }
+
         /// <summary>A login page opened with a workstationId keeps it in the workstation cookie.</summary>
         protected void CreateWorkstationCookieFromQueryString()
         {

@@ -31,7 +31,7 @@ namespace A4Survey.Areas.Admin.Models
         /// Context values are always copied. Client values are copied only when client is non-null,
         /// so otherwise they keep their defaults (ClientId 0).
         /// </summary>
-        public ContextEditorModel(ContextDTO context, Evsano.Model.EvsanoDatabase.Client client) 
+        public ContextEditorModel(Evsano.API.MultiMode.DTO.ContextDTO context, Evsano.Model.EvsanoDatabase.Client client) 
         {
             this.Id = context.Id;
             this.Name = context.Name;

@@ -3,18 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using A4Survey.Areas.Admin.Models;
-using A4Survey.Controllers.Data;
 using A4Survey.Filters;
 using A4Survey.Results;
 using Evsano.API.DTO;
 using Evsano.API.Enums.Client;
 using Evsano.API.MultiMode.DTO;
 using Evsano.Data;
-using Evsano.Data.EntityFramework;
 using Evsano.Framework.Configuration;
-using Evsano.Framework.Configuration.Model;
 using Torrira.Diagnostic;
-using MelviVio.Web.Controls.Security;
 using Torrira.Util;
 namespace A4Survey.Controllers.Admin.General
 {
