@@ -8,7 +8,6 @@ using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;
-using Zennerio.Data;
 using Torrira.Common.Logging;
 
 namespace CommandCenter.WebAPI.Controllers.Users
