@@ -1,0 +1,29 @@
+using System.Web.Mvc;
+using Evsano.API.Entities;
+
+namespace A4Survey.Helpers
+{
+    /// <summary>
+    /// Settings of questionnaire items as the questionnaire editor's views write them (the choices panel and the
+    /// choice list rows): a choice's setting, or its translated setting in a language, as page markup. A setting
+    /// that is not set gives MvcHtmlString.Empty itself, which is what the views compare with to leave out the
+    /// image and colour columns of a choice.
+    /// </summary>
+    public static class QuestionnaireHelpers
+    {
+        public static MvcHtmlString GetChoiceSetting(IChoice choice, string name)
+        {
+            return Markup(choice.GetSetting<string>(name));
+        }
+
+        public static MvcHtmlString GetChoiceTranslatableSetting(IChoice choice, string name, string language)
+        {
+            return Markup(choice.GetTranslatableSetting(name, language));
+        }
+
+        private static MvcHtmlString Markup(string value)
+        {
+            return string.IsNullOrEmpty(value) ? MvcHtmlString.Empty : MvcHtmlString.Create(value);
+        }
+    }
+}
