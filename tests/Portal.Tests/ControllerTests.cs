@@ -19,6 +19,7 @@ namespace Portal.Tests
             readonly HttpCookieCollection cookies = new HttpCookieCollection();
             public Request(NameValueCollection query) { this.query = query; }
             public override NameValueCollection QueryString => query;
+            public override string this[string key] => query[key];
             public override HttpCookieCollection Cookies => cookies;
             public override NameValueCollection Form => new NameValueCollection();
             public override string HttpMethod => "GET";
@@ -91,6 +92,21 @@ namespace Portal.Tests
             session.ApplicationMode = ApplicationMode.CommandCenterActive;
             session.CommandCenterUser.Id = 9;
             Authorize(new A4Survey.Controllers.Project.Tasks.TasksController(), "Index");
+        }
+
+        // Job 5: an unsubscribe link whose token names no respondent shows the page, asking nothing and
+        // unsubscribing nobody.
+        [Fact]
+        public void UnsubscribeLinkThatNamesNoRespondentUnsubscribesNobody()
+        {
+            PortalTestContext.NewSession();
+            Torrira.Diagnostic.Logger.Initialize(Application.Unknown); // as EvsanoConfig does at the start
+            var controller = new A4Survey.Controllers.Home.UnsubscribeController();
+            ContextOf(controller, new NameValueCollection { { "st", "not-a-token" } });
+
+            var model = Assert.IsType<A4Survey.Models.UnsubscribeModel>(Assert.IsType<ViewResult>(controller.Index()).Model);
+            Assert.Equal(0, model.RespondentId);
+            Assert.False(model.Confirm);
         }
     }
 }

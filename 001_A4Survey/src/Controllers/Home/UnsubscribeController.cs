@@ -182,11 +182,11 @@ namespace A4Survey.Controllers.Home
                         {
                             if (isEmail == false)
                             {
-                                Evsano.Data.DataContext.Current.Distribute.CreateInvitationHistory(model.SurveyId, model.InvitationId, model.RespondentId, model.Email, Evsano.API.Enums.EmailInvitationStatus.UnsubscribeConfirmed, null, null);
+                                Evsano.Data.DataContext.Current.Distribute.CreateInvitationHistory(model.SurveyId, model.InvitationId, model.RespondentId, model.Email, Evsano.API.Enums.EmailInvitationStatus.Unsubscribed, null, null);
                             }
                             else
                             {
-                                Evsano.Data.DataContext.Current.Distribute.CreateSMSDistributionHistory(model.SurveyId, model.InvitationId, model.RespondentId, model.Phone, Evsano.API.Enums.SMSMessageStatus.unsubscribeConfirmed, null, null, null);
+                                Evsano.Data.DataContext.Current.Distribute.CreateSMSDistributionHistory(model.SurveyId, model.InvitationId, model.RespondentId, model.Phone, Evsano.API.Enums.SMSMessageStatus.Unsubscribed, null, null, null);
                             }
                         }
                     }
