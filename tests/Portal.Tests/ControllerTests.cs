@@ -20,6 +20,8 @@ namespace Portal.Tests
             public Request(NameValueCollection query) { this.query = query; }
             public override NameValueCollection QueryString => query;
             public override string this[string key] => query[key];
+            public override string ContentType => "text/plain";
+            public override string UserHostAddress => "127.0.0.1";
             public override HttpCookieCollection Cookies => cookies;
             public override NameValueCollection Form => new NameValueCollection();
             public override string HttpMethod => "GET";
@@ -107,6 +109,19 @@ namespace Portal.Tests
             var model = Assert.IsType<A4Survey.Models.UnsubscribeModel>(Assert.IsType<ViewResult>(controller.Index()).Model);
             Assert.Equal(0, model.RespondentId);
             Assert.False(model.Confirm);
+        }
+
+        // Job 4: a delivery event that the SendGrid webhook cannot read is logged and still answered 200, so that
+        // SendGrid does not post it again.
+        [Fact]
+        public void SendGridWebhookAnswersOkToAPostItCannotRead()
+        {
+            PortalTestContext.NewSession();
+            Torrira.Diagnostic.Logger.Initialize(Application.Unknown);
+            var controller = new A4Survey.Controllers.Home.NotificationController();
+            ContextOf(controller);
+
+            Assert.Equal(200, Assert.IsType<HttpStatusCodeResult>(controller.SendGrid()).StatusCode);
         }
     }
 }
