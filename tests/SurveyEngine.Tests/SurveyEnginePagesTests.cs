@@ -42,5 +42,17 @@ namespace SurveyEngine.Tests
             Assert.Equal(302, response.Status);
             Assert.EndsWith("/InvalidAccess.aspx?R=" + (int)Evsano.API.Exceptions.SurveyEngine.InvalidSurveyAccessException.ExceptionReason.HttpError, response.Location);
         }
+
+        [Fact]
+        public void ASurveyLinkReachesTheSurveyPageWhichAsksTheEnginesSessionStore()
+        {
+            // The survey route leads to ~/default.aspx; the page keeps its respondent in the engine's
+            // session store, whose database (SQL Server) does not answer here.
+            var response = SurveyEngineWeb.Get("1/2");
+
+            Assert.Equal(500, response.Status);
+            Assert.Contains("ProviderException", response.Body);
+            Assert.Contains("Torrira.SurveyEngine.SessionStateManagement.SessionStateStoreProvider", response.Body);
+        }
     }
 }

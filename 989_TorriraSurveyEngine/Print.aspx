@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Torrira.SurveyEngine.Print" ClassName="SurveyEngine.PrintPage" MasterPageFile="~/PrintTemplate.Master" %>
