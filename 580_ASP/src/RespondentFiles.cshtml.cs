@@ -14,7 +14,6 @@ namespace ASP
     using System.Web.UI;
     using A4Survey;
     using A4Survey.Areas.Survey.Analyze.Models;
-    using Microsoft.Web.Mvc;
     
     #line 2 "..\..\Areas\Survey\Views\Analyze\RespondentFiles.cshtml"
     using Resources;
@@ -50,14 +49,12 @@ namespace ASP
     
     
     #line 7 "..\..\Areas\Survey\Views\Analyze\RespondentFiles.cshtml"
-    using Evsano.Data.Entities;
     
     #line default
     #line hidden
     
     
     #line 8 "..\..\Areas\Survey\Views\Analyze\RespondentFiles.cshtml"
-    using Evsano.Resources.Extentions;
     
     #line default
     #line hidden
@@ -70,31 +67,26 @@ namespace ASP
     #line hidden
     
     #line 10 "..\..\Areas\Survey\Views\Analyze\RespondentFiles.cshtml"
-    using Evsano.Modules.Extentions;
     
     #line default
     #line hidden
     
     #line 11 "..\..\Areas\Survey\Views\Analyze\RespondentFiles.cshtml"
-    using Evsano.SLHelpers;
     
     #line default
     #line hidden
     
     #line 12 "..\..\Areas\Survey\Views\Analyze\RespondentFiles.cshtml"
-    using Evsano.PermissionModules.Extentions;
     
     #line default
     #line hidden
     
     #line 13 "..\..\Areas\Survey\Views\Analyze\RespondentFiles.cshtml"
-    using Evsano.API.Helpers;
     
     #line default
     #line hidden
     
     #line 14 "..\..\Areas\Survey\Views\Analyze\RespondentFiles.cshtml"
-    using Evsano.API.ApiExtensions;
     
     #line default
     #line hidden
@@ -108,7 +100,6 @@ namespace ASP
     
     
     #line 16 "..\..\Areas\Survey\Views\Analyze\RespondentFiles.cshtml"
-    using A4Survey.Models.Evsano;
     
     #line default
     #line hidden

@@ -17,42 +17,26 @@ namespace ASP
     using System.Web.WebPages;
     
     #line 1 "..\..\Areas\Survey\Views\Analyze\VariableEditor.cshtml"
-    using A4Survey.Source.Common;
     
     #line default
     #line hidden
     using Evsano.API;
-    using Evsano.API.Data;
-    using Evsano.API.Data.Models;
-    using Evsano.API.Data.Models.System;
     using Evsano.API.Logging;
-    using Evsano.API.Logging.Data;
     using Evsano.API.Reporting;
-    using Evsano.API.Reporting.Data;
-    using Evsano.API.Reporting.Models;
-    using Evsano.API.Reporting.Utilities;
     using Evsano.API.Security;
-    using Evsano.API.Security.Models;
-    using Evsano.API.SyntaxParser;
-    using Evsano.API.SyntaxParser.Data;
-    using Evsano.API.SyntaxParser.Data.Models;
     using Evsano.API.Utilities;
     using Evsano.Data;
     using Evsano.Data.DTO;
     using Evsano.Resources;
-    using Evsano.Surveys.Areas.Survey;
-    using Microsoft.Ajax.Utilities;
     using Newtonsoft.Json;
     using Torrira.Business.DataProcessing;
     
     #line 13 "..\..\Areas\Survey\Views\Analyze\VariableEditor.cshtml"
-    using PropertyType = Evsano.API.Data.Models.System.PropertyType;
     
     #line default
     #line hidden
     
     #line 12 "..\..\Areas\Survey\Views\Analyze\VariableEditor.cshtml"
-    using S = A4Survey.Source.Common.S;
     
     #line default
     #line hidden
