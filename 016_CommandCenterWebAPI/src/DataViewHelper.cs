@@ -1,5 +1,4 @@
 using CommandCenter.API.Definition.DataViews;
-using CommandCenter.WebAPI.Converters.DataViews;
 using DirectoryServer;
 using System;
 using System.Collections.Generic;
@@ -227,8 +226,7 @@ namespace CommandCenter.WebAPI
             html = sb.ToString();
 
             // inline the css so the resulting element tags contain inline styles
-            PreMailer.Net.PreMailer mailer = new PreMailer.Net.PreMailer();
-            html = mailer.MoveCssInline(html, false);
+            html = PreMailer.Net.PreMailer.MoveCssInline(html, false).Html;
 
             return new DataView
             {

@@ -90,6 +90,8 @@ namespace WebApi.Tests
         [InlineData("system/servers/web", "WebServers", typeof(SystemHandler))]                            // 3 system
         [InlineData("system/projects/5/datasets/abc", "ProjectMarketSightDataset", typeof(AuthenticationHandler))]
         [InlineData("system/servers/pronto/2", "ProntoServers", typeof(SystemHandler))]
+        [InlineData("projects/5/tasks", "ProjectTasks", typeof(AuthenticationHandler))]                   // 4 projects
+        [InlineData("projects/5/questions", "ProjectQuestions", typeof(AuthenticationHandler))]
         [InlineData("projects/5/settings/pronto", "ProntoSettings", typeof(AuthenticationHandler))]       // 5 project settings
         [InlineData("system/modules/12", "SystemModule", typeof(AuthenticationHandler))]                 // 6 modules
         [InlineData("questionnairelist", "QuestionnaireList", typeof(AuthenticationHandler))]             // 7 questionnaires
@@ -97,6 +99,8 @@ namespace WebApi.Tests
         [InlineData("projects/5/stratas/copy", "ProjectStratasCopy", typeof(AuthenticationHandler))]      // 8 quotas
         [InlineData("projects/5/respondents/9/dnc", "RespondentDnc", typeof(AuthenticationHandler))]      // 11 respondents
         [InlineData("projects/5/respondents/sortsample", "RespondentsSortSample", typeof(AuthenticationHandler))]
+        [InlineData("projects/5/dataviews", "DataViews", typeof(AuthenticationHandler))]                  // 12 data views
+        [InlineData("projects/5/dataviews/3", "DataView", typeof(AuthenticationHandler))]
         [InlineData("phonetemplates/4/test", "PhoneTemplateTest", typeof(AuthenticationHandler))]         // 14 phone templates
         [InlineData("phonetemplates/4", "PhoneTemplate", typeof(AuthenticationHandler))]
         [InlineData("diagnostics/sessions/recorded/8", "RecordedSession", typeof(AuthenticationHandler))] // 16 diagnostics
@@ -109,6 +113,8 @@ namespace WebApi.Tests
         [InlineData("reports/folders/6", "ReportFolder", typeof(AuthenticationHandler))]                  // 22 reports
         [InlineData("webspaces/folders", "WebSpaceFolders", typeof(AuthenticationHandler))]               // 23 web spaces
         [InlineData("webspaces/folders/3", "WebSpaceFolder", typeof(AuthenticationHandler))]
+        [InlineData("workflows", "WorkFlows", typeof(AuthenticationHandler))]                             // 24 workflows
+        [InlineData("workflowitems/2", "WorkFlowItems", typeof(AuthenticationHandler))]
         public void EachJobsRouteSelectsItsControllerBehindItsHandler(string path, string controller, Type handler)
         {
             var request = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1/" + path);

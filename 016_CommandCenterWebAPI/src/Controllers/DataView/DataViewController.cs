@@ -1,7 +1,4 @@
 using Evsano.Framework.Security;
-using Evsano.SurveyBehavior;
-using CommandCenter.API.Converters.Projects;
-using CommandCenter.API.Converters.Tasks;
 using CommandCenter.API.Definition.DataViews;
 using CommandCenter.API.Definition.Projects;
 using CommandCenter.API.Definition.Users;
@@ -15,12 +12,7 @@ using Torrira.Common.DataAccessLayer;
 using Torrira.Common.Logging;
 using Torrira.Data;
 using Torrira.Data.AppearanceScheme;
-using Torrira.Data.Authorization;
-using Torrira.Data.Exceptions;
-using Torrira.Data.Projects;
 using Torrira.Data.ReportGenerator;
-using Torrira.Utility.Globalization;
-using static Evsano.Framework.Security.Utility;
 
 namespace CommandCenter.WebAPI.Controllers.DataView
 {

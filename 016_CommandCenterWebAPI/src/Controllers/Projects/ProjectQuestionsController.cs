@@ -31,7 +31,7 @@ namespace CommandCenter.WebAPI.Controllers.Projects
 			var i = 1;
 			// The query is deferred, so ids are assigned when the response is serialized, in
 			// QuestionList order.
-			var data = questionnaire.QuestionList.Where(q => q.ChoiceCount > 0).Select(q => new Question()
+			var data = questionnaire.Questions.Where(q => q.ChoiceCount > 0).Select(q => new Question()
 			{
 				Name = q.Alias,
 				Id = ++i,

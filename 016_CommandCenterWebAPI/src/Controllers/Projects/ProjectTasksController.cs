@@ -33,7 +33,7 @@ namespace CommandCenter.WebAPI.Controllers.Projects
 		/// <returns>Http Response</returns>
 		[HttpResponseContentType(typeof(List<Task>))]
 		[AuthorizeSecurityRole(SecurityRole.Client)]
-		public HttpResponseMessage Get(int projectId, TaskTypes type = TaskTypes.ALL_TASK)
+		public HttpResponseMessage Get(int projectId, TaskTypes type = TaskTypes.Both)
 		{
 			List<Task> tasks = new List<Task>();
 
@@ -46,10 +46,10 @@ namespace CommandCenter.WebAPI.Controllers.Projects
 				// the project id itself.
 				var scheduleTasks = new ScheduleRepository(ScheduleWorker.GetSystemConnectionString()).GetTasks(projectContainer.Database.ID.ToString());
 
-				// Any type other than REMOTE_DATA_EXPORT or ALL_TASK filters to import tasks.
-				if (type != TaskTypes.ALL_TASK)
+				// Any type other than Export or Both filters to import tasks.
+				if (type != TaskTypes.Both)
 				{
-					var taskClassName = type == TaskTypes.REMOTE_DATA_EXPORT ? "DTSRemoteExportTask" : "DTSRemoteImportTask";
+					var taskClassName = type == TaskTypes.Export ? "DTSRemoteExportTask" : "DTSRemoteImportTask";
 					scheduleTasks = scheduleTasks.Where(x => x.taskClassName == taskClassName).ToList();
 				}
 
@@ -60,7 +60,7 @@ namespace CommandCenter.WebAPI.Controllers.Projects
 						DTSRemoteTask dtsTask = null;
 
 						// Every task whose class name is not the import class is cast as an export
-						// task, so with ALL_TASK a task of any other class would fail this cast.
+						// task, so with Both a task of any other class would fail this cast.
 						if (item.taskClassName == "DTSRemoteImportTask")
 						{
 							dtsTask = (DTSRemoteImportTask)DtsServiceHelper.Instance.GetSavedTask(item.taskId);

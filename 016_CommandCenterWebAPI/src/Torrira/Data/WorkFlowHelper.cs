@@ -1,7 +1,6 @@
 namespace Torrira.Data
 {
-	using CommandCenter.API.Models;
-	using CommandCenter.Localization.Listeners;
+	using global::CommandCenter.Localization.Listeners;
 	using DirectoryServer;
 	using System;
 	using System.Collections.Generic;
