@@ -24,7 +24,6 @@ namespace ASP {
     
     
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
-    [System.Runtime.CompilerServices.RuntimeCompatibilityAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Messaging/Views/Shared/_MainHeader.cshtml")]
     public class _Page_Areas_Messaging_Views_Shared__MainHeader_cshtml : System.Web.Mvc.WebViewPage<object> {

@@ -34,7 +34,6 @@ namespace ASP {
     using System.Web.Routing;
     
     #line 4 "..\..\Areas\Project\Views\FilesManager\Index.cshtml"
-    using Evsano.Resources;
     
     #line default
     #line hidden
