@@ -145,7 +145,6 @@ namespace ASP
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Razor", "3.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/Questionnaire/AdvanceEditors/_ImageAreaSelectorAdvanceEditor.cshtml" +
         "")]
-    [System.Web.WebPages.PageFileHashAttribute("1f53937bb654b32e362550d0a90c5dc606e0c2f3")]
     public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__ImageAreaSelectorAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.ImageAreaSelectorQuestionAdvanceModel>
     {
         #line hidden

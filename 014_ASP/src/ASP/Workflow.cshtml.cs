@@ -19,7 +19,6 @@ namespace ASP
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Settings/Views/MultiMode/Workflow.cshtml")]
-    [System.Web.WebPages.PageVisualStudioSettingsAttribute()]
     public class _Page_Areas_Settings_Views_MultiMode_Workflow_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Settings.Models.WorkflowsModel>
     {
         public _Page_Areas_Settings_Views_MultiMode_Workflow_cshtml()
