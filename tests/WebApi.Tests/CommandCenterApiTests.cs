@@ -210,6 +210,24 @@ namespace WebApi.Tests
         }
 
         [Fact]
+        public void SchemeZeroIsANewDefaultSchemeOfTheUsersCompany()
+        {
+            var session = DirectoryServerCache.Instance.CreateDirectoryServerClient("acme", "jdoe", "secret");
+            string key = TokenManager.GenerateToken(new AuthorizationTicket(1, "acme", 7, "jdoe", session.GetRestoreGuid(), 30));
+
+            var response = Send(HttpMethod.Get, "schemes/0", "Client", key, session: true);
+
+            // Not saved (no id, nobody may change it), the default appearance settings as its data
+            // and as the editor's definitions and CSS: VALIGN 0 (Top) is the "middle" alignment.
+            string body = response.Content.ReadAsStringAsync().Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.StartsWith("{\"Id\":0,\"CompanyId\":" + session.WorkingCompanyId + ",", body);
+            Assert.Contains("\\nVALIGN=0\"", body);
+            Assert.Contains("{\"Element\":\"QuestionBackground\",\"Property\":\"vertical-align\",\"Value\":\"middle\"", body);
+            Assert.Contains("\"CanModify\":false", body);
+        }
+
+        [Fact]
         public void TheSessionRouteSignsInWithAnEncryptedPasswordAndRefusesAPlainOne()
         {
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, "authentication/session/?Context=acme&Username=jdoe&Password=" + Uri.EscapeDataString(Encrypter.Encrypt("secret")), content: new StringContent("")).StatusCode);

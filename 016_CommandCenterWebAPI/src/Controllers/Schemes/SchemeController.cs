@@ -1,7 +1,6 @@
 using Evsano.Framework.Security;
 using CommandCenter.WebAPI.Converters.Projects;
 using CommandCenter.API.Definition.Schemes;
-using CommandCenter.API.Definition.Status;
 using CommandCenter.API.Definition.Users;
 using CommandCenter.WebAPI.Filters;
 using DirectoryServer;
@@ -15,11 +14,6 @@ using System.Web.Http.Description;
 using Torrira.Common.Logging;
 using Torrira.Data;
 using Torrira.Data.AppearanceScheme;
-using Torrira.Data.Authorization;
-using Torrira.Data.Exceptions;
-using Torrira.Data.Users;
-using Torrira.Utility.CommandHandler;
-using Torrira.Utility.General;
 
 namespace CommandCenter.WebAPI.Controllers.Schemes
 {

@@ -1,5 +1,4 @@
 using CommandCenter.API.Definition.Projects;
-using CommandCenter.API.Projects;
 using static DirectoryServer.ProjectManagement.AppearanceSettings;
 using static DirectoryServer.ProjectManagement.AppearanceSettings.HtmlFrame;
 using static DirectoryServer.ProjectManagement.AppearanceSettings.HtmlFrameSet;
@@ -932,9 +931,9 @@ namespace CommandCenter.WebAPI.Converters.Projects
             var result = "middle";
             if (Enum.TryParse(value, out align))
             {
-                // The Align member counts as "middle", like a value that fails to parse. The other
+                // The Top member counts as "middle", like a value that fails to parse. The other
                 // members are passed through by name.
-                result = align == VerticalAlignment.Align ? result : align.ToString();
+                result = align == VerticalAlignment.Top ? result : align.ToString();
             }
             return result;
         }
@@ -1727,16 +1726,16 @@ namespace CommandCenter.WebAPI.Converters.Projects
 
         public static string ExtractVerticalAlignValue(string value)
         {
-            // Any value other than bottom or middle is stored as Align. GetVerticalAlignValue
-            // reads Align back as "middle".
-            var result = ((int)VerticalAlignment.Align).ToString();
+            // Any value other than bottom or center is stored as Top. GetVerticalAlignValue
+            // reads Top back as "middle".
+            var result = ((int)VerticalAlignment.Top).ToString();
             if (value.Equals(VerticalAlignment.Bottom.ToString(), StringComparison.OrdinalIgnoreCase))
             {
                 result = ((int)VerticalAlignment.Bottom).ToString();
             }
-            else if (value.Equals(VerticalAlignment.Middle.ToString(), StringComparison.OrdinalIgnoreCase))
+            else if (value.Equals(VerticalAlignment.Center.ToString(), StringComparison.OrdinalIgnoreCase))
             {
-                result = ((int)VerticalAlignment.Middle).ToString();
+                result = ((int)VerticalAlignment.Center).ToString();
             }
             return result;
         }
