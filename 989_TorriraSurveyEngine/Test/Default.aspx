@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="Torrira.SurveyEngine.Test.Default" ClassName="SurveyEngine.TestDefaultPage" %>
+<%@ Page Language="C#" Inherits="Torrira.SurveyEngine.Test.Default" ClassName="SurveyEngine.TestDefaultPage" MasterPageFile="~/StandardTemplate.Master" %>
 <%@ Register TagPrefix="se" Namespace="ASP" Assembly="Torrira.SurveyEngine.Web" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder_BeforeMainPanel" runat="server">
     <div class="preview-mode-banner">
