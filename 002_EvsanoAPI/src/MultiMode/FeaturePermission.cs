@@ -139,5 +139,9 @@ namespace Evsano.API.MultiMode
         Full = 22,
         USM_CC_ReadPIIPerm = 23,
         USM_Unlocklabel = 24,
+        // Features the portal's page header names, with no counterpart above.
+        AgentGroups = 25,
+        CAPIFileManagement = 26,
+        ManageCAPIInterviewers = 27,
     };
 }

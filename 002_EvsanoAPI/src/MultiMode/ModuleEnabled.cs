@@ -40,5 +40,7 @@ namespace Evsano.API.MultiMode
         CAWI = 13,
         Manual = 14,
         Pronto = 15,
+        // The project page itself, no single module's page (the portal's project model).
+        Page = 16,
 	};
 }

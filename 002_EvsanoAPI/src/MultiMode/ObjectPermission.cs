@@ -110,5 +110,12 @@ namespace Evsano.API.MultiMode
         /// Assigning users to a project's module, as the command center names the permission.
         /// </summary>
         AssignModuleUsers = 72,
+        // Project permissions the portal's page header names, with no counterpart above.
+        CloseCases = 73,
+        Settings_General = 74,
+        Settings_CallAttempts = 75,
+        Settings_Modules = 76,
+        CAPISettings_Server = 77,
+        CAPISettings_General = 78,
     };
 }

@@ -125,5 +125,9 @@ namespace Evsano.API.MultiMode
         /// A project's Pronto module, as the command center names its permission object.
         /// </summary>
         ProntoModule = 122,
+        /// <summary>
+        /// A portal survey, as the portal's security helper asks for its permissions.
+        /// </summary>
+        Survey = 123,
     };
 }

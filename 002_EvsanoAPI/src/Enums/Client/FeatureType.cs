@@ -25,5 +25,6 @@ namespace Evsano.API.Enums.Client
         SMS_REMINDERS = 17,
         SampleManager = 18,
         Simulation = 19,
+        ExportResponses = 20,
     }
 }

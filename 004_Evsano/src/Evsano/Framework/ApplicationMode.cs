@@ -20,5 +20,6 @@ namespace Evsano.Framework
         EvsanoSurvey = 256,
         EVSANOSURVEY_CLOUD = 512,
         CommandCenterActive = 1024,
+        DebugWebUI = 2048,
     }
 }

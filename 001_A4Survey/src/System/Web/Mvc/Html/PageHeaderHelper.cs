@@ -25,6 +25,8 @@ using Evsano.API.Panel;
 using System.Web;
 using System.Resources;
 using Newtonsoft.Json;
+using static Newtonsoft.Json.JsonConvert;
+using System.Web.Routing;
 using A4Survey.Controllers;
 using Evsano.Framework;
 using Evsano.Framework.Configuration;
@@ -189,19 +191,19 @@ namespace System.Web.Mvc.Html
                     // so the home link lands on the first page that the section menu would list.
                     // If no check passes the action stays "Index".
                     var security = MultiModeContext.GetMultiMode(session.ClientId).Security;
-                    if (security.HasPermission(ObjectType.SystemConfiguration, ObjectPermission.Edit))
+                    if (security.HasPermission(ObjectType.USM_CC_SYSTEM_CONFIG, ObjectPermission.Modify))
                         defaultAction = "Index";
-                    else if (security.HasPermission(ObjectType.SystemConfiguration, ObjectPermission.Read))
+                    else if (security.HasPermission(ObjectType.USM_CC_SYSTEM_CONFIG, ObjectPermission.Read))
                         defaultAction = "DoNotCall";
                     else if (security.HasPermission(ObjectType.PhoneTemplate, ObjectPermission.Read))
                         defaultAction = "PhoneTemplates";
-                    else if (security.HasPermission(ObjectType.CallableCase, ObjectPermission.Read))
+                    else if (security.HasPermission(ObjectType.USM_CC_LONGTABLE_MANAGER, ObjectPermission.Read))
                         defaultAction = "LongTables";
-                    else if (security.HasPermission(ObjectType.WebAccess, ObjectPermission.Read))
+                    else if (security.HasPermission(ObjectType.WebSpace, ObjectPermission.Read))
                         defaultAction = "WebSpaces";
-                    else if (security.HasPermission(ObjectType.CATIWorkstation, ObjectPermission.Read))
+                    else if (security.HasPermission(ObjectType.WorkStation, ObjectPermission.Read))
                         defaultAction = "Workstations";
-                    else if (security.HasFeature(FeaturePermission.Workflows))
+                    else if (security.HasFeature(FeaturePermission.USM_CC_CAN_EDIT_WORKFLOW))
                         defaultAction = "Workflow";
                     else if (security.HasFeature(FeaturePermission.AgentGroups))
                         defaultAction = "SystemModules";
@@ -212,9 +214,9 @@ namespace System.Web.Mvc.Html
                 {
                     // Incoming is the fallback because GetSectionPages adds it to the
                     // Distributions menu for every user.
-                    if (DataContext.Get(session.ClientId).Security.HasPermission(Features.DistributionTorrira, session.User.Id))
+                    if (DataContext.Get(session.ClientId).Security.HasPermission(Features.ViewDistributionLists, session.User.Id))
                         defaultAction = "Index";
-                    else if (DataContext.Get(session.ClientId).Security.HasPermission(Features.DistributionExclusions, session.User.Id))
+                    else if (DataContext.Get(session.ClientId).Security.HasPermission(Features.ManageExclusionList, session.User.Id))
                         defaultAction = "Exclusions";
                     else
                         defaultAction = "Incoming";
@@ -226,7 +228,7 @@ namespace System.Web.Mvc.Html
                     // qualifies even without the debug flag.
                     if (session.User.IsSysAdmin || (isDebugWebUI && DataContext.Get(session.ClientId).Security.IsUserAdministrator(session.User.Id) && (!ConfigManager.ApplicationConfig.IsSaaS)))
                         defaultAction = "Index";
-                    else if (session.HasFlag(ApplicationMode.ProjectWebUI))
+                    else if (session.HasFlag(ApplicationMode.CommandCenterActive))
                         defaultAction = "SynchronizationLogs";
                     else
                         defaultAction = "Connections";
@@ -273,11 +275,11 @@ namespace System.Web.Mvc.Html
                         {
                             case "Survey":
                                 {
-                                    if (DataContext.Get(session.ClientId).License.HasFeature(FeatureType.OperationalDashboards))
+                                    if (DataContext.Get(session.ClientId).License.HasFeature(FeatureType.Reports))
                                     {
-                                        if (DataContext.Get(session.ClientId).Security.HasPermission(Features.OperationalDashboardVieView, userId))
+                                        if (DataContext.Get(session.ClientId).Security.HasPermission(Features.ViewReporting, userId))
                                             pages.Add(new PageInfo(area, controller, "Index"));
-                                        if (DataContext.Get(session.ClientId).Security.HasPermission(Features.OperationalDashboardPublish, userId))
+                                        if (DataContext.Get(session.ClientId).Security.HasPermission(Features.PublishInPortal, userId))
                                             pages.Add(new PageInfo(area, controller, "Publish"));
                                     }
 
@@ -286,9 +288,9 @@ namespace System.Web.Mvc.Html
                             case "Project":
                                 {
                                     var security = MultiModeContext.GetMultiMode(session.ClientId).Security;
-                                    if (security.HasFeature(FeaturePermission.ReportDatasheets) || security.HasFeature(FeaturePermission.OperationalDashboards))
+                                    if (security.HasFeature(FeaturePermission.USM_CC_USE_REPORTING) || security.HasFeature(FeaturePermission.USM_CC_CAN_USE_DASHBOARD))
                                         pages.Add(new PageInfo(area, controller, "Index"));
-                                    if (security.HasFeature(FeaturePermission.OperationalDashboards) || security.HasFeature(FeaturePermission.OperationalDashboardsPublish))
+                                    if (security.HasFeature(FeaturePermission.USM_CC_CAN_USE_DASHBOARD) || security.HasFeature(FeaturePermission.USM_CC_USE_REPORTING_PORTAL))
                                         pages.Add(new PageInfo(area, controller, "Publish"));
                                     break;
                                 }
@@ -298,7 +300,7 @@ namespace System.Web.Mvc.Html
                     }
                 case "Messaging":
                     {
-                        if (session.HasFlag(ApplicationMode.ProjectWebUI) && MultiModeContext.System.GetSystemSettings().CAPIEnabled && MultiModeContext.GetMultiMode(session.ClientId).Security.HasFeature(FeaturePermission.CAPI))
+                        if (session.HasFlag(ApplicationMode.CommandCenterActive) && MultiModeContext.System.GetSystemSettings().CAPIEnabled && MultiModeContext.GetMultiMode(session.ClientId).Security.HasFeature(FeaturePermission.USM_CC_CAN_USE_MESSAGING))
                             pages.Add(new PageInfo(area, "CAPI", "Index", null, GetPageTitle(area, "CAPI")));
                         if (session.HasFlag(ApplicationMode.DebugWebUI) && DataContext.Get(session.ClientId).License.HasFeature(FeatureType.Offline))
                             pages.Add(new PageInfo(area, "Offline", "Index", null, GetPageTitle(area, "Offline")));
@@ -313,19 +315,19 @@ namespace System.Web.Mvc.Html
                                 {
                                     var security = MultiModeContext.GetMultiMode(session.ClientId).Security;
                                     var systemSettings = MultiModeContext.System.GetSystemSettings();
-                                    if (security.HasPermission(ObjectType.SystemConfiguration, ObjectPermission.Edit))
+                                    if (security.HasPermission(ObjectType.USM_CC_SYSTEM_CONFIG, ObjectPermission.Modify))
                                         pages.Add(new PageInfo(area, controller, "Index"));
-                                    if (security.HasPermission(ObjectType.SystemConfiguration, ObjectPermission.Read))
+                                    if (security.HasPermission(ObjectType.USM_CC_SYSTEM_CONFIG, ObjectPermission.Read))
                                         pages.Add(new PageInfo(area, controller, "DoNotCall"));
                                     if (security.HasPermission(ObjectType.PhoneTemplate, ObjectPermission.Read))
                                         pages.Add(new PageInfo(area, controller, "PhoneTemplates"));
-                                    if (security.HasPermission(ObjectType.CallableCase, ObjectPermission.Read))
+                                    if (security.HasPermission(ObjectType.USM_CC_LONGTABLE_MANAGER, ObjectPermission.Read))
                                         pages.Add(new PageInfo(area, controller, "LongTables"));
-                                    if (security.HasPermission(ObjectType.WebAccess, ObjectPermission.Read))
+                                    if (security.HasPermission(ObjectType.WebSpace, ObjectPermission.Read))
                                         pages.Add(new PageInfo(area, controller, "WebSpaces"));
-                                    if (security.HasPermission(ObjectType.CATIWorkstation, ObjectPermission.Read))
+                                    if (security.HasPermission(ObjectType.WorkStation, ObjectPermission.Read))
                                         pages.Add(new PageInfo(area, controller, "Workstations"));
-                                    if (security.HasFeature(FeaturePermission.Workflows))
+                                    if (security.HasFeature(FeaturePermission.USM_CC_CAN_EDIT_WORKFLOW))
                                         pages.Add(new PageInfo(area, controller, "Workflow"));
                                     if (security.HasFeature(FeaturePermission.AgentGroups))
                                         pages.Add(new PageInfo(area, controller, "SystemModules"));
@@ -335,9 +337,9 @@ namespace System.Web.Mvc.Html
                                 }
                             case "Distributions":
                                 {
-                                    if (DataContext.Get(session.ClientId).Security.HasPermission(Features.DistributionTorrira, userId))
+                                    if (DataContext.Get(session.ClientId).Security.HasPermission(Features.ViewDistributionLists, userId))
                                         pages.Add(new PageInfo(area, controller, "Index"));
-                                    if (DataContext.Get(session.ClientId).Security.HasPermission(Features.DistributionExclusions, userId))
+                                    if (DataContext.Get(session.ClientId).Security.HasPermission(Features.ManageExclusionList, userId))
                                         pages.Add(new PageInfo(area, controller, "Exclusions"));
                                     
                                     // Incoming and Outgoing are always listed, so the
@@ -377,12 +379,12 @@ namespace System.Web.Mvc.Html
                                         }
                                     }
 
-                                    if (session.HasFlag(ApplicationMode.ProjectWebUI))
+                                    if (session.HasFlag(ApplicationMode.CommandCenterActive))
                                         pages.Add(new PageInfo(area, controller, "SynchronizationLogs"));
 
                                     // Connections is hidden from sysadmins, who already get the
                                     // full set of diagnostics pages above.
-                                    if (!session.User.IsSysAdmin && isDebugWebUI && DataContext.Get(session.ClientId).Security.HasPermission(Features.DiagnosticsSystem, userId))
+                                    if (!session.User.IsSysAdmin && isDebugWebUI && DataContext.Get(session.ClientId).Security.HasPermission(Features.ViewTabOnlineConnections, userId))
                                         pages.Add(new PageInfo(area, controller, "Connections"));
 
                                     if (isDebugWebUI && DataContext.Get(session.ClientId).License.HasFeature(FeatureType.Offline) && (session.User.IsSysAdmin || DataContext.Get(session.ClientId).Security.IsUserAdministrator(userId)))
@@ -394,14 +396,14 @@ namespace System.Web.Mvc.Html
                                 {
                                     // Without the project UI flag and the AgentGroups feature, the
                                     // Users section has no drop-down.
-                                    if (session.HasFlag(ApplicationMode.ProjectWebUI) && MultiModeContext.GetMultiMode(session.ClientId).Security.HasFeature(FeaturePermission.AgentGroups))
+                                    if (session.HasFlag(ApplicationMode.CommandCenterActive) && MultiModeContext.GetMultiMode(session.ClientId).Security.HasFeature(FeaturePermission.AgentGroups))
                                         pages = new[] { "Index", "Groups" }.Select(s => new PageInfo(area, controller, s)).ToList();
                                     break;
                                 }
                             case "Surveys":
                                 {
                                     pages.Add(new PageInfo(area, controller, "DefaultMessages"));
-                                    if (DataContext.Get(session.ClientId).License.HasFeature(FeatureType.LookupTable))
+                                    if (DataContext.Get(session.ClientId).License.HasFeature(FeatureType.LookupTables))
                                     {
                                         pages.Add(new PageInfo(area, controller, "LookupTables"));
                                         pages.Add(new PageInfo(area, controller, "LookupTablesTranslations"));
@@ -608,7 +610,7 @@ namespace System.Web.Mvc.Html
             {
                 case "Settings":
                     {
-                        if (security.HasPermission(Permissions.Editquestionnairedesign, surveyId, userId))
+                        if (security.HasPermission(Permissions.ModifyQuestionnaire, surveyId, userId))
                         {
                             // Concat into a new list on an empty list gives the same five pages as
                             // adding them in order.
@@ -627,10 +629,10 @@ namespace System.Web.Mvc.Html
                     {
                         // The permission flags are combined with a bitwise OR into one value and
                         // passed as a single HasPermission check.
-                        if (security.HasPermission(Permissions.Editquestionnairedesign | Permissions.TranslateSurveyMessages | Permissions.TranslateSurveyLookAndFeel, surveyId, userId))
+                        if (security.HasPermission(Permissions.ModifyQuestionnaire | Permissions.ModifyQuestionnaireTranslation | Permissions.ModifyQuestionnaireTranslation, surveyId, userId))
                         {
                             pages = new[] { "Questions", "Messages", "LookAndFeel" }.Select(s => new PageInfo(area, controller, s, routeValues)).ToList();
-                            if (security.HasPermission(Permissions.EditSettings_Survey | Permissions.TranslateSurvey, surveyId, userId))
+                            if (security.HasPermission(Permissions.Modify | Permissions.ModifyQuestionnaireTranslation, surveyId, userId))
                                 pages.Add(new PageInfo(area, controller, "FindAndReplace", routeValues));
                         }
 
@@ -640,11 +642,11 @@ namespace System.Web.Mvc.Html
                     {
                         if (license.HasFeature(FeatureType.Offline) && survey.IsOffline)
                         {
-                            if (security.HasPermission(Permissions.OfflineWorkers, surveyId, userId))
+                            if (security.HasPermission(Permissions.ViewOfflineActivity, surveyId, userId))
                                 pages.Add(new PageInfo(area, "Offline", "CaseAssignmentRules", routeValues));
-                            if (license.HasFeature(FeatureType.Quota) && security.HasPermission(Permissions.EditQuota, surveyId, userId))
+                            if (license.HasFeature(FeatureType.Quotas) && security.HasPermission(Permissions.ModifyQuota, surveyId, userId))
                                 pages.Add(new PageInfo(area, "Offline", "Quotas", routeValues));
-                            if (security.HasPermission(Permissions.OfflineQualityControl, surveyId, userId))
+                            if (security.HasPermission(Permissions.QualityControl, surveyId, userId))
                                 pages.Add(new PageInfo(area, "Offline", "QualityControl", routeValues));
                         }
 
@@ -652,9 +654,9 @@ namespace System.Web.Mvc.Html
                     }
                 case "Distribute":
                     {
-                        if (security.HasPermission(Permissions.DistributePageRead, surveyId, userId))
+                        if (security.HasPermission(Permissions.ViewDistribution, surveyId, userId))
                             pages.Add(new PageInfo(area, "Distribute", "Index", routeValues));
-                        if (license.HasFeature(FeatureType.ExportResponses) && security.HasPermission(Permissions.DistributeSamples, surveyId, userId))
+                        if (license.HasFeature(FeatureType.ExportResponses) && security.HasPermission(Permissions.ImportSample, surveyId, userId))
                             pages.Add(new PageInfo(area, "Distribute", "ImportSample", routeValues));
 
                         // The audience page is added only when the client setting is on, and it
@@ -667,13 +669,13 @@ namespace System.Web.Mvc.Html
                     }
                 case "Analyze":
                     {
-                        if (security.HasPermission(Permissions.AnalyzeParticipationReadData, surveyId, userId))
+                        if (security.HasPermission(Permissions.ViewSurveyStatus, surveyId, userId))
                             pages.Add(new PageInfo(area, "Analyze", "Participation", routeValues));
-                        if (security.HasPermission(Permissions.AnalyzeResultsReadData, surveyId, userId))
+                        if (security.HasPermission(Permissions.ViewQuickResults, surveyId, userId))
                             pages.Add(new PageInfo(area, "Analyze", "Results", routeValues));
-                        if (security.HasPermission(Permissions.AnalyzeRespondentsReadData, surveyId, userId))
+                        if (security.HasPermission(Permissions.ViewRespondent, surveyId, userId))
                             pages.Add(new PageInfo(area, "Analyze", "Respondents", routeValues));
-                        if (license.HasFeature(FeatureType.ExportResponses) && security.HasPermission(Permissions.AnalyzeExtractionDownloadDataExtractions, surveyId, userId))
+                        if (license.HasFeature(FeatureType.ExportResponses) && security.HasPermission(Permissions.ExtractResults, surveyId, userId))
                             pages.Add(new PageInfo(area, "Analyze", "ExportResponses", routeValues));
                         if (license.HasFeature(FeatureType.Offline) && survey.IsOffline && security.HasPermission(Permissions.ViewOfflineActivity, surveyId, userId))
                             pages.Add(new PageInfo(area, "Analyze", "OfflineActivity", routeValues));
@@ -683,27 +685,27 @@ namespace System.Web.Mvc.Html
                     }
                 case "AdvancedAnalytics":
                     {
-                        var isAdvancedAnalyticsFeatureEnabled = DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.AdvancedAnalytics.ToString(), false);
+                        var isAdvancedAnalyticsFeatureEnabled = DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.Advanced_Analytics.ToString(), false);
                         // isUserAdmin is used only for the topic-extraction page; the other
                         // advanced analytics pages need their own permission.
                         var isUserAdmin = session.User.IsSysAdmin || DataContext.Current.Security.IsUserAdministrator(userId);
                         // Text analysis and NPS need the advanced analytics toggle, a SaaS
                         // install, an S2 survey and their own permission; image heat map needs its
                         // own toggle too but not SaaS.
-                        if (isAdvancedAnalyticsFeatureEnabled && isSaas && survey.UseS2 && security.HasPermission(AdvancedAnalytics.SentimentAndTextAnalysis, userId))
+                        if (isAdvancedAnalyticsFeatureEnabled && isSaas && survey.UseS2 && security.HasPermission(AdvancedAnalytics.ViewSentimentDashboard, userId))
                             pages.Add(new PageInfo(area, "AdvancedAnalytics", "TextAndSentimentAnalysis", routeValues));
 
-                        if (isAdvancedAnalyticsFeatureEnabled && isSaas && survey.UseS2 && security.HasPermission(AdvancedAnalytics.NetPromoterScore, userId))
+                        if (isAdvancedAnalyticsFeatureEnabled && isSaas && survey.UseS2 && security.HasPermission(AdvancedAnalytics.ViewNpsDashboard, userId))
                             pages.Add(new PageInfo(area, "NpsAnalytics", "NpsAnalyticsResults", routeValues));
 
                         if (survey.UseS2)
                         {
-                            var isTopicExtractionFeatureEnabled = DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.TopicExtraction.ToString(), false);
-                            if (isTopicExtractionFeatureEnabled && (isUserAdmin || security.HasPermission(AdvancedAnalytics.TopicExtraction, userId)))
+                            var isTopicExtractionFeatureEnabled = DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableTextHighlighter.ToString(), false);
+                            if (isTopicExtractionFeatureEnabled && (isUserAdmin || security.HasPermission(AdvancedAnalytics.ViewTextHighlighterDashboard, userId)))
                                 pages.Add(new PageInfo(area, "TextHighlighter", "TextHighlighterResults", routeValues));
                         }
 
-                        if (isAdvancedAnalyticsFeatureEnabled && survey.UseS2 && DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.ImageHeatMap.ToString(), false) && security.HasPermission(AdvancedAnalytics.ImageHeatMap, userId))
+                        if (isAdvancedAnalyticsFeatureEnabled && survey.UseS2 && DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableHeatMap.ToString(), false) && security.HasPermission(AdvancedAnalytics.ViewImageHeatMapDashboard, userId))
                             pages.Add(new PageInfo(area, "ImageHeatMap", "ImageHeatMapResults", routeValues));
 
                         break;
@@ -712,27 +714,27 @@ namespace System.Web.Mvc.Html
                 // pages.
                 default:
                     {
-                        if (security.HasPermission(Permissions.Editquestionnairedesign, surveyId, userId))
+                        if (security.HasPermission(Permissions.ModifyQuestionnaire, surveyId, userId))
                         {
                             pages.Add(new PageInfo(area, "Questionnaire", "Edit", routeValues));
                             if(survey.UseS2)
                                 pages.Add(new PageInfo(area, "Theme", "Index", routeValues));
                             else
                                 pages.Add(new PageInfo(area, "LookAndFeel", "Index", routeValues));
-                            if (security.HasPermission(Permissions.SurveyImportExportProperties, surveyId, userId))
+                            if (security.HasPermission(Permissions.ModifyQuestionnaire, surveyId, userId))
                                 pages.Add(new PageInfo(area, "ImportExport", "Import", routeValues));
                             // Export is shown to anyone with design rights, while Import and Word
                             // import also need the import/export permission.
                             pages.Add(new PageInfo(area, "ImportExport", "Export", routeValues));
-                            if(DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.WordImport.ToString(), false) && security.HasPermission(Permissions.SurveyImportExportProperties, surveyId, userId))
+                            if(DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableWordImport.ToString(), false) && security.HasPermission(Permissions.ModifyQuestionnaire, surveyId, userId))
                                 pages.Add(new PageInfo(area, "WordImport", "Index", routeValues));
                         }
 
-                        if (license.HasFeature(FeatureType.Quota) && security.HasPermission(Permissions.ReadQuota, surveyId, userId))
+                        if (license.HasFeature(FeatureType.Quotas) && security.HasPermission(Permissions.ViewQuota, surveyId, userId))
                             pages.Add(new PageInfo(area, "Quotas", "Index", routeValues));
-                        if (license.HasFeature(FeatureType.Simulation) && security.HasPermission(Features.SimulationRead, userId))
+                        if (license.HasFeature(FeatureType.Simulation) && security.HasPermission(Features.Simulation, userId))
                             pages.Add(new PageInfo(area, "Simulation", "Index", routeValues));
-                        if (security.HasPermission(Features.ChangeLog, userId))
+                        if (security.HasPermission(Features.ViewChangeLog, userId))
                             pages.Add(new PageInfo(area, "ChangeLog", "Index", routeValues));
                         break;
                     }
@@ -829,7 +831,7 @@ namespace System.Web.Mvc.Html
                 {
                     sb.Append(IconsHelpers.RenderIcon(helper, "stop-circle", "survey-status-icon"));
                 }
-                else if (survey.EvaluatedStatusEnum == SurveyStatus.Complete)
+                else if (survey.EvaluatedStatusEnum == SurveyStatus.Completed)
                 {
                     sb.Append(IconsHelpers.RenderIcon(helper, "check-circle", "survey-status-icon"));
                 }
@@ -959,7 +961,7 @@ namespace System.Web.Mvc.Html
             sb.Append("</div>");
             sb.Append("</div>");
             // The preview, test, take and print buttons require design rights on the survey.
-            if (DataContext.Get(session.ClientId).Security.HasPermission(Permissions.Editquestionnairedesign, survey.Id, session.User.Id))
+            if (DataContext.Get(session.ClientId).Security.HasPermission(Permissions.ModifyQuestionnaire, survey.Id, session.User.Id))
             {
                 sb.Append("<div class=\"bottom\">");
                 sb.Append("<ul class=\"cont\">");
@@ -1020,14 +1022,14 @@ namespace System.Web.Mvc.Html
             // Despite the name, hasEditPermission is the deploy permission; it controls the
             // deploy, publish and version-history actions.
             var hasEditPermission = security.HasPermission(Permissions.DeploySurvey, survey.Id, userId);
-            var hasActivatePermission = security.HasPermission(Permissions.StartSurvey, survey.Id, userId);
+            var hasActivatePermission = security.HasPermission(Permissions.CanStartStopSurvey, survey.Id, userId);
             var surveyId = new { surveyId = survey.Id };
             sb.Append("<div class=\"informationSurvey\">");
 
             sb.Append("<div class=\"top\">");
             sb.AppendFormat("<div class=\"edit-button-container\"><div class=\"button icon-only h-surveyProperties\" title=\"{0}\">{1}</div></div>", Labels.Properties, IconsHelpers.RenderIcon(helper, "sliders"));
             sb.Append("<div class=\"title\">" + Labels.SurveyStatus + "</div>");
-            if (survey.EvaluatedStatusEnum == SurveyStatus.Designing)
+            if (survey.EvaluatedStatusEnum == SurveyStatus.NotOnline)
             {
                 sb.Append(BeginTextContainer());
                 sb.Append("<p class=\"strong\">" + InlineTexts.SurveyNotActivated + "</p>");
@@ -1057,7 +1059,7 @@ namespace System.Web.Mvc.Html
                 {
                     activityType = string.Format(InlineTexts.SurveyLastStoppedOn, survey.SurveyStatusInfo.SurveyLastStopUser, survey.SurveyStatusInfo.SurveyLastStopUserName, survey.SurveyStatusInfo.SurveyLastStopDate);
                 }
-                else if (survey.EvaluatedStatusEnum == SurveyStatus.Complete)
+                else if (survey.EvaluatedStatusEnum == SurveyStatus.Completed)
                 {
                     activityType = InlineTexts.SurveyIsCompleted;
                 }
@@ -1083,7 +1085,7 @@ namespace System.Web.Mvc.Html
                 }
 
                 // Results are linked when either the stored or the evaluated status is Complete.
-                if (survey.StatusEnum == SurveyStatus.Complete || survey.EvaluatedStatusEnum == SurveyStatus.Complete)
+                if (survey.StatusEnum == SurveyStatus.Completed || survey.EvaluatedStatusEnum == SurveyStatus.Completed)
                     sb.Append("<a class=\"button\" href=\"" + urlHelper.Action("Results", "Analyze", surveyId) + "\">" + Labels.ViewResults + "</a>");
                 sb.Append(EndButtonContainer());
             }
@@ -1101,7 +1103,7 @@ namespace System.Web.Mvc.Html
                         var isUserAdmin = security.IsUserAdministrator(userId);
                         // Any status other than Designing counts as online for the overwrite
                         // button.
-                        var surveyOrProjectIsOnline = survey.Status != (int)SurveyStatus.Designing;
+                        var surveyOrProjectIsOnline = survey.Status != (int)SurveyStatus.NotOnline;
                         sb.Append(RenderMarketSightInformationSection(clientId, isUserAdmin, surveyOrProjectIsOnline, marketSightDataset));
                     }
                 }
@@ -1110,7 +1112,7 @@ namespace System.Web.Mvc.Html
             sb.Append("</div>");
             sb.Append("<div class=\"bottom\">");
             sb.AppendFormat("<div class=\"id-container\"><div class=\"id-label\">{0} {1}</div>", Labels.Id, survey.Id);
-            if (survey.EvaluatedStatusEnum != SurveyStatus.Designing)
+            if (survey.EvaluatedStatusEnum != SurveyStatus.NotOnline)
             {
                 sb.Append("<div class=\"link-container\">");
                 if (hasEditPermission)
@@ -1138,7 +1140,7 @@ namespace System.Web.Mvc.Html
             {
                 // The overwrite button is disabled while a sync is running or, for surveys only,
                 // while a sync task is running or pending for the item; otherwise it is primary.
-                var syncStatusCssClass = (MarketSightSyncStatus.Running.HasFlag(dataSet.ExtractionStatus) || !dataSet.IsProject && DataContext.Get(clientId).Task.GetRunningOrPendingTask(dataSet.ItemId, TaskApplication.SyncDataWithMarketSight) != null) ? "disabled" : "primary";
+                var syncStatusCssClass = (MarketSightSyncStatus.PendingOrProcessing.HasFlag(dataSet.ExtractionStatus) || !dataSet.IsProject && DataContext.Get(clientId).Task.GetRunningOrPendingTask(dataSet.ItemId, TaskApplication.MarketSightExportation) != null) ? "disabled" : "primary";
                 htmlString.Append(BeginButtonContainer());
                 htmlString.Append("<div class=\"button " + syncStatusCssClass + " h-marketSightSync\">" + Labels.OverwriteData + "</div>");
                 htmlString.Append(EndButtonContainer());
@@ -1205,17 +1207,17 @@ namespace System.Web.Mvc.Html
                 case "Extraction":
                 case "FilesManager":
                     {
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.ModifyData))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_DATA_BROWSE_MODIFY))
                             pages.Add(new PageInfo(area, "Data", "Browse", routeValues));
                         if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.CloseCases))
                             pages.Add(new PageInfo(area, "Data", "OpenEndCoding", routeValues));
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.DataViews))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_ACCESSTO_PROJECT_DATA_VIEW))
                             pages.Add(new PageInfo(area, "Data", "DataViews", routeValues));
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.ImportData))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_IMPORT))
                             pages.Add(new PageInfo(area, "Importation", "Index", routeValues));
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.ExportData))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_EXTRACT))
                             pages.Add(new PageInfo(area, "Extraction", "Index", routeValues));
-                        if (MultiModeContext.Current.Security.CanReadPII() && security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.ReadFilesManager))
+                        if (MultiModeContext.Current.Security.CanReadPII() && security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_FILEBROWSER))
                             pages.Add(new PageInfo(area, "FilesManager", "Index", routeValues));
                         if (!string.IsNullOrWhiteSpace(session.MarketSight.UserId) && !string.IsNullOrWhiteSpace(project.MarketSightDatasetId))
                             pages.Add(new PageInfo(area, "Data", "Analytics", routeValues));
@@ -1226,11 +1228,11 @@ namespace System.Web.Mvc.Html
                     {
                         if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_General))
                             pages.Add(new PageInfo(area, controller, "Index", routeValues));
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_CallingTimeRestrictions))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_CASE_RESTRICTION_DEFINITION))
                             pages.Add(new PageInfo(area, controller, "CaseRestrictions", routeValues));
                         // CallBacks is listed when the user may see any of the five pages inside
                         // that section.
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_CallAttempts) || security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_CallbackRules) || security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_ExtendedCallbackRules) || security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_Shifts) || security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_TimeSlots))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_CallAttempts) || security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_RULES) || security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_RULES_EX) || security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_SHIFTS) || security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_SLOTS))
                             pages.Add(new PageInfo(area, controller, "CallBacks", routeValues));
                         if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_Modules))
                         {
@@ -1238,13 +1240,13 @@ namespace System.Web.Mvc.Html
                                 pages.Add(new PageInfo(area, controller, "CATI", routeValues));
                             if (project.EnableCAWI)
                                 pages.Add(new PageInfo(area, controller, "CAWI", routeValues));
-                            if (project.EnableCAPI && (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.CAPISettings_Server) || security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.CAPISettings_General) || security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.CAPISettings_Messages)))
+                            if (project.EnableCAPI && (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.CAPISettings_Server) || security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.CAPISettings_General) || security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_CAPI_MESSAGES)))
                                 pages.Add(new PageInfo(area, controller, "CAPI", routeValues));
                             if (project.EnablePronto || project.EnableManual)
                                 pages.Add(new PageInfo(area, controller, "Pronto", routeValues));
                         }
 
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_Quotas))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_QUOTA_DEF))
                             pages.Add(new PageInfo(area, controller, "Quota", routeValues));
                         break;
                     }
@@ -1252,31 +1254,31 @@ namespace System.Web.Mvc.Html
                     {
                         if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_CallAttempts))
                             pages.Add(new PageInfo(area, controller, "Index", routeValues));
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_CallbackRules))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_RULES))
                             pages.Add(new PageInfo(area, controller, "Rules", routeValues));
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_ExtendedCallbackRules))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_RULES_EX))
                             pages.Add(new PageInfo(area, controller, "ExtendedRules", routeValues));
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_Shifts))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_SHIFTS))
                             pages.Add(new PageInfo(area, controller, "Shifts", routeValues));
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_TimeSlots))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_SLOTS))
                             pages.Add(new PageInfo(area, controller, "TimeSlots", routeValues));
                         break;
                     }
                 case "Quotas":
                     {
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_Quotas))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_QUOTA_DEF))
                             pages.Add(new PageInfo(area, controller, "Index", routeValues));
                         if (project.EnableCAPI && security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.CAPISettings_Server))
                             pages.Add(new PageInfo(area, controller, "InterviewerQuotas", routeValues));
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Schedules))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_QUOTA_SCH))
                             pages.Add(new PageInfo(area, controller, "Schedules", routeValues));
-                        if (project.SampleAssignmentMode == SampleAssignmentModeType.Roles && security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_Modules))
+                        if (project.SampleAssignmentMode == SampleAssignmentModeType.Role && security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Settings_Modules))
                             pages.Add(new PageInfo(area, controller, "Roles", routeValues));
                         break;
                     }
                 case "Diagnostics":
                     {
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.ViewLogs))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_INTWEBPROJECTLOGS))
                         {
                             pages.Add(new PageInfo(area, controller, "Index", routeValues));
                             if (project.EnableCAWI)
@@ -1290,19 +1292,19 @@ namespace System.Web.Mvc.Html
                     }
                 default:
                     {
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Deploy) && (project.EnableCATI || project.EnableCAPI || project.EnableCAWI || project.EnableA4S || project.EnablePronto || project.EnableManual))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_PUBLISH) && (project.EnableCATI || project.EnableCAPI || project.EnableCAWI || project.EnableA4S || project.EnablePronto || project.EnableManual))
                             pages.Add(new PageInfo(area, "Modules", "Index", routeValues));
                         // The web survey link points into the Survey area and needs a linked
                         // survey that still exists and design rights on it.
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Deploy) && project.EnableA4S && project.WebSurveyId > 0 && DataContext.Current.Survey.SurveyExists(project.WebSurveyId) && DataContext.Current.Security.HasPermission(Permissions.Editquestionnairedesign, project.WebSurveyId, session.User.Id))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_PUBLISH) && project.EnableA4S && project.WebSurveyId > 0 && DataContext.Current.Survey.SurveyExists(project.WebSurveyId) && DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, project.WebSurveyId, session.User.Id))
                         {
                             var webSurveyRouteValues = new { surveyId = project.WebSurveyId };
                             pages.Add(new PageInfo("Survey", "Questionnaire", "Edit", webSurveyRouteValues, Titles.WebSurvey));
                         }
 
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.Simulation))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_INTERVIEW_SIMULATOR))
                             pages.Add(new PageInfo(area, "Simulation", "Index", routeValues));
-                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.ReadTasks))
+                        if (security.HasPermission(userId, project.Id, ObjectType.Project, ObjectPermission.USM_CC_USE_TASKS))
                             pages.Add(new PageInfo(area, "Tasks", "Index", routeValues));
                         break;
                     }
@@ -1488,7 +1490,7 @@ namespace System.Web.Mvc.Html
             if (!string.IsNullOrWhiteSpace(project.Description))
                 sb.AppendFormat("<div class=\"item\"><span class=\"label\">{0}</span><span class=\"value\">{1}</span></div>", Labels.Description, HttpUtility.HtmlEncode(project.Description));
             sb.Append(EndTextContainer());
-            if (MultiModeContext.GetMultiMode(session.ClientId).Security.HasPermission(session.CommandCenterUser.Id, project.Id, ObjectType.Project, ObjectPermission.Deploy))
+            if (MultiModeContext.GetMultiMode(session.ClientId).Security.HasPermission(session.CommandCenterUser.Id, project.Id, ObjectType.Project, ObjectPermission.USM_CC_PUBLISH))
             {
                 sb.Append(BeginButtonContainer());
                 // Any status other than Stopped shows the stop button.
@@ -1564,7 +1566,7 @@ namespace System.Web.Mvc.Html
             // Overview carries no panelId route value and needs no permission, so the panel
             // drop-down always has at least one entry.
             pages.Add(new PageInfo(area, "Home", "Overview"));
-            if (DataContext.Current.Security.HasPermission(Features.PanelManagement, session.User.Id))
+            if (DataContext.Current.Security.HasPermission(Features.ViewPanelSetup, session.User.Id))
             {
                 pages.Add(new PageInfo(area, "Home", "Attributes", routeValues));
                 pages.Add(new PageInfo(area, "Home", "Groups", routeValues));
@@ -1573,10 +1575,10 @@ namespace System.Web.Mvc.Html
 
             if (DataContext.Current.Security.HasPermission(PanelPermissions.ViewPanelist, panelId, session.User.Id))
                 pages.Add(new PageInfo(area, "Panelists", "Index", routeValues));
-            if (DataContext.Current.Security.HasPermission(PanelPermissions.ViewSamples, panelId, session.User.Id))
+            if (DataContext.Current.Security.HasPermission(PanelPermissions.ViewSample, panelId, session.User.Id))
                 pages.Add(new PageInfo(area, "Samples", "Index", routeValues));
 
-            if (DataContext.Current.Security.HasPermission(PanelPermissions.PreparePanel, panelId, session.User.Id))
+            if (DataContext.Current.Security.HasPermission(PanelPermissions.ImportPanelist, panelId, session.User.Id))
                 pages.Add(new PageInfo(area, "Import", "Index", routeValues));
 
             if (DataContext.Current.Security.HasPermission(PanelPermissions.ExportPanelist, session.User.Id))

@@ -140,7 +140,7 @@ namespace System.Web.Mvc.Html
             try
             {
                 // Without publish permission nothing happens and no error is raised.
-                if (DataContext.Get(clientId).Security.HasPermission(Permissions.Questionnaire_Publish, surveyId, userId))
+                if (DataContext.Get(clientId).Security.HasPermission(Permissions.DeploySurvey, surveyId, userId))
                 {
                     int version = -1;
 
@@ -215,14 +215,14 @@ namespace System.Web.Mvc.Html
 
             if (tasks.Rows.Count == 0)
             {
-                taskId = DataContext.Current.Task.CreateTask(userId, surveyId, name, description, ScheduleType.Now, DateTime.UtcNow, TaskStatus.Pending,
+                taskId = DataContext.Current.Task.CreateTask(userId, surveyId, name, description, ScheduleType.ExecuteNow, DateTime.UtcNow, TaskStatus.Pending,
                                                                         Serializer.Serialize(transformationConfig), transformationConfig.GetType().ToString(), TaskApplication.ReportingTransformation, source: "SATModelConvertion");
             }
             else
             {
                 // Re-queued as Pending even if that task is currently running.
                 taskId = int.Parse(tasks.Rows[0]["Id"].ToString());
-                DataContext.Current.Task.UpdateTask(userId, surveyId, taskId, name, description, ScheduleType.Now, DateTime.UtcNow, TaskStatus.Pending,
+                DataContext.Current.Task.UpdateTask(userId, surveyId, taskId, name, description, ScheduleType.ExecuteNow, DateTime.UtcNow, TaskStatus.Pending,
                                                                         Serializer.Serialize(transformationConfig), transformationConfig.GetType().ToString(), TaskApplication.ReportingTransformation);
             }
         }
@@ -278,7 +278,7 @@ namespace System.Web.Mvc.Html
                 var filter = new RespondentFilter();
                 filter.ClientId = clientId;
 
-                if(casesExtractionType == MarketSightCasesExtractionType.Completed)                
+                if(casesExtractionType == MarketSightCasesExtractionType.CompletedOnly)                
                     filter.Dispositions = new List<string>() { DispositionCode.Completed.ToValueString() };
                
 
@@ -287,15 +287,15 @@ namespace System.Web.Mvc.Html
 
             // Replace the MS dataset with a full one
             string taskName = "MarketSight dataset exportation task";
-            int taskId = dataContext.Task.GetTaskId(surveyId, TaskApplication.MarketSightExport);
+            int taskId = dataContext.Task.GetTaskId(surveyId, TaskApplication.MarketSightExportation);
 
             if (taskId == 0)
             {
                 dataContext.Task.CreateTask(
                     userId, surveyId, taskName, "",
-                    ScheduleType.Once, DateTime.UtcNow, TaskStatus.Pending,
+                    ScheduleType.OneTimeOnly, DateTime.UtcNow, TaskStatus.Pending,
                     Serializer.Serialize(config), config.GetType().ToString(),
-                    TaskApplication.MarketSightExport, config.DataFormat);
+                    TaskApplication.MarketSightExportation, config.DataFormat);
             }
             else
             {
@@ -310,9 +310,9 @@ namespace System.Web.Mvc.Html
 
                 dataContext.Task.UpdateTask(
                     userId, surveyId, taskId, taskName, "",
-                    ScheduleType.Once, DateTime.UtcNow, TaskStatus.Pending,
+                    ScheduleType.OneTimeOnly, DateTime.UtcNow, TaskStatus.Pending,
                     Serializer.Serialize(config), config.GetType().ToString(),
-                    TaskApplication.MarketSightExport, config.DataFormat);
+                    TaskApplication.MarketSightExportation, config.DataFormat);
             }
         }
 
@@ -345,23 +345,23 @@ namespace System.Web.Mvc.Html
 
             // Replace the MS dataset with a simple metadata-only one
             string taskName = "MarketSight metadata exportation task";
-            int taskId = dataContext.Task.GetTaskId(surveyId, TaskApplication.MarketSightExport);
+            int taskId = dataContext.Task.GetTaskId(surveyId, TaskApplication.MarketSightExportation);
 
             if (taskId == 0)
             {
                 dataContext.Task.CreateTask(
                     userId, surveyId, taskName, "",
-                    ScheduleType.Once, DateTime.UtcNow, TaskStatus.Pending,
+                    ScheduleType.OneTimeOnly, DateTime.UtcNow, TaskStatus.Pending,
                     Serializer.Serialize(config), config.GetType().ToString(),
-                    TaskApplication.MarketSightExport, config.DataFormat);
+                    TaskApplication.MarketSightExportation, config.DataFormat);
             }
             else
             {
                 dataContext.Task.UpdateTask(
                     userId, surveyId, taskId, taskName, "",
-                    ScheduleType.Once, DateTime.UtcNow, TaskStatus.Pending,
+                    ScheduleType.OneTimeOnly, DateTime.UtcNow, TaskStatus.Pending,
                     Serializer.Serialize(config), config.GetType().ToString(),
-                    TaskApplication.MarketSightExport, config.DataFormat);
+                    TaskApplication.MarketSightExportation, config.DataFormat);
             }
         }
 

@@ -2,6 +2,7 @@ using A4Survey;
 using A4Survey.StateManagement;
 using Evsano.API.Enums.Client;
 using Evsano.Data;
+using Evsano.Framework.Configuration;
 using Evsano.Framework.StateManagement;
 using Evsano.Utilities;
 using System.Diagnostics;
@@ -266,9 +267,9 @@ namespace System.Web.Mvc.Html
         /// <returns></returns>
         public static bool IsThemeEditorModEnabled()
         {
-            // Reads the ThemeEditor_ModEnabled client setting for the session's client, defaulting
+            // Reads the EnableThemeEditorMod client setting for the session's client, defaulting
             // to false.
-            return DataContext.Get(Context.Current.Session.ClientId).Configuration.GetClientSetting(Evsano.API.Enums.Security.FeatureToggleKey.ThemeEditor_ModEnabled.ToString(), false);
+            return DataContext.Get(Context.Current.Session.ClientId).Configuration.GetClientSetting(Evsano.API.Enums.Security.FeatureToggleKey.EnableThemeEditorMod.ToString(), false);
         }
     }
 }
