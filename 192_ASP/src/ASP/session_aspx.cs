@@ -36,7 +36,6 @@ namespace ASP {
     #line default
     #line hidden
     
-    using Torrira.SurveyEngine.Export;
     
     #line default
     #line hidden

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="ASP.session_aspx" ClassName="SurveyEngine.SessionPage" %>
