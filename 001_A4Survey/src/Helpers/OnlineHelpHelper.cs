@@ -25,21 +25,21 @@ namespace A4Survey.Helpers
 			{QuestionActionType.SetVariableValue, Resources.ContextualHelp.Questionnaire_Advanced_Logic_SetVariableValue},
 			{QuestionActionType.SetLoopRow,Resources.ContextualHelp.Questionnaire_Advanced_Logic_SetLoopRow},
 			{QuestionActionType.SetPanelistData,Resources.ContextualHelp.Questionnaire_Advanced_Logic_SetPanelistData},
-			{QuestionActionType.CreatePanelList,Resources.ContextualHelp.Questionnaire_Advanced_Logic_CreatePanelList},
+			{QuestionActionType.CreatePanelist,Resources.ContextualHelp.Questionnaire_Advanced_Logic_CreatePanelList},
 			{QuestionActionType.PanelistReward,Resources.ContextualHelp.Questionnaire_Advanced_Logic_PanelistReward},
 			{QuestionActionType.ResumeLastSession,Resources.ContextualHelp.Questionnaire_Advanced_Logic_ResumeLastSession},
 			{QuestionActionType.ExecuteSQL,Resources.ContextualHelp.Questionnaire_Advanced_Logic_ExecuteSQL},
 			{QuestionActionType.MobileAudioRecording,Resources.ContextualHelp.Questionnaire_Advanced_Logic_MobileAudioRecording},
-			{QuestionActionType.ExecURL,Resources.ContextualHelp.Questionnaire_Advanced_Logic_ExecURL},
+			{QuestionActionType.ExecUrl,Resources.ContextualHelp.Questionnaire_Advanced_Logic_ExecURL},
 			{QuestionActionType.ParseTextVariable,Resources.ContextualHelp.Questionnaire_Advanced_Logic_ParseTextVariable}
 		};
 		private static readonly Dictionary<HelpLinkAction, string> helpLinkActions = new Dictionary<HelpLinkAction, string>
 		{
-			{HelpLinkAction.RedirectToTextandSentimentAnalysis, Resources.ContextualHelp.Survey_AdvancedAnalytics_TextAndSentimentAnalysis},
-			{HelpLinkAction.EnableStopwordRemoval, Resources.ContextualHelp.Survey_Questionnaire_GetTextHighlightStopwords},
-			{HelpLinkAction.DisplayImageWithStatistics, Resources.ContextualHelp.Survey_ImageHeatMap_ImageHeatMapResults},
-			{HelpLinkAction.DisplayNPSandPieChart, Resources.ContextualHelp.Survey_NpsAnalytics_NpsAnalyticsResults},
-			{HelpLinkAction.DisplayTextHighlighterColors, Resources.ContextualHelp.Survey_TextHighlighter_TextHighlighterResults}
+			{HelpLinkAction.Survey_AdvancedAnalytics_TextAndSentimentAnalysis, Resources.ContextualHelp.Survey_AdvancedAnalytics_TextAndSentimentAnalysis},
+			{HelpLinkAction.Survey_Questionnaire_GetTextHighlightStopwords, Resources.ContextualHelp.Survey_Questionnaire_GetTextHighlightStopwords},
+			{HelpLinkAction.Survey_ImageHeatMap_ImageHeatMapResults, Resources.ContextualHelp.Survey_ImageHeatMap_ImageHeatMapResults},
+			{HelpLinkAction.Survey_NpsAnalytics_NpsAnalyticsResults, Resources.ContextualHelp.Survey_NpsAnalytics_NpsAnalyticsResults},
+			{HelpLinkAction.Survey_TextHighlighter_TextHighlighterResults, Resources.ContextualHelp.Survey_TextHighlighter_TextHighlighterResults}
 		};
 
 		/// <summary>

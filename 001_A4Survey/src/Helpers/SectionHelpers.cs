@@ -1100,10 +1100,10 @@ namespace A4Survey.Helpers
             if (featureOnlyOnCC)
             {
                 // Reads the session's mode flags only when the feature is limited to that mode.
-                isCCMode = Context.Current.Session.HasFlag(ApplicationMode.ContactManagement);
+                isCCMode = Context.Current.Session.HasFlag(ApplicationMode.CommandCenterActive);
             }
 
-            // With featureOnlyOnCC set, help shows only in ContactManagement mode; without it,
+            // With featureOnlyOnCC set, help shows only in command center mode; without it,
             // help always shows. When it does not show, the method returns an empty string.
             if (featureOnlyOnCC == isCCMode)
             {
