@@ -115,6 +115,8 @@ namespace WebApi.Tests
         [InlineData("webspaces/folders/3", "WebSpaceFolder", typeof(AuthenticationHandler))]
         [InlineData("workflows", "WorkFlows", typeof(AuthenticationHandler))]                             // 24 workflows
         [InlineData("workflowitems/2", "WorkFlowItems", typeof(AuthenticationHandler))]
+        [InlineData("settings/timezones/areacodes", "TimeZonesAreaCodes", typeof(AuthenticationHandler))] // 25 time-zone area codes
+        [InlineData("settings/timezones/areacodes/4", "TimeZonesAreaCode", typeof(AuthenticationHandler))]
         public void EachJobsRouteSelectsItsControllerBehindItsHandler(string path, string controller, Type handler)
         {
             var request = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1/" + path);
