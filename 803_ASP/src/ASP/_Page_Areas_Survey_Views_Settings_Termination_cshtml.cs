@@ -1,5 +1,6 @@
 namespace ASP
 {
+    using System.Web.Mvc.Html;
     
     
     /// <summary>
@@ -52,7 +53,7 @@ WriteLiteral("                            ");
 
        // Message and Redirect are the two TerminationActions offered for the default ending.
        // Whichever one matches Model.TerminationAction is rendered checked.
-       Write(Html.RadioButtonFor(model => model.TerminationAction, Evsano.API.Settings.TerminationActions.Message, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.TerminationAction, Evsano.API.Settings.TerminationActions.DisplayMessage, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -77,7 +78,7 @@ WriteLiteral("                            ");
        // box is therefore only editable for the chosen action. This condition is worked out from
        // the model on the server. The h-toggleDisableableSection class on the radio presumably
        // updates it client-side when the choice changes.
-       Write(Html.TextBoxFor(model => model.TerminationActionMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.TerminationAction != Evsano.API.Settings.TerminationActions.Message)));
+       Write(Html.TextBoxFor(model => model.TerminationActionMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.TerminationAction != Evsano.API.Settings.TerminationActions.DisplayMessage)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -89,7 +90,7 @@ WriteLiteral("</div>\r\n                        </div>\r\n                    </
 
 WriteLiteral("                            ");
 
-       Write(Html.RadioButtonFor(model => model.TerminationAction, Evsano.API.Settings.TerminationActions.Redirect, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.TerminationAction, Evsano.API.Settings.TerminationActions.RedirectToUrl, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -104,7 +105,7 @@ WriteLiteral("                            ");
 
        // Same rule for the redirect box: it is flagged unless Redirect is the chosen action and
        // the page is editable.
-       Write(Html.TextBoxFor(model => model.TerminationActionRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.TerminationAction != Evsano.API.Settings.TerminationActions.Redirect)));
+       Write(Html.TextBoxFor(model => model.TerminationActionRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.TerminationAction != Evsano.API.Settings.TerminationActions.RedirectToUrl)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -128,7 +129,7 @@ WriteLiteral("?</div>\r\n                <div class=\"field\">\r\n              
             // v-disableableParentGroup wrapper, because it has no text box of its own to enable.
             // The top section has no Default option at all, since that section is the default
             // these ones fall back to.
-            Write(Html.RadioButtonFor(model => model.CompletedTerminationAction, Evsano.API.Settings.TerminationActions.Default, Html.GetHtmlAttributes(Model.IsReadonly)));
+            Write(Html.RadioButtonFor(model => model.CompletedTerminationAction, Evsano.API.Settings.TerminationActions.None, Html.GetHtmlAttributes(Model.IsReadonly)));
 
 WriteLiteral(" ");
 
@@ -141,7 +142,7 @@ WriteLiteral("                            ");
 
        // Completed endings use the same TerminationActions values as the default section, plus
        // Default.
-       Write(Html.RadioButtonFor(model => model.CompletedTerminationAction, Evsano.API.Settings.TerminationActions.Message, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.CompletedTerminationAction, Evsano.API.Settings.TerminationActions.DisplayMessage, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -160,7 +161,7 @@ WriteLiteral("\r\n");
 
 WriteLiteral("                            ");
 
-       Write(Html.TextBoxFor(model => model.CompletedTerminationActionMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.CompletedTerminationAction != Evsano.API.Settings.TerminationActions.Message)));
+       Write(Html.TextBoxFor(model => model.CompletedTerminationActionMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.CompletedTerminationAction != Evsano.API.Settings.TerminationActions.DisplayMessage)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -172,7 +173,7 @@ WriteLiteral("</div>\r\n                        </div>\r\n                    </
 
 WriteLiteral("                            ");
 
-       Write(Html.RadioButtonFor(model => model.CompletedTerminationAction, Evsano.API.Settings.TerminationActions.Redirect, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.CompletedTerminationAction, Evsano.API.Settings.TerminationActions.RedirectToUrl, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -185,7 +186,7 @@ WriteLiteral("\r\n                        </label>\r\n                        <d
 
 WriteLiteral("                            ");
 
-       Write(Html.TextBoxFor(model => model.CompletedTerminationActionRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.CompletedTerminationAction != Evsano.API.Settings.TerminationActions.Redirect)));
+       Write(Html.TextBoxFor(model => model.CompletedTerminationActionRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.CompletedTerminationAction != Evsano.API.Settings.TerminationActions.RedirectToUrl)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -206,7 +207,7 @@ WriteLiteral("?</div>\r\n                <div class=\"field\">\r\n              
 "              <label>");
 
             // Default option with no text box, as in the completed section.
-            Write(Html.RadioButtonFor(model => model.ScreenedOutTerminationAction, Evsano.API.Settings.TerminationActions.Default, Html.GetHtmlAttributes(Model.IsReadonly)));
+            Write(Html.RadioButtonFor(model => model.ScreenedOutTerminationAction, Evsano.API.Settings.TerminationActions.None, Html.GetHtmlAttributes(Model.IsReadonly)));
 
 WriteLiteral(" ");
 
@@ -218,7 +219,7 @@ WriteLiteral("</label>\r\n                    </div>\r\n                    <div
 WriteLiteral("                            ");
 
        // Screened-out endings use the same three TerminationActions values.
-       Write(Html.RadioButtonFor(model => model.ScreenedOutTerminationAction, Evsano.API.Settings.TerminationActions.Message, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.ScreenedOutTerminationAction, Evsano.API.Settings.TerminationActions.DisplayMessage, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -237,7 +238,7 @@ WriteLiteral("\r\n");
 
 WriteLiteral("                            ");
 
-       Write(Html.TextBoxFor(model => model.ScreenedOutTerminationActionMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.ScreenedOutTerminationAction != Evsano.API.Settings.TerminationActions.Message)));
+       Write(Html.TextBoxFor(model => model.ScreenedOutTerminationActionMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.ScreenedOutTerminationAction != Evsano.API.Settings.TerminationActions.DisplayMessage)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -249,7 +250,7 @@ WriteLiteral("</div>\r\n                        </div>\r\n                    </
 
 WriteLiteral("                            ");
 
-       Write(Html.RadioButtonFor(model => model.ScreenedOutTerminationAction, Evsano.API.Settings.TerminationActions.Redirect, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.ScreenedOutTerminationAction, Evsano.API.Settings.TerminationActions.RedirectToUrl, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -262,7 +263,7 @@ WriteLiteral("\r\n                        </label>\r\n                        <d
 
 WriteLiteral("                            ");
 
-       Write(Html.TextBoxFor(model => model.ScreenedOutTerminationActionRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.ScreenedOutTerminationAction != Evsano.API.Settings.TerminationActions.Redirect)));
+       Write(Html.TextBoxFor(model => model.ScreenedOutTerminationActionRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.ScreenedOutTerminationAction != Evsano.API.Settings.TerminationActions.RedirectToUrl)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -283,7 +284,7 @@ WriteLiteral("?</div>\r\n                <div class=\"field\">\r\n              
 "              <label>");
 
             // Default option with no text box, as in the completed section.
-            Write(Html.RadioButtonFor(model => model.InterruptedTerminationAction, Evsano.API.Settings.TerminationActions.Default, Html.GetHtmlAttributes(Model.IsReadonly)));
+            Write(Html.RadioButtonFor(model => model.InterruptedTerminationAction, Evsano.API.Settings.TerminationActions.None, Html.GetHtmlAttributes(Model.IsReadonly)));
 
 WriteLiteral(" ");
 
@@ -295,7 +296,7 @@ WriteLiteral("</label>\r\n                    </div>\r\n                    <div
 WriteLiteral("                            ");
 
        // Interrupted endings use the same three TerminationActions values.
-       Write(Html.RadioButtonFor(model => model.InterruptedTerminationAction, Evsano.API.Settings.TerminationActions.Message, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.InterruptedTerminationAction, Evsano.API.Settings.TerminationActions.DisplayMessage, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -314,7 +315,7 @@ WriteLiteral("\r\n");
 
 WriteLiteral("                            ");
 
-       Write(Html.TextBoxFor(model => model.InterruptedTerminationActionMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.InterruptedTerminationAction != Evsano.API.Settings.TerminationActions.Message)));
+       Write(Html.TextBoxFor(model => model.InterruptedTerminationActionMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.InterruptedTerminationAction != Evsano.API.Settings.TerminationActions.DisplayMessage)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -326,7 +327,7 @@ WriteLiteral("</div>\r\n                        </div>\r\n                    </
 
 WriteLiteral("                            ");
 
-       Write(Html.RadioButtonFor(model => model.InterruptedTerminationAction, Evsano.API.Settings.TerminationActions.Redirect, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.InterruptedTerminationAction, Evsano.API.Settings.TerminationActions.RedirectToUrl, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -339,7 +340,7 @@ WriteLiteral("\r\n                        </label>\r\n                        <d
 
 WriteLiteral("                            ");
 
-       Write(Html.TextBoxFor(model => model.InterruptedTerminationActionRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.InterruptedTerminationAction != Evsano.API.Settings.TerminationActions.Redirect)));
+       Write(Html.TextBoxFor(model => model.InterruptedTerminationActionRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.InterruptedTerminationAction != Evsano.API.Settings.TerminationActions.RedirectToUrl)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -359,10 +360,7 @@ WriteLiteral("</div>\r\n        <div class=\"content\">\r\n            <div clas
 WriteLiteral("?</div>\r\n                <div class=\"field\">\r\n                    <div>\r\n          " +
 "              <label>");
 
-            // The Screenout value is labelled DoNothing here. The stored enum value and the
-            // visible label differ, so changing either one changes what staff think they are
-            // choosing.
-            Write(Html.RadioButtonFor(model => model.QuotaMetOrClosedAction, Evsano.API.Settings.QuotaMetOrCloseActions.Screenout, Html.GetHtmlAttributes(Model.IsReadonly)));
+            Write(Html.RadioButtonFor(model => model.QuotaMetOrClosedAction, Evsano.API.Settings.QuotaMetOrCloseActions.DoNothing, Html.GetHtmlAttributes(Model.IsReadonly)));
 
 WriteLiteral(" ");
 
@@ -375,7 +373,7 @@ WriteLiteral("                            ");
 
        // The quota section uses QuotaMetOrCloseActions, not TerminationActions. The
        // Message/Redirect comparisons in this section must use that enum too.
-       Write(Html.RadioButtonFor(model => model.QuotaMetOrClosedAction, Evsano.API.Settings.QuotaMetOrCloseActions.Message, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.QuotaMetOrClosedAction, Evsano.API.Settings.QuotaMetOrCloseActions.DisplayMessageAndExit, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -395,7 +393,7 @@ WriteLiteral("\r\n");
 WriteLiteral("                            ");
 
        // The flag is true unless Message is the chosen quota action and the page is editable.
-       Write(Html.TextBoxFor(model => model.QuotaMetOrClosedMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.QuotaMetOrClosedAction != Evsano.API.Settings.QuotaMetOrCloseActions.Message)));
+       Write(Html.TextBoxFor(model => model.QuotaMetOrClosedMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.QuotaMetOrClosedAction != Evsano.API.Settings.QuotaMetOrCloseActions.DisplayMessageAndExit)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -407,7 +405,7 @@ WriteLiteral("</div>\r\n                        </div>\r\n                    </
 
 WriteLiteral("                            ");
 
-       Write(Html.RadioButtonFor(model => model.QuotaMetOrClosedAction, Evsano.API.Settings.QuotaMetOrCloseActions.Redirect, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.QuotaMetOrClosedAction, Evsano.API.Settings.QuotaMetOrCloseActions.RedirectToUrl, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -421,7 +419,7 @@ WriteLiteral("\r\n                        </label>\r\n                        <d
 WriteLiteral("                            ");
 
        // The flag is true unless Redirect is the chosen quota action and the page is editable.
-       Write(Html.TextBoxFor(model => model.QuotaMetOrClosedRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.QuotaMetOrClosedAction != Evsano.API.Settings.QuotaMetOrCloseActions.Redirect)));
+       Write(Html.TextBoxFor(model => model.QuotaMetOrClosedRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.QuotaMetOrClosedAction != Evsano.API.Settings.QuotaMetOrCloseActions.RedirectToUrl)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -445,7 +443,7 @@ WriteLiteral("                            ");
 
        // Inactive surveys offer only Message or Redirect, with no Default option. One of the two
        // radios is only checked when the model value matches it.
-       Write(Html.RadioButtonFor(model => model.InactiveSurveyAction, Evsano.API.Settings.TerminationActions.Message, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.InactiveSurveyAction, Evsano.API.Settings.TerminationActions.DisplayMessage, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -464,7 +462,7 @@ WriteLiteral("\r\n");
 
 WriteLiteral("                            ");
 
-       Write(Html.TextBoxFor(model => model.InactiveSurveyActionMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.InactiveSurveyAction != Evsano.API.Settings.TerminationActions.Message)));
+       Write(Html.TextBoxFor(model => model.InactiveSurveyActionMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.InactiveSurveyAction != Evsano.API.Settings.TerminationActions.DisplayMessage)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -476,7 +474,7 @@ WriteLiteral("</div>\r\n                        </div>\r\n                    </
 
 WriteLiteral("                            ");
 
-       Write(Html.RadioButtonFor(model => model.InactiveSurveyAction, Evsano.API.Settings.TerminationActions.Redirect, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.InactiveSurveyAction, Evsano.API.Settings.TerminationActions.RedirectToUrl, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -489,7 +487,7 @@ WriteLiteral("\r\n                        </label>\r\n                        <d
 
 WriteLiteral("                            ");
 
-       Write(Html.TextBoxFor(model => model.InactiveSurveyActionRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.InactiveSurveyAction != Evsano.API.Settings.TerminationActions.Redirect)));
+       Write(Html.TextBoxFor(model => model.InactiveSurveyActionRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.InactiveSurveyAction != Evsano.API.Settings.TerminationActions.RedirectToUrl)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -513,7 +511,7 @@ WriteLiteral("                            ");
 
        // Repeat visits use their own SurveyReaccessActions enum. The comparisons below have to
        // match it.
-       Write(Html.RadioButtonFor(model => model.SurveyReaccessAction, Evsano.API.Settings.SurveyReaccessActions.Message, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.SurveyReaccessAction, Evsano.API.Settings.SurveyReaccessActions.DisplayMessage, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -532,7 +530,7 @@ WriteLiteral("\r\n");
 
 WriteLiteral("                            ");
 
-       Write(Html.TextBoxFor(model => model.SurveyReaccessActionMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.SurveyReaccessAction != Evsano.API.Settings.SurveyReaccessActions.Message)));
+       Write(Html.TextBoxFor(model => model.SurveyReaccessActionMessage, Html.GetHtmlAttributes(Model.IsReadonly || Model.SurveyReaccessAction != Evsano.API.Settings.SurveyReaccessActions.DisplayMessage)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
@@ -544,7 +542,7 @@ WriteLiteral("</div>\r\n                        </div>\r\n                    </
 
 WriteLiteral("                            ");
 
-       Write(Html.RadioButtonFor(model => model.SurveyReaccessAction, Evsano.API.Settings.SurveyReaccessActions.Redirect, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
+       Write(Html.RadioButtonFor(model => model.SurveyReaccessAction, Evsano.API.Settings.SurveyReaccessActions.RedirectToUrl, Html.GetHtmlAttributes("h-toggleDisableableSection", Model.IsReadonly)));
 
 WriteLiteral("\r\n");
 
@@ -557,7 +555,7 @@ WriteLiteral("\r\n                        </label>\r\n                        <d
 
 WriteLiteral("                            ");
 
-       Write(Html.TextBoxFor(model => model.SurveyReaccessActionRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.SurveyReaccessAction != Evsano.API.Settings.SurveyReaccessActions.Redirect)));
+       Write(Html.TextBoxFor(model => model.SurveyReaccessActionRedirectURL, Html.GetHtmlAttributes(Model.IsReadonly || Model.SurveyReaccessAction != Evsano.API.Settings.SurveyReaccessActions.RedirectToUrl)));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
