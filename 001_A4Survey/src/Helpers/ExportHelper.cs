@@ -211,7 +211,7 @@ namespace A4Survey.Helpers
 						messageHTML.Append("<br><br>").AppendFormat(ErrorMessages.MissingColumnErrors, model.MissingColumnErrors, model.GetErrorMessage(UpdatePanelistError.MissingColumn));
 
 					if (model.InvalidEmailErrors > 0)
-						messageHTML.Append("<br><br>").AppendFormat(ErrorMessages.InvalidEmailErrors, model.InvalidEmailErrors, model.GetErrorMessage(UpdatePanelistError.InvalidEmailAddress));
+						messageHTML.Append("<br><br>").AppendFormat(ErrorMessages.InvalidEmailErrors, model.InvalidEmailErrors, model.GetErrorMessage(UpdatePanelistError.InvalidEmail));
 
                     if (model.InvalidPhoneErrors > 0)
 						messageHTML.Append("<br><br>").AppendFormat(ErrorMessages.InvalidPhoneErrors, model.InvalidPhoneErrors, model.GetErrorMessage(UpdatePanelistError.InvalidPhone));

@@ -25,8 +25,8 @@ namespace A4Survey.Controllers.Panel
     /// Every action needs the people panel licence feature and permission to view samples; the
     /// modify and delete actions also check their own permissions.
     /// </summary>
-    [LicenseFeatureFilter(FeatureType.PeoplePanel)]
-    [PanelAuthorizationFilter(PanelPermissions.CanViewSamples)]
+    [LicenseFeatureFilter(FeatureType.Panel)]
+    [PanelAuthorizationFilter(PanelPermissions.ViewSample)]
     public class SamplesController : Controller
     {
         private TaskFacade taskFacade;
@@ -58,8 +58,8 @@ namespace A4Survey.Controllers.Panel
 
             // The view gets these flags for display only; deleting is checked again in
             // DeleteSelected on the server.
-            model.CanModify = securityFacade.HasPermission(PanelPermissions.CanModifySample, Session.User.Id);
-            model.CanDelete = securityFacade.HasPermission(PanelPermissions.CanDeleteSample, Session.User.Id);
+            model.CanModify = securityFacade.HasPermission(PanelPermissions.ModifySample, Session.User.Id);
+            model.CanDelete = securityFacade.HasPermission(PanelPermissions.DeleteSample, Session.User.Id);
             model.CanReadPII = securityFacade.CanReadPII(Session.User.Id);
             model.HasCustomExport = panelService.PanelCustomExport.HasCustomExport(Session.PanelId);
 
@@ -129,7 +129,7 @@ namespace A4Survey.Controllers.Panel
             return View(model);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.CanModifySample)]
+        [PanelAuthorizationFilter(PanelPermissions.ModifySample)]
         public ActionResult LinkToSurvey(int sampleId)
         {
             var model = new LinkToSurveyViewModel()
@@ -141,7 +141,7 @@ namespace A4Survey.Controllers.Panel
 
         [HttpPost]
         [CloseDialogFilter]
-        [PanelAuthorizationFilter(PanelPermissions.CanModifySample)]
+        [PanelAuthorizationFilter(PanelPermissions.ModifySample)]
         public ActionResult LinkToSurvey(LinkToSurveyViewModel model)
         {
             // A sample id below 1 cannot name a stored sample, so nothing is queued.
@@ -220,7 +220,7 @@ namespace A4Survey.Controllers.Panel
             bool result = false;
             // Without the delete permission nothing is removed and the response data is false
             // rather than an error.
-            if (securityFacade.HasPermission(PanelPermissions.CanDeleteSample, Session.User.Id))
+            if (securityFacade.HasPermission(PanelPermissions.DeleteSample, Session.User.Id))
             {
                 panelService.PanelSample.DeleteSamples(Session.PanelId, ids);
                 result = true;

@@ -22,7 +22,7 @@ namespace A4Survey.Controllers.Project.Extraction
 {
     [Authorize]
     [CommandCenterFilter]
-    [ProjectAuthorizationFilter(ObjectPermission.ExtractionsAndRemoteExport)]
+    [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_EXTRACT)]
     public class ExtractionController : Controller
     {
         /// <summary>

@@ -22,7 +22,7 @@ namespace A4Survey.Controllers.Project.FilesManager
 {
 	[Authorize]
     [CommandCenterFilter]
-    [ProjectAuthorizationFilter(ObjectPermission.ViewProject)]
+    [ProjectAuthorizationFilter(ObjectPermission.View)]
     [MultiModeFeatureFilter(FeaturePermission.FileManager)]
 	public class FilesManagerController : Controller
 	{

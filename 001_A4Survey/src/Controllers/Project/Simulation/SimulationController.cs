@@ -22,7 +22,7 @@ namespace A4Survey.Controllers.Project.Simulation
 {
     [Authorize]
     [CommandCenterFilter]
-    [ProjectAuthorizationFilter(ObjectPermission.ViewProject)]
+    [ProjectAuthorizationFilter(ObjectPermission.View)]
     public class SimulationController : Controller
     {
         public ActionResult Index(int projectId)

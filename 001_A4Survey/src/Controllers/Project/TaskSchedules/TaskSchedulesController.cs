@@ -14,7 +14,7 @@ using System.Web.Mvc;
 
 namespace A4Survey.Controllers.Project.TaskSchedules
 {
-    [MultiModeFeatureFilter(FeaturePermission.Project_TaskSchedule)]
+    [MultiModeFeatureFilter(FeaturePermission.USM_CC_USE_TASKSSCHEDULER)]
     public class TaskSchedulesController : Controller
     {
         public ActionResult Index()

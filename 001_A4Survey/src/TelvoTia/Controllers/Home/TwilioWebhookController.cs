@@ -1,4 +1,3 @@
-using TelvoTia.Helpers;
 using Evsano.API.Analyze;
 using Evsano.API.DTO.Themes.V2;
 using Evsano.API.Enums;
@@ -64,7 +63,7 @@ namespace TelvoTia.Controllers.Home
                         errorMessage = string.IsNullOrWhiteSpace(message) ? $"Unable to send message to recipient (Errorcode {errorCode})" : message;
                     }
 
-                    dataContext.Distribute.CreateSMSDistributionHistory(surveyId, distributionId, respondentId, phone, GetSMSMessageStatus(messageStatus, errorCode), errorMessage);
+                    dataContext.Distribute.CreateSMSDistributionHistory(surveyId, distributionId, respondentId, phone, GetSMSMessageStatus(messageStatus, errorCode), errorMessage, null);
 
                     if (new[] { "undelivered", "failed" }.Any(i => i.Equals(messageStatus, StringComparison.OrdinalIgnoreCase)))
                     {
@@ -97,20 +96,20 @@ namespace TelvoTia.Controllers.Home
                 {
                     if (TwilioStatusHandler.STOPMESSAGES.Any(i => i.Equals(body, StringComparison.OrdinalIgnoreCase)))
                     {
-                        DataContext.Get(outSMS.ClientId).Distribute.AddExclusion(new ExclusionListItemDTO
+                        DataContext.Get(outSMS.ClientId.Value).Distribute.AddExclusion(new ExclusionListItemDTO
                         {
                             Phone = from
-                        });
+                        }, 0);
                         replyMessage = InlineTexts.TwilioStopMessage;
                     }
                     else if (TwilioStatusHandler.STARTMESSAGES.Any(i => i.Equals(body, StringComparison.OrdinalIgnoreCase)))
                     {
-                        DataContext.Get(outSMS.ClientId).Distribute.DeleteExclusionListNumberByPhone(from);
+                        DataContext.Get(outSMS.ClientId.Value).Distribute.DeleteExclusionListNumberByPhone(from, 0);
                         replyMessage = InlineTexts.TwilioStartMessage;
                     }
                     else if (TwilioStatusHandler.HELPMESSAGES.Any(i => i.Equals(body, StringComparison.OrdinalIgnoreCase)))
                     {
-                        replyMessage = GetReplyMessage(outSMS, SMSReplyMessageType.HELP, InlineTexts.TwilioHelpMessage);
+                        replyMessage = GetReplyMessage(outSMS, SMSReplyMessageType.Help, InlineTexts.TwilioHelpMessage);
                     }
                 }
             }
