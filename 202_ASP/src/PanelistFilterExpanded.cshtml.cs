@@ -15,21 +15,9 @@ namespace ASP {
     using System.Web.WebPages;
     using A4Survey;
     using Evsano.API;
-    using Evsano.API.IEnumerable;
-    using Evsano.Localization.Entities;
-    using Evsano.Reporting.Entities;
-    using Evsano.Resources;
-    using Evsano.Survey.API;
-    using Evsano.Survey.API.Components;
-    using Evsano.Survey.API.Components.MetaDataProviders;
-    using Evsano.Survey.API.Components.Views;
-    using Evsano.Survey.API.Components.Views.ComponentLayout;
-    using Evsano.Survey.API.Survey;
-    using Evsano.Survey.Providers;
     using A4Survey.Helpers;
     using Resources;
 
-using Evsano.Resources;
 using A4Survey.Areas.Panel.Models;
 
     [System.Runtime.CompilerServices.CompilerGeneratedAttribute()]

@@ -139,7 +139,7 @@ WriteLiteral(">\r\n");
 
 WriteLiteral("            ");
 
- Write(Html.RenderButtonDropDown(new[] { new ButtonDropDownOptionModel(Resources.Labels.ExportToExcel, new { @class = "h-export-excel-projects button-exportexcel" }) }, className: "h-actionsMenu button-group-actions"));
+ Write(Html.RenderButtonDropDown(new[] { new ButtonDropDownOptionModel(Resources.Labels.ExportToExcel, new { @class = "h-export-excel-projects button-exportexcel" }) }, containerClasses: "h-actionsMenu button-group-actions"));
 
 WriteLiteral("\r\n\r\n");
 

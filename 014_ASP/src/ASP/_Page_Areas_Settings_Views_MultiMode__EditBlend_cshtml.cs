@@ -24,7 +24,6 @@ namespace ASP {
     
     #line default
     #line hidden
-    using Evsano.Resources;
     using A4Survey.Helpers.Recording_Studio;
     using A4Survey.Helpers.Managers;
     

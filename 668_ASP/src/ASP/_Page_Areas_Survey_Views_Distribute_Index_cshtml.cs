@@ -257,10 +257,10 @@ WriteLiteral("            ");
             Write(Html.RenderButtonDropDown(new[]
                                             {
                                                 new ButtonDropDownOptionModel(Resources.InlineTexts.CopyDistribution, Model.CanSendEmails || Model.CanCreateSMSDistribution, new {@class= "h-copyDistribution button-copyfrom" }),
-                                                new ButtonDropDownOptionModel(line: true, showLine: Model.CanSendEmails || Model.CanCreateSMSDistribution),
+                                                new ButtonDropDownOptionModel(divider: true, visible: Model.CanSendEmails || Model.CanCreateSMSDistribution),
                                                 new ButtonDropDownOptionModel(Labels.ViewDistributionSummary, new {@class= "h-viewSummary" }),
                                                 new ButtonDropDownOptionModel(Labels.DisplayAmazonSESInformation, Model.IsAmazonSES, new { @class = "h-displayAmazonSESInfo" }),
-                                                new ButtonDropDownOptionModel(line: true, showLine: true),
+                                                new ButtonDropDownOptionModel(divider: true, visible: true),
                                                 new ButtonDropDownOptionModel(Labels.ExportBounces, new {@class = "h-exportBounces" }),
                                                 new ButtonDropDownOptionModel(Labels.ExportUndelivered, Model.CanCreateSMSDistribution, new {@class = "h-exportUndelivered" }),
                                             },
