@@ -6,11 +6,7 @@ using System.Web.WebPages.Html;
 
 using System;
 using System.IO;
-using A4Survey.Auth;
-using A4Survey.Auth.Extensions;
 using Evsano.Resources;
-using A4Survey.Areas.Survey.Utilities;
-using A4Survey.Subscriptions;
 using System.Web.Optimization;
     
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
@@ -172,7 +168,7 @@ Write(Scripts.Render("~/bundles/panel/samples"));
 
             WriteLiteral("        ");
 
-   Write(Html.WriteSecurityJS(Model.CanModify, Model.CanDelete));
+   Write(SecurityHelper.WriteSecurityJS(Model.CanModify, Model.CanDelete));
 
             WriteLiteral("\r\n    </script>\r\n");
 
