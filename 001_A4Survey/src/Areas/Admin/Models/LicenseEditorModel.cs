@@ -57,9 +57,9 @@ namespace A4Survey.Areas.Admin.Models
             // setting is not read. Otherwise the stored setting is used, defaulting to false when
             // absent.
             EnableTorriraIntelligence = Evsano.Data.DataContext.Current.ClientId == 0 ? false : Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableTorriraIntelligence.ToString(), false);
-            EnableAutoTranslate = Evsano.Data.DataContext.Current.ClientId == 0 ? false : Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.TorriraAutoTranslate.ToString(), false);
+            EnableAutoTranslate = Evsano.Data.DataContext.Current.ClientId == 0 ? false : Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableAutoTranslate.ToString(), false);
             EnableTextHighlighter = Evsano.Data.DataContext.Current.ClientId == 0 ? false : Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableTextHighlighter.ToString(), false);
-            EnableHeatMap = Evsano.Data.DataContext.Current.ClientId == 0 ? false : Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableHeatMapFeature.ToString(), false);
+            EnableHeatMap = Evsano.Data.DataContext.Current.ClientId == 0 ? false : Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableHeatMap.ToString(), false);
 
         }
 
@@ -72,9 +72,9 @@ namespace A4Survey.Areas.Admin.Models
             this.IsClientLicense = clientLicense;
             InitLicenseFromPackage(package);
             EnableTorriraIntelligence = Evsano.Data.DataContext.Current.ClientId == 0 ? false : Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableTorriraIntelligence.ToString(), false);
-            EnableAutoTranslate = Evsano.Data.DataContext.Current.ClientId == 0 ? false : Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.TorriraAutoTranslate.ToString(), false);
+            EnableAutoTranslate = Evsano.Data.DataContext.Current.ClientId == 0 ? false : Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableAutoTranslate.ToString(), false);
             EnableTextHighlighter = Evsano.Data.DataContext.Current.ClientId == 0 ? false : Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableTextHighlighter.ToString(), false); ;
-            EnableHeatMap = Evsano.Data.DataContext.Current.ClientId == 0 ? false : Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableHeatMapFeature.ToString(), false);
+            EnableHeatMap = Evsano.Data.DataContext.Current.ClientId == 0 ? false : Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableHeatMap.ToString(), false);
 
         }
 
@@ -104,10 +104,10 @@ namespace A4Survey.Areas.Admin.Models
             
             // This constructor reads the client settings without the ClientId 0 check that the
             // other two constructors apply.
-            EnableAutoTranslate = Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.TorriraAutoTranslate.ToString(), false);
+            EnableAutoTranslate = Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableAutoTranslate.ToString(), false);
             EnableTorriraIntelligence = Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableTorriraIntelligence.ToString(), false);
             EnableTextHighlighter = Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableTextHighlighter.ToString(), false);
-            EnableHeatMap = Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableHeatMapFeature.ToString(), false);
+            EnableHeatMap = Evsano.Data.DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableHeatMap.ToString(), false);
         }
 
         public bool IsReadOnly { get; private set; }
@@ -234,34 +234,34 @@ namespace A4Survey.Areas.Admin.Models
             {
                 switch (f.FeatureType)
                 {
-                    case FeatureType.WebAPI:
+                    case FeatureType.WebApi:
                         // A package feature counts as enabled only when its Value is exactly 1.
                         // Any other value, including 2 or -1, leaves it disabled.
-                        this.WebAPI = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.WebAPI };
+                        this.WebAPI = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.WebApi };
                         break;
                     case FeatureType.Panel:
                         this.Panel = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.Panel };
                         break;
-                    case FeatureType.AdvanceLogic:
-                        this.AdvanceLogic = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.AdvanceLogic };
+                    case FeatureType.AdvancedLogic:
+                        this.AdvanceLogic = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.AdvancedLogic };
                         break;
                     case FeatureType.Quotas:
                         this.Quotas = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.Quotas };
                         break;
-                    case FeatureType.DataProcessing:
-                        this.DataProcessing = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.DataProcessing };
+                    case FeatureType.AdvancedDataProcessing:
+                        this.DataProcessing = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.AdvancedDataProcessing };
                         break;
-                    case FeatureType.Reporting:
-                        this.Reporting = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.Reporting };
+                    case FeatureType.AdvancedReporting:
+                        this.Reporting = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.AdvancedReporting };
                         break;
-                    case FeatureType.UserPermissions:
-                        this.UserPermissions = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.UserPermissions };
+                    case FeatureType.ManageUserPermissions:
+                        this.UserPermissions = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.ManageUserPermissions };
                         break;
-                    case FeatureType.LookupTable:
-                        this.LookupTable = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.LookupTable };
+                    case FeatureType.LookupTables:
+                        this.LookupTable = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.LookupTables };
                         break;
-                    case FeatureType.FileUpload:
-                        this.FileUpload = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.FileUpload };
+                    case FeatureType.FileUploadQuestion:
+                        this.FileUpload = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.FileUploadQuestion };
                         break;
                     case FeatureType.Offline:
                         this.Offline = new LicenseFeatureDTO() { Enabled = f.Value == 1, Type = FeatureType.Offline };
@@ -276,11 +276,11 @@ namespace A4Survey.Areas.Admin.Models
             {
                 switch (c.CounterType)
                 {
-                    case LicenseCounterType.MaxSurveys:
+                    case LicenseCounterType.TotalSurveys:
                         // In a package record a negative Value means unlimited, and MaxValue keeps
                         // the raw number. For example, Value -1 gives MaxValue -1 and Unlimited
                         // true, while Value 0 gives a limit of 0 that is not unlimited.
-                        this.MaxSurveys = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.MaxSurveys };
+                        this.MaxSurveys = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.TotalSurveys };
                         break;
                     case LicenseCounterType.ActiveSurveys:
                         this.MaxActiveSurveys = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.ActiveSurveys };
@@ -294,14 +294,14 @@ namespace A4Survey.Areas.Admin.Models
                     case LicenseCounterType.ConcurrentRespondents:
                         this.ConcurrentRespondents = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.ConcurrentRespondents };
                         break;
-                    case LicenseCounterType.ActiveUsers:
-                        this.MaxActiveUsers = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.ActiveUsers };
+                    case LicenseCounterType.Users:
+                        this.MaxActiveUsers = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.Users };
                         break;
-                    case LicenseCounterType.LibrarySpace:
-                        this.LibrarySpace = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.LibrarySpace };
+                    case LicenseCounterType.FileStorageSpace:
+                        this.LibrarySpace = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.FileStorageSpace };
                         break;
-                    case LicenseCounterType.MonthlyEmails:
-                        this.MonthlyEmails = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.MonthlyEmails };
+                    case LicenseCounterType.EmailInvitations:
+                        this.MonthlyEmails = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.EmailInvitations };
                         break;
                     case LicenseCounterType.Panels:
                         this.Panels = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.Panels };
@@ -309,17 +309,17 @@ namespace A4Survey.Areas.Admin.Models
                     case LicenseCounterType.MobileOfflineResponses:
                         this.MobileOfflineResponses = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.MobileOfflineResponses };
                         break;
-                    case LicenseCounterType.MaxCharacters:
-                        this.MaxCharacters = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.MaxCharacters };
+                    case LicenseCounterType.AutoTranslation:
+                        this.MaxCharacters = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.AutoTranslation };
                         break;
-                    case LicenseCounterType.SentimentAnalysisOnSurveyCompletes:
-                        this.SentimentAnalysisOnSurveyCompletes = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.SentimentAnalysisOnSurveyCompletes };
+                    case LicenseCounterType.SentimentAnalysis:
+                        this.SentimentAnalysisOnSurveyCompletes = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.SentimentAnalysis };
                         break;
-                    case LicenseCounterType.TextHighlightOnSurveyCompletes:
-                        this.TextHighlightOnSurveyCompletes = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.TextHighlightOnSurveyCompletes };
+                    case LicenseCounterType.TextHighlight:
+                        this.TextHighlightOnSurveyCompletes = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.TextHighlight };
                         break;
-                    case LicenseCounterType.ImageHeatMapAnalysis:
-                        this.ImageHeatMapAnalysis = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.ImageHeatMapAnalysis };
+                    case LicenseCounterType.ImageHeatMap:
+                        this.ImageHeatMapAnalysis = new LicenseCounterDTO() { MaxValue = c.Value, Unlimited = c.Value < 0, Type = LicenseCounterType.ImageHeatMap };
                         break;
                 }
             }
@@ -339,31 +339,31 @@ namespace A4Survey.Areas.Admin.Models
             {
                 switch (f.Type)
                 {
-                    case FeatureType.WebAPI:
+                    case FeatureType.WebApi:
                         this.WebAPI = new LicenseFeatureDTO() { Enabled = f.Enabled, Type = f.Type };
                         break;
                     case FeatureType.Panel:
                         this.Panel = new LicenseFeatureDTO() { Enabled = f.Enabled, Type = f.Type };
                         break;
-                    case FeatureType.AdvanceLogic:
+                    case FeatureType.AdvancedLogic:
                         this.AdvanceLogic = new LicenseFeatureDTO() { Enabled = f.Enabled, Type = f.Type };
                         break;
                     case FeatureType.Quotas:
                         this.Quotas = new LicenseFeatureDTO() { Enabled = f.Enabled, Type = f.Type };
                         break;
-                    case FeatureType.DataProcessing:
+                    case FeatureType.AdvancedDataProcessing:
                         this.DataProcessing = new LicenseFeatureDTO() { Enabled = f.Enabled, Type = f.Type };
                         break;
-                    case FeatureType.Reporting:
+                    case FeatureType.AdvancedReporting:
                         this.Reporting = new LicenseFeatureDTO() { Enabled = f.Enabled, Type = f.Type };
                         break;
-                    case FeatureType.UserPermissions:
+                    case FeatureType.ManageUserPermissions:
                         this.UserPermissions = new LicenseFeatureDTO() { Enabled = f.Enabled, Type = f.Type };
                         break;
-                    case FeatureType.LookupTable:
+                    case FeatureType.LookupTables:
                         this.LookupTable = new LicenseFeatureDTO() { Enabled = f.Enabled, Type = f.Type };
                         break;
-                    case FeatureType.FileUpload:
+                    case FeatureType.FileUploadQuestion:
                         this.FileUpload = new LicenseFeatureDTO() { Enabled = f.Enabled, Type = f.Type };
                         break;
                     case FeatureType.Offline:
@@ -379,7 +379,7 @@ namespace A4Survey.Areas.Admin.Models
             {
                 switch (c.Type)
                 {
-                    case LicenseCounterType.MaxSurveys:
+                    case LicenseCounterType.TotalSurveys:
                         this.MaxSurveys = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.Unlimited, Type = c.Type };
                         break;
                     case LicenseCounterType.ActiveSurveys:
@@ -394,13 +394,13 @@ namespace A4Survey.Areas.Admin.Models
                     case LicenseCounterType.ConcurrentRespondents:
                         this.ConcurrentRespondents = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.Unlimited, Type = c.Type };
                         break;
-                    case LicenseCounterType.ActiveUsers:
+                    case LicenseCounterType.Users:
                         this.MaxActiveUsers = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.Unlimited, Type = c.Type };
                         break;
-                    case LicenseCounterType.LibrarySpace:
+                    case LicenseCounterType.FileStorageSpace:
                         this.LibrarySpace = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.Unlimited, Type = c.Type };
                         break;
-                    case LicenseCounterType.MonthlyEmails:
+                    case LicenseCounterType.EmailInvitations:
                         this.MonthlyEmails = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.Unlimited, Type = c.Type };
                         break;
                     case LicenseCounterType.Panels:
@@ -409,16 +409,16 @@ namespace A4Survey.Areas.Admin.Models
                     case LicenseCounterType.MobileOfflineResponses:
                         this.MobileOfflineResponses = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.Unlimited, Type = c.Type };
                         break;
-                    case LicenseCounterType.MaxCharacters:
+                    case LicenseCounterType.AutoTranslation:
                         this.MaxCharacters = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.Unlimited, Type = c.Type };
                         break;
-                    case LicenseCounterType.SentimentAnalysisOnSurveyCompletes:
+                    case LicenseCounterType.SentimentAnalysis:
                         this.SentimentAnalysisOnSurveyCompletes = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.Unlimited, Type = c.Type };
                         break;
-                    case LicenseCounterType.TextHighlightOnSurveyCompletes:
+                    case LicenseCounterType.TextHighlight:
                         this.TextHighlightOnSurveyCompletes = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.Unlimited, Type = c.Type };
                         break;
-                    case LicenseCounterType.ImageHeatMapAnalysis:
+                    case LicenseCounterType.ImageHeatMap:
                         this.ImageHeatMapAnalysis = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.Unlimited, Type = c.Type };
                         break;
                 }
@@ -437,31 +437,31 @@ namespace A4Survey.Areas.Admin.Models
             {
                 switch (f.FeatureTypeEnum)
                 {
-                    case FeatureType.WebAPI:
+                    case FeatureType.WebApi:
                         this.WebAPI = new LicenseFeatureDTO() { Enabled = f.IsEnabled, Type = f.FeatureTypeEnum };
                         break;
                     case FeatureType.Panel:
                         this.Panel = new LicenseFeatureDTO() { Enabled = f.IsEnabled, Type = f.FeatureTypeEnum };
                         break;
-                    case FeatureType.AdvanceLogic:
+                    case FeatureType.AdvancedLogic:
                         this.AdvanceLogic = new LicenseFeatureDTO() { Enabled = f.IsEnabled, Type = f.FeatureTypeEnum };
                         break;
                     case FeatureType.Quotas:
                         this.Quotas = new LicenseFeatureDTO() { Enabled = f.IsEnabled, Type = f.FeatureTypeEnum };
                         break;
-                    case FeatureType.DataProcessing:
+                    case FeatureType.AdvancedDataProcessing:
                         this.DataProcessing = new LicenseFeatureDTO() { Enabled = f.IsEnabled, Type = f.FeatureTypeEnum };
                         break;
-                    case FeatureType.Reporting:
+                    case FeatureType.AdvancedReporting:
                         this.Reporting = new LicenseFeatureDTO() { Enabled = f.IsEnabled, Type = f.FeatureTypeEnum };
                         break;
-                    case FeatureType.UserPermissions:
+                    case FeatureType.ManageUserPermissions:
                         this.UserPermissions = new LicenseFeatureDTO() { Enabled = f.IsEnabled, Type = f.FeatureTypeEnum };
                         break;
-                    case FeatureType.LookupTable:
+                    case FeatureType.LookupTables:
                         this.LookupTable = new LicenseFeatureDTO() { Enabled = f.IsEnabled, Type = f.FeatureTypeEnum };
                         break;
-                    case FeatureType.FileUpload:
+                    case FeatureType.FileUploadQuestion:
                         this.FileUpload = new LicenseFeatureDTO() { Enabled = f.IsEnabled, Type = f.FeatureTypeEnum };
                         break;
                     case FeatureType.Offline:
@@ -477,7 +477,7 @@ namespace A4Survey.Areas.Admin.Models
             {
                 switch (c.CounterTypeEnum)
                 {
-                    case LicenseCounterType.MaxSurveys:
+                    case LicenseCounterType.TotalSurveys:
                         this.MaxSurveys = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.IsUnlimited, Type = c.CounterTypeEnum };
                         break;
                     case LicenseCounterType.ActiveSurveys:
@@ -492,13 +492,13 @@ namespace A4Survey.Areas.Admin.Models
                     case LicenseCounterType.ConcurrentRespondents:
                         this.ConcurrentRespondents = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.IsUnlimited, Type = c.CounterTypeEnum };
                         break;
-                    case LicenseCounterType.ActiveUsers:
+                    case LicenseCounterType.Users:
                         this.MaxActiveUsers = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.IsUnlimited, Type = c.CounterTypeEnum };
                         break;
-                    case LicenseCounterType.LibrarySpace:
+                    case LicenseCounterType.FileStorageSpace:
                         this.LibrarySpace = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.IsUnlimited, Type = c.CounterTypeEnum };
                         break;
-                    case LicenseCounterType.MonthlyEmails:
+                    case LicenseCounterType.EmailInvitations:
                         this.MonthlyEmails = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.IsUnlimited, Type = c.CounterTypeEnum };
                         break;
                     case LicenseCounterType.Panels:
@@ -507,16 +507,16 @@ namespace A4Survey.Areas.Admin.Models
                     case LicenseCounterType.MobileOfflineResponses:
                         this.MobileOfflineResponses = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.IsUnlimited, Type = c.CounterTypeEnum };
                         break;
-                    case LicenseCounterType.MaxCharacters:
+                    case LicenseCounterType.AutoTranslation:
                         this.MaxCharacters = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.IsUnlimited, Type = c.CounterTypeEnum };
                         break;
-                    case LicenseCounterType.SentimentAnalysisOnSurveyCompletes:
+                    case LicenseCounterType.SentimentAnalysis:
                         this.SentimentAnalysisOnSurveyCompletes = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.IsUnlimited, Type = c.CounterTypeEnum };
                         break;
-                    case LicenseCounterType.TextHighlightOnSurveyCompletes:
+                    case LicenseCounterType.TextHighlight:
                         this.TextHighlightOnSurveyCompletes = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.IsUnlimited, Type = c.CounterTypeEnum };
                         break;
-                    case LicenseCounterType.ImageHeatMapAnalysis:
+                    case LicenseCounterType.ImageHeatMap:
                         this.ImageHeatMapAnalysis = new LicenseCounterDTO() { MaxValue = c.MaxValue, Unlimited = c.IsUnlimited, Type = c.CounterTypeEnum };
                         break;
                 }
@@ -529,32 +529,32 @@ namespace A4Survey.Areas.Admin.Models
         /// </summary>
         private void CreateDefaultCountersAndFeatures()
         {
-            this.WebAPI = new LicenseFeatureDTO(FeatureType.WebAPI);
+            this.WebAPI = new LicenseFeatureDTO(FeatureType.WebApi);
             this.Panel = new LicenseFeatureDTO(FeatureType.Panel);
-            this.AdvanceLogic = new LicenseFeatureDTO(FeatureType.AdvanceLogic);
+            this.AdvanceLogic = new LicenseFeatureDTO(FeatureType.AdvancedLogic);
             this.Quotas = new LicenseFeatureDTO(FeatureType.Quotas);
-            this.DataProcessing = new LicenseFeatureDTO(FeatureType.DataProcessing);
-            this.Reporting = new LicenseFeatureDTO(FeatureType.Reporting);
-            this.UserPermissions = new LicenseFeatureDTO(FeatureType.UserPermissions);
-            this.LookupTable = new LicenseFeatureDTO(FeatureType.LookupTable);
-            this.FileUpload = new LicenseFeatureDTO(FeatureType.FileUpload);
+            this.DataProcessing = new LicenseFeatureDTO(FeatureType.AdvancedDataProcessing);
+            this.Reporting = new LicenseFeatureDTO(FeatureType.AdvancedReporting);
+            this.UserPermissions = new LicenseFeatureDTO(FeatureType.ManageUserPermissions);
+            this.LookupTable = new LicenseFeatureDTO(FeatureType.LookupTables);
+            this.FileUpload = new LicenseFeatureDTO(FeatureType.FileUploadQuestion);
             this.Offline = new LicenseFeatureDTO(FeatureType.Offline);
             this.SMS = new LicenseFeatureDTO(FeatureType.SMS);
-            this.MaxSurveys = new LicenseCounterDTO(LicenseCounterType.MaxSurveys);
+            this.MaxSurveys = new LicenseCounterDTO(LicenseCounterType.TotalSurveys);
             this.MaxActiveSurveys = new LicenseCounterDTO(LicenseCounterType.ActiveSurveys);
             this.CompletedSurveys = new LicenseCounterDTO(LicenseCounterType.CompletedSurveys);
             this.Responses = new LicenseCounterDTO(LicenseCounterType.Responses);
             this.ConcurrentRespondents = new LicenseCounterDTO(LicenseCounterType.ConcurrentRespondents);
-            this.MaxActiveUsers = new LicenseCounterDTO(LicenseCounterType.ActiveUsers);
-            this.LibrarySpace = new LicenseCounterDTO(LicenseCounterType.LibrarySpace);
-            this.MonthlyEmails = new LicenseCounterDTO(LicenseCounterType.MonthlyEmails);
+            this.MaxActiveUsers = new LicenseCounterDTO(LicenseCounterType.Users);
+            this.LibrarySpace = new LicenseCounterDTO(LicenseCounterType.FileStorageSpace);
+            this.MonthlyEmails = new LicenseCounterDTO(LicenseCounterType.EmailInvitations);
             this.Panels = new LicenseCounterDTO(LicenseCounterType.Panels);
             this.MobileOfflineResponses = new LicenseCounterDTO(LicenseCounterType.MobileOfflineResponses);
-            this.MaxCharacters = new LicenseCounterDTO(LicenseCounterType.MaxCharacters);
+            this.MaxCharacters = new LicenseCounterDTO(LicenseCounterType.AutoTranslation);
             //Torrira-AI
-            this.SentimentAnalysisOnSurveyCompletes = new LicenseCounterDTO(LicenseCounterType.SentimentAnalysisOnSurveyCompletes);
-            this.TextHighlightOnSurveyCompletes = new LicenseCounterDTO(LicenseCounterType.TextHighlightOnSurveyCompletes);
-            this.ImageHeatMapAnalysis = new LicenseCounterDTO(LicenseCounterType.ImageHeatMapAnalysis);
+            this.SentimentAnalysisOnSurveyCompletes = new LicenseCounterDTO(LicenseCounterType.SentimentAnalysis);
+            this.TextHighlightOnSurveyCompletes = new LicenseCounterDTO(LicenseCounterType.TextHighlight);
+            this.ImageHeatMapAnalysis = new LicenseCounterDTO(LicenseCounterType.ImageHeatMap);
         }
 
         /// <summary>
@@ -569,7 +569,7 @@ namespace A4Survey.Areas.Admin.Models
 
             if (WebAPI != null && WebAPI.Enabled)
             {
-                features.Add(FeatureType.WebAPI);
+                features.Add(FeatureType.WebApi);
             }
             if (this.Panel != null && this.Panel.Enabled)
             {
@@ -577,7 +577,7 @@ namespace A4Survey.Areas.Admin.Models
             }
             if (AdvanceLogic != null && AdvanceLogic.Enabled)
             {
-                features.Add(FeatureType.AdvanceLogic);
+                features.Add(FeatureType.AdvancedLogic);
             }
             if (Quotas != null && Quotas.Enabled)
             {
@@ -585,23 +585,23 @@ namespace A4Survey.Areas.Admin.Models
             }
             if (DataProcessing != null && DataProcessing.Enabled)
             {
-                features.Add(FeatureType.DataProcessing);
+                features.Add(FeatureType.AdvancedDataProcessing);
             }
             if (this.Reporting != null && this.Reporting.Enabled)
             {
-                features.Add(FeatureType.Reporting);
+                features.Add(FeatureType.AdvancedReporting);
             }
             if (UserPermissions != null && UserPermissions.Enabled)
             {
-                features.Add(FeatureType.UserPermissions);
+                features.Add(FeatureType.ManageUserPermissions);
             }
             if (LookupTable != null && LookupTable.Enabled)
             {
-                features.Add(FeatureType.LookupTable);
+                features.Add(FeatureType.LookupTables);
             }
             if (FileUpload != null && FileUpload.Enabled)
             {
-                features.Add(FeatureType.FileUpload);
+                features.Add(FeatureType.FileUploadQuestion);
             }
             if (Offline != null && Offline.Enabled)
             {
@@ -627,23 +627,23 @@ namespace A4Survey.Areas.Admin.Models
             // GetValueOrDefault turns a missing MaxValue into 0, so a null limit is sent on as 0
             // with the Unlimited flag unchanged. For example, MaxValue null and Unlimited true
             // gives CounterValue(0, true).
-            counters.Add(LicenseCounterType.MaxSurveys, new Evsano.Data.Licensing.CounterValue(MaxSurveys.MaxValue.GetValueOrDefault(), MaxSurveys.Unlimited));
+            counters.Add(LicenseCounterType.TotalSurveys, new Evsano.Data.Licensing.CounterValue(MaxSurveys.MaxValue.GetValueOrDefault(), MaxSurveys.Unlimited));
             counters.Add(LicenseCounterType.ActiveSurveys, new Evsano.Data.Licensing.CounterValue(MaxActiveSurveys.MaxValue.GetValueOrDefault(), MaxActiveSurveys.Unlimited));
             counters.Add(LicenseCounterType.CompletedSurveys, new Evsano.Data.Licensing.CounterValue(CompletedSurveys.MaxValue.GetValueOrDefault(), CompletedSurveys.Unlimited));
             counters.Add(LicenseCounterType.Responses, new Evsano.Data.Licensing.CounterValue(Responses.MaxValue.GetValueOrDefault(), Responses.Unlimited));
             counters.Add(LicenseCounterType.ConcurrentRespondents, new Evsano.Data.Licensing.CounterValue(ConcurrentRespondents.MaxValue.GetValueOrDefault(), ConcurrentRespondents.Unlimited));
-            counters.Add(LicenseCounterType.ActiveUsers, new Evsano.Data.Licensing.CounterValue(MaxActiveUsers.MaxValue.GetValueOrDefault(), MaxActiveUsers.Unlimited));
-            counters.Add(LicenseCounterType.LibrarySpace, new Evsano.Data.Licensing.CounterValue(LibrarySpace.MaxValue.GetValueOrDefault(), LibrarySpace.Unlimited));
-            counters.Add(LicenseCounterType.MonthlyEmails, new Evsano.Data.Licensing.CounterValue(MonthlyEmails.MaxValue.GetValueOrDefault(), MonthlyEmails.Unlimited));
+            counters.Add(LicenseCounterType.Users, new Evsano.Data.Licensing.CounterValue(MaxActiveUsers.MaxValue.GetValueOrDefault(), MaxActiveUsers.Unlimited));
+            counters.Add(LicenseCounterType.FileStorageSpace, new Evsano.Data.Licensing.CounterValue(LibrarySpace.MaxValue.GetValueOrDefault(), LibrarySpace.Unlimited));
+            counters.Add(LicenseCounterType.EmailInvitations, new Evsano.Data.Licensing.CounterValue(MonthlyEmails.MaxValue.GetValueOrDefault(), MonthlyEmails.Unlimited));
             counters.Add(LicenseCounterType.Panels, new Evsano.Data.Licensing.CounterValue(Panels.MaxValue.GetValueOrDefault(), Panels.Unlimited));
             counters.Add(LicenseCounterType.MobileOfflineResponses, new Evsano.Data.Licensing.CounterValue(MobileOfflineResponses.MaxValue.GetValueOrDefault(), MobileOfflineResponses.Unlimited));
             // These last four counters use null-conditional access, so a counter left null still
             // yields a value of 0 and not unlimited. The eleven counters above are dereferenced
             // directly and rely on one of the Init methods, or model binding, having set them.
-            counters.Add(LicenseCounterType.MaxCharacters, new Evsano.Data.Licensing.CounterValue(MaxCharacters?.MaxValue.GetValueOrDefault() ?? 0, MaxCharacters?.Unlimited ?? false));
-            counters.Add(LicenseCounterType.SentimentAnalysisOnSurveyCompletes, new Evsano.Data.Licensing.CounterValue(SentimentAnalysisOnSurveyCompletes?.MaxValue.GetValueOrDefault() ?? 0, SentimentAnalysisOnSurveyCompletes?.Unlimited ?? false));
-            counters.Add(LicenseCounterType.TextHighlightOnSurveyCompletes, new Evsano.Data.Licensing.CounterValue(TextHighlightOnSurveyCompletes?.MaxValue.GetValueOrDefault() ?? 0, TextHighlightOnSurveyCompletes?.Unlimited ?? false));
-            counters.Add(LicenseCounterType.ImageHeatMapAnalysis, new Evsano.Data.Licensing.CounterValue(ImageHeatMapAnalysis?.MaxValue.GetValueOrDefault() ?? 0, ImageHeatMapAnalysis?.Unlimited ?? false));
+            counters.Add(LicenseCounterType.AutoTranslation, new Evsano.Data.Licensing.CounterValue(MaxCharacters?.MaxValue.GetValueOrDefault() ?? 0, MaxCharacters?.Unlimited ?? false));
+            counters.Add(LicenseCounterType.SentimentAnalysis, new Evsano.Data.Licensing.CounterValue(SentimentAnalysisOnSurveyCompletes?.MaxValue.GetValueOrDefault() ?? 0, SentimentAnalysisOnSurveyCompletes?.Unlimited ?? false));
+            counters.Add(LicenseCounterType.TextHighlight, new Evsano.Data.Licensing.CounterValue(TextHighlightOnSurveyCompletes?.MaxValue.GetValueOrDefault() ?? 0, TextHighlightOnSurveyCompletes?.Unlimited ?? false));
+            counters.Add(LicenseCounterType.ImageHeatMap, new Evsano.Data.Licensing.CounterValue(ImageHeatMapAnalysis?.MaxValue.GetValueOrDefault() ?? 0, ImageHeatMapAnalysis?.Unlimited ?? false));
             return counters;
         }
     }

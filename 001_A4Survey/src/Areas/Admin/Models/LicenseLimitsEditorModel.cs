@@ -35,51 +35,51 @@ namespace A4Survey.Areas.Admin.Models
                     // keeps its last value.
                     switch (limit.CounterTypeEnum)
                     {
-                        case LicenseCounterType.QuestionsPerSurvey:
-                            this.QuestionsPerSurvey = new LicenseCounterDTO { MaxValue =  limit.Value, Type = LicenseCounterType.QuestionsPerSurvey, Unlimited = limit.IsUnlimited };
+                        case LicenseCounterType.MaxQuestions:
+                            this.QuestionsPerSurvey = new LicenseCounterDTO { MaxValue =  limit.Value, Type = LicenseCounterType.MaxQuestions, Unlimited = limit.IsUnlimited };
                             break;
 
-                        case LicenseCounterType.VariablesPerQuestion:
-                            this.VariablesPerQuestion = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.VariablesPerQuestion, Unlimited = limit.IsUnlimited };
+                        case LicenseCounterType.MaxQuestionVariables:
+                            this.VariablesPerQuestion = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxQuestionVariables, Unlimited = limit.IsUnlimited };
                             break;
 
-                        case LicenseCounterType.ChoicesPerQuestion:
-                            this.ChoicesPerQuestion = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.ChoicesPerQuestion, Unlimited = limit.IsUnlimited };
+                        case LicenseCounterType.MaxQuestionChoices:
+                            this.ChoicesPerQuestion = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxQuestionChoices, Unlimited = limit.IsUnlimited };
                             break;
 
-                        case LicenseCounterType.ActionsPerQuestion:
-                            this.ActionsPerQuestion = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.ActionsPerQuestion, Unlimited = limit.IsUnlimited };
+                        case LicenseCounterType.MaxQuestionActions:
+                            this.ActionsPerQuestion = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxQuestionActions, Unlimited = limit.IsUnlimited };
                             break;
 
-                        case LicenseCounterType.StrataRowsPerSurvey:
+                        case LicenseCounterType.MaxStrata:
                             // The property name StrataPerSurvey differs from the enum name
                             // StrataRowsPerSurvey; keep both in step with GetLimits.
-                            this.StrataPerSurvey = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.StrataRowsPerSurvey, Unlimited = limit.IsUnlimited };
+                            this.StrataPerSurvey = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxStrata, Unlimited = limit.IsUnlimited };
                             break;
 
-                        case LicenseCounterType.GeneratedCasesPerSurvey:
+                        case LicenseCounterType.MaxCaseGenerator:
                             // MaxCaseGeneration holds the GeneratedCasesPerSurvey counter.
-                            this.MaxCaseGeneration = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.GeneratedCasesPerSurvey, Unlimited = limit.IsUnlimited };
+                            this.MaxCaseGeneration = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxCaseGenerator, Unlimited = limit.IsUnlimited };
                             break;
 
-                        case LicenseCounterType.RespondentsPerSurvey:
-                            this.RespondentsPerSurvey = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.RespondentsPerSurvey, Unlimited = limit.IsUnlimited };
+                        case LicenseCounterType.MaxRespondents:
+                            this.RespondentsPerSurvey = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxRespondents, Unlimited = limit.IsUnlimited };
                             break;
 
-                        case LicenseCounterType.MaxSimulatedRespondent:
-                            this.MaxSimulatedRespondent = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxSimulatedRespondent, Unlimited = limit.IsUnlimited };
+                        case LicenseCounterType.MaxSimulatedRespondents:
+                            this.MaxSimulatedRespondent = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxSimulatedRespondents, Unlimited = limit.IsUnlimited };
                             break;
 
-                        case LicenseCounterType.MaxConcurrentSimulations:
-                            this.MaxConcurrentSimulations = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxConcurrentSimulations, Unlimited = limit.IsUnlimited };
+                        case LicenseCounterType.MaxSimulations:
+                            this.MaxConcurrentSimulations = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxSimulations, Unlimited = limit.IsUnlimited };
                             break;
 
-                        case LicenseCounterType.PanelSize:
-                            this.MaxPanelSize = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.PanelSize, Unlimited = limit.IsUnlimited };
+                        case LicenseCounterType.MaxPanelSize:
+                            this.MaxPanelSize = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxPanelSize, Unlimited = limit.IsUnlimited };
                             break;
 
-                        case LicenseCounterType.MaxFileUploadSize:
-                            this.MaxFileUploadSize = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxFileUploadSize, Unlimited = limit.IsUnlimited };
+                        case LicenseCounterType.MaxUploadFileSize:
+                            this.MaxFileUploadSize = new LicenseCounterDTO { MaxValue = limit.Value, Type = LicenseCounterType.MaxUploadFileSize, Unlimited = limit.IsUnlimited };
                             break;
                     }
                 }
@@ -135,17 +135,17 @@ namespace A4Survey.Areas.Admin.Models
         {
             return new Dictionary<LicenseCounterType, CounterValue>()
             {
-                { LicenseCounterType.QuestionsPerSurvey, new CounterValue(this.QuestionsPerSurvey.MaxValue.GetValueOrDefault(), this.QuestionsPerSurvey.Unlimited) },
-                { LicenseCounterType.VariablesPerQuestion, new CounterValue(this.VariablesPerQuestion.MaxValue.GetValueOrDefault(), this.VariablesPerQuestion.Unlimited) },
-                { LicenseCounterType.ChoicesPerQuestion, new CounterValue(this.ChoicesPerQuestion.MaxValue.GetValueOrDefault(), this.ChoicesPerQuestion.Unlimited) },
-                { LicenseCounterType.ActionsPerQuestion, new CounterValue(this.ActionsPerQuestion.MaxValue.GetValueOrDefault(), this.ActionsPerQuestion.Unlimited) },
-                { LicenseCounterType.StrataRowsPerSurvey, new CounterValue(this.StrataPerSurvey.MaxValue.GetValueOrDefault(), this.StrataPerSurvey.Unlimited) },
-                { LicenseCounterType.GeneratedCasesPerSurvey, new CounterValue(this.MaxCaseGeneration.MaxValue.GetValueOrDefault(), this.MaxCaseGeneration.Unlimited) },
-                { LicenseCounterType.RespondentsPerSurvey, new CounterValue(this.RespondentsPerSurvey.MaxValue.GetValueOrDefault(), this.RespondentsPerSurvey.Unlimited) },
-                { LicenseCounterType.MaxSimulatedRespondent, new CounterValue(this.MaxSimulatedRespondent.MaxValue.GetValueOrDefault(), this.MaxSimulatedRespondent.Unlimited) },
-                { LicenseCounterType.MaxConcurrentSimulations, new CounterValue(this.MaxConcurrentSimulations.MaxValue.GetValueOrDefault(), this.MaxConcurrentSimulations.Unlimited) },
-                { LicenseCounterType.PanelSize, new CounterValue(this.MaxPanelSize.MaxValue.GetValueOrDefault(), this.MaxPanelSize.Unlimited) },
-                { LicenseCounterType.MaxFileUploadSize, new CounterValue(this.MaxFileUploadSize.MaxValue.GetValueOrDefault(), this.MaxFileUploadSize.Unlimited) }
+                { LicenseCounterType.MaxQuestions, new CounterValue(this.QuestionsPerSurvey.MaxValue.GetValueOrDefault(), this.QuestionsPerSurvey.Unlimited) },
+                { LicenseCounterType.MaxQuestionVariables, new CounterValue(this.VariablesPerQuestion.MaxValue.GetValueOrDefault(), this.VariablesPerQuestion.Unlimited) },
+                { LicenseCounterType.MaxQuestionChoices, new CounterValue(this.ChoicesPerQuestion.MaxValue.GetValueOrDefault(), this.ChoicesPerQuestion.Unlimited) },
+                { LicenseCounterType.MaxQuestionActions, new CounterValue(this.ActionsPerQuestion.MaxValue.GetValueOrDefault(), this.ActionsPerQuestion.Unlimited) },
+                { LicenseCounterType.MaxStrata, new CounterValue(this.StrataPerSurvey.MaxValue.GetValueOrDefault(), this.StrataPerSurvey.Unlimited) },
+                { LicenseCounterType.MaxCaseGenerator, new CounterValue(this.MaxCaseGeneration.MaxValue.GetValueOrDefault(), this.MaxCaseGeneration.Unlimited) },
+                { LicenseCounterType.MaxRespondents, new CounterValue(this.RespondentsPerSurvey.MaxValue.GetValueOrDefault(), this.RespondentsPerSurvey.Unlimited) },
+                { LicenseCounterType.MaxSimulatedRespondents, new CounterValue(this.MaxSimulatedRespondent.MaxValue.GetValueOrDefault(), this.MaxSimulatedRespondent.Unlimited) },
+                { LicenseCounterType.MaxSimulations, new CounterValue(this.MaxConcurrentSimulations.MaxValue.GetValueOrDefault(), this.MaxConcurrentSimulations.Unlimited) },
+                { LicenseCounterType.MaxPanelSize, new CounterValue(this.MaxPanelSize.MaxValue.GetValueOrDefault(), this.MaxPanelSize.Unlimited) },
+                { LicenseCounterType.MaxUploadFileSize, new CounterValue(this.MaxFileUploadSize.MaxValue.GetValueOrDefault(), this.MaxFileUploadSize.Unlimited) }
             };
         }
     }

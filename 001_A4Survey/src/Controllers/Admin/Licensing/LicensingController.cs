@@ -4,17 +4,14 @@ using System.Linq;
 using System.Transactions;
 using System.Web.Mvc;
 using A4Survey.Areas.Admin.Models;
-using A4Survey.Areas.Panel.Controllers;
 using A4Survey.Areas.Settings.Models;
 using A4Survey.Filters;
 using A4Survey.Helpers;
 using A4Survey.Models;
 using A4Survey.Results;
-using Evsano.API.EvsanoDatabase;
 using Evsano.API.DTO;
 using Evsano.API.Enums.Client;
 using Evsano.Data;
-using Evsano.Data.EntityFramework;
 using Evsano.Model.ClientDatabase;
 using Torrira.Diagnostic;
 namespace A4Survey.Controllers.Admin.Licensing
