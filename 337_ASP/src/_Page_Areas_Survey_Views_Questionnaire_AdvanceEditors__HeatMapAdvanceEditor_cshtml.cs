@@ -1,5 +1,5 @@
 using System.Web.Mvc;
-using TelvoTia.Areas.Survey.Models;
+using A4Survey.Areas.Survey.Models;
 
 namespace ASP
 {

@@ -15,11 +15,11 @@ namespace ASP
         /// Casts the running application to global_asax; this throws if the host application is of
         /// another type.
         /// </summary>
-        protected global::global_asax ApplicationInstance
+        protected global::ASP.global_asax ApplicationInstance
         {
             get
             {
-                return ((global::global_asax)(this.Context.ApplicationInstance));
+                return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
             }
         }
         
