@@ -145,7 +145,7 @@ namespace A4Survey.Controllers.Messaging
         // to parse leaves earlier deletions in place.
         MultiModeContext.Current.Messaging.DeleteMessage((MessageType)type, new Guid(id));
       }
-      return new JsonNetActionResult(new { result = true }, nameFormat: "G");
+      return new JsonNetActionResult(new { result = true }, dateTimeFormat: "G");
     }
   }
 }

@@ -8,10 +8,8 @@ using A4Survey.Filters;
 using A4Survey.Results;
 using Evsano.API.DTO;
 using Evsano.API.Enums;
-using Evsano.API.Frames.DTO;
 using Evsano.API.MultiMode;
 using Evsano.API.MultiMode.DTO;
-using Evsano.API.MultiMode.Security;
 using Evsano.API.Reporting;
 using Evsano.API.Survey;
 using Evsano.API.Survey.Reporting;
@@ -21,7 +19,7 @@ namespace A4Survey.Controllers.Reporting
 {
   [Authorize]
   [CommandCenterFilter]
-  [MultiModeFeatureFilter(FeaturePermission.ReportingV2)]
+  [MultiModeFeatureFilter(FeaturePermission.USM_CC_USE_REPORTING)]
   public class ProjectController : Controller
   {
     public ActionResult Index()
@@ -30,17 +28,17 @@ namespace A4Survey.Controllers.Reporting
       // except permission management, which depends on a feature.
       ReportsModel model = new ReportsModel
       {
-        HasAccessToCallResult = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportingCallResult, ObjectPermission.DataAccess),
-        HasAccessToCapiTracking = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportingCapiTracking, ObjectPermission.DataAccess),
-        HasAccessToCrossTab = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportingCrossTab, ObjectPermission.DataAccess),
-        HasAccessToMonitoring = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportingMonitoring, ObjectPermission.DataAccess),
-        HasAccessToOpenEnd = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportingOpenEnd, ObjectPermission.DataAccess),
-        HasAccessToPauseTime = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportingPauseTime, ObjectPermission.DataAccess),
-        HasAccessToProductivity = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportingProductivity, ObjectPermission.DataAccess),
-        HasAccessToQuestionnaire = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportingQuestionnaire, ObjectPermission.DataAccess),
-        HasAccessToQuotas = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportingQuotas, ObjectPermission.DataAccess),
-        HasAccessToCallInbound = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportingCallInbound, ObjectPermission.DataAccess),
-        CanManagePermissions = MultiModeContext.Current.Security.HasFeature(FeaturePermission.MultiModeSecurity),
+        HasAccessToCallResult = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportCallResult, ObjectPermission.DataAccess),
+        HasAccessToCapiTracking = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportCapiTracking, ObjectPermission.DataAccess),
+        HasAccessToCrossTab = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportCrossTab, ObjectPermission.DataAccess),
+        HasAccessToMonitoring = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportMonitoring, ObjectPermission.DataAccess),
+        HasAccessToOpenEnd = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportOpenEnd, ObjectPermission.DataAccess),
+        HasAccessToPauseTime = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportPauseTime, ObjectPermission.DataAccess),
+        HasAccessToProductivity = MultiModeContext.Current.Security.HasPermission(ObjectType.Productivity, ObjectPermission.DataAccess),
+        HasAccessToQuestionnaire = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportQuestionnaire, ObjectPermission.DataAccess),
+        HasAccessToQuotas = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportQuotas, ObjectPermission.DataAccess),
+        HasAccessToCallInbound = MultiModeContext.Current.Security.HasPermission(ObjectType.CallInbound, ObjectPermission.DataAccess),
+        CanManagePermissions = MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_CAN_USE_USM),
         CanCreateReports = MultiModeContext.Current.Security.HasPermission(ObjectType.ReportingCreation, ObjectPermission.DataAccess)
       };
 
@@ -140,7 +138,7 @@ namespace A4Survey.Controllers.Reporting
     public ActionResult Publish()
     {
       // A single feature permission covers publishing both reports and surveys.
-      bool canPublish = MultiModeContext.Current.Security.HasFeature(FeaturePermission.ReportingPublish);
+      bool canPublish = MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_USE_REPORTING_PORTAL);
       PublishModel model = new PublishModel
       {
         CanPublishReports = canPublish,
@@ -218,23 +216,23 @@ namespace A4Survey.Controllers.Reporting
 
     public JsonNetActionResult GetReportsForAutoComplete()
     {
-      return new JsonNetActionResult(MultiModeContext.Current.Reports.GetReports(), nameFormat: "G");
+      return new JsonNetActionResult(MultiModeContext.Current.Reports.GetReports(), dateTimeFormat: "G");
     }
 
     public JsonNetActionResult GetPortalsForAutoComplete()
     {
-      return new JsonNetActionResult(DataContext.Current.Portal.GetPortalsForDropDown(), nameFormat: "G");
+      return new JsonNetActionResult(DataContext.Current.Portal.GetPortalsForDropDown(), dateTimeFormat: "G");
     }
 
     public JsonNetActionResult GetUsersForAutoComplete(int? portalId = null)
     {
       if (portalId.HasValue)
       {
-        return new JsonNetActionResult(DataContext.Current.Portal.GetUsersForDropDown(portalId.Value), nameFormat: "G");
+        return new JsonNetActionResult(DataContext.Current.Portal.GetUsersForDropDown(portalId.Value), dateTimeFormat: "G");
       }
       else
       {
-        return new JsonNetActionResult(DataContext.Current.Portal.GetUsersForDropDown(), nameFormat: "G");
+        return new JsonNetActionResult(DataContext.Current.Portal.GetUsersForDropDown(), dateTimeFormat: "G");
       }
     }
 
@@ -242,11 +240,11 @@ namespace A4Survey.Controllers.Reporting
     {
       if (portalId.HasValue)
       {
-        return new JsonNetActionResult(DataContext.Current.Portal.GetGroupsForDropDown(portalId.Value), nameFormat: "G");
+        return new JsonNetActionResult(DataContext.Current.Portal.GetGroupsForDropDown(portalId.Value), dateTimeFormat: "G");
       }
       else
       {
-        return new JsonNetActionResult(DataContext.Current.Portal.GetGroupsForDropDown(), nameFormat: "G");
+        return new JsonNetActionResult(DataContext.Current.Portal.GetGroupsForDropDown(), dateTimeFormat: "G");
       }
     }
 
@@ -254,7 +252,7 @@ namespace A4Survey.Controllers.Reporting
     {
       MultiModeContext.Current.Reports.DeleteFolder(id);
 
-      return new JsonNetActionResult(new { result = true }, nameFormat: "G");
+      return new JsonNetActionResult(new { result = true }, dateTimeFormat: "G");
     }
 
     public JsonNetActionResult DeleteReports(IEnumerable<int> ids)
@@ -266,7 +264,7 @@ namespace A4Survey.Controllers.Reporting
         MultiModeContext.Current.Reports.DeleteReport(id);
       }
 
-      return new JsonNetActionResult(new { result = true }, nameFormat: "G");
+      return new JsonNetActionResult(new { result = true }, dateTimeFormat: "G");
     }
 
     public JsonNetGridActionResult GetPublishedItems(DataTableParamsDTO tableParams)
@@ -281,7 +279,7 @@ namespace A4Survey.Controllers.Reporting
         MultiModeContext.Current.Reports.DeletePublishedItem(item);
       }
 
-      return new JsonNetActionResult(new { result = true }, nameFormat: "G");
+      return new JsonNetActionResult(new { result = true }, dateTimeFormat: "G");
     }
   }
 }
