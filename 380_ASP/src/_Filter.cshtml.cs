@@ -18,88 +18,74 @@ namespace ASP
     using Evsano.API.Analyze.DTO;
     using TelvoTia;
     using Evsano.API.Analyze.Enums;
-    using TelvoTia.Areas.Survey;
-    using TelvoTia.Areas.Survey.Analyze;
-    using TelvoTia.Areas.Survey.Analyze.Models;
-    using TelvoTia.Areas.Survey.Build.Models;
-    using TelvoTia.Business.Analyze;
-    using Evsano.API.Analyze.Criteria;
-    using TelvoTia.Controllers;
-    using TelvoTia.Extensions;
-    using TelvoTia.Helpers;
-    using TelvoTia.Models;
-    using TelvoTia.Services;
-    using TelvoTia.StateManagement;
-    using TelvoTia.StaticCache;
+    using A4Survey.Areas.Survey;
+    using A4Survey.Areas.Survey.Analyze;
+    using A4Survey.Areas.Survey.Analyze.Models;
+    using A4Survey.Controllers;
+    using A4Survey.Helpers;
+    using A4Survey.Models;
+    using A4Survey.StateManagement;
     using Evsano.Resources;
     
     #line 1 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-    using TelvoTia.Areas.Survey.Analyze.Models;
+    using A4Survey.Areas.Survey.Analyze.Models;
     
     #line default
     #line hidden
     #line 2 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-    using TelvoTia.Extensions;
     
     #line default
     #line hidden
     
     #line 3 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
     
     #line default
     #line hidden
     
     #line 4 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-    using TelvoTia.Models;
+    using A4Survey.Models;
     
     #line default
     #line hidden
     
     #line 5 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-    using TelvoTia.Services;
     
     #line default
     #line hidden
     
     #line 6 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-    using Evsano.API.Interview.Enums;
     
     #line default
     #line hidden
     
     #line 7 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-    using TelvoTia.StateManagement;
+    using A4Survey.StateManagement;
     
     #line default
     #line hidden
     
     #line 8 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-    using Web.Core.Helpers;
     
     #line default
     #line hidden
     
     #line 9 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-    using TelvoTia.Models.Sample;
     
     #line default
     #line hidden
     
     #line 10 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-    using Evsano.API.Interview.DTO;
     
     #line default
     #line hidden
     
     #line 11 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-    using TelvoTia.Services.Links;
     
     #line default
     #line hidden
     
     #line 12 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-    using TelvoTia.Builders;
     
     #line default
     #line hidden
@@ -150,7 +136,7 @@ WriteLiteral("            ");
 
 
 #line 25 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\_Filter.cshtml"
-       Write(System.TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, TelvoTia.StateManagement.Context.Current.Session.TimeZone).ToLongDateString());
+       Write(System.TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, A4Survey.StateManagement.Context.Current.Session.TimeZone).ToLongDateString());
 
 #line default
 #line hidden
