@@ -21,13 +21,13 @@ namespace A4Survey.Controllers.Project.Logs
 
         #region Server
 
-        [ProjectAuthorizationFilter(ObjectPermission.ViewLogs)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_INTWEBPROJECTLOGS)]
         public ActionResult Index(int projectId)
         {
             return View();
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.ViewLogs)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_INTWEBPROJECTLOGS)]
         public JsonNetGridActionResult GetServerStatistics(int projectId, DataTableParamsDTO tableParams)
         {
             return new JsonNetGridActionResult(MultiModeContext.Current.Diagnostics.GetServerStatistics(tableParams, projectId, 0), true, "g");
@@ -37,7 +37,7 @@ namespace A4Survey.Controllers.Project.Logs
 
         #region CAWI
 
-        [ProjectAuthorizationFilter(ObjectPermission.ViewLogs)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_INTWEBPROJECTLOGS)]
         public ActionResult CAWIConnectionsLogs(int projectId)
         {
             if (!MultiModeContext.Current.Project.GetProject(projectId).EnableCAWI)
@@ -45,7 +45,7 @@ namespace A4Survey.Controllers.Project.Logs
             return View();
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.ViewLogs)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_INTWEBPROJECTLOGS)]
         public JsonNetGridActionResult GetCAWIConnections(int projectId, DataTableParamsDTO tableParams)
         {
             return new JsonNetGridActionResult(MultiModeContext.Current.Diagnostics.GetCawiConnections(tableParams, projectId, 0), true, "g");
@@ -55,13 +55,13 @@ namespace A4Survey.Controllers.Project.Logs
 
         #region Errors
 
-        [ProjectAuthorizationFilter(ObjectPermission.ViewLogs)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_INTWEBPROJECTLOGS)]
         public ActionResult ErrorsLogs(int projectId)
         {
             return View();
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.ViewLogs)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_INTWEBPROJECTLOGS)]
         public JsonNetGridActionResult GetErrorLogs(int projectId, DataTableParamsDTO tableParams)
         {
             return new JsonNetGridActionResult(MultiModeContext.Current.Diagnostics.GetErrors(tableParams, projectId, 0), false, "g");
