@@ -6,8 +6,8 @@ namespace ASP
     using TelvoTia;
     using TelvoTia.Areas.Account.Models;
     using TelvoTia.Areas.Panel.Models.Panel.Builder;
-    using TelvoTia.Helpers;
-    using TelvoTia.Models;
+    using A4Survey.Helpers;
+    using A4Survey.Models;
     using Resources;
     using System;
     using System.Collections.Generic;
@@ -20,7 +20,7 @@ namespace ASP
     using System.Web.Optimization;
     using System.Web.Routing;
     #line 2 "..\..\Areas\Panel\Views\Panelists\Index.cshtml"
-    using TelvoTia.Areas.Panel.Models;
+    using A4Survey.Areas.Panel.Models;
 
     #line default
     #line hidden
@@ -32,7 +32,7 @@ namespace ASP
     #line hidden
     
     #line 4 "..\..\Areas\Panel\Views\Panelists\Index.cshtml"
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
 
     #line default
     #line hidden
@@ -56,7 +56,7 @@ namespace ASP
     #line hidden
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "3.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Panel/Views/Panelists/Index.cshtml")]
-    public class _Page_Areas_Panel_Views_Panelists_Index_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Panel.Models.PanelistsModel>
+    public class _Page_Areas_Panel_Views_Panelists_Index_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Panel.Models.PanelistsModel>
     {
 #line hidden
 

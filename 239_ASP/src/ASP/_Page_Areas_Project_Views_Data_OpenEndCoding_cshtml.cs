@@ -1,12 +1,12 @@
 using System.Web.Mvc;
 using System.Web.Mvc.Html;
 using System.Web.Optimization;
-using TelvoTia.Helpers;
-using TelvoTia.Models;
+using A4Survey.Helpers;
+using A4Survey.Models;
 using Evsano.API.Projects;
 
 namespace ASP {
-    public class _Page_Areas_Project_Views_Data_OpenEndCoding_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Project.Models.OpenEndCodingModel> {
+    public class _Page_Areas_Project_Views_Data_OpenEndCoding_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.OpenEndCodingModel> {
         public _Page_Areas_Project_Views_Data_OpenEndCoding_cshtml() {
         }
         protected global_asax ApplicationInstance {
@@ -176,7 +176,7 @@ WriteLiteral(@"
            // the hidden section content. The filter's own apply button is turned off because the
            // footer below supplies h-applyFilter and h-clearFilter. paradataFilterType scopes the
            // filter to open-end coding.
-           Html.RenderAction("_CaseFilter", "CaseFilters", new { module = "Project", id = Model.ProjectId, showApplyButton = false, allowCreate = true, paradataFilterType = CaseFilterTypeEnum.OpenEndCoding });
+           Html.RenderAction("_CaseFilter", "CaseFilters", new { module = "Project", id = Model.ProjectId, showApplyButton = false, allowCreate = true, paradataFilterType = CaseFilterTypeEnum.OpenEnd });
 
 WriteLiteral("\r\n            </div>\r\n            <div class=\"section-footer clearfix\">\r\n                " +
 "<div class=\"title v-caseFilterSummary\"></div>\r\n                <div style=\"" +

@@ -1,5 +1,5 @@
 using System.Web.Mvc.Html;
-using TelvoTia.Helpers;
+using A4Survey.Helpers;
 
 namespace ASP {
     
@@ -7,7 +7,7 @@ namespace ASP {
     /// <summary>
     ///_Page_Areas_Admin_Views_General_DeleteClientEditor_cshtml
     /// </summary>
-    public class _Page_Areas_Admin_Views_General_DeleteClientEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Admin.Models.DeleteClientModel> {
+    public class _Page_Areas_Admin_Views_General_DeleteClientEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Admin.Models.DeleteClientModel> {
         
         public _Page_Areas_Admin_Views_General_DeleteClientEditor_cshtml() {
         }

@@ -1,5 +1,5 @@
 using System.Web.Mvc.Html;
-using TelvoTia.Helpers;
+using A4Survey.Helpers;
 
 namespace ASP {
     
@@ -7,7 +7,7 @@ namespace ASP {
     /// <summary>
     ///_Page_Areas_Admin_Views_General_ExportAllSurveys_cshtml
     /// </summary>
-    public class _Page_Areas_Admin_Views_General_ExportAllSurveys_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Admin.Models.ExportAllSurveysModel> {
+    public class _Page_Areas_Admin_Views_General_ExportAllSurveys_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Admin.Models.ExportAllSurveysModel> {
         
         public _Page_Areas_Admin_Views_General_ExportAllSurveys_cshtml() {
         }
