@@ -150,7 +150,7 @@ WriteLiteral("\" == \"True\";\r\n\r\n");
              // Every category goes into allImageCategories, and only non-base ones also go into
              // imageCategories, so the second list is always a subset of the first. With no
              // categories both stay as the empty arrays set above.
-             foreach (var item in Model.Categories)
+             foreach (Evsano.API.Library.CategoryDTO item in Model.Categories)
             {
 
 #line default
