@@ -29,8 +29,8 @@ using Torrira.Util;
 
 namespace A4Survey.Controllers.Panel
 {
-    [LicenseFeatureFilter(FeatureType.PanelManager)]
-    [PanelAuthorizationFilter(PanelPermissions.PanelManage)]
+    [LicenseFeatureFilter(FeatureType.Panel)]
+    [PanelAuthorizationFilter(PanelPermissions.Modify)]
     public class PanelistExportationsController : Controller
     {
         TaskFacade taskFacade;
