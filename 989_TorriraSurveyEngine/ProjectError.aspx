@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Torrira.SurveyEngine.ProjectError" ClassName="SurveyEngine.ProjectErrorPage" %>
