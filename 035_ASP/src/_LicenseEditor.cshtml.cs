@@ -2,7 +2,7 @@ using System;
 using System.Web;
 using System.Web.Mvc;
 using Resources;
-using TelvoTia.Helpers;
+using A4Survey.Helpers;
 using System.Web.Mvc.Ajax;
 using System.Web.Mvc.Html;
 
@@ -16,7 +16,7 @@ namespace ASP
 /// Razor view that renders the licence editor fields inside a form the host page supplies. The
 /// model must not be null, because the body reads Model members directly.
 /// </summary>
-public class _Page_Areas_Admin_Views_Shared__LicenseEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Admin.Models.LicenseEditorModel>
+public class _Page_Areas_Admin_Views_Shared__LicenseEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Admin.Models.LicenseEditorModel>
 {
         public _Page_Areas_Admin_Views_Shared__LicenseEditor_cshtml()
         {
