@@ -183,8 +183,8 @@ WriteLiteral(">\r\n            <label>\r\n");
             
              // The block's auto-advance checkbox is only editable when the survey-wide mode is
              // Default; any other survey mode overrides the block setting.
-             bool isDefaultAutoAdvance        = Model.Questionnaire.SurveyOption.SurveyAutoAdvanceMode == Evsano.API.Entities.AutoAdvanceMode.Default;
-            bool isAutoAdvance = Model.Questionnaire.SurveyOption.SurveyAutoAdvanceMode == Evsano.API.Entities.AutoAdvanceMode.AutoAdvance;
+             bool isDefaultAutoAdvance        = (Evsano.API.Settings.SurveyAutoAdvanceModes)Model.Questionnaire.SurveyOption.SurveyAutoAdvanceMode == Evsano.API.Settings.SurveyAutoAdvanceModes.ByBlock;
+            bool isAutoAdvance = (Evsano.API.Settings.SurveyAutoAdvanceModes)Model.Questionnaire.SurveyOption.SurveyAutoAdvanceMode == Evsano.API.Settings.SurveyAutoAdvanceModes.Enabled;
             
             #line default
             #line hidden
