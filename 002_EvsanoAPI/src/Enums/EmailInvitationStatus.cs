@@ -18,6 +18,10 @@ namespace Evsano.API.Enums
         Dropped   = 9,
         Blocked   = 10,
         Unsubscribed = 11,
-        SPAM      = 12
+        SPAM      = 12,
+        // Statuses the portal's Mailjet webhook records, with no counterpart above.
+        HardBounced = 13,
+        Processing = 14,
+        Failed = 15
     }
 }

@@ -104,8 +104,8 @@ namespace A4Survey.Controllers.Home
                                             invitationId = GetNumericValue(argument.Unique_Args.InvitationId.Trim());
 
                                             // A bounce flagged as hard is recorded as
-                                            // "hardbounce", so it maps to HARDBOUNCED instead of
-                                            // BOUNCED.
+                                            // "hardbounce", so it maps to HardBounced instead of
+                                            // Bounced.
                                             responseEvent = (responseEvent.Equals("bounce", StringComparison.OrdinalIgnoreCase) && mailjetJsonResponse.HardBounce) ? "hardbounce" : responseEvent;
 
                                             responseStatus = GetResponseStatus(responseEvent).ToString();
@@ -220,44 +220,44 @@ namespace A4Survey.Controllers.Home
         /// </summary>
         private EmailInvitationStatus GetResponseStatus(string responseStatus)
         {
-            var responseInvitationStatus = EmailInvitationStatus.FAILED;
+            var responseInvitationStatus = EmailInvitationStatus.Failed;
             try
             {
                 switch (responseStatus.ToLower())
                 {
                     case "sent":
-                        responseInvitationStatus = EmailInvitationStatus.DELIVERED;
+                        responseInvitationStatus = EmailInvitationStatus.Delivered;
                         break;
                     case "open":
-                        responseInvitationStatus = EmailInvitationStatus.OPENED;
+                        responseInvitationStatus = EmailInvitationStatus.Opened;
                         break;
                     case "click":
-                        responseInvitationStatus = EmailInvitationStatus.CLICKED;
+                        responseInvitationStatus = EmailInvitationStatus.Clicked;
                         break;
                     case "bounce":
-                        responseInvitationStatus = EmailInvitationStatus.BOUNCED;
+                        responseInvitationStatus = EmailInvitationStatus.Bounced;
                         break;
                     case "hardbounce":
-                        responseInvitationStatus = EmailInvitationStatus.HARDBOUNCED;
+                        responseInvitationStatus = EmailInvitationStatus.HardBounced;
                         break;
                     case "blocked":
-                        responseInvitationStatus = EmailInvitationStatus.BLOCKED;
+                        responseInvitationStatus = EmailInvitationStatus.Blocked;
                         break;
                     case "unsub":
-                        responseInvitationStatus = EmailInvitationStatus.UNSUBSCRIBED;
+                        responseInvitationStatus = EmailInvitationStatus.Unsubscribed;
                         break;
                     case "spam":
-                        responseInvitationStatus = EmailInvitationStatus.REPORTEDSPAM;
+                        responseInvitationStatus = EmailInvitationStatus.SPAM;
                         break;
                     default:
-                        responseInvitationStatus = EmailInvitationStatus.PROCESSING;
+                        responseInvitationStatus = EmailInvitationStatus.Processing;
                         break;
                 };
             }
             catch (Exception ex)
             {
                 Torrira.Diagnostic.Logger.Error(ex);
-                responseInvitationStatus = EmailInvitationStatus.PROCESSING;
+                responseInvitationStatus = EmailInvitationStatus.Processing;
             }
             return responseInvitationStatus;
         }
