@@ -799,7 +799,7 @@ namespace A4Survey
                 if (loginInfo.ClientId.HasValue)
                 {
                     DataContext clientContext = DataContext.Get(loginInfo.ClientId.Value);
-                    bool mfaFeatureFlag = clientContext.Configuration.GetClientSetting<bool>(FeatureToggleKey.MultiFactorAuthenticationLogin.ToString(), false);
+                    bool mfaFeatureFlag = clientContext.Configuration.GetClientSetting<bool>(FeatureToggleKey.MultiFactorAuthentication.ToString(), false);
                     if (mfaFeatureFlag)
                     {
                         // MFA is required when any of the user's groups has MFA active and no

@@ -38,7 +38,5 @@ namespace Evsano.API.Enums.Security
         EnableVxIntelligenceIntegration = 27,
         IsLoginHandledByExternalProvider = 28,
         MultiFactorAuthentication = 29,
-        // The name the portal's login gives the same toggle.
-        MultiFactorAuthenticationLogin = MultiFactorAuthentication,
     }
 }
