@@ -540,7 +540,7 @@ WriteLiteral(";\r\n        var mfaEnabled = ");
 
 #nullable restore
 #line (51,27)-(51,153) 16 "..\..\Areas\Settings\Views\Users\Groups.cshtml"
-Write(DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableMfa.ToString(), false).ToString().ToLower());
+Write(DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.MultiFactorAuthentication.ToString(), false).ToString().ToLower());
 
 #line default
 #line hidden
