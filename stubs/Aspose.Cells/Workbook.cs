@@ -131,9 +131,33 @@ namespace Aspose.Cells
                 Save(stream, saveOptions);
         }
 
+        /// <summary>
+        /// Sends the workbook as the response body: its content type follows the save format and the
+        /// file name goes out in a Content-Disposition header of the given kind.
+        /// </summary>
+        public void Save(System.Web.HttpResponse response, string fileName, ContentDisposition disposition, SaveOptions saveOptions)
+        {
+            response.Clear();
+            response.ContentType = saveOptions is TxtSaveOptions ? "text/csv" : "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
+            response.AddHeader("Content-Disposition", string.Format("{0}; filename={1}", disposition == ContentDisposition.Inline ? "inline" : "attachment", fileName));
+            // ClosedXML needs a seekable stream, and the output stream of a response is not.
+            using (var buffer = new MemoryStream())
+            {
+                Save(buffer, saveOptions);
+                buffer.WriteTo(response.OutputStream);
+            }
+        }
+
         public void Dispose()
         {
         }
+    }
+
+    /// <summary>How a browser is told to treat a workbook sent in a response.</summary>
+    public enum ContentDisposition
+    {
+        Attachment,
+        Inline
     }
 
     public enum SaveFormat
