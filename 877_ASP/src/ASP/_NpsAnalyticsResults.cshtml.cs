@@ -2,12 +2,13 @@ namespace ASP {
     using System;
     using System.Runtime.CompilerServices;
     using Microsoft.CSharp.RuntimeBinder;
+    using System.Web.Mvc.Html;
     
     /// <summary>
     /// Renders the results fragment for an NPS analytics page. The model must be non-null, because
     /// SurveyIsActivated, AdvancedFilters and CanModifyStatus are read from it without a check.
     /// </summary>
-    public class _Page_Areas_Survey_Views_NpsAnalytics__NpsAnalyticsResults_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.NpsAnalyticsModel> {
+    public class _Page_Areas_Survey_Views_NpsAnalytics__NpsAnalyticsResults_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.NpsAnalyticsModel> {
         
         public _Page_Areas_Survey_Views_NpsAnalytics__NpsAnalyticsResults_cshtml() {
         }
@@ -69,7 +70,7 @@ WriteLiteral("></i>\r\n            </div>\r\n        </div>\r\n");
          
             // A null AdvancedFilters is replaced by an empty model, so the filters partial always
             // gets an instance and never a null model.
-            var advancedModel = Model.AdvancedFilters != null ? Model.AdvancedFilters : new TelvoTia.Areas.Survey.Models.AdvancedFiltersModel();
+            var advancedModel = Model.AdvancedFilters != null ? Model.AdvancedFilters : new A4Survey.Areas.Survey.Models.AdvancedFiltersModel();
             // This is set before the partial call so that the partial and anything rendered after
             // it in this request can read HasMultipleHeaders from the shared ViewBag.
             ViewBag.HasMultipleHeaders = true;
@@ -102,7 +103,7 @@ WriteLiteral(" type=\"hidden\"");
 WriteAttribute("value", Tuple.Create(" value=\"", 989), Tuple.Create("\"", 1055)
             
             #line 20 "..\..\Areas\Survey\Views\NpsAnalytics\_NpsAnalyticsResults.cshtml"
-           , Tuple.Create(Tuple.Create("", 997), Tuple.Create<System.Object, System.Int32>(TelvoTia.StateManagement.Context.Current.Session.Language
+           , Tuple.Create(Tuple.Create("", 997), Tuple.Create<System.Object, System.Int32>(A4Survey.StateManagement.Context.Current.Session.Language
             
             #line default
             #line hidden
@@ -245,7 +246,7 @@ WriteLiteral(">\r\n                <a");
 WriteAttribute("href", Tuple.Create(" href=\"", 2278), Tuple.Create("\"", 2359)
             
             #line 45 "..\..\Areas\Survey\Views\NpsAnalytics\_NpsAnalyticsResults.cshtml"
-, Tuple.Create(Tuple.Create("", 2285), Tuple.Create<System.Object, System.Int32>(TelvoTia.Helpers.SectionHelpers.GetPageActionHelpLink(this.Html, "Survey_NpsAnalytics_NpsAnalyticsResults")
+, Tuple.Create(Tuple.Create("", 2285), Tuple.Create<System.Object, System.Int32>(A4Survey.Helpers.SectionHelpers.GetPageActionHelpLink(this.Html, "Survey_NpsAnalytics_NpsAnalyticsResults")
             
             #line default
             #line hidden
