@@ -137,7 +137,6 @@ namespace Aspose.Cells
         /// </summary>
         public void Save(System.Web.HttpResponse response, string fileName, ContentDisposition disposition, SaveOptions saveOptions)
         {
-            response.Clear();
             response.ContentType = saveOptions is TxtSaveOptions ? "text/csv" : "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
             response.AddHeader("Content-Disposition", string.Format("{0}; filename={1}", disposition == ContentDisposition.Inline ? "inline" : "attachment", fileName));
             // ClosedXML needs a seekable stream, and the output stream of a response is not.
