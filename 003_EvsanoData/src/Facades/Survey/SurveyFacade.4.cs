@@ -427,6 +427,36 @@ namespace Evsano.Data.Facades.Survey
 				}).FirstOrDefault();
 		}
 
+		/// <summary>
+		/// When the survey last went to Stopped and who stopped it (UpdateSurveyStatus stamps these);
+		/// null when the survey is missing. The user is given by full name and by user name.
+		/// </summary>
+		public SurveyStatusDTO GetSurveyLastStopDate(int surveyId, string surveyName)
+		{
+			var survey = UnitOfWork.Surveys.Where(s => s.Id == surveyId).Select(s => new { s.LastStoppedDate, s.LastStoppedBy }).FirstOrDefault();
+			if (survey == null) return null;
+			var user = GetStatusUser(survey.LastStoppedBy);
+			return new SurveyStatusDTO { SurveyLastStopDate = survey.LastStoppedDate, SurveyLastStopUser = user?.Item1, SurveyLastStopUserName = user?.Item2 };
+		}
+
+		/// <summary>
+		/// When the survey last went Live and who started it, as GetSurveyLastStopDate gives the stop.
+		/// </summary>
+		public SurveyStatusDTO GetSurveyLastStartDate(int surveyId, string surveyName)
+		{
+			var survey = UnitOfWork.Surveys.Where(s => s.Id == surveyId).Select(s => new { s.LastStartedDate, s.LastStartedBy }).FirstOrDefault();
+			if (survey == null) return null;
+			var user = GetStatusUser(survey.LastStartedBy);
+			return new SurveyStatusDTO { SurveyLastStartDate = survey.LastStartedDate, SurveyLastStartUser = user?.Item1, SurveyLastStartUserName = user?.Item2 };
+		}
+
+		private Tuple<string, string> GetStatusUser(int? userId)
+		{
+			if (!userId.HasValue) return null;
+			var user = UnitOfWork.Users.Where(u => u.Id == userId.Value).Select(u => new { u.FirstName, u.LastName, u.UserName }).FirstOrDefault();
+			return user == null ? null : Tuple.Create((user.FirstName + " " + user.LastName).Trim(), user.UserName);
+		}
+
 		public bool FolderExists(int folderId)
 		{
 			return UnitOfWork.SurveyFolders.Any(folder => folder.Id == folderId);
