@@ -472,6 +472,11 @@ namespace Torrira.Business.DataProcessing
             int result;
             return int.TryParse(GetParameter(name), NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : defaultValue;
         }
+
+        public void SetIntParameter(string name, int value)
+        {
+            SetParameter(name, value.ToString(CultureInfo.InvariantCulture));
+        }
     }
 
     /// <summary>
