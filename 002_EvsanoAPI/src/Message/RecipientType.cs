@@ -38,6 +38,12 @@ namespace Evsano.API.Message
         /// <summary>
         /// Module recipient type
         /// </summary>
-        Module = 3
+        Module = 3,
+
+        /// <summary>
+        /// Interviewer recipient type: command center users named directly (new value, which the
+        /// portal's CAPI messaging sends to)
+        /// </summary>
+        Interviewer = 4
     }
 }

@@ -168,7 +168,12 @@ namespace Evsano.API.Enums.Client
         SimulationSurvey = 99115,
         StartedSurveyCount = 99116,
         Undefined = 0,
-        SurveyConcurrencyLimit = 99117
+        SurveyConcurrencyLimit = 99117,
+        // Licence alert types named by the portal's notification settings (new values).
+        IsSensePopulationizeAllowed = 99118,
+        IsPopulationizeLiveAcquisitionAllowed = 99119,
+        IsSenseSurveyProgrammingAllowed = 99120,
+        IsPunchAndStampingAllowed = 99121
     }
 
     /// <summary>

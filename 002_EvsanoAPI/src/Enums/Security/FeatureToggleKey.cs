@@ -38,5 +38,11 @@ namespace Evsano.API.Enums.Security
         EnableVxIntelligenceIntegration = 27,
         IsLoginHandledByExternalProvider = 28,
         MultiFactorAuthentication = 29,
+        // Client toggles that the portal's notification settings read (new values): the alert
+        // types of these features are offered only while their toggle is on.
+        IsSensePopulationizeFeatureEnabled = 30,
+        IsSensePopulationizeLiveAcquisitionFeatureEnabled = 31,
+        IsSenseSurveyProgrammingEnabled = 32,
+        IsPunchAndStampingEnabled = 33,
     }
 }
