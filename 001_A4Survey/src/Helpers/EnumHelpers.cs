@@ -65,6 +65,33 @@ namespace A4Survey.Helpers
             return htmlHelper.DropDownList(name, Options(typeof(TEnum), null, false, selectedValue), Attributes(htmlAttributes));
         }
 
+        /// <summary>
+        /// A check box for each of the enum's members for a model property holding a set of them, those it holds
+        /// checked, as the portal's check box lists write them (translated labels, numeric values); with
+        /// appendSelectAll a select-all box first, and the excluded values left out.
+        /// </summary>
+        public static MvcHtmlString EnumCheckBoxListFor<TModel, TProperty>(this HtmlHelper<TModel> htmlHelper, Expression<Func<TModel, IEnumerable<TProperty>>> expression, IDictionary<string, object> htmlAttributes = null, bool appendSelectAll = false, IEnumerable<TProperty> excludedValues = null)
+        {
+            var selected = ((IEnumerable<TProperty>)ModelMetadata.FromLambdaExpression(expression, htmlHelper.ViewData).Model ?? Enumerable.Empty<TProperty>()).Select(value => (object)value).ToList();
+            var items = Options(typeof(TProperty), (excludedValues ?? Enumerable.Empty<TProperty>()).Select(value => (object)value), false, null);
+            foreach (var item in items)
+            {
+                item.Selected = selected.Any(value => Convert.ToInt64(value).ToString() == item.Value);
+            }
+            return htmlHelper.CheckBoxListFor(expression, items, htmlAttributes, appendSelectAll);
+        }
+
+        /// <summary>
+        /// A radio button for each of the enum's members for the model property, its value checked, as the portal's
+        /// radio button lists write them (translated labels, numeric values); with excludeNone, a member named None
+        /// is left out.
+        /// </summary>
+        public static MvcHtmlString EnumRadioButtonListFor<TModel, TProperty>(this HtmlHelper<TModel> htmlHelper, Expression<Func<TModel, TProperty>> expression, bool excludeNone = false, IDictionary<string, object> htmlAttributes = null, bool addAutoClass = true, string classForWrapper = null, bool appendToDiv = true)
+        {
+            object value = ModelMetadata.FromLambdaExpression(expression, htmlHelper.ViewData).Model;
+            return htmlHelper.RadioButtonListFor(expression, Options(typeof(TProperty), null, excludeNone, value), htmlAttributes, addAutoClass, classForWrapper, appendToDiv);
+        }
+
         private static IEnumerable<SelectListItem> Options(Type type, IEnumerable<object> excluded, bool excludeNone, object selected)
         {
             Type enumType = Nullable.GetUnderlyingType(type) ?? type;

@@ -44,14 +44,14 @@ namespace System.Web.Mvc.Html
             ComputeLastChangesDate(survey, deployData, timeZone);
             SetDeployData(survey, deployData);
 
-            // Only InProgress and Test surveys get status info; others keep SurveyStatusInfo as
+            // Only Stopped and Live surveys get status info; others keep SurveyStatusInfo as
             // returned.
-            if (survey.StatusEnum == SurveyStatus.InProgress)
+            if (survey.StatusEnum == SurveyStatus.Stopped)
             {
                 survey.SurveyStatusInfo = new SurveyStatusDTO();
                 SetStatusInfo(surveyFacade.GetSurveyLastStopDate(survey.Id, survey.Name), survey, timeZone);
             }
-            else if (survey.StatusEnum == SurveyStatus.Test)
+            else if (survey.StatusEnum == SurveyStatus.Live)
             {
                 survey.SurveyStatusInfo = new SurveyStatusDTO();
                 SetStatusInfo(surveyFacade.GetSurveyLastStartDate(survey.Id, survey.Name), survey, timeZone);
@@ -211,19 +211,19 @@ namespace System.Web.Mvc.Html
 
             // Reuses the first existing reporting task for the survey, so at most one is created
             // by this method.
-            var tasks = DataContext.Current.Task.GetTasksForApplication(surveyId, TaskApplication.ReportingTransformation.ToString(), userId);
+            var tasks = DataContext.Current.Task.GetTasksForApplication(surveyId, TaskApplication.ReportingQuestionnaireConvertion.ToString(), userId);
 
             if (tasks.Rows.Count == 0)
             {
                 taskId = DataContext.Current.Task.CreateTask(userId, surveyId, name, description, ScheduleType.ExecuteNow, DateTime.UtcNow, TaskStatus.Pending,
-                                                                        Serializer.Serialize(transformationConfig), transformationConfig.GetType().ToString(), TaskApplication.ReportingTransformation, source: "SATModelConvertion");
+                                                                        Serializer.Serialize(transformationConfig), transformationConfig.GetType().ToString(), TaskApplication.ReportingQuestionnaireConvertion, filePath: "SATModelConvertion");
             }
             else
             {
                 // Re-queued as Pending even if that task is currently running.
                 taskId = int.Parse(tasks.Rows[0]["Id"].ToString());
                 DataContext.Current.Task.UpdateTask(userId, surveyId, taskId, name, description, ScheduleType.ExecuteNow, DateTime.UtcNow, TaskStatus.Pending,
-                                                                        Serializer.Serialize(transformationConfig), transformationConfig.GetType().ToString(), TaskApplication.ReportingTransformation);
+                                                                        Serializer.Serialize(transformationConfig), transformationConfig.GetType().ToString(), TaskApplication.ReportingQuestionnaireConvertion);
             }
         }
 
@@ -262,7 +262,6 @@ namespace System.Web.Mvc.Html
             Torrira.Business.DataProcessing.DTSBaseExportTaskConfiguration config = new Torrira.Business.DataProcessing.DTSBaseExportTaskConfiguration() { DataFormat = "MarketSight" };
             config.UserId = userId;
             config.ProjectName = survey.Name;
-            config.ExportAllFields = true;
             config.IncludeAllVariables = true;
             config.SetParameter("OutputFileDir", DataContext.Current.MarketSight.GetDatasetFilesDirectory());
             config.SetBoolParameter("DapresyDataFormat", true);
@@ -334,14 +333,13 @@ namespace System.Web.Mvc.Html
             Torrira.Business.DataProcessing.DTSBaseExportTaskConfiguration config = new Torrira.Business.DataProcessing.DTSBaseExportTaskConfiguration() { DataFormat = "MarketSight" };
             config.UserId = userId;
             config.ProjectName = survey.Name;
-            config.ExportAllFields = true;
             config.IncludeAllVariables = true;
             config.SetParameter("OutputFileDir", DataContext.Current.MarketSight.GetDatasetFilesDirectory());
             config.SetBoolParameter("DapresyDataFormat", true);
             config.SetBoolParameter("DichotomizedMultiple", true);
             config.SetBoolParameter("IncludeOpenEnds", true);
             config.SetBoolParameter("StripHtml", true);
-            config.SetIntParameter("MarketSightExtractionType", (int)MarketSightExtractionType.Questionnaire);
+            config.SetIntParameter("MarketSightExtractionType", (int)MarketSightExtractionType.AppendVariables);
 
             // Replace the MS dataset with a simple metadata-only one
             string taskName = "MarketSight metadata exportation task";
