@@ -135,7 +135,7 @@ namespace WebApi.Tests
             Assert.Null(config.Routes.GetRouteData(request));
 
             // Mapped, but its controller is not in the program.
-            var extraction = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1/users/me");
+            var extraction = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1/projects/5/simulation/properties");
             extraction.SetConfiguration(config);
             extraction.SetRouteData(config.Routes.GetRouteData(extraction));
             var e = Assert.Throws<HttpResponseException>(() => config.Services.GetHttpControllerSelector().SelectController(extraction));

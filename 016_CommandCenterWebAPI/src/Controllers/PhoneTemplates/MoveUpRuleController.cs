@@ -7,7 +7,6 @@ using Evsano.Framework.Security;
 using CommandCenter.API.Definition.PhoneTemplates;
 using CommandCenter.API.Enums;
 using CommandCenter.WebAPI.Filters;
-using CommandCenter.WebAPI.Helpers;
 
 using PhoneTemplate = DirectoryServer.PhoneTemplate.PhoneTemplate;
 
@@ -28,7 +27,7 @@ namespace CommandCenter.WebAPI.Controllers.PhoneTemplates
                 return Request.CreateResponse(HttpStatusCode.NotFound);
             }
 
-            template.Rules.Move(id, MoveDirection.UP);
+            template.Rules.Move(id, MoveDirection.Up);
             template.Save();
             return Request.CreateResponse(HttpStatusCode.OK);
         }

@@ -1,6 +1,7 @@
 using CommandCenter.API.Definition.PhoneTemplates;
 using CommandCenter.WebAPI.Filters;
 using DirectoryServer.PhoneTemplate;
+using PhoneTemplate = CommandCenter.API.Definition.PhoneTemplates.PhoneTemplate;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
@@ -18,7 +19,7 @@ namespace CommandCenter.WebAPI.Controllers.PhoneTemplates
         public HttpResponseMessage Get()
         {
             uint i = CurrentIdentity.DirectoryServerClient.GetPhoneTeplatesFolderId();
-            Torrira.Common.Collections.IVoxDataList phoneTemplatesData = CurrentIdentity.DirectoryServerClient.GetGroupListItemDescByAdvanced(i, new uint[] { (int)DirectoryServer.Enums.ItemType.PhoneTemplate }, 0, new uint[] { });
+            Torrira.Common.Collections.IVoxDataList phoneTemplatesData = CurrentIdentity.DirectoryServerClient.GetGroupListItemDescByAdvanced(i, new uint[] { DirectoryServer.DirSrvCDLL.VXD_ITEM_PHONE_TEMPLATE }, 0, new uint[] { });
             IList<PhoneTemplate> response = new List<PhoneTemplate>();
             for (int i2 = 0; i2 < phoneTemplatesData.RowCount(); i2++)
             {

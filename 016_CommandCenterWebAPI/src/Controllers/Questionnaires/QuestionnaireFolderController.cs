@@ -3,7 +3,6 @@ using System.Net.Http;
 using System.Web.Http.Description;
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition;
-using CommandCenter.WebAPI.Attributes;
 using CommandCenter.WebAPI.Filters;
 using DirectoryServer;
 
@@ -45,7 +44,7 @@ namespace CommandCenter.WebAPI.Controllers.Questionnaires
         [AuthorizeObject("folderId", "DELETE")]
         public HttpResponseMessage Delete(int folderId)
         {
-            CurrentIdentity.DirectoryServerClient.DeleteItem((uint)folderId, recurse: true);
+            CurrentIdentity.DirectoryServerClient.DeleteItem((uint)folderId, true);
             return Request.CreateResponse(HttpStatusCode.OK);
         }
     }

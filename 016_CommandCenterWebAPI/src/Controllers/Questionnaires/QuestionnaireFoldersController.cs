@@ -5,10 +5,7 @@ using System.Web.Http;
 using System.Web.Http.Description;
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition;
-using CommandCenter.WebAPI.Attributes;
-using CommandCenter.WebAPI.Exceptions;
 using CommandCenter.WebAPI.Filters;
-using CommandCenter.WebAPI.Helper;
 using DirectoryServer;
 
 namespace CommandCenter.WebAPI.Controllers.Questionnaires
@@ -30,7 +27,7 @@ namespace CommandCenter.WebAPI.Controllers.Questionnaires
             {
                 parentId = (int)CurrentIdentity.DirectoryServerClient.GetTopGroupWithKindForWorkingCompany(11005u);
             }
-            var folders = APIHelper.GetFolders(CurrentIdentity.DirectoryServerClient, parentId, kind: new uint[] { 1u }, excludeIDs: new uint[0], navigationGroup: new uint[0]);
+            var folders = APIHelper.GetFolders(CurrentIdentity.DirectoryServerClient, parentId, typeList: new uint[] { 1u }, kind: 0, pageTypeList: new uint[0]);
 
             return Request.CreateResponse(HttpStatusCode.OK, folders);
         }

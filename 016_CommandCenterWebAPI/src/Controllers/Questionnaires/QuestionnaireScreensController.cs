@@ -6,7 +6,6 @@ using System.Web.Http;
 using System.Web.Http.Description;
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition;
-using CommandCenter.WebAPI.Attributes;
 using CommandCenter.WebAPI.Filters;
 using Torrira.Data;
 

@@ -12,7 +12,6 @@ using System.Net.Http;
 using System.Web;
 using System.Web.Http.Description;
 using Torrira.Data.AppearanceScheme;
-using Torrira.Data.Authorization;
 using Torrira.Data.Reporting;
 
 namespace CommandCenter.WebAPI.Controllers.Reports
@@ -76,8 +75,8 @@ namespace CommandCenter.WebAPI.Controllers.Reports
 					.Select(a => new { a, subscriberType = (ReportPublishSubscriberType)Enum.Parse(typeof(ReportPublishSubscriberType), a.a.row.SafeRead<string>("SubscriberType")) })
 					.Select(a => new { a, subscriberId = a.a.a.row.SafeRead<int>("SubscriberId") })
 					.Where(a =>
-						(a.a.a.a.itemType == ReportPublishItemType.Report && Torrira.Data.Reporting.Manager.HasPermission("REPORT2", a.a.a.itemId.ToString(), Torrira.Data.Reporting.Manager.SecurityAction.View))
-						|| (a.a.a.a.itemType == ReportPublishItemType.ReportFolder && Torrira.Data.Reporting.Manager.HasPermission("REPORT2_CTNR", a.a.a.itemId.ToString(), Torrira.Data.Reporting.Manager.SecurityAction.View))
+						(a.a.a.a.itemType == ReportPublishItemType.Report && Torrira.Data.Reporting.Manager.HasPermission("REPORT2", a.a.a.itemId.ToString(), Torrira.Data.Reporting.Manager.SecurityAction.VISIBLE))
+						|| (a.a.a.a.itemType == ReportPublishItemType.ReportFolder && Torrira.Data.Reporting.Manager.HasPermission("REPORT2_CTNR", a.a.a.itemId.ToString(), Torrira.Data.Reporting.Manager.SecurityAction.VISIBLE))
 						|| (a.a.a.a.itemType == ReportPublishItemType.Project && CurrentIdentity.DirectoryServerClient.UserHasRightForObject((uint)a.a.a.itemId, "$UNLOCK"))
 						|| (a.a.a.a.itemType == ReportPublishItemType.ProjectFolder && CurrentIdentity.DirectoryServerClient.UserHasRightForObject((uint)a.a.a.itemId, "$UNLOCK"))
 					)

@@ -8,8 +8,9 @@ using System.Web.Http;
 using System.Web.Http.Description;
 using DirectoryServer;
 using Torrira.USM.Business;
-using Torrira.Common.Web;
 using Evsano.Framework.Security;
+using Torrira.Common.Enums;
+using Torrira.Agent.UIHelper.Extensions;
 
 namespace CommandCenter.WebAPI.Controllers.Systems
 {
@@ -28,7 +29,7 @@ namespace CommandCenter.WebAPI.Controllers.Systems
             string msg = string.Empty;
             // The route carries the directory server id; USM needs its own id, so it is mapped
             // before the update.
-            int usmContextId = APIHelper.GetUSMIdFromDirectoryServerId(contextId, ItemPage.ContextAppSettings);
+            int usmContextId = APIHelper.GetUSMIdFromDirectoryServerId(contextId, (uint)ItemPage.ContextAppSettings);
             if (USMContext.ModifyContext(context.Name, Convert.ToUInt64(usmContextId), context.Name, BWithSettings, context.MinPasswordLength, context.PwdLifeLength,
                 context.PwdDigitsAndLetters, context.UpperAndLowerCase, context.ChangePwdAfterCreation, context.Domain, context.SAMLEnabled, context.MaxLoginAttempts, context.LockedOutPeriod, CurrentIdentity.DirectoryServerClient,
                 out msg ))
@@ -49,12 +50,12 @@ namespace CommandCenter.WebAPI.Controllers.Systems
         {
             // Looks up the USM row through the mapped id; the directory properties below use the
             // unmapped contextId.
-            DataRow context = USMContext.GetContext((ulong)APIHelper.GetUSMIdFromDirectoryServerId(contextId, ItemPage.ContextAppSettings)).GetFirstRow();
+            DataRow context = USMContext.GetContext((ulong)APIHelper.GetUSMIdFromDirectoryServerId(contextId, (uint)ItemPage.ContextAppSettings)).GetFirstRow();
             CommandCenter.API.Definition.System.Context ctx = null;
             if (context != null)
             {
-                var properties = CurrentIdentity.DirectoryServerClient.GetItemPageProperties((uint)contextId, ItemPage.UserContext);
-                var contextProperties = CurrentIdentity.DirectoryServerClient.GetItemPageProperties((uint)contextId, ItemPage.ContextAppSettings);
+                var properties = CurrentIdentity.DirectoryServerClient.GetItemPageProperties((uint)contextId, (uint)ItemPage.ContextSecurity);
+                var contextProperties = CurrentIdentity.DirectoryServerClient.GetItemPageProperties((uint)contextId, (uint)ItemPage.ContextAppSettings);
                 ctx = new CommandCenter.API.Definition.System.Context
                 {
                     Name = Convert.ToString(context.SafeRead<string>("ContextName")),

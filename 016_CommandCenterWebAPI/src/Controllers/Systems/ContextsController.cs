@@ -12,12 +12,12 @@ using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;
 using System.Web.Http.ModelBinding;
-using Torrira.Common.Web;
 using Torrira.Common.Collections;
 using Torrira.Service;
 using Torrira.Task.BaseLib;
 using Torrira.USM.Business;
 using Evsano.Framework.Security;
+using Torrira.Common.Enums;
 
 namespace CommandCenter.WebAPI.Controllers.Systems
 {
@@ -37,8 +37,8 @@ namespace CommandCenter.WebAPI.Controllers.Systems
             IEnumerable<Context> contexts = USMContext.GetContexts().Tables[0].Rows.Cast<DataRow>().Join(dtsContexts.Datatable.Rows.Cast<DataRow>(), row => row.Field<string>("ContextName"), dsrow => dsrow.Field<string>("Name"), (row, dsrow) => new { row, dsrow })
                               .Select(a => new { a, id = a.dsrow.SafeRead<uint>("ID") })
                               .Select(a => new { a, contextId = a.a.row.SafeRead<long>("ContextId") })
-                              .Select(a => new { a, properties = client.GetItemPageProperties((uint)a.a.id, ItemPage.UserContext) })
-                              .Select(a => new { a, contextProperties = client.GetItemPageProperties((uint)a.a.a.id, ItemPage.ContextAppSettings), })
+                              .Select(a => new { a, properties = client.GetItemPageProperties((uint)a.a.id, (uint)ItemPage.ContextSecurity) })
+                              .Select(a => new { a, contextProperties = client.GetItemPageProperties((uint)a.a.a.id, (uint)ItemPage.ContextAppSettings), })
                               .OrderBy(a => a.a.a.contextId)
                               .Select(a => new Context
                               {

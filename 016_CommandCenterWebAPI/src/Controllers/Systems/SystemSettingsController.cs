@@ -2,8 +2,6 @@ using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;
-using Torrira.Interview.Simulator.Infra;
-using Torrira.Resources.ResourcesManager;
 using CommandCenter.API.Definition.System;
 using CommandCenter.WebAPI.Filters;
 using Torrira.Service;
@@ -24,7 +22,7 @@ namespace CommandCenter.WebAPI.Controllers.Systems
             string dialerType = ConfigService.Instance.GetString("DialerType", "Auto");
             // Group list of telephony servers; a non-empty result means at least one is
             // configured.
-            var strambula = CurrentIdentity.DirectoryServerClient.GetGroupListItemDescByAdvanced(CurrentIdentity.DirectoryServerClient.GetBaseItemId(1), new uint[] { 7 }, 10003);
+            var strambula = CurrentIdentity.DirectoryServerClient.GetGroupListItemDescByAdvanced(CurrentIdentity.DirectoryServerClient.GetBaseItemId(1), new uint[] { 7 }, 10003, new uint[0]);
 
             Settings.CAPIEnabled = ConfigService.Instance.GetBoolean("CAPIEnabled", false);
             Settings.ProntoEnabled = dialerType == "Auto" || dialerType == "Both";

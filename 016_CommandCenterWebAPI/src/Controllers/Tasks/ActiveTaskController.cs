@@ -11,7 +11,6 @@ using Torrira.Resources.ResourceManager;
 using Torrira.Task.BaseLib;
 using Torrira.DTS;
 using Torrira.Service;
-using Torrira.Service.ProviderFactory;
 
 
 namespace CommandCenter.WebAPI.Controllers.Tasks
@@ -52,7 +51,7 @@ namespace CommandCenter.WebAPI.Controllers.Tasks
                 ProjectName = CurrentIdentity.DirectoryServerClient.GetProject(Convert.ToUInt32(task.ProjectId)).Name,
                 UserName = CurrentIdentity.DirectoryServerClient.GetUser(Convert.ToUInt32(task.UserId)).Name,
                 CreatedOn = task.CreatedOn,
-                TaskType = API.Enums.TaskLogTypes.Dts // since this is an active task it's a dts task only
+                TaskType = API.Enums.TaskLogTypes.Active // since this is an active task it's a dts task only
             };
 
             return Request.CreateResponse(HttpStatusCode.OK, taskResult);

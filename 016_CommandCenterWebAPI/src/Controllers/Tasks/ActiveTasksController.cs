@@ -11,8 +11,6 @@ using Torrira.Resources.ResourceManager;
 using Torrira.Task.BaseLib;
 using Torrira.DTS;
 using Torrira.Service;
-using Torrira.Service.ProviderFactory;
-using Torrira.Service.DirectoryServer;
 
 
 namespace CommandCenter.WebAPI.Controllers.Tasks
@@ -36,7 +34,7 @@ namespace CommandCenter.WebAPI.Controllers.Tasks
                     ProjectName = CurrentIdentity.DirectoryServerClient.GetProject(Convert.ToUInt32(t.ProjectId)).Name,
                     UserName = CurrentIdentity.DirectoryServerClient.GetUser(Convert.ToUInt32(t.UserId)).Name,
                     CreatedOn = t.CreatedOn,
-                    TaskType = API.Enums.TaskLogTypes.Dts // since this is an active task it's a dts task only
+                    TaskType = API.Enums.TaskLogTypes.Active // since this is an active task it's a dts task only
                 });
 
             return Request.CreateResponse(DataTableHelper.GetDataTableResult(tasksResult, CurrentIdentity.Language, offset, limit, sort, search));

@@ -9,14 +9,10 @@ using CommandCenter.WebAPI.Filters;
 using Evsano.Framework.Security;
 using Torrira.WebScheduler.Library.Helpers;
 using Torrira.WebScheduler.Library.Models;
-using Torrira.Service.DirectoryServer;
 using System.Net.Http.Headers;
 using System.Text;
 using Torrira.Service;
-using Torrira.Service.Configuration;
 using Torrira.Globalization;
-using Torrira.Logging;
-using Torrira.Business.Projects.ProjectScripts;
 using Torrira.Task.BaseLib;
 
 namespace CommandCenter.WebAPI.Controllers.Tasks

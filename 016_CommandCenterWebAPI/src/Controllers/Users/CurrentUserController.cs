@@ -35,7 +35,7 @@ namespace CommandCenter.WebAPI.Controllers.Users
                     Email = user.EmailAddress,
                     Language = user.Language,
                     TimeZoneName = APIHelper.ConvertToA4STimeZone(user.TimeZone),
-                    Active = user.Status == DirectoryServer.DirectoryServerClient.ObjectStatus.Visible,
+                    Active = user.Status == DirectoryServer.DirectoryServerClient.ObjectStatus.Active,
                     MustChangePassword = Convert.ToBoolean(user.MustChangePsw),
                     RemoteAgentPhoneNumber = user.RemoteAgentPhoneNumber,
                     DefaultAudioMonitoringProject = Convert.ToInt32(user.PreferedSupervisorProjectId),

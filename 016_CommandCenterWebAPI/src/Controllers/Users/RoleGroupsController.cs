@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;
+using Torrira.Agent.UIHelper.Extensions;
 
 namespace CommandCenter.WebAPI.Controllers.Users
 {

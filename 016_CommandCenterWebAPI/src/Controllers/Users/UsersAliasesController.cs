@@ -15,7 +15,7 @@ namespace CommandCenter.WebAPI.Controllers.Users
         [AuthorizeSecurityRole(Evsano.Framework.Security.SecurityRole.Client, Evsano.Framework.Security.SecurityRole.System)]
         public System.Net.Http.HttpResponseMessage Get()
         {
-            var result = CommandCenter.API.Definition.Users.APIHelper.GetUsersAlias();
+            var result = APIHelper.GetUsersAlias();
             return Request.CreateResponse(HttpStatusCode.OK, result);
         }
     }

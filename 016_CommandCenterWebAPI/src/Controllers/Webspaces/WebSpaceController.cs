@@ -26,7 +26,7 @@ namespace CommandCenter.WebAPI.Controllers.Webspaces
                 return Request.CreateResponse(HttpStatusCode.NotFound);
             }
 
-            if (webSpace.Status != DirectoryServerClient.ObjectStatus.STOPED)
+            if (webSpace.Status != DirectoryServerClient.ObjectStatus.Stop)
             {
                 return Request.CreateResponse(HttpStatusCode.Forbidden);
             }

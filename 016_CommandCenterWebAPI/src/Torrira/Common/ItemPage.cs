@@ -4,6 +4,8 @@ namespace Torrira.Common.Enums
     public enum ItemPage : uint
     {
         /// <summary>The context's security settings (LDAP domain controller, SAML).</summary>
-        ContextSecurity = DirectoryServer.DirSrvCDLL.KIND_LDAP_GENERAL_SETTINGS
+        ContextSecurity = DirectoryServer.DirSrvCDLL.KIND_LDAP_GENERAL_SETTINGS,
+        /// <summary>The context's USM page: its USM id and the lock-out settings (MaxLoginAttempts, LockedOutPeriod).</summary>
+        ContextAppSettings = DirectoryServer.DirSrvCDLL.KIND_USMCONTEXT
     }
 }
