@@ -9,7 +9,7 @@ namespace ASP {
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
-    using TelvoTia.Models;
+    using A4Survey.Models;
     
     #line 3 "..\..\Areas\Home\Views\Shared\ThemeEditor\Controls\_BackgroundImageControl.cshtml"
     using Resources;
@@ -21,7 +21,7 @@ namespace ASP {
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_BackgroundImageControl.cshtml")]
-    public class _Page_Areas_Home_Views_Shared_ThemeEditor_Controls__BackgroundImageControl_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Models.BackgroundImageControlModel> {
+    public class _Page_Areas_Home_Views_Shared_ThemeEditor_Controls__BackgroundImageControl_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Models.BackgroundImageControlModel> {
         public _Page_Areas_Home_Views_Shared_ThemeEditor_Controls__BackgroundImageControl_cshtml() {
         }
         protected global_asax ApplicationInstance {

@@ -2,7 +2,7 @@
 
 namespace ASP
 {
-    using TelvoTia.Models;
+    using A4Survey.Models;
     using Evsano.API;
     using Evsano.Resources;
     using System;
@@ -16,7 +16,7 @@ namespace ASP
     #line default
     #line hidden
     
-    public partial class _Page_Areas_Home_Views_Shared_ThemeEditor_Controls__ButtonDisplayControl_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Models.ButtonDisplayControlModel>
+    public partial class _Page_Areas_Home_Views_Shared_ThemeEditor_Controls__ButtonDisplayControl_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Models.ButtonDisplayControlModel>
     {
         public _Page_Areas_Home_Views_Shared_ThemeEditor_Controls__ButtonDisplayControl_cshtml()
         {

@@ -8,7 +8,7 @@ namespace ASP {
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
-    using TelvoTia.Models;
+    using A4Survey.Models;
     
     #line 3 "..\..\Areas\Home\Views\Shared\ThemeEditor\Controls\_HeightWidthControl.cshtml"
     using Resources;
@@ -20,7 +20,7 @@ namespace ASP {
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_HeightWidthControl.cshtml")]
-    public class _Page_Areas_Home_Views_Shared_ThemeEditor_Controls__HeightWidthControl_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Models.HeightWidthControlModel> {
+    public class _Page_Areas_Home_Views_Shared_ThemeEditor_Controls__HeightWidthControl_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Models.HeightWidthControlModel> {
         public _Page_Areas_Home_Views_Shared_ThemeEditor_Controls__HeightWidthControl_cshtml() {
         }
         protected global_asax ApplicationInstance {

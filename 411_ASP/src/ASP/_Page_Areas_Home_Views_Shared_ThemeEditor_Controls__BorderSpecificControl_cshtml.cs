@@ -13,20 +13,14 @@ namespace ASP {
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using Acuity.Survey.Web;
-    using Acuity.Survey.Web.Controllers;
     
     #line 8 "..\..\Areas\Home\Views\Shared\ThemeEditor\Controls\_BorderSpecificControl.cshtml"
-    using A4ETL.Models;
     
     #line default
     #line hidden
     using Evsano.API;
     using A4Survey.Models;
     using Evsano.Resources;
-    using Microsoft.Security.Application;
-    using Microsoft.AspNet.Identity.EntityFramework;
-    using A4Survey.Core.Controllers;
     
     #line 2 "..\..\Areas\Home\Views\Shared\ThemeEditor\Controls\_BorderSpecificControl.cshtml"
     using Evsano.Resources;
@@ -36,13 +30,11 @@ namespace ASP {
     using A4Survey.Models;
     
     #line 3 "..\..\Areas\Home\Views\Shared\ThemeEditor\Controls\_BorderSpecificControl.cshtml"
-    using A4Survey.Survey.Web.Models;
     
     #line default
     #line hidden
     
     #line 4 "..\..\Areas\Home\Views\Shared\ThemeEditor\Controls\_BorderSpecificControl.cshtml"
-    using Models.API;
     
     #line default
     #line hidden

@@ -2,7 +2,7 @@
 
 namespace ASP
 {
-    using TelvoTia.Models;
+    using A4Survey.Models;
     using Evsano.API;
     using Evsano.Resources;
     using System;
@@ -11,12 +11,11 @@ namespace ASP
     using System.Web.UI;
     
     #line 1 "..\..\Areas\Home\Views\Shared\ThemeEditor\Controls\_WidthControl.cshtml"
-    using TelvoTia.Code;
     
     #line default
     #line hidden
     
-    public partial class _Page_Areas_Home_Views_Shared_ThemeEditor_Controls__WidthControl_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Models.WidthControlModel>
+    public partial class _Page_Areas_Home_Views_Shared_ThemeEditor_Controls__WidthControl_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Models.WidthControlModel>
     {
         public _Page_Areas_Home_Views_Shared_ThemeEditor_Controls__WidthControl_cshtml()
         {
