@@ -79,7 +79,7 @@ namespace A4Survey.Areas.Survey.Models
         {
             get
             {
-                return Mode == SurveyAccessModes.SAML2_ExternalAccessGateway ||
+                return Mode == SurveyAccessModes.SAML ||
                     (Mode == SurveyAccessModes.Custom && ConfigManager.CustomAccessModeConfig.IsEnabled 
                                                                 && ConfigManager.CustomAccessModeConfig.UI.SupportSAML);
             }
@@ -107,9 +107,9 @@ namespace A4Survey.Areas.Survey.Models
             return new SelectList(
                 new[]{
                     new{ Value = AllowSaveNContinueOptions.Always, Label = Resources.Labels.Always },
-                    new{ Value = AllowSaveNContinueOptions.AlwaysButNotUsingCookies, Label = Resources.Labels.IfNotCompleted },
+                    new{ Value = AllowSaveNContinueOptions.NotCompleted, Label = Resources.Labels.IfNotCompleted },
                     new{ Value = AllowSaveNContinueOptions.Never, Label = Resources.Labels.Never },
-                    new{ Value = AllowSaveNContinueOptions.DisabledUsingCookies, Label = Resources.Labels.DoNotUseCookies }
+                    new{ Value = AllowSaveNContinueOptions.NoCookie, Label = Resources.Labels.DoNotUseCookies }
                 }, "Value", "Label");
         }
 
@@ -136,7 +136,7 @@ namespace A4Survey.Areas.Survey.Models
             }
             // The attribute is required only for the external gateway mode, not for a custom mode
             // that supports SAML.
-            if (Mode == SurveyAccessModes.SAML2_ExternalAccessGateway && string.IsNullOrEmpty(SAMLAttribute))
+            if (Mode == SurveyAccessModes.SAML && string.IsNullOrEmpty(SAMLAttribute))
                 yield return new ValidationResult(Resources.ErrorMessages.RequiredField, new[] { "SAMLAttribute" });
         }
     }

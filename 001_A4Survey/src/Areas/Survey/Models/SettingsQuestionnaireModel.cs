@@ -39,7 +39,7 @@ namespace A4Survey.Areas.Survey.Models
         {
             return new SelectList(
                  new[]{
-                    new{ Value = QuitButtonActions.Exit, Label = Resources.Types.QuitButtonActionsExitSurvey },
+                    new{ Value = QuitButtonActions.ExitSurvey, Label = Resources.Types.QuitButtonActionsExitSurvey },
                     new{ Value = QuitButtonActions.BranchTo, Label = Resources.Types.QuitButtonActionsBranchTo }
                  },
                  "Value",

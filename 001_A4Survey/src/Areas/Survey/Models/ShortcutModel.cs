@@ -50,8 +50,8 @@ namespace A4Survey.Areas.Survey.Models
             }
             else
             {
-                // A null shortcut yields an untracked blank model with Id 0.
-                this.ObjectState = ObjectState.Untracked;
+                // A null shortcut yields an blank model left as it stands (Existing: not saved) with Id 0.
+                this.ObjectState = ObjectState.Existing;
                 this.Id = 0;
             }
         }

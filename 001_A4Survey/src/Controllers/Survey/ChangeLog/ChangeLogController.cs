@@ -18,7 +18,7 @@ namespace A4Survey.Controllers.Survey.ChangeLog
 {
     [EvsanoSurveyFilter]
     [SurveyVersionFilter]
-    [FeatureFilter(Features.SurveyChangeLogView)]
+    [FeatureFilter(Features.ViewChangeLog)]
     public class ChangeLogController : Controller
     {
         #region Methods
@@ -85,7 +85,7 @@ namespace A4Survey.Controllers.Survey.ChangeLog
         public JsonNetGridActionResult GetChangeLogs(int surveyId, DataTableParamsDTO tableParams)
         {
             // Without the permission the action returns null instead of a grid result.
-            if (DataContext.Current.Security.HasPermission(Features.SurveyChangeLogView, Session.User.Id))
+            if (DataContext.Current.Security.HasPermission(Features.ViewChangeLog, Session.User.Id))
             {
                 return new JsonNetGridActionResult(DataContext.Current.Survey.GetChangeLogsForDataTable(tableParams, surveyId));
             }

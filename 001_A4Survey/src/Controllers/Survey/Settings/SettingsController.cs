@@ -16,7 +16,6 @@ using Evsano.Data;
 using Evsano.Framework.Configuration;
 using Evsano.Model.ClientDatabase;
 using Evsano.Utilities;
-using Evsano.Utilities.FileFormatter.ParserModels;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -25,12 +24,11 @@ using System.Linq;
 using System.Web.Mvc;
 using Resources;
 using Torrira.SAT.BLL;
-using Torrira.SAT.ViewModels;
 
 namespace A4Survey.Controllers.Survey.Settings
 {
     [SurveyVersionFilter]
-    [SurveyAuthorizationFilter(Permissions.EditSurvey)]
+    [SurveyAuthorizationFilter(Permissions.View)]
     public class SettingsController : Controller
     {
         private const string DefaultLanguage = "en";
@@ -54,7 +52,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 {
                     QuestionnaireId = surveyId,
                     IsOfflineSurvey = DataContext.Current.Survey.IsOfflineSurvey(surveyId),
-                    IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.ModifySurvey, surveyId, Context.Session.User.Id),
+                    IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.Modify, surveyId, Context.Session.User.Id),
                     Name = earl.Name,
                     Title = GetSurveyTitle(context, surveyOptions.DefaultLanguage),
                     Link = SitesInfo.Current.GetSurveyEngineUrl(earl.UseS2) + "?st=" + Encrypter.GetEncryptedSurveyToken(Context.Session.ClientId, surveyId),
@@ -72,7 +70,7 @@ namespace A4Survey.Controllers.Survey.Settings
                     CustomSurveyDomain = projectSettings.CustomDomain,
                     BaseSurveyUrl = SitesInfo.Current.GetSurveyEngineUrl(earl.UseS2) + "?st=" + Encrypter.GetEncryptedSurveyToken(Context.Session.ClientId, surveyId),
                     ClientId = Context.Session.ClientId,
-                    HasQuotasFeature = DataContext.Current.License.HasFeature(FeatureType.Quota),
+                    HasQuotasFeature = DataContext.Current.License.HasFeature(FeatureType.QuotaControl),
                     HasModifyQuotaPermission = !quotaSettings.Synchronize.GetValueOrDefault() && DataContext.Current.Security.HasPermission(Permissions.ModifyQuota, surveyId, Context.Session.User.Id),
                     QuotasActive = quotaSettings.Active ?? false,
                     QuotasInPercent = quotaSettings.InPercent ?? false,
@@ -87,7 +85,7 @@ namespace A4Survey.Controllers.Survey.Settings
                     UseS2 = context.UseS2
                 };
 
-                if (model.TrackingMode == ResponseChangeTrackingMode.WithSelectedVariables && !string.IsNullOrEmpty(surveyOptions.ResponseChangeTrackingVariables))
+                if (model.TrackingMode == ResponseChangeTrackingMode.TrackVariables && !string.IsNullOrEmpty(surveyOptions.ResponseChangeTrackingVariables))
                 {
                     var variableNames = JsonConvert.DeserializeObject<string[]>(surveyOptions.ResponseChangeTrackingVariables);
                     model.TrackingVariables = string.Join(",", variableNames);
@@ -110,7 +108,7 @@ namespace A4Survey.Controllers.Survey.Settings
         }
 
         [HttpPost]
-        [SurveyAuthorizationFilter(Permissions.ModifySurvey)]
+        [SurveyAuthorizationFilter(Permissions.Modify)]
         public ActionResult General(SettingsGeneralModel model)
         {
             if (ModelState.IsValid)
@@ -143,7 +141,7 @@ namespace A4Survey.Controllers.Survey.Settings
                     surveyOptions.ResponseChangeTrackingMode = (byte)model.TrackingMode;
                     surveyOptions.ResponseChangeTrackingVariables = string.Empty;
 
-                    if (model.TrackingMode == ResponseChangeTrackingMode.WithSelectedVariables && !string.IsNullOrEmpty(model.TrackingVariables))
+                    if (model.TrackingMode == ResponseChangeTrackingMode.TrackVariables && !string.IsNullOrEmpty(model.TrackingVariables))
                     {
                         var trackingVariables = model.TrackingVariables.Split(',');
                         surveyOptions.ResponseChangeTrackingVariables = JsonConvert.SerializeObject(trackingVariables);
@@ -287,7 +285,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 {
                     QuestionnaireId = surveyId,
                     IsOfflineSurvey = DataContext.Current.Survey.IsOfflineSurvey(surveyId),
-                    IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.ModifySurvey, surveyId, Context.Session.User.Id),
+                    IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.Modify, surveyId, Context.Session.User.Id),
                     Mode = projectSettings.SurveyAccessMode,
                     AutoGeneratePIN = projectSettings.AutoGeneratePin,
                     PINGenerationMask = projectSettings.AutoGeneratePinMask,
@@ -305,7 +303,7 @@ namespace A4Survey.Controllers.Survey.Settings
         }
 
         [HttpPost]
-        [SurveyAuthorizationFilter(Permissions.ModifySurvey)]
+        [SurveyAuthorizationFilter(Permissions.Modify)]
         public ActionResult Access(SettingsAccessModel model)
         {
             AdjustSAMLSettings(model);
@@ -382,22 +380,22 @@ namespace A4Survey.Controllers.Survey.Settings
                 var model = new SettingsMobileModel
                 {
                     QuestionnaireId = surveyId,
-                    IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.ModifySurvey, surveyId, Context.Session.User.Id),
+                    IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.Modify, surveyId, Context.Session.User.Id),
                     AutomaticSmartPhoneSupport = !surveyOptions.DisableSmartPhoneMobileSupport,
                     AutomaticTabletSupport = !surveyOptions.DisableTabletMobileSupport,
                     OptimizeSmartPhoneGrids = !surveyOptions.DisableSmartPhoneGridMobileRendering,
                     OptimizeTabletGrids = !surveyOptions.DisableTabletGridMobileRendering,
                     FilterUnknownDeviceAction = (TerminationActions)surveyOptions.UnknownDeviceHandlingType,
-                    FilterUnknownDeviceMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.UnknownDeviceRedirectToMessage, Context.Session.Language),
+                    FilterUnknownDeviceMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.UnknownDeviceMessage, Context.Session.Language),
                     FilterUnknownDeviceURL = surveyOptions.UnknownDeviceRedirectURL,
                     FilterUnsupportedDeviceAction = (TerminationActions)surveyOptions.UnsupportedDeviceHandlingType,
-                    FilterUnsupportedDeviceMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.UnsupportedDeviceRedirectToMessage, Context.Session.Language),
+                    FilterUnsupportedDeviceMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.UnsupportedDeviceMessage, Context.Session.Language),
                     FilterUnsupportedDeviceURL = surveyOptions.UnsupportedDeviceRedirectURL,
                     FilterMobileDeviceAction = (TerminationActions)surveyOptions.MobileDeviceHandlingType,
-                    FilterMobileDeviceMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.MobileDeviceRedirectToMessage, Context.Session.Language),
+                    FilterMobileDeviceMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.MobileDeviceMessage, Context.Session.Language),
                     FilterMobileDeviceURL = surveyOptions.MobileDeviceRedirectURL,
                     FilterTabletDeviceAction = (TerminationActions)surveyOptions.TabletDeviceHandlingType,
-                    FilterTabletDeviceMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.TabletDeviceRedirectToMessage, Context.Session.Language),
+                    FilterTabletDeviceMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.TabletDeviceMessage, Context.Session.Language),
                     FilterTabletDeviceURL = surveyOptions.TabletDeviceRedirectURL
                 };
 
@@ -406,7 +404,7 @@ namespace A4Survey.Controllers.Survey.Settings
         }
 
         [HttpPost]
-        [SurveyAuthorizationFilter(Permissions.ModifySurvey)]
+        [SurveyAuthorizationFilter(Permissions.Modify)]
         public ActionResult Mobile(SettingsMobileModel mobileModel)
         {
             if (ModelState.IsValid)
@@ -433,36 +431,36 @@ namespace A4Survey.Controllers.Survey.Settings
 
                 if (model.FilterUnknownDeviceAction == TerminationActions.DisplayMessage)
                 {
-                    questionnaireVersion.SetErrorMessageText((int)MessageCodeType.UnknownDeviceRedirectToMessage, Context.Session.Language, model.FilterUnknownDeviceMessage);
+                    questionnaireVersion.SetErrorMessageText((int)MessageCodeType.UnknownDeviceMessage, Context.Session.Language, model.FilterUnknownDeviceMessage);
                 }
-                else if (model.FilterUnknownDeviceAction == TerminationActions.RedirectTo)
+                else if (model.FilterUnknownDeviceAction == TerminationActions.RedirectToUrl)
                 {
                     surveyOptions.UnknownDeviceRedirectURL = model.FilterUnknownDeviceURL;
                 }
 
                 if (model.FilterUnsupportedDeviceAction == TerminationActions.DisplayMessage)
                 {
-                    questionnaireVersion.SetErrorMessageText((int)MessageCodeType.UnsupportedDeviceRedirectToMessage, Context.Session.Language, model.FilterUnsupportedDeviceMessage);
+                    questionnaireVersion.SetErrorMessageText((int)MessageCodeType.UnsupportedDeviceMessage, Context.Session.Language, model.FilterUnsupportedDeviceMessage);
                 }
-                else if (model.FilterUnsupportedDeviceAction == TerminationActions.RedirectTo)
+                else if (model.FilterUnsupportedDeviceAction == TerminationActions.RedirectToUrl)
                 {
                     surveyOptions.UnsupportedDeviceRedirectURL = model.FilterUnsupportedDeviceURL;
                 }
 
                 if (model.FilterMobileDeviceAction == TerminationActions.DisplayMessage)
                 {
-                    questionnaireVersion.SetErrorMessageText((int)MessageCodeType.MobileDeviceRedirectToMessage, Context.Session.Language, model.FilterMobileDeviceMessage);
+                    questionnaireVersion.SetErrorMessageText((int)MessageCodeType.MobileDeviceMessage, Context.Session.Language, model.FilterMobileDeviceMessage);
                 }
-                else if (model.FilterMobileDeviceAction == TerminationActions.RedirectTo)
+                else if (model.FilterMobileDeviceAction == TerminationActions.RedirectToUrl)
                 {
                     surveyOptions.MobileDeviceRedirectURL = model.FilterMobileDeviceURL;
                 }
 
                 if (model.FilterTabletDeviceAction == TerminationActions.DisplayMessage)
                 {
-                    questionnaireVersion.SetErrorMessageText((int)MessageCodeType.TabletDeviceRedirectToMessage, Context.Session.Language, model.FilterTabletDeviceMessage);
+                    questionnaireVersion.SetErrorMessageText((int)MessageCodeType.TabletDeviceMessage, Context.Session.Language, model.FilterTabletDeviceMessage);
                 }
-                else if (model.FilterTabletDeviceAction == TerminationActions.RedirectTo)
+                else if (model.FilterTabletDeviceAction == TerminationActions.RedirectToUrl)
                 {
                     surveyOptions.TabletDeviceRedirectURL = model.FilterTabletDeviceURL;
                 }
@@ -487,7 +485,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 var model = new SettingsSessionModel
                 {
                     QuestionnaireId = surveyId,
-                    IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.ModifySurvey, surveyId, Context.Session.User.Id),
+                    IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.Modify, surveyId, Context.Session.User.Id),
                     TimeOut = projectSettings.SessionTimeout,
                     MaxConcurrentRespondent = projectSettings.MaxActiveSessions,
                     ResumeCompletedAt = new QuestionModel(surveyOptions.ResumeCompletedQuestion),
@@ -502,7 +500,7 @@ namespace A4Survey.Controllers.Survey.Settings
 
         [HttpPost]
         [ValidateInput(false)]
-        [SurveyAuthorizationFilter(Permissions.ModifySurvey)]
+        [SurveyAuthorizationFilter(Permissions.Modify)]
         public ActionResult Session(SettingsSessionModel model)
         {
             if (ModelState.IsValid)
@@ -579,29 +577,29 @@ namespace A4Survey.Controllers.Survey.Settings
                 var model = new SettingsTerminationModel
                 {
                     QuestionnaireId = surveyId,
-                    IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.ModifySurvey, surveyId, Context.Session.User.Id),
+                    IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.Modify, surveyId, Context.Session.User.Id),
                     TerminationAction = projectSettings.TerminationAction,
                     TerminationActionMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.TerminationMessage, questionnaireDefaultLanguage),
                     TerminationActionRedirectURL = projectSettings.TerminationUrl,
                     QuotaMetOrClosedAction = projectSettings.QuotaMetOrCloseAction,
-                    QuotaMetOrClosedMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.QuotaMetOrClose, questionnaireDefaultLanguage),
+                    QuotaMetOrClosedMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.QuotaMetClosedMessage, questionnaireDefaultLanguage),
                     QuotaMetOrClosedRedirectURL = projectSettings.QuotaMetOrCloseRedirectUrl,
                     InactiveSurveyAction = projectSettings.InactiveSurveyAction,
-                    InactiveSurveyActionMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.InactiveSurveyRedirectToMessage, questionnaireDefaultLanguage),
+                    InactiveSurveyActionMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.InactiveSurveyMessage, questionnaireDefaultLanguage),
                     InactiveSurveyActionRedirectURL = projectSettings.InactiveSurveyUrl,
                     SurveyReaccessAction = projectSettings.SurveyReaccessAction,
-                    SurveyReaccessActionMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.SurveyReaccessRedirectToMessage, questionnaireDefaultLanguage),
+                    SurveyReaccessActionMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.SurveyReaccessMessage, questionnaireDefaultLanguage),
                     SurveyReaccessActionRedirectURL = projectSettings.SurveyReaccessUrl,
                     UseSurveyProvider = !string.IsNullOrEmpty(surveyOptions.SurveyProviderVariableName),
                     SurveyProviderVariableName = surveyOptions.SurveyProviderVariableName,
                     CompletedTerminationAction = surveyOptions.CompletedTerminationAction,
-                    CompletedTerminationActionMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.CompletedMessage, questionnaireDefaultLanguage),
+                    CompletedTerminationActionMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.CompletedTerminationMessage, questionnaireDefaultLanguage),
                     CompletedTerminationActionRedirectURL = surveyOptions.CompletedRedirectUrl,
                     ScreenedOutTerminationAction = surveyOptions.ScreenedOutTerminationAction,
-                    ScreenedOutTerminationActionMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.ScreenedOutMessage, questionnaireDefaultLanguage),
+                    ScreenedOutTerminationActionMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.ScreenedOutTerminationMessage, questionnaireDefaultLanguage),
                     ScreenedOutTerminationActionRedirectURL = surveyOptions.ScreenedOutRedirectUrl,
                     InterruptedTerminationAction = surveyOptions.InterruptedTerminationAction,
-                    InterruptedTerminationActionMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.InterruptedMessage, questionnaireDefaultLanguage),
+                    InterruptedTerminationActionMessage = context.Messages.GetMessageText(surveyId, MessageCodeType.InterruptedTerminationMessage, questionnaireDefaultLanguage),
                     InterruptedTerminationActionRedirectURL = surveyOptions.InterruptedRedirectUrl
                 };
 
@@ -613,7 +611,7 @@ namespace A4Survey.Controllers.Survey.Settings
 
         [HttpPost]
         [ValidateInput(false)]
-        [SurveyAuthorizationFilter(Permissions.ModifySurvey)]
+        [SurveyAuthorizationFilter(Permissions.Modify)]
         public ActionResult Termination(SettingsTerminationModel model)
         {
             if (ModelState.IsValid)
@@ -652,7 +650,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 {
                     var quotaMetOrCloseMessage = Html.SanitizeHtmlFromTags(model.QuotaMetOrClosedMessage);
                     projectSettings.SetQuotaMetOrCloseMessage(Context.Session.Language, quotaMetOrCloseMessage);
-                    context.QuestionnaireVersion.SetErrorMessageText((int)MessageCodeType.QuotaMetOrClose, questionnaireDefaultLanguage, quotaMetOrCloseMessage);
+                    context.QuestionnaireVersion.SetErrorMessageText((int)MessageCodeType.QuotaMetClosedMessage, questionnaireDefaultLanguage, quotaMetOrCloseMessage);
                 }
                 else
                 {
@@ -662,7 +660,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 surveyOptions.CompletedTerminationAction = model.CompletedTerminationAction;
                 if (surveyOptions.CompletedTerminationAction == TerminationActions.DisplayMessage)
                 {
-                    context.QuestionnaireVersion.SetErrorMessageText((int)MessageCodeType.CompletedMessage, questionnaireDefaultLanguage, Html.SanitizeHtmlFromTags(model.CompletedTerminationActionMessage));
+                    context.QuestionnaireVersion.SetErrorMessageText((int)MessageCodeType.CompletedTerminationMessage, questionnaireDefaultLanguage, Html.SanitizeHtmlFromTags(model.CompletedTerminationActionMessage));
                 }
                 else
                 {
@@ -672,7 +670,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 surveyOptions.ScreenedOutTerminationAction = model.ScreenedOutTerminationAction;
                 if (surveyOptions.ScreenedOutTerminationAction == TerminationActions.DisplayMessage)
                 {
-                    context.QuestionnaireVersion.SetErrorMessageText((int)MessageCodeType.ScreenedOutMessage, questionnaireDefaultLanguage, Html.SanitizeHtmlFromTags(model.ScreenedOutTerminationActionMessage));
+                    context.QuestionnaireVersion.SetErrorMessageText((int)MessageCodeType.ScreenedOutTerminationMessage, questionnaireDefaultLanguage, Html.SanitizeHtmlFromTags(model.ScreenedOutTerminationActionMessage));
                 }
                 else
                 {
@@ -682,7 +680,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 surveyOptions.InterruptedTerminationAction = model.InterruptedTerminationAction;
                 if (surveyOptions.InterruptedTerminationAction == TerminationActions.DisplayMessage)
                 {
-                    context.QuestionnaireVersion.SetErrorMessageText((int)MessageCodeType.InterruptedMessage, questionnaireDefaultLanguage, Html.SanitizeHtmlFromTags(model.InterruptedTerminationActionMessage));
+                    context.QuestionnaireVersion.SetErrorMessageText((int)MessageCodeType.InterruptedTerminationMessage, questionnaireDefaultLanguage, Html.SanitizeHtmlFromTags(model.InterruptedTerminationActionMessage));
                 }
                 else
                 {
@@ -694,7 +692,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 {
                     var inactiveSurveyMessage = Html.SanitizeHtmlFromTags(model.InactiveSurveyActionMessage);
                     projectSettings.SetInactiveSurveyMessage(Context.Session.Language, inactiveSurveyMessage);
-                    context.QuestionnaireVersion.SetErrorMessageText((int)MessageCodeType.InactiveSurveyRedirectToMessage, questionnaireDefaultLanguage, inactiveSurveyMessage);
+                    context.QuestionnaireVersion.SetErrorMessageText((int)MessageCodeType.InactiveSurveyMessage, questionnaireDefaultLanguage, inactiveSurveyMessage);
                 }
                 else
                 {
@@ -706,7 +704,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 {
                     var surveyReaccessMessage = Html.SanitizeHtmlFromTags(model.SurveyReaccessActionMessage);
                     projectSettings.SetSurveyReaccessMessage(Context.Session.Language, surveyReaccessMessage);
-                    context.QuestionnaireVersion.SetErrorMessageText((int)MessageCodeType.SurveyReaccessRedirectToMessage, questionnaireDefaultLanguage, surveyReaccessMessage);
+                    context.QuestionnaireVersion.SetErrorMessageText((int)MessageCodeType.SurveyReaccessMessage, questionnaireDefaultLanguage, surveyReaccessMessage);
                 }
                 else
                 {
@@ -744,19 +742,19 @@ namespace A4Survey.Controllers.Survey.Settings
             using (var context = ContextProvider.GetQuestionnaireContext(Context.Session.ClientId, model.QuestionnaireId, Context.Session.User.Id))
             {
                 if (String.IsNullOrEmpty(model.CompletedTerminationActionMessage))
-                    model.CompletedTerminationActionMessage = context.Messages.GetMessageText(model.QuestionnaireId, MessageCodeType.CompletedMessage, DefaultLanguage);
+                    model.CompletedTerminationActionMessage = context.Messages.GetMessageText(model.QuestionnaireId, MessageCodeType.CompletedTerminationMessage, DefaultLanguage);
 
                 if (String.IsNullOrEmpty(model.ScreenedOutTerminationActionMessage))
-                    model.ScreenedOutTerminationActionMessage = context.Messages.GetMessageText(model.QuestionnaireId, MessageCodeType.ScreenedOutMessage, DefaultLanguage);
+                    model.ScreenedOutTerminationActionMessage = context.Messages.GetMessageText(model.QuestionnaireId, MessageCodeType.ScreenedOutTerminationMessage, DefaultLanguage);
 
                 if (String.IsNullOrEmpty(model.InterruptedTerminationActionMessage))
-                    model.InterruptedTerminationActionMessage = context.Messages.GetMessageText(model.QuestionnaireId, MessageCodeType.InterruptedMessage, DefaultLanguage);
+                    model.InterruptedTerminationActionMessage = context.Messages.GetMessageText(model.QuestionnaireId, MessageCodeType.InterruptedTerminationMessage, DefaultLanguage);
 
                 if (String.IsNullOrEmpty(model.InactiveSurveyActionMessage))
-                    model.InactiveSurveyActionMessage = context.Messages.GetMessageText(model.QuestionnaireId, MessageCodeType.InactiveSurveyRedirectToMessage, DefaultLanguage);
+                    model.InactiveSurveyActionMessage = context.Messages.GetMessageText(model.QuestionnaireId, MessageCodeType.InactiveSurveyMessage, DefaultLanguage);
 
                 if (String.IsNullOrEmpty(model.SurveyReaccessActionMessage))
-                    model.SurveyReaccessActionMessage = context.Messages.GetMessageText(model.QuestionnaireId, MessageCodeType.SurveyReaccessRedirectToMessage, DefaultLanguage);
+                    model.SurveyReaccessActionMessage = context.Messages.GetMessageText(model.QuestionnaireId, MessageCodeType.SurveyReaccessMessage, DefaultLanguage);
             }
         }
         #endregion TERMINATION
@@ -774,12 +772,12 @@ namespace A4Survey.Controllers.Survey.Settings
                 var model = new SettingsQuestionnaireModel
                 {
                     QuestionnaireId = surveyId,
-                    IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.ModifySurvey, surveyId, Context.Session.User.Id),
+                    IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.Modify, surveyId, Context.Session.User.Id),
                     BlockRandomizations = surveyOptions.BlocksRandomizations.Select(br => new BlockRandomizationModel(br)).ToList(),
                     Shortcuts = surveyOptions.Shortcuts.Select(shortcut => new ShortcutModel(shortcut, questionnaireDefaultLanguage)).ToList(),
                     ProgressionStartQuestion = new QuestionModel(surveyOptions.ProgressionStartQuestion),
                     ProgressionEndQuestion = new QuestionModel(surveyOptions.ProgressionEndQuestion),
-                    QuitButtonIsExitSurvey = (surveyOptions.QuitButtonType == QuitButtonTypes.ExitSurvey),
+                    QuitButtonIsExitSurvey = (surveyOptions.QuitButtonType == (byte)QuitButtonActions.ExitSurvey),
                     QuitButtonBranchToQuestion = new QuestionModel(surveyOptions.QuitButtonBranchToQuestion),
                     SurveyAutoAdvanceMode = (SurveyAutoAdvanceModes)surveyOptions.SurveyAutoAdvanceMode,
                     PIIVariables = surveyOptions.PIIVariables,
@@ -792,7 +790,7 @@ namespace A4Survey.Controllers.Survey.Settings
         }
 
         [HttpPost]
-        [SurveyAuthorizationFilter(Permissions.ModifySurvey)]
+        [SurveyAuthorizationFilter(Permissions.Modify)]
         public ActionResult Questionnaire(SettingsQuestionnaireModel questionnaireModel)
         {
             if (ModelState.IsValid)
@@ -804,7 +802,7 @@ namespace A4Survey.Controllers.Survey.Settings
                         return RedirectToAction("Questionnaire", new { surveyId = questionnaireModel.QuestionnaireId });
                     }
                 }
-                catch (UpdateException)
+                catch (System.Data.Entity.Core.UpdateException)
                 {
                     ModelState.AddModelError(string.Empty, ErrorMessages.QuestionnaireSettingsInvalidItems);
                 }
@@ -857,7 +855,7 @@ namespace A4Survey.Controllers.Survey.Settings
                     surveyOptions.RemoveQuitButtonBranchToQuestion();
                 }
 
-                surveyOptions.QuitButtonType = questionnaireModel.QuitButtonIsExitSurvey ? QuitButtonTypes.ExitSurvey : QuitButtonTypes.BranchTo;
+                surveyOptions.QuitButtonType = questionnaireModel.QuitButtonIsExitSurvey ? (byte)QuitButtonActions.ExitSurvey : (byte)QuitButtonActions.BranchTo;
 
                 if (questionnaireModel.BlockRandomizations != null)
                 {
@@ -989,7 +987,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 return RedirectToAction("General", new { surveyId });
 
             var quotaSettings = DataContext.Current.Quota[surveyId].GetSettings();
-            var offlineSettings = DataContext.Current.Questionnaire.Get(surveyId, 0).GetOfflineSettings();
+            var offlineSettings = DataContext.Current.Questionnaire.Get(surveyId, 0).GetOfflineSettings(0);
 
             var model = new SettingsOfflineModel
             {
@@ -997,7 +995,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 Contacts = DataContext.Current.Survey.GetOfflineContactIds(surveyId),
                 ClosedStrataRule = quotaSettings.ClosedStrataRule.GetValueOrDefault(),
                 AllowCaseCreation = offlineSettings.AllowCaseCreation,
-                IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.ModifySurvey, surveyId, Context.Session.User.Id),
+                IsReadonly = !DataContext.Current.Security.HasPermission(Permissions.Modify, surveyId, Context.Session.User.Id),
             };
 
             var respondentColumns = DataContext.Current.Survey.GetOfflineRespondentColumns(surveyId);
@@ -1008,7 +1006,7 @@ namespace A4Survey.Controllers.Survey.Settings
                 Title = c.Title,
                 Variable = c.Variable,
                 VariableLabel = GetVariableLabel(c.Variable),
-                ObjectState = ObjectState.Original
+                ObjectState = ObjectState.Existing
             });
 
             return View(model);

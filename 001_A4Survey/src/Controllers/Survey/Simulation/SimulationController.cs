@@ -9,32 +9,25 @@ using Evsano.API.Exceptions.SurveySimulator;
 using Evsano.API.SAT;
 using Evsano.API.Survey;
 using Evsano.API.SurveySimulator.DTO;
-using Evsano.API.SurveySimulator.Enum;
-using Evsano.API.User.DTO;
-using Evsano.CommandPatterns.Invoker;
 using Evsano.Data;
 using Evsano.Framework.Configuration;
 using Evsano.Model.ClientDatabase;
 using A4Survey.Areas.Survey.Models;
-using A4Survey.Controllers.DTO;
 using A4Survey.Filters;
 using A4Survey.Helpers;
 using A4Survey.Results;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using System.Net.Http.Formatting;
 using System.Threading.Tasks;
 using System.Web.Mvc;
-using Evsano.Framework.JSON_NET;
-using Evsano.Framework.ExtensionsMethods;
 using Torrira.SAT.BLL;
 
 namespace A4Survey.Controllers.Survey.Simulation
 {
     [EvsanoSurveyFilter]
     [SurveyVersionFilter]
-    [LicenseFeatureFilter(FeatureType.Client)]
+    [LicenseFeatureFilter(FeatureType.Simulation)]
     [FeatureFilter(Features.Simulation)]
     public class SimulationController : Controller
     {
@@ -185,13 +178,13 @@ namespace A4Survey.Controllers.Survey.Simulation
             using (IQuestionnaireContext context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Session.User.Id))
             {
                 // A questionnaire with no questions cannot be simulated. The state is set to
-                // ExecutionFailed before throwing so the status poll shows the reason instead of a
+                // Failed before throwing so the status poll shows the reason instead of a
                 // stale state.
                 if (context.Questions.GetQuestionCount() == 0)
                 {
-                    context.Simulations.UpdateSimulationState(Session.ClientId, simulationId, SimulationExecutionState.ExecutionFailed,
+                    context.Simulations.UpdateSimulationState(Session.ClientId, simulationId, SimulationExecutionState.Failed,
                         Resources.Labels.QuestionnaireNoQuestionFound);
-                    throw new InvalidQuestionnaireException(InvalidQuestionnaireException.InvalidQuestionnaireReason.NoQuestion);
+                    throw new InvalidQuestionnaireException(InvalidQuestionnaireException.InvalidQuestionnaireReason.NoQuestionFound);
                 }
 
                 // The state is set to Running before execution starts, so status polls made while
@@ -244,7 +237,7 @@ namespace A4Survey.Controllers.Survey.Simulation
 
         private bool SimulationTaskIsRunningOrPending(int surveyId)
         {
-            return DataContext.Current.Task.GetRunningOrPendingTask(surveyId, TaskApplication.Simulator) != null;
+            return DataContext.Current.Task.GetRunningOrPendingTask(surveyId, TaskApplication.Simulation) != null;
         }
     }
 }
