@@ -212,22 +212,22 @@ namespace A4Survey.Areas.Project.Models
         }
 
         /// <summary>
-        /// With a manual dialer the module is saved as External, otherwise as IVR. The Pronto type
-        /// is Acd in both cases.
+        /// With a manual dialer the module is saved as AcdManual, otherwise as ACD. The Pronto type
+        /// is ACD in both cases.
         /// </summary>
         public override void SetTypes(bool isManualDialer = false)
         {
             if (isManualDialer)
             {
-                this.Type = ModuleType.External;
+                this.Type = ModuleType.AcdManual;
                 this.IsManual = true;
             }
             else
             {
-                this.Type = ModuleType.IVR;
+                this.Type = ModuleType.ACD;
                 this.IsManual = false;
             }
-            this.ProntoModuleType = ProntoModuleType.Acd;
+            this.ProntoModuleType = ProntoModuleType.ACD;
         }
 
         /// <summary>

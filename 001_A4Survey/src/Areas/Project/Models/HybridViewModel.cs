@@ -54,12 +54,12 @@ namespace A4Survey.Areas.Project.Models
         #endregion
 
         /// <summary>
-        /// Type stays IVRMM whether or not the dialer is manual. Only IsManual changes.
+        /// Type stays Pronto whether or not the dialer is manual. Only IsManual changes.
         /// </summary>
         public override void SetTypes(bool isManualDialer = false)
         {
-            ProntoModuleType = ProntoModuleType.ProntoHybrid;
-            Type = ModuleType.IVRMM;
+            ProntoModuleType = ProntoModuleType.Hybrid;
+            Type = ModuleType.Pronto;
             IsManual = isManualDialer;
         }
 

@@ -100,22 +100,22 @@ namespace A4Survey.Areas.Project.Models
 
         #endregion
         /// <summary>
-        /// A manual dialer switches the module type to IVRMMManualDialing. The Pronto type stays
+        /// A manual dialer switches the module type to Manual. The Pronto type stays
         /// inbound either way.
         /// </summary>
         public override void SetTypes(bool isManualDialer = false)
         {
             if (isManualDialer)
             {
-                this.Type = ModuleType.IVRMMManualDialing;
+                this.Type = ModuleType.Manual;
                 this.IsManual = true;
             }
             else
             {
-                this.Type = ModuleType.IVRMM;
+                this.Type = ModuleType.Pronto;
                 this.IsManual = false;
             }
-            this.ProntoModuleType = ProntoModuleType.ProntoIvrmmInbound;
+            this.ProntoModuleType = ProntoModuleType.IVRMMInbound;
         }
     }
 }

@@ -117,12 +117,12 @@ namespace A4Survey.Areas.Project.Models
             // One manual view model covers two module kinds, and only the flag decides between a
             // ManualDialer and a Pronto module.
             if (isManualDialer)
-                Type = Evsano.API.Projects.ModuleType.ManualDialer;
+                Type = Evsano.API.Projects.ModuleType.Manual;
             else
                 Type = Evsano.API.Projects.ModuleType.Pronto;
 
             // ProntoModuleType stays ManualModule for both kinds.
-            ProntoModuleType = Evsano.API.Projects.ProntoModuleType.ManualModule;
+            ProntoModuleType = Evsano.API.Projects.ProntoModuleType.Manual;
 
             IsManual = isManualDialer;
         }

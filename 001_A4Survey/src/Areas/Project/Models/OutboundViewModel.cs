@@ -155,12 +155,12 @@ namespace A4Survey.Areas.Project.Models
         #endregion Properties
 
         /// <summary>
-        /// Unlike inbound, a manual dialer only sets IsManual. The type stays IVRMM in both cases.
+        /// Unlike inbound, a manual dialer only sets IsManual. The type stays Pronto in both cases.
         /// </summary>
         public override void SetTypes(bool isManualDialer = false)
         {
-            ProntoModuleType = ProntoModuleType.ProntoIvrmm;
-            Type = ModuleType.IVRMM;
+            ProntoModuleType = ProntoModuleType.IVRMMOutbound;
+            Type = ModuleType.Pronto;
             IsManual = isManualDialer;
         }
     }

@@ -124,7 +124,7 @@ namespace A4Survey.Areas.Project.Models
 
         public override void SetTypes(bool isManualDialer = false)
         {
-            ProntoModuleType = Evsano.API.Projects.ProntoModuleType.PredictiveModule;
+            ProntoModuleType = Evsano.API.Projects.ProntoModuleType.Predictive;
             // The flag sets only IsManual, and Type stays Pronto whatever value is passed.
             Type = Evsano.API.Projects.ModuleType.Pronto;
             IsManual = isManualDialer;

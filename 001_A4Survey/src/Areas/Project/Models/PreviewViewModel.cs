@@ -113,7 +113,7 @@ namespace A4Survey.Areas.Project.Models
         {
             // The flag sets only IsManual, and Type stays Pronto whatever value is passed.
             Type = Evsano.API.Projects.ModuleType.Pronto;
-            ProntoModuleType = Evsano.API.Projects.ProntoModuleType.PreviewModule;
+            ProntoModuleType = Evsano.API.Projects.ProntoModuleType.Preview;
             IsManual = isManualDialer;
         }
 

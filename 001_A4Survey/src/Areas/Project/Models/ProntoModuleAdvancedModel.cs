@@ -55,7 +55,7 @@ namespace A4Survey.Areas.Project.Models
         /// </summary>
         public ProntoModuleAdvancedModel() : base()
         {
-            Type = ModuleType.Interviewers;
+            Type = ModuleType.Pronto;
             CadenceChecked = false;
             DesiredDropRate = 1;
             NbRingBeforeNoAnswer = 5;

@@ -68,7 +68,7 @@ namespace A4Survey.Areas.Project.Models
         /// </summary>
         public ProntoModuleInterviewersModel() : base()
         {
-            Type = ModuleType.Interviewers;
+            Type = ModuleType.Pronto;
             Id = 0;
             Position = 1;
             this.AdvancedLinesAssignment = new List<AdvancedLinesAssignmentModel>();
@@ -82,7 +82,7 @@ namespace A4Survey.Areas.Project.Models
 
         public ProntoModuleInterviewersModel(ProntoModuleInterviewersDTO moduleDto) : this()
         {
-            Type = ModuleType.Interviewers;
+            Type = ModuleType.Pronto;
             ProntoModuleType = moduleDto.ProntoModuleType;
             this.ModuleId = moduleDto.Id;
             this.Name = moduleDto.Name;

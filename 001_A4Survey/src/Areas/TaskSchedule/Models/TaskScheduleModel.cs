@@ -264,7 +264,7 @@ namespace A4Survey.Areas.TaskSchedule.Models
     /// </summary>
     public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
     {
-      if (RecurrenceType == RecurrenceTypeEnum.Weekly)
+      if (RecurrenceType == RecurrenceTypeEnum.RecurByWeek)
       {
         if (!RecurDays.Exists(x => x.Selected))
         {
@@ -272,7 +272,7 @@ namespace A4Survey.Areas.TaskSchedule.Models
         }
       }
 
-      if (RecurrenceType == RecurrenceTypeEnum.Monthly)
+      if (RecurrenceType == RecurrenceTypeEnum.RecurByMonth)
       {
         if (!RecurMonths.Exists(x => x.Selected))
         {
@@ -280,7 +280,7 @@ namespace A4Survey.Areas.TaskSchedule.Models
         }
       }
 
-      if (RecurrenceType == RecurrenceTypeEnum.Monthly)
+      if (RecurrenceType == RecurrenceTypeEnum.RecurByMonth)
       {
         if (!RecurMonthDays.Exists(x => x.Selected))
         {
