@@ -11,13 +11,13 @@ namespace A4Survey.Filters
     public class LicenseViewerFilter : FilterAttribute, IAuthorizationFilter
     {
         /// <summary>
-        /// System admins pass. Everyone else needs the ViewLicenseManagement feature.
+        /// System admins pass. Everyone else needs the ViewLicenses feature.
         /// </summary>
         public void OnAuthorization(AuthorizationContext filterContext)
         {
             int userId = Context.Current.Session.User.Id;
             bool isSa = Context.Current.Session.User.IsSysAdmin;
-            bool hasPermission = DataContext.Current.Security.HasPermission(Features.ViewLicenseManagement, userId);
+            bool hasPermission = DataContext.Current.Security.HasPermission(Features.ViewLicenses, userId);
 
             if(!isSa && !hasPermission) { 
                 throw new PermissionDeniedException();

@@ -33,8 +33,8 @@ namespace A4Survey.Controllers.Messaging
       var type = (int)tableParams.QuickFilter["type"];
       // Incoming messages have no recipients column and outgoing ones no read flag or sender, so
       // sorting on those falls back to newest first.
-      if (type == (int)MessageType.Incoming && tableParams.SortColumn == "RecipientsNames" ||
-         (type == (int)MessageType.Outgoing && (tableParams.SortColumn == "MsgRead" || tableParams.SortColumn == "SenderName")))
+      if (type == (int)MessageType.Received && tableParams.SortColumn == "RecipientsNames" ||
+         (type == (int)MessageType.Sent && (tableParams.SortColumn == "MsgRead" || tableParams.SortColumn == "SenderName")))
       {
         tableParams.SortColumn = "MessageDate";
         tableParams.SortAscending = false;
@@ -48,7 +48,7 @@ namespace A4Survey.Controllers.Messaging
       if (string.IsNullOrEmpty(id))
       {
         model = new MessagingModel();
-        model.MessageType = MessageType.Outgoing;
+        model.MessageType = MessageType.Sent;
         model.MessageDate = DateTime.UtcNow;
         model.RecipientType = RecipientType.Interviewer;
       }
@@ -75,7 +75,7 @@ namespace A4Survey.Controllers.Messaging
           if (model.RecipientType == RecipientType.User)
           {
             var userId = Convert.ToInt32(id);
-            var users = DataContext.Current.User.GetUsers(userId).ToList();
+            var users = new[] { DataContext.Current.User.GetUser(userId) }.ToList();
             if (users != null)
             {
               // A user without a linked command center account yields null and is dropped below.
@@ -92,7 +92,7 @@ namespace A4Survey.Controllers.Messaging
           {
             var projectId = Convert.ToInt32(id);
             // Only field force modules of the project contribute interviewers.
-            foreach (var module in MultiModeContext.Current.Module[projectId].GetModules(ModuleType.FieldForce))
+            foreach (var module in MultiModeContext.Current.Module[projectId].GetModules(ModuleType.CAPI))
             {
               var interviewerIds = GetInterviewersIDsFromModule(module.Id);
               if (interviewerIds != null)

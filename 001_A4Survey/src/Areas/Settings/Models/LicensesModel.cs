@@ -15,7 +15,7 @@ namespace A4Survey.Areas.Settings.Models
         {
             IsSaas = ConfigManager.ApplicationConfig.IsSaaS;
             // Checked once when the model is built, for the user passed in.
-            ModifyLicensesAccess = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.Features.CanModifyLicense, userId);
+            ModifyLicensesAccess = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.Features.ModifyLicenses, userId);
         }
 
         public bool IsSaas { get; set; }

@@ -117,7 +117,7 @@ namespace A4Survey.Controllers.Admin.Licensing
         /// <returns>The HTML for the license configuration options.</returns>
         public JsonNetActionResult GetLicensePackage(string name)
         {
-            LicenseEditorModel model = new LicenseEditorModel(name);
+            LicenseEditorModel model = new LicenseEditorModel(name, false);
             string template = AjaxHelpers.RenderRazorViewToString(this.ControllerContext, "_LicenseEditor", model);
             return this.JsonNetResult(template);
         }
@@ -178,9 +178,9 @@ namespace A4Survey.Controllers.Admin.Licensing
         /// <returns></returns>
         public ActionResult CompletedCases(int id)
         {
-            // Writes the client id through the raw session indexer under the "ClientId" key, not
-            // through Context.Session.ClientId as the other actions do.
-            Session["ClientId"] = id;
+            // Writes the client id under the session's "ClientId" key, which the other actions set
+            // through Context.Session.ClientId.
+            Session.ClientId = id;
             CompletedCasesViewModel completedCasesViewModel = new CompletedCasesViewModel()
             {
                 ClientId = id
