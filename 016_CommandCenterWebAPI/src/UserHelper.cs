@@ -38,7 +38,7 @@ namespace CommandCenter.WebAPI
                         // Login aliases hold the user name, so each alias that points to this user
                         // is renamed as well.
                         var aliasId = (uint)alias["ID"];
-                        if ((uint)alias["ItemType"] == (uint)DirSrvCDLL.CItemType.Login && //is a login alias
+                        if ((uint)alias["ItemType"] == DirSrvCDLL.VXD_ITEM_ALIAS && //is a login alias
                             dsc.GetAliasRefDesc(aliasId).ID == usr.UserDescriptionId) //belongs to the modified user
                             dsc.SetItemName(aliasId, user.UserName);
                     }

@@ -9,7 +9,6 @@ using Evsano.Framework.Security;
 
 using CommandCenter.API.Definition.PhoneTemplates;
 using CommandCenter.WebAPI.Filters;
-using CommandCenter.WebAPI.Helpers;
 
 using DirectoryServer.PhoneTemplate;
 

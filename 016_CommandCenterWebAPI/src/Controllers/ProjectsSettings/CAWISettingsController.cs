@@ -2,7 +2,7 @@ using Evsano.Framework.Security;
 using CommandCenter.API.Definition.Settings;
 using CommandCenter.WebAPI.Filters;
 using DirectoryServer.ProjectManagement;
-using DirectoryServer.ProjectManagement.ProjectModeCAWI;
+using CAWISettings = CommandCenter.API.Definition.Settings.CAWISettings;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
@@ -59,7 +59,7 @@ namespace CommandCenter.WebAPI.Controllers.ProjectsSettings
             browserSettings.Top = settings.Browser.Top ?? browserSettings.Top;
 
             // cookies
-            cookieSettings.CookieSessionAccessControl = settings.Cookies.AllowSaveAndContinue;
+            cookieSettings.CookieSessionAccessControl = (DirectoryServer.ProjectManagement.CAWISettings.InterviewerCookie.CookieSessionAccess)settings.Cookies.AllowSaveAndContinue;
             cookieSettings.CookieImportationEnabled = settings.Cookies.ImportationEnabled;
             cookieSettings.CookieCheckupEnabled = settings.Cookies.CheckupEnabled;
             // Cookie expiration and names follow the same rule: null keeps what is stored.

@@ -1,5 +1,6 @@
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition;
+using Variable = CommandCenter.API.Definition.Variable;
 using CommandCenter.WebAPI.Filters;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,7 @@ using System.Web.Http;
 using System.Web.Http.Description;
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition;
-using CommandCenter.WebAPI.Attributes;
+using Variable = CommandCenter.API.Definition.Variable;
 using CommandCenter.WebAPI.Filters;
 using Torrira.Data;
 

@@ -1,6 +1,7 @@
 using Evsano.Framework.PIICheck;
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition;
+using Variable = CommandCenter.API.Definition.Variable;
 using CommandCenter.API.Definition.Exporter;
 using CommandCenter.API.Enums;
 using CommandCenter.WebAPI.Filters;

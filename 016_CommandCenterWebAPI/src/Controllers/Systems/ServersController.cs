@@ -18,7 +18,7 @@ namespace CommandCenter.WebAPI.Controllers.Systems
         public HttpResponseMessage Get()
         {
             var dt = CurrentIdentity.DirectoryServerClient.GetServers(false).GetDataTable();
-            return Request.CreateResponse(HttpStatusCode.OK, dt.Convert<Server>());
+            return Request.CreateResponse(HttpStatusCode.OK, ServerConverter.Convert(dt));
         }
     }
 }

@@ -9,7 +9,6 @@ using System.Web.Http;
 using System.Web.Http.Description;
 using Torrira.Task.BaseLib;
 using CommandCenter.WebAPI.Converters;
-using Torrira.Common.Web;
 
 namespace CommandCenter.WebAPI.Controllers.Systems
 {

@@ -5,6 +5,7 @@ using System;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
+using System.Web.Http.Description;
 using DirectoryServer;
 using Torrira.USM.Business;
 
@@ -40,7 +41,7 @@ namespace CommandCenter.WebAPI.Controllers.Users
                     Password = Encrypter.Encrypt(user.Password),
                     Language = user.Language,
                     TimeZoneName = APIHelper.ConvertToA4STimeZone(user.TimeZone),
-                    Active = user.Status == DirectoryServerClient.ObjectStatus.ACTIVE,
+                    Active = user.Status == DirectoryServerClient.ObjectStatus.Active,
                     MustChangePassword = Convert.ToBoolean(user.MustChangePsw),
                     RemoteAgentPhoneNumber = user.RemoteAgentPhoneNumber,
                     DefaultAudioMonitoringProject = Convert.ToInt32(user.PreferedSupervisorProjectId),
@@ -106,7 +107,7 @@ namespace CommandCenter.WebAPI.Controllers.Users
         public HttpResponseMessage Delete(int userId)
         {
             var item = CurrentIdentity.DirectoryServerClient.GetItem((uint)userId);
-            if (item != null && item.ParentID > 0 && item.ItemDescription.ItemType == (long)DirectoryServerClient.ItemType.USER)
+            if (item != null && item.ParentID > 0 && item.ItemDescription.ItemType == (long)DirSrvCDLL.VXD_ITEM_USER)
             {
                 // Delete
                 CurrentIdentity.DirectoryServerClient.DeleteItem(item.ID, true);

@@ -1,7 +1,6 @@
 using CommandCenter.API.Definition.Users;
 using CommandCenter.WebAPI.Filters;
 using DirectoryServer;
-using DirectoryServer.Directories.Users;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
@@ -16,7 +15,7 @@ namespace CommandCenter.WebAPI.Controllers.Users
         [AuthorizeSecurityRole(Evsano.Framework.Security.SecurityRole.Client, Evsano.Framework.Security.SecurityRole.System)]
         public System.Net.Http.HttpResponseMessage Put(int userId, User user)
         {
-            CommandCenter.API.Definition.Users.UserHelper.UpdateEmail(CurrentIdentity.DirectoryServerClient, userId, user.Email);
+            UserHelper.UpdateEmail(CurrentIdentity.DirectoryServerClient, userId, user.Email);
 
             // Invalidate Session Catch if User IS the current logged in user
             if (userId == CurrentIdentity.DSUserId)

@@ -8,7 +8,6 @@ using Evsano.Framework.Security;
 
 using CommandCenter.API.Definition;
 using CommandCenter.WebAPI.Filters;
-using CommandCenter.WebAPI.Helpers;
 
 using DirectoryServer;
 
