@@ -1,0 +1,85 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using Evsano.API.Exceptions;
+using Evsano.API.Message;
+using Evsano.Framework;
+using Xunit;
+
+namespace Portal.Tests
+{
+    // The admin, settings, library, messaging, panel, notification and home areas: their controllers as the
+    // start's routes and filters reach them, on what answers before the database.
+    public class AdminAreaTests
+    {
+        class Web : HttpContextBase
+        {
+            public override System.Collections.IDictionary Items { get; } = new System.Collections.Hashtable();
+        }
+
+        static T Controller<T>() where T : ControllerBase, new()
+        {
+            var controller = new T();
+            controller.ControllerContext = new ControllerContext(new Web(), new RouteData(), controller);
+            return controller;
+        }
+
+        // The authorization filters that a controller and one of its actions declare, run as MVC's invoker runs them.
+        static void Authorize(Type controllerType, string action)
+        {
+            var descriptor = new ReflectedControllerDescriptor(controllerType);
+            var actionDescriptor = descriptor.GetCanonicalActions().First(a => a.ActionName == action);
+            var filters = descriptor.GetFilterAttributes(true).Concat(actionDescriptor.GetFilterAttributes(true)).OfType<IAuthorizationFilter>();
+            foreach (var filter in filters)
+            {
+                filter.OnAuthorization(new AuthorizationContext());
+            }
+        }
+
+        // Job 9: licensing is for system administrators only, and a licence posted with errors is shown again
+        // without being created or the dialog closed.
+        [Fact]
+        public void LicensingNeedsASystemAdministratorAndAnInvalidLicenceIsShownAgain()
+        {
+            var session = PortalTestContext.NewSession();
+            session.User.Id = 4;
+            Assert.Throws<PermissionDeniedException>(() => Authorize(typeof(A4Survey.Controllers.Admin.Licensing.LicensingController), "LicenseEditor"));
+            session.User.IsSysAdmin = true;
+            Authorize(typeof(A4Survey.Controllers.Admin.Licensing.LicensingController), "LicenseEditor");
+
+            var controller = Controller<A4Survey.Controllers.Admin.Licensing.LicensingController>();
+            controller.ModelState.AddModelError("ExpirationDate", "bad");
+            var model = new A4Survey.Areas.Admin.Models.LicenseEditorModel();
+            var view = Assert.IsType<ViewResult>(controller.LicenseEditor(model));
+            Assert.Same(model, view.Model);
+            Assert.Null(controller.ViewBag.CloseDialog);
+        }
+
+        // Job 20: a new CAPI message is an outgoing message to interviewers, dated now.
+        [Fact]
+        public void NewCapiMessageIsSentToInterviewers()
+        {
+            PortalTestContext.NewSession();
+            var controller = Controller<A4Survey.Controllers.Messaging.CAPIController>();
+
+            var model = Assert.IsType<A4Survey.Areas.Messaging.Models.MessagingModel>(Assert.IsType<ViewResult>(controller.MessageEditor((int)MessageType.Sent)).Model);
+            Assert.Equal(MessageType.Sent, model.MessageType);
+            Assert.Equal(RecipientType.Interviewer, model.RecipientType);
+            Assert.True(DateTime.UtcNow - model.MessageDate.Value < TimeSpan.FromMinutes(1));
+        }
+
+        // Job 21: system notifications belong to the survey application; a session without it is refused.
+        [Fact]
+        public void SystemNotificationsAreRefusedOutsideTheSurveyApplication()
+        {
+            var session = PortalTestContext.NewSession();
+            session.User.Id = 4;
+            session.ApplicationMode = ApplicationMode.CommandCenterActive;
+            Assert.Throws<PermissionDeniedException>(() => Authorize(typeof(A4Survey.Controllers.SystemNotification.SystemNotificationController), "Index"));
+            session.ApplicationMode = ApplicationMode.EvsanoSurvey;
+            Authorize(typeof(A4Survey.Controllers.SystemNotification.SystemNotificationController), "Index");
+        }
+    }
+}
