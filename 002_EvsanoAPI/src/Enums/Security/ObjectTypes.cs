@@ -21,5 +21,7 @@ namespace Evsano.API.Enums.Security
         Folder = 13,
         Libraries = 14,
         Survey = 15,
+        // A client setting (new value): what the portal's feature toggle filter guards.
+        ClientSetting = 16,
     }
 }
