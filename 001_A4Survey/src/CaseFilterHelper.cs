@@ -146,7 +146,7 @@ namespace A4Survey
             {
                 itemFilters.Add(string.Format(format, Resources.Labels.DialingMode, EnumHelper.GetEnumLabel(caseFilter.DialingMode)));
             }
-            if (caseFilter.LastDialingMode != HistoryDialingModeEnum.Undefined)
+            if (caseFilter.LastDialingMode != HistoryDialingModeEnum.All)
             {
                 itemFilters.Add(string.Format(format, Resources.Labels.LastDialingMode, EnumHelper.GetEnumLabel(caseFilter.LastDialingMode)));
             }

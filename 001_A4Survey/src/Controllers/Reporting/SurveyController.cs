@@ -16,8 +16,8 @@ namespace A4Survey.Controllers.Reporting
 {
     public class SurveyController : Controller
     {
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public ActionResult Index()
         {
             int id = 1;
@@ -33,18 +33,18 @@ namespace A4Survey.Controllers.Reporting
 
                 CanManagePermissions = DataContext.Current.License.HasFeature(Evsano.API.Enums.Client.FeatureType.ReportsPermissions) &&
                     DataContext.Current.Security.HasPermission(Features.ManageReportsPermissions, Session.User.Id),
-                CanCreateReports = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.CreateReports, id, Session.User.Id),
+                CanCreateReports = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.Create, id, Session.User.Id),
                 
-                HasAccessToQuotas = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.QuotaManagement, id, Session.User.Id),
-                HasAccessToCrossTab = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.OpenEndTextAnalysis, id, Session.User.Id),
+                HasAccessToQuotas = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.Quota, id, Session.User.Id),
+                HasAccessToCrossTab = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.OpenEnd, id, Session.User.Id),
                 HasAccessToOpenEnd = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.CrossTab, id, Session.User.Id),
             };
 
             return View(model);
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public ActionResult ViewEditReport(int id = 0, int folderId = 0)
         {
             ReportModel reportModel = new ReportModel
@@ -54,8 +54,8 @@ namespace A4Survey.Controllers.Reporting
             return View("Report", reportModel);
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public ActionResult CreateReport(string type, int folderId = 0)
         {
             ReportModel reportModel = new ReportModel
@@ -65,8 +65,8 @@ namespace A4Survey.Controllers.Reporting
             return View("Report", reportModel);
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public ActionResult EditFolder(int id = 0, int parentId = 0)
         {
             ReportFolderModel folder = null;
@@ -91,8 +91,8 @@ namespace A4Survey.Controllers.Reporting
         }
 
         [HttpPost]
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         [CloseDialogFilter]
         public ActionResult EditFolder(ReportFolderModel folder)
         {
@@ -119,12 +119,12 @@ namespace A4Survey.Controllers.Reporting
             return View(folder);
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public ActionResult Publish()
         {
             bool canPublish = ConfigManager.ApplicationConfig.ApplicationMode.HasFlag(Evsano.Framework.ApplicationMode.MultiMode);
-            bool hasPermisssion = DataContext.Current.Security.HasPermission(Features.PublishWeb, Session.User.Id);
+            bool hasPermisssion = DataContext.Current.Security.HasPermission(Features.PublishInPortal, Session.User.Id);
 
             PublishModel model = new PublishModel
             {
@@ -134,16 +134,16 @@ namespace A4Survey.Controllers.Reporting
             return View(model);
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.PublishWeb)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.PublishInPortal)]
         public ActionResult PublishItem(Evsano.API.Enums.ReportPublishItemType itemType)
         {
             return View(new PublishItemModel() { ItemType = itemType});
         }
 
         [HttpPost]
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.PublishWeb)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.PublishInPortal)]
         [CloseDialogFilter]
         public ActionResult PublishItem(PublishItemModel model)
         {
@@ -162,22 +162,22 @@ namespace A4Survey.Controllers.Reporting
             return View(model);
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public JsonNetActionResult GetReportFolders()
         {
             return new JsonNetGridActionResult(DataContext.Current.Reporting.GetFolders(Session.User.Id, Session.Language));
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public JsonNetGridActionResult GetReports(DataTableParamsDTO tableParams, int parentFolderId, Evsano.API.Enums.A4SReportType? type)
         {
             return new JsonNetGridActionResult(DataContext.Current.Reporting.GetReports(tableParams, Session.User.Id, parentFolderId, type));
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public JsonNetActionResult DeleteReports(IEnumerable<int> ids)
         {
             var reporting = DataContext.Current.Reporting;
@@ -188,37 +188,37 @@ namespace A4Survey.Controllers.Reporting
             return new JsonNetActionResult(new { success = true });
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public JsonNetActionResult DeleteFolder(int id)
         {
             DataContext.Current.Reporting.DeleteFolder(id);
             return new JsonNetActionResult(new { success = true });
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public JsonNetActionResult GetReportsForAutoComplete() 
         {
             return new JsonNetActionResult(DataContext.Current.Reporting.GetReportsForAutoComplete(Session.User.Id));
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public JsonNetActionResult GetFoldersForAutoComplete()
         {
             return new JsonNetActionResult(DataContext.Current.Reporting.GetFoldersForAutoComplete(Session.User.Id, Session.Language));
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public JsonNetGridActionResult GetPublishedItems(DataTableParamsDTO tableParams)
         {
             return new JsonNetGridActionResult(DataContext.Current.Reporting.GetPublishedItems(tableParams, Session.User.Id));
         }
 
-        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.ReportingCenter)]
-        [FeatureFilter(Features.Reports)]
+        [LicenseFeatureFilter(Evsano.API.Enums.Client.FeatureType.Reports)]
+        [FeatureFilter(Features.ViewReporting)]
         public JsonNetActionResult DeletePublishedItems(IEnumerable<PublishedItemDTO> items)
         {
             foreach(var item in items)

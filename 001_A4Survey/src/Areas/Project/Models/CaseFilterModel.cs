@@ -109,12 +109,12 @@ namespace A4Survey.Areas.Project.Models
             LanguagesDTO languagesDTO = MultiModeContext.Current.Project.GetAvailableLanguages(this.ProjectId);
             AvailableLanguages = languagesDTO.AvailableLanguages;
             this.LangQuestionExists = languagesDTO.LangQuestionExists;
-            // A callback filter always loads as CurrentPositionInIncompleteCallback, whatever
+            // A callback filter always loads as CallBack, whatever
             // RespondentCase was stored. Convert sets IsCallBack from that same case value, so the
             // two stay paired on a round trip.
             if (caseFilterDTO.IsCallBack)
             {
-                RespondentCase = CaseEnumeration.CurrentPositionInIncompleteCallback;
+                RespondentCase = CaseEnumeration.CallBack;
                 IsCallBack = true;
             }
             else
@@ -130,7 +130,7 @@ namespace A4Survey.Areas.Project.Models
             // StrataEnum is derived from the stored flag here. Convert writes IsNotInClosedStrata
             // back from StrataEnum, not from the IsNotInClosedStrata property, so the enum is the
             // one that round-trips.
-            StrataEnum = caseFilterDTO.IsNotInClosedStrata ? StrataEnum.ExcludeClosedStrata : StrataEnum.NoFilter;
+            StrataEnum = caseFilterDTO.IsNotInClosedStrata ? StrataEnum.OpenOnly : StrataEnum.All;
             ExcludeRecordsInInterview = caseFilterDTO.ExcludeRecordsInInterview;
             IsCallbackDateTimeTreatedSeperatly = caseFilterDTO.IsCallbackDateTimeTreatedSeperatly;
             IsLastCallDateTimeTreadtedSeperatly = caseFilterDTO.IsLastCallDateTimeTreadtedSeperatly;           
@@ -168,7 +168,7 @@ namespace A4Survey.Areas.Project.Models
             TimeSlotOperator = caseFilterDTO.TimeSlotOperator.ConvertFromSQLOperator();
         }
 
-        public CaseFilterModel(int projectId, bool useDateRangeSeparateTime = false, bool showKeywordFilter = false, string equation = null, CaseFilterTypeEnum caseFilterType = CaseFilterTypeEnum.Cases)
+        public CaseFilterModel(int projectId, bool useDateRangeSeparateTime = false, bool showKeywordFilter = false, string equation = null, CaseFilterTypeEnum caseFilterType = CaseFilterTypeEnum.Browse)
         {
             ProjectId = projectId;
             LanguagesDTO languagesDTO = MultiModeContext.Current.Project.GetAvailableLanguages(projectId);
@@ -210,21 +210,21 @@ namespace A4Survey.Areas.Project.Models
         {            
             RespondentCase = CaseEnumeration.Unusable;            
             IsCallBack = false;           
-            TimeSlotMode = TimeSlotModeEnum.Any;            
+            TimeSlotMode = TimeSlotModeEnum.All;            
             IsNotRecoded = false;            
             QuestionHasOpenEnd = String.Empty;            
             IsNotInClosedStrata = false;            
             ExcludeRecordsInInterview = false;            
             IsCallbackDateTimeTreatedSeperatly = false;            
             IsLastCallDateTimeTreadtedSeperatly = false;            
-            DialingMode = DialingModeEnum.Any;            
-            CyclePhoneNumber = CyclePhoneNumberEnum.Any;            
-            LastDialingMode = HistoryDialingModeEnum.NotSet;            
+            DialingMode = DialingModeEnum.All;            
+            CyclePhoneNumber = CyclePhoneNumberEnum.All;            
+            LastDialingMode = HistoryDialingModeEnum.All;            
             InterviewerIds = string.Empty;            
             ResultCodes = string.Empty;            
             LastCallResultCodes = string.Empty;            
-            RespondentState = RespondentStateEnum.NotSet;            
-            LinkedToA4S = LinkedToA4SEnum.Unlinked;            
+            RespondentState = RespondentStateEnum.All;            
+            LinkedToA4S = LinkedToA4SEnum.NotLinked;            
             ViewAdditionalColumns = String.Empty;
             this.UseCurrentDateForStartCallBack = false;
             this.UseCurrentDateForEndCallBack = false;
@@ -232,7 +232,7 @@ namespace A4Survey.Areas.Project.Models
             this.UseCurrentDateForEndLastCall = false;
             this.KeywordFilter = new List<string> { };
             this.Location = string.Empty;
-            this.CaseFilterType = CaseFilterTypeEnum.Cases;
+            this.CaseFilterType = CaseFilterTypeEnum.Browse;
             this.IsAnonymized = null;
             this.TimeSlotOperator = TimeSlotFilterOperatorType.And;
         }
@@ -251,11 +251,11 @@ namespace A4Survey.Areas.Project.Models
                 FilterId = this.FilterId,
                 FilterTitle = this.FilterTitle,
                 RespondentCase = this.RespondentCase,
-                IsCallBack = RespondentCase == CaseEnumeration.CurrentPositionInIncompleteCallback,
+                IsCallBack = RespondentCase == CaseEnumeration.CallBack,
                 TimeSlotMode = this.TimeSlotMode,
                 IsNotRecoded = this.IsNotRecoded,
                 QuestionHasOpenEnd = this.QuestionHasOpenEnd,
-                IsNotInClosedStrata = this.StrataEnum == StrataEnum.ExcludeClosedStrata,
+                IsNotInClosedStrata = this.StrataEnum == StrataEnum.OpenOnly,
                 ExcludeRecordsInInterview = this.ExcludeRecordsInInterview,
                 IsCallbackDateTimeTreatedSeperatly = this.IsCallbackDateTimeTreatedSeperatly,
                 IsLastCallDateTimeTreadtedSeperatly = this.IsLastCallDateTimeTreadtedSeperatly,

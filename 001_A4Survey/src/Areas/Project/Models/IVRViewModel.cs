@@ -112,15 +112,15 @@ namespace A4Survey.Areas.Project.Models
         {
             if (isManualDialer)
             {
-                this.Type = ModuleType.IVRMMManualDialing; //IVRMM
+                this.Type = ModuleType.Manual;
                 this.IsManual = true;
             }
             else
             {
-                Type = ModuleType.IVRMM;
+                Type = ModuleType.Pronto;
                 this.IsManual = false;
             }
-            this.ProntoModuleType = ProntoModuleType.ProntoIvr;
+            this.ProntoModuleType = ProntoModuleType.IVR;
         }
 
         /// <summary>

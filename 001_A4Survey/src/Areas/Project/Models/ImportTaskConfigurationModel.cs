@@ -83,7 +83,7 @@ namespace A4Survey.Areas.Project.Models
             ImportRespondentNotes = dto.ImportRespondentNotes;
             AllowRenumbering = dto.AllowRenumbering;
             AccessTableToImport = dto.AccessTableToImport;
-            AccessTables = dto.Adaptor == DtsTypes.MsAccess
+            AccessTables = dto.Adaptor == DtsTypes.Access
                 ? GetAccessTables(dto.ProjectId, string.Format("{0}\\{1}", dto.FileServerPath, dto.SourceFile))
                 : new List<SelectListItem>();
             // Joins the table names with commas so the list can travel as a single hidden field;
@@ -274,7 +274,7 @@ namespace A4Survey.Areas.Project.Models
 
         public bool ImportAllFields { get; set; }
 
-        [RequiredWhen("Adaptor", DtsTypes.Delimited)]
+        [RequiredWhen("Adaptor", DtsTypes.Csv)]
         public string FieldDelimitor { get; set; }
 
         public CaseFilterModel SourceFilterDefinition { get; set; }
@@ -291,7 +291,7 @@ namespace A4Survey.Areas.Project.Models
 
         public bool AllowRenumbering { get; set; }
 
-        [RequiredWhen("Adaptor", DtsTypes.MsAccess)]
+        [RequiredWhen("Adaptor", DtsTypes.Access)]
         public string AccessTableToImport { get; set; }
 
         public bool ImportCallBackSettings { get; set; }

@@ -11,16 +11,12 @@ using Evsano.API.Projects.DTO;
 using Evsano.BLL.Reporting;
 using Evsano.Data;
 using Evsano.Framework.Configuration;
-using Evsano.Framework.Query;
 using Evsano.Framework.Utilities;
 using Evsano.Model.ClientDatabase;
 using Evsano.Resources;
 using A4Survey.Areas.Project.Models;
-using A4Survey.Controllers.Partial;
-using A4Survey.Controllers.Project.Strata;
 using A4Survey.Filters;
 using A4Survey.Helpers;
-using A4Survey.Resources;
 using A4Survey.Results;
 using Aspose.Cells;
 using Newtonsoft.Json;
@@ -52,7 +48,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 		#region Callback assignment history
 
-		[ProjectAuthorizationFilter(ObjectPermission.AssignCallback)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_ASGMNT)]
 		public ActionResult Index(int projectId)
 		{
 			var model = new CallbackAssignmentsModel { ProjectId = projectId };
@@ -66,7 +62,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return View(model);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.AssignCallback)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_ASGMNT)]
 		public JsonNetGridActionResult GetCasesSelection(int projectId, DataTableParamsDTO tableParams,
 			CaseFilterModel caseFilter)
 		{
@@ -79,13 +75,13 @@ namespace A4Survey.Controllers.Project.CallBacks
 				MultiModeContext.Current.CallBack[projectId].GetCasesSelection(tableParams, caseFilter.Convert()), false);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.AssignCallback)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_ASGMNT)]
 		public ActionResult CallbackAssignmentHistory(int projectId)
 		{
 			return View();
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.AssignCallback)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_ASGMNT)]
 		public JsonNetGridActionResult GetCallbackAssignmentHistory(int projectId, DataTableParamsDTO tableParams)
 		{
 			var history = MultiModeContext.Current.CallBack[projectId]
@@ -99,7 +95,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return new JsonNetGridActionResult(history);
 		}
 
-    [ProjectAuthorizationFilter(ObjectPermission.AssignCallback)]
+    [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_ASGMNT)]
 		public ActionResult CallbackAssignmentModifySelection(int projectId, int type = 0, string caseIds = "")
 		{
 			switch ((AssignmentSelectionModificationTypeEnum)type)
@@ -129,7 +125,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 		}
 
 		[HttpPost]
-		[ProjectAuthorizationFilter(ObjectPermission.AssignCallback)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_ASGMNT)]
 		public ActionResult ApplySelection(int projectId, CallbackAssignmentDTO assignment)
 		{
 			var completeJson = new
@@ -139,7 +135,7 @@ namespace A4Survey.Controllers.Project.CallBacks
             return new JsonNetActionResult(completeJson, true);
         }
 
-		[ProjectAuthorizationFilter(ObjectPermission.AssignCallback)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_ASGMNT)]
 		public ActionResult ExportRespondentsToCsv(int projectId, CaseFilterModel caseFilter)
 		{
 			string path = ConfigManager.ApplicationConfig.GetString("TempFolder",
@@ -187,7 +183,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return new JsonNetActionResult(fileName);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.AssignCallback)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_ASGMNT)]
 		public ActionResult ExportRespondents(int projectId, string tableParams, CaseFilterModel caseFilter, string columns)
 		{
 			string path = ConfigManager.ApplicationConfig.GetString("TempFolder",
@@ -228,13 +224,13 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return new JsonNetActionResult(fileName);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.AssignCallback)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_ASGMNT)]
 		public void GetRespondentsFile(int projectId, string filePath, string fileName)
 		{
 			ExportHelper.GetProjectExcelFile(filePath, Response, fileName, projectId);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.AssignCallback)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_ASGMNT)]
 		public ActionResult HistoryCaseFilterDetails(int projectId, int id)
 		{
 			var ca =
@@ -248,7 +244,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return View(model);
 
 		}
-		[ProjectAuthorizationFilter(ObjectPermission.AssignCallback)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_ASGMNT)]
 		public ActionResult HistoryDescriptionDetails(int projectId, int id)
 		{
 			var ca =
@@ -446,20 +442,20 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 		#region Extended Rules
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageExtendedRules)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES_EX)]
 		public ActionResult ExtendedRules(int projectId)
 		{
 			return View();
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageExtendedRules)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES_EX)]
 		public JsonNetGridActionResult GetExtendedRules(int projectId, DataTableParamsDTO tableParams)
 		{
 			return new JsonNetGridActionResult(
 					MultiModeContext.Current.CallBack[projectId].GetExtendedRules(tableParams));
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageExtendedRules)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES_EX)]
 		public JsonNetActionResult DeleteExtendedRules(int projectId, int[] extendedRuleIds)
 		{
 			foreach (int id in extendedRuleIds.OrderByDescending(o => o))
@@ -469,7 +465,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return new JsonNetSuccessActionResult("");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageExtendedRules)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES_EX)]
 		public ActionResult EditExtendedRule(int projectId, int extendedRuleId = 0, int position = 0)
 		{
 			ProjectDTO project = MultiModeContext.Current.Project.GetProject(projectId);
@@ -484,7 +480,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 		}
 
 		[HttpPost]
-		[ProjectAuthorizationFilter(ObjectPermission.ManageExtendedRules)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES_EX)]
 		public JsonNetActionResult MoveExtendedRules(int projectId, int extendedRuleId, int position = 0)
 		{
             ExtendedRuleDTO extRule = MultiModeContext.Current.CallBack[projectId].GetExtendedRule(extendedRuleId);
@@ -494,7 +490,7 @@ namespace A4Survey.Controllers.Project.CallBacks
         
 		[HttpPost]
 		[CloseDialogFilter]
-		[ProjectAuthorizationFilter(ObjectPermission.ManageExtendedRules)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES_EX)]
 		public ActionResult EditExtendedRule(ExtendedRuleModel model)
 		{
 			if (ModelState.IsValid)
@@ -525,7 +521,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 		}
 
 		[HttpPost]
-		[ProjectAuthorizationFilter(ObjectPermission.ManageExtendedRules)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES_EX)]
 		public JsonNetActionResult UpdateExtendedRules(IEnumerable<ExtendedRuleModel> extendedRules)
 		{
 			if (!ModelState.IsValid)
@@ -541,7 +537,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 			return new JsonNetSuccessActionResult("");
 		}
-		[ProjectAuthorizationFilter(ObjectPermission.ManageExtendedRules)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES_EX)]
 		public ActionResult ExportExtendedRulesToCsv(int projectId)
 		{
 			string path = ConfigManager.ApplicationConfig.GetString("TempFolder",
@@ -556,7 +552,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return new JsonNetActionResult(fileName);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageExtendedRules)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES_EX)]
 		public ActionResult ExportExtendedRules(int projectId, string columns)
 		{
 			string path = ConfigManager.ApplicationConfig.GetString("TempFolder",
@@ -598,7 +594,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 			ExportHelper.GetProjectExcelFile(filePath, Response, fileName, projectId);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageExtendedRules)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES_EX)]
 		public JsonNetActionResult CopyExtendedRules(int projectId, int sourceProjectId)
 		{
             MultiModeContext.Current.CallBack[projectId].CopyExtendedRulesFromAnotherProject(new CopyExtendedRuleDTO() { ProjectId = projectId, SourceId = sourceProjectId });
@@ -744,27 +740,27 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 		#region Time Slots
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageTimeSlots)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SLOTS)]
 		public ActionResult TimeSlots(int projectId)
 		{
 			return View();
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageTimeSlots)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SLOTS)]
 		public JsonNetGridActionResult GetTimeSlots(int projectId, DataTableParamsDTO tableParams)
 		{
 			return new JsonNetGridActionResult(
 					MultiModeContext.Current.CallBack[projectId].GetTimeSlots(tableParams));
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageTimeSlots)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SLOTS)]
 		public JsonNetActionResult DeleteTimeSlots(int projectId, int[] timeslotIds)
 		{
 			MultiModeContext.Current.CallBack[projectId].DeleteTimeSlots(timeslotIds);
             return new JsonNetSuccessActionResult("");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageTimeSlots)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SLOTS)]
 		public ActionResult EditTimeSlot(int projectId, int timeslotId = 0)
 		{
 			TimeSlotModel model = timeslotId > 0
@@ -776,7 +772,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 		[HttpPost]
 		[CloseDialogFilter]
-		[ProjectAuthorizationFilter(ObjectPermission.ManageTimeSlots)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SLOTS)]
 		public ActionResult EditTimeSlot(TimeSlotModel model)
 		{
 			if (ModelState.IsValid)
@@ -813,7 +809,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return View(model);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageTimeSlots)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SLOTS)]
 		public JsonNetActionResult UpdateTimeSlots(int projectId, IEnumerable<TimeSlotModel> timeSlots)
 		{
 			var convertedTimeSlots = timeSlots.Select(s => s.Convert());
@@ -821,14 +817,14 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return new JsonNetSuccessActionResult("");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageTimeSlots)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SLOTS)]
 		public JsonNetActionResult CopyTimeSlots(int projectId, int sourceProjectId)
 		{
 			MultiModeContext.Current.CallBack[projectId].CopyTimeSlotsFromAnotherProject(new CopyTimeSlotDTO() { ProjectId = projectId, SourceId = sourceProjectId });
 			return new JsonNetSuccessActionResult("");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageTimeSlots)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SLOTS)]
 		public ActionResult TimeSlotSettings(int projectId)
 		{
 			CallBackTimeSlotSettingsDTO settings = MultiModeContext.Current.ProjectSettings[projectId].GetCallBackTimeSlotSettings();
@@ -842,7 +838,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 		[HttpPost]
 		[CloseDialogFilter]
-		[ProjectAuthorizationFilter(ObjectPermission.ManageTimeSlots)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SLOTS)]
 		public ActionResult TimeSlotSettings(TimeSlotSettingsModel model)
 		{
 			if (ModelState.IsValid)

@@ -21,7 +21,7 @@ namespace A4Survey.Controllers.Project.CaseFilters
     [CommandCenterFilter]
     public class CaseFiltersController : Controller
     {
-        public PartialViewResult _CaseFilter(int projectId, bool useDateRangeSeparateTime = false, bool showKeywordFilter = false, string equation = null, string caseFilter = null, CaseFilterTypeEnum caseFilterType = CaseFilterTypeEnum.Survey)
+        public PartialViewResult _CaseFilter(int projectId, bool useDateRangeSeparateTime = false, bool showKeywordFilter = false, string equation = null, string caseFilter = null, CaseFilterTypeEnum caseFilterType = CaseFilterTypeEnum.Browse)
         {
             // The panel is filled from posted filter JSON when there is any; otherwise a fresh
             // filter is built from the other parameters.
@@ -31,7 +31,7 @@ namespace A4Survey.Controllers.Project.CaseFilters
                 model = JsonConvert.DeserializeObject<CaseFilterModel>(caseFilter);
                 // A callback filter always covers all cases, whatever respondent-case choice was
                 // sent in the JSON.
-                if (model.IsCallBack) model.RespondentCase = CaseEnumeration.AllCases;
+                if (model.IsCallBack) model.RespondentCase = CaseEnumeration.All;
                 // The strata choice is rebuilt from IsNotInClosedStrata, so a StrataEnum value in
                 // the JSON is overwritten.
                 model.StrataEnum = model.IsNotInClosedStrata ? StrataEnum.ClosedStrata : StrataEnum.OpenStrata;

@@ -45,7 +45,7 @@ namespace A4Survey.Controllers.Project.Data
 
 		#region OpenEnd Coding
 
-		[ProjectAuthorizationFilter(ObjectPermission.OpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public ActionResult OpenEndCoding(int projectId)
 		{
 			var languageOptions = MultiModeContext.Current.Project.GetLanguages(projectId).Select(v => new NameValueLabelDTO<object>
@@ -57,13 +57,13 @@ namespace A4Survey.Controllers.Project.Data
 			var strLanguageOptions = EnumHelpers.RenderJavascriptEnumList("Language", languageOptions).ToString();
 
 			var globalPermissions = MultiModeContext.Current;
-			var canModify = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ModifyOpenEndCoding);
+			var canModify = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_MODIFY_CODE);
 			var openEndCodingModel = new OpenEndCodingModel()
 			{
 				ProjectId = projectId,
 				LanguageOptions = strLanguageOptions,
 				ContainsOpenEndQuestion = GetQuestions(projectId, OpenEndQuestionIncludeType.AllowInResponsesPage).Any(),
-				CanCreate = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.CreateOpenEndCoding),
+				CanCreate = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_CREATE_CODE),
 				CanModify = canModify,
 				CanDelete = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.DeleteOpenEndCoding),
 				CanFindAndReplace = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.FindAndReplaceOpenEndCoding),
@@ -76,7 +76,7 @@ namespace A4Survey.Controllers.Project.Data
 			return View(openEndCodingModel);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.OpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public JsonNetGridActionResult GetOpenEndCodingAnswers(int projectId, DataTableParamsDTO tableParams, CaseFilterModel caseFilter, string questionName, string variables = null, bool notRecoded = false)
 		{
 			if (caseFilter == null)
@@ -111,7 +111,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetGridActionResult(dataTable, true, "g");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.OpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public JsonNetActionResult UpdateOpenEndCodingAnswers(int projectId, string questionName, IEnumerable<OpenEndCodingDTO> openEndCodings)
 		{
 			foreach (var openEndCoding in openEndCodings)
@@ -121,7 +121,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetSuccessActionResult(string.Empty);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.OpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public JsonNetActionResult GetNotRecodedCount(int projectId, string questionName, CaseFilterModel caseFilter, string variables = null)
 		{
 			if (caseFilter == null)
@@ -193,7 +193,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetGridActionResult(responses, true, "g");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult UpdateRespondentResponses(int projectId, IEnumerable<ResponseDTO> responses)
 		{
 			foreach (var response in responses)
@@ -206,7 +206,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetSuccessActionResult(string.Empty);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult AddRespondentResponse(int projectId, ResponseDTO response)
 		{
 			MultiModeContext.Current.Response[projectId].AddResponseMention(int.Parse(response.Id), response);
@@ -214,7 +214,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetSuccessActionResult(string.Empty);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult AddRespondentRow(int projectId, int respondentId, string question, string row)
 		{
 			var respondentRow = new ResponseRowDTO()
@@ -243,7 +243,7 @@ namespace A4Survey.Controllers.Project.Data
 			var stratas = MultiModeContext.Current.Response[projectId].GetRespondentStratas(respondentId);
 			var project = MultiModeContext.Current.Project.GetProject(projectId);
 
-			var canModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.Edit);
+			var canModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.Modify);
 
 			var respondentDetailsModel = new RespondentDetailsModel(stratas, project, respondent, canModify);
 
@@ -252,7 +252,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(ControllerContext, "RespondentDetails", respondentDetailsModel));
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult UpdateRespondentDetails(RespondentDetailsModel model)
 		{
 			model.Respondent.DialingMode = model.DialingMode;
@@ -319,17 +319,17 @@ namespace A4Survey.Controllers.Project.Data
 
 		#region OpenEnd Recoding
 
-		[ProjectAuthorizationFilter(ObjectPermission.OpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public ActionResult ApplyRecode(int projectId, string questionName, string respondentCasesJSON)
 		{
 			var deserializedRespondentCases = JsonConvert.DeserializeObject<List<RespondentCaseDTO>>(respondentCasesJSON);
 
 			var recodeType = RecodeType.Apply;
-			if (MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ModifyOpenEndCoding))
+			if (MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_MODIFY_CODE))
 			{
 				recodeType = RecodeType.Replace;
 			}
-			else if (MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.CreateOpenEndCoding))
+			else if (MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_CREATE_CODE))
 			{
 				recodeType = RecodeType.Create;
 			}
@@ -348,7 +348,7 @@ namespace A4Survey.Controllers.Project.Data
 		}
 
 		[HttpPost]
-		[ProjectAuthorizationFilter(ObjectPermission.ModifyOpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_MODIFY_CODE)]
 		public JsonNetActionResult ApplyRecode(int projectId, string questionName, bool applyToSelection, RecodeType recodeType, SearchInType searchInType, string findCode, string replaceCode, string respondentCasesJSON, CaseFilterModel caseFilter)
 		{
 			string resultMessage = null;
@@ -408,7 +408,7 @@ namespace A4Survey.Controllers.Project.Data
 				ListCode = codes,
 				TotalCode = codes.Count,
 				CodeWidth = codeWidth,
-				CanCreate = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.CreateOpenEndCoding),
+				CanCreate = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_CREATE_CODE),
 				CanDelete = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.DeleteOpenEndCoding)
 			};
 
@@ -416,7 +416,7 @@ namespace A4Survey.Controllers.Project.Data
 		}
 
 		[HttpPost]
-		[ProjectAuthorizationFilter(ObjectPermission.CreateOpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_CREATE_CODE)]
 		public ActionResult AddCodeToQuestion(CodeOpenEndCodingModel model)
 		{
 			try
@@ -442,7 +442,7 @@ namespace A4Survey.Controllers.Project.Data
 			return View(model);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.OpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public ActionResult RecodeFromCodeList(int projectId, string questionName)
 		{
 			var project = MultiModeContext.Current.Project.GetProject(projectId);
@@ -459,7 +459,7 @@ namespace A4Survey.Controllers.Project.Data
 				QuestionName = questionName,
 				ListRecode = codes,
 				TotalCode = codes.Count,
-				CanCreate = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.CreateOpenEndCoding),
+				CanCreate = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_CREATE_CODE),
 				CanDelete = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.DeleteOpenEndCoding)
 			};
 
@@ -467,7 +467,7 @@ namespace A4Survey.Controllers.Project.Data
 		}
 
 		[HttpPost]
-		[ProjectAuthorizationFilter(ObjectPermission.OpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public JsonNetActionResult RecodeFromCodeList(int projectId, string questionName, string codeSelected, List<RespondentCaseDTO> respondentCases)
 		{
 			var project = MultiModeContext.Current.Project.GetProject(projectId);
@@ -501,20 +501,20 @@ namespace A4Survey.Controllers.Project.Data
 
 		#region OpenEnd Import/Export
 
-		[ProjectAuthorizationFilter(ObjectPermission.OpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public JsonNetActionResult GetOpenEndQuestions(int projectId)
 		{
 			return new JsonNetGridActionResult(GetQuestions(projectId, OpenEndQuestionIncludeType.AllowInResponsesPage), true, "g");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.OpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public JsonNetActionResult GetOpenEndKeywords(int projectId, string questionName, bool notRecoded, int language = 0)
 		{
 			var keywords = MultiModeContext.Current.Response[projectId].GetOpenEndCodingKeywords(questionName, notRecoded, language);
 			return new JsonNetActionResult(keywords);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.OpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public JsonNetActionResult ExportOpenEndCodingCSV(int projectId, string tableParams, CaseFilterModel caseFilter, string questionName, string variables = null, bool notRecoded = false)
 		{
 			if (caseFilter == null)
@@ -558,7 +558,7 @@ namespace A4Survey.Controllers.Project.Data
 			Response.End();
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.OpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public ActionResult ImportOpenEndCoding(int projectId, string questionName)
 		{
 			var ooEndCoding = new ImportOpenEndCoding
@@ -571,7 +571,7 @@ namespace A4Survey.Controllers.Project.Data
 		}
 
 		[HttpPost]
-		[ProjectAuthorizationFilter(ObjectPermission.OpenEndCoding)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public async Task<ActionResult> ImportOpenEndCoding(ImportOpenEndCoding model)
 		{
 			if (ModelState.IsValid)
@@ -627,7 +627,7 @@ namespace A4Survey.Controllers.Project.Data
 			var model = new BrowseModel
 			{
 				ProjectId = projectId,
-				CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.Edit),
+				CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.Modify),
 				CanUseDataProcessing = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.UseDataProcessing),
 				CanFindAndReplace = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.FindAndReplaceAnswers),
 				HasA4S = project.EnableA4S,
@@ -681,7 +681,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetGridActionResult(respondents, false, "g");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult UpdateRespondentAnswers(int projectId, IEnumerable<BrowseRespondentDTO> respondents)
 		{
 			foreach (var respondent in respondents)
@@ -701,7 +701,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetSuccessActionResult(string.Empty);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult UpdateRespondentNotes(int projectId, IEnumerable<NoteDTO> notes)
 		{
 			foreach (var note in notes)
@@ -751,7 +751,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetActionResult(MultiModeContext.Current.Response[projectId].GetRespondent(respondentId));
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult ActivateRespondents(int projectId, int numberOfCases, BrowseSelectionEnum selection, CaseFilterModel caseFilter, string sortColumn, bool sortAscending = true, string selectedVariables = "")
 		{
 			var activateParams = new BrowseActivateParamsDTO
@@ -767,7 +767,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetSuccessActionResult(string.Empty);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult DeactivateRespondents(int projectId, int numberOfCases, BrowseSelectionEnum selection, CaseFilterModel caseFilter, string sortColumn, bool sortAscending = true, string selectedVariables = "")
 		{
 			var deactivateParams = new BrowseDeactivateParamsDTO
@@ -783,7 +783,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetSuccessActionResult(string.Empty);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult DeleteFilteredRespondents(int projectId, CaseFilterModel caseFilter)
 		{
 			MultiModeContext.Current.Response[projectId].DeleteFilteredRespondents(ValidateCaseFilterForQuery(projectId, caseFilter));
@@ -791,7 +791,7 @@ namespace A4Survey.Controllers.Project.Data
 		}
 
 		[MultiModeFeatureFilter(FeaturePermission.Anonymization)]
-		[MultiModePermissionFilter(ObjectType.Project, ObjectPermission.Edit, "projectId")]
+		[MultiModePermissionFilter(ObjectType.Project, ObjectPermission.Modify, "projectId")]
 		public JsonNetActionResult AnonymizeRespondents(int projectId, IEnumerable<int> respondentIds)
 		{
 			foreach (var respondentId in respondentIds)
@@ -805,7 +805,7 @@ namespace A4Survey.Controllers.Project.Data
 		}
 
 		[MultiModeFeatureFilter(FeaturePermission.Anonymization)]
-		[MultiModePermissionFilter(ObjectType.Project, ObjectPermission.Edit, "projectId")]
+		[MultiModePermissionFilter(ObjectType.Project, ObjectPermission.Modify, "projectId")]
 		public JsonNetActionResult AnonymizeFilteredRespondents(int projectId, CaseFilterModel caseFilter)
 		{
 			MultiModeContext.Current.Response[projectId].AnonymizeFilteredRespondents(ValidateCaseFilterForQuery(projectId, caseFilter));
@@ -815,14 +815,14 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetSuccessActionResult(string.Empty);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.UnflagRespondents)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_CAN_USE_BROWSER_UNFLAGCOMPLETEDCASES)]
 		public JsonNetActionResult UnflagRespondents(int projectId, CaseFilterModel caseFilter)
 		{
 			MultiModeContext.Current.Response[projectId].UnflagRespondents(ValidateCaseFilterForQuery(projectId, caseFilter));
 			return new JsonNetSuccessActionResult(string.Empty);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult AssignRespondents(int projectId, int agentId, int numberOfCases, BrowseSelectionEnum selection, CaseFilterModel caseFilter, string sortColumn, bool sortAscending = true, string selectedVariables = "")
 		{
 			var assignParams = new BrowseAssignParamsDTO
@@ -839,7 +839,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetSuccessActionResult(string.Empty);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult PreAssignRespondents(int projectId, int agentId, int numberOfCases, BrowseSelectionEnum selection, CaseFilterModel caseFilter, string sortColumn, bool sortAscending = true, string selectedVariables = "")
 		{
 			var preAssignParams = new BrowsePreAssignParamsDTO
@@ -892,7 +892,7 @@ namespace A4Survey.Controllers.Project.Data
 			return View(model);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult DeleteRespondents(int projectId, IEnumerable<int> respondentIds)
 		{
 			foreach (var respondentId in respondentIds)
@@ -905,7 +905,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetSuccessActionResult(string.Empty);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult ResetRespondents(int projectId, IEnumerable<int> respondentIds)
 		{
 			foreach (var respondentId in respondentIds)
@@ -928,7 +928,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetSuccessActionResult(string.Empty);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult ResetLocationRespondents(int projectId, IEnumerable<int> respondentIds)
 		{
 			foreach (var respondentId in respondentIds)
@@ -938,7 +938,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetSuccessActionResult(string.Empty);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult BringToServerRespondents(int projectId, IEnumerable<int> respondentIds)
 		{
 			foreach (var respondentId in respondentIds)
@@ -976,7 +976,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetGridActionResult(respondents, true, "g");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult ApplyBrowseRecode(int projectId, string questionName, bool applyToAllSelection, DataTableParamsDTO tableParams, CaseFilterModel caseFilter, bool isCaseResult, string findCode, string replaceCode, string respondentCasesJSON, int iTotalRecord)
 		{
 			string resultMessage = null;
@@ -1100,7 +1100,7 @@ namespace A4Survey.Controllers.Project.Data
 
 
 		[ActiveInterviewersFilter]
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult ValidateDNCSamples(int projectId)
 		{
 			MultiModeContext.Current.Response[projectId].ValidateDNCSamples();
@@ -1109,7 +1109,7 @@ namespace A4Survey.Controllers.Project.Data
 		}
 
 		[ActiveInterviewersFilter]
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult RecomputeTimeZones(int projectId)
 		{
 			MultiModeContext.Current.Response[projectId].RecomputeTimeZones();
@@ -1127,7 +1127,7 @@ namespace A4Survey.Controllers.Project.Data
 		}
 
 		[ActiveInterviewersFilter]
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public ActionResult BrowseSortSamples(int projectId)
 		{
 			var model = new SortSampleModel
@@ -1141,7 +1141,7 @@ namespace A4Survey.Controllers.Project.Data
 
 		[HttpPost]
 		[ActiveInterviewersFilter]
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public ActionResult BrowseSortSamples(int projectId, SortSampleModel model)
 		{
 			if (ModelState.IsValid)
@@ -1177,7 +1177,7 @@ namespace A4Survey.Controllers.Project.Data
 			return new JsonNetGridActionResult(items, true, "g");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult ExportResponsesExcel(int projectId, string respondentId, string sortColumn, bool sortAscending, string columns, string variables = null)
 		{
 			var tempFolderPath = ConfigManager.ApplicationConfig.GetString("TempFolder", "C:\\Windows\\Temp\\Torrira");
@@ -1227,7 +1227,7 @@ namespace A4Survey.Controllers.Project.Data
 
 		#region Case Listings
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public ActionResult CaseListings(int projectId, int numberCases)
 		{
 			var questions = GetQuestions(projectId);
@@ -1244,7 +1244,7 @@ namespace A4Survey.Controllers.Project.Data
 			return View(caseListingsModel);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Edit)]
+		[ProjectAuthorizationFilter(ObjectPermission.Modify)]
 		public JsonNetActionResult GenerateCaseListings(CaseListingsModel model, CaseFilterModel caseFilters)
 		{
 			var browseCaseListingParams = model.Convert();

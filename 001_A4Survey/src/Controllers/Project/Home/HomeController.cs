@@ -6,7 +6,6 @@ using A4Survey.Areas.Project.Models;
 using A4Survey.Filters;
 using A4Survey.Helpers;
 using Evsano.API.DTO;
-using Evsano.API.DTO.MultiMode;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Security;
 using Evsano.API.Exceptions;
@@ -19,7 +18,6 @@ using Evsano.Data.Facades.MultiMode;
 using Evsano.Framework;
 using Evsano.Framework.Configuration;
 using Evsano.Framework.Utilities;
-using Evsano.Properties;
 using Evsano.Resources;
 using A4Survey.Models.MultiMode;
 using A4Survey.StateManagement;
@@ -740,7 +738,7 @@ namespace A4Survey.Controllers.Project.Home
         }
 
         #region Translate
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.Translate, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.USM_CC_USE_TRANSLATION, "questionnaireId")]
         public ActionResult TranslateMessages(int questionnaireId)
         {
             MultiModeQuestionnaireDTO questionnaire = MultiModeContext.Current.Questionnaire.GetQuestionnaire(questionnaireId);
@@ -779,7 +777,7 @@ namespace A4Survey.Controllers.Project.Home
             return PartialView(messages);
         }
 
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.Translate, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.USM_CC_USE_TRANSLATION, "questionnaireId")]
         public ActionResult TranslateVariables(int questionnaireId)
         {
             MultiModeQuestionnaireDTO questionnaire = MultiModeContext.Current.Questionnaire.GetQuestionnaire(questionnaireId);
@@ -851,7 +849,7 @@ namespace A4Survey.Controllers.Project.Home
             return PartialView(model);
         }
 
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.Translate, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.USM_CC_USE_TRANSLATION, "questionnaireId")]
         public ActionResult TranslateScreens(int questionnaireId)
         {
             MultiModeQuestionnaireDTO questionnaire = MultiModeContext.Current.Questionnaire.GetQuestionnaire(questionnaireId);
@@ -1358,7 +1356,7 @@ namespace A4Survey.Controllers.Project.Home
             return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(ControllerContext, "_TranslateMessagesEditor", messages));
         }
 
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.Translate, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.USM_CC_USE_TRANSLATION, "questionnaireId")]
         public ActionResult UpdateMessages(int questionnaireId, IDictionary<string, string> messages, string language)
         {
             try

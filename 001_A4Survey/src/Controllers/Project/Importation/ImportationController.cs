@@ -22,7 +22,7 @@ namespace A4Survey.Controllers.Project.Importation
 {
 	[Authorize]
 	[CommandCenterFilter]
-	[ProjectAuthorizationFilter(Evsano.API.MultiMode.ObjectPermission.Importation)]
+	[ProjectAuthorizationFilter(Evsano.API.MultiMode.ObjectPermission.USM_CC_USE_IMPORT)]
 	public class ImportationController : Controller
 	{
 		public ActionResult VerifyServiceServerStatus(int projectId)

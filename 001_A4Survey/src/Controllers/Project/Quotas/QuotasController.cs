@@ -1,11 +1,8 @@
 using Evsano.API;
-using Evsano.API.DataTable.Model;
 using Evsano.API.Enums;
 using Evsano.API.Exceptions;
 using Evsano.API.MultiMode;
 using Evsano.API.MultiMode.DTO;
-using Evsano.API.None;
-using Evsano.API.Project;
 using Evsano.API.Projects;
 using Evsano.API.Projects.DTO;
 using Evsano.BLL.Reporting;
@@ -27,8 +24,6 @@ using A4Survey.Helpers;
 using A4Survey.Results;
 using Types = Evsano.Resources.Types;
 using Evsano.API.DTO;
-using Evsano.API.CATI;
-using A4Survey.Resources;
 using Newtonsoft.Json;
 using Evsano.Data.DataGrid;
 namespace A4Survey.Controllers.Project.Quotas
@@ -534,7 +529,7 @@ namespace A4Survey.Controllers.Project.Quotas
             return new JsonNetActionResult(userQutas);
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.EditInterviewerQuota)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_QUOTAS_PER_AGENT)]
         public JsonNetGridActionResult GetInterviewersQuotas(int projectId, DataTableParamsDTO tableParams, int userOrGroupId = 0, string userOrGroup = null)
         {
             var result = MultiModeContext.Current.Quotas[projectId].GetInterviewersQuotas(tableParams, userOrGroup, userOrGroupId);
@@ -570,14 +565,14 @@ namespace A4Survey.Controllers.Project.Quotas
             return View(model);
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.EditInterviewerQuota)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_QUOTAS_PER_AGENT)]
         public JsonNetActionResult UpdateInterviewerQuota(int projectId, IEnumerable<InterviewerQuotaDTO> interviewerQuota)
         {
             MultiModeContext.Current.Quotas[projectId].UpdateInterviewerQuotas(interviewerQuota);
             return new JsonNetSuccessActionResult("");
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.EditInterviewerQuota)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_QUOTAS_PER_AGENT)]
         public JsonNetActionResult UpdateInterviewerQuotaStatus(int projectId, int interviewerId, int quotaId, int status)
         {
             var iqToUpdate = MultiModeContext.Current.Quotas[projectId].GetInterviewerQuota(interviewerId, quotaId);
@@ -791,12 +786,12 @@ namespace A4Survey.Controllers.Project.Quotas
 
         #region AddSchedules
 
-        [ProjectAuthorizationFilter(ObjectPermission.EditScheduleQuotas)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_QUOTA_SCH)]
         public ActionResult Schedules(int projectId)
         {
             var model = new ScheduleQuotasModel
             {
-                CanModifyScheduleQuotas = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProjectConfiguration, ObjectPermission.EditScheduleQuotas)
+                CanModifyScheduleQuotas = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProjectConfiguration, ObjectPermission.USM_CC_USE_QUOTA_SCH)
             };
             return View(model);
         }
@@ -813,7 +808,7 @@ namespace A4Survey.Controllers.Project.Quotas
         [ValidateInput(false)]
         [HttpPost]
         [CloseDialogFilter]
-        [ProjectAuthorizationFilter(ObjectPermission.EditScheduleQuotas)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_QUOTA_SCH)]
         public ActionResult AddSchedule(ScheduleModel model)
         {
             // At least one day of the week must be selected. Day1 carries the error because the
@@ -874,7 +869,7 @@ namespace A4Survey.Controllers.Project.Quotas
             return stratum;
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.EditScheduleQuotas)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_QUOTA_SCH)]
         public JsonNetActionResult UpdateSchedule(int projectId, List<ScheduleModel> schedule)
         {
             if (schedule != null && schedule.Any())
@@ -888,14 +883,14 @@ namespace A4Survey.Controllers.Project.Quotas
             return new JsonNetSuccessActionResult("");
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.EditScheduleQuotas)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_QUOTA_SCH)]
         public JsonNetActionResult CopySchedule(int projectId, int sourceProjectId)
         {
             MultiModeContext.Current.Quotas[projectId].CopySchedules(sourceProjectId);
             return new JsonNetSuccessActionResult("");
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.EditScheduleQuotas)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_QUOTA_SCH)]
         public JsonNetActionResult DeleteSchedules(int projectId, int[] scheduleIds)
         {
             foreach (var scheduleId in scheduleIds)
@@ -913,7 +908,7 @@ namespace A4Survey.Controllers.Project.Quotas
             return new JsonNetGridActionResult(result);
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.EditScheduleQuotas)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_QUOTA_SCH)]
         public JsonNetGridActionResult GetSchedules(int projectId, DataTableParamsDTO tableParams)
         {
             var result = MultiModeContext.Current.Quotas[projectId].GetSchedules(tableParams);

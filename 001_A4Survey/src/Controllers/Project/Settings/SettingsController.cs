@@ -15,12 +15,10 @@ using Evsano.API.Projects.DTO;
 using System.Web;
 using Evsano.API.Projects;
 using Evsano.Framework.Configuration;
-using Evsano.Framework.Export;
 using Evsano.Framework.Utilities;
 using System.IO;
 using Resources;
 using Aspose.Cells;
-using Evsano.Resources.Source;
 
 namespace A4Survey.Controllers.Project.Settings
 {
@@ -28,7 +26,7 @@ namespace A4Survey.Controllers.Project.Settings
     [CommandCenterFilter]
     public class SettingsController : Controller
     {
-        [ProjectAuthorizationFilter(ObjectPermission.ManageFieldOptions)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_FIELD_OPT)]
         public ActionResult Index(int projectId = 0)
         {
             var project = MultiModeContext.Current.Project.GetProject(projectId);
@@ -124,13 +122,13 @@ namespace A4Survey.Controllers.Project.Settings
             return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(this.ControllerContext, "_FieldOptions", model), true, IncludeRelatedProperties: false);
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.ManageCaseRestrictions)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_CASE_RESTRICTION_DEFINITION)]
         public ActionResult CaseRestrictions(int projectId)
         {
             return View();
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.ManageCaseRestrictions)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_CASE_RESTRICTION_DEFINITION)]
         public ViewResult EditCaseRestriction(int projectId, int id = 0)
         {
             CaseRestrictionModel model;
@@ -154,7 +152,7 @@ namespace A4Survey.Controllers.Project.Settings
 
         [HttpPost]
         [CloseDialogFilter]
-        [ProjectAuthorizationFilter(ObjectPermission.ManageCaseRestrictions)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_CASE_RESTRICTION_DEFINITION)]
         public ActionResult EditCaseRestriction(CaseRestrictionModel model)
         {
             if (ModelState.IsValid)
@@ -199,7 +197,7 @@ namespace A4Survey.Controllers.Project.Settings
         }
 
         [HttpPost]
-        [ProjectAuthorizationFilter(ObjectPermission.ManageCaseRestrictions)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_CASE_RESTRICTION_DEFINITION)]
         public JsonNetActionResult ExportCaseRestrictions(int projectId)
         {
             var tempPath = ConfigManager.ApplicationConfig.GetString("TempFolder", @"C:\Windows\Temp\Torrira");
@@ -559,7 +557,7 @@ namespace A4Survey.Controllers.Project.Settings
             return View(model);
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.ManageCaseRestrictions)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_CASE_RESTRICTION_DEFINITION)]
         public JsonNetGridActionResult GetCaseRestrictions(int projectId, DataTableParamsDTO tableParams)
         {
             var caseRestrictions = MultiModeContext.Current.ProjectSettings[projectId].GetCaseRestrictions(tableParams);
@@ -567,7 +565,7 @@ namespace A4Survey.Controllers.Project.Settings
             return new JsonNetGridActionResult(caseRestrictions, true, "g");
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.ManageCaseRestrictions)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_CASE_RESTRICTION_DEFINITION)]
         public JsonNetActionResult DeleteCaseRestrictions(int projectId, IEnumerable<int> ids)
         {
             foreach (var id in ids)
@@ -578,7 +576,7 @@ namespace A4Survey.Controllers.Project.Settings
             return new JsonNetSuccessActionResult("");
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.ManageCaseRestrictions)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_CASE_RESTRICTION_DEFINITION)]
         public JsonNetActionResult CopyCaseRestrictions(int projectId, int sourceProjectId)
         {
             MultiModeContext.Current.ProjectSettings[projectId].CopyCaseRestrictionsFrom(sourceProjectId);
