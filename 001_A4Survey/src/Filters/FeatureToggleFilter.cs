@@ -33,7 +33,7 @@ namespace A4Survey.Filters
         {
             var result = false;
             // A controller that is not a Controller is denied.
-            Controller myController = filterContext.Controller as Controller;
+            A4Survey.Controllers.Controller myController = filterContext.Controller as A4Survey.Controllers.Controller;
             if (myController?.Session.ClientId > 0)
             {
                 result = DataContext.Current.Configuration.GetClientSetting<bool>(ToggleKey.ToString(), false);

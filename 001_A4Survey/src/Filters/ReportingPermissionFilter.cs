@@ -10,18 +10,18 @@ namespace A4Survey.Filters
     {
         /// <summary>
         /// Command Center needs either report feature. Otherwise the session must be in survey mode
-        /// and the user must hold Reports.
+        /// and the user must be allowed to modify the reporting setup.
         /// </summary>
         protected bool HasPermissions(AuthorizationContext filterContext)
         {
             if (Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.CommandCenterActive))
             {
-                return (MultiModeContext.Current.Security.HasFeature(FeaturePermission.CanViewReports) ||
-                    MultiModeContext.Current.Security.HasFeature(FeaturePermission.CanViewAdvancedReports));
+                return (MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_USE_REPORTING) ||
+                    MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_USE_REPORTING_PORTAL));
             }
             else 
             {
-                return Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.EvsanoSurvey) && DataContext.Current.Security.HasPermission(Features.Reports, Context.Current.Session.User.Id);
+                return Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.EvsanoSurvey) && DataContext.Current.Security.HasPermission(Features.ModifyReportingSetup, Context.Current.Session.User.Id);
             }
         }
 
