@@ -15,6 +15,12 @@ namespace Evsano.API.Enums
 		RandomReverse = 7,
 		Individual = 8,
 		RandomEachTime = 9,
-		AlwaysRandomStartToEnd = 10
+		AlwaysRandomStartToEnd = 10,
+		/// <summary>
+		/// Group randomizations the portal's question editor offers (groups kept whole, or groups that may mix); no
+		/// other member means either.
+		/// </summary>
+		ImmutableGroup = 11,
+		FlexibleGroup = 12
 	}
 }
