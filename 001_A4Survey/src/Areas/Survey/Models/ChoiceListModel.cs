@@ -6,6 +6,7 @@ using Evsano.Framework.Configuration;
 using Evsano.Resources;
 using Torrira.SAT.DAL.Entities;
 using MelviVio.Web.Controls.Grids;
+using Evsano.Model.SAT.Enums;
 
 namespace A4Survey.Areas.Survey.Models
 {
@@ -29,7 +30,7 @@ namespace A4Survey.Areas.Survey.Models
             ChoiceCount = choices?.Choices.Count() ?? 0;
             UseLargeListDisplay = useLargeListEditor || ChoiceCount > maxRow;
             // Respondent language and time zone lists have no choice logic.
-            SupportChoiceLogic = !(subTypeName == SystemQuestionTypes.RespondentLanguage || subTypeName == SystemQuestionTypes.RespondentTimeZone);
+            SupportChoiceLogic = !(subTypeName == QuestionTypes.RespondentLanguage.ToString() || subTypeName == QuestionTypes.RespondentTimeZone.ToString());
 
             ChoiceDisplay = new ChoiceListChoiceDisplay(context, questionType, qTypeGroupName);
             ChoiceListContent = UseLargeListDisplay ? null : new ChoiceListContentModel(choices, language, SupportChoiceLogic, ChoiceDisplay);
@@ -37,7 +38,7 @@ namespace A4Survey.Areas.Survey.Models
             // When the context says defaults are not rendered for this type, the Default flag is
             // cleared on the listed choices; ToList only forces the Select to run. Whether this
             // persists depends on Choices returning the same objects on each enumeration.
-            if (ChoiceListContent != null && !context.ShouldRenderDefaultChoice(questionType))
+            if (ChoiceListContent != null && !SurveyHelper.ShouldRenderDefaultChoice(context, questionType))
             {
                 ChoiceListContent.Choices.Where(c => c.Default).Select(c =>
                 {
@@ -49,12 +50,12 @@ namespace A4Survey.Areas.Survey.Models
             DataVariable = variable != null ? variable.Id.ToString() : string.Empty;
             DisplayHeader = true;
             DisplayImportLink = true;
-            SharedChoicesEnabled = subTypeName != SystemQuestionTypes.CardSort || subTypeName != SystemQuestionTypes.Carrousel;
-            AllowMultipleSelection = !(subTypeName == SystemQuestionTypes.RadioButton
-                || subTypeName == SystemQuestionTypes.DropDownList
-                || subTypeName == SystemQuestionTypes.ImageAreaEvaluator
-                || subTypeName == SystemQuestionTypes.TextHighlighter
-                || subTypeName == SystemQuestionTypes.HeatMap);
+            SharedChoicesEnabled = subTypeName != QuestionTypes.CardSort.ToString() || subTypeName != QuestionTypes.Carrousel.ToString();
+            AllowMultipleSelection = !(subTypeName == QuestionTypes.RadioButton.ToString()
+                || subTypeName == QuestionTypes.DropDownList.ToString()
+                || subTypeName == QuestionTypes.ImageAreaEvaluator.ToString()
+                || subTypeName == QuestionTypes.TextHighlighter.ToString()
+                || subTypeName == QuestionTypes.HeatMap.ToString());
             string questionName = string.Empty;
             // If choices is not null then variable was not null, so variable.QuestionId is safe
             // here.
@@ -70,12 +71,13 @@ namespace A4Survey.Areas.Survey.Models
             }
             // 0 stands for no choice list.
             UseSameAs = new UseSameAsModel(choices?.Id ?? 0, questionName);
-            if (subTypeName == SystemQuestionTypes.Carrousel)
+            if (subTypeName == QuestionTypes.Carrousel.ToString())
             {
-                // An unset or Default carrousel answer type becomes Image.
-                ChoiceListAnswerType = question?.GetSetting<ColumnType>("CarrouselChoiceListAnswerType") is ColumnType cType && cType != ColumnType.Default
+                // An unset carrousel answer type (Unknown) becomes CheckBox: the survey engine renders any
+                // carrousel answer type but a radio button as check boxes.
+                ChoiceListAnswerType = question?.GetSetting<ColumnType>("CarrouselChoiceListAnswerType") is ColumnType cType && cType != ColumnType.Unknown
                     ? cType
-                    : ColumnType.Image;
+                    : ColumnType.CheckBox;
             }
             QuestionType = subTypeName;
         }
@@ -113,61 +115,61 @@ namespace A4Survey.Areas.Survey.Models
         public ChoiceListChoiceDisplay(IQuestionnaireContext context, IQuestionType qType, string qTypeGroup)
         {
             var subTypeName = qType.Name;
-            DisplayIndexColumn = subTypeName == SystemQuestionTypes.ImageAreaSelector;
+            DisplayIndexColumn = subTypeName == QuestionTypes.ImageAreaSelector.ToString();
             DisplayAvailableChoiceColumn = qTypeGroup == "SystemTypes";
             // The default column also obeys ShouldRenderDefaultChoice, the same check the list
             // model uses to clear default flags.
             DisplayDefaultColumn = qTypeGroup != "TextTypes"
-                && subTypeName != SystemQuestionTypes.CardSort
-                && subTypeName != SystemQuestionTypes.Carrousel
-                && subTypeName != SystemQuestionTypes.DragDropRanking
-                && subTypeName != SystemQuestionTypes.NumericRanking
-                && context.ShouldRenderDefaultChoice(qType)
-                && subTypeName != SystemQuestionTypes.TextHighlighter
-                && subTypeName != SystemQuestionTypes.HeatMap;
-            DisplayExclusiveColumn = subTypeName == SystemQuestionTypes.CheckBox
-                || subTypeName == SystemQuestionTypes.OpenEndAnswer
-                || subTypeName == SystemQuestionTypes.ImageAreaSelector
-                || subTypeName == SystemQuestionTypes.ImageSelector;
+                && subTypeName != QuestionTypes.CardSort.ToString()
+                && subTypeName != QuestionTypes.Carrousel.ToString()
+                && subTypeName != QuestionTypes.DragDropRanking.ToString()
+                && subTypeName != QuestionTypes.NumericRanking.ToString()
+                && SurveyHelper.ShouldRenderDefaultChoice(context, qType)
+                && subTypeName != QuestionTypes.TextHighlighter.ToString()
+                && subTypeName != QuestionTypes.HeatMap.ToString();
+            DisplayExclusiveColumn = subTypeName == QuestionTypes.CheckBox.ToString()
+                || subTypeName == QuestionTypes.OpenEndAnswer.ToString()
+                || subTypeName == QuestionTypes.ImageAreaSelector.ToString()
+                || subTypeName == QuestionTypes.ImageSelector.ToString();
             DisplayFixedColumn = qTypeGroup != "TextTypes"
-                && subTypeName != SystemQuestionTypes.ImageAreaEvaluator
-                && subTypeName != SystemQuestionTypes.ImageAreaSelector
-                && subTypeName != SystemQuestionTypes.Slider
-                && subTypeName != SystemQuestionTypes.TextHighlighter
-                && subTypeName != SystemQuestionTypes.HeatMap;
+                && subTypeName != QuestionTypes.ImageAreaEvaluator.ToString()
+                && subTypeName != QuestionTypes.ImageAreaSelector.ToString()
+                && subTypeName != QuestionTypes.Slider.ToString()
+                && subTypeName != QuestionTypes.TextHighlighter.ToString()
+                && subTypeName != QuestionTypes.HeatMap.ToString();
             DisplayHeaderColumn = qTypeGroup != "TextTypes"
-                && subTypeName != SystemQuestionTypes.ImageAreaEvaluator
-                && subTypeName != SystemQuestionTypes.ImageAreaSelector
-                && subTypeName != SystemQuestionTypes.CardSort
-                && subTypeName != SystemQuestionTypes.DragDropRanking
-                && subTypeName != SystemQuestionTypes.DrillDown
-                && subTypeName != SystemQuestionTypes.ImageSelector
-                && subTypeName != SystemQuestionTypes.DropDownList
-                && subTypeName != SystemQuestionTypes.Carrousel
-                && subTypeName != SystemQuestionTypes.AutoComplete
-                && subTypeName != SystemQuestionTypes.Slider
-                && subTypeName != SystemQuestionTypes.TextHighlighter
-                && subTypeName != SystemQuestionTypes.HeatMap;
-            DisplayImageColumn = subTypeName == SystemQuestionTypes.ImageSelector
-                || subTypeName == SystemQuestionTypes.DragDropRanking
-                || subTypeName == SystemQuestionTypes.Slider;
-            DisplayColorColumn = subTypeName == SystemQuestionTypes.CardSort
-                || subTypeName == SystemQuestionTypes.Carrousel
-                || subTypeName == SystemQuestionTypes.ImageAreaSelector
-                || subTypeName == SystemQuestionTypes.ImageAreaEvaluator
-                || subTypeName == SystemQuestionTypes.TextHighlighter
-                || subTypeName == SystemQuestionTypes.HeatMap;
+                && subTypeName != QuestionTypes.ImageAreaEvaluator.ToString()
+                && subTypeName != QuestionTypes.ImageAreaSelector.ToString()
+                && subTypeName != QuestionTypes.CardSort.ToString()
+                && subTypeName != QuestionTypes.DragDropRanking.ToString()
+                && subTypeName != QuestionTypes.DrillDown.ToString()
+                && subTypeName != QuestionTypes.ImageSelector.ToString()
+                && subTypeName != QuestionTypes.DropDownList.ToString()
+                && subTypeName != QuestionTypes.Carrousel.ToString()
+                && subTypeName != QuestionTypes.AutoComplete.ToString()
+                && subTypeName != QuestionTypes.Slider.ToString()
+                && subTypeName != QuestionTypes.TextHighlighter.ToString()
+                && subTypeName != QuestionTypes.HeatMap.ToString();
+            DisplayImageColumn = subTypeName == QuestionTypes.ImageSelector.ToString()
+                || subTypeName == QuestionTypes.DragDropRanking.ToString()
+                || subTypeName == QuestionTypes.Slider.ToString();
+            DisplayColorColumn = subTypeName == QuestionTypes.CardSort.ToString()
+                || subTypeName == QuestionTypes.Carrousel.ToString()
+                || subTypeName == QuestionTypes.ImageAreaSelector.ToString()
+                || subTypeName == QuestionTypes.ImageAreaEvaluator.ToString()
+                || subTypeName == QuestionTypes.TextHighlighter.ToString()
+                || subTypeName == QuestionTypes.HeatMap.ToString();
             // && binds tighter than ||, so DrillDown shows the open end column whatever its group
             // is; the other exclusions apply only inside ChoiceTypes.
             DisplayOpenEndColumn = qTypeGroup == "ChoiceTypes"
-                && subTypeName != SystemQuestionTypes.ImageAreaSelector
-                && subTypeName != SystemQuestionTypes.Slider
-                && subTypeName != SystemQuestionTypes.AutoComplete
-                || subTypeName == SystemQuestionTypes.DrillDown;
+                && subTypeName != QuestionTypes.ImageAreaSelector.ToString()
+                && subTypeName != QuestionTypes.Slider.ToString()
+                && subTypeName != QuestionTypes.AutoComplete.ToString()
+                || subTypeName == QuestionTypes.DrillDown.ToString();
             // DrillDown and drop-down lists show the open end column without its "display when"
             // column.
-            DisplayOpenEndDisplayWhenColumn = DisplayOpenEndColumn && subTypeName != SystemQuestionTypes.DrillDown && subTypeName != SystemQuestionTypes.DropDownList;
-            DispalyChoiceGridAnswerTypeOption = subTypeName == SystemQuestionTypes.Carrousel;
+            DisplayOpenEndDisplayWhenColumn = DisplayOpenEndColumn && subTypeName != QuestionTypes.DrillDown.ToString() && subTypeName != QuestionTypes.DropDownList.ToString();
+            DispalyChoiceGridAnswerTypeOption = subTypeName == QuestionTypes.Carrousel.ToString();
             QuestionType = subTypeName;
             UseS2 = context?.UseS2 ?? false;
         }

@@ -9,6 +9,7 @@ using Evsano.API.SurveyControls;
 using MelviVio.Web.Controls;
 using MelviVio.Web.Controls.Grids;
 using System.Web.Script.Serialization;
+using Evsano.Model.SAT.Enums;
 
 namespace A4Survey.Areas.Survey.Models
 {
@@ -27,10 +28,10 @@ namespace A4Survey.Areas.Survey.Models
             // alongside the variable names.
             Rows = js.Serialize(mgrid.Rows.Select(row => GetSerializableRow((IDictionary<string, object>)row.GetSerializableObjectForClient(), question)));
             Columns = js.Serialize(mgrid.Columns.Select(column => column.GetSerializableObjectForClient()));
-            IsChoiceGrid = QuestionType == SystemQuestionTypes.ChoiceGrid;
-            IsImageChoiceGrid = QuestionType == SystemQuestionTypes.ImageChoiceGrid;
-            IsRunningTotal = QuestionType == SystemQuestionTypes.RunningTotal;
-            IsStarRating = QuestionType == SystemQuestionTypes.StarRatingGrid;
+            IsChoiceGrid = QuestionType == QuestionTypes.ChoiceGrid.ToString();
+            IsImageChoiceGrid = QuestionType == QuestionTypes.ImageChoiceGrid.ToString();
+            IsRunningTotal = QuestionType == QuestionTypes.RunningTotal.ToString();
+            IsStarRating = QuestionType == QuestionTypes.StarRatingGrid.ToString();
             IsNetPromoter = QuestionType == "NetPromoter";
             RowRandomization = new QuestionRandomizationModel(question, Resources.Labels.RowRandomization, "RowRandomizationPattern", "RowRandomizationSyncQuestionId", "RowRandomizationGroupCount", "RowRandomizationGroupPattern");
             // Choice, image choice and net promoter grids read column randomization from the plain
@@ -117,7 +118,7 @@ namespace A4Survey.Areas.Survey.Models
             }
 
             // The second argument is true only for choice and image choice grids.
-            MinMaxSettings = new QuestionMinMaxSettingModel(question, IsChoiceGrid || question.Type.Name == SystemQuestionTypes.ImageChoiceGrid);
+            MinMaxSettings = new QuestionMinMaxSettingModel(question, IsChoiceGrid || question.Type.Name == QuestionTypes.ImageChoiceGrid.ToString());
         }
 
         /// <summary>

@@ -38,8 +38,8 @@ namespace A4Survey.Areas.Survey.Models
             if (question != null)
             {
                 Pattern = question.GetSetting<RandomizationPattern>(patternProperty);
-                // A stored synchronized id is ignored unless the pattern is SynchronizedQuestion.
-                SynchronizedQuestionId = Pattern == RandomizationPattern.SynchronizedQuestion ? question.GetSetting<int?>(synchronizedProperty) : null;
+                // A stored synchronized id is ignored unless the pattern is Synchronized.
+                SynchronizedQuestionId = Pattern == RandomizationPattern.Synchronized ? question.GetSetting<int?>(synchronizedProperty) : null;
                 GroupCount = question.GetSetting<int?>(groupCountProperty);
                 GroupPattern = question.GetSetting<RandomizationPattern>(groupPatternProperty);
             }

@@ -24,13 +24,13 @@ namespace A4Survey.Areas.Survey.Models
 
 			if (variable != null)
 			{
-				// Stored variable type 1 maps to Numeric; any other value is treated as
-				// open-ended. With no variable the slider defaults to Numeric.
-				Type = variable.VariableType == 1 ? Evsano.API.Enums.VariableType.Numeric : Evsano.API.Enums.VariableType.OpenEnded;
+				// Stored variable type 1 maps to Continuous; any other value is treated as
+				// open-ended (OpenEnd). With no variable the slider defaults to Continuous.
+				Type = variable.VariableType == 1 ? Evsano.API.Enums.VariableType.Continuous : Evsano.API.Enums.VariableType.OpenEnd;
 			}
 			else
 			{
-				Type = Evsano.API.Enums.VariableType.Numeric;
+				Type = Evsano.API.Enums.VariableType.Continuous;
 			}
 		}
 

@@ -96,7 +96,7 @@ namespace A4Survey.Areas.Survey.Models
             this.DisplayLogic = string.IsNullOrEmpty(displayLogic) ? (choice != null ? choice.DisplayLogic : new Torrira.SAT.DAL.Entities.ChoiceDisplayLogic()) : Newtonsoft.Json.JsonConvert.DeserializeObject<Evsano.API.Entities.ISkipLogic>(displayLogic, new Evsano.Model.SAT.Converters.JsonSkipLogicConverter(context));
             // Editing is gated on the skip logic permission for this questionnaire and the current
             // session user.
-            this.CanModify = Evsano.Data.DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire_Skip_Logic, context.QuestionnaireId, A4Survey.StateManagement.Context.Current.Session.User.Id);
+            this.CanModify = Evsano.Data.DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire, context.QuestionnaireId, A4Survey.StateManagement.Context.Current.Session.User.Id);
         }
 
         public int ChoiceListId { get; set; }
