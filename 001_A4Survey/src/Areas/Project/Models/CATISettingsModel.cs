@@ -54,16 +54,16 @@ public class CATISettingsModel : IValidatableObject
     public MonitoringType MonitoringType { get; set; }
 
     /// <summary>
-    /// Only required when MonitoringType is Questions; otherwise 0 is accepted.
+    /// Only required when MonitoringType is QuestionsThatCount; otherwise 0 is accepted.
     /// </summary>
-    [RequiredWhen(nameof(MonitoringType), MonitoringType.Questions)]
+    [RequiredWhen(nameof(MonitoringType), MonitoringType.QuestionsThatCount)]
     public int QuestionsToCompleteInterview { get; set; }
 
     /// <summary>
-    /// Only required for Time monitoring, and never negative.
+    /// Only required for MinDuration monitoring, and never negative.
     /// </summary>
     [Range(0, int.MaxValue)]
-    [RequiredWhen(nameof(MonitoringType), MonitoringType.Time)]
+    [RequiredWhen(nameof(MonitoringType), MonitoringType.MinDuration)]
     public int MinSessionDuration { get; set; }
 
     [Required, Range(0, int.MaxValue)]

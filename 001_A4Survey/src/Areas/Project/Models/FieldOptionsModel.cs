@@ -116,8 +116,8 @@ public class FieldOptionsModel : IValidatableObject
             yield return new(Resources.ErrorMessages.InvalidExpression, ["Alias"]);
         }
 
-        // Choosing ValueQuestions requires a non-blank question list.
-        if (TrackResponseModifications == TrackResponseModificationsType.ValueQuestions &&
+        // Choosing Selected requires a non-blank question list.
+        if (TrackResponseModifications == TrackResponseModificationsType.Selected &&
             string.IsNullOrWhiteSpace(TrackResponseModificationsQuestions))
         {
             yield return new(Resources.ErrorMessages.AtLeastOneQuestion, ["TrackResponseModificationsQuestions"]);

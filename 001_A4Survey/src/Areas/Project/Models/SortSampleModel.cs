@@ -16,7 +16,7 @@ namespace A4Survey.Areas.Project.Models
         /// <summary>
         /// Variables is required only for ascending or descending sorts; a random sort needs none.
         /// </summary>
-        [RequiredWhen("BrowseSortEnumValue", BrowseSortEnum.Ascending, BrowseSortEnum.Descending)]
+        [RequiredWhen("BrowseSortEnumValue", BrowseSortEnum.Asc, BrowseSortEnum.Desc)]
         public string Variables { get; set; }
 
         /// <summary>
