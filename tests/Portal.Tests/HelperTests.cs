@@ -104,10 +104,10 @@ namespace Portal.Tests
             var nextCaption = new Torrira.SAT.DAL.Entities.ThemeDefaultText { Id = 5, Item = (byte)ThemeDefaultTextItem.NextButton };
             theme.SetThemeText(nextCaption, "fr", "Suivant");
 
-            Assert.Equal("Suivant", theme.GetTranslatableText(ThemeDefaultTextItem.NextButton, "fr"));
+            Assert.Equal("Suivant", LookAndFeelHelpers.GetTranslatableText(theme, ThemeDefaultTextItem.NextButton, "fr"));
             // No text in that language: the Themes resource's default, unless resource texts are not wanted.
-            Assert.Equal(Resources.Themes.NextButtonText, theme.GetTranslatableText(ThemeDefaultTextItem.NextButton, "en"));
-            Assert.Equal(string.Empty, theme.GetTranslatableText(ThemeDefaultTextItem.NextButton, "en", false));
+            Assert.Equal(Resources.Themes.NextButtonText, LookAndFeelHelpers.GetTranslatableText(theme, ThemeDefaultTextItem.NextButton, "en"));
+            Assert.Equal(string.Empty, LookAndFeelHelpers.GetTranslatableText(theme, ThemeDefaultTextItem.NextButton, "en", false));
         }
 
         // The client unit of work with surveys and users in memory (the portal reads them through Entity Framework).

@@ -4,7 +4,8 @@ using Evsano.API.Enums;
 namespace A4Survey.Helpers
 {
     /// <summary>
-    /// Reads a theme's texts for the look and feel editor models, as the survey engine's pages read them.
+    /// Reads a theme's texts for the look and feel editor models, as the survey engine's pages read them
+    /// (the models call it by name, through a using static).
     /// </summary>
     public static class LookAndFeelHelpers
     {
@@ -12,7 +13,7 @@ namespace A4Survey.Helpers
         /// The theme's text for the item in the language; where the theme holds none and checkResourceTexts is set,
         /// the default text of the Themes resources (key: the item's name followed by "Text"), else an empty string.
         /// </summary>
-        public static string GetTranslatableText(this ITheme theme, ThemeDefaultTextItem item, string language, bool checkResourceTexts = true)
+        public static string GetTranslatableText(ITheme theme, ThemeDefaultTextItem item, string language, bool checkResourceTexts = true)
         {
             ILocalizableText text = theme == null ? null : theme.GetThemeTextByItem((int)item, language, false);
             if (text != null)

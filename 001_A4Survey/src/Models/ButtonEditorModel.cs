@@ -39,64 +39,64 @@ namespace A4Survey.Models
             switch (type)
             {
                 case ThemeElementType.BackButton:
-                    hoverBaseItem = ThemeDefaultTextItem.BackButtonTooltipText;
-                    baseItem = ThemeDefaultTextItem.BackButtonCaptionText;
-                    buttonType = theme.BackButtonType == null ? ThemeButtonType.Text : (ThemeButtonType)theme.BackButtonType;
-                    DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.BackButtonImageSelector, language);
-                    HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.BackButtonHoverImageSelector, language);
+                    hoverBaseItem = ThemeDefaultTextItem.BackTooltip;
+                    baseItem = ThemeDefaultTextItem.BackButton;
+                    buttonType = theme.BackButtonType == null ? ThemeButtonType.Button : (ThemeButtonType)theme.BackButtonType;
+                    DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.BackButtonImage, language);
+                    HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.BackButtonHoverImage, language);
                     break;
                 case ThemeElementType.NextButton:
                     // Only the Next button also carries the Submit image selectors and Submit
                     // texts, so the view can switch it into a Submit button.
                     IsNextButton = true;
-                    hoverBaseItem = ThemeDefaultTextItem.NextButtonTooltipText;
-                    baseItem = ThemeDefaultTextItem.NextButtonCaptionText;
-                    buttonType = theme.NextButtonType == null ? ThemeButtonType.Text : (ThemeButtonType)theme.NextButtonType;
-                    DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.NextButtonImageSelector, language);
-                    SubmitImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.SubmitButtonImageSelector, language);
-                    HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.NextButtonHoverImageSelector, language);
-                    SubmitHoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.SubmitButtonHoverImageSelector, language);
-                    SubmitButtonCaptionText = GetTranslatableText(theme, ThemeDefaultTextItem.SubmitButtonCaptionText, language);
-                    SubmitButtonTooltipText = GetTranslatableText(theme, ThemeDefaultTextItem.SubmitButtonTooltipText, language);
+                    hoverBaseItem = ThemeDefaultTextItem.NextTooltip;
+                    baseItem = ThemeDefaultTextItem.NextButton;
+                    buttonType = theme.NextButtonType == null ? ThemeButtonType.Button : (ThemeButtonType)theme.NextButtonType;
+                    DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.NextButtonImage, language);
+                    SubmitImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.SubmitButtonImage, language);
+                    HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.NextButtonHoverImage, language);
+                    SubmitHoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.SubmitButtonHoverImage, language);
+                    SubmitButtonCaptionText = GetTranslatableText(theme, ThemeDefaultTextItem.SubmitButton, language);
+                    SubmitButtonTooltipText = GetTranslatableText(theme, ThemeDefaultTextItem.SubmitTooltip, language);
                     break;
                 case ThemeElementType.QuitButton:
-                    hoverBaseItem = ThemeDefaultTextItem.QuitButtonTooltipText;
-                    baseItem = ThemeDefaultTextItem.QuitButtonCaptionText;
-                    buttonType = theme.QuitButtonType == null ? ThemeButtonType.Text : (ThemeButtonType)theme.QuitButtonType;
-                    DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.QuitButtonImageSelector, language);
-                    HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.QuitButtonHoverImageSelector, language);
+                    hoverBaseItem = ThemeDefaultTextItem.QuitTooltip;
+                    baseItem = ThemeDefaultTextItem.QuitButton;
+                    buttonType = theme.QuitButtonType == null ? ThemeButtonType.Button : (ThemeButtonType)theme.QuitButtonType;
+                    DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.QuitButtonImage, language);
+                    HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.QuitButtonHoverImage, language);
                     break;
                 case ThemeElementType.ClearButton:
-                    hoverBaseItem = ThemeDefaultTextItem.ClearButtonTooltipText;
-                    baseItem = ThemeDefaultTextItem.ClearButtonCaptionText;
-                    buttonType = theme.ClearButtonType == null ? ThemeButtonType.Text : (ThemeButtonType)theme.ClearButtonType;
-                    DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.ClearButtonImageSelector, language);
+                    hoverBaseItem = ThemeDefaultTextItem.ClearTooltip;
+                    baseItem = ThemeDefaultTextItem.ClearButton;
+                    buttonType = theme.ClearButtonType == null ? ThemeButtonType.Button : (ThemeButtonType)theme.ClearButtonType;
+                    DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.ClearButtonImage, language);
                     // Hover here reads the same selector item as the default image, unlike the
                     // Back, Next and Quit buttons.
-                    HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.ClearButtonImageSelector, language);
+                    HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.ClearButtonImage, language);
                     break;             
                 case ThemeElementType.TerminateButton:
-                    hoverBaseItem = ThemeDefaultTextItem.TerminateButtonTooltipText;
-                    baseItem = ThemeDefaultTextItem.TerminateButtonCaptionText;
-                    buttonType = theme.TerminateButtonType == null ? ThemeButtonType.Text : (ThemeButtonType)theme.TerminateButtonType;
-                    DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.TerminateButtonImageSelector, language);
-                    HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.TerminateButtonImageSelector, language);
+                    hoverBaseItem = ThemeDefaultTextItem.TerminateTooltip;
+                    baseItem = ThemeDefaultTextItem.TerminateButton;
+                    buttonType = theme.TerminateButtonType == null ? ThemeButtonType.Button : (ThemeButtonType)theme.TerminateButtonType;
+                    DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.TerminateButtonImage, language);
+                    HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.TerminateButtonImage, language);
                     break;
                 // QuestionClearButton is read directly from the theme, with no null fallback to
                 // Text.
                 case ThemeElementType.QuestionClearButton:
-                    hoverBaseItem = ThemeDefaultTextItem.QuestionClearButtonTooltipText;
-                    baseItem = ThemeDefaultTextItem.QuestionClearButtonCaptionText;
+                    hoverBaseItem = ThemeDefaultTextItem.QuestionClearTooltip;
+                    baseItem = ThemeDefaultTextItem.QuestionClearButton;
                     buttonType = theme.QuestionClearButton;
-                    DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.QuestionClearButtonImageSelector, language);
-                    HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.QuestionClearButtonHoverImageSelector, language);
+                    DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.QuestionClearButtonImage, language);
+                    HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.QuestionClearButtonHoverImage, language);
                     break;
             }
 
             this.ButtonType = buttonType;
             // Exactly one of ButtonDisplay and ImageDisplay is "block" for Text or Image. Any
             // other button type hides both.
-            this.ButtonDisplay = buttonType.Equals(ThemeButtonType.Text) ? "block" : "none";
+            this.ButtonDisplay = buttonType.Equals(ThemeButtonType.Button) ? "block" : "none";
             this.ImageDisplay = buttonType.Equals(ThemeButtonType.Image) ? "block" : "none";
             ButtonCaptionText = GetTranslatableText(theme, baseItem, language);
             ButtonTooltipText = GetTranslatableText(theme, hoverBaseItem, language);

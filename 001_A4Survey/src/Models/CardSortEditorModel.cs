@@ -14,7 +14,7 @@ namespace A4Survey.Models
         public CardSortEditorModel(ITheme theme)
         {
             ThemeManager manager = new ThemeManager(theme);
-            CardSortChoiceProperties = manager.GetThemeProperties(ThemeElementType.CardSortChoiceContainer);
+            CardSortChoiceProperties = manager.GetThemeProperties(ThemeElementType.CardSort);
             CardSortCardProperties = manager.GetThemeProperties(ThemeElementType.Card);
 
             // Both background colours default to "inherit" when the theme has no value.

@@ -13,12 +13,12 @@ namespace A4Survey.Models
         public CheckboxEditorModel(ITheme theme, string language)
         {
             ThemeManager manager = new ThemeManager(theme);
-            Properties = manager.GetThemeProperties(ThemeElementType.CheckBoxButton);
+            Properties = manager.GetThemeProperties(ThemeElementType.CheckBox);
             // When the theme has no checkbox type, Text is used, which hides the image section.
-            CheckboxType = theme.CheckBoxButtonType != null ? (ThemeButtonType)theme.CheckBoxButtonType : ThemeButtonType.Text;
+            CheckboxType = theme.CheckBoxButtonType != null ? (ThemeButtonType)theme.CheckBoxButtonType : ThemeButtonType.Button;
             ImageDisplay = CheckboxType == ThemeButtonType.Image ? "block" : "none";
-            DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.CheckBoxButtonImageSelector, language);
-            HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.CheckBoxButtonHoverImageSelector, language);
+            DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.CheckBoxImage, language);
+            HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.CheckBoxSelectedImage, language);
         }
         public ThemeProperties Properties { get; set; }
         public ThemeButtonType CheckboxType { get; set; }

@@ -14,9 +14,9 @@ namespace A4Survey.Models
         public DragDropRankingEditorModel(ITheme theme)
         {
             ThemeManager manager = new ThemeManager(theme);
-            DragDropItemProperties = manager.GetThemeProperties(ThemeElementType.DragAndDropRankingDragDropItem);
-            ChoiceListProperties = manager.GetThemeProperties(ThemeElementType.DragAndDropRankingChoiceList);
-            AnswerListProperties = manager.GetThemeProperties(ThemeElementType.DragAndDropRankingAnswerList);
+            DragDropItemProperties = manager.GetThemeProperties(ThemeElementType.DragDropItem);
+            ChoiceListProperties = manager.GetThemeProperties(ThemeElementType.DragDropChoiceList);
+            AnswerListProperties = manager.GetThemeProperties(ThemeElementType.DragDropAnswerList);
 
             // Each background colour falls back to "inherit", so an unset colour takes the
             // parent's.

@@ -18,7 +18,7 @@ namespace A4Survey.Models
             CountainerProperties = manager.GetThemeProperties(ThemeElementType.ErrorMessageContainer);
             BackgroundColor = CountainerProperties.GetPropertyValue("background-color", "inherit");
             // This reads from manager.CurrentTheme rather than from the theme argument.
-            ImageSource = GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.ErrorMessageImageSource, language);
+            ImageSource = GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.ErrorMessageImage, language);
         }
 
         public ThemeProperties Properties { get; set; }

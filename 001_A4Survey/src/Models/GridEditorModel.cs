@@ -13,13 +13,13 @@ namespace A4Survey.Models
         public GridEditorModel(ITheme theme)
         {
             ThemeManager manager = new ThemeManager(theme);
-            ThemeProperties rowsProperties = manager.GetThemeProperties(ThemeElementType.GridAnswerTableRow);
-            ThemeProperties alternateRowsProperties = manager.GetThemeProperties(ThemeElementType.GridAnswerTableAlternateRow);
-            ThemeProperties highlightedProperties = manager.GetThemeProperties(ThemeElementType.GridAnswerTableHighlightedRow);
-            ThemeProperties selectedProperties = manager.GetThemeProperties(ThemeElementType.GridAnswerTableSelectedRow);
-            GridColumnHeaderProperties = manager.GetThemeProperties(ThemeElementType.GridAnswerTableColumnHeader);
-            GridRowHeaderProperties = manager.GetThemeProperties(ThemeElementType.GridAnswerTableRowHeader);
-            Properties = manager.GetThemeProperties(ThemeElementType.GridAnswerTable);
+            ThemeProperties rowsProperties = manager.GetThemeProperties(ThemeElementType.GridRow);
+            ThemeProperties alternateRowsProperties = manager.GetThemeProperties(ThemeElementType.GridAlternateRow);
+            ThemeProperties highlightedProperties = manager.GetThemeProperties(ThemeElementType.GridHighlightedAxis);
+            ThemeProperties selectedProperties = manager.GetThemeProperties(ThemeElementType.GridSelectedAxis);
+            GridColumnHeaderProperties = manager.GetThemeProperties(ThemeElementType.GridColumnHeader);
+            GridRowHeaderProperties = manager.GetThemeProperties(ThemeElementType.GridRowHeader);
+            Properties = manager.GetThemeProperties(ThemeElementType.Grid);
 
             BorderCollapse = Properties.GetPropertyValue("border-collapse", "inherit");
             // Border spacing and radius are read without an explicit fallback, unlike the colours.

@@ -13,9 +13,9 @@ namespace A4Survey.Models
         public ImageAreaEditorModel(ITheme theme)
         {
             ThemeManager manager = new ThemeManager(theme);
-            ImageAreaProperties = manager.GetThemeProperties(ThemeElementType.ImageArea);
-            ThemeProperties SelectedProperties = manager.GetThemeProperties(ThemeElementType.ImageAreaSelected);
-            ThemeProperties HighlightedProperties = manager.GetThemeProperties(ThemeElementType.ImageAreaHighlighted);
+            ImageAreaProperties = manager.GetThemeProperties(ThemeElementType.ImageMapImage);
+            ThemeProperties SelectedProperties = manager.GetThemeProperties(ThemeElementType.SelectedImageArea);
+            ThemeProperties HighlightedProperties = manager.GetThemeProperties(ThemeElementType.HighlightedImageArea);
 
             // These colours default to "inherit" when the theme sets none.
             SelectedBackgroundColor = SelectedProperties.GetPropertyValue("background-color", "inherit");

@@ -13,9 +13,9 @@ namespace A4Survey.Models
         public ImageEditorModel(ITheme theme)
         {
             ThemeManager manager = new ThemeManager(theme);
-            ImageProperties = manager.GetThemeProperties(ThemeElementType.Image);
-            SelectedProperties = manager.GetThemeProperties(ThemeElementType.ImageSelectedArea);
-            HighlightedProperties = manager.GetThemeProperties(ThemeElementType.ImageHighlightedArea);
+            ImageProperties = manager.GetThemeProperties(ThemeElementType.ChoiceImage);
+            SelectedProperties = manager.GetThemeProperties(ThemeElementType.SelectedImageChoice);
+            HighlightedProperties = manager.GetThemeProperties(ThemeElementType.HighlightedImageChoice);
         }
 
         public ThemeProperties ImageProperties { get; set; }

@@ -13,13 +13,13 @@ namespace A4Survey.Models
         public LookupTableEditorModel(ITheme theme)
         {
             ThemeManager manager = new ThemeManager(theme);
-            ThemeProperties rowsProperties = manager.GetThemeProperties(ThemeElementType.LookupTableRows);
-            ThemeProperties alternateRowsProperties = manager.GetThemeProperties(ThemeElementType.LookupTableAlternateRows);
-            ThemeProperties highlightedProperties = manager.GetThemeProperties(ThemeElementType.LookupTableHighlightedRows);
-            ThemeProperties selectedProperties = manager.GetThemeProperties(ThemeElementType.LookupTableSelectedRows);
+            ThemeProperties rowsProperties = manager.GetThemeProperties(ThemeElementType.LookupTableRow);
+            ThemeProperties alternateRowsProperties = manager.GetThemeProperties(ThemeElementType.LookupTableAlternateRow);
+            ThemeProperties highlightedProperties = manager.GetThemeProperties(ThemeElementType.LookupTableHighlightedAxis);
+            ThemeProperties selectedProperties = manager.GetThemeProperties(ThemeElementType.LookupTableSelectedAxis);
             // Column header properties are exposed, so the view can edit more than the background
             // colours.
-            GridColumnHeaderProperties = manager.GetThemeProperties(ThemeElementType.LookupTableColumnHeaders);
+            GridColumnHeaderProperties = manager.GetThemeProperties(ThemeElementType.LookupTableColumnHeader);
             Properties = manager.GetThemeProperties(ThemeElementType.LookupTable);
 
             RowColor = rowsProperties.GetPropertyValue("background-color", "inherit");

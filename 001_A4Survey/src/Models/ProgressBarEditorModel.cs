@@ -20,12 +20,12 @@ namespace A4Survey.Models
             BackgroundProperties = manager.GetThemeProperties(ThemeElementType.ProgressBarBackground);
             BarProperties = manager.GetThemeProperties(ThemeElementType.ProgressBarBar);
             // The extra true argument is passed only for the label and background image lookups.
-            LabelText = GetTranslatableText(theme, ThemeDefaultTextItem.ProgressBarLabelText, language, true);
+            LabelText = GetTranslatableText(theme, ThemeDefaultTextItem.Progress, language, true);
             ShowLabel = theme.ProgressBarShowLabel;
             ShowPercentage = theme.ProgressBarShowPercentage;
             // This value is read but never stored, so it does not reach the view.
             var bgPaddingSide = BackgroundProperties.GetPropertyValue("paddingSideValue", "inherit");
-            BackgroundUrl = GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.ProgressBarBackgroundImage, language, true);
+            BackgroundUrl = GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.ProgressBackgroundImage, language, true);
             BackgroundColor = BackgroundProperties.GetPropertyValue("background-color", "inherit");
             ProgressBarColor = BarProperties.GetPropertyValue("background-color", "inherit");
             ProgressBarGradientColor = BarProperties.GetPropertyValue("background-gradient-color", "inherit");

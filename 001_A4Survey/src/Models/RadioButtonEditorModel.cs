@@ -16,10 +16,10 @@ namespace A4Survey.Models
             Properties = manager.GetThemeProperties(ThemeElementType.RadioButton);
             // When the theme has no radio button type, Text is used, which sets ImageDisplay to
             // "none".
-            RadioButtonType = theme.RadioButtonType != null ? (ThemeButtonType)theme.RadioButtonType : ThemeButtonType.Text;
+            RadioButtonType = theme.RadioButtonType != null ? (ThemeButtonType)theme.RadioButtonType : ThemeButtonType.Button;
             ImageDisplay = RadioButtonType == ThemeButtonType.Image ? "block" : "none";
-            DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.RadioButtonImageSelector, language);
-            HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.RadioButtonHoverImageSelector, language);
+            DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.RadioButtonImage, language);
+            HoverImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.RadioButtonSelectedImage, language);
         }
         public ThemeProperties Properties { get; set; }
         public ThemeButtonType RadioButtonType { get; set; }

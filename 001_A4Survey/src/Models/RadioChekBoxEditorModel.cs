@@ -14,10 +14,10 @@ namespace A4Survey.Models
         public RadioChekBoxEditorModel(ITheme theme, string language)
         {
             ThemeManager manager = new ThemeManager(theme);
-            ThemeProperties rowsProperties = manager.GetThemeProperties(ThemeElementType.RadioChekBoxRows);
+            ThemeProperties rowsProperties = manager.GetThemeProperties(ThemeElementType.RadioCheckboxRow);
             RowColor = rowsProperties.GetPropertyValue("background-color", "inherit");
             // The variable is reused, so each colour must be read before it is reassigned.
-            rowsProperties = manager.GetThemeProperties(ThemeElementType.RadioChekBoxAlternateRows);
+            rowsProperties = manager.GetThemeProperties(ThemeElementType.RadioCheckboxAlternateRow);
             AlternateRowColor = rowsProperties.GetPropertyValue("background-color", "inherit");
             CustomInput = theme.CustomInput;
             // Visibility here follows CustomInput, not the nested models' button types.
@@ -26,11 +26,11 @@ namespace A4Survey.Models
             // loaded.
             RadioButtonModel = new RadioButtonEditorModel(theme, language)
             {
-                DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.RadioButtonImageSelector, language),
+                DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.RadioButtonImage, language),
             };
             CheckboxModel = new CheckboxEditorModel(theme, language)
             {
-                DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.CheckBoxButtonImageSelector, language),
+                DefaultImageSelector = GetTranslatableText(theme, ThemeDefaultTextItem.CheckBoxImage, language),
             };
 
         }

@@ -12,7 +12,7 @@ namespace A4Survey.Models
 		public TextareaEditorModel(ITheme theme)
 		{
 			ThemeManager manager = new ThemeManager(theme);
-			Properties = manager.GetThemeProperties(ThemeElementType.Textarea);
+			Properties = manager.GetThemeProperties(ThemeElementType.TextArea);
 			BackgroundColor = Properties.GetPropertyValue("background-color", "inherit");
 		}
 
