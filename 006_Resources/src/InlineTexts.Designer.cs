@@ -2528,5 +2528,11 @@ namespace Resources {
                 return ResourceManager.GetString("WordSettings", resourceCulture);
             }
         }
+        
+        public static string ImportedItems {
+            get {
+                return ResourceManager.GetString("ImportedItems", resourceCulture);
+            }
+        }
     }
 }

@@ -11576,5 +11576,17 @@ namespace Resources {
                 return ResourceManager.GetString("Workstation", resourceCulture);
             }
         }
+        
+        public static string Portals {
+            get {
+                return ResourceManager.GetString("Portals", resourceCulture);
+            }
+        }
+        
+        public static string Profile {
+            get {
+                return ResourceManager.GetString("Profile", resourceCulture);
+            }
+        }
     }
 }
