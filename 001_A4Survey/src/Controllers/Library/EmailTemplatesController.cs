@@ -2,6 +2,7 @@ using A4Survey.Areas.Library.Models;
 using A4Survey.Filters;
 using A4Survey.Results;
 using Evsano.API;
+using Evsano.API.DTO;
 using Evsano.API.Enums.Security;
 using Evsano.Data;
 using Evsano.Data.DataGrid;
@@ -11,13 +12,12 @@ using System;
 using System.Web;
 using System.Web.Mvc;
 using Torrira.Diagnostic;
-using static Evsano.API.Enums.Distribute;
 using static A4Survey.Areas.Library.Models.EmailTemplateEditorModel;
 
 
 namespace A4Survey.Controllers.Library
 {
-    [LibraryAuthorizationFilter(Libraries.Email)]
+    [LibraryAuthorizationFilter(Libraries.ViewEmailTemplateLibrary)]
     public class EmailTemplatesController : Controller
     {
         /// <summary>
@@ -28,7 +28,7 @@ namespace A4Survey.Controllers.Library
         {
             var model = new EmailTemplateModel
             {
-                CanModify = DataContext.Current.Security.HasPermission(Libraries.EmailTemplate, Session.User.Id)
+                CanModify = DataContext.Current.Security.HasPermission(Libraries.ModifyEmailTemplateLibrary, Session.User.Id)
             };
 
             return View(model);
@@ -94,7 +94,7 @@ namespace A4Survey.Controllers.Library
         /// Success variable set to true or an Exception with the specified 
         /// message wether the deletion succeeded
         /// </returns>
-        [LibraryAuthorizationFilter(Libraries.EmailTemplate)]
+        [LibraryAuthorizationFilter(Libraries.ModifyEmailTemplateLibrary)]
         public JsonNetActionResult DeleteTemplates(int[] templateIds)
         {
             try
@@ -123,7 +123,7 @@ namespace A4Survey.Controllers.Library
         /// Success variable set to true or an Exception with the specified 
         /// message wether the save succeeded
         /// </returns>
-        [LibraryAuthorizationFilter(Libraries.EmailTemplate)]
+        [LibraryAuthorizationFilter(Libraries.ModifyEmailTemplateLibrary)]
         public JsonNetActionResult UpdateSurveyTemplate(int templateId,
             string name,
             string subject,
