@@ -11,12 +11,12 @@ namespace ASP
     using System.Web.WebPages;
     using System.Web.WebPages.Html;
     using TelvoTia;
-    using TelvoTia.Helpers;
-    using TelvoTia.Areas.Survey.Distribute.Models;
-    using TelvoTia.Models;
-    using TelvoTia.Models.BusinessRules;
-    using TelvoTia.Models.Messaging;
-    using TelvoTia.Models.Permissions;
+    using A4Survey.Helpers;
+    using A4Survey.Areas.Survey.Distribute.Models;
+    using A4Survey.Models;
+    using A4Survey.Models.BusinessRules;
+    using A4Survey.Models.Messaging;
+    using A4Survey.Models.Permissions;
     using Acuity.Survey;
     using Acuity.Survey.Campaign;
     using Acuity.Survey.Campaign.Models;
@@ -67,25 +67,25 @@ namespace ASP
     #line hidden
     
     #line 8 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
     
     #line default
     #line hidden
     
     #line 9 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
-    using TelvoTia.Models;
+    using A4Survey.Models;
     
     #line default
     #line hidden
     
     #line 10 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
-    using TelvoTia.Models.Messaging;
+    using A4Survey.Models.Messaging;
     
     #line default
     #line hidden
     
     #line 11 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
-    using TelvoTia.Models.Permissions;
+    using A4Survey.Models.Permissions;
     
     #line default
     #line hidden
@@ -134,7 +134,7 @@ namespace ASP
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/Distribute/ImportSampleEditors/Controls/_FirstLineContainsHeaderControl.cshtml")]
-    public class _Page_Areas_Survey_Views_Distribute_ImportSampleEditors_Controls__FirstLineContainsHeaderControl_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Distribute.Models.ImportSampleModel>
+    public class _Page_Areas_Survey_Views_Distribute_ImportSampleEditors_Controls__FirstLineContainsHeaderControl_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Distribute.Models.ImportSampleModel>
     {
         #line hidden
 
@@ -146,7 +146,7 @@ namespace ASP
         protected global_asax ApplicationInstance => (global_asax)Context.ApplicationInstance;
         public override void Execute()
         {
-            Write(TelvoTia.Helpers.SectionHelpers.SectionCheckBoxFor(Html, x => x.FirstLineContainsHeader, Resources.Labels.FirstLineContainsHeader, "v-firstLineContainsHeader", ViewHelpers.GetHtmlAttributes(Html, Model.ReadOnly)));
+            Write(A4Survey.Helpers.SectionHelpers.SectionCheckBoxFor(Html, x => x.FirstLineContainsHeader, Resources.Labels.FirstLineContainsHeader, "v-firstLineContainsHeader", ViewHelpers.GetHtmlAttributes(Html, Model.ReadOnly)));
         }
     }
 }

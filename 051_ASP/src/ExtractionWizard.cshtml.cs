@@ -105,7 +105,7 @@ namespace ASP
     #line hidden
     
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
-    [System.Web.WebPages.Instrumentation.PageVirtualPathAttribute("~/Areas/Project/Views/Extraction/ExtractionWizard.cshtml")]
+    [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Project/Views/Extraction/ExtractionWizard.cshtml")]
     public class _Page_Areas_Project_Views_Extraction_ExtractionWizard_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.TaskModel>
     {
         public _Page_Areas_Project_Views_Extraction_ExtractionWizard_cshtml()

@@ -31,25 +31,21 @@ namespace ASP
     using Evsano.API.Projects;
     
     #line 4 "..\..\Areas\Project\Views\Modules\EditCapi.cshtml"
-    using A4Survey.Core.MVC.Url;
     
     #line default
     #line hidden
     
     #line 5 "..\..\Areas\Project\Views\Modules\EditCapi.cshtml"
-    using Evsano.Extensions;
     
     #line default
     #line hidden
     
     #line 6 "..\..\Areas\Project\Views\Modules\EditCapi.cshtml"
-    using Evsano.Helpers;
     
     #line default
     #line hidden
     
     #line 7 "..\..\Areas\Project\Views\Modules\EditCapi.cshtml"
-    using Microsoft.Web.Mvc;
     
     #line default
     #line hidden

@@ -7,7 +7,6 @@ namespace ASP
     using System.Web.Mvc.Html;
     using System.Web.Optimization;
     using A4Survey.Helpers;
-    using A4Survey.Resources;
     using Evsano.API.MultiMode;
 
     public class _Page_Areas_Project_Views_Modules_OutboundViewModel_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.OutboundViewModel>

@@ -25,7 +25,6 @@ namespace ASP
     #line hidden
     
     #line 1 "..\..\Areas\Project\Views\Modules\NonPredictiveViewModel.cshtml"
-    using A4Survey.Resources;
     
     #line default
     #line hidden
@@ -37,7 +36,6 @@ namespace ASP
     #line hidden
     
     #line 4 "..\..\Areas\Project\Views\Modules\NonPredictiveViewModel.cshtml"
-    using A4Survey.Helpers.ViewHelpers;
     
     #line default
     #line hidden
@@ -61,7 +59,6 @@ namespace ASP
     #line hidden
     
     #line 8 "..\..\Areas\Project\Views\Modules\NonPredictiveViewModel.cshtml"
-    using A4Survey.Areas.NonPredictive.Utilities;
     
     #line default
     #line hidden

@@ -6,7 +6,7 @@ using System.Web.Optimization;
 using System.Web.UI;
 using System.Web.WebPages;
 using TelvoTia;
-using TelvoTia.Areas.Panel.ViewModels;
+using A4Survey.Areas.Panel.ViewModels;
 
 namespace ASP
 {
@@ -14,7 +14,7 @@ namespace ASP
     /// Razor view class for the panel overview page, strongly typed to PanelViewModel; every Model
     /// access below reads that view model.
     /// </summary>
-    public class _Page_Areas_Panel_Views_Home_Overview_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Panel.ViewModels.PanelViewModel>
+    public class _Page_Areas_Panel_Views_Home_Overview_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Panel.ViewModels.PanelViewModel>
     {
         public _Page_Areas_Panel_Views_Home_Overview_cshtml()
         {

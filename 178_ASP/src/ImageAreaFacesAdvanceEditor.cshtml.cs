@@ -15,8 +15,8 @@ namespace ASP {
     
     #line default
     #line hidden
-    using TelvoTia.Helpers;
-    using TelvoTia.Helpers.UserAcl;
+    using A4Survey.Helpers;
+    using A4Survey.Helpers.UserAcl;
     using Resources;
     
     /// <summary>

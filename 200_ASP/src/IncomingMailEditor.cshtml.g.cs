@@ -26,7 +26,7 @@ namespace ASP {
     #line hidden
     
     #line 15 "..\..\Areas\admin\Views\Distributions\IncomingMailEditor.cshtml"
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
     
     #line default
     #line hidden
@@ -55,7 +55,7 @@ namespace ASP {
     #line hidden
     
     #line 3 "..\..\Areas\admin\Views\Distributions\IncomingMailEditor.cshtml"
-    using TelvoTia.Areas.Admin.Models;
+    using A4Survey.Areas.Admin.Models;
     
     #line default
     #line hidden

@@ -6,13 +6,14 @@ using System.Web.Optimization;
 using System.Web.Routing;
 using TelvoTia.Core;
 using TelvoTia.Core.Models;
-using TelvoTia.Models;
+using A4Survey.Models;
+using A4Survey.Helpers;
 using TelvoTia.Prioritization;
 using TelvoTia.Resources;
 
 namespace ASP
 {
-    public class _Page_Areas_Project_Views_Simulation_Index_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Project.Models.SimulationStatusModel>
+    public class _Page_Areas_Project_Views_Simulation_Index_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.SimulationStatusModel>
     {
         public _Page_Areas_Project_Views_Simulation_Index_cshtml()
         {

@@ -14,7 +14,7 @@ namespace ASP
     using TelvoTia.Model;
 
     #line 2 "..\..\Areas\Project\Views\Extraction\ExtractionEditors\Controls\_ExportAllFieldsControl.cshtml"
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
 
     #line default
     #line hidden
@@ -26,7 +26,7 @@ namespace ASP
     /// Partial view for exporting all fields. The label resource is ExtractAllQuestions, while the
     /// property is ExtractAllFields.
     /// </summary>
-    public class _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__ExportAllFieldsControl_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Project.Models.TaskModel>
+    public class _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__ExportAllFieldsControl_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.TaskModel>
     {
         public _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__ExportAllFieldsControl_cshtml()
         {

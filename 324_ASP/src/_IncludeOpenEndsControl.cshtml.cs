@@ -11,10 +11,10 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using TelvoTia.Model;
+    using Evsano.API.Projects;
 
     #line 2 "..\..\Areas\Project\Views\Extraction\ExtractionEditors\Controls\_IncludeOpenEndsControl.cshtml"
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
 
     #line default
     #line hidden
@@ -27,7 +27,7 @@ namespace ASP
     /// Partial view for open-ended answers. It is the only control here with a branch, since the
     /// extra inputs depend on the task's DtsType.
     /// </summary>
-    public class _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__IncludeOpenEndsControl_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Project.Models.TaskModel>
+    public class _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__IncludeOpenEndsControl_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.TaskModel>
     {
         public _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__IncludeOpenEndsControl_cshtml()
         {

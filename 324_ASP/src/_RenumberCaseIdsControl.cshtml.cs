@@ -14,7 +14,7 @@ namespace ASP
     using TelvoTia.Model;
 
     #line 2 "..\..\Areas\Project\Views\Extraction\ExtractionEditors\Controls\_RenumberCaseIdsControl.cshtml"
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
 
     #line default
     #line hidden
@@ -27,7 +27,7 @@ namespace ASP
     /// the task model, so the parent page must pass a TaskModel that has an
     /// ExtractTaskConfiguration.
     /// </summary>
-    public class _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__RenumberCaseIdsControl_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Project.Models.TaskModel>
+    public class _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__RenumberCaseIdsControl_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.TaskModel>
     {
         public _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__RenumberCaseIdsControl_cshtml()
         {

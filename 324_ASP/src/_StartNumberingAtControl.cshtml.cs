@@ -14,7 +14,7 @@ namespace ASP
     using TelvoTia.Model;
 
     #line 2 "..\..\Areas\Project\Views\Extraction\ExtractionEditors\Controls\_StartNumberingAtControl.cshtml"
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
 
     #line default
     #line hidden
@@ -26,7 +26,7 @@ namespace ASP
     /// Partial view for the number that case ID renumbering starts at. It pairs with the
     /// UseStartNumberingRespondent checkbox.
     /// </summary>
-    public class _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__StartNumberingAtControl_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Project.Models.TaskModel>
+    public class _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__StartNumberingAtControl_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.TaskModel>
     {
         public _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__StartNumberingAtControl_cshtml()
         {

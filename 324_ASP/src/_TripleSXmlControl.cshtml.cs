@@ -14,7 +14,7 @@ namespace ASP
     using TelvoTia.Model;
 
     #line 2 "..\..\Areas\Project\Views\Extraction\ExtractionEditors\Controls\_TripleSXmlControl.cshtml"
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
 
     #line default
     #line hidden
@@ -25,7 +25,7 @@ namespace ASP
     /// <summary>
     /// Partial view for the TripleSXML output option on the task model's extract configuration.
     /// </summary>
-    public class _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__TripleSXmlControl_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Project.Models.TaskModel>
+    public class _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__TripleSXmlControl_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.TaskModel>
     {
         public _Page_Areas_Project_Views_Extraction_ExtractionEditors_Controls__TripleSXmlControl_cshtml()
         {

@@ -1,7 +1,7 @@
 using System.Web.Mvc;
 using System.Web.Mvc.Html;
 using TelvoTia.Areas.Survey.Models;
-using TelvoTia.Helpers;
+using A4Survey.Helpers;
 
 namespace ASP
 {

@@ -4,9 +4,7 @@ namespace ASP
 {
     using A4Survey;
     using A4Survey.Helpers;
-    using A4Survey.Helpers.HtmlHelpers;
     using A4Survey.Models;
-    using A4Survey.Presenters;
     using System;
     using System.IO;
     using System.Security.Cryptography;
@@ -22,43 +20,33 @@ namespace ASP
     using System.Web.WebPages;
     
     #line 1 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Models.Workflow;
     
     #line 2 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Services;
     
     #line 3 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Ontology;
     
     #line 4 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
     using Resources;
     
     #line 5 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Persian;
     
     #line 6 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
     using A4Survey.Areas.Survey.Models;
     
     #line 7 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Areas.Survey.Presenters;
     
     #line 8 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
     using A4Survey.Areas.Survey;
     
     #line 9 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Areas.Survey.Helpers.HtmlHelpers;
     
     #line 10 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Start;
     
     #line 11 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Start.Controllers;
     
     #line 12 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Start.Models;
     
     #line 13 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Models.SendData;
     
     #line 15 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
     using draw = System.Drawing;
@@ -69,73 +57,52 @@ namespace ASP
     #line 17 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
     
     #line 19 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Http.Sampling;
     
     #line 20 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Mvc.Collection;
     
     #line 21 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Mvc.Extension;
     
     #line 22 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Mvc.HttpPost;
     
     #line 1 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Areas.Survey.Models.DomainModels;
     
     #line 2 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using EnumExtention = A4Survey.Ontology.Questionnaire.EnumExtention;
     
     #line 3 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
     using A4Survey.Helpers;
     
     #line 4 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Helpers.UiHelpers;
     
     #line 5 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Ontology;
     
     #line 6 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
     using A4Survey.Models;
     
     #line 7 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Models.Workflow;
     
     #line 8 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Models.ISAWorkflow;
     
     #line 9 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Ontology.Questionnaire;
     
     #line 10 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Ontology.Questionnaire.Condition;
     
     #line 11 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Ontology.Questionnaire.Logic;
     
     #line 12 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Ontology.Questionnaire.LoopControl;
     
     #line 13 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Start.Models;
     
     #line 14 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Start.Controllers;
     
     #line 15 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Helpers.HtmlHelpers;
     
     #line 16 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Helpers.QuestionnaireHelpers;
     
     #line 18 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Helpers.UiHelpers;
     
     #line 19 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Services;
     
     #line 20 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditors\_ImageAreaSelectorAdvanceEditor.cshtml"
-    using A4Survey.Model.Export;
     
     /// <summary>
     ///Web page base type used for the _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__ImageAreaSelectorAdvanceEditor_cshtml.

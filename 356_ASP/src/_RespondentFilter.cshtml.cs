@@ -1,6 +1,6 @@
 namespace ASP
 {
-    using TelvoTia.StateManagement;
+    using A4Survey.StateManagement;
     using TelvoTia;
     using System.Net.Http;
     using System.Web;
@@ -15,23 +15,23 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using TelvoTia.Configuration;
-    using TelvoTia.Models;
+    using A4Survey.Models;
     
     #line 1 "..\..\Areas\Survey\Views\Shared\_RespondentFilter.cshtml"
-    using TelvoTia.Models;
+    using A4Survey.Models;
     
     #line default
     #line hidden
     
     #line 2 "..\..\Areas\Survey\Views\Shared\_RespondentFilter.cshtml"
-    using TelvoTia.StateManagement;
+    using A4Survey.StateManagement;
     
     #line default
     #line hidden
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.WebPages.Compilation", "15.9.20.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/Shared/_RespondentFilter.cshtml")]
-    public class _Page_Areas_Survey_Views_Shared__RespondentFilter_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Models.RespondentFilterContentModel>
+    public class _Page_Areas_Survey_Views_Shared__RespondentFilter_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Models.RespondentFilterContentModel>
     {
         public _Page_Areas_Survey_Views_Shared__RespondentFilter_cshtml()
         {

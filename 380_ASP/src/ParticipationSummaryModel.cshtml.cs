@@ -13,20 +13,20 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using TelvoTia;
-    using TelvoTia.Areas.Survey;
-    using TelvoTia.Areas.Survey.Analyze;
-    using TelvoTia.Areas.Survey.Build.Models;
+    using A4Survey.Areas.Survey;
+    using A4Survey.Areas.Survey.Analyze;
+    using A4Survey.Areas.Survey.Build.Models;
     using TelvoTia.Business.Analyze;
     using Evsano.API.Analyze.Criteria;
-    using TelvoTia.Controllers;
+    using A4Survey.Controllers;
     using Evsano.API.Analyze.DTO;
     using TelvoTia.Extensions;
-    using TelvoTia.Helpers;
-    using TelvoTia.Models;
+    using A4Survey.Helpers;
+    using A4Survey.Models;
     using TelvoTia.Services;
-    using TelvoTia.StateManagement;
+    using A4Survey.StateManagement;
     using TelvoTia.StaticCache;
-    using TelvoTia.Areas.Survey.Analyze.Models;
+    using A4Survey.Areas.Survey.Analyze.Models;
     using Evsano.Resources;
     using Web.Core.Helpers;
     
@@ -38,7 +38,7 @@ namespace ASP
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/Analyze/EditorTemplates/ParticipationSummaryModel.cshtml")]
-    public class _Page_Areas_Survey_Views_Analyze_EditorTemplates_ParticipationSummaryModel_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Analyze.Models.ParticipationSummaryModel>
+    public class _Page_Areas_Survey_Views_Analyze_EditorTemplates_ParticipationSummaryModel_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Analyze.Models.ParticipationSummaryModel>
     {
         public _Page_Areas_Survey_Views_Analyze_EditorTemplates_ParticipationSummaryModel_cshtml()
         {

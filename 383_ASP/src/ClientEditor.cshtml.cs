@@ -8,7 +8,6 @@ namespace ASP {
     #line hidden
     
     #line 4 "..\..\Areas\Admin\Views\General\ClientEditor.cshtml"
-    using A4Survey.Logic;
     
     #line default
     #line hidden
@@ -34,7 +33,6 @@ namespace ASP {
     using Evsano.Resources;
     
     #line 2 "..\..\Areas\Admin\Views\General\ClientEditor.cshtml"
-    using A4Survey.Areas.Admin.Models.Common;
     
     #line default
     #line hidden

@@ -11,19 +11,19 @@ namespace ASP {
     using System.Web.WebPages;
     
     #line 1 "..\..\Views\Shared\Logic\_LogicRow.cshtml"
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
     
     #line default
     #line hidden
     using Evsano.API.Entities;
     using Evsano.API.Enums;
     using Resources;
-    using TelvoTia.Models;
+    using A4Survey.Models;
     
     [System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "4.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Shared/Logic/_LogicRow.cshtml")]
-    public class _Page_Views_Shared_Logic__LogicRow_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Models.SkipLogicRowModel> {
+    public class _Page_Views_Shared_Logic__LogicRow_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Models.SkipLogicRowModel> {
         public _Page_Views_Shared_Logic__LogicRow_cshtml() {
         }
         protected global_asax ApplicationInstance {

@@ -3,9 +3,7 @@
 namespace ASP
 {
     using A4Survey;
-    using A4Survey.API;
     using A4Survey.Areas.Survey;
-    using A4Survey.Areas.Survey.Controllers;
     using A4Survey.Areas.Survey.Models;
     using A4Survey.Helpers;
     using A4Survey.Models;

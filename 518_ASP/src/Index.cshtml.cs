@@ -15,7 +15,6 @@ namespace ASP {
     using A4Survey.Areas.Project.Models;
     using A4Survey.Helpers;
     using A4Survey.Models;
-    using A4Survey.Resources;
     
     #line 1 "..\..\Areas\Project\Views\Home\Index.cshtml"
     using System.Web.Mvc;
@@ -51,13 +50,11 @@ namespace ASP {
     #line hidden
     
     #line 6 "..\..\Areas\Project\Views\Home\Index.cshtml"
-    using Evsano.Api;
     
     #line default
     #line hidden
     
     #line 7 "..\..\Areas\Project\Views\Home\Index.cshtml"
-    using Evsano.Api.Surveys.Dto;
     
     #line default
     #line hidden
@@ -69,7 +66,6 @@ namespace ASP {
     #line hidden
     
     #line 9 "..\..\Areas\Project\Views\Home\Index.cshtml"
-    using A4Survey.Resources;
     
     #line default
     #line hidden

@@ -33,8 +33,6 @@ namespace ASP {
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using Acuity.Survey.Web;
-    using Acuity.Survey.Web.App_Start;
     
     #line 6 "../../Areas/Settings/Views/Reporting/EditorTemplates/PortalStyleEditor.cshtml"
     using A4Survey;
@@ -43,19 +41,16 @@ namespace ASP {
     #line hidden
     
     #line 7 "../../Areas/Settings/Views/Reporting/EditorTemplates/PortalStyleEditor.cshtml"
-    using A4Survey.Services;
     
     #line default
     #line hidden
     
     #line 10 "../../Areas/Settings/Views/Reporting/EditorTemplates/PortalStyleEditor.cshtml"
-    using Acuity.Survey.Data;
     
     #line default
     #line hidden
     
     #line 11 "../../Areas/Settings/Views/Reporting/EditorTemplates/PortalStyleEditor.cshtml"
-    using Acuity.Survey.Web.Authentication;
     
     #line default
     #line hidden
@@ -67,7 +62,6 @@ namespace ASP {
     #line hidden
     
     #line 13 "../../Areas/Settings/Views/Reporting/EditorTemplates/PortalStyleEditor.cshtml"
-    using A4Survey.Web.App_Start;
     
     #line default
     #line hidden

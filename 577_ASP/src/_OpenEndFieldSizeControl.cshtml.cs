@@ -11,7 +11,6 @@ namespace ASP
     using System.Data.Entity.SqlServer;
     using System.Web;
     using System.Web.Helpers;
-    using System.Web.Http;
     using System.Web.Mvc;
     using System.Web.UI;
     using System.Web.Mvc.Ajax;
@@ -29,18 +28,8 @@ namespace ASP
     #line hidden
     
     #line 5 "..\..\Extraction\ExtractionEditors\Controls\_OpenEndFieldSizeControl.cshtml"
-    using A4Survey.Datalink.ExtractionParameters
-    
-    #line default
-    #line hidden
-    ;
     
     #line 4 "..\..\Extraction\ExtractionEditors\Controls\_OpenEndFieldSizeControl.cshtml"
-    using A4Survey.Setup
-    
-    #line default
-    #line hidden
-    ;
     
     #line 7 "..\..\Extraction\ExtractionEditors\Controls\_OpenEndFieldSizeControl.cshtml"
     using System.Linq
@@ -57,11 +46,6 @@ namespace ASP
     ;
     
     #line 8 "..\..\Extraction\ExtractionEditors\Controls\_OpenEndFieldSizeControl.cshtml"
-    using A4Survey.Helpers.Html
-    
-    #line default
-    #line hidden
-    ;
     
     #line 10 "..\..\Extraction\ExtractionEditors\Controls\_OpenEndFieldSizeControl.cshtml"
 

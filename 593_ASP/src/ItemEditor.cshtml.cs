@@ -14,10 +14,10 @@ namespace ASP
     using System.Web.WebPages;
     using TelvoTia;
     using TelvoTia.Areas.Library.Controllers;
-    using TelvoTia.Areas.Library.Models;
-    using TelvoTia.Controllers;
-    using TelvoTia.Helpers;
-    using TelvoTia.Models;
+    using A4Survey.Areas.Library.Models;
+    using A4Survey.Controllers;
+    using A4Survey.Helpers;
+    using A4Survey.Models;
     using Evsano.API.Library;
     using Evsano.API.Multimedia;
     using Resources;
@@ -30,7 +30,7 @@ namespace ASP
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Web.Compilation.WebCodeGenerator", "4.0.0.0")]
     [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     [global::System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Library/Views/MultimediaGallery/ItemEditor.cshtml")]
-    public class _Page_Areas_Library_Views_MultimediaGallery_ItemEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Library.Models.ItemEditorModel>
+    public class _Page_Areas_Library_Views_MultimediaGallery_ItemEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Library.Models.ItemEditorModel>
     {
         #line hidden
         

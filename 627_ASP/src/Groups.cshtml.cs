@@ -26,7 +26,6 @@ namespace ASP
     #line hidden
     
     #line 4 "..\..\Areas\Settings\Views\Users\Groups.cshtml"
-    using A4Survey.Resources;
     
     #line default
     #line hidden

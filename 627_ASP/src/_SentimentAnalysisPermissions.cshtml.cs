@@ -12,10 +12,10 @@ namespace ASP {
     using System.Web.Security;
     using System.Web.UI;
     using Resources;
-    using TelvoTia.Areas.Settings.Models;
+    using A4Survey.Areas.Settings.Models;
     
     
-    public class _Page_Areas_Settings_Views_Users__SentimentAnalysisPermissions_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Settings.Models.PermissionsModel> {
+    public class _Page_Areas_Settings_Views_Users__SentimentAnalysisPermissions_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Settings.Models.PermissionsModel> {
         public _Page_Areas_Settings_Views_Users__SentimentAnalysisPermissions_cshtml() {
         }
         protected global_asax ApplicationInstance {

@@ -23,7 +23,7 @@ using System.Web.Mvc;
 using System.Web;
 using System.Web.Helpers;
 using System.Web.WebPages;
-using TelvoTia.Areas.Settings.Models;
+using A4Survey.Areas.Settings.Models;
 
 namespace ASP
 {
@@ -32,7 +32,7 @@ namespace ASP
     /// and denied masks it is read from. Parent rows head sections, and each section's child rows
     /// sit in a tbody with a fixed id.
     /// </summary>
-    public class _Page_Areas_Settings_Views_Users__SurveysPermissions_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Settings.Models.PermissionsModel>
+    public class _Page_Areas_Settings_Views_Users__SurveysPermissions_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Settings.Models.PermissionsModel>
     {
         public _Page_Areas_Settings_Views_Users__SurveysPermissions_cshtml()
         {

@@ -28,7 +28,7 @@ namespace ASP
     using Evsano.Resources;
     using Evsano.API;
     using System.Web.Optimization;
-    using TelvoTia.Areas.Project.Models;
+    using A4Survey.Areas.Project.Models;
     using Evsano.API.Controllers;
     using System.Web.Script.Serialization;
     using Evsano;
@@ -75,7 +75,7 @@ namespace ASP
     /// <summary>
     ///Razor_Areas_Project_Views_Importation_Index_cshtml
     ///</summary>
-    public class _Page_Areas_Project_Views_Importation_Index_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Project.Models.TaskModel>
+    public class _Page_Areas_Project_Views_Importation_Index_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.TaskModel>
     {
         public _Page_Areas_Project_Views_Importation_Index_cshtml()
         {

@@ -1,8 +1,6 @@
 namespace ASP {
     using A4Survey.Helpers;
     using Evsano.API.Survey;
-    using Evsano.Helpers;
-    using Evsano.Resources.Filters;
     using System;
     using System.IO;
     using System.Linq;
@@ -17,7 +15,6 @@ namespace ASP {
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
-    using WebGrease.Css.Extensions;
     
     
     /// <summary>
@@ -432,8 +429,6 @@ namespace ASP {
 namespace __ASP {
     using A4Survey.Helpers;
     using Evsano.API.Survey;
-    using Evsano.Helpers;
-    using Evsano.Resources.Filters;
     using System;
     using System.IO;
     using System.Linq;
@@ -448,7 +443,6 @@ namespace __ASP {
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
-    using WebGrease.Css.Extensions;
     
     
     /// <summary>

@@ -1,6 +1,6 @@
 using System.Web.Mvc;
 using System.Web.Mvc.Html;
-using TelvoTia.Areas.Survey.Distribute.Models;
+using A4Survey.Areas.Survey.Distribute.Models;
 
 namespace ASP
 {

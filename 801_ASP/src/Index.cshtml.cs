@@ -1,9 +1,6 @@
 namespace ASP {
     using A4Survey.Helpers;
     using A4Survey.Models;
-    using Global;
-    using Kendo.Mvc.UI;
-    using Microsoft.Ajax.Utilities;
     using Resources;
     using System;
     using System.IO;

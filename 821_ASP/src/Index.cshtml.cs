@@ -26,15 +26,12 @@ namespace ASP
     #line default
     #line hidden
     using Evsano.Framework;
-    using Evsano.Framework.AppCode;
-    using Evsano.Framework.HtmlHelpers;
     
     #line 3 "..\..\Areas\Project\Views\Quotas\Index.cshtml"
     using A4Survey.Areas.Project.Models;
     
     #line default
     #line hidden
-    using AParameter=Evsano.Framework.ServitorBase.AParameter;
     
     
     #line 20 "..\..\Areas\Project\Views\Quotas\Index.cshtml"

@@ -7,11 +7,11 @@ using System.Web.Routing;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.Configuration;
-using TelvoTia.Models;
+using A4Survey.Models;
 
 namespace ASP
 {
-    public class _Page_Areas_Home_Views_Shared_ThemeEditor__LeftPanel_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Models.TemplateEditorModel>
+    public class _Page_Areas_Home_Views_Shared_ThemeEditor__LeftPanel_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Models.TemplateEditorModel>
     {
         public _Page_Areas_Home_Views_Shared_ThemeEditor__LeftPanel_cshtml()
         {

@@ -34,7 +34,6 @@ using Evsano.Resources;
     using System.Web.Security;
     using System.Web.UI;
     using A4Survey;
-    using A4Survey.Security;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]

@@ -51,6 +51,34 @@ namespace Portal.Tests
             return writer.ToString();
         }
 
+        // A partial as a page's Html.Partial call renders it: found by its full path, with no view start or layout.
+        static string RenderPartial(string area, string controller, string path, object model)
+        {
+            var engine = new A4Survey.PrecompiledViewEngine(typeof(A4Survey.PrecompiledViewEngine).Assembly);
+            var routeData = new RouteData();
+            routeData.Values["controller"] = controller;
+            routeData.DataTokens["area"] = area;
+            var writer = new StringWriter();
+            var http = new Http(new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(writer)));
+            var context = new ControllerContext(http, routeData, new PageController());
+            ViewEngineResult found = engine.FindPartialView(context, path, false);
+            Assert.NotNull(found.View);
+            found.View.Render(new ViewContext(context, found.View, new ViewDataDictionary(model), new TempDataDictionary(), writer), writer);
+            return writer.ToString();
+        }
+
+        [Fact]
+        public void ThemeEditorWidthControlEditsTheMarginOrPaddingItIsGiven()
+        {
+            const string path = "~/Areas/Home/Views/Shared/ThemeEditor/Controls/_WidthControl.cshtml";
+            string margin = RenderPartial("Home", "Theme", path, new A4Survey.Models.WidthControlModel("8", "margin-left", "", "px"));
+            Assert.Contains("class=\"control v-marginWidthContainer\"", margin);
+            Assert.Contains("class=\"v-marginWidth v-inputText\" value=\"8\"", margin);
+            Assert.Contains("class=\"v-cssProperty\" value=\"margin-left\"", margin);
+            string padding = RenderPartial("Home", "Theme", path, new A4Survey.Models.WidthControlModel("2", "padding-top", "", "px"));
+            Assert.Contains("class=\"v-paddingWidth v-inputText\" value=\"2\"", padding);
+        }
+
         [Fact]
         public void AdminPageRendersInThePortalLayout()
         {

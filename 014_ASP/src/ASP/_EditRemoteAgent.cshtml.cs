@@ -14,11 +14,8 @@ namespace ASP {
     using System.ComponentModel.DataAnnotations;
     using Evsano.API.MultiMode;
     using A4Survey.StateManagement;
-    using A4Survey.DataAccess;
     using A4Survey.Models;
     using A4Survey.Helpers;
-    using Evsano.Common;
-    using A4Survey.Logging;
     using System.Web;
     using System.Web.Mvc;
     using A4Survey.Areas.Project.Models;

@@ -20,12 +20,9 @@ namespace ASP {
     using Resources;
     
     #line 2 "..\..\Areas\Settings\Views\MultiMode\_EditBlend.cshtml"
-    using Evsano.Models;
     
     #line default
     #line hidden
-    using A4Survey.Helpers.Recording_Studio;
-    using A4Survey.Helpers.Managers;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Settings/Views/MultiMode/_EditBlend.cshtml")]

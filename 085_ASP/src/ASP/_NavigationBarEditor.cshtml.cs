@@ -126,7 +126,7 @@ WriteLiteral("        ");
    // This uses the key "backgroundColor" for the bar's own colour. The button colour control below
    // reuses the same key with ButtonBackgroundColor, so the two are told apart only by the section
    // that contains them.
-   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ColorPickerControl.cshtml", new TelvoTia.Models.ColorPickerControlModel(this.Model.BackgroundColor, "backgroundColor", Resources.Labels.BackgroundColor)));
+   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ColorPickerControl.cshtml", new A4Survey.Models.ColorPickerControlModel(this.Model.BackgroundColor, "backgroundColor", Resources.Labels.BackgroundColor)));
 
             
             #line default
@@ -139,7 +139,7 @@ WriteLiteral("        ");
             #line 10 "..\..\Areas\Home\Views\Shared\ThemeEditor\EditorControls\_NavigationBarEditor.cshtml"
    // Height/width, border, border-specific and float controls are all built from the same
    // Model.Properties object.
-   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_HeightWidthControl.cshtml", new TelvoTia.Models.HeightWidthControlModel(this.Model.Properties)));
+   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_HeightWidthControl.cshtml", new A4Survey.Models.HeightWidthControlModel(this.Model.Properties)));
 
             
             #line default
@@ -220,7 +220,7 @@ WriteLiteral("        ");
 
             
             #line 26 "..\..\Areas\Home\Views\Shared\ThemeEditor\EditorControls\_NavigationBarEditor.cshtml"
-   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_BorderControl.cshtml", new TelvoTia.Models.BorderControlModel(this.Model.Properties)));
+   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_BorderControl.cshtml", new A4Survey.Models.BorderControlModel(this.Model.Properties)));
 
             
             #line default
@@ -442,7 +442,7 @@ WriteLiteral("        ");
    // The first argument, "BackButton", names the button. It is paired with its own Show flag, and
    // all five button rows receive the same NavigationBarType. When adding a button, pass a
    // matching name and flag.
-   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonDisplayControl.cshtml", new TelvoTia.Models.ButtonDisplayControlModel("BackButton", this.Model.ShowBackButton, Resources.Labels.BackButton, this.Model.NavigationBarType)));
+   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonDisplayControl.cshtml", new A4Survey.Models.ButtonDisplayControlModel("BackButton", this.Model.ShowBackButton, Resources.Labels.BackButton, this.Model.NavigationBarType)));
 
             
             #line default
@@ -453,7 +453,7 @@ WriteLiteral("        ");
 
             
             #line 46 "..\..\Areas\Home\Views\Shared\ThemeEditor\EditorControls\_NavigationBarEditor.cshtml"
-   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonDisplayControl.cshtml", new TelvoTia.Models.ButtonDisplayControlModel("NextButton", this.Model.ShowNextButton, Resources.Labels.NextButton, this.Model.NavigationBarType)));
+   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonDisplayControl.cshtml", new A4Survey.Models.ButtonDisplayControlModel("NextButton", this.Model.ShowNextButton, Resources.Labels.NextButton, this.Model.NavigationBarType)));
 
             
             #line default
@@ -464,7 +464,7 @@ WriteLiteral("        ");
 
             
             #line 47 "..\..\Areas\Home\Views\Shared\ThemeEditor\EditorControls\_NavigationBarEditor.cshtml"
-   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonDisplayControl.cshtml", new TelvoTia.Models.ButtonDisplayControlModel("QuitButton", this.Model.ShowQuitButton, Resources.Labels.QuitButton, this.Model.NavigationBarType)));
+   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonDisplayControl.cshtml", new A4Survey.Models.ButtonDisplayControlModel("QuitButton", this.Model.ShowQuitButton, Resources.Labels.QuitButton, this.Model.NavigationBarType)));
 
             
             #line default
@@ -477,7 +477,7 @@ WriteLiteral("        ");
             #line 48 "..\..\Areas\Home\Views\Shared\ThemeEditor\EditorControls\_NavigationBarEditor.cshtml"
    // The Clear and Terminate rows use the EditClearButton and EditTerminateButton labels rather
    // than plain ClearButton and TerminateButton ones.
-   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonDisplayControl.cshtml", new TelvoTia.Models.ButtonDisplayControlModel("ClearButton", this.Model.ShowClearButton, Resources.Labels.EditClearButton, this.Model.NavigationBarType)));
+   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonDisplayControl.cshtml", new A4Survey.Models.ButtonDisplayControlModel("ClearButton", this.Model.ShowClearButton, Resources.Labels.EditClearButton, this.Model.NavigationBarType)));
 
             
             #line default
@@ -488,7 +488,7 @@ WriteLiteral("        ");
 
             
             #line 49 "..\..\Areas\Home\Views\Shared\ThemeEditor\EditorControls\_NavigationBarEditor.cshtml"
-   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonDisplayControl.cshtml", new TelvoTia.Models.ButtonDisplayControlModel("TerminateButton", this.Model.ShowTerminateButton, Resources.Labels.EditTerminateButton, this.Model.NavigationBarType)));
+   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonDisplayControl.cshtml", new A4Survey.Models.ButtonDisplayControlModel("TerminateButton", this.Model.ShowTerminateButton, Resources.Labels.EditTerminateButton, this.Model.NavigationBarType)));
 
             
             #line default
@@ -535,7 +535,7 @@ WriteLiteral("        ");
             #line 54 "..\..\Areas\Home\Views\Shared\ThemeEditor\EditorControls\_NavigationBarEditor.cshtml"
    // BorderControlModel is reused with a different partial, _BorderSpecificControl, over the same
    // Properties as the Border column.
-   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_BorderSpecificControl.cshtml", new TelvoTia.Models.BorderControlModel(this.Model.Properties)));
+   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_BorderSpecificControl.cshtml", new A4Survey.Models.BorderControlModel(this.Model.Properties)));
 
             
             #line default
@@ -652,7 +652,7 @@ WriteLiteral("        ");
    // This reuses the "backgroundColor" key with ButtonBackgroundColor. It sits in the Button
    // section's v-editPropertyContainer, which is what separates it from the bar colour control
    // above.
-   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ColorPickerControl.cshtml", new TelvoTia.Models.ColorPickerControlModel(this.Model.ButtonBackgroundColor, "backgroundColor", Resources.Labels.BackgroundColor)));
+   Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ColorPickerControl.cshtml", new A4Survey.Models.ColorPickerControlModel(this.Model.ButtonBackgroundColor, "backgroundColor", Resources.Labels.BackgroundColor)));
 
             
             #line default
@@ -720,7 +720,7 @@ WriteLiteral("    ");
 // Caption rows use lower-case keys ("back", "next", "quit", "clear", "terminate"), unlike the
 // display rows above, which use "BackButton" and similar. Each row pairs that key with its own
 // caption and tooltip text. All of them share IsTextMode.
-Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonControl.cshtml", new TelvoTia.Models.ButtonControlModel("back", this.Model.BackCaptionText, this.Model.BackTooltipText, this.Model.IsTextMode, Resources.Labels.BackButton)));
+Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonControl.cshtml", new A4Survey.Models.ButtonControlModel("back", this.Model.BackCaptionText, this.Model.BackTooltipText, this.Model.IsTextMode, Resources.Labels.BackButton)));
 
             
             #line default
@@ -731,7 +731,7 @@ WriteLiteral("    ");
 
             
             #line 84 "..\..\Areas\Home\Views\Shared\ThemeEditor\EditorControls\_NavigationBarEditor.cshtml"
-Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonControl.cshtml", new TelvoTia.Models.ButtonControlModel("next", this.Model.NextCaptionText, this.Model.NextTooltipText, this.Model.IsTextMode, Resources.Labels.NextButton)));
+Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonControl.cshtml", new A4Survey.Models.ButtonControlModel("next", this.Model.NextCaptionText, this.Model.NextTooltipText, this.Model.IsTextMode, Resources.Labels.NextButton)));
 
             
             #line default
@@ -742,7 +742,7 @@ WriteLiteral("    ");
 
             
             #line 85 "..\..\Areas\Home\Views\Shared\ThemeEditor\EditorControls\_NavigationBarEditor.cshtml"
-Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonControl.cshtml", new TelvoTia.Models.ButtonControlModel("quit", this.Model.QuitCaptionText, this.Model.QuitTooltipText, this.Model.IsTextMode, Resources.Labels.QuitButton)));
+Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonControl.cshtml", new A4Survey.Models.ButtonControlModel("quit", this.Model.QuitCaptionText, this.Model.QuitTooltipText, this.Model.IsTextMode, Resources.Labels.QuitButton)));
 
             
             #line default
@@ -753,7 +753,7 @@ WriteLiteral("    ");
 
             
             #line 86 "..\..\Areas\Home\Views\Shared\ThemeEditor\EditorControls\_NavigationBarEditor.cshtml"
-Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonControl.cshtml", new TelvoTia.Models.ButtonControlModel("clear", this.Model.ClearCaptionText, this.Model.ClearTooltipText, this.Model.IsTextMode, Resources.Labels.EditClearButton)));
+Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonControl.cshtml", new A4Survey.Models.ButtonControlModel("clear", this.Model.ClearCaptionText, this.Model.ClearTooltipText, this.Model.IsTextMode, Resources.Labels.EditClearButton)));
 
             
             #line default
@@ -764,7 +764,7 @@ WriteLiteral("    ");
 
             
             #line 87 "..\..\Areas\Home\Views\Shared\ThemeEditor\EditorControls\_NavigationBarEditor.cshtml"
-Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonControl.cshtml", new TelvoTia.Models.ButtonControlModel("terminate", this.Model.TerminateCaptionText, this.Model.TerminateTooltipText, this.Model.IsTextMode, Resources.Labels.EditTerminateButton)));
+Write(Html.Partial("~/Areas/Home/Views/Shared/ThemeEditor/Controls/_ButtonControl.cshtml", new A4Survey.Models.ButtonControlModel("terminate", this.Model.TerminateCaptionText, this.Model.TerminateTooltipText, this.Model.IsTextMode, Resources.Labels.EditTerminateButton)));
 
             
             #line default

@@ -24,13 +24,13 @@ namespace ASP
     #line hidden
 
     #line 3 "..\..\Areas\Survey\Views\AdvancedAnalytics\_Dashboard.cshtml"
-    using TelvoTia.Models;
+    using A4Survey.Models;
 
     #line default
     #line hidden
 
     #line 4 "..\..\Areas\Survey\Views\AdvancedAnalytics\_Dashboard.cshtml"
-    using TelvoTia.Models.ReportConfiguration;
+    using A4Survey.Models.ReportConfiguration;
 
     #line default
     #line hidden

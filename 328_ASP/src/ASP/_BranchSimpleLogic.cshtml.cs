@@ -13,7 +13,7 @@ namespace ASP
     using Evsano.API.Enums;
     using Evsano.Model.Respondent;
     using Evsano.API;
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
     
     public partial class _Page_Areas_Survey_Views_Questionnaire_Logic__BranchSimpleLogic_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.BranchSimpleLogicModel>
     {
@@ -696,7 +696,7 @@ namespace ASP
     using Evsano.Model.Respondent;
     
     #line 4 "..\..\Areas\Survey\Views\Questionnaire\_Logic\_BranchSimpleLogic.cshtml"
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
     
     #line default
     #line hidden

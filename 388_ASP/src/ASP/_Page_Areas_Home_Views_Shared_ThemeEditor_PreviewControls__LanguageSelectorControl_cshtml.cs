@@ -14,14 +14,14 @@ namespace ASP {
     using System.Web.UI.WebControls;
     using System.Web.WebPages;
     using TelvoTia;
-    using TelvoTia.Helpers;
-    using TelvoTia.Models;
+    using A4Survey.Helpers;
+    using A4Survey.Models;
     
     
     ///<summary>
     ///_Page_Areas_Home_Views_Shared_ThemeEditor_PreviewControls__LanguageSelectorControl_cshtml
     ///</summary>
-    public class _Page_Areas_Home_Views_Shared_ThemeEditor_PreviewControls__LanguageSelectorControl_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Models.LanguageSeletorControlModel> {
+    public class _Page_Areas_Home_Views_Shared_ThemeEditor_PreviewControls__LanguageSelectorControl_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Models.LanguageSeletorControlModel> {
         public _Page_Areas_Home_Views_Shared_ThemeEditor_PreviewControls__LanguageSelectorControl_cshtml() {
         }
         protected global_asax ApplicationInstance {

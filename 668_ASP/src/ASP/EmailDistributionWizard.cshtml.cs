@@ -23,13 +23,13 @@ namespace ASP
     using Evsano.Resources;
     
     #line 1 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-    using TelvoTia.Areas.Survey.Distribute.Models;
+    using A4Survey.Areas.Survey.Distribute.Models;
     
     #line default
     #line hidden
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
     
-    public class _Page_Areas_Survey_Views_Distribute_EmailDistributionWizard_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Distribute.Models.EmailDistributionModel>
+    public class _Page_Areas_Survey_Views_Distribute_EmailDistributionWizard_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Distribute.Models.EmailDistributionModel>
     {
         public _Page_Areas_Survey_Views_Distribute_EmailDistributionWizard_cshtml()
         {
@@ -1649,7 +1649,7 @@ WriteLiteral(">");
 
             
             #line 208 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-                                                     Write(TelvoTia.StateManagement.Context.Current.Session.TimeZone.DisplayName);
+                                                     Write(A4Survey.StateManagement.Context.Current.Session.TimeZone.DisplayName);
 
             
             #line default
@@ -1759,7 +1759,7 @@ WriteLiteral(">");
 
             
             #line 219 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-                                                     Write(TelvoTia.StateManagement.Context.Current.Session.TimeZone.DisplayName);
+                                                     Write(A4Survey.StateManagement.Context.Current.Session.TimeZone.DisplayName);
 
             
             #line default

@@ -29,7 +29,6 @@ namespace ASP
     #line hidden
     
     #line 3 "\..\..\Areas\Survey\Views\Shared\Metadata.cshtml"
-    using A4Survey.Areas.Survey.Shared.Models;
     
     #line default
     #line hidden

@@ -19,16 +19,16 @@ namespace ASP
     using Evsano.Enums;
     using TelvoTia;
     using TelvoTia.Analysis.Enums;
-    using TelvoTia.Controllers;
+    using A4Survey.Controllers;
     using TelvoTia.Distribute.Models;
     using TelvoTia.Enums;
-    using TelvoTia.Helpers;
-    using TelvoTia.Helpers.Areas.Survey;
-    using TelvoTia.Helpers.Layout;
-    using TelvoTia.Helpers.Web;
+    using A4Survey.Helpers;
+    using A4Survey.Helpers.Areas.Survey;
+    using A4Survey.Helpers.Layout;
+    using A4Survey.Helpers.Web;
     using TelvoTia.Layout;
     using TelvoTia.ServiceConnections;
-    using TelvoTia.StateManagement;
+    using A4Survey.StateManagement;
     using TelvoTia.Translations;
     
     #line 2 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
@@ -40,7 +40,7 @@ namespace ASP
     using Evsano.Resources;
     
     #line 1 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-    using TelvoTia.Areas.Survey.Distribute.Models;
+    using A4Survey.Areas.Survey.Distribute.Models;
     
     #line default
     #line hidden
@@ -50,19 +50,19 @@ namespace ASP
     using Evsano.API;
     
     #line 3 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-    using TelvoTia.Helpers.Extensions;
+    using A4Survey.Helpers.Extensions;
     
     #line default
     #line hidden
     
     #line 4 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-    using TelvoTia.Helpers.UI;
+    using A4Survey.Helpers.UI;
     
     #line default
     #line hidden
     using TelvoTia.Translations.A4ResourcesExtension;
-    using TimeZone = TelvoTia.StateManagement.TimeZone;
-    using Context = TelvoTia.StateManagement.Context;
+    using TimeZone = A4Survey.StateManagement.TimeZone;
+    using Context = A4Survey.StateManagement.Context;
     
     #line 6 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
     
@@ -805,7 +805,7 @@ Write(Html.HiddenFor(x => x.SurveyId));
             WriteLiteral(">");
             
             #line 136 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-                                                Write(TelvoTia.StateManagement.Context.Current.Session.TimeZone.DisplayName);
+                                                Write(A4Survey.StateManagement.Context.Current.Session.TimeZone.DisplayName);
 
             
             #line default

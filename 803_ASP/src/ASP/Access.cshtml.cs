@@ -24,7 +24,7 @@ namespace ASP {
     using System.Web.WebPages.Scope;
     using TelvoTia;
     using TelvoTia.Areas.Survey.Models;
-    using TelvoTia.Helpers;
+    using A4Survey.Helpers;
     using Evsano.API.Settings;
     using Resources;
     

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Mvc.Html;
-using TelvoTia.Areas.Panel.Models;
+using A4Survey.Areas.Panel.Models;
 
 namespace TelvoTia.Areas.Panel.Views.Panelists.Controls
 {
