@@ -97,6 +97,7 @@ namespace WebApi.Tests
         [InlineData("questionnairelist", "QuestionnaireList", typeof(AuthenticationHandler))]             // 7 questionnaires
         [InlineData("questionnaires/3/changes/commit", "QuestionnaireChangesCommit", typeof(AuthenticationHandler))]
         [InlineData("projects/5/stratas/copy", "ProjectStratasCopy", typeof(AuthenticationHandler))]      // 8 quotas
+        [InlineData("projects/5/callbacks/shifts", "CallBackShifts", typeof(AuthenticationHandler))]       // 9 callbacks
         [InlineData("projects/5/respondents/9/dnc", "RespondentDnc", typeof(AuthenticationHandler))]      // 11 respondents
         [InlineData("projects/5/respondents/sortsample", "RespondentsSortSample", typeof(AuthenticationHandler))]
         [InlineData("projects/5/dataviews", "DataViews", typeof(AuthenticationHandler))]                  // 12 data views
@@ -227,6 +228,20 @@ namespace WebApi.Tests
             Assert.Contains("\\nVALIGN=0\"", body);
             Assert.Contains("{\"Element\":\"QuestionBackground\",\"Property\":\"vertical-align\",\"Value\":\"middle\"", body);
             Assert.Contains("\"CanModify\":false", body);
+        }
+
+        [Fact]
+        public void TheSimulationAgentsBeginWithAnyAgent()
+        {
+            var session = DirectoryServerCache.Instance.CreateDirectoryServerClient("acme", "jdoe", "secret");
+            string key = TokenManager.GenerateToken(new AuthorizationTicket(1, "acme", 7, "jdoe", session.GetRestoreGuid(), 30));
+
+            var response = Send(HttpMethod.Get, "projects/5/simulation/agents", "Client", key, session: true);
+
+            // "***" (any agent) first; the users of the company's reserved list follow, which the
+            // session's directory reads through its SQL provider (SQL Server) once it has one.
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.StartsWith("[{\"Id\":0,\"Name\":\"***\"}", response.Content.ReadAsStringAsync().Result);
         }
 
         [Fact]

@@ -27,11 +27,11 @@ namespace CommandCenter.WebAPI.Controllers.Simulation
 
             uint topFolderID = 0;
 
-            topFolderID = CurrentIdentity.DirectoryServerClient.GetTopGroupWithKind((uint)CurrentIdentity.DSContextId, (uint)USM.BusinessEntities.ItemKind.ProjectUserFolder);
+            topFolderID = CurrentIdentity.DirectoryServerClient.GetTopGroupWithKind((uint)CurrentIdentity.DSContextId, DirectoryServer.DirSrvCDLL.KIND_PLACE_HOLDER_USERS);
 
             if (topFolderID > 0)
             {
-                uint tmpId = CurrentIdentity.DirectoryServerClient.GetItemIdByName(topFolderID, (uint)USM.BusinessEntities.ItemKind.ProjectUser, 0, 0, "_Reserved_Torrira_Users_PG_1963_");
+                uint tmpId = CurrentIdentity.DirectoryServerClient.GetItemIdByName(topFolderID, DirectoryServer.DirSrvCDLL.VXD_ITEM_USER_LIST, 0, 0, "_Reserved_Torrira_Users_PG_1963_");
                 if (tmpId > 0)
                 {
                     userList = CurrentIdentity.DirectoryServerClient.GetItems(tmpId);
@@ -49,8 +49,8 @@ namespace CommandCenter.WebAPI.Controllers.Simulation
                 {
                     if (!userName.Equals("_Reserved_Torrira_Users_PG_1963_", System.StringComparison.OrdinalIgnoreCase))
                     {
-                        userId = (uint)userList.GetRowUIntValue(userIndex, (uint)USM.BusinessEntities.PropertyID.id);
-                        userName = userList.GetRowStringValue(userIndex, (uint)USM.BusinessEntities.PropertyID.Name);
+                        userId = (uint)userList.GetRowUIntValue(userIndex, "ID");
+                        userName = userList.GetRowStringValue(userIndex, "Name");
                         agents.Add(new SimulationAgents { Id = (int)userId, Name = userName });
                     }
                 }
