@@ -16,6 +16,9 @@ namespace Portal.Tests
             // The application's virtual root, as the host gives it (paths of bundles, view starts).
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            // The pages' partials (Html.Partial) are found by the engines the start registers.
+            ViewEngines.Engines.Clear();
+            ViewEngines.Engines.Add(new A4Survey.PrecompiledViewEngine(typeof(A4Survey.PrecompiledViewEngine).Assembly));
         }
 
         // A request as the host hands it in (no worker request behind it here, so it says whether it is local).
@@ -77,6 +80,27 @@ namespace Portal.Tests
             Assert.Contains("class=\"v-cssProperty\" value=\"margin-left\"", margin);
             string padding = RenderPartial("Home", "Theme", path, new A4Survey.Models.WidthControlModel("2", "padding-top", "", "px"));
             Assert.Contains("class=\"v-paddingWidth v-inputText\" value=\"2\"", padding);
+        }
+
+        // A main page of an area with its page header: the page's Html.Partial("_MainHeader") is found among the
+        // area's compiled views, and the header names the page from the signed-in session and the route.
+        [Fact]
+        public void AdminPageHeaderNamesTheSectionAndThePage()
+        {
+            PortalTestContext.NewSession().ClientName = "Client A";
+            string html = Render("Admin", "Distributions", "Incoming", null);
+            Assert.Contains("<div id=\"survey-header\" class=\"v-surveyHeader\">", html);
+            Assert.Contains("<h2>" + Resources.Pages.ResourceManager.GetString("Admin_Distributions_Incoming") + "</h2></div>", html);
+            Assert.DoesNotContain("Client A", html);
+        }
+
+        [Fact]
+        public void MessagingPageHeaderLeadsFromTheAreaToTheSection()
+        {
+            PortalTestContext.NewSession();
+            string html = Render("Messaging", "Offline", "Index", new A4Survey.Areas.Messaging.Models.Offline.MessagingModel());
+            Assert.Contains("<h2>" + Resources.Pages.Messaging + "</h2>", html);
+            Assert.Contains("<h2>" + Resources.Pages.Messaging_Offline + "</h2></div>", html);
         }
 
         [Fact]
