@@ -34,9 +34,9 @@ namespace A4Survey.Models
             this.Interval = schedule.FrequenceInterval;
             ForType = forType;
             Frequence = Schedule.Frequence;
-            // HasFrequence is false for both Unknown and Once. UpdateDefinition turns a false
+            // HasFrequence is false for both None and Once. UpdateDefinition turns a false
             // value back into Once.
-            HasFrequence = Frequence != ScheduleFrequence.Unknown && Frequence != ScheduleFrequence.Once;
+            HasFrequence = Frequence != ScheduleFrequence.None && Frequence != ScheduleFrequence.Once;
 
             // Hourly mode applies only when HourInterval is above zero and no fixed Time is set.
             // Outside hourly mode the field shows 1 as its default.
@@ -48,7 +48,7 @@ namespace A4Survey.Models
             if (this.StartDate.Value.TimeOfDay == TimeSpan.Zero && Schedule.Time != null && Schedule.HourInterval > 0)
                 this.StartDate = this.StartDate.Value.AddTicks(Schedule.Time.Value.Ticks);
 
-            IsSampleImportation = forType == ScheduleForType.Sample;
+            IsSampleImportation = forType == ScheduleForType.Import;
             IsSaaS = isSaas;
 
             if (Schedule.FTPConnection == null)
@@ -86,7 +86,7 @@ namespace A4Survey.Models
         }
 
         /// <summary>
-        /// Only Daily, Weekly and Monthly are offered. Once and Unknown are expressed through
+        /// Only Daily, Weekly and Monthly are offered. Once and None are expressed through
         /// HasFrequence instead.
         /// </summary>
         public void InitializeLists()
@@ -117,7 +117,7 @@ namespace A4Survey.Models
             Schedule.HourInterval = !HasNoHourlyInterval ? HourInterval : 0;
             // DayOfMonth always comes from StartDate, so a start on the 15th stores DayOfMonth 15.
             Schedule.DayOfMonth = this.StartDate.Value.Day;
-            Schedule.ScheduleType = ScheduleType.Frequence;
+            Schedule.ScheduleType = ScheduleType.Recurring;
 
             // Frequence was already assigned above. Here it is overridden to Once when no
             // recurrence is chosen, before ScheduleType is downgraded below.
@@ -126,10 +126,10 @@ namespace A4Survey.Models
             else
                 Schedule.Frequence = Frequence;
 
-            if (Schedule.Frequence == ScheduleFrequence.Unknown)
-                Schedule.ScheduleType = ScheduleType.Manual;
+            if (Schedule.Frequence == ScheduleFrequence.None)
+                Schedule.ScheduleType = ScheduleType.None;
             else if (Schedule.Frequence == ScheduleFrequence.Once)
-                Schedule.ScheduleType = ScheduleType.OneTime;
+                Schedule.ScheduleType = ScheduleType.Once;
         }
 
         public DateTime? GetInitialScheduleDate(TimeZoneInfo timeZone)
@@ -224,7 +224,7 @@ namespace A4Survey.Models
                     Schedule.FTPConnection.Address = string.Empty;
                     Schedule.FTPConnection.Username = string.Empty;
                     Schedule.FTPConnection.Folder = string.Empty;
-                    Schedule.FTPConnection.Security = Evsano.API.Enums.FTPSecurity.Insecure;
+                    Schedule.FTPConnection.Security = Evsano.API.Enums.FTPSecurity.None;
                 }
             }
 
