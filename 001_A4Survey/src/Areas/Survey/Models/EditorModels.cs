@@ -24,6 +24,8 @@ using MelviVio.Web.Controls.Grids;
 using MelviVio.Web.Controls;
 using Evsano.Framework.Configuration;
 
+using TelvoTia.Areas.Survey.Models;
+
 namespace A4Survey.Areas.Survey.Models
 {
     #region Survey

@@ -8,6 +8,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 
+using TelvoTia.Areas.Survey.Models;
+
 namespace A4Survey.Areas.Survey.Models
 {
     /// <summary>

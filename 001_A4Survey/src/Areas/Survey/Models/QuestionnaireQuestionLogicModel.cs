@@ -12,6 +12,8 @@ using System;
 using System.Linq;
 using System.Web;
 
+using TelvoTia.Areas.Survey.Models;
+
 namespace A4Survey.Areas.Survey.Models
 {
     /// <summary>
@@ -29,7 +31,7 @@ namespace A4Survey.Areas.Survey.Models
 
         public QuestionnaireQuestionLogicModel(IQuestionnaireContext context, IQuestion question)
         {
-            bool hasAdvancedFeature = DataContext.Current.License.HasFeature(FeatureType.AdvancedPreloadActions);
+            bool hasAdvancedFeature = DataContext.Current.License.HasFeature(FeatureType.AdvancedLogic);
 
             // The context is fetched only when the question has actions, and only if the caller
             // gave none.

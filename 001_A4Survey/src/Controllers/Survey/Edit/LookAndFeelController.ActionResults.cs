@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Web.Mvc;
 using System.Web.Script.Serialization;
 using Evsano.API;
-using Evsano.API.Constant;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Security;
 using Evsano.API.Entities;
@@ -14,8 +13,6 @@ using Evsano.API.SAT;
 using Evsano.API.SurveyEngine;
 using Evsano.API.DTO;
 using Evsano.API.Themes;
-using Evsano.API.Surveys.DTO;
-using Evsano.API.Questionnaire;
 using Evsano.Data;
 using Newtonsoft.Json;
 using A4Survey.App_Start.Converters;
@@ -36,7 +33,7 @@ namespace A4Survey.Controllers.Survey.Edit
     [SurveyVersionFilter]
     public class LookAndFeelController : Controller
     {
-        [SurveyAuthorizationFilter(Permissions.ModifyLookAndFeel)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         [UpdateLastSurveyFilter]
         public ActionResult Index(int surveyId)
         {
@@ -436,7 +433,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return new JsonNetActionResult(manThemes.Concat(pubThemes));
         }
 
-        [SurveyAuthorizationFilter(Permissions.ModifySurvey | Permissions.ModifyBlock)]
+        [SurveyAuthorizationFilter(Permissions.Modify | Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult SaveTheme(int surveyId, int themeId, IDictionary<string, object> themeValues, IDictionary<string, IDictionary<string, string>> properties, IDictionary<string, object> translatableTexts, int useTemplateId, string templateSource, bool setCustomized)
         {
             var themeName = string.Empty;

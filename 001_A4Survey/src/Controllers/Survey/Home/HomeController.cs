@@ -8,7 +8,6 @@ using Evsano.API.DTO;
 using Evsano.API.Entities;
 using Evsano.API.Enums.Client;
 using Evsano.API.Enums.Security;
-using Evsano.API.Export;
 using Evsano.API.Survey;
 using Evsano.Data;
 using A4Survey.Areas.Survey.Models;
@@ -16,19 +15,13 @@ using A4Survey.Filters;
 using A4Survey.Helpers;
 using A4Survey.Results;
 using Evsano.API.Exceptions;
-using Evsano.API.Sample;
-using Evsano.API.SMS;
-using Evsano.Model.Sample;
 using Torrira.SAT.BLL;
 using static Torrira.SAT.BLL.ContextProvider;
 using Torrira.A4Panel.Services;
 using System.Web.Mvc.Html;
-using Torrira.EM.Business;
 using Torrira.Notifications.Services;
-using A4Survey.Areas.CustomerServices.Models;
 using Microsoft.ApplicationInsights;
 using Torrira.Notifications.Core;
-using Evsano.Data.DataLayer.Mapper;
 
 namespace A4Survey.Controllers.Survey.Home
 {

@@ -1,4 +1,3 @@
-using Evsano.API.DAL;
 using Evsano.API.DTO;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
@@ -6,7 +5,6 @@ using Evsano.API.Enums.Security;
 using Evsano.API.Exceptions;
 using Evsano.API.SAT;
 using Evsano.API.Survey;
-using Evsano.API.ValueObjects.Data;
 using Evsano.Data;
 using A4Survey.Filters;
 using A4Survey.Helpers;
@@ -28,7 +26,7 @@ namespace A4Survey.Controllers.Survey.Quotas
     [SurveyVersionFilter]
     public class QuotasController : Controller
     {
-        [SurveyAuthorizationFilter(Permissions.QuotasRead)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuota)]
         [UpdateLastSurveyFilter]
         public ActionResult Index(int surveyId)
         {
@@ -44,8 +42,8 @@ namespace A4Survey.Controllers.Survey.Quotas
                 InPercent = settings.InPercent.GetValueOrDefault(),
                 Synchronize = settings.Synchronize.GetValueOrDefault(),
                 OutdatedStrata = outdatedCount,
-                CanModifyQuotas = !settings.Synchronize.GetValueOrDefault() && DataContext.Current.Security.HasPermission(Permissions.QuotasUpdate, surveyId, Session.User.Id),
-                CanModifyQuotaDefinitions = !settings.Synchronize.GetValueOrDefault() && DataContext.Current.Security.HasPermission(Permissions.QunatasDefinitionUpdate, surveyId, Session.User.Id),
+                CanModifyQuotas = !settings.Synchronize.GetValueOrDefault() && DataContext.Current.Security.HasPermission(Permissions.ModifyQuota, surveyId, Session.User.Id),
+                CanModifyQuotaDefinitions = !settings.Synchronize.GetValueOrDefault() && DataContext.Current.Security.HasPermission(Permissions.ModifyQuotaDefinition, surveyId, Session.User.Id),
                 QuotasReportUrl = string.Format("{0}Portal/DisplayGenericReport.aspx?showloading=true&reportType=Quotas&projectId={1}", SitesInfo.Current.ReportingUrl, surveyId)
             };
 
@@ -60,7 +58,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return View(model);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasRead)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuota)]
         public ActionResult Edit(int surveyId, int id = 0, int position = 0)
         {
             var facade = DataContext.Current.Quota[surveyId];
@@ -72,8 +70,8 @@ namespace A4Survey.Controllers.Survey.Quotas
                 InPercent = settings.InPercent.GetValueOrDefault(),
                 Position = position,
                 UseCriterionExpression = true,
-                CanModifyQuotas = !settings.Synchronize.GetValueOrDefault() && DataContext.Current.Security.HasPermission(Permissions.QuotasUpdate, surveyId, Session.User.Id),
-                CanModifyQuotaDefinitions = !settings.Synchronize.GetValueOrDefault() && DataContext.Current.Security.HasPermission(Permissions.QunatasDefinitionUpdate, surveyId, Session.User.Id)
+                CanModifyQuotas = !settings.Synchronize.GetValueOrDefault() && DataContext.Current.Security.HasPermission(Permissions.ModifyQuota, surveyId, Session.User.Id),
+                CanModifyQuotaDefinitions = !settings.Synchronize.GetValueOrDefault() && DataContext.Current.Security.HasPermission(Permissions.ModifyQuotaDefinition, surveyId, Session.User.Id)
             };
 
             if (id > 0)
@@ -112,7 +110,7 @@ namespace A4Survey.Controllers.Survey.Quotas
         }
 
         [HttpPost]
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public ActionResult Edit(StratumModel model)
         {
             if (ModelState.IsValid)
@@ -160,7 +158,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return View(model);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public ActionResult ModifyObjectives(int surveyId)
         {
             var settings = DataContext.Current.Quota[surveyId].GetSettings();
@@ -175,7 +173,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return View(model);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QunatasDefinitionUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuotaDefinition)]
         public ActionResult AddMultipleStrata(int surveyId)
         {
             var model = new CriterionExpressionModel
@@ -188,14 +186,14 @@ namespace A4Survey.Controllers.Survey.Quotas
             return View(model);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public ActionResult ImportStrata()
         {
             return View(new ImportFileModel("csv"));
         }
 
         [HttpPost]
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public ActionResult ImportStrata(ImportFileModel model)
         {
             if (ModelState.IsValid)
@@ -225,7 +223,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return View(model);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasRead)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuota)]
         public void GetStrataFile(int surveyId, string fileName)
         {
             if (string.IsNullOrWhiteSpace(fileName)
@@ -247,7 +245,7 @@ namespace A4Survey.Controllers.Survey.Quotas
         }
 
         [HttpPost]
-        [SurveyAuthorizationFilter(Permissions.QuotasRead)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuota)]
         public JsonNetActionResult ExportStrata(int surveyId)
         {
             var path = ((Evsano.Framework.Configuration.IConfiguration)Evsano.Framework.Configuration.ConfigManager.ApplicationConfig).GetString("TempFolder", "C:\\Windows\\Temp\\SurveyTool");
@@ -261,14 +259,14 @@ namespace A4Survey.Controllers.Survey.Quotas
             return new JsonNetActionResult(fileName, true);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public ActionResult CopyStrata(int surveyId)
         {
             return View(new CopyStrataModel { SurveyId = surveyId });
         }
 
         [HttpPost]
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public ActionResult CopyStrata(CopyStrataModel model)
         {
             if (ModelState.IsValid)
@@ -287,7 +285,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return View(model);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasRead)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuota)]
         public JsonNetGridActionResult GetStrata(int surveyId, DataTableParamsDTO tableParams)
         {
             var result = DataContext.Current.Quota[surveyId].GetStrata(tableParams);
@@ -295,7 +293,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return new JsonNetGridActionResult(result, true, "g");
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public JsonNetActionResult DeleteStrata(int surveyId, System.Collections.Generic.IEnumerable<int> strataIds)
         {
             DataContext.Current.Quota[surveyId].DeleteStrata(Session.User.Id, strataIds);
@@ -303,7 +301,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return new JsonNetActionResult(new { Success = true }, true);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public JsonNetActionResult DeleteAllStrata(int surveyId)
         {
             DataContext.Current.Quota[surveyId].DeleteAllStrata(Session.User.Id);
@@ -311,7 +309,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return new JsonNetActionResult(new { Success = true }, true);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public JsonNetActionResult UpdateStrata(int surveyId, System.Collections.Generic.IEnumerable<StratumDTO> strata)
         {
             DataContext.Current.Quota[surveyId].UpdateStrata(Session.User.Id, strata);
@@ -319,7 +317,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return new JsonNetActionResult(new { Success = true }, true);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public JsonNetActionResult UpdateStrataStatus(int surveyId, System.Collections.Generic.IEnumerable<int> strataIds, QuotaStatus status)
         {
             DataContext.Current.Quota[surveyId].UpdateStrataStatus(Session.User.Id, strataIds, status);
@@ -327,7 +325,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return new JsonNetActionResult(new { Success = true }, true);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public JsonNetActionResult UpdateStrataObjectives(int surveyId, System.Collections.Generic.IEnumerable<int> strataIds, int objective)
         {
             var facade = DataContext.Current.Quota[surveyId];
@@ -336,7 +334,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return new JsonNetActionResult(new { Success = true }, true);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public JsonNetActionResult UpdateGlobalObjective(int surveyId, int objective)
         {
             DataContext.Current.Survey.SetSurveyObjective(surveyId, Context.Session.User.Id, objective);
@@ -356,7 +354,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             }
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public JsonNetActionResult ActivateQuotas(int surveyId)
         {
             var settings = new QuotaSettingsDTO
@@ -370,7 +368,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return new JsonNetActionResult(new { Success = true }, true);
         }
 
-        [SurveyAuthorizationFilter(Permissions.QunatasDefinitionUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuotaDefinition)]
         public JsonNetActionResult GenerateMultipleStrata(int surveyId, CriterionExpression basicExpression, string advancedExpression)
         {
             System.Collections.Generic.IEnumerable<StratumCriterionDTO> result = null;
@@ -425,7 +423,7 @@ namespace A4Survey.Controllers.Survey.Quotas
             return true;
         }
 
-        [SurveyAuthorizationFilter(Permissions.QunatasDefinitionUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuotaDefinition)]
         public JsonNetActionResult InsertMultipleStrata(int surveyId, string serializedStrata)
         {
             var strata = JsonConvert.DeserializeObject<System.Collections.Generic.IEnumerable<StratumCriterionDTO>>(serializedStrata);
@@ -436,7 +434,7 @@ namespace A4Survey.Controllers.Survey.Quotas
         }
 
 
-        [SurveyAuthorizationFilter(Permissions.QuotasUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuota)]
         public JsonNetActionResult CalculateQuotas(int surveyId)
         {
             DataContext.Current.Quota[surveyId].CreateTaskForQuotaCalculation(Session.User.Id, new QuotasCalculationConfigDTO(true));

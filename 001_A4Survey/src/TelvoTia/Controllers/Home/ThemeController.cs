@@ -12,7 +12,10 @@ using Evsano.Utilities;
 using Newtonsoft.Json;
 using Torrira.SAT.BLL;
 using Resources;
-using TelvoTia.Helpers;
+using A4Survey;
+using A4Survey.Filters;
+using A4Survey.Helpers;
+using A4Survey.Results;
 
 namespace TelvoTia.Controllers.Home
 {

@@ -1,6 +1,6 @@
 using Evsano.API.Entities;
 using Evsano.Data;
-using TelvoTia.Helpers;
+using A4Survey.Helpers;
 using Newtonsoft.Json;
 using Torrira.SAT.DAL.Entities;
 using System.Web;

@@ -14,11 +14,11 @@ namespace TelvoTia.Areas.Survey.Models
         public ChangeQuestionTypeModel(int questionnaireId, bool useS2)
         {
             //Has Lookup Table License
-            if (DataContext.Current.License.HasFeature(FeatureType.LookupTable))
+            if (DataContext.Current.License.HasFeature(FeatureType.LookupTables))
                 HasLookupTable = true;
 
             //Has File Upload License
-            if (DataContext.Current.License.HasFeature(FeatureType.FileUpload))
+            if (DataContext.Current.License.HasFeature(FeatureType.FileUploadQuestion))
                 HasFileUpload = true;
 
             UseS2 = useS2;

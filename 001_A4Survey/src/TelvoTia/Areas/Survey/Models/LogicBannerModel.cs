@@ -1,7 +1,10 @@
+using A4Survey.StateManagement;
 using System.Collections.Generic;
 using Evsano.API.Enums.Client;
 using Evsano.API.Enums.Security;
 using Evsano.Data;
+
+using A4Survey.Areas.Survey.Models;
 
 namespace TelvoTia.Areas.Survey.Models
 {
@@ -34,8 +37,8 @@ namespace TelvoTia.Areas.Survey.Models
         /// </summary>
         private void SetProperties(int questionnaireiId)
         {
-            CanModify = DataContext.Current.Security.HasPermission(Permissions.SurveysLogic, questionnaireiId, Context.Current.Session.User.Id);
-            HasAdvanceLogicAccess = DataContext.Current.License.HasFeature(FeatureType.AdvanceLogic);
+            CanModify = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, questionnaireiId, Context.Current.Session.User.Id);
+            HasAdvanceLogicAccess = DataContext.Current.License.HasFeature(FeatureType.AdvancedLogic);
         }
 
         public string Title { get; set; }

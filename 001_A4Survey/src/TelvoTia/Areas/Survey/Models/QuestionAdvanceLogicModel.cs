@@ -5,7 +5,7 @@ using Evsano.API.Enums.Client;
 using Evsano.API.SAT;
 using Evsano.Data;
 using Evsano.Model.SAT.Converters;
-using TelvoTia.Helpers;
+using A4Survey.Helpers;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 
@@ -25,7 +25,7 @@ namespace TelvoTia.Areas.Survey.Models
 
             QuestionId = question != null ? question.Id : 0;
 
-            HasAdvanceLogicAccess = DataContext.Current.License.HasFeature(FeatureType.AdvanceLogic);
+            HasAdvanceLogicAccess = DataContext.Current.License.HasFeature(FeatureType.AdvancedLogic);
 
             // Both lists start at row index 1 and are not marked as edited data.
             PreLoadActions = new QuestionAdvanceLogicContentModel(context, Enumerable.Empty<IQuestionAction>(), false, 1, HasAdvanceLogicAccess);
@@ -56,7 +56,7 @@ namespace TelvoTia.Areas.Survey.Models
             // True means the stored actions are used, not the posted JSON.
             var loadPreLoadActions = string.IsNullOrEmpty(preLoadActions);
 
-            HasAdvanceLogicAccess = DataContext.Current.License.HasFeature(FeatureType.AdvanceLogic);
+            HasAdvanceLogicAccess = DataContext.Current.License.HasFeature(FeatureType.AdvancedLogic);
 
             PreLoadActions = new QuestionAdvanceLogicContentModel(
                 context,

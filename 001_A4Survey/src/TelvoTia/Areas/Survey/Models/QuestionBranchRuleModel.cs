@@ -1,3 +1,4 @@
+using A4Survey.StateManagement;
 using System;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
@@ -21,7 +22,7 @@ namespace TelvoTia.Areas.Survey.Models
     {
         public QuestionBranchRuleModel(IQuestionnaireContext context, IQuestionAction action, IQuestion question, bool autoSave, bool newAction, bool isPostAnswer = true)
         {
-            CanModify = DataContext.Current.Security.HasPermission(Permissions.SurveysLogic, context.QuestionnaireId, Context.Current.Session.User.Id);
+            CanModify = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, context.QuestionnaireId, Context.Current.Session.User.Id);
 
             Action = action;
 
@@ -33,7 +34,7 @@ namespace TelvoTia.Areas.Survey.Models
             
             IsPostAnswer = isPostAnswer;
 
-            HasAdvanceLogicAccess = DataContext.Current.License.HasFeature(FeatureType.AdvanceLogic);
+            HasAdvanceLogicAccess = DataContext.Current.License.HasFeature(FeatureType.AdvancedLogic);
 
             // The simple editor is used for new actions, actions without a condition, or when
             // every condition tests this question and is an equality, has no choice list or is

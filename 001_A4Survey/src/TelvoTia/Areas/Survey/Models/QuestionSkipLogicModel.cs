@@ -1,10 +1,11 @@
+using A4Survey.StateManagement;
 using Evsano.API.Entities;
 using Evsano.API.Enums.Security;
 using Evsano.API.SAT;
 using Evsano.Data;
 using Evsano.Model.SAT.Converters;
 using Evsano.Resources;
-using TelvoTia.Helpers;
+using A4Survey.Helpers;
 using Newtonsoft.Json;
 using Torrira.SAT.DAL.Entities;
 
@@ -24,7 +25,7 @@ namespace TelvoTia.Areas.Survey.Models
             QuestionId = questionId;
             AskLogic = new QuestionAskLogic();
             SkipLogic = new SkipQuestionLogic();
-            CanModify = DataContext.Current.Security.HasPermission(Permissions.SurveysLogic, questionnaireId, Context.Current.Session.User.Id);
+            CanModify = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, questionnaireId, Context.Current.Session.User.Id);
         }
 
         /// <summary>
@@ -49,7 +50,7 @@ namespace TelvoTia.Areas.Survey.Models
                                 converter ?? (converter = new JsonSkipLogicConverter(context))
                             });
 
-            CanModify = DataContext.Current.Security.HasPermission(Permissions.SurveysLogic, question.Block.QuestionnaireId, Context.Current.Session.User.Id);
+            CanModify = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, question.Block.QuestionnaireId, Context.Current.Session.User.Id);
 
             // Auto-save is only allowed when the user may modify logic.
             AutoSave = autoSave && CanModify;

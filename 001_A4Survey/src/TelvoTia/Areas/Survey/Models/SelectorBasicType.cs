@@ -5,7 +5,7 @@ using Evsano.API.Enums.Security;
 using Evsano.API.SAT;
 using Evsano.Data;
 using Evsano.Resources;
-using TelvoTia.Helpers;
+using A4Survey.Helpers;
 
 namespace TelvoTia.Areas.Survey.Models
 {

@@ -1,7 +1,8 @@
+using A4Survey.StateManagement;
 using Evsano.API.Entities;
 using Evsano.API.Enums.Security;
 using Evsano.Data;
-using TelvoTia.Helpers;
+using A4Survey.Helpers;
 
 namespace TelvoTia.Areas.Survey.Models
 {
@@ -22,7 +23,7 @@ namespace TelvoTia.Areas.Survey.Models
 
             SkipResume = HasSkipLogic ? QuestionnaireHelpers.GetSkipLogicTextualCondition(question.SkipQuestionLogic).ToString() : string.Empty;
 
-            CanModify = DataContext.Current.Security.HasPermission(Permissions.SurveysLogic, question.Block.QuestionnaireId, Context.Current.Session.User.Id);
+            CanModify = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, question.Block.QuestionnaireId, Context.Current.Session.User.Id);
         }
 
         /// <summary>
@@ -34,7 +35,7 @@ namespace TelvoTia.Areas.Survey.Models
 
             SkipResume = HasSkipLogic ? QuestionnaireHelpers.GetSkipLogicTextualCondition(block.SkipLogic).ToString() : string.Empty;
 
-            CanModify = DataContext.Current.Security.HasPermission(Permissions.SurveysLogic, block.QuestionnaireId, Context.Current.Session.User.Id);
+            CanModify = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, block.QuestionnaireId, Context.Current.Session.User.Id);
         }
 
         public string AskResume { get; set; }
