@@ -2,10 +2,8 @@ using Evsano.Framework.Security;
 using DirectoryServer;
 using CommandCenter.API.Definition.Settings;
 using CommandCenter.WebAPI.Converters;
-using CommandCenter.WebAPI.Helpers;
 using CommandCenter.WebAPI.Filters;
 using Torrira.Data;
-using Torrira.Data.BusinessProcess;
 using System.Data;
 using System.Net;
 using System.Net.Http;
@@ -14,7 +12,6 @@ using System.Web;
 using System.Web.Http;
 using CommandCenter.API;
 using Torrira.Common.Sql;
-using Torrira.Common.SyntaxParser;
 using Torrira.Service;
 
 namespace CommandCenter.WebAPI.Controllers.ProjectsSettings
@@ -25,7 +22,7 @@ namespace CommandCenter.WebAPI.Controllers.ProjectsSettings
 
         [HttpResponseContentType(typeof(CaseRestriction))]
         [AuthorizeSecurityRole(SecurityRole.Client)]
-        [AuthorizeObject("projectId", AccessLevel.USE_ACCESSTO_CASE_RESTRICTION_DEFINITION)]
+        [AuthorizeObject("projectId", "USE_ACCESSTO_CASE_RESTRICTION_DEFINITION")]
         public HttpResponseMessage Put(int projectId, int sourceProjectId)
         {
             var ds = new DataSet();

@@ -13,7 +13,7 @@ namespace CommandCenter.WebAPI.Controllers.ProjectsSettings
     {
         [HttpResponseContentType(typeof(ProntoSettings))]
         [AuthorizeSecurityRole(SecurityRole.Client)]
-        [AuthorizeObject("projectId", AccessLevel.READ)]
+        [AuthorizeObject("projectId", "READ")]
         public HttpResponseMessage Get(int projectId)
         {
             var container = new ProjectContainer(CurrentIdentity.DirectoryServerClient, (uint)projectId);
@@ -29,7 +29,7 @@ namespace CommandCenter.WebAPI.Controllers.ProjectsSettings
         }
 
         [AuthorizeSecurityRole(SecurityRole.Client)]
-        [AuthorizeObject("projectId", AccessLevel.MODIFY)]
+        [AuthorizeObject("projectId", "MODIFY")]
         public HttpResponseMessage Put(int projectId, [FromBody] ManualSettings settings)
         {
             var container = new ProjectContainer(CurrentIdentity.DirectoryServerClient, (uint)projectId);

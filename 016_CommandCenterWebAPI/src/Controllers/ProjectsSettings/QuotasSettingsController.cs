@@ -1,13 +1,10 @@
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition.Quotas;
-using CommandCenter.CommandCenterDataSetTableAdapters;
 using DirectoryServer;
 using CommandCenter.API.Enums;
 using CommandCenter.WebAPI.Converters;
-using CommandCenter.WebAPI.Helpers;
 using CommandCenter.WebAPI.Filters;
 using Torrira.Data;
-using Torrira.Data.BusinessProcess;
 using System;
 using System.Data;
 using System.Net;
@@ -24,7 +21,7 @@ namespace CommandCenter.WebAPI.Controllers.ProjectsSettings
     public class QuotasSettingsController : BaseApiController
     {
         [AuthorizeSecurityRole(SecurityRole.Client)]
-        [AuthorizeObject("projectId" , AccessLevel.USE_QUOTA_DEF)]
+        [AuthorizeObject("projectId" , "USE_QUOTA_DEF")]
         public HttpResponseMessage Put(int projectId, [FromBody] QuotasSettings quotasSettings)
         {
             if (CurrentIdentity.DirectoryServerClient.GetInterviewerProjectId((uint)projectId) == 0)

@@ -3,7 +3,6 @@ using CommandCenter.API.Definition.Quotas;
 using CommandCenter.WebAPI.Converters;
 using CommandCenter.WebAPI.Filters;
 using Torrira.Data;
-using Torrira.Framework.UnifiedSecurity;
 using Torrira.Service;
 using System.Collections.Generic;
 using System.Data;
@@ -20,7 +19,7 @@ namespace CommandCenter.WebAPI.Controllers.Quotas
 	{		
 		[HttpResponseContentType(typeof(IEnumerable<Schedule>))]
 		[AuthorizeSecurityRole(SecurityRole.Client)]
-		[AuthorizeObject("projectId", USE_QUOTA_DEF)]
+		[AuthorizeObject("projectId", "USE_QUOTA_DEF")]
 		public HttpResponseMessage Get(int projectId, int scheduleId)
 		{		
 			var schedule = Enumerable.Empty<Stratum>();
@@ -31,7 +30,7 @@ namespace CommandCenter.WebAPI.Controllers.Quotas
 		}
 
 		[AuthorizeSecurityRole(SecurityRole.Client)]
-		[AuthorizeObject("projectId", USE_QUOTA_DEF)]
+		[AuthorizeObject("projectId", "USE_QUOTA_DEF")]
 		public HttpResponseMessage Put(int projectId, int scheduleId, [FromBody] Schedule schedule)
 		{
 			(new QuotasSchedule()).UpdateSchedule(projectId, CurrentIdentity.DSUserId, CurrentIdentity.TimeZone, ScheduleConverter.Convert(schedule));
@@ -42,7 +41,7 @@ namespace CommandCenter.WebAPI.Controllers.Quotas
 		}
 
 		[AuthorizeSecurityRole(SecurityRole.Client)]
-		[AuthorizeObject("projectId", USE_QUOTA_DEF)]
+		[AuthorizeObject("projectId", "USE_QUOTA_DEF")]
 		public HttpResponseMessage Delete(int projectId, int scheduleId)
 		{
 			(new QuotasSchedule()).DeleteSchedule(projectId, scheduleId);

@@ -3,7 +3,6 @@ using CommandCenter.API.Definition.Quotas;
 using CommandCenter.WebAPI.Converters;
 using CommandCenter.WebAPI.Filters;
 using Torrira.Data;
-using Torrira.Framework.UnifiedSecurity;
 using Torrira.Service;
 using System.Collections.Generic;
 using System.Data;
@@ -20,7 +19,7 @@ namespace CommandCenter.WebAPI.Controllers.Quotas
 	{
 		[HttpResponseContentType(typeof(IEnumerable<Schedule>))]
 		[AuthorizeSecurityRole(SecurityRole.Client)]
-		[AuthorizeObject("projectId", USE_QUOTA_DEF)]
+		[AuthorizeObject("projectId", "USE_QUOTA_DEF")]
 		public HttpResponseMessage Get(int projectId, int? offset = null, int? limit = null, string sort = null, string search = null)
 		{
 			DataSet ds = (new QuotasSchedule()).GetSchedules(projectId, CurrentIdentity.TimeZone);
@@ -31,7 +30,7 @@ namespace CommandCenter.WebAPI.Controllers.Quotas
 		}
 
 		[AuthorizeSecurityRole(SecurityRole.Client)]
-		[AuthorizeObject("projectId", USE_QUOTA_DEF)]
+		[AuthorizeObject("projectId", "USE_QUOTA_DEF")]
 		public HttpResponseMessage Post(int projectId, [FromBody] Schedule schedule)
 		{
 			int scheduleId = (new QuotasSchedule()).InsertSchedule(projectId, CurrentIdentity.DSUserId, CurrentIdentity.TimeZone, ScheduleConverter.Convert(schedule));

@@ -1,5 +1,4 @@
 using Evsano.Framework.Security;
-using Torrira.Framework.UnifiedSecurity;
 using CommandCenter.WebAPI.Filters;
 using Torrira.Data;
 using Torrira.Data.BusinessProcess;
@@ -12,7 +11,7 @@ namespace CommandCenter.WebAPI.Controllers.Quotas
 	public class ProjectStrataCloseController : BaseApiController
 	{
 		[AuthorizeSecurityRole(SecurityRole.Client)]
-		[AuthorizeObject("projectId", USE_QUOTA_DEF)]
+		[AuthorizeObject("projectId", "USE_QUOTA_DEF")]
 		public HttpResponseMessage Put(int projectId, int quotaId)
 		{
 			uint surveyorProjectId = CurrentIdentity.DirectoryServerClient.GetInterviewerProjectId(projectId);

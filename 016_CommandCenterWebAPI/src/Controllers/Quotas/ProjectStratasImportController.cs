@@ -27,7 +27,7 @@ namespace CommandCenter.WebAPI.Controllers.Quotas
 	public class ProjectStratasImportController : BaseApiController
 	{
 		[AuthorizeSecurityRole(SecurityRole.Client)]
-		[AuthorizeObject("projectId", USE_QUOTA_DEF)]
+		[AuthorizeObject("projectId", "USE_QUOTA_DEF")]
 		public HttpResponseMessage Put(int projectId, [FromBody] ImportStratumParams importStratumParams)
 		{
 			Torrira.Resources.ResourceManager.ResourceManager rm = InternationalService.Instance.RessourceManagerInstance;
