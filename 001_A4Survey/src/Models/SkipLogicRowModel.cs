@@ -53,8 +53,8 @@ namespace A4Survey.Models
 
 		public string ValueDisplay
 		{
-			// Blank and NotBlank take no comparison value, so the value input is hidden for them.
-			get { return LogicCondition.Operator == OperatorType.Blank || LogicCondition.Operator == OperatorType.NotBlank ? "display: none;" : "display: inline"; }
+			// Empty and NotEmpty take no comparison value, so the value input is hidden for them.
+			get { return LogicCondition.Operator == OperatorType.Empty || LogicCondition.Operator == OperatorType.NotEmpty ? "display: none;" : "display: inline"; }
 		}
 
 		public bool ShowExtendedOperators { get; set; }
