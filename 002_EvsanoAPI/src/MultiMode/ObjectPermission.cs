@@ -117,5 +117,10 @@ namespace Evsano.API.MultiMode
         Settings_Modules = 76,
         CAPISettings_Server = 77,
         CAPISettings_General = 78,
+        /// <summary>
+        /// Seeing the projects of the installation, as the portal's task schedules page names the
+        /// permission (the command center's rights are matched by name).
+        /// </summary>
+        ViewInstallation = 79,
     };
 }
