@@ -22,36 +22,36 @@ namespace A4Survey.Models
             Position = position.ToString();
             NavigationBarDisplay = "block";
 
-            // Module themes can ask for a button at both positions with ModuleTopAndBottom.
+            // Module themes can ask for a button at both positions with Both.
             // Otherwise, a button appears only at its configured position.
-            bool displayBack = (theme.BackButtonVisible) && (theme.BackButtonDisplayPosition == position || theme.BackButtonDisplayPosition == ThemeElementDisplayPosition.ModuleTopAndBottom);
+            bool displayBack = (theme.BackButtonVisible) && (theme.BackButtonDisplayPosition == position || theme.BackButtonDisplayPosition == ThemeElementDisplayPosition.Both);
             BackContainerDisplay = displayBack ? "inline-block" : "none";
 
-            bool displayNext = (theme.NextButtonVisible) && (theme.NextButtonDisplayPosition == position || theme.NextButtonDisplayPosition == ThemeElementDisplayPosition.ModuleTopAndBottom);
+            bool displayNext = (theme.NextButtonVisible) && (theme.NextButtonDisplayPosition == position || theme.NextButtonDisplayPosition == ThemeElementDisplayPosition.Both);
             NextContainerDisplay = displayNext ? "inline-block" : "none";
 
-            bool displayQuit = (theme.QuitButtonVisible) && (theme.QuitButtonDisplayPosition == position || theme.QuitButtonDisplayPosition == ThemeElementDisplayPosition.ModuleTopAndBottom);
+            bool displayQuit = (theme.QuitButtonVisible) && (theme.QuitButtonDisplayPosition == position || theme.QuitButtonDisplayPosition == ThemeElementDisplayPosition.Both);
             QuitContainerDisplay = displayQuit ? "inline-block" : "none";
 
-            bool displayClear = (theme.ClearButtonVisible) && (theme.ClearButtonDisplayPosition == position || theme.ClearButtonDisplayPosition == ThemeElementDisplayPosition.ModuleTopAndBottom);
+            bool displayClear = (theme.ClearButtonVisible) && (theme.ClearButtonDisplayPosition == position || theme.ClearButtonDisplayPosition == ThemeElementDisplayPosition.Both);
             ClearContainerDisplay = displayClear ? "inline-block" : "none";
 
-            bool displayTerminate = (theme.TerminateButtonVisible) && (theme.TerminateButtonDisplayPosition == position || theme.TerminateButtonDisplayPosition == ThemeElementDisplayPosition.ModuleTopAndBottom);
+            bool displayTerminate = (theme.TerminateButtonVisible) && (theme.TerminateButtonDisplayPosition == position || theme.TerminateButtonDisplayPosition == ThemeElementDisplayPosition.Both);
             TerminateContainerDisplay = displayTerminate ? "inline-block" : "none";
 
             //LP-2940 Wrote a single method to set the buttons, instead of repeating over and over.
             if (!theme.IsModule)
             {
-                SetButton(theme, theme.BackButtonType, ThemeDefaultTextItem.Back, ThemeDefaultTextItem.BackImage, ThemeDefaultTextItem.BackTooltip,
+                SetButton(theme, theme.BackButtonType, ThemeDefaultTextItem.BackButton, ThemeDefaultTextItem.BackButtonImage, ThemeDefaultTextItem.BackTooltip,
                     display => BackButtonDisplay = display, displayImage => BackButtonImageDisplay = displayImage, imageUrl => BackButtonImageURL = imageUrl,
                     text => BackButtonText = text, tooltip => BackButtonToolTip = tooltip, language);
 
-                SetButton(theme, theme.NextButtonType, ThemeDefaultTextItem.Next, ThemeDefaultTextItem.NextImage, ThemeDefaultTextItem.NextTooltip,
+                SetButton(theme, theme.NextButtonType, ThemeDefaultTextItem.NextButton, ThemeDefaultTextItem.NextButtonImage, ThemeDefaultTextItem.NextTooltip,
                     display => NextButtonDisplay = display, displayImage => NextButtonImageDisplay = displayImage, imageUrl => NextButtonImageURL = imageUrl,
                     text => NextButtonText = text, tooltip => NextButtonToolTip = tooltip, language);
 
 
-                SetButton(theme, theme.QuitButtonType, ThemeDefaultTextItem.Quit, ThemeDefaultTextItem.QuitImage, ThemeDefaultTextItem.QuitTooltip,
+                SetButton(theme, theme.QuitButtonType, ThemeDefaultTextItem.QuitButton, ThemeDefaultTextItem.QuitButtonImage, ThemeDefaultTextItem.QuitTooltip,
                     display => QuitButtonDisplay = display, displayImage => QuitButtonImageDisplay = displayImage, imageUrl => QuitButtonImageURL = imageUrl,
                     text => QuitButtonText = text, tooltip => QuitButtonToolTip = tooltip, language);
             }
@@ -61,7 +61,7 @@ namespace A4Survey.Models
                 var isTop = position == ThemeElementDisplayPosition.Top;
                 var navbarElement = isTop ? ThemeElementType.NavigationBarTop : ThemeElementType.NavigationBarBottom;
                 var navbarButtonType = isTop ? theme.NavigationBarTopType : theme.NavigationBarBottomType;
-                var navbarPosition = isTop ? ThemeElementType.NavigationBarPositionTop : ThemeElementType.NavigationBarPositionBottom;
+                var navbarPosition = isTop ? ThemeElementType.NavigationBarTopContainer : ThemeElementType.NavigationBarBottomContainer;
                 var themeProperties = new ThemeManager(theme, false).GetThemeProperties(navbarPosition);
                 // No default is given here, so HorizontalPosition can be null when float is unset.
                 HorizontalPosition = themeProperties.GetPropertyValue("float");
@@ -74,24 +74,24 @@ namespace A4Survey.Models
                 {
                     NavigationBarDisplay = "none";
                 }
-                SetModuleButton(theme, navbarButtonType, navbarElement.ToString(), ThemeDefaultTextItem.Back, ThemeDefaultTextItem.BackTooltip,
+                SetModuleButton(theme, navbarButtonType, navbarElement.ToString(), ThemeDefaultTextItem.BackButton, ThemeDefaultTextItem.BackTooltip,
                     display => BackButtonDisplay = display, displayImage => BackButtonImageDisplay = displayImage, imageUrl => BackButtonImageURL = imageUrl,
                     text => BackButtonText = text, tooltip => BackButtonToolTip = tooltip, language);
 
-                SetModuleButton(theme, navbarButtonType, navbarElement.ToString(), ThemeDefaultTextItem.Next, ThemeDefaultTextItem.NextTooltip,
+                SetModuleButton(theme, navbarButtonType, navbarElement.ToString(), ThemeDefaultTextItem.NextButton, ThemeDefaultTextItem.NextTooltip,
                     display => NextButtonDisplay = display, displayImage => NextButtonImageDisplay = displayImage, imageUrl => NextButtonImageURL = imageUrl,
                     text => NextButtonText = text, tooltip => NextButtonToolTip = tooltip, language);
 
 
-                SetModuleButton(theme, navbarButtonType, navbarElement.ToString(), ThemeDefaultTextItem.Quit, ThemeDefaultTextItem.QuitTooltip,
+                SetModuleButton(theme, navbarButtonType, navbarElement.ToString(), ThemeDefaultTextItem.QuitButton, ThemeDefaultTextItem.QuitTooltip,
                     display => QuitButtonDisplay = display, displayImage => QuitButtonImageDisplay = displayImage, imageUrl => QuitButtonImageURL = imageUrl,
                     text => QuitButtonText = text, tooltip => QuitButtonToolTip = tooltip, language);
 
-                SetModuleButton(theme, navbarButtonType, navbarElement.ToString(), ThemeDefaultTextItem.Clear, ThemeDefaultTextItem.ClearTooltip,
+                SetModuleButton(theme, navbarButtonType, navbarElement.ToString(), ThemeDefaultTextItem.ClearButton, ThemeDefaultTextItem.ClearTooltip,
                     display => ClearButtonDisplay = display, displayImage => ClearButtonImageDisplay = displayImage, imageUrl => ClearButtonImageURL = imageUrl,
                     text => ClearButtonText = text, tooltip => ClearButtonToolTip = tooltip, language);
 
-                SetModuleButton(theme, navbarButtonType, navbarElement.ToString(), ThemeDefaultTextItem.Terminate, ThemeDefaultTextItem.TerminateTooltip,
+                SetModuleButton(theme, navbarButtonType, navbarElement.ToString(), ThemeDefaultTextItem.TerminateButton, ThemeDefaultTextItem.TerminateTooltip,
                     display => TerminateButtonDisplay = display, displayImage => TerminateButtonImageDisplay = displayImage, imageUrl => TerminateButtonImageURL = imageUrl,
                     text => TerminateButtonText = text, tooltip => TerminateButtonToolTip = tooltip, language);
             }
