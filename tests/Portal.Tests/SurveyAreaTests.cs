@@ -127,5 +127,30 @@ namespace Portal.Tests
             model.LoginPageUrl = "https://127.0.0.1/login";
             Assert.Empty(Errors(model));
         }
+
+        // Job 23: the question editor's choice list shows the columns each question type uses (the types named as
+        // this version's QuestionTypes).
+        [Fact]
+        public void ChoiceListColumnsFollowTheQuestionType()
+        {
+            var carrousel = new ChoiceListChoiceDisplay(null, new Torrira.SAT.DAL.Entities.QuestionType { Name = "Carrousel" }, "ChoiceTypes");
+            Assert.True(carrousel.DisplayColorColumn);
+            Assert.True(carrousel.DispalyChoiceGridAnswerTypeOption);
+            Assert.False(carrousel.DisplayHeaderColumn);
+            Assert.False(carrousel.DisplayDefaultColumn);
+
+            var checkBox = new ChoiceListChoiceDisplay(null, new Torrira.SAT.DAL.Entities.QuestionType { Name = "CheckBox" }, "ChoiceTypes");
+            Assert.True(checkBox.DisplayExclusiveColumn);
+            Assert.True(checkBox.DisplayHeaderColumn);
+            Assert.True(checkBox.DisplayDefaultColumn);
+            Assert.True(checkBox.DisplayOpenEndDisplayWhenColumn);
+            Assert.False(checkBox.DisplayColorColumn);
+
+            // A drill down shows the open end column whatever its group, but not its "display when" column.
+            var drillDown = new ChoiceListChoiceDisplay(null, new Torrira.SAT.DAL.Entities.QuestionType { Name = "DrillDown" }, "SystemTypes");
+            Assert.True(drillDown.DisplayOpenEndColumn);
+            Assert.False(drillDown.DisplayOpenEndDisplayWhenColumn);
+            Assert.True(drillDown.DisplayAvailableChoiceColumn);
+        }
     }
 }
