@@ -9,14 +9,11 @@ using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;
 using Torrira.Service;
-using CommandCenter.WebAPI.Extensions;
-using CommandCenter.WebAPI.Helpers;
 using Evsano.Framework.Security;
 using Torrira.Data;
 using Torrira.Common.DateAndTime;
 using System.Data.SqlClient;
 using CommandCenter.API.Definition.Statistics;
-using LiveSession = Torrira.Common.Monitoring.LiveSession;
 
 
 namespace CommandCenter.WebAPI.Controllers.Diagnostics
@@ -79,7 +76,7 @@ namespace CommandCenter.WebAPI.Controllers.Diagnostics
                 ) ) SELECT * from #logtable;   drop table #logtable"
             ;
             var dt = new DataTable();
-            using (SqlConnection conn = BaseBusinessClass.GetSystemDBConnection() as SqlConnection)
+            using (SqlConnection conn = Torrira.Service.ProviderFactory.Instance.GetSystemDBConnection() as SqlConnection)
             {
                 conn.Open();
                 using (SqlCommand cmd = new SqlCommand(query, conn))

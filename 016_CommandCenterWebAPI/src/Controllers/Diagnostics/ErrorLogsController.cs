@@ -11,20 +11,13 @@ using System.Web.Http.Description;
 using Evsano.Framework.Security;
 using System.Data.SqlClient;
 using System.Data.Common;
-using Torrira.Business.Main;
 using Torrira.Data;
 using Torrira.Data.ReportGenerator;
 using Torrira.Service;
 using Torrira.Common.DateAndTime;
 using Torrira.Common.Logging;
 using CommandCenter.WebAPI.Converters;
-using CommandCenter.WebAPI.Converters.DateTime;
 using CommandCenter.WebAPI.Converters.Projects;
-using CommandCenter.WebAPI.Converters.Statistics;
-using CommandCenter.WebAPI.Extensions;
-using CommandCenter.WebAPI.Helpers;
-using CommandCenter.API.Extensions;
-using LiveSession = Torrira.Common.Monitoring.LiveSession;
 
 
 namespace CommandCenter.WebAPI.Controllers.Diagnostics

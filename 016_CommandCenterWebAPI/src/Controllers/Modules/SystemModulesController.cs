@@ -7,7 +7,6 @@ using System.Web.Http;
 using System.Web.Http.Description;
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition.Projects;
-using CommandCenter.API.Definition.Security;
 using DirectoryServer;
 using DirectoryServer.ProjectManagement;
 using DirectoryServer.ProjectManagement.Module.System;
@@ -15,7 +14,6 @@ using CommandCenter.WebAPI.Converters;
 using CommandCenter.API.Definition;
 using CommandCenter.API.Enums;
 using CommandCenter.WebAPI.Filters;
-using Torrira.Data.DataAccessLayer;
 
 namespace CommandCenter.WebAPI.Controllers.Modules
 {

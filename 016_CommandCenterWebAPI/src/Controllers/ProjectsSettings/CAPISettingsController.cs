@@ -7,8 +7,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
-using Torrira.Business.Project;
-using Torrira.Common.Data;
 using Torrira.CommandCenter.Data;
 using Torrira.Data;
 

@@ -10,7 +10,6 @@ using CommandCenter.API.Definition.Settings;
 using CommandCenter.API.Enums;
 using CommandCenter.WebAPI.Converters;
 using CommandCenter.WebAPI.Filters;
-using Torrira.Business.Project;
 using Torrira.Data;
 
 namespace CommandCenter.WebAPI.Controllers.ProjectsSettings

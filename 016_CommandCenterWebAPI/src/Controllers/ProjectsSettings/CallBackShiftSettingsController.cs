@@ -1,7 +1,6 @@
 using CommandCenter.API.Definition.Settings;
 using Evsano.Framework.Security;
 using CommandCenter.WebAPI.Filters;
-using Torrira.Business.Project;
 using System;
 using System.Net;
 using System.Net.Http;

@@ -1,4 +1,3 @@
-using Evsano.Framework.Globalization;
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition;
 using CommandCenter.API.Definition.Respondents;
@@ -12,11 +11,8 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
-using Torrira.Business.Respondents.ChangeManager;
 using Torrira.Data;
 using Torrira.Data.BusinessProcess;
-using Torrira.Data.BusinessProcess.RespondentsManager;
-using Torrira.Service.Internationalization;
 using BrowseDetailsEnum = Torrira.Data.BrowseDetailsEnum;
 
 namespace CommandCenter.WebAPI.Controllers.Respondents

@@ -1,4 +1,3 @@
-using Evsano.Framework.Globalization;
 using Evsano.Framework.Security;
 using CommandCenter.API.Definition;
 using CommandCenter.API.Definition.Browse;
@@ -11,10 +10,8 @@ using System.Data;
 using System.Linq;
 using System.Net.Http;
 using System.Web.Http;
-using Torrira.Business.Respondents.BrowseView;
 using Torrira.Configuration;
 using Torrira.Data;
-using Torrira.Service.Internationalization;
 using BrowseDetailsEnum = Torrira.Data.BrowseDetailsEnum;
 
 namespace CommandCenter.WebAPI.Controllers.Respondents

@@ -10,7 +10,6 @@ using CommandCenter.WebAPI.Converters;
 using Torrira.Service;
 using Torrira.Task.BaseLib;
 using Torrira.Resources.ResourceManager;
-using Torrira.Service.DirectoryServer;
 
 namespace CommandCenter.WebAPI.Controllers.Tasks
 {
