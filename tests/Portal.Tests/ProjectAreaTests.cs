@@ -7,6 +7,7 @@ using A4Survey.Areas.TaskSchedule.Models;
 using Evsano.API.Enums;
 using Evsano.API.Projects;
 using Evsano.API.TaskSchedule.DTO;
+using System.Web.Mvc;
 using Xunit;
 
 namespace Portal.Tests
@@ -77,6 +78,30 @@ namespace Portal.Tests
             Assert.Equal("Monday,Friday", saved.SelectedRecurDays);
             Assert.Equal("", saved.SelectedRecurMonths);
             Assert.Null(saved.EndDateTime);
+        }
+
+        // The schedule editor refuses an end earlier than the start and shows the form again, before
+        // anything is saved; a disabled end date is dropped first.
+        [Fact]
+        public void ScheduleEditorRefusesAnEndBeforeTheStartWithoutSaving()
+        {
+            var controller = new A4Survey.Controllers.Project.TaskSchedules.TaskSchedulesController();
+            var schedule = Schedule(RecurrenceTypeEnum.RecurByDay);
+            schedule.DisableEndDateTime = false;
+            schedule.EndDateTime = schedule.StartDateTime.Value.AddDays(-1);
+
+            var result = Assert.IsType<ViewResult>(controller.EditTaskSchedule(schedule));
+
+            Assert.Same(schedule, result.Model);
+            Assert.Equal(Resources.ErrorMessages.EndDateSmallerThanStartDate, controller.ModelState["EndDateTime"].Errors.Single().ErrorMessage);
+
+            var open = Schedule(RecurrenceTypeEnum.RecurByDay);
+            open.EndDateTime = open.StartDateTime.Value.AddDays(-1);
+            var second = new A4Survey.Controllers.Project.TaskSchedules.TaskSchedulesController();
+            second.ModelState.AddModelError("ScheduleName", "taken");
+            second.EditTaskSchedule(open);
+            Assert.Null(open.EndDateTime);
+            Assert.False(second.ModelState.ContainsKey("EndDateTime"));
         }
 
         [Fact]
