@@ -27,7 +27,6 @@ namespace ASP {
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
-    using WebMatrix.Data;
     
     #line 4 "..\..\Areas\Survey\Views\Questionnaire\EditorsStructure\DateEditor.cshtml"
     using A4Survey;

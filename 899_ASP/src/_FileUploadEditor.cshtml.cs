@@ -14,7 +14,6 @@ namespace ASP
     using System.Web.WebPages;
     
     #line 1 "E:\Projects\A4Survey\Areas\Survey\Views\Questionnaire\Editors\_FileUploadEditor.cshtml"
-    using A4Survey.Areas.Survey.Controllers;
     
     #line default
     #line hidden
@@ -28,13 +27,11 @@ namespace ASP
     using System.Web;
     
     #line 3 "E:\Projects\A4Survey\Areas\Survey\Views\Questionnaire\Editors\_FileUploadEditor.cshtml"
-    using Evsano.API.Helpers.Common;
     
     #line default
     #line hidden
     
     #line 4 "E:\Projects\A4Survey\Areas\Survey\Views\Questionnaire\Editors\_FileUploadEditor.cshtml"
-    using Evsano.Model.Common;
     
     #line default
     #line hidden

@@ -16,7 +16,6 @@ namespace ASP
     using System.Web.WebPages;
     
     #line 1 "E:\Projects\A4Survey\Areas\Survey\Views\Questionnaire\Editors\_HeatMapEditor.cshtml"
-    using A4Survey.Areas.Survey.Controllers;
     
     #line default
     #line hidden
@@ -31,13 +30,11 @@ namespace ASP
     using System.Web;
     
     #line 3 "E:\Projects\A4Survey\Areas\Survey\Views\Questionnaire\Editors\_HeatMapEditor.cshtml"
-    using Evsano.API.Helpers.Common;
     
     #line default
     #line hidden
     
     #line 4 "E:\Projects\A4Survey\Areas\Survey\Views\Questionnaire\Editors\_HeatMapEditor.cshtml"
-    using Evsano.Model.Common;
     
     #line default
     #line hidden

@@ -4,12 +4,7 @@ namespace ASP {
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
     using A4Survey.Areas.Survey.Models;
-    using A4Survey.Code;
-    using Evsano.Resources.Language;
-    using Evsano.Resources.Language.Localizer;
     using A4Survey;
-    using Evsano.API.Model.Trend.Filter;
-    using Evsano.API.Model;
     using Evsano.API.Settings;
 
     /// <summary>

@@ -17,19 +17,16 @@ using A4Survey.Areas.Survey.Models;
 #line hidden
     
     #line 16 "..\..\Areas\Survey\Views\Questionnaire\Editors\_DateEditor.cshtml"
-using A4Survey.Code;
 
 #line default
 #line hidden
     
     #line 17 "..\..\Areas\Survey\Views\Questionnaire\Editors\_DateEditor.cshtml"
-using Evsano.Resources.Language;
 
 #line default
 #line hidden
     
     #line 18 "..\..\Areas\Survey\Views\Questionnaire\Editors\_DateEditor.cshtml"
-using Evsano.Resources.Language.Localizer;
 
 #line default
 #line hidden
@@ -41,13 +38,11 @@ using A4Survey;
 #line hidden
     
     #line 20 "..\..\Areas\Survey\Views\Questionnaire\Editors\_DateEditor.cshtml"
-using Evsano.API.Model.Trend.Filter;
 
 #line default
 #line hidden
     
     #line 21 "..\..\Areas\Survey\Views\Questionnaire\Editors\_DateEditor.cshtml"
-using Evsano.API.Model;
 
 #line default
 #line hidden
@@ -59,19 +54,16 @@ using Evsano.API.Settings;
 #line hidden
     
     #line 23 "..\..\Areas\Survey\Views\Questionnaire\Editors\_DateEditor.cshtml"
-using Evsano.API.Model.Identity;
 
 #line default
 #line hidden
     
     #line 24 "..\..\Areas\Survey\Views\Questionnaire\Editors\_DateEditor.cshtml"
-using Evsano.API.Model.SettingsDataAnalysis;
 
 #line default
 #line hidden
     
     #line 25 "..\..\Areas\Survey\Views\Questionnaire\Editors\_DateEditor.cshtml"
-using Evsano.Utility;
 
 #line default
 #line hidden
@@ -83,13 +75,11 @@ using Evsano.Resources;
 #line hidden
     
     #line 27 "..\..\Areas\Survey\Views\Questionnaire\Editors\_DateEditor.cshtml"
-using Evsano.Model.Statistical.Structure;
 
 #line default
 #line hidden
     
     #line 28 "..\..\Areas\Survey\Views\Questionnaire\Editors\_DateEditor.cshtml"
-using Evsano.Model.Statistical.Utilities;
 
 #line default
 #line hidden

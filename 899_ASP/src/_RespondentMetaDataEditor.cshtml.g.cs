@@ -63,7 +63,6 @@ namespace ASP
     using A4Survey.Areas.Survey.Models;
     
     #line 11 "C:\Torrira\Develop\AcuityNextV2\source\A4Web2\Areas\Survey\Views\Questionnaire\Editors\_RespondentMetaDataEditor.cshtml"
-    using A4Survey.Controls;
     
     #line default
     #line hidden

@@ -1246,7 +1246,7 @@ WriteLiteral(">\r\n");
                 entityType = "Project", 
                 entityId = Model.ProjectId,
                 criterion = Model.Criterion,
-                filterType = CaseFilterTypeEnum.AppliedFilter
+                filterType = CaseFilterTypeEnum.Browse
             });
 
             

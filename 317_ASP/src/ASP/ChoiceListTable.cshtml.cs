@@ -20,12 +20,9 @@ namespace ASP
     using System.Xml.XPath;
     using MelviVio.Web.Controls;
     using Evsano.Framework;
-    using Evsano.Account;
-    using Evsano.Web.Controls;
     using System.Web.Optimization;
     
     #line 6 "..\..\Areas\Survey\Views\Questionnaire\ChoiceListTable.cshtml"
-    using Evsano.Convert;
     
     #line default
     #line hidden
@@ -36,24 +33,18 @@ namespace ASP
     
     #line default
     #line hidden
-    using Evsano.Security;
-    using Evsano.Mail;
-    using Torrira.SMTP;
     
     #line 4 "..\..\Areas\Survey\Views\Questionnaire\ChoiceListTable.cshtml"
-    using A4Survey.Class;
     
     #line default
     #line hidden
     
     #line 2 "..\..\Areas\Survey\Views\Questionnaire\ChoiceListTable.cshtml"
-    using A4Survey.Mvc.ActionResults;
     
     #line default
     #line hidden
     
     #line 3 "..\..\Areas\Survey\Views\Questionnaire\ChoiceListTable.cshtml"
-    using A4Survey.Models.Questions;
     
     #line default
     #line hidden

@@ -14,7 +14,6 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using Evsano.Resources;
-    using A4Survey.Areas.Survey.Controllers;
     using A4Survey.Areas.Survey.Models;
     
     /// <summary>

@@ -19,32 +19,27 @@ namespace ASP
     using MelviVio.Web.Controls;
     
     #line 1 "..\..\Areas\Survey\Views\Questionnaire\Controls\_NpsFeedbackQuestion.cshtml"
-    using MelviVio.Bll.BackOffice;
     
     #line default
     #line hidden
     
     #line 2 "..\..\Areas\Survey\Views\Questionnaire\Controls\_NpsFeedbackQuestion.cshtml"
-    using MelviVio.Bll.Routing;
     
     #line default
     #line hidden
     
     #line 3 "..\..\Areas\Survey\Views\Questionnaire\Controls\_NpsFeedbackQuestion.cshtml"
-    using Torrira.XDocumentO;
     
     #line default
     #line hidden
     using Resources;
     
     #line 4 "..\..\Areas\Survey\Views\Questionnaire\Controls\_NpsFeedbackQuestion.cshtml"
-    using MelviVio.Web.Areas.Survey.Controllers;
     
     #line default
     #line hidden
     
     #line 5 "..\..\Areas\Survey\Views\Questionnaire\Controls\_NpsFeedbackQuestion.cshtml"
-    using MelviVio.Web.Areas.Survey.Models;
     
     #line default
     #line hidden
