@@ -28,10 +28,10 @@ namespace A4Survey.Models
     {
         public PreviewZoneModel(int surveyId, List<IQuestion> questions, int displayBlockId, ITheme theme, bool displayBlockThemeOverridden, string language)
         {
-            // The manager and the TextLeft properties are read first because the page position,
+            // The manager and the PageSetup properties are read first because the page position,
             // the container width and, for theme 0, the frames all come from them.
             Manager = new ThemeManager(theme, false);
-            ThemeProperties properties = Manager.GetThemeProperties(ThemeElementType.TextLeft);
+            ThemeProperties properties = Manager.GetThemeProperties(ThemeElementType.PageSetup);
             
             // When questions is null, Questions stays null instead of becoming an empty array.
             // Views have to allow for that.
@@ -72,7 +72,7 @@ namespace A4Survey.Models
             }
             // The translated error-message text is treated as an image URL. When it is empty, only
             // the hidden toggle class is set and the image source stays null.
-            string errorMessageUrl = LookAndFeelHelpers.GetTranslatableText(theme, ThemeDefaultTextItem.ErrorMessage, language, false);
+            string errorMessageUrl = LookAndFeelHelpers.GetTranslatableText(theme, ThemeDefaultTextItem.ErrorMessageImage, language, false);
             if (String.IsNullOrEmpty(errorMessageUrl))
             {
                 ErrorMessageImageClass = "errorMessage mustToggle hidden";
@@ -193,7 +193,7 @@ namespace A4Survey.Models
         /// </summary>
         private string GetSurveyTitle(int surveyId, ITheme theme, string language)
         {
-            var titleString = LookAndFeelHelpers.GetTranslatableText(theme, ThemeDefaultTextItem.PageTitle, language, true);
+            var titleString = LookAndFeelHelpers.GetTranslatableText(theme, ThemeDefaultTextItem.SurveyTitle, language, true);
 
             if (A4Survey.StateManagement.Context.Current.Session.ClientId != 0 && surveyId != 0 && string.IsNullOrEmpty(titleString))
             {

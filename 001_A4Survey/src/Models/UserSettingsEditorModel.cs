@@ -111,7 +111,7 @@ namespace A4Survey.Models
 
 		[DataType(DataType.Password)]
 		[Display(Name = "ConfirmPassword", ResourceType = typeof(Labels))]
-		[Compare("Password", ErrorMessageResourceType = typeof(ErrorMessages), ErrorMessageResourceName = "PasswordConfirmationDoNotMatch")]
+		[System.ComponentModel.DataAnnotations.Compare("Password", ErrorMessageResourceType = typeof(ErrorMessages), ErrorMessageResourceName = "PasswordConfirmationDoNotMatch")]
 		public string PasswordConfirmation { get; set; }
 
 		public bool DisplayUseADAuthentication { get; set; }

@@ -122,5 +122,10 @@ namespace Evsano.API.MultiMode
         /// permission (the command center's rights are matched by name).
         /// </summary>
         ViewInstallation = 79,
+        /// <summary>
+        /// Access to the data of a kind of report, as the portal's project reports page names the
+        /// permission (matched by name).
+        /// </summary>
+        DataAccess = 80,
     };
 }

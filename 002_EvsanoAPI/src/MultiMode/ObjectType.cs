@@ -129,5 +129,9 @@ namespace Evsano.API.MultiMode
         /// A portal survey, as the portal's security helper asks for its permissions.
         /// </summary>
         Survey = 123,
+        /// <summary>
+        /// Creating reports, as the portal's project reports page asks for the right (new value).
+        /// </summary>
+        ReportingCreation = 124,
     };
 }

@@ -23,7 +23,7 @@ namespace A4Survey.Controllers.Library
     /// <summary>
     /// Defines all the routes for the multimedia gallery
     /// </summary>
-    [LibraryAuthorizationFilter(Libraries.All)]
+    [LibraryAuthorizationFilter(Libraries.ViewImageLibrary)]
     public class MultimediaGalleryController : Controller
     {
         /// <summary>
@@ -37,7 +37,7 @@ namespace A4Survey.Controllers.Library
             var model = new MultimediaModel
             {
                 WebPath = path,
-                CanModify = DataContext.Current.Security.HasPermission(Libraries.Multimedia, Session.User.Id)
+                CanModify = DataContext.Current.Security.HasPermission(Libraries.ModifyImageLibrary, Session.User.Id)
             };
 
             return View(model);
@@ -145,7 +145,7 @@ namespace A4Survey.Controllers.Library
         /// <param name="externalUrl"></param>
         /// <param name="addNew"></param>
         /// <returns></returns>
-        [LibraryAuthorizationFilter(Libraries.Multimedia)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         public RedirectToRouteResult UploadNewMedia(
             string name,
             string description,
@@ -183,7 +183,7 @@ namespace A4Survey.Controllers.Library
         /// <param name="externalUrl"></param>
         /// <param name="addNew"></param>
         /// <returns></returns>
-        [LibraryAuthorizationFilter(Libraries.Multimedia)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         public RedirectToRouteResult UpdateMedia(
             int fileId,
             string name,
@@ -231,7 +231,7 @@ namespace A4Survey.Controllers.Library
         /// Success variable set to true or an Exception with the specified 
         /// message wether the deletion succeeded
         /// </returns>
-        [LibraryAuthorizationFilter(Libraries.Multimedia)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         public JsonNetActionResult DeleteItems(int[] fileIds)
         {
             DataContext.Current.Multimedia.DeleteFiles(fileIds, Session.User.Id);
@@ -247,7 +247,7 @@ namespace A4Survey.Controllers.Library
         /// Success variable set to true or an Exception with the specified 
         /// message wether the deletion succeeded
         /// </returns>
-        [LibraryAuthorizationFilter(Libraries.Multimedia)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         public JsonNetActionResult DeleteCategoryItems(int[] categoryIds)
         {
             try
@@ -272,7 +272,7 @@ namespace A4Survey.Controllers.Library
         /// Success variable set to true or an Exception with the specified 
         /// message wether the update succeeded
         /// </returns>
-        [LibraryAuthorizationFilter(Libraries.Multimedia)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         public JsonNetActionResult UpdateItemsCategory(int[] itemIds, int categoryId)
         {
             try
@@ -294,7 +294,7 @@ namespace A4Survey.Controllers.Library
         /// <returns>
         /// Success variable set to true
         /// </returns>
-        [LibraryAuthorizationFilter(Libraries.Multimedia)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         public JsonNetActionResult CreateCategory(string name)
         {
             DataContext.Current.Multimedia.CreateCategory(name);
@@ -335,7 +335,7 @@ namespace A4Survey.Controllers.Library
         /// <returns>
         /// Success variable set to true
         /// </returns>
-        [LibraryAuthorizationFilter(Libraries.Multimedia)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         public JsonNetActionResult UpdateCategoryName(int categoryId, string name)
         {
             DataContext.Current.Multimedia.UpdateCategory(categoryId, name);

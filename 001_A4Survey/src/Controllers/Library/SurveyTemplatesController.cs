@@ -1,14 +1,11 @@
 using Evsano.API.Library;
 using Evsano.Data.DataGrid;
-using Evsano.Data.MultiMode;
 using A4Survey.Filters;
 using A4Survey.Helpers;
 using A4Survey.Models;
 using Evsano.API.DTO;
 using Evsano.API.Entities;
 using Evsano.API.Enums.Security;
-using Evsano.API.Enums.Survey;
-using Evsano.API.Enums.SurveyEngine;
 using Evsano.API.Themes;
 using Evsano.Data;
 using System;
@@ -19,10 +16,6 @@ using A4Survey.Areas.Library.Models;
 using A4Survey.Results;
 using Resources;
 using Torrira.SAT.BLL;
-using Torrira.SAT.BLL.Controllers;
-using Torrira.SAT.BLL.Helpers.Theme;
-using Torrira.SAT.BLL.Language.SurveyEngine;
-using Torrira.SAT.BLL.Library.Models;
 using Evsano.Framework;
 
 namespace A4Survey.Controllers.Library
@@ -31,14 +24,14 @@ namespace A4Survey.Controllers.Library
     /// Every action needs the template library permission; actions that change data also carry the
     /// modify filter.
     /// </summary>
-    [LibraryAuthorizationFilter(Libraries.SurveyTemplates)]
+    [LibraryAuthorizationFilter(Libraries.ViewSurveyTemplateLibrary)]
     public class SurveyTemplatesController : Controller
     {
         public ActionResult Index()
         {
             var model = new SurveyTemplateModel
             {
-                CanModify = DataContext.Current.Security.HasPermission(Libraries.SurveyTemplates_Modify, Session.User.Id)
+                CanModify = DataContext.Current.Security.HasPermission(Libraries.ModifySurveyTemplateLibrary, Session.User.Id)
             };
             return View(model);
         }
@@ -173,7 +166,7 @@ namespace A4Survey.Controllers.Library
            return new JsonNetActionResult(new { success = theme != null });
         }
 
-        [LibraryAuthorizationFilter(Libraries.SurveyTemplates_Modify)]
+        [LibraryAuthorizationFilter(Libraries.ModifySurveyTemplateLibrary)]
         public JsonNetActionResult UpdateItemsCategory(int[] itemIds, int categoryId)
         {
             try
@@ -191,7 +184,7 @@ namespace A4Survey.Controllers.Library
          
         }
 
-        [LibraryAuthorizationFilter(Libraries.SurveyTemplates_Modify)]
+        [LibraryAuthorizationFilter(Libraries.ModifySurveyTemplateLibrary)]
         public JsonNetActionResult UpdateItemProperties(int categoryId, string name,int themeId)
         {
             try
@@ -222,7 +215,7 @@ namespace A4Survey.Controllers.Library
             return new JsonNetActionResult(result);
         }
 
-        [LibraryAuthorizationFilter(Libraries.SurveyTemplates_Modify)]
+        [LibraryAuthorizationFilter(Libraries.ModifySurveyTemplateLibrary)]
         public JsonNetActionResult DeleteItems(int[] itemIds)
         {
           DataContext.Current.Theme.DeleteLibraryThemes(itemIds);
@@ -236,7 +229,7 @@ namespace A4Survey.Controllers.Library
             return new JsonNetActionResult(result);
         }
 
-        [LibraryAuthorizationFilter(Libraries.SurveyTemplates_Modify)]
+        [LibraryAuthorizationFilter(Libraries.ModifySurveyTemplateLibrary)]
         public JsonNetActionResult CreateCategory(string name)
         {
             DataContext.Current.Theme.CreateCategory(name);
@@ -247,7 +240,7 @@ namespace A4Survey.Controllers.Library
         /// Every failure during delete is reported as "category still contains items", whatever its
         /// real cause was.
         /// </summary>
-        [LibraryAuthorizationFilter(Libraries.SurveyTemplates_Modify)]
+        [LibraryAuthorizationFilter(Libraries.ModifySurveyTemplateLibrary)]
         public JsonNetActionResult DeleteCategoryItems(int[] categoryIds)
         {
             try
@@ -265,7 +258,7 @@ namespace A4Survey.Controllers.Library
 
         }
 
-        [LibraryAuthorizationFilter(Libraries.SurveyTemplates_Modify)]
+        [LibraryAuthorizationFilter(Libraries.ModifySurveyTemplateLibrary)]
         public JsonNetActionResult UpdateCategoryName(int categoryId, string name)
         {
             DataContext.Current.Theme.UpdateCategoryName(categoryId, name);

@@ -206,8 +206,8 @@ namespace A4Survey.Areas.Project.Models
             {
                 IList<ImportationDataMapModel> maps = JsonConvert.DeserializeObject<IList<ImportationDataMapModel>>(this.ImportationDataMapJson);
                 dto.ImportationDataMap = new List<ImportationDataMapDTO>();
-                // Rows marked Removed on the page are left out; any other state is converted.
-                foreach (ImportationDataMapModel importationDataMapModel in maps.Where(importationDataMapModel => importationDataMapModel.ObjectState != ObjectState.Removed))
+                // Rows marked Deleted on the page are left out; any other state is converted.
+                foreach (ImportationDataMapModel importationDataMapModel in maps.Where(importationDataMapModel => importationDataMapModel.ObjectState != ObjectState.Deleted))
                 {
                     dto.ImportationDataMap.Add(importationDataMapModel.Convert(this.Adaptor));
                 }
@@ -313,7 +313,7 @@ namespace A4Survey.Areas.Project.Models
         public string FileServerPath { get; set; }
 
         /// <summary>
-        /// True when a JSON mapping is present, even one whose rows are all marked Removed.
+        /// True when a JSON mapping is present, even one whose rows are all marked Deleted.
         /// </summary>
         public bool HasMappingFields => !string.IsNullOrWhiteSpace(this.ImportationDataMapJson);
 

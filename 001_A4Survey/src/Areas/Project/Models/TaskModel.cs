@@ -12,7 +12,7 @@ namespace A4Survey.Areas.Project.Models
     {
 
         /// <summary>
-        /// Chains to the parameterless constructor first, so ReadOnly and Waiting status are set
+        /// Chains to the parameterless constructor first, so ReadOnly and Pending status are set
         /// before both configurations are built for the given type.
         /// </summary>
         public TaskModel(DtsTypes dtsType)
@@ -27,7 +27,7 @@ namespace A4Survey.Areas.Project.Models
         public TaskModel()
         {
             ReadOnly = false;
-            TaskStatus = TaskStatusEnum.Waiting;
+            TaskStatus = TaskStatusEnum.Pending;
         }
 
         public TaskModel(TaskDTO dto) : this()
@@ -129,7 +129,7 @@ namespace A4Survey.Areas.Project.Models
 
         public string DtsTypeLabel
         {
-            get { return DtsType.GetEnumLabel(); }
+            get { return EnumHelper.GetEnumLabel(DtsType); }
         }
 
         public TaskTypesEnum TaskType

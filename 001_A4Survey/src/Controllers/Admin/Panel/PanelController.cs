@@ -4,7 +4,6 @@ using System.Transactions;
 using System.Web.Mvc;
 using A4Survey.Areas.Admin.Models;
 using A4Survey.Areas.Panel.Models;
-using A4Survey.Areas.Survey.Controllers;
 using A4Survey.Areas.Survey.Models;
 using A4Survey.Filters;
 using A4Survey.Helpers;
@@ -12,21 +11,15 @@ using A4Survey.Models;
 using A4Survey.Results;
 using Evsano.API.DTO;
 using Evsano.Data;
-using Evsano.Data.EntityFramework;
 using Evsano.Model.Panel;
 using Evsano.Data.Facades.Security;
-using Torrira.A4Panel.Core.Exports;
 using Torrira.Diagnostic;
 using Torrira.Util;
 using Torrira.A4Panel.Services;
 using A4Survey.Controllers;
-using Torrira.A4Panel.Behaviour.Compression;
-using Torrira.A4Panel.Behaviour;
-using A4Survey.Filters.Panel;
 using Torrira.A4Panel.Core;
 using Evsano.Data.Facades.Licensing;
 using Evsano.Data.Facades.Survey;
-using Torrira.A4Panel.Services.Services;
 
 namespace A4Survey.Controllers.Admin.Panel
 {

@@ -1333,7 +1333,7 @@ namespace A4Survey.Controllers.Project.Data
 		#endregion
 		#region Misc
 
-		public IEnumerable<MultiModeVariableDTO> GetQuestions(int projectId, OpenEndQuestionIncludeType type = OpenEndQuestionIncludeType.AllButOpenEnds)
+		public IEnumerable<MultiModeVariableDTO> GetQuestions(int projectId, OpenEndQuestionIncludeType type = OpenEndQuestionIncludeType.No)
 		{
 			var project = MultiModeContext.Current.Project.GetProject(projectId);
 			return MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, false, type, QuestionSelectorType.Question, false, false, projectId, true);
@@ -1384,7 +1384,7 @@ namespace A4Survey.Controllers.Project.Data
 			if (!string.IsNullOrWhiteSpace(selectedQuestions))
 			{
 				var project = MultiModeContext.Current.Project.GetProject(projectId);
-				var allQuestions = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, false, OpenEndQuestionIncludeType.AllButOpenEnds, QuestionSelectorType.Question, false, false, projectId, true);
+				var allQuestions = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, false, OpenEndQuestionIncludeType.No, QuestionSelectorType.Question, false, false, projectId, true);
 				var questions = selectedQuestions.Split(',').Where(q => allQuestions.Select(v => v.Alias).Contains(q));
 				if (limit > 0)
 					questions = questions.Take(limit);
@@ -1413,7 +1413,7 @@ namespace A4Survey.Controllers.Project.Data
 				UserPageConfigurationType.DataSelectedQuestionsForBrowsePage
 			);
 
-			return View("QuestionsSelector", GetQuestionsSelectorModel(projectId, selectedQuestions, OpenEndQuestionIncludeType.AllButOpenEnds));
+			return View("QuestionsSelector", GetQuestionsSelectorModel(projectId, selectedQuestions, OpenEndQuestionIncludeType.No));
 		}
 
 		public JsonNetActionResult GetBrowsePageConfiguration(int projectId)
@@ -1436,7 +1436,7 @@ namespace A4Survey.Controllers.Project.Data
 				UserPageConfigurationType.DataSelectedQuestionsForResponsesPage
 			);
 
-			return View("QuestionsSelector", GetQuestionsSelectorModel(projectId, selectedQuestions, OpenEndQuestionIncludeType.AllButOpenEnds));
+			return View("QuestionsSelector", GetQuestionsSelectorModel(projectId, selectedQuestions, OpenEndQuestionIncludeType.No));
 		}
 
 		public JsonNetActionResult GetRespondentResponsesConfiguration(int projectId)
@@ -1467,7 +1467,7 @@ namespace A4Survey.Controllers.Project.Data
 			if (!string.IsNullOrWhiteSpace(selectedQuestions))
 			{
 				var project = MultiModeContext.Current.Project.GetProject(projectId);
-				var allQuestions = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, false, OpenEndQuestionIncludeType.AllButOpenEnds, QuestionSelectorType.Question, false, false, projectId, true);
+				var allQuestions = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, false, OpenEndQuestionIncludeType.No, QuestionSelectorType.Question, false, false, projectId, true);
 				var questions = selectedQuestions.Split(',').Where(q => allQuestions.Select(v => v.Alias).Contains(q));
 				if (limit > 0)
 				{

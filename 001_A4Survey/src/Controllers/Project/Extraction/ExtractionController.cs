@@ -293,7 +293,7 @@ namespace A4Survey.Controllers.Project.Extraction
         {
             try
             {
-                MultiModeContext.Current.FileManager[projectId].DeleteFile(fileName, FileTypes.Export);
+                MultiModeContext.Current.FileManager[projectId].DeleteFile(fileName, FileTypes.Exported);
                 return new JsonNetActionResult(new { success = true }, true);
             }
             catch (Exception)
@@ -380,7 +380,7 @@ namespace A4Survey.Controllers.Project.Extraction
             // The name joins project name, task title and the export file type, for example
             // "Survey_Wave1_Export.zip" when the enum prints as "Export". CR and LF are removed
             // because the value goes into a response header.
-            var zipName = InputSanitizer.RemoveCRLFSequences(String.Format("{0}_{1}_{2}.zip", project.Name, taskTitle, FileTypes.Export));
+            var zipName = InputSanitizer.RemoveCRLFSequences(String.Format("{0}_{1}_{2}.zip", project.Name, taskTitle, FileTypes.Exported));
 
             Response.ContentType = "application/x-zip-compressed";
             // The filename is quoted because project names and titles can contain spaces or
@@ -456,7 +456,7 @@ namespace A4Survey.Controllers.Project.Extraction
 
         private Stream GetFileStream(int projectId, string fileName, string taskId = "")
         {
-            return MultiModeContext.Current.FileManager[projectId].GetFileData(fileName, FileTypes.Export, taskId);
+            return MultiModeContext.Current.FileManager[projectId].GetFileData(fileName, FileTypes.Exported, taskId);
         }
     }
 }

@@ -6,6 +6,7 @@ using A4Survey.Areas.Project.Models;
 using A4Survey.Filters;
 using A4Survey.Helpers;
 using Evsano.API.DTO;
+using Evsano.API.MultiMode.DTO;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Security;
 using Evsano.API.Exceptions;
@@ -371,7 +372,7 @@ namespace A4Survey.Controllers.Project.Home
             return View();
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ViewCommandCenterTel)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_TELEPHONYDASHBOARD)]
         public ActionResult Telephony()
         {
             string parameter =
@@ -495,7 +496,7 @@ namespace A4Survey.Controllers.Project.Home
         #endregion
         #region Questionnaires
 
-        [MultiModePermissionFilter(ObjectType.QuestionnaireFolder, ObjectPermission.Read)]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE_FOLDER, ObjectPermission.Read)]
         public ActionResult Questionnaires()
         {
             var folders = MultiModeContext.Current.Questionnaire.GetQuestionnaireFolders();
@@ -504,8 +505,8 @@ namespace A4Survey.Controllers.Project.Home
             {
                 Folders = folders,
                 DisplayFoldersTree = folders.Count() > 1,
-                CanCreateChild = MultiModeContext.Current.Security.HasPermission(ObjectType.Questionnaire, ObjectPermission.Create),
-                CanCreateFolder = MultiModeContext.Current.Security.HasPermission(ObjectType.QuestionnaireFolder, ObjectPermission.Create)
+                CanCreateChild = MultiModeContext.Current.Security.HasPermission(ObjectType.QUESTIONNAIRE, ObjectPermission.Create),
+                CanCreateFolder = MultiModeContext.Current.Security.HasPermission(ObjectType.QUESTIONNAIRE_FOLDER, ObjectPermission.Create)
             };
 
             return View(model);
@@ -557,7 +558,7 @@ namespace A4Survey.Controllers.Project.Home
             return View(model);
         }
 
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.Update, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.Update, "questionnaireId")]
         public ActionResult UpdateQuestionnaire(int questionnaireId)
         {
             UpdateQuestionnaireModel model = new UpdateQuestionnaireModel
@@ -680,13 +681,13 @@ namespace A4Survey.Controllers.Project.Home
             {
                 QuestionnaireId = questionnaireId,
                 QuestionnaireName = questionnaireName,
-                CanUpload = MultiModeContext.Current.Security.HasPermission(questionnaireId, ObjectType.Questionnaire, ObjectPermission.Update)
+                CanUpload = MultiModeContext.Current.Security.HasPermission(questionnaireId, ObjectType.QUESTIONNAIRE, ObjectPermission.Update)
             };
 
             return View(model);
         }
 
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.Update, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.Update, "questionnaireId")]
         public ActionResult UploadIncludeFiles(int questionnaireId)
         {
             UploadIncludeFilesModel model = new UploadIncludeFilesModel
@@ -738,7 +739,7 @@ namespace A4Survey.Controllers.Project.Home
         }
 
         #region Translate
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.USM_CC_USE_TRANSLATION, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.USM_CC_USE_TRANSLATION, "questionnaireId")]
         public ActionResult TranslateMessages(int questionnaireId)
         {
             MultiModeQuestionnaireDTO questionnaire = MultiModeContext.Current.Questionnaire.GetQuestionnaire(questionnaireId);
@@ -777,7 +778,7 @@ namespace A4Survey.Controllers.Project.Home
             return PartialView(messages);
         }
 
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.USM_CC_USE_TRANSLATION, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.USM_CC_USE_TRANSLATION, "questionnaireId")]
         public ActionResult TranslateVariables(int questionnaireId)
         {
             MultiModeQuestionnaireDTO questionnaire = MultiModeContext.Current.Questionnaire.GetQuestionnaire(questionnaireId);
@@ -849,7 +850,7 @@ namespace A4Survey.Controllers.Project.Home
             return PartialView(model);
         }
 
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.USM_CC_USE_TRANSLATION, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.USM_CC_USE_TRANSLATION, "questionnaireId")]
         public ActionResult TranslateScreens(int questionnaireId)
         {
             MultiModeQuestionnaireDTO questionnaire = MultiModeContext.Current.Questionnaire.GetQuestionnaire(questionnaireId);
@@ -904,7 +905,7 @@ namespace A4Survey.Controllers.Project.Home
 
         #region Changes
 
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.Change, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.Change, "questionnaireId")]
         public ActionResult QuestionnaireChanges(int questionnaireId, string questionnaireName)
         {
             QuestionnaireChangesModel model = new QuestionnaireChangesModel()
@@ -1356,7 +1357,7 @@ namespace A4Survey.Controllers.Project.Home
             return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(ControllerContext, "_TranslateMessagesEditor", messages));
         }
 
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.USM_CC_USE_TRANSLATION, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.USM_CC_USE_TRANSLATION, "questionnaireId")]
         public ActionResult UpdateMessages(int questionnaireId, IDictionary<string, string> messages, string language)
         {
             try
@@ -1425,7 +1426,7 @@ namespace A4Survey.Controllers.Project.Home
         }
         #endregion
         #region Changes
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.Change, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.Change, "questionnaireId")]
         public JsonNetGridActionResult GetQuestionnaireChanges(DataTableParamsDTO tableParams, int questionnaireId, int? status = null)
         {
             return new JsonNetGridActionResult(
@@ -1433,7 +1434,7 @@ namespace A4Survey.Controllers.Project.Home
                                                                   (QuestionnaireChangeStatusType?)status));
         }
 
-        [MultiModePermissionFilter(ObjectType.Questionnaire, ObjectPermission.Change, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.Change, "questionnaireId")]
         public JsonNetActionResult CommitQuestionnaireChanges(int questionnaireId, int[] changeIds)
         {
             if (changeIds != null && changeIds.Length != 0)

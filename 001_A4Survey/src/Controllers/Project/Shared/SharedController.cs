@@ -45,7 +45,7 @@ namespace A4Survey.Controllers.Project.Shared
 			bool showSystemVariables = false,
 			int limitRowCount = 10,
 			bool showFilters = false,
-			OpenEndQuestionIncludeType openEndsIncludedType = OpenEndQuestionIncludeType.All,
+			OpenEndQuestionIncludeType openEndsIncludedType = OpenEndQuestionIncludeType.Yes,
 			QuestionSelectorType questionSelectorType = QuestionSelectorType.QuestionText,
 			bool ignorePiiSelectionRestriction = false
 			)
@@ -79,10 +79,10 @@ namespace A4Survey.Controllers.Project.Shared
 			return new JsonNetActionResult(ajaxHeader, true, "G");
 		}
 
-		public JsonNetActionResult GetQuestionsNames(int projectId, bool includeSystemVariables = false, bool onlyQuestions = false, bool onlySystem = false, bool onlyOpenEnds = false, QuestionSelectorType questionSelectorType = QuestionSelectorType.QuestionText, DtsTypes dtsType = DtsTypes.NA)
+		public JsonNetActionResult GetQuestionsNames(int projectId, bool includeSystemVariables = false, bool onlyQuestions = false, bool onlySystem = false, bool onlyOpenEnds = false, QuestionSelectorType questionSelectorType = QuestionSelectorType.QuestionText, DtsTypes dtsType = DtsTypes.None)
 		{
 			var project = MultiModeContext.Current.Project.GetProject(projectId);
-			var includeOpenEnds = OpenEndQuestionIncludeType.All;
+			var includeOpenEnds = OpenEndQuestionIncludeType.Yes;
 
 			// Overwrite the default values based on requested type of data
 			if (onlySystem)
@@ -125,13 +125,13 @@ namespace A4Survey.Controllers.Project.Shared
 		/// <returns></returns>
 		public JsonNetActionResult GetQuestions(int projectId, DataTableParamsDTO tableParams, bool includeSystemVariables = false, bool onlyQuestions = false, bool onlySystem = false,
 														bool onlyOpenEnds = false, QuestionSelectorType questionSelectorType = QuestionSelectorType.QuestionText,
-														bool ignorePiiSelectionRestriction = false, DtsTypes dtsType = DtsTypes.NA)
+														bool ignorePiiSelectionRestriction = false, DtsTypes dtsType = DtsTypes.None)
 		{
 			/* Parameters of note
 			 *	tableParams.selected -> We need to exclude any previously selected questions
 			 */
 			var project = MultiModeContext.Current.Project.GetProject(projectId);
-			var includeOpenEnds = OpenEndQuestionIncludeType.All;
+			var includeOpenEnds = OpenEndQuestionIncludeType.Yes;
 
 			// Overwrite th default values based on requested type of data
 			if (onlyQuestions)
@@ -198,7 +198,7 @@ namespace A4Survey.Controllers.Project.Shared
 		public JsonNetActionResult GetQuestionsForAutoComplete(int projectId, bool includeSystemVariables = false, bool mustHaveChoices = false)
 		{
 			var project = MultiModeContext.Current.Project.GetProject(projectId);
-			var variables = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, includeSystemVariables, OpenEndQuestionIncludeType.All, QuestionSelectorType.QuestionText);
+			var variables = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, includeSystemVariables, OpenEndQuestionIncludeType.Yes, QuestionSelectorType.QuestionText);
 
 			// The autocomplete pair holds the name as both its value and its label. With
 			// mustHaveChoices, only questions with at least one choice are kept.

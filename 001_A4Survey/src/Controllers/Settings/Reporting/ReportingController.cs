@@ -4,8 +4,6 @@ using Evsano.API.Enums;
 using Evsano.API.Exceptions;
 using Evsano.API.Reporting;
 using Evsano.Data;
-using Evsano.Data.API;
-using Evsano.Data.Configuration;
 using Evsano.Data.Facades.Reporting;
 using Evsano.Framework;
 using Evsano.Framework.Configuration;
@@ -27,7 +25,7 @@ using Torrira.Util;
 
 namespace A4Survey.Controllers.Settings.Reporting
 {
-    [ApplicationFeatureFilter(Evsano.API.MultiMode.FeaturePermission.Reporting, Evsano.API.Enums.Security.Features.ClientSecurityModuleReporting)]
+    [ApplicationFeatureFilter(Evsano.API.MultiMode.FeaturePermission.USM_CC_USE_REPORTING, Evsano.API.Enums.Security.Features.ViewReportingSetup)]
     public class ReportingController : Controller
     {
         private IEnumerable<int> ParseIdsArray(string ids)
@@ -52,11 +50,11 @@ namespace A4Survey.Controllers.Settings.Reporting
         {
             if (Session.HasFlag(ApplicationMode.SaaS))
             {
-                return MultiModeContext.Current.Security.HasFeature(Evsano.API.MultiMode.FeaturePermission.Reporting);
+                return MultiModeContext.Current.Security.HasFeature(Evsano.API.MultiMode.FeaturePermission.USM_CC_USE_REPORTING);
             }
-            else if (Session.HasFlag(ApplicationMode.ASP))
+            else if (Session.HasFlag(ApplicationMode.EvsanoSurvey))
             {
-                return DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.Features.ClientSecurityModuleReportingWrite, Session.User.Id);
+                return DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.Features.ModifyReportingSetup, Session.User.Id);
             }
             return false;
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using A4Survey.Areas.Survey.Models;
-using A4Survey.Extensions;
 using A4Survey.Filters;
 using A4Survey.Helpers;
 using A4Survey.Models;
@@ -313,14 +312,14 @@ namespace A4Survey.Controllers.Survey.Shared
 
         #region Publish
 
-        [SurveyAuthorizationFilter(Permissions.SurveyPublish)]
+        [SurveyAuthorizationFilter(Permissions.DeploySurvey)]
         public JsonNetActionResult DeploySurvey(int surveyId)
         {
             SurveyHelper.DeploySurvey(Session.ClientId, Session.User.Id, surveyId, Session.TimeZone);
             return new JsonNetActionResult(new { success = true });
         }
 
-        [SurveyAuthorizationFilter(Permissions.SurveyPublish)]
+        [SurveyAuthorizationFilter(Permissions.DeploySurvey)]
         public JsonNetActionResult StartAndDeploySurvey(int surveyId)
         {
             // A start that fails for lack of licence is only logged, and success is still

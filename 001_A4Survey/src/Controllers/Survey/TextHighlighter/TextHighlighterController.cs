@@ -23,7 +23,7 @@ using System.Web.Mvc.Html;
 namespace A4Survey.Controllers.Survey.TextHighlighter
 {
     [EvsanoSurveyFilter, SurveyVersionFilter]
-    [AdvancedAnalyticsAuthorizationFilter(AdvancedAnalytics.ShowTextHighlighter)]
+    [AdvancedAnalyticsAuthorizationFilter(AdvancedAnalytics.ViewTextHighlighterDashboard)]
     public class TextHighlighterController : Controller
     {
         private bool allowUseWithoutLicense = true;
@@ -79,9 +79,9 @@ namespace A4Survey.Controllers.Survey.TextHighlighter
             {
                 SurveyId = surveyId,
                 SurveyIsActivated = survey.EvaluatedStatusEnum != Evsano.API.Enums.SurveyStatus.InDesign,
-                CanViewDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ViewTextHighlighter, Session.User.Id),
-                CanCreateDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.CreateTextHighlighter, Session.User.Id),
-                CanModifyStatus = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ModifyTextHighlighterAndSetRefreshSchedule, Session.User.Id),
+                CanViewDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ViewTextHighlighterDashboard, Session.User.Id),
+                CanCreateDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.CreateTextHighlighterDashboard, Session.User.Id),
+                CanModifyStatus = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ModifyTextHighlighterDashboard, Session.User.Id),
                 TextHighlighterConfiguration =DataContext.Current.TextHighlighter.GetTextHighlighterConfiguration(surveyId, Session.User.Id)
             };
         }
