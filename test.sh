@@ -17,9 +17,12 @@ for proj in tests/*.Tests/*.Tests.csproj; do
     read f p <<< "$counts"
     passed=$((passed + p)); failed=$((failed + f))
   else
-    out="$(timeout 1200 mono "$runner" "$dir/bin/Debug/$name.dll" -noappdomain -nologo 2>&1)"; rc=$?
-    echo "$out"
-    counts=$(echo "$out" | sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' | tail -1)
+    for try in 1 2; do  # Mono 6.8 on arm64 now and then dies with a SIGSEGV (seen in Type.GetInterfaces under EF): run it once more
+      out="$(timeout 1200 mono "$runner" "$dir/bin/Debug/$name.dll" -noappdomain -nologo 2>&1)"; rc=$?
+      echo "$out"
+      counts=$(echo "$out" | sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' | tail -1)
+      echo "$out" | grep -q "Got a SIGSEGV" && [ -z "$counts" ] || break
+    done
     if [ -z "$counts" ]; then failed=$((failed + 1)); status=1; continue; fi
     read t e f s <<< "$counts"
     passed=$((passed + t - f - s)); failed=$((failed + f + e))
