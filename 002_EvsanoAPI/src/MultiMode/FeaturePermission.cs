@@ -143,5 +143,9 @@ namespace Evsano.API.MultiMode
         AgentGroups = 25,
         CAPIFileManagement = 26,
         ManageCAPIInterviewers = 27,
+        /// <summary>
+        /// Anonymizing a project's respondents, as the portal's project data page names the feature (matched by name).
+        /// </summary>
+        Anonymization = 28,
     };
 }
