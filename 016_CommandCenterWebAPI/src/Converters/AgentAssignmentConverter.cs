@@ -1,5 +1,4 @@
 using CommandCenter.API.Definition.AgentAssignments;
-using DirectoryServer = Vx_DirSrvClientX.Proxy;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -75,16 +74,16 @@ namespace CommandCenter.WebAPI.Converters
                 uint blendProjectId = 0;
                 module.Id = (int)(row.Field<uint>("Id"));
                 module.Name = row.Field<string>("Name");
-                // A Classic type read from page 1001 is refined by page 1008, so the Blend check
+                // A module without a type on page 1001 takes that of page 1008, so the Blend check
                 // below sees the refined type.
                 module.ProntoModuleType = (ProntoModuleType)dsc.GetItemPageType((uint)module.Id, 1001u);
-                if (module.ProntoModuleType == ProntoModuleType.Classic)
+                if (module.ProntoModuleType == ProntoModuleType.Unknown)
                 {
                     module.ProntoModuleType = (ProntoModuleType)dsc.GetItemPageType((uint)module.Id, 1008u);
                 }
                 if (module.ProntoModuleType == ProntoModuleType.Blend)
                 {
-                    blendProjectId = dsc.GetLongItemPageField((uint)module.Id, 1001u, "AssociatedProjectId");
+                    blendProjectId = dsc.GetLongItemPageField((uint)module.Id, 1001u, "AssociatedProjectId", 0);
                 }
                 // The stored blend value is resolved to its parent item id; modules without one
                 // get 0.

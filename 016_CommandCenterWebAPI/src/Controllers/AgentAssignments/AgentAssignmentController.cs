@@ -1,9 +1,6 @@
 using CommandCenter.API.Definition.AgentAssignments;
 using CommandCenter.API.Definition.Authentication;
-using CommandCenter.API.Exceptions;
-using CommandCenter.WebAPI.Converters.Authentication;
 using CommandCenter.WebAPI.Filters;
-using CommandCenter.WebAPI.Helpers;
 using NLog;
 using System;
 using System.Collections.Generic;
@@ -30,7 +27,7 @@ namespace CommandCenter.WebAPI.Controllers.AgentAssignments
         /// <param name="filter">filter parameters performed across the current UI page and sent along the api call eg: _=1558434905439&query-filter%5Bstatus%5D%5B%5D=1&query-filter%5Bstatus%5D%5B%5D=2&query-filter%5Bstatus%5D%5B%5D=2</param>
         /// <returns>returns json list of agents with their assignment and project</returns>
         [HttpResponseContentType(typeof(IEnumerable<AgentAssignment>))]
-        [AuthorizeSecurityRoleAttribute(Evsano.Framework.Security.SecurityRole.Client)]
+        [AuthorizeSecurityRole(Evsano.Framework.Security.SecurityRole.Client)]
         public HttpResponseMessage Get(int groupId = 0, int loggedInAgents = 0, int? offset = null, int? limit = null, string sort = null, string search = null, string filter = null)
         {
 
@@ -46,7 +43,7 @@ namespace CommandCenter.WebAPI.Controllers.AgentAssignments
         /// </summary>
         /// <param name="changes">holds actionType (1 = add, 0 = delete), userIds of the users who need that action, workflowId of the workflow we want to assign with in the action</param>
         /// <returns>returns the current logged user object to give back more information to the user </returns>
-        [AuthorizeSecurityRoleAttribute(Evsano.Framework.Security.SecurityRole.Client)]
+        [AuthorizeSecurityRole(Evsano.Framework.Security.SecurityRole.Client)]
         public HttpResponseMessage Patch([FromBody]ActionAgentsAssignment changes)
         {
             HttpResponseMessage result = null;
@@ -82,7 +79,7 @@ namespace CommandCenter.WebAPI.Controllers.AgentAssignments
         /// <param name="userId">id of the user who we need to assign the workflow to </param>
         /// <param name="workflowId">id of the workflow we want to assign with in the action</param>
         /// <returns>returns the current logged user object to give back more information to the user </returns>
-        [AuthorizeSecurityRoleAttribute(Evsano.Framework.Security.SecurityRole.Client)]
+        [AuthorizeSecurityRole(Evsano.Framework.Security.SecurityRole.Client)]
         public HttpResponseMessage Put(int userId, int workflowId)
         {
             AgentAssignmentHelper agentAsignmentHelper = new AgentAssignmentHelper();
@@ -96,7 +93,7 @@ namespace CommandCenter.WebAPI.Controllers.AgentAssignments
         /// </summary>
         /// <param name="userId">id of the user who we need to remove the workflow assignment for</param>
         /// <returns>returns the current logged user object to give back more information to the user </returns>
-        [AuthorizeSecurityRoleAttribute(Evsano.Framework.Security.SecurityRole.Client)]
+        [AuthorizeSecurityRole(Evsano.Framework.Security.SecurityRole.Client)]
         public HttpResponseMessage Delete(int userId)
         {
             AgentAssignmentHelper agentAsignmentHelper = new AgentAssignmentHelper();

@@ -15,6 +15,7 @@ using CommandCenter.API.Definition.Users;
 using Torrira.Common.Logging;
 using CommandCenter.WebAPI.Converters.Users;
 using System.Security.Principal;
+using Torrira.Agent.UIHelper.Extensions;
 
 namespace Torrira.Data
 {
@@ -101,7 +102,7 @@ namespace Torrira.Data
                 fms[i].newValue = _workflowId.ToString();
                 i++;
             }
-            _dsc.BroadcastEventField((uint)_workflowId, 0, (uint)FieldType.INTERVWORKFLOW, string.Format("Assigning workflow {0} to interviewer(s)", _workflowId), fms);
+            _dsc.BroadcastEventField((uint)_workflowId, 0, DirectoryServerEvents.VXD_EVENT_WORKFLOW_ASSIGN, string.Format("Assigning workflow {0} to interviewer(s)", _workflowId), fms);
         }
 
         public void UnAssignWorkflowOfUser(DirectoryServerClient _dsc, int[] _userIds)
@@ -122,7 +123,7 @@ namespace Torrira.Data
                 fms[i].newValue = "";
                 i++;
             }
-            _dsc.BroadcastEventField(0, 0, (uint)FieldType.INTERVWORKFLOW, "Unassigning workflow of interviewer(s)", fms);
+            _dsc.BroadcastEventField(0, 0, DirectoryServerEvents.VXD_EVENT_WORKFLOW_ASSIGN, "Unassigning workflow of interviewer(s)", fms);
         }
     }
 }
