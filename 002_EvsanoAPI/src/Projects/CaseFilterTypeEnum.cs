@@ -7,6 +7,11 @@ namespace Evsano.API.Projects
 	{
 		Browse,
 		OpenEnd,
-		Callback
+		Callback,
+		/// <summary>
+		/// A filter held to the record limit that its validation gives back (MaxRecords), as the portal's case filter
+		/// summary names the type; no member of this version means it.
+		/// </summary>
+		Max
 	}
 }
