@@ -245,6 +245,18 @@ namespace WebApi.Tests
         }
 
         [Fact]
+        public void AnAgentAssignmentChangeNeedsAWorkflowToAddAndNoneToRemove()
+        {
+            var session = DirectoryServerCache.Instance.CreateDirectoryServerClient("acme", "jdoe", "secret");
+            string key = TokenManager.GenerateToken(new AuthorizationTicket(1, "acme", 7, "jdoe", session.GetRestoreGuid(), 30));
+            Func<string, HttpStatusCode> patch = body => Send(new HttpMethod("PATCH"), "projects/agentassignments", "Client", key,
+                new StringContent(body, System.Text.Encoding.UTF8, "application/json"), session: true).StatusCode;
+
+            Assert.Equal(HttpStatusCode.PreconditionFailed, patch("{\"Action\":1,\"WorkflowId\":0,\"UserIds\":[7]}"));
+            Assert.Equal(HttpStatusCode.PreconditionFailed, patch("{\"Action\":2,\"WorkflowId\":3,\"UserIds\":[7]}"));
+        }
+
+        [Fact]
         public void TheSessionRouteSignsInWithAnEncryptedPasswordAndRefusesAPlainOne()
         {
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, "authentication/session/?Context=acme&Username=jdoe&Password=" + Uri.EscapeDataString(Encrypter.Encrypt("secret")), content: new StringContent("")).StatusCode);
