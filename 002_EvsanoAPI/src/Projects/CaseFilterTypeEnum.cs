@@ -1,7 +1,7 @@
 namespace Evsano.API.Projects
 {
 	/// <summary>
-	/// Browse is 0, OpenEnd 1, Callback 2.
+	/// Browse is 0, OpenEnd 1, Callback 2, Max 3.
 	/// </summary>
 	public enum CaseFilterTypeEnum
 	{

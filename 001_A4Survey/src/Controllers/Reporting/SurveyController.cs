@@ -31,8 +31,8 @@ namespace A4Survey.Controllers.Reporting
             {
                 RootFolderId = id,
 
-                CanManagePermissions = DataContext.Current.License.HasFeature(Evsano.API.Enums.Client.FeatureType.ReportsPermissions) &&
-                    DataContext.Current.Security.HasPermission(Features.ManageReportsPermissions, Session.User.Id),
+                CanManagePermissions = DataContext.Current.License.HasFeature(Evsano.API.Enums.Client.FeatureType.ManageUserPermissions) &&
+                    DataContext.Current.Security.HasPermission(Features.ModifyUsersAndGroups, Session.User.Id),
                 CanCreateReports = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.Create, id, Session.User.Id),
                 
                 HasAccessToQuotas = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.Quota, id, Session.User.Id),

@@ -36,12 +36,12 @@ namespace A4Survey.Areas.Project.Models
 
             // A missing priority falls back to 1, the same default as a new form.
             PriorityValue = respondentDTO.Priority ?? 1;
-            PriorityType = AssignmentSelectionPriorityTypeEnum.AllCases;
+            PriorityType = AssignmentSelectionPriorityTypeEnum.Absolute;
             TimeSlotStatus = respondentDTO.TimeSlot;
             DialingMode = respondentDTO.DialingMode;
-            // The respondent's flag maps to one of two enum values: true gives AllCases and false
-            // gives ExcludedCases.
-            CyclePhoneNumber = respondentDTO.CyclePhoneNumber ? CyclePhoneNumberEnum.AllCases : CyclePhoneNumberEnum.ExcludedCases;
+            // The respondent's flag maps to one of two enum values: true gives Enabled and false
+            // gives Disabled.
+            CyclePhoneNumber = respondentDTO.CyclePhoneNumber ? CyclePhoneNumberEnum.Enabled : CyclePhoneNumberEnum.Disabled;
         }
 
         public int ProjectId { get; set; }

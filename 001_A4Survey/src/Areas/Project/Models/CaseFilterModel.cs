@@ -94,8 +94,8 @@ namespace A4Survey.Areas.Project.Models
             // constructor is the parameterless one, used when the model is created without a
             // project.
             AvailableLanguages = MultiModeContext.Current.Project.GetLanguages(this.ProjectId);
-            this.TimeSlotOperator = TimeSlotFilterOperatorType.And;
-            // Reset runs after TimeSlotOperator is set, and Reset sets it to And again. Reset also
+            this.TimeSlotOperator = TimeSlotFilterOperatorType.Equals;
+            // Reset runs after TimeSlotOperator is set, and Reset sets it to Equals again. Reset also
             // replaces KeywordFilter and Location with empty values.
             Reset();
             
@@ -165,7 +165,7 @@ namespace A4Survey.Areas.Project.Models
             TimeSlotHitCount = caseFilterDTO.TimeSlotHitCount ?? string.Empty;
             // The stored operator is in SQL form. It is turned back into the enum here, and
             // Convert uses GetSQLOperator to reverse it.
-            TimeSlotOperator = caseFilterDTO.TimeSlotOperator.ConvertFromSQLOperator();
+            TimeSlotOperator = (TimeSlotFilterOperatorType)OperatorTypeMethods.ConvertFromSQLOperator(caseFilterDTO.TimeSlotOperator);
         }
 
         public CaseFilterModel(int projectId, bool useDateRangeSeparateTime = false, bool showKeywordFilter = false, string equation = null, CaseFilterTypeEnum caseFilterType = CaseFilterTypeEnum.Browse)
@@ -179,16 +179,16 @@ namespace A4Survey.Areas.Project.Models
             UseDateRangeSeparateTime = useDateRangeSeparateTime;
             ShowKeywordFilter = showKeywordFilter;
             Location = string.Empty;
-            this.TimeSlotOperator = TimeSlotFilterOperatorType.And;
+            this.TimeSlotOperator = TimeSlotFilterOperatorType.Equals;
             // Reset must run before the overrides below, because it sets RespondentCase and
             // CaseFilterType, which the later lines then change.
             Reset();
 
             // When keyword filtering is shown, the default case becomes
-            // PositionInCompleteInterview instead of Unusable.
+            // Completed instead of Used.
             if (ShowKeywordFilter)
             {
-                RespondentCase = CaseEnumeration.PositionInCompleteInterview;
+                RespondentCase = CaseEnumeration.Completed;
             }
 
             // A null or empty equation leaves Equation unset; Reset does not assign it, so it
@@ -208,7 +208,7 @@ namespace A4Survey.Areas.Project.Models
         /// </summary>
         public void Reset()
         {            
-            RespondentCase = CaseEnumeration.Unusable;            
+            RespondentCase = CaseEnumeration.Used;            
             IsCallBack = false;           
             TimeSlotMode = TimeSlotModeEnum.All;            
             IsNotRecoded = false;            
@@ -234,7 +234,7 @@ namespace A4Survey.Areas.Project.Models
             this.Location = string.Empty;
             this.CaseFilterType = CaseFilterTypeEnum.Browse;
             this.IsAnonymized = null;
-            this.TimeSlotOperator = TimeSlotFilterOperatorType.And;
+            this.TimeSlotOperator = TimeSlotFilterOperatorType.Equals;
         }
 
         public IEnumerable<LanguageDTO> AvailableLanguages { get; set; }
@@ -287,7 +287,7 @@ namespace A4Survey.Areas.Project.Models
                 IsAnonymized = this.IsAnonymized,
                 CaseFilterType = this.CaseFilterType,
                 TimeSlotId = this.TimeSlotId,
-                TimeSlotOperator = this.TimeSlotOperator.GetSQLOperator(),
+                TimeSlotOperator = ((OperatorType)this.TimeSlotOperator).GetSQLOperator(),
                 TimeSlotHitCount = this.TimeSlotHitCount
             };
 

@@ -36,7 +36,7 @@ namespace A4Survey.Areas.Project.Models
                 IncludeOpenEnd = this.IncludeOpenEnd,
                 QuestionnaireLanguage = this.CaseLanguage,
                 Variables = CaseListingSelected != null ? String.Join(",", CaseListingSelected) : "", // MUST NOT be null!!
-                CaseFilter = CaseFilterJSON != null ? JsonConvert.DeserializeObject<CaseFilterModel>(CaseFilterJSON).Convert() : new CaseFilterModel(ProjectId, false, false, null, CaseFilterTypeEnum.AllCases).Convert()
+                CaseFilter = CaseFilterJSON != null ? JsonConvert.DeserializeObject<CaseFilterModel>(CaseFilterJSON).Convert() : new CaseFilterModel(ProjectId, false, false, null, CaseFilterTypeEnum.Browse).Convert()
             };
         }
     }

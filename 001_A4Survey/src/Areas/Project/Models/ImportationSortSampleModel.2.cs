@@ -12,7 +12,7 @@ namespace A4Survey.Areas.Project.Models
     {
         public ImportationSortSampleModel()
         {
-            Sort = SortSampleTypeEnum.None;
+            Sort = SortSampleTypeEnum.RandomShuffle;
             SelectedQuestions = "";
         }
 
@@ -21,10 +21,10 @@ namespace A4Survey.Areas.Project.Models
         public SortSampleTypeEnum Sort { get; set; }
 
         /// <summary>
-        /// Questions must be given when sorting by completeness or by quota order; an empty string
+        /// Questions must be given when sorting by a field (ascending or descending); an empty string
         /// fails in those cases.
         /// </summary>
-        [RequiredWhen("Sort", SortSampleTypeEnum.ByCompleteness, SortSampleTypeEnum.OrderByQuota)]
+        [RequiredWhen("Sort", SortSampleTypeEnum.Ascending, SortSampleTypeEnum.Descending)]
         public string SelectedQuestions { get; set; }
 
         public ImportationSortSampleDTO Convert()

@@ -14,9 +14,9 @@ namespace A4Survey.Areas.Project.Models
     public class OpenEndReCodingModel
     {
         /// <summary>
-        /// FindCode is required only when the code is being deleted.
+        /// FindCode is required only when a code is found and replaced.
         /// </summary>
-        [RequiredWhen("RecodeType", RecodeType.DeleteCode)]
+        [RequiredWhen("RecodeType", RecodeType.FindAndReplace)]
         public string FindCode { get; set; }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 			var model = new CallbackAssignmentsModel { ProjectId = projectId };
 			model.CaseFilter = new CaseFilterModel();
 			model.CaseFilter.RespondentCase = CaseEnumeration.All;
-			model.CaseFilter.CaseFilterType = CaseFilterTypeEnum.FreshSampleNOr;
+			model.CaseFilter.CaseFilterType = CaseFilterTypeEnum.Callback;
 			model.CaseFilter.Summary = CaseFilterHelper.GetCaseFilterSummary(model.CaseFilter);
 			model.CaseFilter.IsCallBack = true; 
 			AccessLog log = new ProjectDataAccessLog(DataLogTypes.ViewCallBackAssignment, Session, projectId);
@@ -100,13 +100,13 @@ namespace A4Survey.Controllers.Project.CallBacks
 		{
 			switch ((AssignmentSelectionModificationTypeEnum)type)
 			{
-            case AssignmentSelectionModificationTypeEnum.AllCases:
+            case AssignmentSelectionModificationTypeEnum.All:
                     ViewBag.Title = Titles.CallBackAssignmentSelectionAll;
 					break;
-            case AssignmentSelectionModificationTypeEnum.ManualByScript:
+            case AssignmentSelectionModificationTypeEnum.SingleCase:
                     ViewBag.Title = string.Format(Titles.CallBackAssignmentSelection, caseIds);
 					break;
-            case AssignmentSelectionModificationTypeEnum.ManualByUser:
+            case AssignmentSelectionModificationTypeEnum.MultipleCases:
                     ViewBag.Title = Titles.CallBackAssignmentSelectionSelected;
 					break;
 			}
@@ -261,19 +261,19 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 		#region Rules
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageSelection)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES)]
 		public ActionResult Rules(int projectId)
 		{
 			return View();
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageSelection)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES)]
 		public JsonNetGridActionResult GetRules(int projectId, DataTableParamsDTO tableParams)
 		{
 			return new JsonNetGridActionResult(MultiModeContext.Current.CallBack[projectId].GetRules(tableParams));
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageSelection)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES)]
 		public JsonNetActionResult DeleteRules(int projectId, int[] ruleIds)
 		{
 			foreach (int id in ruleIds)
@@ -284,7 +284,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageSelection)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES)]
 		public ActionResult EditRule(int projectId, int ruleId = 0)
 		{
 			ProjectDTO project = MultiModeContext.Current.Project.GetProject(projectId);
@@ -299,7 +299,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 		[HttpPost]
 		[CloseDialogFilter]
-		[ProjectAuthorizationFilter(ObjectPermission.ManageSelection)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES)]
 		public ActionResult EditRule(RuleModel model)
 		{
 			if (ModelState.IsValid)
@@ -332,14 +332,14 @@ namespace A4Survey.Controllers.Project.CallBacks
 		}
 
 		[HttpPost]
-		[ProjectAuthorizationFilter(ObjectPermission.ManageSelection)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES)]
 		public JsonNetActionResult UpdateRules(int projectId, IEnumerable<RuleDTO> rules)
 		{
             MultiModeContext.Current.CallBack[projectId].UpdateRules(rules);
             return new JsonNetSuccessActionResult("");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageSelection)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES)]
 		public ActionResult ExportRulesToCsv(int projectId)
 		{
 			string path = ConfigManager.ApplicationConfig.GetString("TempFolder",
@@ -354,7 +354,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return new JsonNetActionResult(fileName);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageSelection)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES)]
 		public ActionResult ExportRules(int projectId, string columns)
 		{
 			string path = ConfigManager.ApplicationConfig.GetString("TempFolder",
@@ -391,13 +391,13 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return new JsonNetActionResult(fileName);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageSelection)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES)]
 		public void GetRulesFile(int projectId, string filePath, string fileName)
 		{
 			ExportHelper.GetProjectExcelFile(filePath, Response, fileName, projectId);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageSelection)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES)]
 		public JsonNetActionResult CopyRules(int projectId, int sourceProjectId)
 		{
 			MultiModeContext.Current.CallBack[projectId].CopyRulesFromAnotherProject(new CopyRuleDTO() { ProjectId = projectId, SourceId = sourceProjectId });
@@ -405,7 +405,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 		}
 
 
-		[ProjectAuthorizationFilter(ObjectPermission.ManageSelection)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES)]
 		public ActionResult RuleSettings(int projectId)
 		{
 			CallBackRuleSettingsDTO settings = MultiModeContext.Current.ProjectSettings[projectId].GetCallBackRuleSettings();
@@ -422,7 +422,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 		[HttpPost]
 		[CloseDialogFilter]
-		[ProjectAuthorizationFilter(ObjectPermission.ManageSelection)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_RULES)]
 		public ActionResult RuleSettings(RuleSettingsModel model)
 		{
 			if (ModelState.IsValid)
@@ -604,7 +604,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 		#region Shifts
 
-		[ProjectAuthorizationFilter(ObjectPermission.EditSettings)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SHIFTS)]
 		public ActionResult Shifts(int projectId)
 		{
 			CallBackSettingsDTO settings = MultiModeContext.Current.ProjectSettings[projectId].GetCallBackSettings();
@@ -615,13 +615,13 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return View(model);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.EditSettings)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SHIFTS)]
 		public JsonNetGridActionResult GetShifts(int projectId, DataTableParamsDTO tableParams)
 		{
 			return new JsonNetGridActionResult(MultiModeContext.Current.CallBack[projectId].GetShifts(tableParams));
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.EditSettings)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SHIFTS)]
 		public JsonNetActionResult DeleteShifts(int projectId, int[] shiftIds)
 		{
 			foreach (int id in shiftIds.OrderByDescending(x => x))
@@ -631,7 +631,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return new JsonNetSuccessActionResult("");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.EditSettings)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SHIFTS)]
 		public ActionResult EditShift(int projectId, int shiftId = 0)
 		{
 			ShiftModel model = shiftId > 0
@@ -642,7 +642,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 		[HttpPost]
 		[CloseDialogFilter]
-		[ProjectAuthorizationFilter(ObjectPermission.EditSettings)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SHIFTS)]
 		public ActionResult EditShift(ShiftModel model)
 		{
 			DateTime startTime = DateTime.MinValue;
@@ -691,7 +691,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 			return View(model);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.EditSettings)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SHIFTS)]
 		public JsonNetActionResult UpdateShifts(int projectId, IEnumerable<ShiftModel> shifts)
 		{
 			var convertedShifts = shifts.Select(s => s.Convert());
@@ -699,7 +699,7 @@ namespace A4Survey.Controllers.Project.CallBacks
             return new JsonNetSuccessActionResult("");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.EditSettings)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SHIFTS)]
 		public JsonNetActionResult CopyShifts(int projectId, int sourceProjectId)
 		{
 			MultiModeContext.Current.CallBack[projectId].CopyShiftsFromAnotherProject(new CopyShiftDTO() { ProjectId = projectId, SourceId = sourceProjectId });
@@ -707,7 +707,7 @@ namespace A4Survey.Controllers.Project.CallBacks
         }
 
 
-		[ProjectAuthorizationFilter(ObjectPermission.EditSettings)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SHIFTS)]
 		public ActionResult ShiftSettings(int projectId)
 		{
 			CallBackShiftSettingsDTO settings = MultiModeContext.Current.ProjectSettings[projectId].GetCallBackShiftSettings();
@@ -723,7 +723,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
 		[HttpPost]
 		[CloseDialogFilter]
-		[ProjectAuthorizationFilter(ObjectPermission.EditSettings)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_CB_SHIFTS)]
 		public ActionResult ShiftSettings(ShiftSettingsModel model)
 		{
 			if (ModelState.IsValid)

@@ -34,7 +34,7 @@ namespace A4Survey.Controllers.Project.CaseFilters
                 if (model.IsCallBack) model.RespondentCase = CaseEnumeration.All;
                 // The strata choice is rebuilt from IsNotInClosedStrata, so a StrataEnum value in
                 // the JSON is overwritten.
-                model.StrataEnum = model.IsNotInClosedStrata ? StrataEnum.ClosedStrata : StrataEnum.OpenStrata;
+                model.StrataEnum = model.IsNotInClosedStrata ? StrataEnum.OpenOnly : StrataEnum.All;
                 // Language data is reloaded for the project here; the posted JSON does not supply
                 // it.
                 var languages = MultiModeContext.Current.Project.GetAvailableLanguages(projectId);

@@ -65,10 +65,10 @@ namespace A4Survey.Controllers.Project.Data
 				ContainsOpenEndQuestion = GetQuestions(projectId, OpenEndQuestionIncludeType.AllowInResponsesPage).Any(),
 				CanCreate = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_CREATE_CODE),
 				CanModify = canModify,
-				CanDelete = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.DeleteOpenEndCoding),
-				CanFindAndReplace = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.FindAndReplaceOpenEndCoding),
-				CanImport = canModify && globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ImportOpenEndCoding),
-				CanExport = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ExportOpenEndCoding),
+				CanDelete = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_DELETE_CODE),
+				CanFindAndReplace = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_CAN_USE_FIND_AND_REPLACE),
+				CanImport = canModify && globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_CAN_USE_IMPORT_OEC),
+				CanExport = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_CAN_USE_EXPORT_OEC),
 			};
 
 			Logger.CreateAccessLog(new ProjectDataAccessLog(DataLogTypes.ViewOpenEndCoding, Session, projectId));
@@ -324,14 +324,14 @@ namespace A4Survey.Controllers.Project.Data
 		{
 			var deserializedRespondentCases = JsonConvert.DeserializeObject<List<RespondentCaseDTO>>(respondentCasesJSON);
 
-			var recodeType = RecodeType.Apply;
+			var recodeType = RecodeType.FindAndReplace;
 			if (MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_MODIFY_CODE))
 			{
 				recodeType = RecodeType.Replace;
 			}
 			else if (MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_CREATE_CODE))
 			{
-				recodeType = RecodeType.Create;
+				recodeType = RecodeType.AddCode;
 			}
 
 			var applyRecodeModel = new OpenEndReCodingModel
@@ -409,7 +409,7 @@ namespace A4Survey.Controllers.Project.Data
 				TotalCode = codes.Count,
 				CodeWidth = codeWidth,
 				CanCreate = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_CREATE_CODE),
-				CanDelete = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.DeleteOpenEndCoding)
+				CanDelete = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_DELETE_CODE)
 			};
 
 			return View(codeModel);
@@ -460,7 +460,7 @@ namespace A4Survey.Controllers.Project.Data
 				ListRecode = codes,
 				TotalCode = codes.Count,
 				CanCreate = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_CREATE_CODE),
-				CanDelete = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.DeleteOpenEndCoding)
+				CanDelete = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_DELETE_CODE)
 			};
 
 			return View(nameof(RecodeFromCodeList), codeModel);
@@ -537,7 +537,7 @@ namespace A4Survey.Controllers.Project.Data
 
 		private MemoryStream GetFileStream(int projectId, string fileName, string taskId = "")
 		{
-			var fileContent = MultiModeContext.Current.FileManager[projectId].GetFileData(fileName, FileTypes.OpenEndCoding, taskId);
+			var fileContent = MultiModeContext.Current.FileManager[projectId].GetFileData(fileName, FileTypes.Exported, taskId);
 			var stream = new MemoryStream();
 			fileContent.CopyTo(stream);
 			return stream;
@@ -628,8 +628,8 @@ namespace A4Survey.Controllers.Project.Data
 			{
 				ProjectId = projectId,
 				CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.Modify),
-				CanUseDataProcessing = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.UseDataProcessing),
-				CanFindAndReplace = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.FindAndReplaceAnswers),
+				CanUseDataProcessing = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_DATAPROCESSING),
+				CanFindAndReplace = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_FINDREPL_BROWSER),
 				HasA4S = project.EnableA4S,
 				HasA4SActive = project.A4SModuleActive && project.WebSurveyId > 0 && DataContext.Current.Survey.SurveyExists(project.WebSurveyId) && (DataContext.Current.Survey.GetSurveyStatus(project.WebSurveyId) != SurveyStatus.NotOnline),
 				HasCAPI = project.EnableCAPI,
@@ -885,7 +885,7 @@ namespace A4Survey.Controllers.Project.Data
 			return caseFilter.Convert();
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.FindAndReplaceAnswers)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_FINDREPL_BROWSER)]
 		public ActionResult FindRecode(int projectId)
 		{
 			var model = new FindRecodeModel { ProjectId = projectId };
@@ -1118,7 +1118,7 @@ namespace A4Survey.Controllers.Project.Data
 		}
 
 		[ActiveInterviewersFilter]
-		[ProjectAuthorizationFilter(ObjectPermission.ResetProjectData)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_CAN_USE_BROWSER_DELETEALL)]
 		public JsonNetActionResult ResetProjectData(int projectId)
 		{
 			MultiModeContext.Current.Response[projectId].ResetProjectData();
@@ -1265,21 +1265,21 @@ namespace A4Survey.Controllers.Project.Data
 
 		#region Data Views
 
-		[ProjectAuthorizationFilter(ObjectPermission.Reporting)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_ACCESSTO_PROJECT_DATA_VIEW)]
 		public ActionResult DataViews(int projectId)
 		{
 			var model = new DataViewsModel() { ProjectId = projectId, DataViewId = 0 };
 			return View(model);
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Reporting)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_ACCESSTO_PROJECT_DATA_VIEW)]
 		public JsonNetGridActionResult GetDataViewFolders(int projectId)
 		{
 			var folders = MultiModeContext.Current.Project.GetDataViewFolders(projectId);
 			return new JsonNetGridActionResult(folders ?? new List<DataViewsDTO>(), true, "g");
 		}
 
-		[ProjectAuthorizationFilter(ObjectPermission.Reporting)]
+		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_ACCESSTO_PROJECT_DATA_VIEW)]
 		public JsonNetActionResult GetDataView(int projectId, int dataViewId)
 		{
 			var dataView = MultiModeContext.Current.Project.GetDataView(projectId, dataViewId);

@@ -23,7 +23,7 @@ namespace A4Survey.Controllers.Project.FilesManager
 	[Authorize]
     [CommandCenterFilter]
     [ProjectAuthorizationFilter(ObjectPermission.View)]
-    [MultiModeFeatureFilter(FeaturePermission.FileManager)]
+    [MultiModeFeatureFilter(FeaturePermission.USM_CC_ReadPIIPerm)]
 	public class FilesManagerController : Controller
 	{
 		private const int MaxFileBufferSize = 1024 * 32;
@@ -109,7 +109,7 @@ namespace A4Survey.Controllers.Project.FilesManager
 			return MultiModeContext.Current.FileManager[projectId].GetFileData(fileName, (FileTypes)fileType, "");
 		}
 
-        public JsonNetActionResult IsFileExists(int projectId, string fileName, FileTypes fileType = FileTypes.Project)
+        public JsonNetActionResult IsFileExists(int projectId, string fileName, FileTypes fileType = FileTypes.Imported)
         {
             bool isExists = false;
 
@@ -158,7 +158,7 @@ namespace A4Survey.Controllers.Project.FilesManager
 					{
 						FileName = fileName,
 						FileContent = byteArray,
-						FileType = FileTypes.Project
+						FileType = FileTypes.Imported
 					};
 					reader.Close();
 					fileName = MultiModeContext.Current.FileManager[projectId].PostFileData(file);

@@ -361,7 +361,7 @@ namespace A4Survey.Controllers.Project.Home
         }
 
 
-        [MultiModeFeatureFilter(FeaturePermission.CAPISupport)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_CAPIDASHBOARD)]
         public ActionResult CAPI()
         {
             return View();
@@ -558,7 +558,7 @@ namespace A4Survey.Controllers.Project.Home
             return View(model);
         }
 
-        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.Update, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.Modify, "questionnaireId")]
         public ActionResult UpdateQuestionnaire(int questionnaireId)
         {
             UpdateQuestionnaireModel model = new UpdateQuestionnaireModel
@@ -681,13 +681,13 @@ namespace A4Survey.Controllers.Project.Home
             {
                 QuestionnaireId = questionnaireId,
                 QuestionnaireName = questionnaireName,
-                CanUpload = MultiModeContext.Current.Security.HasPermission(questionnaireId, ObjectType.QUESTIONNAIRE, ObjectPermission.Update)
+                CanUpload = MultiModeContext.Current.Security.HasPermission(questionnaireId, ObjectType.QUESTIONNAIRE, ObjectPermission.Modify)
             };
 
             return View(model);
         }
 
-        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.Update, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.Modify, "questionnaireId")]
         public ActionResult UploadIncludeFiles(int questionnaireId)
         {
             UploadIncludeFilesModel model = new UploadIncludeFilesModel
@@ -905,7 +905,7 @@ namespace A4Survey.Controllers.Project.Home
 
         #region Changes
 
-        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.Change, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.USM_CC_USE_TRANSACTIONMANAGER, "questionnaireId")]
         public ActionResult QuestionnaireChanges(int questionnaireId, string questionnaireName)
         {
             QuestionnaireChangesModel model = new QuestionnaireChangesModel()
@@ -1426,7 +1426,7 @@ namespace A4Survey.Controllers.Project.Home
         }
         #endregion
         #region Changes
-        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.Change, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.USM_CC_USE_TRANSACTIONMANAGER, "questionnaireId")]
         public JsonNetGridActionResult GetQuestionnaireChanges(DataTableParamsDTO tableParams, int questionnaireId, int? status = null)
         {
             return new JsonNetGridActionResult(
@@ -1434,7 +1434,7 @@ namespace A4Survey.Controllers.Project.Home
                                                                   (QuestionnaireChangeStatusType?)status));
         }
 
-        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.Change, "questionnaireId")]
+        [MultiModePermissionFilter(ObjectType.QUESTIONNAIRE, ObjectPermission.USM_CC_USE_TRANSACTIONMANAGER, "questionnaireId")]
         public JsonNetActionResult CommitQuestionnaireChanges(int questionnaireId, int[] changeIds)
         {
             if (changeIds != null && changeIds.Length != 0)

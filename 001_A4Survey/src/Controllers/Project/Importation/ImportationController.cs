@@ -237,7 +237,7 @@ namespace A4Survey.Controllers.Project.Importation
 							{
 								FileName = fileName,
 								FileContent = content,
-								FileType = FileTypes.ImportationFile,
+								FileType = FileTypes.Imported,
 								DtsType = dtsType
 							};
 							reader.Close();
@@ -401,7 +401,7 @@ namespace A4Survey.Controllers.Project.Importation
 			return new JsonNetGridActionResult(MultiModeContext.Current.Importation[sourceProjectId].GetTasks(tableParams), true, "g");
 		}
 
-		public JsonNetActionResult GetProjectsForAutocomplete(int projectId, DtsTypes dtsType = DtsTypes.Manual)
+		public JsonNetActionResult GetProjectsForAutocomplete(int projectId, DtsTypes dtsType = DtsTypes.None)
 		{
 			return new JsonNetActionResult(MultiModeContext.Current.Importation[projectId].GetProjectsForAutocomplete(dtsType).OrderBy(p => p.Name), true, "G", false, false);
 		}

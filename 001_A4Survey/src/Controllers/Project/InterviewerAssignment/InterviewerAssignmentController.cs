@@ -23,11 +23,11 @@ namespace A4Survey.Controllers.Project.InterviewerAssignment
             var model = new AgentAssignmentModel();
             bool allPermission = MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_CAN_USE_AGENT_ASSIGNMENT);
             model.CanAssignWorkflow = allPermission;
-            if (Context.Current.Session.HasFlag(ApplicationMode.Admin))
+            if (Context.Current.Session.HasFlag(ApplicationMode.CommandCenterActive))
             {
-                bool viewUserFeature = MultiModeContext.Current.Security.HasFeature(FeaturePermission.UserListAll);
+                bool viewUserFeature = MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_CAN_USE_USM);
                 int projectRootId = MultiModeContext.Current.Security.GetRootForObjectType(ObjectType.Project);
-                var userPermission = MultiModeContext.Current.Security.HasPermission(projectRootId, ObjectType.Project, ObjectPermission.AssignAgents);
+                var userPermission = MultiModeContext.Current.Security.HasPermission(projectRootId, ObjectType.Project, ObjectPermission.AssignModuleUsers);
                 ViewData["CanViewAllUsers"] = viewUserFeature || userPermission;
 
                 var workflows = MultiModeContext.Current.Settings.GetWorkflows(new DataTableParamsDTO() { PageLength = 0, PageStart = 0 }, 0);

@@ -36,12 +36,12 @@ namespace A4Survey.Controllers.Project.Modules
 {
     /// <summary>
     /// Every action requires an authenticated user, runs under the command-center filter and needs
-    /// List permission on the project; individual actions check Modify, Stop or AssignUsers
+    /// View permission on the project; individual actions check Modify, Stop or AssignUsers
     /// themselves where they expose or change more.
     /// </summary>
     [Authorize]
     [CommandCenterFilter]
-    [ProjectAuthorizationFilter(ObjectPermission.List)]
+    [ProjectAuthorizationFilter(ObjectPermission.View)]
     public class ModulesController : Controller
     {
         // GET: /Modules/

@@ -30,7 +30,7 @@ namespace A4Survey.Controllers.Project.Quotas
 {
     [Authorize]
     [CommandCenterFilter]
-    [ProjectAuthorizationFilter(ObjectPermission.ReadQuotaGroup)]
+    [ProjectAuthorizationFilter(ObjectPermission.Read)]
     public class QuotasController : Controller
     {
         public ActionResult Index(int projectId)
@@ -397,7 +397,7 @@ namespace A4Survey.Controllers.Project.Quotas
         {
             var model = new QuotaSettingsModel(MultiModeContext.Current.ProjectSettings[projectId].GetQuotaSettings())
             {
-                CanChangeSampleAssignmentMode = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProjectConfiguration, ObjectPermission.EditProjectSetting)
+                CanChangeSampleAssignmentMode = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProjectConfiguration, ObjectPermission.Modify)
                     && MultiModeContext.Current.Module[projectId].GetActiveModulesCount(ModuleType.Roles) == 0
                     && MultiModeContext.Current.Module[projectId].GetActiveModulesCount(ModuleType.CATISample) == 0
             };
@@ -930,7 +930,7 @@ namespace A4Survey.Controllers.Project.Quotas
 
         #region Validation
 
-        [ProjectAuthorizationFilter(ObjectPermission.ReadQuotaGroup)]
+        [ProjectAuthorizationFilter(ObjectPermission.Read)]
         public JsonNetActionResult ValidateCriterion(int projectId, string criterion)
         {
             var stratum = new StratumDTO { Criterion = criterion };

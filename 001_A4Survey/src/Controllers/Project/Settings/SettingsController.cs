@@ -477,7 +477,7 @@ namespace A4Survey.Controllers.Project.Settings
                 CanViewExtendedRules = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackExtendedRules),
                 CanViewShifts = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackShifts),
                 CanViewTimeSlots = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackTimeSlots),
-                CanViewCalendar = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewProjectCallBackCalendar)
+                CanViewCalendar = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_CALENDAR)
             };
 
             return View(model);
@@ -513,7 +513,7 @@ namespace A4Survey.Controllers.Project.Settings
             model.CanViewExtendedRules = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.ViewCallBackExtendedRules);
             model.CanViewTimeSlots = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.ViewCallBackTimeSlots);
             model.CanViewShifts = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.ViewCallBackShifts);
-            model.CanViewCalendar = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.ViewProjectCallBackCalendar);
+            model.CanViewCalendar = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_CALENDAR);
 
             return View(model);
         }
@@ -527,14 +527,14 @@ namespace A4Survey.Controllers.Project.Settings
                 CanViewExtendedRules = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackExtendedRules),
                 CanViewTimeSlots = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackTimeSlots),
                 CanViewShifts = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackShifts),
-                CanViewCalendar = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewProjectCallBackCalendar)
+                CanViewCalendar = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_CALENDAR)
             };
 
 
             return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(this.ControllerContext, "_CallBacks", model), true, IncludeRelatedProperties: false);
         }
 
-        [ProjectAuthorizationFilter(ObjectPermission.ViewQuotas)]
+        [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_QUOTA_DEF)]
         public ActionResult Quota(int projectId)
         {
             var model = new QuotaSettingsModel(MultiModeContext.Current.ProjectSettings[projectId].GetQuotaSettings())

@@ -46,7 +46,7 @@ namespace A4Survey.Controllers.Project.Shared
 			int limitRowCount = 10,
 			bool showFilters = false,
 			OpenEndQuestionIncludeType openEndsIncludedType = OpenEndQuestionIncludeType.Yes,
-			QuestionSelectorType questionSelectorType = QuestionSelectorType.QuestionText,
+			QuestionSelectorType questionSelectorType = QuestionSelectorType.All,
 			bool ignorePiiSelectionRestriction = false
 			)
 		{
@@ -79,7 +79,7 @@ namespace A4Survey.Controllers.Project.Shared
 			return new JsonNetActionResult(ajaxHeader, true, "G");
 		}
 
-		public JsonNetActionResult GetQuestionsNames(int projectId, bool includeSystemVariables = false, bool onlyQuestions = false, bool onlySystem = false, bool onlyOpenEnds = false, QuestionSelectorType questionSelectorType = QuestionSelectorType.QuestionText, DtsTypes dtsType = DtsTypes.None)
+		public JsonNetActionResult GetQuestionsNames(int projectId, bool includeSystemVariables = false, bool onlyQuestions = false, bool onlySystem = false, bool onlyOpenEnds = false, QuestionSelectorType questionSelectorType = QuestionSelectorType.All, DtsTypes dtsType = DtsTypes.None)
 		{
 			var project = MultiModeContext.Current.Project.GetProject(projectId);
 			var includeOpenEnds = OpenEndQuestionIncludeType.Yes;
@@ -87,19 +87,19 @@ namespace A4Survey.Controllers.Project.Shared
 			// Overwrite the default values based on requested type of data
 			if (onlySystem)
 			{
-				includeOpenEnds = OpenEndQuestionIncludeType.NoOpenEnd;
+				includeOpenEnds = OpenEndQuestionIncludeType.No;
 				includeSystemVariables = true;
 				onlyQuestions = false;
 			}
 			else if (onlyOpenEnds)
 			{
-				includeOpenEnds = OpenEndQuestionIncludeType.OnlyOpenEnds;
+				includeOpenEnds = OpenEndQuestionIncludeType.Only;
 				includeSystemVariables = false;
 				onlyQuestions = false;
 			}
 			else if (onlyQuestions)
 			{
-				includeOpenEnds = OpenEndQuestionIncludeType.NoOpenEnd;
+				includeOpenEnds = OpenEndQuestionIncludeType.No;
 				includeSystemVariables = false;
 			}
 
@@ -124,7 +124,7 @@ namespace A4Survey.Controllers.Project.Shared
 		/// <param name="tableParams"></param>
 		/// <returns></returns>
 		public JsonNetActionResult GetQuestions(int projectId, DataTableParamsDTO tableParams, bool includeSystemVariables = false, bool onlyQuestions = false, bool onlySystem = false,
-														bool onlyOpenEnds = false, QuestionSelectorType questionSelectorType = QuestionSelectorType.QuestionText,
+														bool onlyOpenEnds = false, QuestionSelectorType questionSelectorType = QuestionSelectorType.All,
 														bool ignorePiiSelectionRestriction = false, DtsTypes dtsType = DtsTypes.None)
 		{
 			/* Parameters of note
@@ -136,12 +136,12 @@ namespace A4Survey.Controllers.Project.Shared
 			// Overwrite th default values based on requested type of data
 			if (onlyQuestions)
 			{
-				includeOpenEnds = OpenEndQuestionIncludeType.NoOpenEnd;
+				includeOpenEnds = OpenEndQuestionIncludeType.No;
 				includeSystemVariables = false;
 			}
 			else if (onlyOpenEnds)
 			{
-				includeOpenEnds = OpenEndQuestionIncludeType.OnlyOpenEnds;
+				includeOpenEnds = OpenEndQuestionIncludeType.Only;
 				includeSystemVariables = false;
 			}
 
@@ -198,13 +198,13 @@ namespace A4Survey.Controllers.Project.Shared
 		public JsonNetActionResult GetQuestionsForAutoComplete(int projectId, bool includeSystemVariables = false, bool mustHaveChoices = false)
 		{
 			var project = MultiModeContext.Current.Project.GetProject(projectId);
-			var variables = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, includeSystemVariables, OpenEndQuestionIncludeType.Yes, QuestionSelectorType.QuestionText);
+			var variables = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, includeSystemVariables, OpenEndQuestionIncludeType.Yes, QuestionSelectorType.All);
 
 			// The autocomplete pair holds the name as both its value and its label. With
 			// mustHaveChoices, only questions with at least one choice are kept.
 			var r = variables
 				.Where(x => !mustHaveChoices || x.ChoiceCount > 0)
-				.Select(x => new cv<string, string, bool, bool>(
+				.Select(x => new ValueLabelDTO<string>(
 						x.Name,
 						x.Name
 				)).ToArray();
