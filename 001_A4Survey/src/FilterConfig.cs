@@ -14,6 +14,9 @@ namespace A4Survey
             filters.Add(new A4Survey.App_Start.Filters.ValidSessionFilter());
             filters.Add(new A4Survey.App_Start.Filters.HandleAndLogErrorAttribute());
             filters.Add(new A4Survey.App_Start.Filters.CustomMvcThrottleAttribute());
+
+            // The anti-forgery and posted-JSON XSS checks of signed-in POST requests.
+            providers.Add(new SecurityFilterProvider());
         }
     }
 }

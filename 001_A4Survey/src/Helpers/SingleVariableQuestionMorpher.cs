@@ -4,7 +4,6 @@ using Evsano.API.Enums;
 using Evsano.API.SAT;
 using Torrira.Resources;
 using MelviVio.Web.Controls.Grids;
-using AnswerType = MelviVio.Web.Controls.AnswerType;
 using ColumnType = MelviVio.Web.Controls.Grids.ColumnType;
 
 

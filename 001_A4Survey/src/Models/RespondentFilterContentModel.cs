@@ -1,6 +1,7 @@
 using Evsano.API.Enums;
 using Evsano.API.Panel;
 using Evsano.API.Responses;
+using Evsano.API.MultiMode.DTO;
 using System.Collections.Generic;
 
 namespace A4Survey.Models

@@ -12,7 +12,7 @@ namespace A4Survey.Models
         public TextboxEditorModel(ITheme theme)
         {
             ThemeManager manager = new ThemeManager(theme);
-            Properties = manager.GetThemeProperties(ThemeElementType.Textbox);
+            Properties = manager.GetThemeProperties(ThemeElementType.EditBox);
             BackgroundColor = Properties.GetPropertyValue("background-color", "inherit");
             // The border radius is read with no fallback, unlike the colour.
             BorderRadius = Properties.GetPropertyValue("border-radius");
