@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using CommandCenter.API.Definition.CallBack;
+using Rule = CommandCenter.API.Definition.CallBack.Rule;
 using CommandCenter.API.Definition.Settings;
 using Torrira.Data;
 using Torrira.Service;

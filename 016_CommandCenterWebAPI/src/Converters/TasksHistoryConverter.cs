@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Vx_DirSrvClientX;
 
 namespace CommandCenter.WebAPI.Converters
 {
@@ -32,7 +31,7 @@ namespace CommandCenter.WebAPI.Converters
 					TerminatedOn = dr.Field<DateTime?>("terminatedOn"),
 					Result = Torrira.Service.InternationalService.Instance.RessourceManagerInstance.GetStringTranslated((dr.Field<string>("taskResult") ?? "").Trim(), language),
 					Status = GetTaskStatus(dr.Field<bool?>("success").GetValueOrDefault(), dr.Field<bool?>("aborted").GetValueOrDefault(), dr.Field<DateTime?>("createdOn"), dr.Field<DateTime?>("terminatedOn")),
-					TaskType = TaskLogTypes.Import
+					TaskType = TaskLogTypes.History
 				};
 				return da;
 			});
@@ -42,18 +41,18 @@ namespace CommandCenter.WebAPI.Converters
 
 		/// <summary>
 		/// The first matching rule wins. Success counts only when createdOn is set. An aborted flag
-		/// outranks running and failed. A row matching no rule stays Init.
+		/// outranks running and failed. A row matching no rule stays Pending.
 		/// </summary>
 		private static TaskStatusEnum GetTaskStatus(bool success, bool aborted, DateTime? createdOn, DateTime? terminatedOn)
 		{
-			TaskStatusEnum status = TaskStatusEnum.Init;
+			TaskStatusEnum status = TaskStatusEnum.Pending;
 			if (success && createdOn != null)
 			{
-				status = TaskStatusEnum.Finished;
+				status = TaskStatusEnum.Completed;
 			}
 			else if (aborted)
 			{
-				status = TaskStatusEnum.Aborted;
+				status = TaskStatusEnum.Stopped;
 			}
 			else if (createdOn != null && terminatedOn == null)
 			{

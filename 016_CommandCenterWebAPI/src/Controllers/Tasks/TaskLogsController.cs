@@ -33,7 +33,7 @@ namespace CommandCenter.WebAPI.Controllers.Tasks
             Guid taskGuidId;
             if (Guid.TryParse(taskId, out taskGuidId))
             {
-                var dataset = Torrira.DTS.DtsServiceHelper.Instance.GetTaskHistoryByReferenceId(taskGuidId, CurrentIdentity.TimeZone);
+                var dataset = DtsServiceHelper.Instance.GetTaskHistoryByReferenceId(taskGuidId, CurrentIdentity.TimeZone);
                 if (dataset != null && dataset.Tables != null && dataset.Tables.Count > 0)
                 {
                     results = TasksHistoryConverter.Convert(dataset.Tables[0], CurrentIdentity.Language, CurrentIdentity.DirectoryServerClient);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using CommandCenter.API.Definition.CallBack;
+using Rule = CommandCenter.API.Definition.CallBack.Rule;
 using CommandCenter.API.Enums;
 
 namespace CommandCenter.WebAPI.Converters.CallBack

@@ -1,6 +1,6 @@
 using CommandCenter.API.Definition.CallBack;
+using Rule = CommandCenter.API.Definition.CallBack.Rule;
 using CommandCenter.API.Definition.Respondents;
-using CommandCenter.WebAPI.Controllers.Respondent.EventLog;
 using System;
 using System.Collections.Generic;
 using System.Data;
