@@ -25,7 +25,6 @@ namespace ASP
     using A4Survey.Helpers;
     
     #line 2 "D:\ProjectDev\repos\AcuityRoot\A4Survey\A4Survey\Areas\Project\Views\CaseFilters\_KeywordRow.cshtml"
-    using A4Survey.Resources;
     
     #line default
     #line hidden

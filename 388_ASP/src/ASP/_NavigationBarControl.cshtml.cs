@@ -11,7 +11,6 @@ namespace ASP
     using A4Survey;
     
     #line 2 "..\..\Areas\Home\Views\Shared\ThemeEditor\PreviewControls\_NavigationBarControl.cshtml"
-    using A4Survey.DBEntity;
     
     #line default
     #line hidden
@@ -23,13 +22,11 @@ namespace ASP
     #line hidden
     
     #line 4 "..\..\Areas\Home\Views\Shared\ThemeEditor\PreviewControls\_NavigationBarControl.cshtml"
-    using A4Survey.Properties;
     
     #line default
     #line hidden
     
     #line 5 "..\..\Areas\Home\Views\Shared\ThemeEditor\PreviewControls\_NavigationBarControl.cshtml"
-    using A4S.Resources;
     
     #line default
     #line hidden
@@ -42,27 +39,21 @@ namespace ASP
     #line hidden
     
     #line 1 "..\..\Areas\Home\Views\Shared\ThemeEditor\PreviewControls\_NavigationBarControl.cshtml"
-    using A4Survey.ClassCode;
     
     #line default
     #line hidden
     
     #line 2 "..\..\Areas\Home\Views\Shared\ThemeEditor\PreviewControls\_NavigationBarControl.cshtml"
-    using A4Survey.DBEntity.DBEntityFunctions;
     
     #line default
     #line hidden
-    using A4S.Controllers;
     using System.Web.Security;
     using A4Survey.Controllers;
     
     #line 1 "..\..\Areas\Home\Views\Shared\ThemeEditor\PreviewControls\_NavigationBarControl.cshtml"
-    using A4Survey.DBEntity.utilities;
     
     #line default
     #line hidden
-    using A4Survey.ClassCode.ObjectSupport;
-    using A4Survey.utilities;
     using System.Xml.Serialization;
     
     /// <summary>
