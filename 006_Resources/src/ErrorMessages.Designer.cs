@@ -1622,5 +1622,23 @@ namespace Resources {
                 return ResourceManager.GetString("ZIPSlipError", resourceCulture);
             }
         }
+        
+        public static string InvalidResultsSequence {
+            get {
+                return ResourceManager.GetString("InvalidResultsSequence", resourceCulture);
+            }
+        }
+        
+        public static string UnitDelayRequired {
+            get {
+                return ResourceManager.GetString("UnitDelayRequired", resourceCulture);
+            }
+        }
+        
+        public static string UniqueDNIS {
+            get {
+                return ResourceManager.GetString("UniqueDNIS", resourceCulture);
+            }
+        }
     }
 }
