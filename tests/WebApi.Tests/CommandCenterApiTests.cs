@@ -1,5 +1,6 @@
 extern alias ccw;
 using System;
+using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -15,6 +16,8 @@ using System.Web.SessionState;
 using System.Web.Http.Controllers;
 using System.Web.Http.Dispatcher;
 using ccw::CommandCenter.WebAPI;
+using ccw::CommandCenter.WebAPI.Converters;
+using CommandCenter.API.Definition.Statistics;
 using ccw::CommandCenter.WebAPI.Filters;
 using ccw::CommandCenter.WebAPI.Handlers;
 using ccw::Evsano.Framework.Security;
@@ -254,6 +257,29 @@ namespace WebApi.Tests
 
             Assert.Equal(HttpStatusCode.PreconditionFailed, patch("{\"Action\":1,\"WorkflowId\":0,\"UserIds\":[7]}"));
             Assert.Equal(HttpStatusCode.PreconditionFailed, patch("{\"Action\":2,\"WorkflowId\":3,\"UserIds\":[7]}"));
+        }
+
+        [Fact]
+        public void InterviewerStatisticsTakeTheCustomColumnsInTheirOrderAndNoTimeAsZero()
+        {
+            var sessions = new DataTable();
+            sessions.Columns.Add("sessionId", typeof(int));
+            sessions.Columns.Add("AgentName");
+            foreach (string time in new[] { "TalkTime", "WaitingTime", "PauseTime", "ReviewTime", "ConnectionTime" })
+            {
+                sessions.Columns.Add(time, typeof(int));
+            }
+            sessions.Columns.Add("loginDateTime", typeof(DateTime));
+            sessions.Columns.Add("Region");
+            sessions.Columns.Add("Shift");
+            sessions.Rows.Add(4, "jdoe", 30, DBNull.Value, 5, 0, 60, new DateTime(2026, 12, 13), "East", "Night");
+
+            var s = StatisticsInterviewersConverter.Convert(sessions, new[]
+            {
+                new StatisticsInterviewerCustomColumn { Name = "Shift" }, new StatisticsInterviewerCustomColumn { Name = "Region" }
+            }).Single();
+
+            Assert.Equal(new object[] { 4, "jdoe", 30, 0, "Night", "East", null }, new object[] { s.Id, s.Name, s.TalkTime, s.WaitingTime, s.Custom1, s.Custom2, s.Custom3 });
         }
 
         [Fact]
