@@ -311,8 +311,7 @@ namespace A4Survey.Controllers.Library
         /// </returns>
         public JsonNetGridActionResult GetMultimediaFiles(DataTableParamsDTO tableParams)
         {
-            return new JsonNetGridActionResult(DataContext.Current.Multimedia.GetFiles(tableParams, Session.User.Id),
-                retainStateForTabSwitch: true);
+            return new JsonNetGridActionResult(DataContext.Current.Multimedia.GetFiles(tableParams, Session.User.Id));
         }
 
         /// <summary>

@@ -194,9 +194,9 @@ namespace A4Survey.Controllers.Panel
 
                     extractionDTO.IncludeAllAttributes = !extractionDTO.Attributes.Any();
 
-                    // A newly created export is always saved as Active with an Immediate schedule,
+                    // A newly created export is always saved as Pending (active) with an Immediate schedule,
                     // with no schedule date.
-                    panelService.Panel.EditPanelistExportTask(null, Session.User.Id, model.TaskName, extractionDTO, ScheduleType.ExecuteNow, TaskStatus.Active);
+                    panelService.Panel.EditPanelistExportTask(null, Session.User.Id, model.TaskName, extractionDTO, Evsano.API.Enums.ScheduleType.ExecuteNow, Evsano.API.Enums.TaskStatus.Pending);
                 }
 
                 return RedirectToAction("Index", new { id = Session.PanelId });
@@ -223,7 +223,7 @@ namespace A4Survey.Controllers.Panel
                 // A task without a stored schedule opens the editor with a fresh definition in the
                 // session's time zone.
                 ScheduleDefinition definition = extractionDTO != null && extractionDTO.Schedule != null ? extractionDTO.Schedule : new ScheduleDefinition(Session.TimeZone);
-                schedule = new ScheduleDefinitionModel(Context.Session.PanelId, taskId, detail.Name, definition, ConfigManager.ApplicationConfig.IsSaaS);
+                schedule = new ScheduleDefinitionModel(Context.Session.PanelId, taskId, detail.Name, definition, ConfigManager.ApplicationConfig.IsSaaS, ScheduleForType.Export);
             }
 
             return View("~/Areas/Home/Views/Shared/ScheduleEditor.cshtml", schedule);
@@ -242,11 +242,11 @@ namespace A4Survey.Controllers.Panel
 
                 var date = schedule.GetInitialScheduleDate(Session.TimeZone);
 
-                // If the schedule yields a first run date, the task becomes a one-time Active task
+                // If the schedule yields a first run date, the task becomes a one-time Pending (active) task
                 // from that date. Otherwise it waits for a schedule and keeps its current status.
                 // For example, a Disabled task whose schedule has no initial date stays Disabled.
-                var scheduleType = date.HasValue ? ScheduleType.OneTimeOnly : ScheduleType.WaitForSchedule;
-                var status = date.HasValue ? Evsano.API.Enums.TaskStatus.Active : detail.StatusEnum;
+                var scheduleType = date.HasValue ? Evsano.API.Enums.ScheduleType.OneTimeOnly : Evsano.API.Enums.ScheduleType.NotScheduled;
+                var status = date.HasValue ? Evsano.API.Enums.TaskStatus.Pending : detail.StatusEnum;
 
                 panelService.Panel.EditPanelistExportTask(detail.Id, Session.User.Id, detail.Name, extractionDTO, scheduleType, status, date, Session.TimeZone);
             }
@@ -264,9 +264,9 @@ namespace A4Survey.Controllers.Panel
 
         public JsonNetActionResult UpdateExportationStatus(int taskId, Evsano.API.Enums.TaskStatus status)
         {
-            // An activation time is recorded only when switching to Active. Any other status
+            // An activation time is recorded only when switching to Pending (active). Any other status
             // passes null.
-            var lastActivationDate = status == Evsano.API.Enums.TaskStatus.Active ? DateTime.UtcNow : default(DateTime?);
+            var lastActivationDate = status == Evsano.API.Enums.TaskStatus.Pending ? DateTime.UtcNow : default(DateTime?);
             taskFacade.UpdateTaskStatus(taskId, Session.User.Id, Evsano.API.Enums.TaskApplication.PanelistExportation, status, lastActivationDate);
 
             return new JsonNetActionResult(new { status = true });

@@ -18,7 +18,6 @@ using Torrira.EmailManagement.Business;
 using Torrira.EmailManagement.Business.Protocols.EmailClient;
 using Torrira.SAT.BLL.SMS;
 using Torrira.Util;
-using Torrira.Util.Helper;
 
 namespace A4Survey.Controllers.Admin.Distributions
 {
@@ -473,14 +472,14 @@ namespace A4Survey.Controllers.Admin.Distributions
         /// This is a unified method that can handle both cases, an updated and an unsaved config
         /// </summary>
         /// <param name="id">if greater than 0, last connection information has will be updated</param>
-        public JsonNetActionResult TestOutgoingSMSConnection(int id, string fromPhone, string toPhone, string name, string authId, string authToken, SMSProviderType accountType = SMSProviderType.Twilio, TestConnectionActionTypes testConnectionType = TestConnectionActionTypes.LastConnectionTime, int? clientId = null)
+        public JsonNetActionResult TestOutgoingSMSConnection(int id, string fromPhone, string toPhone, string name, string authId, string authToken, SMSProviderType accountType = SMSProviderType.Twilio, TestConnectionActionTypes testConnectionType = TestConnectionActionTypes.New, int? clientId = null)
         {
             bool connectionState = false;
             string details = string.Empty;
 
             // For a sent-message test, all form values are replaced by the stored configuration
             // when one exists for id. Otherwise the arguments are kept.
-            if (testConnectionType == TestConnectionActionTypes.SMSSentTest)
+            if (testConnectionType == TestConnectionActionTypes.Existing)
             {
                 var dbConfig = DataContext.System.GetOutgoingSMS(id);
                 if (dbConfig != null)
@@ -493,11 +492,11 @@ namespace A4Survey.Controllers.Admin.Distributions
                     toPhone = dbConfig.TestToNumber;
                     clientId = dbConfig.ClientId;
                 }
-                // Without a test number, the method returns early with TestToPhoneMissing and
+                // Without a test number, the method returns early with ShowModalPopupView and
                 // records nothing.
                 if (string.IsNullOrWhiteSpace(toPhone))
                 {
-                    return new JsonNetActionResult(new { status = connectionState, testConnectionType = TestConnectionActionTypes.TestToPhoneMissing, details = "" });
+                    return new JsonNetActionResult(new { status = connectionState, testConnectionType = TestConnectionActionTypes.ShowModalPopupView, details = "" });
                 }
 
             }
@@ -535,9 +534,9 @@ namespace A4Survey.Controllers.Admin.Distributions
             }
             // On failure, the provider details follow the error text on a new line.
             string resultMessage = connectionState ? Resources.Labels.Succeeded : Resources.ErrorMessages.SMSConnectionError + "\r\n" + details;
-            // The result is recorded for every test type except LastConnectionTime, using the
+            // The result is recorded for every test type except New, using the
             // given id.
-            if (testConnectionType != TestConnectionActionTypes.LastConnectionTime)
+            if (testConnectionType != TestConnectionActionTypes.New)
             {
                 DataContext.System.UpdateOutgoingSMSLastConnection(id, connectionState, resultMessage);
             }
