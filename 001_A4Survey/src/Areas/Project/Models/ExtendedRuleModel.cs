@@ -127,9 +127,9 @@ namespace A4Survey.Areas.Project.Models
             {
                 return new SelectList(new[]
                 {
-                    new {Value = 0, Label = Labels.FollowPattern},
-                    new {Value = 1, Label = Labels.ForceCycle},
-                    new {Value = 2, Label = Labels.BlockCycle}
+                    new {Value = 0, Label = Types.PhoneCyclingBehaviorTypeFollowPattern},
+                    new {Value = 1, Label = Types.PhoneCyclingBehaviorTypeForceCycle},
+                    new {Value = 2, Label = Types.PhoneCyclingBehaviorTypeBlockCycle}
                 }, "Value", "Label");
             }
         }
@@ -146,11 +146,11 @@ namespace A4Survey.Areas.Project.Models
                 new {Value = 0, Label=""},
                 new {Value = 1, Label=Labels.Minutes},
                 new {Value = 2, Label=Labels.Days},
-                new {Value = 3, Label=Labels.Shifts},
-                new {Value = 4, Label=Labels.WeekEnds},
-                new {Value = 5, Label=Labels.HoursTimeSlots},
+                new {Value = 3, Label=Types.RulUnitsShifts},
+                new {Value = 4, Label=Types.RulUnitsWeekEnds},
+                new {Value = 5, Label=Types.RulUnitsHoursTimeSlots},
                 new {Value = 6, Label=Labels.Hours},
-                new {Value = 7, Label=Labels.TimeSlots}
+                new {Value = 7, Label=Types.RulUnitsTimeSlots}
 
             }, "Value", "Label");
             }

@@ -37,12 +37,12 @@ namespace A4Survey.Areas.Project.Models
         }
 
         /// <summary>
-        /// Telephone systems interface imports take every field and allow duplicate phone numbers.
+        /// PNT (telephone system project) imports take every field and allow duplicate phone numbers.
         /// </summary>
         public ImportTaskConfigurationModel(DtsTypes dtsType) : this()
         {
             Adaptor = dtsType;
-            if (dtsType == DtsTypes.TelephoneSystemsInterface)
+            if (dtsType == DtsTypes.Pnt)
             {
                 ImportAllFields = true;
                 DuplicatePhoneNumbersOption = DuplicatePhoneNumbersOptions.Allow;

@@ -397,9 +397,9 @@ namespace A4Survey.Controllers.Project.Quotas
         {
             var model = new QuotaSettingsModel(MultiModeContext.Current.ProjectSettings[projectId].GetQuotaSettings())
             {
-                CanChangeSampleAssignmentMode = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProjectConfiguration, ObjectPermission.Modify)
-                    && MultiModeContext.Current.Module[projectId].GetActiveModulesCount(ModuleType.Roles) == 0
-                    && MultiModeContext.Current.Module[projectId].GetActiveModulesCount(ModuleType.CATISample) == 0
+                CanChangeSampleAssignmentMode = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.Settings_Modules)
+                    && MultiModeContext.Current.Module[projectId].GetActiveModulesCount(ModuleType.CATI) == 0
+                    && MultiModeContext.Current.Module[projectId].GetActiveModulesCount(ModuleType.Manual) == 0
             };
 
             return View(model);

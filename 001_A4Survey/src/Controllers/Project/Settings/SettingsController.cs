@@ -94,8 +94,8 @@ namespace A4Survey.Controllers.Project.Settings
         {
             var project = MultiModeContext.Current.Project.GetProject(projectId);
             var questionVariablesQuery = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId,
-                includeSubVariables: false, openEndType: OpenEndQuestionIncludeType.AllQuestions,
-                selectorType: QuestionSelectorType.ApplicableTo, includeFakeTypes: false, includeSpecialVariables: false);
+                includeSystemVariables: false, openEndQuestionType: OpenEndQuestionIncludeType.Yes,
+                questionSelectorType: QuestionSelectorType.All);
             var questionVariables = questionVariablesQuery.Select(v => v.Name);
 
             var fieldOptions = MultiModeContext.Current.ProjectSettings[sourceProjectId].GetFieldOptions();
@@ -119,7 +119,7 @@ namespace A4Survey.Controllers.Project.Settings
                 model.CopiedAllQuestions = false;
             }
 
-            return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(this.ControllerContext, "_FieldOptions", model), true, IncludeRelatedProperties: false);
+            return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(this.ControllerContext, "_FieldOptions", model), true);
         }
 
         [ProjectAuthorizationFilter(ObjectPermission.USM_CC_CASE_RESTRICTION_DEFINITION)]
@@ -223,7 +223,7 @@ namespace A4Survey.Controllers.Project.Settings
             {
                 ProjectId = projectId,
                 QuestionnaireId = project.DefaultQuestionnaireId,
-                CanViewMonitoringGoals = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewMonitoringGoals),
+                CanViewMonitoringGoals = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_MON_GOALS),
                 PageModuleEnabled = ModuleEnabled.CATI
             };
 
@@ -261,7 +261,7 @@ namespace A4Survey.Controllers.Project.Settings
                 }
             }
 
-            model.CanViewMonitoringGoals = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.ViewMonitoringGoals);
+            model.CanViewMonitoringGoals = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.USM_CC_USE_MON_GOALS);
             model.PageModuleEnabled = ModuleEnabled.CATI;
             return View(model);
         }
@@ -279,9 +279,9 @@ namespace A4Survey.Controllers.Project.Settings
                 ProjectId = projectId,
                 QuestionnaireId = project.DefaultQuestionnaireId,
                 PageModuleEnabled = ModuleEnabled.CAPI,
-                CanChangeContacts = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ManageCAPIContacts),
-                CanViewInterviewerQuotas = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCAPIInterviewerQuotas),
-                CanModifyAppntColumns = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ManageAppntColumns)
+                CanChangeContacts = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CAPI_MESSAGES),
+                CanViewInterviewerQuotas = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_QUOTAS_PER_AGENT),
+                CanModifyAppntColumns = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CAPI_APPOINTMT_COLUMNS)
             };
             
 
@@ -310,8 +310,8 @@ namespace A4Survey.Controllers.Project.Settings
                 }
             }
 
-            model.CanChangeContacts = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.ManageCAPIContacts);
-            model.CanModifyAppntColumns = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.ManageAppntColumns);
+            model.CanChangeContacts = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CAPI_MESSAGES);
+            model.CanModifyAppntColumns = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CAPI_APPOINTMT_COLUMNS);
             return View(model);
         }
 
@@ -473,10 +473,10 @@ namespace A4Survey.Controllers.Project.Settings
             {
                 ProjectId = projectId,
                 HasShifts = hasShifts,
-                CanViewRules = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackRules),
-                CanViewExtendedRules = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackExtendedRules),
-                CanViewShifts = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackShifts),
-                CanViewTimeSlots = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackTimeSlots),
+                CanViewRules = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_RULES),
+                CanViewExtendedRules = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_RULES_EX),
+                CanViewShifts = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_SHIFTS),
+                CanViewTimeSlots = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_SLOTS),
                 CanViewCalendar = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_CALENDAR)
             };
 
@@ -509,10 +509,10 @@ namespace A4Survey.Controllers.Project.Settings
                 }
             }
 
-            model.CanViewRules = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.ViewCallBackRules);
-            model.CanViewExtendedRules = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.ViewCallBackExtendedRules);
-            model.CanViewTimeSlots = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.ViewCallBackTimeSlots);
-            model.CanViewShifts = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.ViewCallBackShifts);
+            model.CanViewRules = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_RULES);
+            model.CanViewExtendedRules = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_RULES_EX);
+            model.CanViewTimeSlots = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_SLOTS);
+            model.CanViewShifts = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_SHIFTS);
             model.CanViewCalendar = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_CALENDAR);
 
             return View(model);
@@ -523,15 +523,15 @@ namespace A4Survey.Controllers.Project.Settings
             var model = new CallBackSettingsModel(callBackSettings)
             {
                 ProjectId = projectId,
-                CanViewRules = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackRules),
-                CanViewExtendedRules = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackExtendedRules),
-                CanViewTimeSlots = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackTimeSlots),
-                CanViewShifts = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.ViewCallBackShifts),
+                CanViewRules = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_RULES),
+                CanViewExtendedRules = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_RULES_EX),
+                CanViewTimeSlots = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_SLOTS),
+                CanViewShifts = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_SHIFTS),
                 CanViewCalendar = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_CB_CALENDAR)
             };
 
 
-            return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(this.ControllerContext, "_CallBacks", model), true, IncludeRelatedProperties: false);
+            return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(this.ControllerContext, "_CallBacks", model), true);
         }
 
         [ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_QUOTA_DEF)]
@@ -539,7 +539,7 @@ namespace A4Survey.Controllers.Project.Settings
         {
             var model = new QuotaSettingsModel(MultiModeContext.Current.ProjectSettings[projectId].GetQuotaSettings())
             {
-                CanChangeSampleAssignmentMode = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.QuotaAllocationMode)
+                CanChangeSampleAssignmentMode = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.Settings_Modules)
                     && MultiModeContext.Current.Module[projectId].GetActiveModulesCount(ModuleType.CATI) == 0
                     && MultiModeContext.Current.Module[projectId].GetActiveModulesCount(ModuleType.Manual) == 0
             };
