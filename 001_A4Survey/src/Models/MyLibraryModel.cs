@@ -11,17 +11,17 @@ namespace A4Survey.Models
         public MyLibraryModel(LibraryBrowserMode browserMode, IQuestionnaireContext context)
         {
             BrowserMode = browserMode;
-            IconClass = BrowserMode == LibraryBrowserMode.Content ? "icon sprite-folders-icons" : "icon sprite-editor-icons imgCategory";
+            IconClass = BrowserMode == LibraryBrowserMode.Survey ? "icon sprite-folders-icons" : "icon sprite-editor-icons imgCategory";
             // The button shows only for modes other than Themes and Content; those two get an
             // inline style attribute that hides it.
-            CategoryButtonDisplay = BrowserMode != LibraryBrowserMode.Themes && BrowserMode != LibraryBrowserMode.Content ? string.Empty : "style='display: none;'";
+            CategoryButtonDisplay = BrowserMode != LibraryBrowserMode.Theme && BrowserMode != LibraryBrowserMode.Survey ? string.Empty : "style='display: none;'";
             // Modes other than Questions and Themes leave Categories null.
             switch (browserMode)
             {
-                case LibraryBrowserMode.Questions:
+                case LibraryBrowserMode.Question:
                     Categories = context.Categories.GetQuestionCategories();
                     break;
-                case LibraryBrowserMode.Themes:
+                case LibraryBrowserMode.Theme:
                     // Reads DataContext.Current, not the passed context.
                     Categories = DataContext.Current.Theme.GetThemeCategoriesHavingThemes();
                     break;

@@ -13,10 +13,10 @@ namespace A4Survey.Models
 
 			// Folder mode uses the folder sprite; Question and Theme share the editor sprite with
 			// the imgCategory class.
-			IconClass = BrowserMode == LibraryBrowserMode.Folder ? "icon sprite-folders-icons" : "icon sprite-editor-icons imgCategory";
+			IconClass = BrowserMode == LibraryBrowserMode.Survey ? "icon sprite-folders-icons" : "icon sprite-editor-icons imgCategory";
 			// Holds a raw style attribute for the view, hiding the category button in Theme and
 			// Folder modes.
-			CategoryButtonDisplay = BrowserMode == LibraryBrowserMode.Theme || BrowserMode == LibraryBrowserMode.Folder ? "style='display: none;'" : string.Empty;
+			CategoryButtonDisplay = BrowserMode == LibraryBrowserMode.Theme || BrowserMode == LibraryBrowserMode.Survey ? "style='display: none;'" : string.Empty;
 
 			var libraryContext = Torrira.SAT.BLL.ContextProvider.GetPublicContentContext();
 
@@ -31,7 +31,7 @@ namespace A4Survey.Models
 					Categories = libraryContext.GetThemeCategories();
 					break;
 
-				case LibraryBrowserMode.Folder:
+				case LibraryBrowserMode.Survey:
 					Categories = DataContext.Current.Survey.GetPublicFolders();
 					break;
 			}

@@ -33,7 +33,7 @@ namespace A4Survey.Models
             IEnumerable<LibraryThemeDTO> userThemes = DataContext.Current.User.GetUserRecentTemplates(A4Survey.StateManagement.Context.Current.Session.User.Id);
             if (userThemes.Count() == 0)
             {
-                userThemes = publicContext.Value.GetThemesIdAndName();
+                userThemes = publicContext.Value.GetThemesIdAndName(null);
             }
             Items = new List<BrowserLibraryItemDTO>();
             foreach (var item in userThemes)
@@ -42,16 +42,16 @@ namespace A4Survey.Models
                 // A client id of 0 or the session's own client counts as a user theme. Any other
                 // client counts as public.
                 if (item.ClientId == 0 || item.ClientId == A4Survey.StateManagement.Context.Current.Session.ClientId)
-                    source = ThemePreviewZoneSource.User;
+                    source = ThemePreviewZoneSource.MyLibrary;
                 else
-                    source = ThemePreviewZoneSource.Public;
+                    source = ThemePreviewZoneSource.PublicLibrary;
                 // An item is kept if it is a user theme found in the data context, or if the
                 // public context knows its id. A user theme that only exists publicly is therefore
                 // still listed as User.
-                if ((source == ThemePreviewZoneSource.User && DataContext.Current.Theme.GetTheme(item.Id) != null) || publicContext.Value.GetThemeById(item.Id) != null)
+                if ((source == ThemePreviewZoneSource.MyLibrary && DataContext.Current.Theme.GetTheme(item.Id) != null) || publicContext.Value.GetThemeById(item.Id) != null)
                 {
 
-                    string thumbnail = A4Survey.Helpers.LookAndFeelHelpers.CreateThumbnail(A4Survey.StateManagement.Context.Current.Session.ClientId, item.Id, 0, source == ThemePreviewZoneSource.Public, language, timeStamp,false);
+                    string thumbnail = A4Survey.Helpers.LookAndFeelHelpers.CreateThumbnail(A4Survey.StateManagement.Context.Current.Session.ClientId, item.Id, 0, source == ThemePreviewZoneSource.PublicLibrary, language, timeStamp,false);
 
                     BrowserLibraryItemDTO ithemes = new BrowserLibraryItemDTO
                     {

@@ -30,12 +30,12 @@ namespace A4Survey.Models
 			Theme = theme;
 			ThemeName = theme.Name;
 
-			CanAddToLibrary = DataContext.Current.Security.HasPermission(Libraries.ModuleLibrary, Context.Current.Session.User.Id);
+			CanAddToLibrary = DataContext.Current.Security.HasPermission(Libraries.ModifyThemeLibrary, Context.Current.Session.User.Id);
 
 			var source = theme.ToLibraryTheme().ContextId == 0 || theme.ToLibraryTheme().ContextId == Context.Current.Session.ClientId
-				? ThemePreviewZoneSource.Client : ThemePreviewZoneSource.Library;
+				? ThemePreviewZoneSource.MyLibrary : ThemePreviewZoneSource.PublicLibrary;
 
-			UserPageConfiguration config = GetConfiguration(UserPageConfigurationType.LookAndFeelUserSettings, questionnaireId);
+			UserPageConfiguration config = GetConfiguration(UserPageConfigurationType.LookAndFeel, questionnaireId);
 
 			var blockId = 0;
 
@@ -67,16 +67,16 @@ namespace A4Survey.Models
 				}
 			}
 
-			this.HasLookupTableFeature = DataContext.Current.License.HasFeature(FeatureType.AdvancedThemesFeatures);
+			this.HasLookupTableFeature = DataContext.Current.License.HasFeature(FeatureType.LookupTables);
 			if (themeId == 0)
 			{
 				themeId = ContextProvider.GetPublicContentContext().GetDefaultQuestionnaireId();
-				source = ThemePreviewZoneSource.Library;
+				source = ThemePreviewZoneSource.PublicLibrary;
 			}
 
 			if (questionnaireId > 0)
 			{
-				ThumbnailUrl = LookAndFeelHelpers.CreateThumbnail(Context.Current.Session.ClientId, themeId, questionnaireId, source == ThemePreviewZoneSource.Library, language, ticks);
+				ThumbnailUrl = LookAndFeelHelpers.CreateThumbnail(Context.Current.Session.ClientId, themeId, questionnaireId, source == ThemePreviewZoneSource.PublicLibrary, language, ticks);
 			}
 			Blocks = blocks;
 			DefaultBlockId = blockId;
@@ -90,24 +90,24 @@ namespace A4Survey.Models
 
 			CheckBoxType = theme.CheckBoxButton.ToString();
 
-			CheckBoxDefaultImage = ValidateImagePath(theme, ThemeDefaultTextItem.QuestionCheckBoxDefaultImage, language);
+			CheckBoxDefaultImage = ValidateImagePath(theme, ThemeDefaultTextItem.CheckBoxImage, language);
 
-			CheckBoxSelectedImage = ValidateImagePath(theme, ThemeDefaultTextItem.QuestionCheckBoxSelection, language);
+			CheckBoxSelectedImage = ValidateImagePath(theme, ThemeDefaultTextItem.CheckBoxSelectedImage, language);
 
 
 			RadioButtonType = theme.RadioButton.ToString();
-			RadioButtonDefaultImage = ValidateImagePath(theme, ThemeDefaultTextItem.QuestionRadioSingleImage, language);
+			RadioButtonDefaultImage = ValidateImagePath(theme, ThemeDefaultTextItem.RadioButtonImage, language);
 
-			RadioButtonSelectedImage = ValidateImagePath(theme, ThemeDefaultTextItem.QuestionRadioSingleSelection, language);
+			RadioButtonSelectedImage = ValidateImagePath(theme, ThemeDefaultTextItem.RadioButtonSelectedImage, language);
 
-			GridSelectedAxesColor = tm.GetThemeProperties(ThemeElementType.QuestionGridMultipleItemAxesSelectionColor).GetPropertyValue<string>("background-color");
-			GridHighlightedAxesColor = tm.GetThemeProperties(ThemeElementType.QuestionGridMultipleItemAxesHighlightingColor).GetPropertyValue<string>("background-color");
+			GridSelectedAxesColor = tm.GetThemeProperties(ThemeElementType.GridSelectedAxis).GetPropertyValue("background-color");
+			GridHighlightedAxesColor = tm.GetThemeProperties(ThemeElementType.GridHighlightedAxis).GetPropertyValue("background-color");
 
-			BackHoverImage = ValidateImagePath(theme, ThemeDefaultTextItem.NavigationBackHoverImage, language);
-			NextHoverImage = ValidateImagePath(theme, ThemeDefaultTextItem.NavigationNextHoverImage, language);
-			QuitHoverImage = ValidateImagePath(theme, ThemeDefaultTextItem.NavigationQuitHoverImage, language);
+			BackHoverImage = ValidateImagePath(theme, ThemeDefaultTextItem.BackButtonHoverImage, language);
+			NextHoverImage = ValidateImagePath(theme, ThemeDefaultTextItem.NextButtonHoverImage, language);
+			QuitHoverImage = ValidateImagePath(theme, ThemeDefaultTextItem.QuitButtonHoverImage, language);
 
-			ChoiceHoverColor = tm.GetThemeProperties(ThemeElementType.QuestionItemHighlightingColor).GetPropertyValue<string>("background-color");
+			ChoiceHoverColor = tm.GetThemeProperties(ThemeElementType.ChoiceTextHover).GetPropertyValue("background-color");
 
 			TooltipsVisible = theme.TooltipsVisible.ToString().ToLower();
 
