@@ -44,5 +44,7 @@ namespace Evsano.API.Enums.Security
         IsSensePopulationizeLiveAcquisitionFeatureEnabled = 31,
         IsSenseSurveyProgrammingEnabled = 32,
         IsPunchAndStampingEnabled = 33,
+        // The client toggle that the portal's survey creation reads to create new surveys on S2 (new value).
+        UseS2 = 34,
     }
 }

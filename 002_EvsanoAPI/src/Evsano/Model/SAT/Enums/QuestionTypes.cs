@@ -240,6 +240,16 @@ namespace Evsano.Model.SAT.Enums
         ForeachGrid = 43,
         TableController = 44,
         STxtGrd = 45,
-        PageNo = 46
+        PageNo = 46,
+
+        /// <summary>
+        /// Types that the portal question editor lists as switchable to another type (new values); no other member
+        /// means any of them, so a question of this version never matches them.
+        /// </summary>
+        ChoiceList = 47,
+        IntegerList = 48,
+        YesNo = 49,
+        LabelScaleGrid = 50,
+        Scale = 51
     }
 }
