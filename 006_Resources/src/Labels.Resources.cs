@@ -11588,5 +11588,59 @@ namespace Resources {
                 return ResourceManager.GetString("Profile", resourceCulture);
             }
         }
+        
+        public static string AllProjectReports {
+            get {
+                return ResourceManager.GetString("AllProjectReports", resourceCulture);
+            }
+        }
+        
+        public static string SearchProjectReports {
+            get {
+                return ResourceManager.GetString("SearchProjectReports", resourceCulture);
+            }
+        }
+        
+        public static string SearchProjectReportFolders {
+            get {
+                return ResourceManager.GetString("SearchProjectReportFolders", resourceCulture);
+            }
+        }
+        
+        public static string PortalName {
+            get {
+                return ResourceManager.GetString("PortalName", resourceCulture);
+            }
+        }
+        
+        public static string ItemType {
+            get {
+                return ResourceManager.GetString("ItemType", resourceCulture);
+            }
+        }
+        
+        public static string ItemName {
+            get {
+                return ResourceManager.GetString("ItemName", resourceCulture);
+            }
+        }
+        
+        public static string SubscriberType {
+            get {
+                return ResourceManager.GetString("SubscriberType", resourceCulture);
+            }
+        }
+        
+        public static string SubscriberName {
+            get {
+                return ResourceManager.GetString("SubscriberName", resourceCulture);
+            }
+        }
+        
+        public static string SearchProjectPublish {
+            get {
+                return ResourceManager.GetString("SearchProjectPublish", resourceCulture);
+            }
+        }
     }
 }
