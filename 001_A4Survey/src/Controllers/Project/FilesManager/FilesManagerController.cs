@@ -137,7 +137,7 @@ namespace A4Survey.Controllers.Project.FilesManager
 		{
 			if (ModelState.IsValid && model.File != null)
 			{
-				string validFileExtension = System.Web.Mvc.Html.ImportationHelper.GetDtsTypeFileExtensions(DtsTypes.Generic) + ",.zip";
+				string validFileExtension = System.Web.Mvc.Html.ImportationHelper.GetDtsTypeFileExtensions(DtsTypes.CommandCenter) + ",.zip";
 				string fileName = Path.GetFileName(model.File.FileName);
 				string extension = Path.GetExtension(fileName);
 				bool isFileValid = true;

@@ -155,16 +155,16 @@ namespace System.Web.Mvc.Html
                 case DtsTypes.Xml:
                     filter = ".xml";
                     break;
-                case DtsTypes.CSV:
+                case DtsTypes.Csv:
                     filter = ".csv,.txt";
                     break;
-                case DtsTypes.FixedPrefixedSpss:
+                case DtsTypes.Txt:
                     filter = ".txt";
                     break;
-                case DtsTypes.Int:
+                case DtsTypes.InterviewerSql:
                     filter = ".xml";
                     break;
-                case DtsTypes.TorriraSat:
+                case DtsTypes.CommandCenter:
                     filter = ".mdb,.xml,.txt,.csv";
                     break;
 
