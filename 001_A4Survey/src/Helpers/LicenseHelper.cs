@@ -50,19 +50,19 @@ namespace A4Survey.Helpers
 
 				// This condition holds for every category, so every group that reaches here opens
 				// a table.
-				if (group.Key != LicenseCounterCategoryType.Reporting || group.Key != LicenseCounterCategoryType.Panel)
+				if (group.Key != LicenseCounterCategoryType.Reporting || group.Key != LicenseCounterCategoryType.Panels)
 				{
 					// category start
 					countersHTML.AppendLine("<div class=\"counter-group\">");
 					countersHTML.AppendLine("<table class=\"data-table boxed\">");
-					countersHTML.AppendFormat("<caption>{0}</caption>", group.Key.GetEnumLabel<LicenseCounterCategoryType>());
+					countersHTML.AppendFormat("<caption>{0}</caption>", EnumHelper.GetEnumLabel(group.Key));
 					countersHTML.AppendLine("<tbody>");
 
 				}
 
 				// A Panel group that fails its toggles is skipped after its table has been opened,
 				// so that open div and table are never closed.
-				if (group.Key == LicenseCounterCategoryType.Panel)
+				if (group.Key == LicenseCounterCategoryType.Panels)
 				{
 					if (!DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.ExpertTorriraEnabled.ToString(), false))
 						continue;
@@ -97,7 +97,7 @@ namespace A4Survey.Helpers
 			var isLimit = licenseCounter?.IsLimit ?? true;
 			// Limits have no usage chart, so their percentage is pinned to 0.
 			var percentage = isLimit ? 0 : licenseCounter.RemainingPercentage;
-			var type = licenseCounter.CounterType.GetEnumLabel<LicenseCounterType>();
+			var type = EnumHelper.GetEnumLabel(licenseCounter.CounterType);
 			var max = Labels.NotAvailable;
 			if (licenseCounter?.MaxValue != null)
 			{
@@ -161,7 +161,7 @@ namespace A4Survey.Helpers
 			{
 				// counter start
 				countersHTML.AppendLine("<tr>");
-				countersHTML.AppendFormat("<td class=\"title\">{0}</td>", feature.FeatureType.GetEnumLabel<FeatureType>());
+				countersHTML.AppendFormat("<td class=\"title\">{0}</td>", EnumHelper.GetEnumLabel(feature.FeatureType));
 				countersHTML.AppendFormat("<td class=\"counters\">{0}</td>", (feature.IsEnabled) ? helper.RenderIcon("check", string.Empty, Labels.Yes, IconStyle.None).ToHtmlString() : "");
 				countersHTML.AppendLine("</tr>");
 			}
@@ -196,7 +196,7 @@ namespace A4Survey.Helpers
 					var maxLabel = isUnlimited ? Labels.Unlimited : maxValue.Value.ToString("N0");
 
 					countersHTML.AppendLine("<tr>");
-					countersHTML.AppendFormat("<td class=\"title\">{0}</td>", counter.CounterTypeEnum.GetEnumLabel<LicenseCounterType>());
+					countersHTML.AppendFormat("<td class=\"title\">{0}</td>", EnumHelper.GetEnumLabel(counter.CounterTypeEnum));
 					countersHTML.AppendFormat("<td class=\"counters\">{0}</td>", maxLabel);
 					countersHTML.AppendLine("</tr>");
 				}
@@ -215,7 +215,7 @@ namespace A4Survey.Helpers
 					var isEnabled = isSaaS ? feature.IsEnabled : feature.FeatureData.Enabled;
 
 					countersHTML.AppendLine("<tr>");
-					countersHTML.AppendFormat("<td class=\"title\">{0}</td>", feature.FeatureTypeEnum.GetEnumLabel<FeatureType>());
+					countersHTML.AppendFormat("<td class=\"title\">{0}</td>", EnumHelper.GetEnumLabel(feature.FeatureTypeEnum));
 					countersHTML.AppendFormat("<td class=\"counters\">{0}</td>", (isEnabled) ? helper.RenderIcon("check", string.Empty, Labels.Yes, IconStyle.None).ToHtmlString() : "");
 					countersHTML.AppendLine("</tr>");
 				}
@@ -234,10 +234,10 @@ namespace A4Survey.Helpers
 		public static string GetExpiringLicenseMessage()
 		{
 			var expiringLicenseExists = DataContext.Current.License.HasExpiringLicense();
-			var maxSurveysExpiring = DataContext.Current.License.CheckExpiring(LicenseCounterType.SurveysMaxValue);
+			var maxSurveysExpiring = DataContext.Current.License.CheckExpiring(LicenseCounterType.TotalSurveys);
 			// Any one of these three counters raises the completed-surveys warning.
-			var completedSurveysExpiring = DataContext.Current.License.CheckExpiring(LicenseCounterType.CompletedSurveysMax) || DataContext.Current.License.CheckExpiring(LicenseCounterType.MaxResponses) || DataContext.Current.License.CheckExpiring(LicenseCounterType.ContentDistributionMessagesCount);
-			var diskStorageExpiring = DataContext.Current.License.CheckExpiring(LicenseCounterType.DiskStorage);
+			var completedSurveysExpiring = DataContext.Current.License.CheckExpiring(LicenseCounterType.CompletedSurveys) || DataContext.Current.License.CheckExpiring(LicenseCounterType.Responses) || DataContext.Current.License.CheckExpiring(LicenseCounterType.ContentDistributionMessagesCount);
+			var diskStorageExpiring = DataContext.Current.License.CheckExpiring(LicenseCounterType.FileStorageSpace);
 			var maxEmailInvitationsExpiring = DataContext.Current.License.CheckExpiring(LicenseCounterType.EmailInvitations);
 
 			if (expiringLicenseExists)

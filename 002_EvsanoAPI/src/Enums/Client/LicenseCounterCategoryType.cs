@@ -19,6 +19,11 @@ namespace Evsano.API.Enums.Client
         AutoTranslation,
         SentimentAnalysis,
         TextHighlight,
-        ImageHeatMap
+        ImageHeatMap,
+        // Counter groups that the portal's licence page shows behind client toggles (new values: no counter of this
+        // version falls in them).
+        ExportReport,
+        QualityManagement,
+        Reporting
     }
 }

@@ -83,6 +83,11 @@ namespace Evsano.API.Enums.Client
         /// </summary>
         [Display(Name = "Image Heat Map")]
         ImageHeatMap = 7000,
+        /// <summary>
+        /// The content distribution messages that the portal's expiring licence message reads with the completed surveys
+        /// and responses (new value: no counter of this version counts them).
+        /// </summary>
+        ContentDistributionMessagesCount = 8000,
         #endregion
 
         #region Limits

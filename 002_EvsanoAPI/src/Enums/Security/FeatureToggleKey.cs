@@ -46,5 +46,11 @@ namespace Evsano.API.Enums.Security
         IsPunchAndStampingEnabled = 33,
         // The client toggle that the portal's survey creation reads to create new surveys on S2 (new value).
         UseS2 = 34,
+        // Client toggles that the portal's licence page reads to show its export report, quality management, reporting
+        // and panel counter groups (new values).
+        DisplayDataToggle = 35,
+        ExpertTorriraEnabled = 36,
+        DirectTorriraEnabled = 37,
+        EnablePanelManagement = 38,
     }
 }
