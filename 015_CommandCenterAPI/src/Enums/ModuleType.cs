@@ -32,5 +32,10 @@ namespace CommandCenter.API.Enums
         AcdManual = 7,
         Manual = 8,
         AcdAll = 9,
+        /// <summary>
+        /// A module of the system's Pronto group (blend, expert, monitoring, remote agent), as the system
+        /// module lists give them; new value, no other list has it.
+        /// </summary>
+        SystemModule = 10,
     }
 }

@@ -1,8 +1,6 @@
 using CommandCenter.API.Definition.Projects;
 using CommandCenter.API.Enums;
-using CommandCenter.WebAPI.Helper_Classes;
 using DirectoryServer;
-using DirectoryServer.DirectoryServerEx.Credential;
 using DirectoryServer.ProjectManagement;
 using DirectoryServer.ProjectManagement.Module;
 using DirectoryServer.ProjectManagement.Module.Pronto;
@@ -69,10 +67,10 @@ namespace CommandCenter.WebAPI.Converters
                         module.SurveyURL = dsc.GetWebProjectURL((uint)module.Id, false);
                         module.TestSurveyURL = dsc.GetWebProjectURL((uint)module.Id, true);
                         break;
-                    case ModuleType.ProntoAcd:
-                    case ModuleType.ProntoBlend:
-                    case ModuleType.ProntoAcdManual:
-                    case ModuleType.ProntoManual:
+                    case ModuleType.Pronto:
+                    case ModuleType.ACD:
+                    case ModuleType.AcdManual:
+                    case ModuleType.Manual:
                         // A module without a ProntoNo property uses 0 in the line lookup below.
                         int prontoNo = dsc.GetItemPageProperties((uint)module.Id, 1001).GetIntValue("ProntoNo", 0);
                         uint prontoLineId = dsc.GetBaseItemId(1);
@@ -264,7 +262,7 @@ namespace CommandCenter.WebAPI.Converters
                        ParentId = (int)projectDeployment.Project.ParentID,
                        Name = projectDeployment.Name,
                        Type = type,
-                       TelephonyServer = type == ModuleType.ProntoAcd ? ModulesHelper.GetProntoName((DirectoryServer.ProjectManagement.ProntoModule)projectDeployment) : "",
+                       TelephonyServer = type == ModuleType.Pronto ? ModulesHelper.GetProntoName((DirectoryServer.ProjectManagement.ProntoModule)projectDeployment) : "",
                        Status = (int)projectDeployment.Project.Status,
                        DeploymentType = projectDeployment.PageType == 7U ? "Blend" : projectDeployment.PageType == 4U ? "Expert" : projectDeployment.PageType == 8U ? "Monitoring" : projectDeployment.PageType == 5U ? "RemoteAgent" : "NonSystem"
                    };
@@ -329,16 +327,16 @@ namespace CommandCenter.WebAPI.Converters
                 switch (deployment.Kind)
                 {
                     case 1001:
-                        module.Type = ModuleType.ProntoAcd;
+                        module.Type = ModuleType.Pronto;
                         break;
                     case 1003:
-                        module.Type = ModuleType.ProntoBlend;
+                        module.Type = ModuleType.ACD;
                         break;
                     case 1009:
-                        module.Type = ModuleType.ProntoAcdManual;
+                        module.Type = ModuleType.AcdManual;
                         break;
                     case 1008:
-                        module.Type = ModuleType.ProntoManual;
+                        module.Type = ModuleType.Manual;
                         break;
                     default:
                         module.Type = ModuleType.Unknown;
@@ -349,7 +347,7 @@ namespace CommandCenter.WebAPI.Converters
                 // ProntoModuleType.
                 if (deployment is Pronto.ACD)
                 {
-                    module.ProntoModuleType = ProntoModuleType.Acd;
+                    module.ProntoModuleType = ProntoModuleType.ACD;
                 }
                 if (deployment is Pronto.Hybrid)
                 {
@@ -357,15 +355,15 @@ namespace CommandCenter.WebAPI.Converters
                 }
                 if (deployment is Pronto.IVR)
                 {
-                    module.ProntoModuleType = ProntoModuleType.Ivr;
+                    module.ProntoModuleType = ProntoModuleType.IVR;
                 }
                 if (deployment is Pronto.IVRMMInbound)
                 {
-                    module.ProntoModuleType = ProntoModuleType.IvrMMInbound;
+                    module.ProntoModuleType = ProntoModuleType.IVRMMInbound;
                 }
                 if (deployment is Pronto.IVRMMOutbound)
                 {
-                    module.ProntoModuleType = ProntoModuleType.IvrMMOutbound;
+                    module.ProntoModuleType = ProntoModuleType.IVRMMOutbound;
                 }
                 if (deployment is Pronto.ListCleaning)
                 {
@@ -614,16 +612,16 @@ namespace CommandCenter.WebAPI.Converters
             switch (deployment.Kind)
             {
                 case 1001:
-                    deploymentModule.Type = ModuleType.ProntoAcd;
+                    deploymentModule.Type = ModuleType.Pronto;
                     break;
                 case 1008:
-                    deploymentModule.Type = ModuleType.ProntoManual;
+                    deploymentModule.Type = ModuleType.Manual;
                     break;
                 case 1003:
-                    deploymentModule.Type = ModuleType.ProntoBlend;
+                    deploymentModule.Type = ModuleType.ACD;
                     break;
                 case 1009:
-                    deploymentModule.Type = ModuleType.ProntoAcdManual;
+                    deploymentModule.Type = ModuleType.AcdManual;
                     break;
             }
 
@@ -690,16 +688,16 @@ namespace CommandCenter.WebAPI.Converters
             switch (deployment.Kind)
             {
                 case 1001:
-                    deploymentModule.Type = ModuleType.ProntoAcd;
+                    deploymentModule.Type = ModuleType.Pronto;
                     break;
                 case 1008:
-                    deploymentModule.Type = ModuleType.ProntoManual;
+                    deploymentModule.Type = ModuleType.Manual;
                     break;
                 case 1003:
-                    deploymentModule.Type = ModuleType.ProntoBlend;
+                    deploymentModule.Type = ModuleType.ACD;
                     break;
                 case 1009:
-                    deploymentModule.Type = ModuleType.ProntoAcdManual;
+                    deploymentModule.Type = ModuleType.AcdManual;
                     break;
             }
 
@@ -715,7 +713,7 @@ namespace CommandCenter.WebAPI.Converters
             else if (deployment is Pronto.IVRMMOutbound)
             {
                 settings = ((Pronto.IVRMMOutbound)deployment).DeploymentSettings;
-                deploymentModule.ProntoModuleType = ProntoModuleType.IvrMMOutbound;
+                deploymentModule.ProntoModuleType = ProntoModuleType.IVRMMOutbound;
             }
             else if (deployment is Pronto.NonPredictive)
             {
@@ -809,16 +807,16 @@ namespace CommandCenter.WebAPI.Converters
             switch (deployment.Kind)
             {
                 case 1001:
-                    deploymentModule.Type = ModuleType.ProntoAcd;
+                    deploymentModule.Type = ModuleType.Pronto;
                     break;
                 case 1008:
-                    deploymentModule.Type = ModuleType.ProntoManual;
+                    deploymentModule.Type = ModuleType.Manual;
                     break;
                 case 1003:
-                    deploymentModule.Type = ModuleType.ProntoBlend;
+                    deploymentModule.Type = ModuleType.ACD;
                     break;
                 case 1009:
-                    deploymentModule.Type = ModuleType.ProntoAcdManual;
+                    deploymentModule.Type = ModuleType.AcdManual;
                     break;
             }
 
@@ -841,10 +839,10 @@ namespace CommandCenter.WebAPI.Converters
                     acdSettings = ((Pronto.AcdManual)deployment).DeploymentSettings;
                 }
                 // This overwrites the Type chosen by the Kind switch above. Pronto.ACD deployments
-                // report ProntoBlend and AcdManual ones report ProntoAcdManual, whatever their
+                // report ACD and AcdManual ones report AcdManual, whatever their
                 // Kind.
-                deploymentModule.Type = deployment is Pronto.ACD ? ModuleType.ProntoBlend : ModuleType.ProntoAcdManual;
-                deploymentModule.ProntoModuleType = ProntoModuleType.Acd;
+                deploymentModule.Type = deployment is Pronto.ACD ? ModuleType.ACD : ModuleType.AcdManual;
+                deploymentModule.ProntoModuleType = ProntoModuleType.ACD;
                 // This replaces the ProjectPriority value read from the generic settings.
                 deploymentModule.Priority = acdSettings.Priority;
                 if (deploymentModule.ProntoNo > 0)
@@ -943,7 +941,7 @@ namespace CommandCenter.WebAPI.Converters
                     // non-null MultiIvrMaxLines. Otherwise Field<uint> throws when the scripts are
                     // enumerated.
                     DirectoryServer.ProjectManagement.IvrDeploymentSettings settings1 = ((Pronto.IVR)deployment).DeploymentSettings;
-                    deploymentModule.ProntoModuleType = ProntoModuleType.Ivr;
+                    deploymentModule.ProntoModuleType = ProntoModuleType.IVR;
                     deploymentModule.ProntoIvrModule = new ProntoIvrModule
                     {
                         IvrScripts = settings1.IvrScripts.Rows.Cast<DataRow>().Select(row => new IvrScripts
@@ -956,7 +954,7 @@ namespace CommandCenter.WebAPI.Converters
                 }
                 else if (deployment is Pronto.IVRMMInbound)
                 {
-                    deploymentModule.ProntoModuleType = ProntoModuleType.IvrMMInbound;
+                    deploymentModule.ProntoModuleType = ProntoModuleType.IVRMMInbound;
                     deploymentModule.ProntoIvrmmInboudModule = new ProntoIvrmmInboudModule
                     {
                         Language = language,
@@ -973,7 +971,7 @@ namespace CommandCenter.WebAPI.Converters
                 }
                 else if (deployment is Pronto.IVRMMOutbound)
                 {
-                    deploymentModule.ProntoModuleType = ProntoModuleType.IvrMMOutbound;
+                    deploymentModule.ProntoModuleType = ProntoModuleType.IVRMMOutbound;
                     deploymentModule.ProntoIvrmmOutboundModule = new ProntoIvrmmOutboundModule
                     {
                         Language = language,
@@ -1117,7 +1115,7 @@ namespace CommandCenter.WebAPI.Converters
                     // Without a paired outbound deployment, ani stays "" and phoneTemplateId stays
                     // 0. Those values therefore clear the ANI and template read at the top for
                     // remote-agent modules.
-                    deploymentModule.ProntoModuleType = ProntoModuleType.Remote;
+                    deploymentModule.ProntoModuleType = ProntoModuleType.RemoteAgent;
                     deploymentModule.OriginatingPhoneNumber = ani;
                     deploymentModule.PhoneTemplateId = phoneTemplateId;
                     if (phoneTemplateId > 0)
@@ -1170,8 +1168,8 @@ namespace CommandCenter.WebAPI.Converters
             return new CATIModule
             {
                 WebStoreId = settings.WebStoreId,
-                CaseRetrieval = settings.CaseRetrieval,
-                InterviewSampleMode = settings.InterviewSampleMode,
+                CaseRetrieval = (CaseRetrievalOption)settings.CaseRetrieval,
+                InterviewSampleMode = (SampleMode)settings.InterviewSampleMode,
                 Language = settings.Language,
                 DataEntryMode = settings.DataEntryMode,
                 UseCATILayout = settings.UseCATILayout,
@@ -1190,7 +1188,7 @@ namespace CommandCenter.WebAPI.Converters
                 Username = settings.Username,
                 Password = settings.Password,
                 WebStoreId = settings.WebStoreId,
-                InterviewSampleMode = settings.InterviewSampleMode,
+                InterviewSampleMode = (SampleMode)settings.InterviewSampleMode,
                 Language = settings.Language,
                 StartPageURL = settings.StartPageURL,
                 ExitURL = settings.ExitURL,

@@ -9,6 +9,7 @@ using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;
+using ProntoModule = CommandCenter.API.Definition.Projects.ProntoModule;
 
 namespace CommandCenter.WebAPI.Controllers.Modules
 {

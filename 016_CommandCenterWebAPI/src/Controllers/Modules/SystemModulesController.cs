@@ -39,7 +39,7 @@ namespace CommandCenter.WebAPI.Controllers.Modules
                         break;
                     case ProntoModuleType.Expert: deploymentCollection.AddRange(group.ProntoProjects.GetDeploymentsCollection().OfType<Expert>());
                         break;
-                    case ProntoModuleType.Monitoring: deploymentCollection.AddRange(group.ProntoProjects.GetDeploymentsCollection().OfType<Monitoring>());
+                    case ProntoModuleType.Monitoring: deploymentCollection.AddRange(group.ProntoProjects.GetDeploymentsCollection().OfType<DirectoryServer.ProjectManagement.Module.System.Monitoring>());
                         break;
                     case ProntoModuleType.RemoteAgent: deploymentCollection.AddRange(group.ProntoProjects.GetDeploymentsCollection().OfType<RemoteAgent>());
                         break;
