@@ -30,6 +30,35 @@ namespace A4Survey.Areas.Survey.Models
 {
     #region Survey
 
+    /// <summary>
+    /// The survey list page (Survey/Home Index), written from the survey home controller: the root folder, the
+    /// active surveys count, whether the folder tree shows, the user's rights, the MarketSight links, the recycle bin
+    /// and the expiring licence notice.
+    /// </summary>
+    public class MySurveysModel
+    {
+        public int RootFolderId { get; set; }
+        public int ActiveSurveysCount { get; set; }
+        public bool DisplayFoldersTree { get; set; }
+        public bool CanCreateSurveys { get; set; }
+        public bool CanManagePermissions { get; set; }
+        public bool CanDeleteSurveys { get; set; }
+        public bool CanAccessMarketSight { get; set; }
+        public bool MarketSightEnabled { get; set; }
+        public bool RecybleBinEnabled { get; set; }
+        public string ExpiringLicenseMessage { get; set; }
+        public bool HasExpirationNotification { get; set; }
+    }
+
+    /// <summary>
+    /// The survey recycle bin page (Survey/Home SurveyRecycleBin), written from the survey home controller.
+    /// </summary>
+    public class SurveyRecycleBinModel
+    {
+        public bool DisplayFoldersTree { get; set; }
+        public bool CanManagePermissions { get; set; }
+    }
+
     public class CreateSurveyModel
     {
         public CreateSurveyModel() { }
@@ -74,8 +103,53 @@ namespace A4Survey.Areas.Survey.Models
         public int CopyFromId { get; set; }
         public bool CopyData { get; set; }
 
-        public bool IsSurveyTemplatesEnabled { get { return DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.SurveyTemplates.ToString(), false); } }
+        public bool IsSurveyTemplatesEnabled { get { return DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.EnableSurveyTemplates.ToString(), false); } }
         public bool HasViewSurveyTemplateLibraryPermission { get; set; }
+    }
+
+    /// <summary>
+    /// The survey properties dialog (Survey/Home SurveyProperties), written from the survey home controller, which
+    /// builds it from a survey, its user groups and its custom properties and saves what it posts back.
+    /// </summary>
+    public class SurveyModel
+    {
+        public SurveyModel() { }
+
+        public SurveyModel(SurveyDTO survey, IEnumerable<int> userGroups, IEnumerable<SurveyPropertyDTO> properties)
+        {
+            Id = survey.Id;
+            FolderId = survey.FolderId;
+            Name = survey.Name;
+            Description = survey.Description;
+            Status = survey.StatusEnum;
+            IsOffline = survey.IsOffline;
+            PublishInMarketSight = survey.PublishInMarketSight;
+            UseS2 = survey.UseS2;
+            UserGroups = userGroups?.ToList();
+            Properties = properties?.ToList();
+        }
+
+        public int Id { get; set; }
+        public int FolderId { get; set; }
+        [Required]
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public SurveyStatus? Status { get; set; }
+        public bool IsOffline { get; set; }
+        public bool PublishInMarketSight { get; set; }
+        public bool UseS2 { get; set; }
+        public List<int> UserGroups { get; set; }
+        public List<SurveyPropertyDTO> Properties { get; set; }
+        public bool CanBeModified { get; set; }
+        public bool CanPublishInMarketSight { get; set; }
+    }
+
+    /// <summary>
+    /// The move-to-folder dialog (Survey/Home MoveToFolder), which the controller hands to its view as bound. No
+    /// file shows its members.
+    /// </summary>
+    public class MoveItemsModel
+    {
     }
 
     public class SurveyFolderModel
@@ -83,7 +157,7 @@ namespace A4Survey.Areas.Survey.Models
         public SurveyFolderModel() 
         {
             // New folders start as published unless the caller sets another status.
-            Status = SurveyFolderStatus.Published;
+            Status = SurveyFolderStatus.Active;
         }
 
         public SurveyFolderModel(SurveyFolderDTO folder)
@@ -178,7 +252,7 @@ namespace A4Survey.Areas.Survey.Models
         {
             // QuestionnaireId is still 0 when called from the parameterless constructor, so the
             // permission check then runs against id 0.
-            CanModify = DataContext.Current.Security.HasPermission(Permissions.SurveyAddOrModifyQuestion, QuestionnaireId, Context.Current.Session.User.Id);
+            CanModify = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, QuestionnaireId, Context.Current.Session.User.Id);
             HasAdvanceLogicAccess = DataContext.Current.License.HasFeature(FeatureType.AdvancedLogic);
             // Defaults to 200 rows when the application setting is absent.
             ChoiceListMaxRowCount = ConfigManager.ApplicationConfig.GetInt("ChoiceListMaxRowCountForInlineEdit", 200);
@@ -236,7 +310,7 @@ namespace A4Survey.Areas.Survey.Models
             {
                 // Type is matched by name against the enum's string form, so a renamed enum member
                 // would silently stop feedback questions from appearing.
-                if (q.Type.Name == Evsano.Model.SAT.Enums.QuestionTypes.NPS.ToString())
+                if (q.Type.Name == Evsano.Model.SAT.Enums.QuestionTypes.NetPromoter.ToString())
                 {
                     // The setting value is compared as the exact string "True"; "true" or other
                     // casing does not match.
@@ -417,7 +491,7 @@ namespace A4Survey.Areas.Survey.Models
             // Block is dereferenced here and below although the line above allows a null block, so
             // a null block throws before BlockId's "blockPanel0" fallback can be used.
             NmbQuestions = Block.Items.Where(x => x is IQuestion).Count();
-            CanModify = DataContext.Current.Security.HasPermission(Permissions.SurveyAddOrModifyQuestion, block.QuestionnaireId, Context.Current.Session.User.Id);
+            CanModify = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, block.QuestionnaireId, Context.Current.Session.User.Id);
         }
 
         public IBlock Block { get; set; }
@@ -574,7 +648,7 @@ namespace A4Survey.Areas.Survey.Models
 
             // BlockItem is dereferenced, so a null block item throws here despite the null
             // fallback in BlockItemId.
-            CanModify = DataContext.Current.Security.HasPermission(Permissions.SurveyAddOrModifyQuestion, BlockItem.Block.QuestionnaireId, Context.Current.Session.User.Id);
+            CanModify = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, BlockItem.Block.QuestionnaireId, Context.Current.Session.User.Id);
             HasAdvancedLogic = DataContext.Current.License.HasFeature(FeatureType.AdvancedLogic);
         }
 

@@ -32,9 +32,9 @@ namespace A4Survey.Areas.Survey.Models
         public QuestionSelectorModel(int questionnaireId)
         {
             IQuestionnaireContext questionnaireContext = Torrira.SAT.BLL.ContextProvider.GetQuestionnaireContext(Context.Current.Session.ClientId, questionnaireId, Context.Current.Session.User.Id, false);
-            this.QuestionnairesModel = new BrowserQuestionnairesModel(QuestionBrowserSections.QuestionLibrary);
-            this.MyLibraryModel = new MyLibraryModel(LibraryBrowserMode.QuestionBank, questionnaireContext);
-            this.PublicLibraryModel = new PublicLibraryModel(LibraryBrowserMode.QuestionBank);
+            this.QuestionnairesModel = new BrowserQuestionnairesModel(QuestionBrowserSections.Questionnaires);
+            this.MyLibraryModel = new MyLibraryModel(LibraryBrowserMode.Question, questionnaireContext);
+            this.PublicLibraryModel = new PublicLibraryModel(LibraryBrowserMode.Question);
             // Every client gets these types; the numbers are type ids paired with icon names, and
             // the last flag is false for all of them.
             this.SelectorTypes = new List<SelectorBasicType>()
@@ -70,12 +70,12 @@ namespace A4Survey.Areas.Survey.Models
         };
 
             // Licence features add the lookup table and file upload types.
-            if (DataContext.Current.License.HasFeature(FeatureType.LookupTable))
+            if (DataContext.Current.License.HasFeature(FeatureType.LookupTables))
             {
                 this.SelectorTypes.Add(new SelectorBasicType(933, "imgLookupTable", Resources.Types.QuestionTypesLookupTable, false));
             }
 
-            if (DataContext.Current.License.HasFeature(FeatureType.FileUpload))
+            if (DataContext.Current.License.HasFeature(FeatureType.FileUploadQuestion))
             {
                 this.SelectorTypes.Add(new SelectorBasicType(935, "imgFileUpload", Resources.Types.QuestionTypesFileUpload, false));
             }
@@ -85,18 +85,18 @@ namespace A4Survey.Areas.Survey.Models
             if (questionnaireContext.UseS2)
             {
                 this.SelectorTypes.Add(new SelectorBasicType(947, "imgSignature", Resources.Types.QuestionTypesSignature, false));
-                if (DataContext.Current.Configuration.GetClientSetting<bool>(Evsano.API.Enums.Security.FeatureToggleKey.OnlineAnnotationSurveyFeature.ToString(), false))
+                if (DataContext.Current.Configuration.GetClientSetting<bool>(Evsano.API.Enums.Security.FeatureToggleKey.EnableTextHighlighter.ToString(), false))
                 {
                     // Only these toggle-driven types pass true as the last argument.
                     this.SelectorTypes.Add(new SelectorBasicType(949, "imgTextHighlighter", Resources.Types.QuestionTypesTextHighlighter, true));
                 }
 
-                if (DataContext.Current.Configuration.GetClientSetting<bool>(Evsano.API.Enums.Security.FeatureToggleKey.OnlineWebsiteSurveyFeature.ToString(), false))
+                if (DataContext.Current.Configuration.GetClientSetting<bool>(Evsano.API.Enums.Security.FeatureToggleKey.EnableHeatMap.ToString(), false))
                 {
                     this.SelectorTypes.Add(new SelectorBasicType(951, "imgHeatMap", Resources.Types.QuestionTypesHeatMap, true));
                 }
 
-                if (DataContext.Current.Configuration.GetClientSetting<bool>(Evsano.API.Enums.Security.FeatureToggleKey.CarrouselQuestionType.ToString(), false))
+                if (DataContext.Current.Configuration.GetClientSetting<bool>(Evsano.API.Enums.Security.FeatureToggleKey.EnableCarrousel.ToString(), false))
                 {
                     this.SelectorTypes.Add(new SelectorBasicType(952, "imgCarrousel", Resources.Types.QuestionTypesCarrousel, true));
                 }

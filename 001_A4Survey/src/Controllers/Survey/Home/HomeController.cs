@@ -47,9 +47,9 @@ namespace A4Survey.Controllers.Survey.Home
                 RootFolderId = rootFolderId,
                 ActiveSurveysCount = DataContext.Current.Survey.GetSurveysCount(Session.User.Id, true),
                 DisplayFoldersTree = foldersCount > 1,
-                CanCreateSurveys = DataContext.Current.License.Check(LicenseCounterType.Survey) && DataContext.Current.Security.HasPermission(Permissions.Update, rootFolderId, Session.User.Id),
+                CanCreateSurveys = DataContext.Current.License.Check(LicenseCounterType.TotalSurveys) && DataContext.Current.Security.HasPermission(Permissions.Modify, rootFolderId, Session.User.Id),
                 
-                CanManagePermissions = DataContext.Current.License.HasFeature(FeatureType.Permissions) && DataContext.Current.Security.HasPermission(Features.ManageAll, Session.User.Id),
+                CanManagePermissions = DataContext.Current.License.HasFeature(FeatureType.ManageUserPermissions) && DataContext.Current.Security.HasPermission(Features.ModifyUsersAndGroups, Session.User.Id),
                 CanDeleteSurveys = DataContext.Current.Security.HasPermission(Permissions.Delete, rootFolderId, Session.User.Id),
                 CanAccessMarketSight = !String.IsNullOrWhiteSpace(Session.MarketSight.UserId),
                 MarketSightEnabled = !String.IsNullOrWhiteSpace(Session.MarketSight.AccountId),
@@ -69,7 +69,7 @@ namespace A4Survey.Controllers.Survey.Home
                 Id = id,
                 FolderId = folderId,
                 CanPublishInMarketSight = !String.IsNullOrWhiteSpace(Session.MarketSight.AccountId),
-                HasViewSurveyTemplateLibraryPermission = DataContext.Current.Security.HasPermission(Libraries.View, Session.User.Id),
+                HasViewSurveyTemplateLibraryPermission = DataContext.Current.Security.HasPermission(Libraries.ViewSurveyTemplateLibrary, Session.User.Id),
                 UseS2 = DataContext.Current.ClientId != 0 && DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.UseS2.ToString(), false)
             };
             return View(model);
@@ -100,7 +100,7 @@ namespace A4Survey.Controllers.Survey.Home
                         model.Id = SurveyContext.CreateSurvey(Session.ClientId, Session.User.Id,
                              0,
                              model.Name,
-                             (int)SurveyStatus.Construction,
+                             (int)Evsano.API.Enums.SurveyStatus.Stopped,
                             model.FolderId,
                             model.Description,
                             model.IsOffline,
@@ -179,7 +179,7 @@ namespace A4Survey.Controllers.Survey.Home
                 DataContext.Current.Survey.GetSurveyUserGroups(surveyId),
                 DataContext.Current.Survey.GetSurveyCustomProperties(surveyId)
                 );
-            model.CanBeModified = DataContext.Current.Security.HasPermission(Permissions.Update, surveyId, Session.User.Id);
+            model.CanBeModified = DataContext.Current.Security.HasPermission(Permissions.Modify, surveyId, Session.User.Id);
             model.CanPublishInMarketSight = !String.IsNullOrWhiteSpace(Session.MarketSight.AccountId);
             return View(model);
         }
@@ -218,7 +218,7 @@ namespace A4Survey.Controllers.Survey.Home
                     if (survey.Properties != null)
                     {
                         DataContext.Current.Survey.AddOrUpdateSurveyCustomPropertyDefinitionsByName(surveyId: survey.Id,
-                            properties: survey.Properties.Select(property => new SurveyPropertyDTO
+                            surveyProperties: survey.Properties.Select(property => new SurveyPropertyDTO
                             {
                                 PropertyDefinitionId = property.PropertyDefinitionId,
                                 Value = property.Value
@@ -283,7 +283,7 @@ namespace A4Survey.Controllers.Survey.Home
             var folderModel = new SurveyFolderModel(DataContext.Current.Survey.GetFolder(Session.User.Id, id));
             // A folder with ParentId 0 or less is the root and is never editable, whatever the
             // permissions.
-            folderModel.CanBeModified = folderModel.ParentId > 0 && DataContext.Current.Security.HasPermission(Permissions.Update, id, Session.User.Id);
+            folderModel.CanBeModified = folderModel.ParentId > 0 && DataContext.Current.Security.HasPermission(Permissions.Modify, id, Session.User.Id);
             // The stored theme id is resolved to a name so the properties window can display it.
             if (folderModel.DefaultThemeId.HasValue)//Get current theme name to display it in the properties window
                 folderModel.DefaultThemeName = GetThemeName(folderModel.DefaultThemeId.Value, folderModel.PublicDefaultTheme); 
@@ -325,8 +325,8 @@ namespace A4Survey.Controllers.Survey.Home
             var model = new SurveyRecycleBinModel
             {
                 DisplayFoldersTree = foldersCount > 1,
-                CanManagePermissions = DataContext.Current.License.HasFeature(FeatureType.Permissions) &&
-                DataContext.Current.Security.HasPermission(Features.ManageAll, Session.User.Id)
+                CanManagePermissions = DataContext.Current.License.HasFeature(FeatureType.ManageUserPermissions) &&
+                DataContext.Current.Security.HasPermission(Features.ModifyUsersAndGroups, Session.User.Id)
             };
             return View(model);
         }
