@@ -1,9 +1,7 @@
 using A4Survey.Areas.Panel.Models;
-using A4Survey.Areas.Panel.Services;
 using A4Survey.Areas.Panel.ViewModels;
 using A4Survey.Filters;
 using A4Survey.Results;
-using A4Survey.Utility;
 using Evsano.API;
 using Evsano.API.DTO;
 using Evsano.API.Enums.Client;
@@ -13,17 +11,14 @@ using Evsano.API.Panel;
 using Evsano.API.Security;
 using Evsano.Data;
 using Evsano.Data.DTO;
-using Evsano.Data.Enums.Import;
-using Evsano.Data.Enums.ObjectAttribute;
+using EmailTemplateDTO = Evsano.Data.DTO.EmailTemplateDTO;
 using Evsano.Data.Facades.Licensing;
 using Evsano.Data.Facades.Panel;
 using Evsano.Data.Facades.Security;
 using Evsano.Data.Facades.Survey;
-using Evsano.Data.Models.History;
 using Evsano.Data.Panel;
 using Evsano.Data.Security;
 using Evsano.Model.ClientDatabase;
-using Evsano.Resources.Localization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,7 +28,7 @@ using Torrira.A4Panel.Services;
 
 namespace A4Survey.Controllers.Panel
 {
-    [LicenseFeatureFilter(FeatureType.SWD)]
+    [LicenseFeatureFilter(FeatureType.Panel)]
     public class HomeController : Controller
     {
         private ILicenseFacade licenseFacade;
@@ -66,20 +61,20 @@ namespace A4Survey.Controllers.Panel
         //
         //////////////////////////////////////////////////
 
-        [FeatureFilter(Features.ManagePanels)]
+        [FeatureFilter(Features.ViewPanel)]
         public ActionResult Index()
         {
             PanelsViewModel model = new PanelsViewModel()
             {
-                CanCreatePanel = licenseFacade.Check(LicenseCounterType.Panelist, 1, 0) && securityFacade.HasPermission(Features.CreateModifySurveysPanels, Session.User.Id),
-                CanManagePermissions = licenseFacade.HasFeature(FeatureType.AM) && securityFacade.HasPermission(Features.PermissioningMatrix, Session.User.Id),
+                CanCreatePanel = licenseFacade.Check(LicenseCounterType.Panels, 1, 0) && securityFacade.HasPermission(Features.ModifyPanelSetup, Session.User.Id),
+                CanManagePermissions = licenseFacade.HasFeature(FeatureType.ManageUserPermissions) && securityFacade.HasPermission(Features.ModifyUsersAndGroups, Session.User.Id),
                 IsUserAdmin = securityFacade.IsUserAdministrator(Session.User.Id)                
             };
 
             return View(model);
         }
 
-        [FeatureFilter(Features.ManagePanels)]
+        [FeatureFilter(Features.ViewPanel)]
         public JsonNetGridActionResult GetPanels(DataTableParamsDTO tableParams)
         {
             DataTableResultDTO<Evsano.API.Panel.PanelDTO> panels = panelService.Panel.GetPanels(tableParams, Session.User.Id);
@@ -91,25 +86,25 @@ namespace A4Survey.Controllers.Panel
                 var objectPerm =securityFacade.GetObjectPermissions(ObjectTypes.Panel, p.Id, Session.User.Id);
                 bool hasDenyRule = objectPerm.AllowedPermissions > 0 || objectPerm.DeniedPermissions > 0;
 
-                p.CanModifyPanelSetup = securityFacade.HasPermission(Features.CreateModifySurveysPanels, p.Id, Session.User.Id);
-                p.CanViewImport = securityFacade.HasPermission(PanelPermissions.Import, p.Id, Session.User.Id);
-                p.CanViewPanelSetup = securityFacade.HasPermission(Features.ViewSurveysPanels, p.Id, Session.User.Id);
-                p.CanViewPanelists = securityFacade.HasPermission(PanelPermissions.ManageGroups, p.Id, Session.User.Id);
-                p.CanViewSamples = securityFacade.HasPermission(PanelPermissions.Mail, p.Id, Session.User.Id);
-                p.CanViewExportPanelist = hasDenyRule ? securityFacade.HasPermission(PanelPermissions.Export, p.Id, Session.User.Id) && securityFacade.HasPermission(PanelPermissions.Export, Session.User.Id) : securityFacade.HasPermission(PanelPermissions.Export, Session.User.Id);
+                p.CanModifyPanelSetup = securityFacade.HasPermission(Features.ModifyPanelSetup, p.Id, Session.User.Id);
+                p.CanViewImport = securityFacade.HasPermission(PanelPermissions.ImportPanelist, p.Id, Session.User.Id);
+                p.CanViewPanelSetup = securityFacade.HasPermission(Features.ViewPanelSetup, p.Id, Session.User.Id);
+                p.CanViewPanelists = securityFacade.HasPermission(PanelPermissions.ViewPanelist, p.Id, Session.User.Id);
+                p.CanViewSamples = securityFacade.HasPermission(PanelPermissions.ViewSample, p.Id, Session.User.Id);
+                p.CanViewExportPanelist = hasDenyRule ? securityFacade.HasPermission(PanelPermissions.ExportPanelist, p.Id, Session.User.Id) && securityFacade.HasPermission(PanelPermissions.ExportPanelist, Session.User.Id) : securityFacade.HasPermission(PanelPermissions.ExportPanelist, Session.User.Id);
             }
             return new JsonNetGridActionResult(panels);
         }
 
-        [LicenseFeatureFilter(FeatureType.SWD)]
-        [FeatureFilter(Features.ManagePanels)]
+        [LicenseFeatureFilter(FeatureType.Panel)]
+        [FeatureFilter(Features.ViewPanel)]
         public ActionResult Edit(int id = 0)
         {
             EditPanelViewModel model = null;
 
             if (id > 0)
             {
-                Evsano.API.Panel.PanelDTO p = panelService.Panel.Get(id);
+                Evsano.API.Panel.PanelPropertiesDTO p = panelService.Panel.Get(id);
                 model = new EditPanelViewModel(p);
             }
             else
@@ -122,8 +117,8 @@ namespace A4Survey.Controllers.Panel
 
         [HttpPost]
         [CloseDialogFilter]
-        [LicenseFeatureFilter(FeatureType.SWD)]
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [LicenseFeatureFilter(FeatureType.Panel)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public ActionResult Edit(EditPanelViewModel model)
         {
             if (ModelState.IsValid)
@@ -141,7 +136,7 @@ namespace A4Survey.Controllers.Panel
                             model.AutoResolveDuplicate, model.GetImportDuplicateOptions(), model.EnableVersioning);
 
                         // Set Permissions Manually since Before Insert is not implemented
-                        IList<UserGroup> userGroups = userFacade.GetUserEntity(Session.User.Id).UserGroups;
+                        ICollection<UserGroup> userGroups = userFacade.GetUserEntity(Session.User.Id).UserGroups;
                         foreach (UserGroup group in userGroups)
                         {
                             Evsano.Data.Security.DTO.PermissionDTO perm = new Evsano.Data.Security.DTO.PermissionDTO(1,
@@ -161,7 +156,7 @@ namespace A4Survey.Controllers.Panel
             return View("Edit", model);
         }
 
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public JsonNetActionResult DeletePanels(int[] ids)
         {
             panelService.Panel.DeletePanels(ids);
@@ -172,19 +167,19 @@ namespace A4Survey.Controllers.Panel
 
         #region Panel Menu
 
-        [FeatureFilter(Features.ManagePanels)]
+        [FeatureFilter(Features.ViewPanel)]
         [UpdateLastPanelFilter]
         public ActionResult Overview(int id = 0)
         {
             var model = new PanelOverviewViewModel
             {
                 Totals = panelFacade.GetPanelTotals(Session.PanelId, Session.User.Id, new DataTableParamsDTO()),
-                HasSMS = DataContext.Current.License.HasFeature(FeatureType.SM)
+                HasSMS = DataContext.Current.License.HasFeature(FeatureType.SMS)
             };
             return View(model);
         }
 
-        [FeatureFilter(Features.ManagePanels, Features.ViewSurveysPanels)]
+        [FeatureFilter(Features.ViewPanel, Features.ViewPanelSetup)]
         [UpdateLastPanelFilter]
         public ActionResult Attributes(int id = 0)
         {
@@ -201,7 +196,7 @@ namespace A4Survey.Controllers.Panel
             return new JsonNetGridActionResult(panelService.PanelAttribute.GetPanelAttributes(Session.PanelId, tableParams,false));
         }
 
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public ActionResult EditAttribute(int id = 0)
         {
             PanelAttributeViewModel model = id > 0
@@ -215,7 +210,7 @@ namespace A4Survey.Controllers.Panel
 
         [HttpPost]
         [CloseDialogFilter]
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public ActionResult EditAttribute(PanelAttributeViewModel model)
         {
             if (ModelState.IsValid)
@@ -240,14 +235,14 @@ namespace A4Survey.Controllers.Panel
             return View("EditAttribute", model);
         }
 
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public ActionResult ImportAttributes()
         {
             return View(new ImportPanelItemsModel());
         }
 
         [HttpPost]
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public ActionResult ImportAttributes(ImportPanelItemsModel model)
         {
             if (ModelState.IsValid)
@@ -261,7 +256,7 @@ namespace A4Survey.Controllers.Panel
             return View(model);
         }
 
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public JsonNetActionResult DeleteAttributes(int[] ids)
         {
             panelService.PanelAttribute.DeleteAttributes(Session.PanelId, ids);
@@ -272,7 +267,7 @@ namespace A4Survey.Controllers.Panel
 
         #region Groups
 
-        [FeatureFilter(Features.ManagePanels, Features.ViewSurveysPanels)]
+        [FeatureFilter(Features.ViewPanel, Features.ViewPanelSetup)]
         [UpdateLastPanelFilter]
         public ActionResult Groups(int id = 0)
         {
@@ -287,7 +282,7 @@ namespace A4Survey.Controllers.Panel
             return new JsonNetGridActionResult(panelService.PanelGroup.GetPanelGroups(Session.PanelId, tableParams));
         }
 
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public ActionResult EditGroup(int id = 0)
         {
             PanelGroupViewModel model = id > 0
@@ -299,7 +294,7 @@ namespace A4Survey.Controllers.Panel
 
         [HttpPost]
         [CloseDialogFilter]
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public ActionResult EditGroup(PanelGroupViewModel model)
         {
             if (ModelState.IsValid)
@@ -324,14 +319,14 @@ namespace A4Survey.Controllers.Panel
             return View("EditGroup", model);
         }
 
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public ActionResult ImportGroups()
         {
             return View(new ImportPanelItemsModel());
         }
 
         [HttpPost]
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public ActionResult ImportGroups(ImportPanelItemsModel model)
         {
             if (ModelState.IsValid)
@@ -345,7 +340,7 @@ namespace A4Survey.Controllers.Panel
             return View(model);
         }
 
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public JsonNetActionResult DeleteGroups(int[] ids)
         {
             panelService.PanelGroup.DeleteGroups(Session.PanelId, ids);
@@ -356,7 +351,7 @@ namespace A4Survey.Controllers.Panel
 
         #region Email Templates
 
-        [FeatureFilter(Features.ManagePanels, Features.ViewSurveysPanels)]
+        [FeatureFilter(Features.ViewPanel, Features.ViewPanelSetup)]
         [UpdateLastPanelFilter]
         public ActionResult EmailTemplates(int id = 0)
         {
@@ -369,7 +364,7 @@ namespace A4Survey.Controllers.Panel
             return new JsonNetGridActionResult(panelFacade.GetPanelEmailTemplates(Session.PanelId, tableParams));
         }
 
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public ActionResult EditEmailTemplate(int id = 0)
         {
             IList<EmailTemplateDTO> templates = DataContext.Current.Distribute.GetEmailTemplatesForDatatable().ToList();
@@ -383,7 +378,7 @@ namespace A4Survey.Controllers.Panel
 
         [HttpPost]
         [CloseDialogFilter]
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public ActionResult EditEmailTemplate(PanelEmailTemplateViewModel model)
         {
             if (ModelState.IsValid && model.ValidateModel(ModelState))
@@ -416,7 +411,7 @@ namespace A4Survey.Controllers.Panel
         }
 
 
-        [FeatureFilter(Features.CreateModifySurveysPanels)]
+        [FeatureFilter(Features.ModifyPanelSetup)]
         public JsonNetActionResult DeleteTemplates(int[] ids)
         {
             panelService.PanelEmail.DeleteTemplates(Session.PanelId, ids);

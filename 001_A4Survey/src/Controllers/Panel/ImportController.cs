@@ -40,7 +40,7 @@ using Torrira.Diagnostic;
 
 namespace A4Survey.Controllers.Panel
 {
-    [LicenseFeatureFilter(FeatureType.ASE)]
+    [LicenseFeatureFilter(FeatureType.Panel)]
     public class ImportController : Controller
     {
         private readonly ConfigurationFacade configurationFacade;
@@ -58,7 +58,7 @@ namespace A4Survey.Controllers.Panel
             this.panelService = new PanelServicesFacade(panelConnectionString, securityFacade, DataContext.Current.License, DataContext.Current.Task, Session.User.Id);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         [UpdateLastPanelFilter]
         public ActionResult Index(int id = 0)
         {
@@ -66,7 +66,7 @@ namespace A4Survey.Controllers.Panel
         }
 
         [HttpPost]
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         [UpdateLastPanelFilter]
         public ActionResult Index(int id = 0, Guid? fileGuid = null, string filename = null, char separator = ',', int groupId = 0, bool importIntoGroup = false, PanelistImportationType panelistImportationType = PanelistImportationType.NewImport)
         {
@@ -256,7 +256,7 @@ namespace A4Survey.Controllers.Panel
             return View(model);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public ActionResult ImportationReport(int importationId)
         {
             var panelImport = panelService.PanelistImport.GetPanelistImportDetails(importationId);
@@ -284,7 +284,7 @@ namespace A4Survey.Controllers.Panel
             return View(model);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public ActionResult _ImportationSummaryReport(int importationId)
         {
             var panelImport = panelService.PanelistImport.GetPanelistImportDetails(importationId);
@@ -309,7 +309,7 @@ namespace A4Survey.Controllers.Panel
         }
 
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public ActionResult ValidateImport(int importationId)
         {
             var panel = PanelHelpers.GetSessionPanelOrLoadLastModified(panelService, Session);
@@ -341,7 +341,7 @@ namespace A4Survey.Controllers.Panel
                 (panelImport != null && Session.User.Id == panelImport.CreatedById);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public ActionResult DuplicatePanelistDetails(int panelistId)
         {
             var actualPanelist = panelService.Panelist.GetPanelist(panelistId, true, true);
@@ -351,7 +351,7 @@ namespace A4Survey.Controllers.Panel
             return View(model);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public ActionResult _PanelistsCompare(int importedPanelistId, int existingPanelistId)
         {
             var importedPanelist = panelService.Panelist.GetPanelist(importedPanelistId, true, true);
@@ -365,7 +365,7 @@ namespace A4Survey.Controllers.Panel
             return PartialView("Controls/_PanelistsCompare", model);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public void Export(int importationId)
         {
             try
@@ -392,7 +392,7 @@ namespace A4Survey.Controllers.Panel
             }
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public void ExportValidateImport(int importationId)
         {
             try
@@ -429,7 +429,7 @@ namespace A4Survey.Controllers.Panel
             return View();
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult CommitImportation(int importationId)
         {
             if (securityFacade.HasPermission(PanelPermissions.CommitImport, Session.User.Id))
@@ -455,7 +455,7 @@ namespace A4Survey.Controllers.Panel
             this.panelService.PanelistImport.UpdateImportationStatus(Session.PanelId, importationId, ImportStatus.Pending);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult SaveGroup(string name, string description)
         {
             try
@@ -475,13 +475,13 @@ namespace A4Survey.Controllers.Panel
         }
 
         //Data
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult GetImports(DataTableParamsDTO tableParams)
         {
             return new JsonNetActionResult(panelService.PanelistImport.GetPanelistImports(Session.PanelId, tableParams));
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult GetGroups()
         {
             if (Session.PanelId == 0) return null;
@@ -506,37 +506,37 @@ namespace A4Survey.Controllers.Panel
                 return new JsonNetActionResult(new { success = false });
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult GetImportData(int importationId)
         {
             return new JsonNetActionResult(panelService.PanelistImport.GetPanelistImportDetails(importationId));
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult GetImportedWithoutError(DataTableParamsDTO tableParams, int importationId)
         {
             return GetImportedPanelists(PanelistStatus.Pass, tableParams, importationId);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult GetImportedWithErrors(DataTableParamsDTO tableParams, int importationId)
         {
             return GetImportedPanelists(PanelistStatus.Error, tableParams, importationId);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult GetFileDuplicates(DataTableParamsDTO tableParams, int importationId)
         {
             return GetImportedPanelists(PanelistStatus.FileDuplicate, tableParams, importationId);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult GetPanelDuplicates(DataTableParamsDTO tableParams, int importationId)
         {
             return GetImportedPanelists(PanelistStatus.PanelDuplicate, tableParams, importationId);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult GetImportedPanelists(PanelistStatus status, DataTableParamsDTO tableParams, int importationId)
         {
             SetPanelValidationDTO(tableParams, status);
@@ -580,7 +580,7 @@ namespace A4Survey.Controllers.Panel
             }
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult UpdatePanelistResolution(int panelistId, string resolution)
         {
             if (Enum.TryParse(resolution, out PanelistResolution res))
@@ -591,7 +591,7 @@ namespace A4Survey.Controllers.Panel
             return new JsonNetActionResult(false);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult UpdatePanelistsResolution(int[] panelistIds, string resolution)
         {
             if (Enum.TryParse(resolution, out PanelistResolution res))
@@ -602,7 +602,7 @@ namespace A4Survey.Controllers.Panel
             return new JsonNetActionResult(false);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult UpdateAllPanelistsResolution(string status, string resolution, int importationId)
         {
             if (Enum.TryParse(resolution.Replace("All", string.Empty), out PanelistResolution res) &&
@@ -614,7 +614,7 @@ namespace A4Survey.Controllers.Panel
             return new JsonNetActionResult(false);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult GetErrorsTooltip(int panelistId)
         {
             var panelist = this.panelService.Panelist.GetPanelist(panelistId, false, true);
@@ -628,7 +628,7 @@ namespace A4Survey.Controllers.Panel
             return new JsonNetActionResult(string.Join("<br>", errorMessages));
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.ReadImport)]
+        [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult LoadPanelistsCompare(int importedPanelistId, int existingPanelistId)
         {
             var importedPanelist = panelService.Panelist.GetPanelist(importedPanelistId, true, true);

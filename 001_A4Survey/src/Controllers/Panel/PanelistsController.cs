@@ -39,7 +39,7 @@ using Logger = Torrira.Diagnostic.Logger;
 namespace A4Survey.Controllers.Panel
 {
     [LicenseFeatureFilter(FeatureType.Panel)]
-    [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.PanelistView)]
+    [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.ViewPanelist)]
     public class PanelistsController : Controller
     {
         private PanelServicesFacade panelService;
@@ -78,10 +78,10 @@ namespace A4Survey.Controllers.Panel
             var panelobjectPermissions = securityFacade.GetObjectPermissions(ObjectTypes.Panel, Session.PanelId, Session.User.Id);
             var isRestrictedPanel = panelobjectPermissions.AllowedPermissions > 0 || panelobjectPermissions.DeniedPermissions > 0;
             var panelPermissionsSessionId = isRestrictedPanel ? Session.PanelId : 0;
-            CanModify = securityFacade.HasPermission(PanelPermissions.PanelistModify, panelPermissionsSessionId, Session.User.Id);
-            CanDelete = securityFacade.HasPermission(PanelPermissions.PanelistDelete, panelPermissionsSessionId, Session.User.Id);
-            CanModifyPointsTransactions = securityFacade.HasPermission(PanelPermissions.PanelistPointsModify, panelPermissionsSessionId, Session.User.Id);
-            CanViewExportPanelist = isRestrictedPanel ? securityFacade.HasPermission(PanelPermissions.Export, Session.PanelId, Session.User.Id) && securityFacade.HasPermission(PanelPermissions.Export, Session.User.Id) : securityFacade.HasPermission(PanelPermissions.Export, Session.User.Id);
+            CanModify = securityFacade.HasPermission(PanelPermissions.ModifyPanelist, panelPermissionsSessionId, Session.User.Id);
+            CanDelete = securityFacade.HasPermission(PanelPermissions.DeletePanelist, panelPermissionsSessionId, Session.User.Id);
+            CanModifyPointsTransactions = securityFacade.HasPermission(PanelPermissions.ModifyPointsTransactionsPanelist, panelPermissionsSessionId, Session.User.Id);
+            CanViewExportPanelist = isRestrictedPanel ? securityFacade.HasPermission(PanelPermissions.ExportPanelist, Session.PanelId, Session.User.Id) && securityFacade.HasPermission(PanelPermissions.ExportPanelist, Session.User.Id) : securityFacade.HasPermission(PanelPermissions.ExportPanelist, Session.User.Id);
         }
 
         [UpdateLastPanelFilter]
@@ -107,7 +107,7 @@ namespace A4Survey.Controllers.Panel
             return View(model);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.PanelistModify)]
+        [PanelAuthorizationFilter(PanelPermissions.ModifyPanelist)]
         public ActionResult AddAttributes(string attributes, bool includeSystemAttributes = false, bool enableLimitedSelection = true)
         {
             var model = new PanelAttributeSelectorModel
@@ -168,7 +168,7 @@ namespace A4Survey.Controllers.Panel
             return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(ControllerContext, "PanelAttributeEditor", null), true);
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.PanelistModify)]
+        [PanelAuthorizationFilter(PanelPermissions.ModifyPanelist)]
         public ActionResult AddPanelist()
         {
             var panel = panelService.Panel.Get(Session.PanelId);
@@ -179,7 +179,7 @@ namespace A4Survey.Controllers.Panel
 
         [HttpPost]
         [CloseDialogFilter]
-        [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.PanelistModify)]
+        [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.ModifyPanelist)]
         public ActionResult AddPanelist(PanelistEditorModel editorModel)
         {
             var model = editorModel.Current;
@@ -209,7 +209,7 @@ namespace A4Survey.Controllers.Panel
         /// <summary>
         /// Edit Panelist
         /// </summary>
-        [PanelAuthorizationFilter(PanelPermissions.PanelistModify)]
+        [PanelAuthorizationFilter(PanelPermissions.ModifyPanelist)]
         public ActionResult EditPanelist(int panelistId, int version = 0)
         {
             Logger.CreateAccessLog(new PropertiesLog(Session, panelistId));
@@ -230,7 +230,7 @@ namespace A4Survey.Controllers.Panel
 
         [HttpPost]
         [CloseDialogFilter]
-        [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.PanelistModify)]
+        [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.ModifyPanelist)]
         public ActionResult EditPanelist(PanelistEditorModel editorModel)
         {
             var model = editorModel.Current;
@@ -446,7 +446,7 @@ namespace A4Survey.Controllers.Panel
             return new JsonNetGridActionResult(panelService.PanelistPoint.GetPanelistPoints(panelistId, tableParams));
         }
 
-        [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.PanelistPointsModify)]
+        [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.ModifyPointsTransactionsPanelist)]
         public JsonNetActionResult NewPointsTransaction(PanelistPointTransactionModel panelistPointTransaction)
         {
             bool success = false;
@@ -888,7 +888,7 @@ namespace A4Survey.Controllers.Panel
             return Json(new HttpStatusCodeResult(System.Net.HttpStatusCode.OK, Newtonsoft.Json.JsonConvert.SerializeObject(displayMessageStatus)));
         }
 
-        [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.PanelistPointsModify)]
+        [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.ModifyPointsTransactionsPanelist)]
         public JsonNetActionResult SelectedPanelBatchNewPointsTransaction(PanelistPointTransactionModel panelistPointTransaction)
         {
             int successCount = 0;
@@ -954,7 +954,7 @@ namespace A4Survey.Controllers.Panel
             return Json(new HttpStatusCodeResult(System.Net.HttpStatusCode.OK));
         }
 
-        [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.PanelistPointsModify)]
+        [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.ModifyPointsTransactionsPanelist)]
         public JsonNetActionResult PanelBatchNewPointsTransaction(PanelistPointTransactionModel panelistPointTransaction)
         {
             var responseMessage = string.Empty;
@@ -1102,7 +1102,7 @@ namespace A4Survey.Controllers.Panel
             return Json(new HttpStatusCodeResult(System.Net.HttpStatusCode.OK, Newtonsoft.Json.JsonConvert.SerializeObject(displayMessageStatus)));
         }
 
-        [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.PanelistPointsModify)]
+        [PanelAuthorizationFilter(Evsano.API.Enums.Security.PanelPermissions.ModifyPointsTransactionsPanelist)]
         public JsonNetActionResult FilteredPanelistBatchNewPointsTransaction(PanelistPointTransactionModel panelistPointTransaction)
         {
             int successCount = 0;

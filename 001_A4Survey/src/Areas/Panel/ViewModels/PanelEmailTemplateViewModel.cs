@@ -7,6 +7,7 @@ using System.Web.Mvc;
 
 using Evsano.API.Panel;
 using Evsano.Data.DTO;
+using EmailTemplateDTO = Evsano.Data.DTO.EmailTemplateDTO;
 using Evsano.Model.Panel;
 using Evsano.Utilities;
 
@@ -38,7 +39,7 @@ namespace A4Survey.Areas.Panel.ViewModels
             IEnumerable<EmailTemplateDTO> distributionEmailTemplates)
         {
             Id = panelEmailTemplate.Id;
-            TemplateType = panelEmailTemplate.Type;
+            TemplateType = (EmailTemplateType)panelEmailTemplate.Type;
             TemplateId = panelEmailTemplate.TemplateId;
             Language = panelEmailTemplate.Language;
             FromEmail = panelEmailTemplate.FromEmail;
@@ -150,7 +151,7 @@ namespace A4Survey.Areas.Panel.ViewModels
                 result = false;
             }
 
-            if (!string.IsNullOrEmpty(FromEmail) && !Validator.ValidateEmail(FromEmail, false))
+            if (!string.IsNullOrEmpty(FromEmail) && !Evsano.Utilities.Validator.ValidateEmail(FromEmail, false))
             {
                 modelState.AddModelError("FromEmail", string.Format(ErrorMessages.EmailAddressInvalid, FromEmail));
                 result = false;

@@ -15,7 +15,7 @@ namespace A4Survey.Areas.Panel.ViewModels
         public PanelViewModel(int panelId)
         {
             PanelId = panelId;
-            CanModifyPanel = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.Features.ModifyPanel,
+            CanModifyPanel = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.Features.ModifyPanelSetup,
                                                                         StateManagement.Context.Current.Session.User.Id);
         }
 
