@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Web.Mvc;
 using Evsano.API.Entities;
+using Evsano.Data;
 
 namespace A4Survey.Helpers
 {
@@ -24,6 +27,15 @@ namespace A4Survey.Helpers
         private static MvcHtmlString Markup(string value)
         {
             return string.IsNullOrEmpty(value) ? MvcHtmlString.Empty : MvcHtmlString.Create(value);
+        }
+
+        /// <summary>
+        /// The language codes of a Command Center project's questionnaire, as the project's languages give them (the
+        /// extraction wizard lists them for the labelled formats). Written from its caller.
+        /// </summary>
+        public static IEnumerable<string> GetQuestionnaireLanguages(int projectId)
+        {
+            return MultiModeContext.Current.Project.GetLanguages(projectId)?.Select(l => l.Code);
         }
     }
 }

@@ -110,7 +110,7 @@ namespace A4Survey.Controllers.Project.Extraction
                 exportModel.ExtractTaskConfiguration.SourceFilterDefinition.Summary = CaseFilterHelper.GetCaseFilterSummary(exportModel.ExtractTaskConfiguration.SourceFilterDefinition, CaseFilterHelper.GetCaseCount(projectId, exportModel.ExtractTaskConfiguration.SourceFilterDefinition));
                 // A stored case filter means the task exports a subset of responses, so the subset
                 // type is forced to match whatever value was saved.
-                exportModel.ExtractTaskConfiguration.ResponsesSubsetType = ResponsesSubsetType.CustomForEachVariable;
+                exportModel.ExtractTaskConfiguration.ResponsesSubsetType = ResponsesSubsetType.Filter;
             }
 
             exportModel.ExtractTaskConfiguration.QuestionnaireLanguages = GetQuestionnaireLanguagesDropDownList(projectId, format);
@@ -175,9 +175,9 @@ namespace A4Survey.Controllers.Project.Extraction
         {
             IEnumerable<SelectListItem> languages = Enumerable.Empty<SelectListItem>();
 
-            // Only these four formats take a questionnaire language; for every other adaptor the
-            // list stays empty.
-            if (adaptor == DtsTypes.DtsMri || adaptor == DtsTypes.DtsTriple_S || adaptor == DtsTypes.DtsSPSS || adaptor == DtsTypes.DtsQuantum)
+            // Only the labelled formats take a questionnaire language: SPSS (Sav) and the text adaptor, which
+            // writes the Triple-S and Quantum layouts; for every other adaptor the list stays empty.
+            if (adaptor == DtsTypes.Sav || adaptor == DtsTypes.Txt)
             {
                 var projectLanguages = QuestionnaireHelpers.GetQuestionnaireLanguages(projectId);
                 if (projectLanguages != null)
@@ -223,7 +223,7 @@ namespace A4Survey.Controllers.Project.Extraction
 
         public JsonNetActionResult GetQuestions(int projectId, DataTableParamsDTO tableParams, DtsTypes dtsType, bool includeSystemVariables = false, bool onlySystem = false, OpenEndQuestionIncludeType openEndsIncludedType = default(OpenEndQuestionIncludeType))
         {
-            bool onlyWithArbitraryText = openEndsIncludedType == OpenEndQuestionIncludeType.WithArbitraryText;
+            bool onlyWithArbitraryText = openEndsIncludedType == OpenEndQuestionIncludeType.Only;
             var data = MultiModeContext.Current.Extraction[projectId].GetQuestions(tableParams, dtsType, includeSystemVariables, onlySystem, onlyWithArbitraryText, 0);
             return new JsonNetGridActionResult(data, true, "g");
         }

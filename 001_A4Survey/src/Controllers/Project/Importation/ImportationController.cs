@@ -147,7 +147,7 @@ namespace A4Survey.Controllers.Project.Importation
 		[CloseDialogFilter]
 		public ActionResult ImportWizard(TaskModel importModel)
 		{
-			if (ModelState.IsValid && importModel.DtsType == DtsTypes.DataFile && importModel.ImportTaskConfiguration.NumberOfRecordsToImport < 1)
+			if (ModelState.IsValid && importModel.DtsType == DtsTypes.CaseGenerator && importModel.ImportTaskConfiguration.NumberOfRecordsToImport < 1)
 			{
 				ModelState.AddModelError("ImportTaskConfiguration.NumberOfRecordsToImport", Resources.ErrorMessages.NumberOfRecordsToImportLess);
 			}
@@ -163,7 +163,7 @@ namespace A4Survey.Controllers.Project.Importation
 					{
 						importModel.ImportTaskConfiguration.PinQuestion = string.Empty;
 					}
-					if (importModel.DtsType == DtsTypes.DataBase)
+					if (importModel.DtsType == DtsTypes.Access)
 					{
 						importModel.ImportTaskConfiguration.ImportAllFields = true;
 					}
@@ -279,7 +279,7 @@ namespace A4Survey.Controllers.Project.Importation
 			List<ImportationDataMapModel> importationDataMap = new List<ImportationDataMapModel>();
 			if (!string.IsNullOrWhiteSpace(selectedQuestions))
 			{
-				IEnumerable<QuestionDTO> questions = MultiModeContext.Current.Importation[projectId].GetQuestionnaireQuestions(dtsType);
+				IEnumerable<QuestionDTO> questions = MultiModeContext.Current.Importation[projectId].GetQuestionnaireQuestions(dtsType, QuestionTypesEnum.FieldMapping);
 				string[] selectedQuestionsArray = !string.IsNullOrWhiteSpace(selectedQuestions) ? selectedQuestions.Split(',') : Array.Empty<string>();
 				if (!string.IsNullOrWhiteSpace(importationDataMapJSON))
 				{
