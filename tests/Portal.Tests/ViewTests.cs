@@ -139,5 +139,30 @@ namespace Portal.Tests
             Assert.Contains(Resources.Titles.SynchronizePanelDataHistory, html);
             Assert.Contains("</html>", html);
         }
+
+        // An area whose header no compiled page held: the general page header (the area and the page from the
+        // route) in the area's layout, the page's own scripts after the portal's bundles.
+        [Fact]
+        public void LibraryPageHeaderNamesTheAreaAndThePage()
+        {
+            PortalTestContext.NewSession();
+            string html = Render("Library", "EmailTemplates", "Index", new A4Survey.Areas.Library.Models.EmailTemplateModel());
+            Assert.StartsWith("<!DOCTYPE html>", html);
+            Assert.Contains("<h2>" + Resources.Pages.ResourceManager.GetString("Library") + "</h2>", html);
+            Assert.Contains("<h2>" + Resources.Pages.ResourceManager.GetString("Library_EmailTemplates_Index") + "</h2></div>", html);
+            Assert.True(html.IndexOf("/bundles/library/emailTemplates") > html.IndexOf("/bundles/shared/scripts"));
+        }
+
+        // The panel area's page before any panel exists: no panel header, a way to create one instead.
+        [Fact]
+        public void PanelPageWithoutAPanelLeadsToCreatingOne()
+        {
+            PortalTestContext.NewSession();
+            string html = Render("Panel", "Samples", "Index", new A4Survey.Areas.Panel.ViewModels.SamplesViewModel());
+            Assert.Contains("<div class=\"emptyPage\">", html);
+            Assert.Contains(Resources.Labels.CreatePanel + "</a>", html);
+            Assert.DoesNotContain("main-header", html);
+            Assert.EndsWith("</html>\r\n", html);
+        }
     }
 }
