@@ -19,7 +19,7 @@ namespace CommandCenter.WebAPI.Converters
             // below become null instead of a default.
             var results = dt.Rows.Cast<DataRow>()
                 .Select(row => new { row, sent = row["Sent"] == DBNull.Value ? null : row.SafeRead<bool?>("Sent") })
-                .Select(a => new { a.row, status = a.row["Status"] != DBNull.Value ? a.row.SafeRead<string>("Status").ToLower() : null })
+                .Select(a => new { a.row, a.sent, status = a.row["Status"] != DBNull.Value ? a.row.SafeRead<string>("Status").ToLower() : null })
                 .Select(a => new CAPISyncHistory
                 {
                     LogId = a.row.SafeRead<string>("LogId"),
@@ -64,17 +64,17 @@ namespace CommandCenter.WebAPI.Converters
             {
                 case "warning":
                     {
-                        captStatus = CAPIStatus.warning;
+                        captStatus = CAPIStatus.Warning;
                         break;
                     }
                 case "ok":
                     {
-                        captStatus = CAPIStatus.ok;
+                        captStatus = CAPIStatus.Ok;
                         break;
                     }
                 case "error":
                     {
-                        captStatus = CAPIStatus.error;
+                        captStatus = CAPIStatus.Error;
                         break;
                     }
             }

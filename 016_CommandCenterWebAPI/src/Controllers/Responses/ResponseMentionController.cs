@@ -6,7 +6,6 @@ using System.Web.Http.Description;
 using CommandCenter.API.Definition.Responses;
 using CommandCenter.WebAPI.Converters.Responses;
 using CommandCenter.WebAPI.Filters;
-using CommandCenter.WebAPI.Helpers;
 using Evsano.Framework.Security;
 using Torrira.Service;
 using Torrira.Data;

@@ -7,7 +7,7 @@ using CommandCenter.API.Definition;
 using CommandCenter.API.Definition.Respondents;
 using CommandCenter.API.Enums;
 using Torrira.Data;
-using Torrira.Data.Variables;
+using Variable = CommandCenter.API.Definition.Variable;
 using Torrira.Resources.ResourceManager;
 using Torrira.Service;
 

@@ -1,6 +1,6 @@
 using System;
 using CommandCenter.API.Definition.Responses;
-using Torrira.Business.Questionnaire;
+using MatrixIndex = Torrira.Reporting.MatrixIndex;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
