@@ -15,7 +15,6 @@ using Evsano.Framework.Configuration;
 using Evsano.Framework.Utilities;
 using Evsano.Model.ClientDatabase;
 using Evsano.Resources;
-using Evsano.Resources.Helpers;
 using Aspose.Cells;
 using A4Survey.Filters;
 using A4Survey.Helpers;
@@ -36,6 +35,7 @@ using System.Web.Script.Serialization;
 using Torrira.A4Panel.Services;
 using Task = System.Threading.Tasks.Task;
 using TaskStatus = Evsano.API.Enums.TaskStatus;
+using ErrorMessages = Resources.ErrorMessages;
 using Torrira.Diagnostic;
 
 namespace A4Survey.Controllers.Panel
@@ -68,7 +68,7 @@ namespace A4Survey.Controllers.Panel
         [HttpPost]
         [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         [UpdateLastPanelFilter]
-        public ActionResult Index(int id = 0, Guid? fileGuid = null, string filename = null, char separator = ',', int groupId = 0, bool importIntoGroup = false, PanelistImportationType panelistImportationType = PanelistImportationType.NewImport)
+        public ActionResult Index(int id = 0, Guid? fileGuid = null, string filename = null, char separator = ',', int groupId = 0, bool importIntoGroup = false, PanelistImportationType panelistImportationType = PanelistImportationType.ImportNew)
         {
             ImportViewModel model = null;
             var filepath = System.IO.Path.Combine(ConfigManager.ApplicationConfig.GetString("TempFolder", TempFolderPath), Session.ClientId.ToString(), Session.User.Id.ToString(), fileGuid.ToString());
@@ -89,20 +89,20 @@ namespace A4Survey.Controllers.Panel
                     int importationId = panelService.PanelistImport.CreateImportationResult(Session.PanelId, Session.User.Id, filename, 0, String.Empty, importIntoGroup ? groupId : 0);
                     if (importationId != 0)
                     {
-                        string taskName = panelistImportationType == PanelistImportationType.BatchUpdate ? string.Format("Panelist Batch Update {0}", importationId) : string.Format("Panelist Importation {0}", importationId);
+                        string taskName = panelistImportationType == PanelistImportationType.UpdateExisting ? string.Format("Panelist Batch Update {0}", importationId) : string.Format("Panelist Importation {0}", importationId);
 
-                        if (panelistImportationType == PanelistImportationType.NewImport)
+                        if (panelistImportationType == PanelistImportationType.ImportNew)
                             ValidatePanelistColumns(filepath);
 
 
                         var jsonDto = new PanelistImportationDTO { PanelId = Session.PanelId, ImportationId = importationId, UserId = Session.User.Id, Separator = separator };
-                        var taskApp = panelistImportationType == PanelistImportationType.NewImport ? TaskApplication.PanelistImport : TaskApplication.PanelistBatchUpdate;
-                        var taskId = panelService.Panel.CreatePanelistImportTask(Session.PanelId, Session.User.Id, taskName, jsonDto, taskApp, DateTime.UtcNow, ScheduleType.RunNow, TaskStatus.Pending);
+                        var taskApp = panelistImportationType == PanelistImportationType.ImportNew ? TaskApplication.ProcessPanelistImportation : TaskApplication.ProcessPanelistBatchUpdate;
+                        var taskId = panelService.Panel.CreatePanelistImportTask(Session.PanelId, Session.User.Id, taskName, jsonDto, taskApp, DateTime.UtcNow, ScheduleType.ExecuteNow, TaskStatus.Pending);
                         using (var fs = new FileStream(filepath, FileMode.Open, FileAccess.Read, FileShare.Read, 4096, FileOptions.DeleteOnClose))
                         {
                             DataContext.Current.Task.CreateTaskFile(taskId, filename, "csv", fs);
                         }
-                        DataContext.Current.Task.UpdateTaskStatus(taskId, Session.User.Id, taskApp, TaskStatus.RunningOnLive, DateTime.UtcNow);
+                        DataContext.Current.Task.UpdateTaskStatus(taskId, Session.User.Id, taskApp, TaskStatus.Pending, DateTime.UtcNow);
                     }
                 }
                 catch (ApplicationException ex) when (ex is OutOfLicenseException || ex is PanelistMissingColumnsException || ex is PanelistMissingRequiredFieldsException || ex is DuplicateColumnHeaderException || ex is PanelistNoImportedDataException)
@@ -200,7 +200,7 @@ namespace A4Survey.Controllers.Panel
             return new JsonNetSuccessActionResult("");
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.EditMultiplePanelists)]
+        [PanelAuthorizationFilter(PanelPermissions.ModifyPanelist)]
         public ActionResult EditMultiplePanelists()
         {
             var configuration = System.Configuration.ConfigurationManager.GetSection("system.web/httpRuntime") as HttpRuntimeSection;
@@ -214,7 +214,7 @@ namespace A4Survey.Controllers.Panel
         }
 
         [HttpPost]
-        [PanelAuthorizationFilter(PanelPermissions.EditMultiplePanelists)]
+        [PanelAuthorizationFilter(PanelPermissions.ModifyPanelist)]
         public ActionResult EditMultiplePanelists(HttpPostedFileBase file = null, char separator = ',', int groupId = 0, bool importIntoGroup = false)
         {
             var model = new EditPanelistsModel();
@@ -240,9 +240,9 @@ namespace A4Survey.Controllers.Panel
                         string taskName = string.Format("Panelist Batch Update {0}", importationId);
                         model.ImportationId = importationId;
                         var jsonDto = new PanelistImportationDTO { PanelId = Session.PanelId, ImportationId = importationId, UserId = Session.User.Id, Separator = separator };
-                        var taskId = panelService.Panel.CreatePanelistImportTask(Session.PanelId, Session.User.Id, taskName, jsonDto, TaskApplication.PanelistBatchUpdate, DateTime.UtcNow, ScheduleType.RunNow, TaskStatus.Pending);
+                        var taskId = panelService.Panel.CreatePanelistImportTask(Session.PanelId, Session.User.Id, taskName, jsonDto, TaskApplication.ProcessPanelistBatchUpdate, DateTime.UtcNow, ScheduleType.ExecuteNow, TaskStatus.Pending);
                         DataContext.Current.Task.CreateTaskFile(taskId, filename, "csv", file.InputStream);
-                        DataContext.Current.Task.UpdateTaskStatus(taskId, Session.User.Id, TaskApplication.PanelistBatchUpdate, TaskStatus.RunningOnLive, DateTime.UtcNow);
+                        DataContext.Current.Task.UpdateTaskStatus(taskId, Session.User.Id, TaskApplication.ProcessPanelistBatchUpdate, TaskStatus.Pending, DateTime.UtcNow);
                         model.FileProcessed = true;
                     }
                 }
@@ -402,7 +402,7 @@ namespace A4Survey.Controllers.Panel
 
                 var license = new Aspose.Cells.License();
                 license.SetLicense("Aspose.Cells.lic");
-                var configuration = configurationFacade.GetUserPageConfiguration(Session.User.Id, 0, UserPageConfigurationType.ValidateImport);
+                var configuration = configurationFacade.GetUserPageConfiguration(Session.User.Id, 0, UserPageConfigurationType.ImportValidation);
                 var validation = configuration != null ? (PanelValidationDTO)serializer.Deserialize(configuration.Settings, typeof(PanelValidationDTO)) : new PanelValidationDTO(Session.PanelId);
                 Logger.CreateAccessLog(new ExportValidationLog(Session, importationId));
                 var reportGenerator = new ExcelReportExporter(null);
@@ -436,9 +436,9 @@ namespace A4Survey.Controllers.Panel
             {
                 var jsonDto = new PanelistImportationDTO { PanelId = Session.PanelId, ImportationId = importationId, UserId = Session.User.Id };
                 var taskName = string.Format("Commit Panelist Importation {0}", importationId);
-                this.panelService.Panel.CreatePanelistImportTask(Session.PanelId, Session.User.Id, taskName, jsonDto, TaskApplication.PanelistBatchProcessImported, DateTime.UtcNow, ScheduleType.RunNow, TaskStatus.RunningOnLive);
+                this.panelService.Panel.CreatePanelistImportTask(Session.PanelId, Session.User.Id, taskName, jsonDto, TaskApplication.CommitPanelistImportation, DateTime.UtcNow, ScheduleType.ExecuteNow, TaskStatus.Pending);
 
-                this.panelService.PanelistImport.UpdateImportationStatus(Session.PanelId, importationId, ImportStatus.Imported);
+                this.panelService.PanelistImport.UpdateImportationStatus(Session.PanelId, importationId, ImportStatus.Committing);
                 this.panelService.PanelistImport.ResetNonCommittingPanelistImports(Session.PanelId, importationId);
                 Logger.CreateAccessLog(new CommitImportLog(Session, importationId));
                 return new JsonNetSuccessActionResult("");
@@ -451,7 +451,7 @@ namespace A4Survey.Controllers.Panel
         {
             var jsonDto = new PanelistImportationDTO { PanelId = Session.PanelId, ImportationId = importationId };
             var taskName = Guid.NewGuid().ToString();
-            this.panelService.Panel.CreatePanelistImportTask(Session.PanelId, Session.User.Id, taskName, jsonDto, TaskApplication.PanelistReAnalyzeImportation, DateTime.UtcNow, ScheduleType.RunNow, TaskStatus.RunningOnLive);
+            this.panelService.Panel.CreatePanelistImportTask(Session.PanelId, Session.User.Id, taskName, jsonDto, TaskApplication.ValidatePanelistImportation, DateTime.UtcNow, ScheduleType.ExecuteNow, TaskStatus.Pending);
             this.panelService.PanelistImport.UpdateImportationStatus(Session.PanelId, importationId, ImportStatus.Pending);
         }
 
@@ -515,7 +515,7 @@ namespace A4Survey.Controllers.Panel
         [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
         public JsonNetActionResult GetImportedWithoutError(DataTableParamsDTO tableParams, int importationId)
         {
-            return GetImportedPanelists(PanelistStatus.Pass, tableParams, importationId);
+            return GetImportedPanelists(PanelistStatus.Valid, tableParams, importationId);
         }
 
         [PanelAuthorizationFilter(PanelPermissions.ImportPanelist)]
@@ -548,7 +548,7 @@ namespace A4Survey.Controllers.Panel
             if (dto.IsSort)
             {
                 var serializer = new JavaScriptSerializer();
-                var configuration = configurationFacade.GetUserPageConfiguration(Session.User.Id, 0, UserPageConfigurationType.ValidateImport);
+                var configuration = configurationFacade.GetUserPageConfiguration(Session.User.Id, 0, UserPageConfigurationType.ImportValidation);
                 var validation = configuration != null ? (PanelValidationDTO)serializer.Deserialize(configuration.Settings, typeof(PanelValidationDTO)) : new PanelValidationDTO(Session.PanelId);
 
 
@@ -557,7 +557,7 @@ namespace A4Survey.Controllers.Panel
 
                 switch (status)
                 {
-                    case PanelistStatus.Pass:
+                    case PanelistStatus.Valid:
                         validation.ValidSortColumn = dto.SortColumn;
                         validation.ValidSortAscending = dto.SortAscending;
                         break;
@@ -576,7 +576,7 @@ namespace A4Survey.Controllers.Panel
                 }
 
                 string json = serializer.Serialize(validation);
-                configurationFacade.CreateOrUpdateConfiguration(UserPageConfigurationType.ValidateImport, Session.User.Id, 0, null, json);
+                configurationFacade.CreateOrUpdateConfiguration(UserPageConfigurationType.ImportValidation, Session.User.Id, 0, null, json);
             }
         }
 

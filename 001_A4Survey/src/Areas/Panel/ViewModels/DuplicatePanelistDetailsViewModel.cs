@@ -9,7 +9,7 @@ namespace A4Survey.Areas.Panel.ViewModels
         {
             // Integration-status panelists are file duplicates; any other status is treated as a
             // panel duplicate.
-            this.Title = panelist.Status == PanelistStatus.Integration ? Resources.Titles.FileDuplicates : Resources.Titles.PanelDuplicates;
+            this.Title = panelist.Status == PanelistStatus.FileDuplicate ? Resources.Titles.FileDuplicates : Resources.Titles.PanelDuplicates;
             this.PanelistId = panelist.Id;
             this.ExistingPanelists = existingPanelists;
             // A null array counts as zero.
@@ -26,10 +26,10 @@ namespace A4Survey.Areas.Panel.ViewModels
             }
             // Navigation appears only when there are two or more panelists to step through.
             this.NavigationVisible = ExistingPanelistsCount >= 2;
-            this.BtnAcceptVisible = panelist.Status == PanelistStatus.Integration;
+            this.BtnAcceptVisible = panelist.Status == PanelistStatus.FileDuplicate;
             // Accept-as-new and merge are offered only for Duplicate status.
-            this.BtnAcceptAsNewVisible = panelist.Status == PanelistStatus.Duplicate;
-            this.BtnAcceptAsMergeVisible = panelist.Status == PanelistStatus.Duplicate;
+            this.BtnAcceptAsNewVisible = panelist.Status == PanelistStatus.PanelDuplicate;
+            this.BtnAcceptAsMergeVisible = panelist.Status == PanelistStatus.PanelDuplicate;
         }
 
         private PanelistDTO[] ExistingPanelists { get; set; }
