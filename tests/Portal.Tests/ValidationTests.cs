@@ -1,7 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
+using System.Web;
 using System.Web.Mvc;
+using System.Web.Routing;
 using A4Survey.ValidationAttributes;
 using Xunit;
 
@@ -73,6 +77,54 @@ namespace Portal.Tests
             var metadata = ModelMetadataProviders.Current.GetMetadataForProperty(() => form.Name, typeof(Form), "Name");
             var messages = ModelValidatorProviders.Providers.GetValidators(metadata, new ControllerContext()).SelectMany(v => v.Validate(form)).Select(r => r.Message).ToList();
             Assert.Equal(new[] { Resources.ErrorMessages.RequiredField }, messages);
+        }
+
+        class Posting : A4Survey.Controllers.Controller
+        {
+            public ActionResult Save() => null;
+        }
+
+        class Post : HttpRequestBase
+        {
+            readonly string method;
+            readonly bool ajax;
+            public Post(string method, bool ajax) { this.method = method; this.ajax = ajax; }
+            public override string HttpMethod => method;
+            public override string this[string key] => key == "X-Requested-With" && ajax ? "XMLHttpRequest" : null;
+            public override NameValueCollection Headers => new NameValueCollection();
+        }
+
+        class Web : HttpContextBase
+        {
+            readonly HttpRequestBase request;
+            public Web(HttpRequestBase request) { this.request = request; }
+            public override HttpRequestBase Request => request;
+        }
+
+        static Type[] Filters(FilterProviderCollection providers, string method, bool ajax)
+        {
+            var controller = new Posting();
+            controller.ControllerContext = new ControllerContext(new Web(new Post(method, ajax)), new RouteData(), controller);
+            var descriptor = new ReflectedControllerDescriptor(typeof(Posting)).FindAction(controller.ControllerContext, "Save");
+            return providers.GetFilters(controller.ControllerContext, descriptor).Select(f => f.Instance.GetType()).ToArray();
+        }
+
+        // The start's security filter provider: a signed-in user's Ajax POST gets the JSON anti-forgery and XSS checks,
+        // a form POST the form token check, a GET or a session with no signed-in user none. (The XSS check itself calls
+        // RequestValidator.InvokeIsValidRequestString, which Mono's System.Web lacks.)
+        [Fact]
+        public void SignedInPostsGetTheForgeryAndPostedJsonChecks()
+        {
+            var session = PortalTestContext.NewSession();
+            var providers = new FilterProviderCollection();
+            A4Survey.FilterConfig.RegisterGlobalFilters(new GlobalFilterCollection(), providers);
+
+            Assert.Empty(Filters(providers, "POST", true));
+            session.ClientId = 3;
+            session.User.Id = 12;
+            Assert.Equal(new[] { typeof(A4Survey.Filters.ValidateJsonAntiForgeryTokenAttribute), typeof(A4Survey.ValidateJsonXssAttribute) }, Filters(providers, "POST", true));
+            Assert.Equal(new[] { typeof(ValidateAntiForgeryTokenAttribute) }, Filters(providers, "POST", false));
+            Assert.Empty(Filters(providers, "GET", true));
         }
     }
 }
