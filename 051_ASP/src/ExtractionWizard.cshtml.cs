@@ -8,31 +8,13 @@ using System.Web.Routing;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.Optimization;
-using WebMatrix.Data;
-using WebGrease.Css.Extensions;
 using A4Survey;
 using A4Survey.Areas.Project;
 using A4Survey.Areas.Project.Models;
-using A4Survey.Areas.Project.Controllers;
 using A4Survey.Models;
-using A4Survey.Authorization;
-using A4Survey.Classes;
 using A4Survey.Helpers;
 using Evsano.API;
-using Evsano.API.Data;
-using Evsano.API.Model;
-using Evsano.IO;
-using Evsano.IO.Data;
-using Evsano.DataLayer;
-using Evsano.DataLayer.Staging;
-using Evsano.DataLayer.Questions;
-using DevExpress.Web.Mvc;
-using A4Survey.Classes.Exceptions;
-using DevExpress.Web.Internal.XtraAnimator;
 using Evsano.API.Projects;
-using DevExpress.Utils;
-using A4Survey.Areas.Project.Models.ViewModels;
-using Microsoft.Ajax.Utilities;
 namespace ASP
 {
     #line hidden
@@ -58,28 +40,11 @@ namespace ASP
     using System.Web.Routing;
     using A4Survey;
     using A4Survey.Areas.Project;
-    using A4Survey.Areas.Project.Controllers;
     using A4Survey.Areas.Project.Models;
-    using A4Survey.Areas.Project.Models.ViewModels;
-    using A4Survey.Authorization;
-    using A4Survey.Classes;
-    using A4Survey.Classes.Exceptions;
     using A4Survey.Helpers;
     using A4Survey.Models;
     using Evsano.API;
-    using Evsano.API.Data;
-    using Evsano.API.Model;
     using Evsano.API.Projects;
-    using Evsano.DataLayer;
-    using Evsano.DataLayer.Questions;
-    using Evsano.DataLayer.Staging;
-    using Evsano.IO;
-    using Evsano.IO.Data;
-    using DevExpress.Utils;
-    using DevExpress.Web.Internal.XtraAnimator;
-    using DevExpress.Web.Mvc;
-    using Microsoft.Ajax.Utilities;
-    using WebGrease.Css.Extensions;
     
     
 
@@ -89,17 +54,14 @@ namespace ASP
     #line default
     #line hidden
     #line 2 "..\..\Areas\Project\Views\Extraction\ExtractionWizard.cshtml"
-    using Evsano.DataLayer.Staging;
     
     #line default
     #line hidden
     #line 3 "..\..\Areas\Project\Views\Extraction\ExtractionWizard.cshtml"
-    using DevExpress.Web.Mvc;
     
     #line default
     #line hidden
     #line 4 "..\..\Areas\Project\Views\Extraction\ExtractionWizard.cshtml"
-    using DevExpress.Web.Office.Internal.DocumentModel;
     
     #line default
     #line hidden

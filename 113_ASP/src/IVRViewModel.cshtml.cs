@@ -19,7 +19,6 @@ namespace ASP
     using System.Web.WebPages;
     
     #line 1 "..\..\Areas\Project\Views\Modules\IVRViewModel.cshtml"
-    using A4Survey.Controls;
     
     #line default
     #line hidden

@@ -11,7 +11,6 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using TelvoTia.Model;
 
     #line 2 "..\..\Areas\Project\Views\Extraction\ExtractionEditors\Controls\_RenumberCaseIdsControl.cshtml"
     using A4Survey.Helpers;

@@ -13,7 +13,6 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using TelvoTia;
-    using TelvoTia.Areas.Library.Controllers;
     using A4Survey.Areas.Library.Models;
     using A4Survey.Controllers;
     using A4Survey.Helpers;

@@ -96,7 +96,6 @@ namespace ASP
     
     
     #line 19 "..\..\_ViewImports.cshtml"
-    using Evsano.API.Plugins;
     
     #line default
     #line hidden

@@ -8,8 +8,6 @@ namespace ASP {
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
-    using WebMatrix.Data;
-    using WebMatrix.WebData;
     
     
     /// <summary>
