@@ -7,14 +7,229 @@ using A4Survey.Areas.TaskSchedule.Models;
 using Evsano.API.Enums;
 using Evsano.API.Projects;
 using Evsano.API.TaskSchedule.DTO;
+using System.Web;
 using System.Web.Mvc;
+using System.Web.Routing;
+using Evsano.API.Exceptions;
+using Evsano.API.MultiMode;
+using Evsano.API.MultiMode.DTO;
+using Evsano.Framework;
+using Evsano.Framework.StateManagement;
+using Torrira.StateManagement;
 using Xunit;
 
 namespace Portal.Tests
 {
     // The Project (command center), task schedule and reporting areas: what runs without SQL Server.
-    public class ProjectAreaTests
+    public class ProjectAreaTests : IDisposable
     {
+        class Client : IContextInfoProvider { public int ClientId => 3; public int UserId => 0; }
+
+        // A Command Center user (9) signed in to the portal, with the rights the command center gives, cached as the
+        // security facade caches them (so no request leaves).
+        static A4Survey.StateManagement.Session CommandCenterUser(params PermissionObject[] rights)
+        {
+            var state = new InMemoryCacheProvider();
+            var session = new InMemoryCacheProvider();
+            A4Survey.StateManagement.Context.Initialize(state, session);
+            Evsano.Data.MultiModeContext.Initialize(state, new Client(), session, "A4Survey");
+            ApplicationCache.Initialize(new InMemoryCacheProvider());
+            var user = A4Survey.StateManagement.Context.Current.Session;
+            user.ClientId = 3;
+            user.ApplicationMode = ApplicationMode.CommandCenterActive;
+            user.CommandCenterUser.Id = 9;
+            ApplicationCache.SetValue("UserMultiModePermissions_9", new Evsano.API.MultiMode.DTO.UserPermissions { PermissionObjects = rights.ToList() });
+            return user;
+        }
+
+        static PermissionObject Rights(ObjectType type, int id, params string[] names)
+        {
+            return new PermissionObject { Id = id, Name = type.ToString(), Permissions = names.Select(n => new Permission { Name = n, Value = 1 }).ToList() };
+        }
+
+        static PermissionObject Features(params FeaturePermission[] features)
+        {
+            return new PermissionObject { Id = 0, Name = ObjectType.USM_CC_FEATURES.ToString(), Permissions = features.Select(f => new Permission { Name = f.ToString(), Value = 1 }).ToList() };
+        }
+
+        public void Dispose()
+        {
+            ApplicationCache.Initialize(null);
+        }
+
+        class Web : HttpContextBase
+        {
+            public override HttpRequestBase Request { get; } = new Request();
+            public override System.Collections.IDictionary Items { get; } = new System.Collections.Hashtable();
+        }
+
+        class Request : HttpRequestBase
+        {
+            public override string AppRelativeCurrentExecutionFilePath => Path;
+            public override string PathInfo => "";
+            public string Path;
+        }
+
+        // The controller as a request for project 7 reaches it, after the authorization filters it and the action
+        // declare (MVC's own AuthorizeAttribute aside).
+        static T Authorized<T>(T controller, string action) where T : Controller
+        {
+            var values = new System.Collections.Specialized.NameValueCollection { { "projectId", "7" } };
+            controller.ValueProvider = new NameValueCollectionValueProvider(values, System.Globalization.CultureInfo.InvariantCulture);
+            controller.ControllerContext = new ControllerContext(new Web(), new RouteData(), controller);
+            var descriptor = new ReflectedControllerDescriptor(typeof(T)).GetCanonicalActions().First(a => a.ActionName == action);
+            var authorization = new AuthorizationContext(controller.ControllerContext, descriptor);
+            foreach (var filter in FilterProviders.Providers.GetFilters(controller.ControllerContext, descriptor).Select(f => f.Instance).OfType<IAuthorizationFilter>().Where(f => !(f is AuthorizeAttribute)))
+            {
+                filter.OnAuthorization(authorization);
+            }
+            return controller;
+        }
+
+        // Every project controller in the build (jobs 36 to 51) and the project reports (job 34) are reached through
+        // their area's route, the project's id bound as projectId.
+        [Fact]
+        public void EveryProjectControllerIsReachedThroughTheProjectAreaRoute()
+        {
+            var routes = new RouteCollection();
+            foreach (AreaRegistration area in new AreaRegistration[] { new A4Survey.Areas.Project.ProjectAreaRegistration(), new A4Survey.Areas.Reporting.ReportingAreaRegistration() })
+            {
+                area.RegisterArea(new AreaRegistrationContext(area.AreaName, routes));
+            }
+            var controllers = typeof(A4Survey.RouteConfig).Assembly.GetTypes()
+                .Where(t => typeof(Controller).IsAssignableFrom(t) && !t.IsAbstract && (t.Namespace ?? "").StartsWith("A4Survey.Controllers.Project."))
+                .ToList();
+            Assert.Contains(controllers, t => t.Name == "ExtractionController");
+            foreach (var type in controllers)
+            {
+                var data = routes.GetRouteData(With(new Web(), "~/Project/" + type.Name.Replace("Controller", "") + "/Index/7"));
+                Assert.Equal("Project", data.DataTokens["area"]);
+                Assert.Equal("7", data.Values["projectId"]);
+                Assert.Contains(type.Namespace, (string[])data.DataTokens["Namespaces"]);
+            }
+            var reports = routes.GetRouteData(With(new Web(), "~/Reporting/Project/Publish"));
+            Assert.Equal("Reporting", reports.DataTokens["area"]);
+            Assert.Contains(typeof(A4Survey.Controllers.Reporting.ProjectController).Namespace, (string[])reports.DataTokens["Namespaces"]);
+        }
+
+        static Web With(Web web, string path)
+        {
+            ((Request)web.Request).Path = path;
+            return web;
+        }
+
+        // Job 38: the case restriction editor needs the project's case restriction right; it opens a new restriction
+        // enabled for the project; the restrictions' export is read back by its bare file name only.
+        [Fact]
+        public void CaseRestrictionEditorNeedsItsRightAndOpensANewEnabledRestriction()
+        {
+            CommandCenterUser(Rights(ObjectType.Project, 7, "Read"));
+            Assert.Throws<PermissionDeniedException>(() => Authorized(new A4Survey.Controllers.Project.Settings.SettingsController(), "EditCaseRestriction"));
+
+            CommandCenterUser(Rights(ObjectType.Project, 7, "USM_CC_CASE_RESTRICTION_DEFINITION"));
+            var controller = Authorized(new A4Survey.Controllers.Project.Settings.SettingsController(), "EditCaseRestriction");
+            var model = Assert.IsType<CaseRestrictionModel>(controller.EditCaseRestriction(7).Model);
+            Assert.True(model.Enabled);
+            Assert.Equal(7, model.ProjectId);
+
+            var refused = Assert.Throws<HttpException>(() => controller.GetCaseRestrictionsFile(7, "..\\CaseRestrictions.csv"));
+            Assert.Equal(400, refused.GetHttpCode());
+        }
+
+        // Job 42: the extraction wizard needs the project's extraction right; a form that does not validate is shown
+        // again, unsaved, with no questionnaire languages for a format without labels.
+        [Fact]
+        public void ExtractionWizardShowsAnInvalidTaskAgainWithoutSavingIt()
+        {
+            CommandCenterUser(Rights(ObjectType.Project, 7, "USM_CC_USE_IMPORT"));
+            Assert.Throws<PermissionDeniedException>(() => Authorized(new A4Survey.Controllers.Project.Extraction.ExtractionController(), "ExtractionWizard"));
+
+            CommandCenterUser(Rights(ObjectType.Project, 7, "USM_CC_USE_EXTRACT"));
+            var controller = Authorized(new A4Survey.Controllers.Project.Extraction.ExtractionController(), "ExtractionWizard");
+            controller.ModelState.AddModelError("Title", "required");
+            var task = new TaskModel(DtsTypes.Csv) { ProjectId = 7 };
+
+            var result = Assert.IsType<ViewResult>(controller.ExtractionWizard(task));
+
+            Assert.Same(task, result.Model);
+            Assert.Equal(Guid.Empty, task.Id);
+            Assert.Empty(task.ExtractTaskConfiguration.QuestionnaireLanguages);
+        }
+
+        // Job 43: a case generator importation needs a number of records to make; without one the form comes back
+        // with that error and nothing is saved.
+        [Fact]
+        public void CaseGeneratorImportationNeedsARecordCount()
+        {
+            CommandCenterUser(Rights(ObjectType.Project, 7, "USM_CC_USE_IMPORT"));
+            var controller = Authorized(new A4Survey.Controllers.Project.Importation.ImportationController(), "ImportWizard");
+            var task = new TaskModel(DtsTypes.CaseGenerator) { ProjectId = 7, Title = "Generated" };
+
+            var result = Assert.IsType<ViewResult>(controller.ImportWizard(task));
+
+            Assert.Same(task, result.Model);
+            Assert.Equal(Resources.ErrorMessages.NumberOfRecordsToImportLess, controller.ModelState["ImportTaskConfiguration.NumberOfRecordsToImport"].Errors.Single().ErrorMessage);
+            Assert.Equal(Guid.Empty, task.Id);
+        }
+
+        class Upload : HttpPostedFileBase
+        {
+            public override string FileName => "sample.exe";
+            public override System.IO.Stream InputStream => new System.IO.MemoryStream(new byte[] { 1 });
+        }
+
+        // Job 44: the files manager is there only for a user who may read personal data; it refuses to upload a file
+        // that no importation reads, without sending it.
+        [Fact]
+        public void FilesManagerRefusesAFileNoImportationReads()
+        {
+            CommandCenterUser(Rights(ObjectType.Project, 7, "View"));
+            Assert.Throws<PermissionDeniedException>(() => Authorized(new A4Survey.Controllers.Project.FilesManager.FilesManagerController(), "ImportFileData"));
+
+            CommandCenterUser(Rights(ObjectType.Project, 7, "View"), Features(FeaturePermission.USM_CC_ReadPIIPerm));
+            var controller = Authorized(new A4Survey.Controllers.Project.FilesManager.FilesManagerController(), "ImportFileData");
+
+            controller.ImportFileData(7, new A4Survey.Models.ImportFileModel { ProjectId = 7, File = new Upload() });
+
+            Assert.Equal(Resources.ErrorMessages.WrongFileExtension, controller.ModelState["File"].Errors.Single().ErrorMessage);
+            Assert.Null(controller.ViewBag.RefreshParent);
+        }
+
+        // Job 46: the interviewer assignment page needs the agent assignment feature; outside the Command Center it
+        // offers neither the list of all users nor the workflows.
+        [Fact]
+        public void InterviewerAssignmentNeedsItsFeatureAndOutsideTheCommandCenterOffersNoWorkflows()
+        {
+            CommandCenterUser(Features(FeaturePermission.USM_CC_CAN_USE_USM));
+            Assert.Throws<PermissionDeniedException>(() => Authorized(new A4Survey.Controllers.Project.InterviewerAssignment.InterviewerAssignmentController(), "Index"));
+
+            var user = CommandCenterUser(Features(FeaturePermission.USM_CC_CAN_USE_AGENT_ASSIGNMENT));
+            user.ApplicationMode = ApplicationMode.MultiMode;
+            var controller = Authorized(new A4Survey.Controllers.Project.InterviewerAssignment.InterviewerAssignmentController(), "Index");
+            var result = Assert.IsType<ViewResult>(controller.Index());
+
+            Assert.True(Assert.IsType<AgentAssignmentModel>(result.Model).CanAssignWorkflow);
+            Assert.Equal(false, result.ViewData["CanViewAllUsers"]);
+            Assert.Null(result.ViewData["WorkflowsList"]);
+        }
+
+        // Job 34: the project reports need the reporting feature; publishing reports and surveys to a portal follows
+        // the reporting portal feature.
+        [Fact]
+        public void ProjectReportsNeedReportingAndPublishFollowsThePortalFeature()
+        {
+            CommandCenterUser(Features(FeaturePermission.USM_CC_USE_REPORTING_PORTAL));
+            Assert.Throws<PermissionDeniedException>(() => Authorized(new A4Survey.Controllers.Reporting.ProjectController(), "Publish"));
+
+            Func<A4Survey.Areas.Reporting.Models.PublishModel> publish = () => (A4Survey.Areas.Reporting.Models.PublishModel)
+                ((ViewResult)Authorized(new A4Survey.Controllers.Reporting.ProjectController(), "Publish").Publish()).Model;
+            CommandCenterUser(Features(FeaturePermission.USM_CC_USE_REPORTING));
+            Assert.False(publish().CanPublishReports || publish().CanPublishSurveys);
+
+            CommandCenterUser(Features(FeaturePermission.USM_CC_USE_REPORTING, FeaturePermission.USM_CC_USE_REPORTING_PORTAL));
+            Assert.True(publish().CanPublishReports && publish().CanPublishSurveys);
+        }
+
         static readonly TimeZoneInfo UserZone = TimeZoneInfo.CreateCustomTimeZone("Portal+2", TimeSpan.FromHours(2), "Portal+2", "Portal+2");
 
         static TaskScheduleModel Schedule(RecurrenceTypeEnum recurrence)
