@@ -17,6 +17,12 @@ namespace Portal.Tests
         class Web : HttpContextBase
         {
             public override System.Collections.IDictionary Items { get; } = new System.Collections.Hashtable();
+            public override HttpRequestBase Request { get; } = new Request();
+        }
+
+        class Request : HttpRequestBase
+        {
+            public override RequestContext RequestContext { get; set; }
         }
 
         static T Controller<T>() where T : ControllerBase, new()
@@ -80,6 +86,55 @@ namespace Portal.Tests
             Assert.Throws<PermissionDeniedException>(() => Authorize(typeof(A4Survey.Controllers.SystemNotification.SystemNotificationController), "Index"));
             session.ApplicationMode = ApplicationMode.EvsanoSurvey;
             Authorize(typeof(A4Survey.Controllers.SystemNotification.SystemNotificationController), "Index");
+        }
+
+        // Job 15: the reporting settings of a session that is in neither the SaaS nor the survey application offer
+        // no changes (the permission is never asked of either).
+        [Fact]
+        public void ReportingSettingsOutsideBothApplicationsAreReadOnly()
+        {
+            var session = PortalTestContext.NewSession();
+            session.ApplicationMode = ApplicationMode.CommandCenterActive;
+            var controller = Controller<A4Survey.Controllers.Settings.Reporting.ReportingController>();
+
+            var model = Assert.IsType<A4Survey.Areas.Settings.Models.ReportingModel>(Assert.IsType<ViewResult>(controller.Index()).Model);
+            Assert.False(model.ModifyReportingAccess);
+        }
+
+        // Job 19: the gallery's categories editor is the library's shared one, posting back to the controller the
+        // route named.
+        [Fact]
+        public void GalleryCategoriesEditorPostsBackToTheRoutedController()
+        {
+            PortalTestContext.NewSession();
+            var controller = Controller<A4Survey.Controllers.Library.MultimediaGalleryController>();
+            var routeData = new RouteData();
+            routeData.Values["controller"] = "MultimediaGallery";
+            controller.ControllerContext.HttpContext.Request.RequestContext = new RequestContext(controller.ControllerContext.HttpContext, routeData);
+
+            var view = Assert.IsType<ViewResult>(controller.CategoriesEditor());
+            Assert.Equal("~/Areas/Library/Views/Shared/CategoriesEditor.cshtml", view.ViewName);
+            Assert.Equal("MultimediaGallery", Assert.IsType<A4Survey.Areas.Library.Models.CategoriesEditorModel>(view.Model).ControllerName);
+        }
+
+        // Job 52: a panel attribute import posted without a file is refused by the model's own rule and shown again,
+        // nothing imported.
+        [Fact]
+        public void PanelAttributeImportWithoutAFileIsShownAgainUnimported()
+        {
+            PortalTestContext.NewSession();
+            var controller = Controller<A4Survey.Controllers.Panel.HomeController>();
+            var model = new A4Survey.Areas.Panel.Models.ImportPanelItemsModel();
+            var metadata = ModelMetadataProviders.Current.GetMetadataForType(() => model, model.GetType());
+            foreach (var error in ModelValidator.GetModelValidator(metadata, controller.ControllerContext).Validate(null))
+            {
+                controller.ModelState.AddModelError(error.MemberName, error.Message);
+            }
+
+            var view = Assert.IsType<ViewResult>(controller.ImportAttributes(model));
+            Assert.Same(model, view.Model);
+            Assert.False(model.IsImported);
+            Assert.True(controller.ModelState.ContainsKey("File"));
         }
     }
 }
