@@ -15,6 +15,7 @@ using Evsano.API.Enums.Security;
 using Evsano.API.Exceptions;
 using Evsano.API.SAT;
 using Evsano.API.Responses;
+using Evsano.API.MultiMode.DTO;
 using Evsano.Data;
 using Evsano.Data.Converters;
 using Evsano.Data.Helpers;
@@ -97,9 +98,8 @@ namespace A4Survey.Controllers.Survey.Shared
         {
             var questionnaireContext = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Session.User.Id);
 
-            // Includes system-table variables; the system names added below are put in front of
-            // the survey's own names.
-            var variables = questionnaireContext.Variables.GetVariableNamesByQuestionnnaireId(surveyId, includeSystemTable: true);
+            // The system names added below are put in front of the survey's own names.
+            var variables = questionnaireContext.Variables.GetVariableNamesByQuestionnnaireId(surveyId);
             if (includeSystemVariables)
             {
                 var systemVariables = new DTSExportVariables();
@@ -179,12 +179,12 @@ namespace A4Survey.Controllers.Survey.Shared
                     var piiVariables = DataContext.Current.Questionnaire[surveyId,0].GetPersonalVariables();
                     // Name matching ignores case, so a PII variable stays hidden whatever case its
                     // name uses.
-                    return new JsonNetActionResult(questionnaireContext.Variables.GetAllVariables(onlyVariablesWithJumpRule: false, includeExcludedVariables: false, onlyActive: onlyActiveVariables)
+                    return new JsonNetActionResult(questionnaireContext.Variables.GetAllVariables(onlyActiveVariables: onlyActiveVariables)
                         .Where(variable => !piiVariables.Contains(variable.Name, StringComparer.OrdinalIgnoreCase)).Select(variable => new { Name = variable.Name, Id = variable.Id, ChoiceListId = variable.ChoiceListId, QuestionId = variable.QuestionId }).ToArray());
                 }
                 else
                 {
-                    return new JsonNetActionResult(questionnaireContext.Variables.GetAllVariables(onlyVariablesWithJumpRule: false, includeExcludedVariables: false, onlyActive: onlyActiveVariables).Select(variable => new { Name = variable.Name, Id = variable.Id, ChoiceListId = variable.ChoiceListId, QuestionId = variable.QuestionId }).ToArray());
+                    return new JsonNetActionResult(questionnaireContext.Variables.GetAllVariables(onlyActiveVariables: onlyActiveVariables).Select(variable => new { Name = variable.Name, Id = variable.Id, ChoiceListId = variable.ChoiceListId, QuestionId = variable.QuestionId }).ToArray());
                 }
             }
         }
@@ -212,9 +212,9 @@ namespace A4Survey.Controllers.Survey.Shared
             };
             // Language names come from resources keyed "Name_" plus the language code.
             var questionnaireLanguages = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Session.User.Id).QuestionnaireVersion.Languages;
-            model.AvailableLanguages = questionnaireLanguages.Select(l => new LanguageDTO(l.Language, Languages.ResourceManager.GetString("Name_" + l.Language))).ToArray();
+            model.AvailableLanguages = questionnaireLanguages.Select(l => new LanguageDTO { Code = l.Language, Name = Languages.ResourceManager.GetString("Name_" + l.Language) }).ToArray();
 
-            if (DataContext.Current.License.HasFeature(FeatureType.AcuityPanel))
+            if (DataContext.Current.License.HasFeature(FeatureType.Panel))
             {
                 model.AvailableSamples = DataContext.Current.Panel.GetSurveySamples(surveyId);
                 model.DisplayPanelSamples = true;
@@ -228,7 +228,7 @@ namespace A4Survey.Controllers.Survey.Shared
             model.RespondentFilter.ClientId = Session.ClientId;
             model.RespondentFilter.SurveyId = surveyId;
             model.RespondentFilter.TimeZone = Session.TimeZone;
-            if (DataContext.Current.License.HasFeature(FeatureType.AcuityAutomation))
+            if (DataContext.Current.License.HasFeature(FeatureType.SMS))
             {
                 model.HasSMSFeature = true;
             }
@@ -266,15 +266,15 @@ namespace A4Survey.Controllers.Survey.Shared
                 // Email exclusion takes priority when both flags are set.
                 if(excludeEmptyEmails)
                 {
-                    filterDto.ExclusionList.DataType = ExclusionListDataType.Emails;
+                    filterDto.ExclusionList.DataType = ExclusionListDataType.Email;
                 }
                 else if(excludeEmptyPhones)
                 {
-                    filterDto.ExclusionList.DataType = ExclusionListDataType.Phones;
+                    filterDto.ExclusionList.DataType = ExclusionListDataType.Phone;
                 }
                 else
                 {
-                    filterDto.ExclusionList.DataType = ExclusionListDataType.None;
+                    filterDto.ExclusionList.DataType = ExclusionListDataType.All;
                 }
                 // Counting runs the filter. Otherwise Convert is called only to surface expression
                 // errors.
@@ -302,7 +302,7 @@ namespace A4Survey.Controllers.Survey.Shared
         {
             // Checks the survey view permission explicitly before rendering the header for that
             // survey.
-            if (!DataContext.Get(Session.ClientId).Security.HasPermission(Features.SurveyView, surveyId, Session.User.Id))
+            if (!DataContext.Get(Session.ClientId).Security.HasPermission(Permissions.View, surveyId, Session.User.Id))
             {
                 throw new PermissionDeniedException();
             };
