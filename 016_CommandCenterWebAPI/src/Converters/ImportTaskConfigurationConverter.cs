@@ -4,6 +4,7 @@ using System.Web;
 using CommandCenter.API.Definition.Importation;
 using CommandCenter.WebAPI.Converters.CaseFilter;
 using Torrira.DTS.Adaptor;
+using Evsano.API.Projects.DTO;
 
 namespace CommandCenter.WebAPI.Converters
 {

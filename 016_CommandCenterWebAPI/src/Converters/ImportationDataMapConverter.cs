@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using CommandCenter.API.Definition.Importation;
 using Torrira.DTS.Adaptor;
+using Evsano.API.Projects.DTO;
 
 namespace CommandCenter.WebAPI.Converters
 {

@@ -9,6 +9,7 @@ using CommandCenter.API.Enums;
 using DirectoryServer;
 using Torrira.DTS;
 using Torrira.DTS.Adaptor;
+using Evsano.API.Projects.DTO;
 using Torrira.Task.BaseLib;
 using Task = CommandCenter.API.Definition.Task;
 using DtsTypes = CommandCenter.API.Enums.DtsTypes;
