@@ -65,6 +65,7 @@ namespace Portal.Tests
 
         class Request : HttpRequestBase
         {
+            public override HttpCookieCollection Cookies { get; } = new HttpCookieCollection();
             public override string AppRelativeCurrentExecutionFilePath => Path;
             public override string PathInfo => "";
             public string Path;
@@ -84,6 +85,113 @@ namespace Portal.Tests
                 filter.OnAuthorization(authorization);
             }
             return controller;
+        }
+
+        // The command center's Web API on this machine, answering each request with what the given function gives for
+        // its route, as the portal's settings point it there (CommandCenter_APIUrl).
+        sealed class CommandCenterApi : IDisposable
+        {
+            readonly System.Net.HttpListener listener = new System.Net.HttpListener();
+            readonly Evsano.Framework.Configuration.IConfigService start = Evsano.Framework.Configuration.ConfigManager.ApplicationConfig;
+
+            public CommandCenterApi(Func<string, object> answer)
+            {
+                int port = new Random().Next(20000, 40000);
+                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                listener.Start();
+                var settings = new Evsano.Framework.Configuration.DBConfigService("Data Source=127.0.0.1;Initial Catalog=EvsanoConfiguration", "A4Survey");
+                typeof(Torrira.Configuration.DBConfigService).GetField("properties", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .SetValue(settings, new System.Collections.Hashtable { { "CommandCenter_APIUrl", "http://127.0.0.1:" + port } });
+                Evsano.Framework.Configuration.ConfigManager.ApplicationConfig = settings;
+                Evsano.Data.SitesInfo.Initialize(new Client());
+                System.Threading.Tasks.Task.Run(() =>
+                {
+                    while (listener.IsListening)
+                    {
+                        System.Net.HttpListenerContext context;
+                        try { context = listener.GetContext(); } catch (System.Net.HttpListenerException) { return; }
+                        byte[] body = System.Text.Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(answer(context.Request.Url.PathAndQuery.TrimStart('/'))));
+                        context.Response.ContentType = "application/json";
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                });
+            }
+
+            public void Dispose()
+            {
+                listener.Close();
+                Evsano.Framework.Configuration.ConfigManager.ApplicationConfig = start;
+            }
+        }
+
+        static object Languages(string route)
+        {
+            return route.EndsWith("/languages/")
+                ? new LanguagesDTO { LangQuestionExists = true, AvailableLanguages = new[] { new LanguageDTO { Code = "fr", Name = "Francais" } } }
+                : null;
+        }
+
+        // Job 40: a posted callback filter is shown again covering all cases, its strata choice rebuilt from its
+        // closed strata flag and its languages read again from the project.
+        [Fact]
+        public void PostedCallbackFilterCoversAllCasesWithItsStrataAndTheProjectsLanguages()
+        {
+            Torrira.Diagnostic.Logger.Initialize(Application.Unknown);
+            CommandCenterUser();
+            using (new CommandCenterApi(Languages))
+            {
+                var controller = Authorized(new A4Survey.Controllers.Project.CaseFilters.CaseFiltersController(), "_CaseFilter");
+                string posted = "{\"IsCallBack\":true,\"RespondentCase\":5,\"IsNotInClosedStrata\":true,\"StrataEnum\":0}";
+
+                var model = (CaseFilterModel)controller._CaseFilter(7, caseFilter: posted, caseFilterType: CaseFilterTypeEnum.Callback).Model;
+
+                Assert.Equal(CaseEnumeration.All, model.RespondentCase);
+                Assert.Equal(StrataEnum.OpenOnly, model.StrataEnum);
+                Assert.True(model.LangQuestionExists);
+                Assert.Equal("fr", model.AvailableLanguages.Single().Code);
+                Assert.Equal(CaseFilterTypeEnum.Callback, model.CaseFilterType);
+                Assert.True(model.Convert().IsNotInClosedStrata);
+            }
+        }
+
+        // Job 36: the project's question autocomplete pairs each question's name as value and label, keeping only
+        // questions with choices when asked to.
+        [Fact]
+        public void QuestionAutocompletePairsNamesAndKeepsQuestionsWithChoices()
+        {
+            Torrira.Diagnostic.Logger.Initialize(Application.Unknown);
+            CommandCenterUser();
+            Func<string, object> api = route =>
+                route == "projects/7" ? new Evsano.API.Projects.DTO.ProjectDTO { Id = 7, DefaultQuestionnaireId = 70 }
+                : route.StartsWith("questionnaires/70/questionnames?") ? new[] { new MultiModeVariableDTO { Name = "Q1", ChoiceCount = 3 }, new MultiModeVariableDTO { Name = "Comment" } }
+                : (object)null;
+            using (new CommandCenterApi(api))
+            {
+                var controller = Authorized(new A4Survey.Controllers.Project.Shared.SharedController(), "GetQuestionsForAutoComplete");
+
+                var pairs = (IEnumerable<Evsano.API.DTO.ValueLabelDTO<string>>)controller.GetQuestionsForAutoComplete(7, mustHaveChoices: true).Data;
+
+                var pair = pairs.Single();
+                Assert.Equal("Q1", pair.Value);
+                Assert.Equal("Q1", pair.Label);
+            }
+        }
+
+        // Job 47: live monitoring needs the monitoring feature; without a workstation of its own it monitors the one
+        // its cookie names.
+        [Fact]
+        public void LiveMonitoringTakesTheWorkstationOfItsCookie()
+        {
+            CommandCenterUser();
+            Assert.Throws<PermissionDeniedException>(() => Authorized(new A4Survey.Controllers.Project.Monitoring.MonitoringController(), "LiveSessions"));
+
+            CommandCenterUser(Features(FeaturePermission.USM_CC_CAN_USE_MONITORING));
+            var controller = Authorized(new A4Survey.Controllers.Project.Monitoring.MonitoringController(), "LiveSessions");
+            controller.Request.Cookies.Add(new HttpCookie("MelviVioPlatform_WorkStationId", "31"));
+
+            Assert.Equal("31", ((MonitoringModel)((ViewResult)controller.LiveSessions()).Model).WorkstationId);
+            Assert.Equal("12", ((MonitoringModel)((ViewResult)controller.LiveSessions("12")).Model).WorkstationId);
         }
 
         // Every project controller in the build (jobs 36 to 51) and the project reports (job 34) are reached through
