@@ -18,6 +18,7 @@ using System.Web.Http.Dispatcher;
 using ccw::CommandCenter.WebAPI;
 using ccw::CommandCenter.WebAPI.Converters;
 using CommandCenter.API.Definition.Statistics;
+using CommandCenter.API.Enums;
 using ccw::CommandCenter.WebAPI.Filters;
 using ccw::CommandCenter.WebAPI.Handlers;
 using ccw::Evsano.Framework.Security;
@@ -280,6 +281,22 @@ namespace WebApi.Tests
             }).Single();
 
             Assert.Equal(new object[] { 4, "jdoe", 30, 0, "Night", "East", null }, new object[] { s.Id, s.Name, s.TalkTime, s.WaitingTime, s.Custom1, s.Custom2, s.Custom3 });
+        }
+
+        [Fact]
+        public void ACapiSyncLogRowGivesItsDirectionAndStatus()
+        {
+            var logs = new DataTable();
+            logs.Columns.Add("Sent", typeof(bool));
+            logs.Columns.Add("Status");
+            logs.Rows.Add(true, "OK");
+            logs.Rows.Add(false, "Error");
+            logs.Rows.Add(DBNull.Value, "pending");
+
+            var history = CAPISyncHistoryConverters.Convert(logs).ToArray();
+
+            Assert.Equal(new CAPIAction?[] { CAPIAction.Sent, CAPIAction.Received, null }, history.Select(h => h.Action));
+            Assert.Equal(new CAPIStatus?[] { CAPIStatus.Ok, CAPIStatus.Error, null }, history.Select(h => h.Status));
         }
 
         [Fact]
