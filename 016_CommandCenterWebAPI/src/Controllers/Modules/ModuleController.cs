@@ -5,12 +5,8 @@ using CommandCenter.API.Definition.System;
 using CommandCenter.WebAPI.App_Start;
 using CommandCenter.WebAPI.Converters;
 using CommandCenter.WebAPI.Filters;
-using CommandCenter.WebAPI.Helpers;
 using DirectoryServer;
-using DirectoryServer.Dal.Provider;
 using DirectoryServer.ProjectManagement;
-using DirectoryServer.USM_V2;
-using DirectoryServer.XStorage;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
@@ -27,20 +23,11 @@ using System.Web.Http.Description;
 using System.Web.Http.ModelBinding;
 using Vx_Common;
 using Torrira.Common.Collections;
-using Torrira.Common.SDS;
-using Torrira.Resources.Constants;
-using Torrira.Service.Configuration;
-using Torrira.Service.DTO;
-using Torrira.Service.DTO.Scheduling;
-using Torrira.Service.Error;
 using Torrira.Service.IntegrationService;
 using Torrira.Service.IntegrationService.Data;
 using Torrira.Service.IntegrationService.Proxies;
 using Torrira.Service.IntegrationService.Tasks;
-using Torrira.Service.ProxyClient;
-using Torrira.Utility.Helper;
 using Torrira.Resources.ResourceManager;
-using Torrira.Service.DirectoryServer;
 
 namespace CommandCenter.WebAPI.Controllers.Modules
 {
