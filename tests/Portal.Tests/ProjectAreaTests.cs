@@ -101,7 +101,7 @@ namespace Portal.Tests
                 listener.Start();
                 var settings = new Evsano.Framework.Configuration.DBConfigService("Data Source=127.0.0.1;Initial Catalog=EvsanoConfiguration", "A4Survey");
                 typeof(Torrira.Configuration.DBConfigService).GetField("properties", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .SetValue(settings, new System.Collections.Hashtable { { "CommandCenter_APIUrl", "http://127.0.0.1:" + port } });
+                    .SetValue(settings, new System.Collections.Hashtable { { "CommandCenter_APIUrl", "http://127.0.0.1:" + port }, { "Reporting_BaseUrl", "http://127.0.0.1:" + port + "/Reporting" } });
                 Evsano.Framework.Configuration.ConfigManager.ApplicationConfig = settings;
                 Evsano.Data.SitesInfo.Initialize(new Client());
                 System.Threading.Tasks.Task.Run(() =>
@@ -175,6 +175,22 @@ namespace Portal.Tests
                 var pair = pairs.Single();
                 Assert.Equal("Q1", pair.Value);
                 Assert.Equal("Q1", pair.Label);
+            }
+        }
+
+        // Job 35: a new survey report opens in the reporting application, as its settings place it, for its type and
+        // folder.
+        [Fact]
+        public void NewSurveyReportOpensInTheReportingApplication()
+        {
+            PortalTestContext.NewSession();
+            using (new CommandCenterApi(route => null))
+            {
+                var result = (ViewResult)new A4Survey.Controllers.Reporting.SurveyController().CreateReport("CrossTab", 4);
+
+                Assert.Equal("Report", result.ViewName);
+                string url = ((A4Survey.Areas.Reporting.Models.ReportModel)result.Model).URL;
+                Assert.EndsWith("/Reporting/Default.aspx?CreateReport=CrossTab&folderId=4", url);
             }
         }
 
