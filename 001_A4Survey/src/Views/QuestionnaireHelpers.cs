@@ -37,5 +37,17 @@ namespace A4Survey.Helpers
         {
             return MultiModeContext.Current.Project.GetLanguages(projectId)?.Select(l => l.Code);
         }
+
+        /// <summary>
+        /// A skip logic as text (the logic panels and banners of the questionnaire editor show it): a normal logic as the
+        /// survey engine writes its conditions, any other its syntax, as the question action summaries write their
+        /// execution conditions. Written from its callers.
+        /// </summary>
+        public static string GetSkipLogicTextualCondition(ISkipLogic skipLogic)
+        {
+            if (skipLogic.SkipLogicSyntaxType == Evsano.API.Enums.SkipLogicSyntaxType.Normal)
+                return new Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.NormalSkipLogic(skipLogic).ToString();
+            return skipLogic.Syntax;
+        }
     }
 }
