@@ -125,7 +125,7 @@ namespace A4Survey.Controllers.Panel
             string latestConfigurations;
             if (panelService.PanelAttribute.GetPanelAttributes(Session.PanelId, new DataTableParamsDTO(), false).TotalRecords > 0)
             {
-                var pagesetting = DataContext.Current.Configuration.GetUserPageConfiguration<string>(Session.User.Id, Session.PanelId, UserPageConfigurationType.PanelistsList);
+                var pagesetting = DataContext.Current.Configuration.GetUserPageConfiguration<string>(Session.User.Id, Session.PanelId, UserPageConfigurationType.Panelists);
                 latestConfigurations = GetPanelistPageAttributeLatestConfigurations(pagesetting);
             }
             else latestConfigurations = "NONE";
@@ -139,7 +139,7 @@ namespace A4Survey.Controllers.Panel
                 var latestConfigurations = GetPanelistPageAttributeLatestConfigurations(config, true);
                 if (!string.IsNullOrWhiteSpace(latestConfigurations))
                 {
-                    DataContext.Current.Configuration.CreateOrUpdateConfiguration(UserPageConfigurationType.PanelistsList, Session.User.Id, panelId, null, JsonConvert.SerializeObject(latestConfigurations));
+                    DataContext.Current.Configuration.CreateOrUpdateConfiguration(UserPageConfigurationType.Panelists, Session.User.Id, panelId, null, JsonConvert.SerializeObject(latestConfigurations));
                     ModifyPanelistPageConfigurationForCustomAttributes(latestConfigurations);
                 }
             }
@@ -152,7 +152,7 @@ namespace A4Survey.Controllers.Panel
             string attributesWithPageSettingValues = string.Empty;
             if (!includeSystemAttributes)
             {
-                var pageSetting = DataContext.Current.Configuration.GetUserPageConfiguration(Session.User.Id, 0, UserPageConfigurationType.GlobalGridPagination, (int)UserPageConfigurationType.PanelistsList)?.Settings;
+                var pageSetting = DataContext.Current.Configuration.GetUserPageConfiguration(Session.User.Id, 0, UserPageConfigurationType.GlobalGridPagination, (int)UserPageConfigurationType.Panelists)?.Settings;
                 attributesWithPageSettingValues = GetCustomAttributesWithPageSettingValues(latestConfigurations, pageSetting);
             }
             return new JsonNetActionResult(new { latestConfigurations, attributesWithPageSettingValues }, true);
@@ -455,7 +455,7 @@ namespace A4Survey.Controllers.Panel
             {
                 try
                 {
-                    panelService.Panelist.GrantPanelistReward(panelistPointTransaction.PanelistId, panelistPointTransaction.Points, PointsSource.ActionInPlatform,0, panelistPointTransaction.Operation, panelistPointTransaction.Message + " - (" + Context.Session.User.Name + ")");
+                    panelService.Panelist.GrantPanelistReward(panelistPointTransaction.PanelistId, panelistPointTransaction.Points, PointsSource.UserEdit,0, panelistPointTransaction.Operation, panelistPointTransaction.Message + " - (" + Context.Session.User.Name + ")");
                     success = true;
                 }
                 catch (InsufficientPointsException)
@@ -490,12 +490,12 @@ namespace A4Survey.Controllers.Panel
 
             if (customParams.ContainsKey("ActionType") && !string.IsNullOrEmpty(customParams["ActionType"].ToString()))
             {
-                if (customParams["ActionType"].ToString() != ActionOnPanelist.SelectedPanelists.ToString())
+                if (customParams["ActionType"].ToString() != ActionOnPanelist.Selected.ToString())
                 {
                     selectedPanelistIds = null;
                 }
 
-                if (customParams["ActionType"].ToString() != ActionOnPanelist.Filter.ToString())
+                if (customParams["ActionType"].ToString() != ActionOnPanelist.Filtered.ToString())
                 {
                     panelistFilter = new PanelistFilterDefinition()
                     {
@@ -876,8 +876,8 @@ namespace A4Survey.Controllers.Panel
                     PanelistIds = ids.ToList()
                 };
 
-                this.panelService.Panel.CreateSendConfirmationLinkTask(Session.User.Id, Guid.NewGuid().ToString(), sendConfirmationLinkDto, TaskApplication.PanelistEmailConfirmationLink, DateTime.UtcNow,
-                Evsano.API.Enums.ScheduleType.Asap, Evsano.API.Enums.TaskStatus.Scheduled);
+                this.panelService.Panel.CreateSendConfirmationLinkTask(Session.User.Id, Guid.NewGuid().ToString(), sendConfirmationLinkDto, TaskApplication.SendConfirmationLink, DateTime.UtcNow,
+                Evsano.API.Enums.ScheduleType.ExecuteNow, Evsano.API.Enums.TaskStatus.Scheduled);
             }
 
             var displayMessageStatus = new
@@ -896,7 +896,7 @@ namespace A4Survey.Controllers.Panel
             if (panelistPointTransaction != null)
             {
                 var displayMessage = panelistPointTransaction.Message + " - (" + Context.Session.User.Name + ")";
-                var rewardPanelistsResults = panelService.Panelist.GrantRewardToPanelists(Session.PanelId, panelistPointTransaction.SelectedPanelists, panelistPointTransaction.Points, PointsSource.ActionInPlatform,0, panelistPointTransaction.Operation, displayMessage);
+                var rewardPanelistsResults = panelService.Panelist.GrantRewardToPanelists(Session.PanelId, panelistPointTransaction.SelectedPanelists, panelistPointTransaction.Points, PointsSource.UserEdit,0, panelistPointTransaction.Operation, displayMessage);
                 if (rewardPanelistsResults != null)
                 {
                     successCount = rewardPanelistsResults.SuccessCount;
@@ -964,7 +964,7 @@ namespace A4Survey.Controllers.Panel
                 var displayMessage = panelistPointTransaction.Message + " - (" + Context.Session.User.Name + ")";
                 try
                 {
-                    rewardResult = panelService.Panelist.GivePanelistRewardByPanelId(Session.PanelId, panelistPointTransaction.ActionType, panelistPointTransaction.Points, PointsSource.ActionInPlatform,0, panelistPointTransaction.Operation, displayMessage);
+                    rewardResult = panelService.Panelist.GivePanelistRewardByPanelId(Session.PanelId, panelistPointTransaction.ActionType, panelistPointTransaction.Points, PointsSource.UserEdit,0, panelistPointTransaction.Operation, displayMessage);
                     responseMessage = GenerateBatchUpdateDisplayMessageStatus(rewardResult.SuccessCount, rewardResult.FailedCount);
                 }
                 catch (Exception)
@@ -1071,9 +1071,9 @@ namespace A4Survey.Controllers.Panel
 
                     panelistFilter = JsonConvert.DeserializeObject<PanelistFilterDefinition>(customParams["filter"].ToString());
                     panelistFilter.ClientId = Session.ClientId;
-                    if (!panelistFilter.Basic.ExclusionParameters.Contains(ExclusionParameter.ExcludeActiveAndNotConfirmedPanelist))
+                    if (!panelistFilter.Basic.ExclusionParameters.Contains(ExclusionParameter.PanelistWithConfirmationDate))
                     {
-                        panelistFilter.Basic.ExclusionParameters.Add(ExclusionParameter.ExcludeActiveAndNotConfirmedPanelist);
+                        panelistFilter.Basic.ExclusionParameters.Add(ExclusionParameter.PanelistWithConfirmationDate);
                     }
                 }
                 var selectedAttributesDictionary = GetSelectedAttributesDictionary(attributes);
@@ -1089,8 +1089,8 @@ namespace A4Survey.Controllers.Panel
                         PanelistIds = panelistIds
                     };
 
-                    this.panelService.Panel.EditSendConfirmationLinkTask(Session.User.Id, Guid.NewGuid().ToString(), sendConfirmationLinkDto, TaskApplication.PanelistEmailConfirmationLink, DateTime.UtcNow,
-                    Evsano.API.Enums.ScheduleType.Asap, Evsano.API.Enums.TaskStatus.Scheduled);
+                    this.panelService.Panel.EditSendConfirmationLinkTask(Session.User.Id, Guid.NewGuid().ToString(), sendConfirmationLinkDto, TaskApplication.SendConfirmationLink, DateTime.UtcNow,
+                    Evsano.API.Enums.ScheduleType.ExecuteNow, Evsano.API.Enums.TaskStatus.Scheduled);
                 }
             }
 
@@ -1115,7 +1115,7 @@ namespace A4Survey.Controllers.Panel
                 var batchedFilteredPanelists = GetFilteredPanelistsIdInBatch(Session.PanelId, filterDefinition);
                 foreach (var panelistsIdBatch in batchedFilteredPanelists)
                 {
-                    var rewardPanelistsResults = panelService.Panelist.GrantRewardToPanelists(Session.PanelId, panelistsIdBatch, panelistPointTransaction.Points, PointsSource.ActionInPlatform,0, panelistPointTransaction.Operation, displayMessage);
+                    var rewardPanelistsResults = panelService.Panelist.GrantRewardToPanelists(Session.PanelId, panelistsIdBatch, panelistPointTransaction.Points, PointsSource.UserEdit,0, panelistPointTransaction.Operation, displayMessage);
                     if (rewardPanelistsResults != null)
                     {
                         successCount += rewardPanelistsResults.SuccessCount;
@@ -1156,7 +1156,7 @@ namespace A4Survey.Controllers.Panel
             };
             string panelName = DataContext.Current.User.GetUserName(Session.User.Id);
             string taskName = $"{Resources.Titles.Panelists}_{panelName}_{TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, Session.TimeZone):yyyy-MM-dd_HH-mm-ss}";
-            this.panelService.Panel.EditPanelistExportTask(null, Session.User.Id, taskName, panelistExportation, ScheduleType.Asap, Evsano.API.Enums.TaskStatus.Scheduled, null);
+            this.panelService.Panel.EditPanelistExportTask(null, Session.User.Id, taskName, panelistExportation, ScheduleType.ExecuteNow, Evsano.API.Enums.TaskStatus.Scheduled, null);
 
             return new JsonNetSuccessActionResult("");
         }
@@ -1203,7 +1203,7 @@ namespace A4Survey.Controllers.Panel
                 filter = string.IsNullOrWhiteSpace(filterDef) ? null : JsonConvert.DeserializeObject<PanelistFilterDefinition>(filterDef);
                 if (filter == null)
                 {
-                    filter = new PanelistFilterDefinition(Session.ClientId, Session.PanelId, basic: new PanelistFilterDefinition.BasicFilter(), activity: new PanelistFilterDefinition.ActivityFilter(), attribute: new PanelistFilterDefinition.PanelistAttributeFilter(), data: new PanelistFilterDefinition.SurveyDataFilter(), assignment: new PanelistFilterDefinition.SurveyAssignmentFilter());
+                    filter = new PanelistFilterDefinition(Session.ClientId, Session.PanelId, basic: new PanelistFilterDefinition.BasicFilter(), activity: new PanelistFilterDefinition.ActivityFilter(), panelistAttributes: new PanelistFilterDefinition.PanelistAttributeFilter(), surveyData: new PanelistFilterDefinition.SurveyDataFilter(), surveyAssignment: new PanelistFilterDefinition.SurveyAssignmentFilter());
                 }
 
                 if (selectedPanelistIds != null)
@@ -1213,7 +1213,7 @@ namespace A4Survey.Controllers.Panel
             }
             else
             {
-                filter = new PanelistFilterDefinition(Session.ClientId, Session.PanelId, basic: new PanelistFilterDefinition.BasicFilter(), activity: new PanelistFilterDefinition.ActivityFilter(), attribute: new PanelistFilterDefinition.PanelistAttributeFilter(), data: new PanelistFilterDefinition.SurveyDataFilter(), assignment: new PanelistFilterDefinition.SurveyAssignmentFilter());
+                filter = new PanelistFilterDefinition(Session.ClientId, Session.PanelId, basic: new PanelistFilterDefinition.BasicFilter(), activity: new PanelistFilterDefinition.ActivityFilter(), panelistAttributes: new PanelistFilterDefinition.PanelistAttributeFilter(), surveyData: new PanelistFilterDefinition.SurveyDataFilter(), surveyAssignment: new PanelistFilterDefinition.SurveyAssignmentFilter());
                 filter.Basic.SampleIds = new List<int> { sampleId };
             }
 
@@ -1240,10 +1240,10 @@ namespace A4Survey.Controllers.Panel
                 };
             switch (panelPointsExportModel.ActionType)
             {
-                case ActionOnPanelist.SelectedPanelists:
+                case ActionOnPanelist.Selected:
                     panelistIds = panelPointsExportModel.SelectedPanelists;
                     break;
-                case ActionOnPanelist.Filter:
+                case ActionOnPanelist.Filtered:
                     exportedFileName = panelPointsExportModel.PanelistFilter;
                     break;
                 default:
@@ -1274,10 +1274,10 @@ namespace A4Survey.Controllers.Panel
                     panelist.Value = ExclusionParameter.ExcludePanelistsInSample;
                     panelist.Label = Resources.Labels.ExcludePanelistsInSample;
                     break;
-                case ExclusionParameter.ExcludeActiveAndNotConfirmedPanelist:
+                case ExclusionParameter.PanelistWithConfirmationDate:
                     if (isPanelistTraceabilityEnabled)
                     {
-                        panelist.Value = ExclusionParameter.ExcludeActiveAndNotConfirmedPanelist;
+                        panelist.Value = ExclusionParameter.PanelistWithConfirmationDate;
                         panelist.Label = Resources.Labels.PanelistWithConfirmationDate;
                     }
                     else
@@ -1286,10 +1286,10 @@ namespace A4Survey.Controllers.Panel
                     }
                     break;
 
-                case ExclusionParameter.ExcludeActiveNotConfirmedPanelist:
+                case ExclusionParameter.PanelistWithoutConfirmationDate:
                     if (isPanelistTraceabilityEnabled)
                     {
-                        panelist.Value = ExclusionParameter.ExcludeActiveNotConfirmedPanelist;
+                        panelist.Value = ExclusionParameter.PanelistWithoutConfirmationDate;
                         panelist.Label = Resources.Labels.PanelistWithoutConfirmationDate;
                     }
                     else
@@ -1403,7 +1403,7 @@ namespace A4Survey.Controllers.Panel
         {
             try
             {
-                var panelistPagesettings = DataContext.Current.Configuration.GetUserPageConfiguration(Session.User.Id, 0, UserPageConfigurationType.GlobalGridPagination, (int)UserPageConfigurationType.PanelistsList);
+                var panelistPagesettings = DataContext.Current.Configuration.GetUserPageConfiguration(Session.User.Id, 0, UserPageConfigurationType.GlobalGridPagination, (int)UserPageConfigurationType.Panelists);
                 JObject panelistsPageSetting = JObject.Parse(panelistPagesettings.Settings);
                 var attributesNewConfiguration = JArray.Parse(config).ToObject<List<JObject>>();
                 JObject columns = (JObject)panelistsPageSetting["Columns"];

@@ -43,14 +43,14 @@ namespace A4Survey.Areas.Panel.Helpers
             }
             // The remaining attributes are always offered, in this fixed order.
             attributes.Add(new ValueLabelTypeDTO<string>("UserName", Resources.Labels.UserName, AttributeType.Text.ToString()));
-            attributes.Add(new ValueLabelTypeDTO<string>("Gender", Resources.Labels.Gender, AttributeType.List.ToString()));
+            attributes.Add(new ValueLabelTypeDTO<string>("Gender", Resources.Labels.Gender, AttributeType.Picklist.ToString()));
             attributes.Add(new ValueLabelTypeDTO<string>("DateOfBirth", Resources.Labels.DateOfBirth, AttributeType.Date.ToString()));
-            attributes.Add(new ValueLabelTypeDTO<string>("Language", Resources.Labels.Language, AttributeType.List.ToString()));
-            attributes.Add(new ValueLabelTypeDTO<string>("TimeZone", Resources.Labels.TimeZone, AttributeType.List.ToString()));
-            attributes.Add(new ValueLabelTypeDTO<string>("IsAnonymized", Resources.Labels.Anonymized, AttributeType.Bool.ToString()));
+            attributes.Add(new ValueLabelTypeDTO<string>("Language", Resources.Labels.Language, AttributeType.Picklist.ToString()));
+            attributes.Add(new ValueLabelTypeDTO<string>("TimeZone", Resources.Labels.TimeZone, AttributeType.Picklist.ToString()));
+            attributes.Add(new ValueLabelTypeDTO<string>("IsAnonymized", Resources.Labels.Anonymized, AttributeType.Boolean.ToString()));
             // Points is offered in the dropdown but has no entry in AttributeLocalization.
             attributes.Add(new ValueLabelTypeDTO<string>("Points", Resources.Labels.Points, AttributeType.Numeric.ToString()));
-            attributes.Add(new ValueLabelTypeDTO<string>("Status", Resources.Labels.Active, AttributeType.List.ToString()));
+            attributes.Add(new ValueLabelTypeDTO<string>("Status", Resources.Labels.Active, AttributeType.Picklist.ToString()));
 
             return attributes;
         }

@@ -55,7 +55,7 @@ namespace A4Survey.Areas.Panel.Models
             HasPassword = !string.IsNullOrEmpty(panelist.Password);
             PasswordHash = panelist.PasswordHash;
             Gender = panelist.Gender;
-            IsActive = panelist.Status == PanelistStatus.Activated;
+            IsActive = panelist.Status == PanelistStatus.Active;
 
             FirstName = panelist.FirstName;
             LastName = panelist.LastName;
@@ -177,7 +177,7 @@ namespace A4Survey.Areas.Panel.Models
         public List<int> Groups { get; set; }
         public List<PanelistAttributeModel> Attributes { get; set; }
 
-        [RequiredPanelField(PanelRequiredFields.Username)]
+        [RequiredPanelField(PanelRequiredFields.UserName)]
         public string Username { get; set; }
 
         [RequiredPanelField(PanelRequiredFields.Password)]
@@ -261,7 +261,7 @@ namespace A4Survey.Areas.Panel.Models
                 yield return new ValidationResult(ErrorMessages.FieldIsRequired, new string[] { "Password" });
             }
 
-            if (RequiredFields.HasFlag(PanelRequiredFields.Gender) && Gender == Gender.Unspecified)
+            if (RequiredFields.HasFlag(PanelRequiredFields.Gender) && Gender == Gender.NotSpecified)
             {
                 yield return new ValidationResult(ErrorMessages.FieldIsRequired, new string[] { "Gender" });
             }

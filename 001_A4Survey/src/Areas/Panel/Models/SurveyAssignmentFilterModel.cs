@@ -1,5 +1,6 @@
 using Evsano.API.Panel;
 using Evsano.API.Panel.Enums;
+using SurveyAssignmentFilterConditionTypes = Evsano.API.Panel.Enums.SurveyAssignmentFilterConditionTypes;
 using Resources;
 using System.Collections.Generic;
 using System.Linq;

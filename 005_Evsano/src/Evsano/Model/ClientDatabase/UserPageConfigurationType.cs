@@ -132,5 +132,10 @@ namespace Evsano.Model.ClientDatabase
         /// </summary>
         DiagnosticsAuditLogs = 112,
         Panel = 113,
+        /// <summary>
+        /// A grid's pagination and column settings, stored under the key of the page it belongs to (the portal's
+        /// panelists page reads and changes it); no member of this version named it.
+        /// </summary>
+        GlobalGridPagination = 114,
     }
 }
