@@ -1640,5 +1640,35 @@ namespace Resources {
                 return ResourceManager.GetString("UniqueDNIS", resourceCulture);
             }
         }
+        
+        public static string PasswordMinimumLength {
+            get {
+                return ResourceManager.GetString("PasswordMinimumLength", resourceCulture);
+            }
+        }
+        
+        public static string PasswordDigitsAndLetters {
+            get {
+                return ResourceManager.GetString("PasswordDigitsAndLetters", resourceCulture);
+            }
+        }
+        
+        public static string PasswordUpperAndLowerCase {
+            get {
+                return ResourceManager.GetString("PasswordUpperAndLowerCase", resourceCulture);
+            }
+        }
+        
+        public static string PasswordUsedRecently {
+            get {
+                return ResourceManager.GetString("PasswordUsedRecently", resourceCulture);
+            }
+        }
+        
+        public static string PasswordChangedTooRecently {
+            get {
+                return ResourceManager.GetString("PasswordChangedTooRecently", resourceCulture);
+            }
+        }
     }
 }

@@ -208,7 +208,7 @@ namespace A4Survey.Models
 			}
 
 			HasCommandCenter = Context.Current.Session.HasFlag(ApplicationMode.CommandCenterActive);
-			CanModifyPermissions = HasCommandCenter ? MultiModeContext.Current.Security.HasFeature(FeaturePermission.Manage) : DataContext.Current.Security.HasPermission(Features.ProjectSecurity, Context.Current.Session.User.Id);
+			CanModifyPermissions = HasCommandCenter ? MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_CAN_USE_USM) : DataContext.Current.Security.HasPermission(Features.ModifyUsersAndGroups, Context.Current.Session.User.Id);
 
             if (HasCommandCenter)
             {///Data not relevant in Editor mode
@@ -277,7 +277,7 @@ namespace A4Survey.Models
 				try
 				{
 					this.MonitoringModules = MultiModeContext.Current.Settings
-						.GetSystemModules(((int)ModuleType.Monitoring))
+						.GetSystemModules(((int)Evsano.API.Projects.ProntoModuleType.Monitoring))
 						.Select(m => new SelectListItem
 						{
 							Text = m.Name,
