@@ -23,7 +23,7 @@ namespace A4Survey.Areas.Survey.Translate.Models
         {
             // Same gate as the question screen: the client toggle, off by default, plus the
             // AutoTranslate permission on this survey.
-            EnableAutoTranslate = DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.AutoTranslate.ToString(), false)
+            EnableAutoTranslate = DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.EnableAutoTranslate.ToString(), false)
                                     && DataContext.Current.Security.HasPermission(Permissions.AutoTranslateQuestionnaire, surveyId, DataContext.Current.UserId);
             Base = new BaseTranslateModel { QuestionnaireId = surveyId, ReferenceLanguageCode = referenceLanguage, TranslateLanguageCode = translateLanguage, CanModifyTranslations = canModifyTranslations };
             SupportedLanguagesListItems = supportedLanguages;

@@ -27,7 +27,7 @@ namespace A4Survey.Areas.Survey.Translate.Models
         {
             // Auto-translate is offered only when the client feature toggle is on, defaulting to
             // off, and the current user has the AutoTranslate permission on this questionnaire.
-            EnableAutoTranslate = DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.AutoTranslate.ToString(), false)
+            EnableAutoTranslate = DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.EnableAutoTranslate.ToString(), false)
                                     && DataContext.Current.Security.HasPermission(Permissions.AutoTranslateQuestionnaire, context.QuestionnaireId, DataContext.Current.UserId);
             QuestionId = questionId;
             Base = new BaseTranslateModel { QuestionnaireId = context.QuestionnaireId, ReferenceLanguageCode = referenceLanguageCode, TranslateLanguageCode = translateLanguageCode, CanModifyTranslations = canModifyTranslations };
