@@ -136,5 +136,37 @@ namespace Portal.Tests
             Assert.False(model.IsImported);
             Assert.True(controller.ModelState.ContainsKey("File"));
         }
+
+        // Job 53: a panelist posted to the editor is checked as the panel requires (e-mail, gender, a required
+        // attribute); without access to personal data the private e-mail is not asked for.
+        [Fact]
+        public void PanelistEditorAsksWhatThePanelRequires()
+        {
+            PortalTestContext.NewSession();
+            string[] ErrorsOf(bool personalData)
+            {
+                var controller = Controller<PortalTestContext.PortalController>();
+                var form = new System.Collections.Specialized.NameValueCollection
+                {
+                    { "Current.RequiredFields", "Email, Gender" },
+                    { "Current.HasAccessToPersonalData", personalData ? "true" : "false" },
+                    { "Current.FirstName", "Ana" },
+                    { "Current.Attributes[0].AttributeDefinitionId", "5" },
+                    { "Current.Attributes[0].IsRequired", "true" },
+                };
+                var binding = new ModelBindingContext
+                {
+                    ModelMetadata = ModelMetadataProviders.Current.GetMetadataForType(null, typeof(A4Survey.Areas.Panel.Models.PanelistEditorModel)),
+                    ValueProvider = new NameValueCollectionValueProvider(form, System.Globalization.CultureInfo.InvariantCulture),
+                    ModelState = controller.ModelState,
+                    FallbackToEmptyPrefix = true,
+                };
+                ModelBinders.Binders.DefaultBinder.BindModel(controller.ControllerContext, binding);
+                return controller.ModelState.Where(e => e.Value.Errors.Count > 0).Select(e => e.Key).OrderBy(k => k).ToArray();
+            }
+
+            Assert.Equal(new[] { "Current.Attributes[0].Value", "Current.Email", "Current.Gender" }, ErrorsOf(true));
+            Assert.Equal(new[] { "Current.Attributes[0].Value", "Current.Gender" }, ErrorsOf(false));
+        }
     }
 }
