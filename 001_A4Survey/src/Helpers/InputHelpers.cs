@@ -245,14 +245,15 @@ namespace A4Survey.Helpers
 
 		/// <summary>
 		/// Renders an actions dropdown; the whole group is hidden when visible is false or no
-		/// option is visible.
+		/// option is visible. enableMainButton, as the project questionnaires page names it (the
+		/// main button usable when one of its options is), is read as visible is.
 		/// </summary>
-		public static MvcHtmlString RenderButtonDropDown(this HtmlHelper helper, IEnumerable<ButtonDropDownOptionModel> options, string label = null, string containerClasses = null, string style = null, bool visible = true)
+		public static MvcHtmlString RenderButtonDropDown(this HtmlHelper helper, IEnumerable<ButtonDropDownOptionModel> options, string label = null, string containerClasses = null, string style = null, bool visible = true, bool enableMainButton = true)
 		{
 			string buttonLabel = string.IsNullOrWhiteSpace(label) ? Labels.Actions : label;
 			StringBuilder sb = new StringBuilder();
 
-			sb.AppendFormat("<div class='button-group dropdown-container {0}' style='{1}'>\n", containerClasses, (visible && options.Any(o => o.Visible)) ? "display:inline-block" : "display:none");
+			sb.AppendFormat("<div class='button-group dropdown-container {0}' style='{1}'>\n", containerClasses, (visible && enableMainButton && options.Any(o => o.Visible)) ? "display:inline-block" : "display:none");
 
 			sb.AppendFormat("<div class='button dropdown-toggle {0}'>{1} {2}</div>\n", style, buttonLabel, helper.RenderIcon("caret-down", "icon-right"));
 
