@@ -126,5 +126,28 @@ namespace Portal.Tests
             Assert.Equal(new[] { typeof(ValidateAntiForgeryTokenAttribute) }, Filters(providers, "POST", false));
             Assert.Empty(Filters(providers, "GET", true));
         }
+
+        class Policy : Evsano.Data.Facades.SystemFacade { }
+
+        // The client's password policy as the reset, profile and user forms check a new password: each format rule it
+        // breaks gives its message; one of the user's last passwords, or a change before the minimum age, is refused.
+        [Fact]
+        public void NewPasswordsAreCheckedAgainstEachRuleOfTheClientsPolicy()
+        {
+            var client = new Evsano.Model.EvsanoDatabase.Client { PasswordMinimumLength = 8, PasswordMustContainDigitsNLetters = true, PasswordMustContainUpperNLowerCase = true, EnforcePasswordHistory = 1, MinimumPasswordAge = 1 };
+            var user = new Evsano.Model.EvsanoDatabase.UserLogin { UserName = "aruiz" };
+            var salt = new byte[] { 7, 1, 9 };
+            user.PasswordHistories.Add(new Evsano.Model.EvsanoDatabase.PasswordHistory { Salt = salt, Password = Evsano.Framework.Security.SecureHashing.HashPasswordWithSalt("Summer2025", salt), CreationDate = DateTime.UtcNow.AddDays(-3) });
+            user.PasswordHistories.Add(new Evsano.Model.EvsanoDatabase.PasswordHistory { Salt = salt, Password = Evsano.Framework.Security.SecureHashing.HashPasswordWithSalt("Winter2024", salt), CreationDate = DateTime.UtcNow.AddDays(-90) });
+            var policy = new Policy();
+
+            Assert.Empty(policy.GetAllPasswordPoliciesValidationErrors(client, user, "Autumn2026"));
+            Assert.Equal(new[] { Resources.ErrorMessages.PasswordMinimumLength, Resources.ErrorMessages.PasswordDigitsAndLetters, Resources.ErrorMessages.PasswordUpperAndLowerCase }, policy.GetAllPasswordPoliciesValidationErrors(client, user, "short"));
+            Assert.Equal(new[] { Resources.ErrorMessages.PasswordUsedRecently }, policy.GetAllPasswordPoliciesValidationErrors(client, user, "Summer2025"));
+            // Only the last EnforcePasswordHistory passwords count; the newest is three days old.
+            Assert.Empty(policy.GetAllPasswordPoliciesValidationErrors(client, user, "Winter2024"));
+            client.MinimumPasswordAge = 5;
+            Assert.Equal(new[] { Resources.ErrorMessages.PasswordChangedTooRecently }, policy.GetAllPasswordPoliciesValidationErrors(client, user, "Autumn2026"));
+        }
     }
 }
