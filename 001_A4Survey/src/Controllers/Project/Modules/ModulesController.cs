@@ -57,7 +57,7 @@ namespace A4Survey.Controllers.Project.Modules
             ProjectModel model = new ProjectModel(MultiModeContext.Current.Project.GetProject(projectId));
 
             var servers = new List<NameValueLabelDTO<Object>>() { };
-            var serversDTOLists = MultiModeContext.System.GetProntoServers();
+            var serversDTOLists = MultiModeContext.System.GetProntoServers(2);
             foreach (ServerDTO serverDTO in serversDTOLists)
             {
                 servers.Add(new NameValueLabelDTO<object>() { Name = serverDTO.Name, Label = serverDTO.Name, Value = serverDTO.Name });
@@ -86,11 +86,11 @@ namespace A4Survey.Controllers.Project.Modules
             // type filter was given or the filter is A4Survey, and at least one row on this page
             // is of that type. Other pages and filters skip the per-row survey and deploy queries
             // entirely.
-            if (result is not null && result.Data is not null && (!type.HasValue || type == (int)ModuleType.A4Survey) && result.Data.Cast<ModuleDTO>().ToList().Any(x => x.TypeEnum == ModuleType.A4Survey))
+            if (result is not null && result.Data is not null && (!type.HasValue || type == (int)ModuleType.A4S) && result.Data.Cast<ModuleDTO>().ToList().Any(x => x.TypeEnum == ModuleType.A4S))
             {
                 foreach (ModuleDTO item in result.Data)
                 {
-                    if (item.TypeEnum == ModuleType.A4Survey && item.A4SProperties is not null)
+                    if (item.TypeEnum == ModuleType.A4S && item.A4SProperties is not null)
                     {
                         //validating that the item has a related survey
                         SurveyDTO surveyDTO = null;
@@ -110,10 +110,10 @@ namespace A4Survey.Controllers.Project.Modules
                             // The module is stopped only when the caller holds Stop permission.
                             // Without it the row keeps its stored status, so the grid can show a
                             // running module whose survey no longer exists.
-                            if (MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.Stop))
+                            if (MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.USM_CC_START_STOP))
                             {
                                 MultiModeContext.Current.Module[projectId].StopModule(item.Id);
-                                item.Status = (int)ModuleStatus.Stop;
+                                item.Status = (int)SurveyStatus.Stopped;
                             }
                         }
 
@@ -122,8 +122,8 @@ namespace A4Survey.Controllers.Project.Modules
                         item.A4SProperties.SurveyStatus = surveyDTO != null ? surveyDTO.EvaluatedStatus : (int)SurveyStatus.Stopped;
 
                         // Check if we have pending changes
-                        var deployInfo = SurveyContext.GetDeployInfo(MultiModeContext.Current.ClientId, item.A4SProperties.SurveyId,
-                            timeZoneInfo: Session.TimeZone);
+                        var deployInfo = (Evsano.Data.DTO.DeployInfoDTO)SurveyContext.GetDeployInfo(MultiModeContext.Current.ClientId, item.A4SProperties.SurveyId,
+                            timeZone: Session.TimeZone);
 
                         if (deployInfo != null)
                         {
@@ -209,7 +209,7 @@ namespace A4Survey.Controllers.Project.Modules
                     // exists. The survey is either deleted as well or kept; when it is kept, quota
                     // synchronization is switched off so the surviving survey no longer syncs
                     // quotas for a module that is gone.
-                    if (module.TypeEnum == ModuleType.A4Survey && DataContext.Current.Survey.SurveyExists(module.A4SProperties.SurveyId))
+                    if (module.TypeEnum == ModuleType.A4S && DataContext.Current.Survey.SurveyExists(module.A4SProperties.SurveyId))
                     {
                         if (deleteSurvey)
                             SurveyContext.DeleteSurvey(Context.Session.ClientId, Context.Session.User.Id, module.A4SProperties.SurveyId, false, false);
@@ -245,7 +245,7 @@ namespace A4Survey.Controllers.Project.Modules
                 model = new ProntoModuleInterviewersModel((ProntoModuleType)moduleType);
             }
 
-            model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.Modify);
+            model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.Modify);
 
             return View(model);
         }
@@ -273,7 +273,7 @@ namespace A4Survey.Controllers.Project.Modules
             // errors. A positive ModuleId locks the form for an existing module.
             if (!ModelState.IsValid)
             {
-                model.CanModify = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.Module, ObjectPermission.Modify);
+                model.CanModify = MultiModeContext.Current.Security.HasPermission(model.ProjectId, ObjectType.ProntoModule, ObjectPermission.Modify);
                 model.IsReadOnly = model.ModuleId > 0;
             }
 
@@ -286,9 +286,9 @@ namespace A4Survey.Controllers.Project.Modules
 
         public ActionResult EditPronto(int projectId, int moduleType, int prontoType, int moduleId = 0, string activeTab = "properties")
         {
-            // Manual and PCAI modules use their own dialer, and that flag is passed only into the
+            // Manual and manual ACD modules use their own dialer, and that flag is passed only into the
             // model for a new module.
-            var useOwnDialer = moduleType.Equals((int)ModuleType.Manual) || moduleType.Equals((int)ModuleType.PCAI);
+            var useOwnDialer = moduleType.Equals((int)ModuleType.Manual) || moduleType.Equals((int)ModuleType.AcdManual);
 
             // The numeric prontoType picks a concrete view model type, and the view is rendered by
             // that type's name. An unmatched value falls back to the base ProntoModel view.
@@ -297,8 +297,8 @@ namespace A4Survey.Controllers.Project.Modules
 
             ViewBag.ActiveTab = activeTab;
 
-            model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.Modify);
-            model.CanAssignUsers = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.AssignUsers);
+            model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.Modify);
+            model.CanAssignUsers = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.AssignModuleUsers);
 
             return View(prontoViewType.Name, model);
         }
@@ -358,10 +358,10 @@ namespace A4Survey.Controllers.Project.Modules
                 case ProntoModuleType.IVR:
                     return typeof(IVRViewModel);
 
-                case ProntoModuleType.Inbound:
+                case ProntoModuleType.IVRMMInbound:
                     return typeof(InboundViewModel);
 
-                case ProntoModuleType.Outbound:
+                case ProntoModuleType.IVRMMOutbound:
                     return typeof(OutboundViewModel);
 
                 case ProntoModuleType.Manual:
@@ -494,7 +494,7 @@ namespace A4Survey.Controllers.Project.Modules
                 model.ProjectQuestionnaireId = project.DefaultQuestionnaireId;
                 model.ProjectQuestionnaireName = project.DefaultQuestionnaireName;
 
-                model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.Modify);
+                model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.Modify);
             }
             catch (Exception ex) when (ex is ItemNotFoundException) 
             {
@@ -549,8 +549,8 @@ namespace A4Survey.Controllers.Project.Modules
             model.ProjectQuestionnaireId = project.DefaultQuestionnaireId;
             model.ProjectQuestionnaireName = project.DefaultQuestionnaireName;
 
-            model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.Modify);
-            model.CanAssignUsers = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.AssignUsers);
+            model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.Modify);
+            model.CanAssignUsers = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.AssignModuleUsers);
 
             ViewBag.ActiveTab = activeTab;
 
@@ -604,8 +604,8 @@ namespace A4Survey.Controllers.Project.Modules
 
             model.ProjectId = projectId;
 
-            model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.Modify);
-            model.CanAssignUsers = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.AssignUsers);
+            model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.Modify);
+            model.CanAssignUsers = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.AssignModuleUsers);
 
             ViewBag.ActiveTab = activeTab;
 
@@ -659,7 +659,7 @@ namespace A4Survey.Controllers.Project.Modules
             }
 
             model.ProjectId = projectId;
-            model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.Modify);
+            model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.Modify);
 
             return View(model);
         }
@@ -717,7 +717,7 @@ namespace A4Survey.Controllers.Project.Modules
                             ViewBag.SurveyInRecycleBin = true;
 
                         model.ExistingSurveyName = surveyDTO.Name;
-                        model.CreateNewOrLinkToASurvey = A4SurveyLinkType.Create_Link_To_A_Survey; //if surveyid is present, validate in case user is editing
+                        model.CreateNewOrLinkToASurvey = A4SurveyLinkType.Existing; //if surveyid is present, validate in case user is editing
                     }
                     catch (ItemNotFoundException)
                     {
@@ -731,8 +731,8 @@ namespace A4Survey.Controllers.Project.Modules
                 model = new A4sModel { NewSurveyName = project.Name, ProjectId = projectId };
             }
 
-            model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.Modify);
-            model.CanAssignUsers = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.AssignUsers);
+            model.CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.Modify);
+            model.CanAssignUsers = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.AssignModuleUsers);
 
             ViewBag.ActiveTab = activeTab;
 
@@ -791,7 +791,7 @@ namespace A4Survey.Controllers.Project.Modules
 
                                     //creating survey and updating properties in the module
                                     dto.A4SProperties.SurveyId = SurveyContext.CreateSurvey(Session.ClientId, Session.User.Id, 0,
-                                        model.NewSurveyName, (int)SurveyType.SelfAdminister, folder.Id, "", false, false, false, Session.Language, true);
+                                        model.NewSurveyName, (int)SurveyStatus.Stopped, folder.Id, "", false, false, false, Session.Language, true);
                                 }
                             }
                             catch (Exception ex)
@@ -892,26 +892,27 @@ namespace A4Survey.Controllers.Project.Modules
                 string[] questions = null;
 
                 // Selected mode syncs exactly the listed ids. All-without-exceptions syncs every
-                // variable of the project's default questionnaire except the listed ids. Entire
-                // mode leaves questions null and imports everything.
-                if (model.Mode == SynchronizationMode.OnlyTheQuestionsSelected)
+                // variable of the project's default questionnaire except the listed ids. The other
+                // modes leave questions null and import everything (sent as the command center's
+                // entire questionnaire, 0; selected questions are 1).
+                if (model.Mode == SynchronizationMode.UpdateSelected)
                     questions = model.QuestionIds.Split(',');
-                else if (model.Mode == SynchronizationMode.AllWithoutExceptions)
+                else if (model.Mode == SynchronizationMode.UpdateUnselected)
                 {
                     var project = MultiModeContext.Current.Project.GetProject(model.ProjectId);
 
                     questions = (from variable in MultiModeContext.Current.Questionnaire.GetVariableNames(
                                 project.DefaultQuestionnaireId, false,
-                                OpenEndQuestionIncludeType.All,
-                                QuestionSelectorType.AllVariables,
-                                false, false, 0, false, DtsTypes.Dtr)
+                                OpenEndQuestionIncludeType.Yes,
+                                QuestionSelectorType.All,
+                                false, false, 0, false, DtsTypes.None)
                                  select variable.Name).Except(model.QuestionIds.Split(',')).ToArray();
                 }
 
                 MultiModeContext.Current.Module[model.ProjectId]
                     .SynchronizeQuestionnaire(model.ModuleId, new QuestionnaireSynchronizationParamsDTO
                     {
-                        ImportType = model.Mode == SynchronizationMode.EntireQuestionnaire ? ImportQuestionnaireOptions.Entire_Questionnaire : ImportQuestionnaireOptions.Questions_Selected,
+                        ImportType = questions == null ? ImportQuestionnaireOptions.Append : ImportQuestionnaireOptions.Overwrite,
                         Questions = questions
                     });
 
@@ -1032,23 +1033,23 @@ namespace A4Survey.Controllers.Project.Modules
         }
 
         /// <summary>
-        /// This picks the module type whose modules are offered as ACD partners. PCAI pairs with
-        /// Manual, Pronto with IVRandACD, and every other type, including Unknown, with CATIandACD.
+        /// This picks the module type whose modules are offered as ACD partners. A manual ACD module pairs with
+        /// Manual, Pronto with ACD, and every other type, including Unknown, with AcdAll.
         /// </summary>
         private ModuleType GetACDTypeForAutoComplete(ModuleType type)
         {
             ModuleType otherModuleType = ModuleType.Unknown;
-            if (type != ModuleType.PCAI && type != ModuleType.Pronto)
+            if (type != ModuleType.AcdManual && type != ModuleType.Pronto)
             {
-                otherModuleType = ModuleType.CATIandACD;
+                otherModuleType = ModuleType.AcdAll;
             }
-            else if (type == ModuleType.PCAI)
+            else if (type == ModuleType.AcdManual)
             {
                 otherModuleType = ModuleType.Manual;
             }
             else
             {
-                otherModuleType = ModuleType.IVRandACD;
+                otherModuleType = ModuleType.ACD;
             }
 
             return otherModuleType;
@@ -1138,7 +1139,7 @@ namespace A4Survey.Controllers.Project.Modules
                 ModuleId = moduleId,
                 ThemeName = module.Name,
                 QuestionnaireId = module.ProjectQuestionnaireId,
-                CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Module, ObjectPermission.Modify),
+                CanModify = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProntoModule, ObjectPermission.Modify),
             };
         }
 
