@@ -939,6 +939,12 @@ namespace Resources {
             }
         }
         
+        public static string Messages {
+            get {
+                return ResourceManager.GetString("Messages", resourceCulture);
+            }
+        }
+        
         public static string LookupTableProperties {
             get {
                 return ResourceManager.GetString("LookupTableProperties", resourceCulture);
