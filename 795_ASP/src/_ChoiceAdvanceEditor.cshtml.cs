@@ -12,7 +12,6 @@ namespace ASP {
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
-    using WebMatrix.Data;
     
     
     #line 1 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditorsStructure\_ChoiceAdvanceEditor.cshtml"
@@ -22,7 +21,6 @@ namespace ASP {
     #line hidden
     
     #line 2 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditorsStructure\_ChoiceAdvanceEditor.cshtml"
-    using Microsoft.Ajax.Utilities;
     
     #line default
     #line hidden
@@ -229,7 +227,6 @@ namespace __ASP {
     using System.Web.WebPages;
     
     #line 1 "..\..\Areas\Survey\Views\Web.config"
-    using A4Survey.Areas.Survey.Infrastructure;
     
     #line default
     #line hidden
@@ -241,7 +238,6 @@ namespace __ASP {
     #line hidden
     
     #line 3 "..\..\Areas\Survey\Views\Web.config"
-    using A4Survey.Areas.Survey.Models.ManagementModels;
     
     #line default
     #line hidden
@@ -257,7 +253,6 @@ namespace __ASP {
     #line default
     #line hidden
     using A4Survey;
-    using AForms;
     
     internal class FastObjectFactory_app_web_nm0iwslt {
         private FastObjectFactory_app_web_nm0iwslt() {

@@ -23,5 +23,17 @@ namespace System.Web.Mvc.Html
             // Booleans always render a row, using the localized Yes or No label.
             return MvcHtmlString.Create("<tr><td>" + HttpUtility.HtmlEncode(name) + "</td><td>" + HttpUtility.HtmlEncode(value ? global::Resources.Labels.Yes : global::Resources.Labels.No) + "</td></tr>");
         }
+
+        // The same rows as HtmlHelper extensions, as the advanced editors of the question types call them
+        // (Html.RenderSetValueRow).
+        public static MvcHtmlString RenderSetValueRow(this HtmlHelper helper, string name, string value)
+        {
+            return RenderSetValueRow(name, value);
+        }
+
+        public static MvcHtmlString RenderSetValueRow(this HtmlHelper helper, string name, bool value)
+        {
+            return RenderSetValueRow(name, value);
+        }
     }
 }
