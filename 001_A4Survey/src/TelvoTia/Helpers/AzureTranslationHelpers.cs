@@ -14,6 +14,7 @@ using System.Threading.Tasks;
 using System.Web;
 using Torrira.Diagnostic;
 using Evsano.API.Enums.Client;
+using A4Survey.Helpers;
 
 namespace TelvoTia.Helpers
 {
@@ -137,20 +138,20 @@ namespace TelvoTia.Helpers
         public static void UpdateTranslationLicense(int translatedCharactersCount)
         {
             // A missing remaining value becomes 0, so with no licence value nothing is deducted.
-            var remainingLimit = DataContext.Current.License.GetRemainingValue(LicenseCounterType.Translation, 0).Value;
+            var remainingLimit = DataContext.Current.License.GetRemainingValue(LicenseCounterType.AutoTranslation, 0).Value;
             // The deduction is capped at what remains, so the counter never goes below zero. For
             // example, 300 remaining and 500 translated deducts 300.
             int count = remainingLimit >= translatedCharactersCount ? translatedCharactersCount : remainingLimit;
 
             try
             {
-                DataContext.Current.License.Decrement(LicenseCounterType.Translation, count);
+                DataContext.Current.License.Decrement(LicenseCounterType.AutoTranslation, count);
             }
             finally
             {
                 // Notifications are sent even if Decrement throws, so licence notifications still
                 // go out when the update fails.
-                DataContext.Current.License.SendNotifications(LicenseCounterType.Translation);
+                DataContext.Current.License.SendNotifications(LicenseCounterType.AutoTranslation);
             }
         }
 
@@ -312,12 +313,12 @@ namespace TelvoTia.Helpers
                         // otherwise the raw status code and body are logged.
                         if (errorResponse != null && errorResponse.Error != null)
                         {
-                            Logger.Error(errorResponse.Error.Code, "TranslateChunkAsync", exception: null, errorResponse.Error.Message);
+                            Logger.Error(errorResponse.Error.Code, "TranslateChunkAsync", ex: null, errorResponse.Error.Message);
                             throw new ApplicationException(errorResponse.Error.Message);
                         }
                         else
                         {
-                            Logger.Error((int)response.StatusCode, "TranslateChunkAsync", exception: null, responseBody);
+                            Logger.Error((int)response.StatusCode, "TranslateChunkAsync", ex: null, responseBody);
                             // This throws for any non-2xx status. The next line is reached only
                             // for a 2xx status other than 200.
                             response.EnsureSuccessStatusCode();

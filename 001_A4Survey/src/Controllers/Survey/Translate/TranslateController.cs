@@ -11,8 +11,9 @@ using A4Survey.Areas.Survey.Translate.Models;
 using A4Survey.Filters;
 using A4Survey.Helpers;
 using A4Survey.Models;
-using A4Survey.Resources;
 using A4Survey.Results;
+using Resources;
+using TelvoTia.Helpers;
 using Newtonsoft.Json;
 using System;
 using System.Collections;
@@ -30,8 +31,7 @@ using MelviVio.Web.Controls.Grids;
 
 namespace A4Survey.Controllers.Survey.Translate
 {
-    using Evsano.API.Exceptions.Resources;
-    [SurveyAuthorizationFilter(Permissions.QuestionnaireAccess)]
+    [SurveyAuthorizationFilter(Permissions.ViewQuestionnaireTranslation)]
     [EvsanoSurveyFilter]
     [SurveyVersionFilter]
     public class TranslateController : Controller
@@ -53,7 +53,7 @@ namespace A4Survey.Controllers.Survey.Translate
         public ActionResult Questions(int surveyId)
         {
             var firstQuestionId = 0;
-            var canModifyTranslations = DataContext.Current.Security.HasPermission(Permissions.QuestionnaireDesign, surveyId, Session.User.Id);
+            var canModifyTranslations = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaireTranslation, surveyId, Session.User.Id);
             using (var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Session.User.Id))
             {
                 var firstQuestion = context.Questions.GetAllQuestions().FirstOrDefault();
@@ -74,7 +74,7 @@ namespace A4Survey.Controllers.Survey.Translate
         [UpdateLastSurveyFilter]
         public ActionResult Messages(int surveyId)
         {
-            var canModifyTranslations = DataContext.Current.Security.HasPermission(Permissions.QuestionnaireDesign, surveyId, Session.User.Id);
+            var canModifyTranslations = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaireTranslation, surveyId, Session.User.Id);
             using (var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Session.User.Id))
             {
                 //Get the reference and default translation languages
@@ -90,7 +90,7 @@ namespace A4Survey.Controllers.Survey.Translate
         [UpdateLastSurveyFilter]
         public ActionResult LookAndFeel(int surveyId)
         {
-            var canModifyTranslations = DataContext.Current.Security.HasPermission(Permissions.QuestionnaireDesign, surveyId, Session.User.Id);
+            var canModifyTranslations = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaireTranslation, surveyId, Session.User.Id);
             using (var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Session.User.Id))
             {
                 //Get the reference and default translation languages
@@ -105,7 +105,7 @@ namespace A4Survey.Controllers.Survey.Translate
 
         #region Find and Replace
 
-        [SurveyAuthorizationFilter(Permissions.QuestionnaireDesign)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaireTranslation)]
         [UpdateLastSurveyFilter]
         public ActionResult FindAndReplace(int surveyId)
         {
@@ -113,7 +113,7 @@ namespace A4Survey.Controllers.Survey.Translate
             var model = new FindAndReplaceModel
             {
                 DefaultLanguage = defaultLanguage,
-                CanMofifyTranslations = DataContext.Current.Security.HasPermission(Permissions.QuestionnaireDesign, surveyId, Session.User.Id)
+                CanMofifyTranslations = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaireTranslation, surveyId, Session.User.Id)
             };
             return View(model);
         }
@@ -153,7 +153,7 @@ namespace A4Survey.Controllers.Survey.Translate
             {
                 throw new ApplicationException(e.Message);
             }
-            return new JsonNetActionResult(new { translations }, isContractResolverAssigned: true);
+            return new JsonNetActionResult(new { translations });
         }
 
         public JsonNetActionResult UpdateTranslations(int surveyId, string translations)
@@ -170,7 +170,7 @@ namespace A4Survey.Controllers.Survey.Translate
 
                 using (var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Session.User.Id))
                 {
-                    context.AppendChangeLogWithDescription(ChangeLogEventType.TranslationImport, ChangeLogObjectType.Questionnaire, context.QuestionnaireId, context.Questionnaire.Name, "##ChangeLog_TranslationFindAndReplace##");
+                    context.AppendChangeLogWithDescription(ChangeLogEventType.Update, ChangeLogObjectType.Questionnaire, context.QuestionnaireId, context.Questionnaire.Name, "##ChangeLog_TranslationFindAndReplace##");
                     new TranslationDataService(context).Import(translations_dt, context.QuestionnaireVersion.Languages.Select(x => x.Language));
                     context.SaveChanges();
                 }
@@ -179,7 +179,7 @@ namespace A4Survey.Controllers.Survey.Translate
             {
                 throw new ApplicationException(e.Message);
             }
-            return new JsonNetActionResult(new { success = true }, isContractResolverAssigned: true);
+            return new JsonNetActionResult(new { success = true });
         }
         #endregion
 
@@ -199,9 +199,9 @@ namespace A4Survey.Controllers.Survey.Translate
                     ReferenceLanguageCode = referenceLanguageCode,
                     TranslateLanguageCode = translateLanguageCode,
                     DefaultLanguageCode = defaultLanguageCode,
-                    CanModifyTranslations = DataContext.Current.Security.HasPermission(Permissions.QuestionnaireDesign, surveyId, Session.User.Id),
+                    CanModifyTranslations = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaireTranslation, surveyId, Session.User.Id),
                     UseS2 = DataContext.Current.Survey.GetSurvey(surveyId).UseS2,
-                    EnableLookUpTableUpgrades = DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.LookupTables.ToString(), false)
+                    EnableLookUpTableUpgrades = DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableLookUpTableUpgrades.ToString(), false)
                 };
                 switch (question.Type.TranslatorControlName)
                 {
@@ -233,7 +233,7 @@ namespace A4Survey.Controllers.Survey.Translate
             {
                 ReferenceLanguageCode = referenceLanguageCode,
                 TranslateLanguageCode = translateLanguageCode,
-                CanModifyTranslations = DataContext.Current.Security.HasPermission(Permissions.QuestionnaireDesign, surveyId, Session.User.Id)
+                CanModifyTranslations = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaireTranslation, surveyId, Session.User.Id)
             };
 
             using (var managementContext = ContextProvider.GetQuestionnaireManagementContext(Session.ClientId))
@@ -291,7 +291,7 @@ namespace A4Survey.Controllers.Survey.Translate
                     ReferenceLanguageCode = referenceLanguageCode,
                     TranslateLanguageCode = translateLanguageCode,
                     DefaultLanguageCode = defaultLanguageCode,
-                    CanModifyTranslations = DataContext.Current.Security.HasPermission(Permissions.QuestionnaireDesign, surveyId, Session.User.Id)
+                    CanModifyTranslations = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaireTranslation, surveyId, Session.User.Id)
                 };
 
                 LookAndFeelTranslatorEditorModel model;
@@ -317,7 +317,7 @@ namespace A4Survey.Controllers.Survey.Translate
             {
                 var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Session.User.Id);
                 var managementContext = ContextProvider.GetQuestionnaireManagementContext(Session.ClientId);
-                context.AppendChangeLogWithDescription(ChangeLogEventType.QuestionnaireUpdate, ChangeLogObjectType.Questionnaire, context.QuestionnaireId, context.Questionnaire.Name, $"##ChangeLog_QuestionnaireTranslationUpdate:{context.Questionnaire.Name};{toLanguage}##");
+                context.AppendChangeLogWithDescription(ChangeLogEventType.Update, ChangeLogObjectType.Questionnaire, context.QuestionnaireId, context.Questionnaire.Name, $"##ChangeLog_QuestionnaireTranslationUpdate:{context.Questionnaire.Name};{toLanguage}##");
                 foreach (var key in errorMessages.Keys)
                 {
                     int messageId;
@@ -387,13 +387,13 @@ namespace A4Survey.Controllers.Survey.Translate
         public ActionResult UpdateMessages(int surveyId, IDictionary<string, object> errorMessages, string toLanguage)
         {
             UpdateMessages(surveyId, errorMessages, toLanguage, false);
-            return new JsonNetActionResult(new { success = true }, isContractResolverAssigned: true);
+            return new JsonNetActionResult(new { success = true });
         }
 
         public ActionResult UpdateQuestion(int surveyId, string questionId, string questionTitle, string questionText, string questionShortText,
                                            IDictionary<string, object> settingTexts, IDictionary<string, object> variableSettingTexts, IDictionary<string, string> choiceTexts, IDictionary<string, IDictionary<string, string>> choiceSettings, string toLanguage)
         {
-            if (!DataContext.Current.Security.HasPermission(Permissions.QuestionnaireDesign, surveyId, Session.User.Id))
+            if (!DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaireTranslation, surveyId, Session.User.Id))
             {
                 throw new PermissionDeniedException();
             }
@@ -401,7 +401,7 @@ namespace A4Survey.Controllers.Survey.Translate
             {
                 var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Session.User.Id);
                 var question = context.Questions.GetById(int.Parse(questionId));
-                context.AppendChangeLogWithDescription(ChangeLogEventType.QuestionnaireUpdate, ChangeLogObjectType.Questionnaire, question.Id, question.Name, $"##ChangeLog_QuestionTranslationUpdate:{question.Name};{toLanguage}##");
+                context.AppendChangeLogWithDescription(ChangeLogEventType.Update, ChangeLogObjectType.Questionnaire, question.Id, question.Name, $"##ChangeLog_QuestionTranslationUpdate:{question.Name};{toLanguage}##");
                 if (question != null)
                 {
                     question.SetTitle(toLanguage, HttpUtility.HtmlDecode(questionTitle));
@@ -549,13 +549,13 @@ namespace A4Survey.Controllers.Survey.Translate
                     }
                 }
 
-                context.SaveChanges(save2TrueSaveSurveyData: false);
+                context.SaveChanges();
             }
             catch (Exception e)
             {
                 throw new ApplicationException(e.Message);
             }
-            return new JsonNetActionResult(new { success = true }, isContractResolverAssigned: true);
+            return new JsonNetActionResult(new { success = true });
         }
 
         public ActionResult UpdateLookAndFeel(int themeBlockId, int surveyId, IDictionary<string, object> themeTexts, IDictionary<string, object> shortcutTexts, string toLanguage)
@@ -563,7 +563,7 @@ namespace A4Survey.Controllers.Survey.Translate
             try
             {
                 var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Session.User.Id);
-                context.AppendChangeLogWithDescription(ChangeLogEventType.QuestionnaireUpdate, ChangeLogObjectType.Questionnaire, context.QuestionnaireId, context.Questionnaire.Name, $"##ChangeLog_QuestionnaireThemeTranslationUpdate:{context.Questionnaire.Name};{toLanguage}##");
+                context.AppendChangeLogWithDescription(ChangeLogEventType.Update, ChangeLogObjectType.Questionnaire, context.QuestionnaireId, context.Questionnaire.Name, $"##ChangeLog_QuestionnaireThemeTranslationUpdate:{context.Questionnaire.Name};{toLanguage}##");
 
                 foreach (var key in themeTexts.Keys)
                 {
@@ -602,7 +602,7 @@ namespace A4Survey.Controllers.Survey.Translate
             {
                 throw new ApplicationException(e.Message);
             }
-            return new JsonNetActionResult(new { success = true }, isContractResolverAssigned: true);
+            return new JsonNetActionResult(new { success = true });
         }
         #endregion
 
@@ -628,8 +628,8 @@ namespace A4Survey.Controllers.Survey.Translate
 
         #region Autotranslation
 
-        [SurveyAuthorizationFilter(Permissions.QuestionnaireDesign)]
-        [FeatureToggleFilter(FeatureToggleKey.AutoTranslation)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaireTranslation)]
+        [FeatureToggleFilter(FeatureToggleKey.EnableAutoTranslate)]
         public async Task<ActionResult> AutoTranslateQuestion(IQuestionnaireContext context, int surveyId, string questionId, string referenceLanguageCode, string targetLanguageCode)
         {
             var question = context.Questions.GetById(int.Parse(questionId));
@@ -669,11 +669,11 @@ namespace A4Survey.Controllers.Survey.Translate
             UpdateQuestion(surveyId, questionId, textToTranslate[0], textToTranslate[1], textToTranslate[2],
                             translatedSettingTexts, translatedVariableTexts, translatedChoiceTexts, translatedChoiceSettingTexts, targetLanguageCode);
 
-            return new JsonNetActionResult(new { success = true }, isContractResolverAssigned: true);
+            return new JsonNetActionResult(new { success = true });
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuestionnaireDesign)]
-        [FeatureToggleFilter(FeatureToggleKey.AutoTranslation)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaireTranslation)]
+        [FeatureToggleFilter(FeatureToggleKey.EnableAutoTranslate)]
         public async Task<ActionResult> AutoTranslateQuestions(int surveyId, string referenceLanguageCode, string translateLanguageCode)
         {
             ValidateAutoTranslation(referenceLanguageCode, translateLanguageCode);
@@ -685,11 +685,11 @@ namespace A4Survey.Controllers.Survey.Translate
                 await AutoTranslateQuestion(context, surveyId, id, referenceLanguageCode, translateLanguageCode);
             }
 
-            return new JsonNetActionResult(new { success = true }, isContractResolverAssigned: true);
+            return new JsonNetActionResult(new { success = true });
         }
 
-        [SurveyAuthorizationFilter(Permissions.QuestionnaireDesign)]
-        [FeatureToggleFilter(FeatureToggleKey.AutoTranslation)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaireTranslation)]
+        [FeatureToggleFilter(FeatureToggleKey.EnableAutoTranslate)]
         public async Task<ActionResult> AutoTranslateMessages(int surveyId, string referenceLanguageCode, string translateLanguageCode)
         {
             ValidateAutoTranslation(referenceLanguageCode, translateLanguageCode);
@@ -705,13 +705,13 @@ namespace A4Survey.Controllers.Survey.Translate
             var translatedMessages = TranslateHelper.GetTranslatedMessagesText(messageExtraction, textToTranslate.ToArray());
             UpdateMessages(surveyId, translatedMessages, translateLanguageCode, true);
 
-            return new JsonNetActionResult(new { success = true }, isContractResolverAssigned: true);
+            return new JsonNetActionResult(new { success = true });
         }
 
         private static void ValidateAutoTranslation(string referenceLanguageCode, string translateLanguageCode)
         {
-            var counter = DataContext.Current.License.GetRemainingValue(LicenseCounterType.AutoTranslationCharacters).Value;
-            bool isUnlimitedCharacters = DataContext.Current.License.GetRemainingValue(LicenseCounterType.AutoTranslationCharacters).IsUnlimited;
+            var counter = DataContext.Current.License.GetRemainingValue(LicenseCounterType.AutoTranslation).Value;
+            bool isUnlimitedCharacters = DataContext.Current.License.GetRemainingValue(LicenseCounterType.AutoTranslation).IsUnlimited;
             if (counter == 0 && !isUnlimitedCharacters)
             {
                 throw new ApplicationException(Exceptions.ResourceManager.GetString(OutOfLicenseException));
@@ -728,9 +728,9 @@ namespace A4Survey.Controllers.Survey.Translate
 
         public ActionResult IsAutoTranslateLicenseActive()
         {
-            var counter = DataContext.Current.License.GetMaxValue(LicenseCounterType.AutoTranslationCharacters);
+            var counter = DataContext.Current.License.GetMaxValue(LicenseCounterType.AutoTranslation);
             var hasAutoTranslateCharacters = counter.Value > 0 || counter.IsUnlimited;
-            return JsonNet(new { isActive = hasAutoTranslateCharacters });
+            return new JsonNetActionResult(new { isActive = hasAutoTranslateCharacters });
         }
 
         #endregion
