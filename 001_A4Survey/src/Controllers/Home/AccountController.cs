@@ -9,27 +9,21 @@ using Evsano.API;
 using Evsano.API.Enums.Security;
 using Evsano.API.Exceptions;
 using Evsano.Data;
-using Evsano.Data.Enums;
 using Evsano.Framework;
 using Evsano.Framework.Configuration;
 using Evsano.Model.EvsanoDatabase;
 using Evsano.Utilities;
 using A4Survey.Filters;
 using A4Survey.Models;
-using A4Survey.Extended;
 using A4Survey.Helpers;
 using A4Survey.Results;
 using MvcThrottle;
 using Resources;
 using Sustainsys.Saml2;
 using Sustainsys.Saml2.Configuration;
-using Sustainsys.Saml2.HttpModule;
-using Sustainsys.Saml2.Mvc;
-using Sustainsys.Saml2.WebSso;
 using Torrira.Diagnostic;
 using Torrira.EmailManagement.Business;
 using Torrira.Util;
-using Torrira.Util.Extentions;
 using Evsano.Data.Helpers;
 
 namespace A4Survey.Controllers.Home;
@@ -178,7 +172,7 @@ public class AccountController : Controller
     }
 
     [AllowAnonymous]
-    [FeatureToggleFilter(FeatureToggleKey.IsMfaEnabled)]
+    [FeatureToggleFilter(FeatureToggleKey.EnableMfa)]
     [OutputCache(NoStore = true, Duration = 0)]
     [RedirectAuthenticatedToHomeActionFilter]
     public ActionResult ValidateMfa()
@@ -191,7 +185,7 @@ public class AccountController : Controller
     [HttpPost]
     [AllowAnonymous]
     [EnableThrottling]
-    [FeatureToggleFilter(FeatureToggleKey.IsMfaEnabled)]
+    [FeatureToggleFilter(FeatureToggleKey.EnableMfa)]
     [RedirectAuthenticatedToHomeActionFilter]
     public ActionResult ValidateMfa(ValidateMfaModel model)
     {
@@ -204,7 +198,7 @@ public class AccountController : Controller
                 var user = DataContext.System.GetUser(clientId, Session.User.Id);
                 var client = DataContext.System.GetClient(clientId); //used to get MfaTokenLifespanMinutes
                 model.Email = user.Email;
-                var tokenEncryptionOn = DataContext.Current.Configuration.GetClientSetting<bool>(nameof(FeatureToggleKey.IsMfaTokenEncryptionEnabled));
+                var tokenEncryptionOn = DataContext.Current.Configuration.GetClientSetting<bool>(nameof(FeatureToggleKey.IsLoginHandledByExternalProvider));
                 var mfaCode = tokenEncryptionOn ? user.MfaCode : Encrypter.Decrypt(user.MfaCode);
                 DateTime generationTime = new DateTime();
                 if (user.MfaCodeGenerationTime.HasValue)
@@ -249,7 +243,7 @@ public class AccountController : Controller
     }
 
     [AllowAnonymous]
-    [FeatureToggleFilter(FeatureToggleKey.IsMfaEnabled)]
+    [FeatureToggleFilter(FeatureToggleKey.EnableMfa)]
     public void ResendMfaCode()
     {
         var user = DataContext.System.GetUser(Session.ClientId, Session.User.Id);
@@ -260,7 +254,7 @@ public class AccountController : Controller
     }
 
     [AllowAnonymous]
-    [FeatureToggleFilter(FeatureToggleKey.IsMfaEnabled)]
+    [FeatureToggleFilter(FeatureToggleKey.EnableMfa)]
     [OutputCache(NoStore = true, Duration = 0)]
     [RedirectAuthenticatedToHomeActionFilter]
     public ActionResult EmailRegistration()
@@ -276,7 +270,7 @@ public class AccountController : Controller
 
     [HttpPost]
     [AllowAnonymous]
-    [FeatureToggleFilter(FeatureToggleKey.IsMfaEnabled)]
+    [FeatureToggleFilter(FeatureToggleKey.EnableMfa)]
     [RedirectAuthenticatedToHomeActionFilter]
     public ActionResult EmailRegistration(EmailRegistrationModel model)
     {

@@ -29,7 +29,7 @@ namespace A4Survey.Areas.Admin.Models
         {
             if (outgoing != null)
             {
-                var isOutlookProvider = outgoing.ServerTypeEnum == API.Email.OutgoingServerType.Outlook;
+                var isOutlookProvider = outgoing.ServerTypeEnum == API.Email.OutgoingServerType.Office365;
                 Id = outgoing.Id;
                 ClientId = outgoing.ClientId;
 
@@ -47,7 +47,7 @@ namespace A4Survey.Areas.Admin.Models
                 ServerPort = outgoing.ServerPort;
                 // Outlook always uses SSL, whatever is stored. For other types a null stored flag
                 // becomes false.
-                UseSSL = !isOutlookProvider ? outgoing.UseSSL.GetValueOrDefault() : true;
+                UseSSL = !isOutlookProvider ? outgoing.UseSSL : true;
                 Username = outgoing.Username;
                 TenantID = outgoing.TenantID;
                 Connected = outgoing.Connected;
@@ -150,7 +150,7 @@ namespace A4Survey.Areas.Admin.Models
                 if (string.IsNullOrWhiteSpace(Region))
                     yield return new ValidationResult(string.Format(Resources.ErrorMessages.FieldIsRequired, Resources.Labels.Region), new[] { "Region" });
             }
-            else if (ServerType == API.Email.OutgoingServerType.Outlook)
+            else if (ServerType == API.Email.OutgoingServerType.Office365)
             {
                 if (string.IsNullOrWhiteSpace(Username))
                     yield return new ValidationResult(string.Format(Resources.ErrorMessages.FieldIsRequired, Resources.Labels.UserName), new[] { "UserName" });
@@ -306,9 +306,9 @@ namespace A4Survey.Areas.Admin.Models
 
                     if (messageDictionary != null)
                     {
-                        if (messageDictionary.ContainsKey(API.Enums.SMSReplyMessageType.HelpMessage))
+                        if (messageDictionary.ContainsKey(API.Enums.SMSReplyMessageType.Help))
                         {
-                            HelpMessage = messageDictionary[API.Enums.SMSReplyMessageType.HelpMessage];
+                            HelpMessage = messageDictionary[API.Enums.SMSReplyMessageType.Help];
                         }
                     }
                 }

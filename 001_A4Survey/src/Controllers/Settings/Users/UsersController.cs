@@ -42,11 +42,11 @@ namespace A4Survey.Controllers.Settings.Users
             var hasPermission = false;
             if (Context.Current.Session.HasFlag(ApplicationMode.MultiMode))
             {
-                hasPermission = MultiModeContext.Current.Security.HasFeature(FeaturePermission.ApplicationPermissions);
+                hasPermission = MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_CAN_USE_USM);
             }
             else if (Context.Current.Session.HasFlag(ApplicationMode.SingleMode))
             {
-                hasPermission = DataContext.Current.Security.HasPermission(Features.ApplicationPermissionCanEdit, Session.User.Id);
+                hasPermission = DataContext.Current.Security.HasPermission(Features.ModifyUsersAndGroups, Session.User.Id);
             }
 
             return hasPermission;
@@ -80,17 +80,17 @@ namespace A4Survey.Controllers.Settings.Users
 
         #region Index and properties
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.View, Features.Permissions)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.View, Features.ViewUsersAndGroups)]
         public ActionResult Index()
         {
             var canEditPermissions = CanModifyPermissions();
             if (Context.Current.Session.HasFlag(ApplicationMode.MultiMode))
             {
-                var context = MultiModeContext.Current.Security.GetRootForObjectType(ObjectType.User);
+                var context = MultiModeContext.Current.Security.GetRootForObjectType(ObjectType.Users);
                 ViewData["CanModifyPermissions"] = canEditPermissions;
-                ViewData["CanViewAllUsers"] = canEditPermissions || MultiModeContext.Current.Security.HasPermission(context, ObjectType.User, ObjectPermission.View);
-                ViewData["CanCreateUsers"] = canEditPermissions || MultiModeContext.Current.Security.HasPermission(ObjectType.User, ObjectPermission.Create);
-                ViewData["CanCreateGroups"] = canEditPermissions || MultiModeContext.Current.Security.HasPermission(ObjectType.UserGroup, ObjectPermission.Create);
+                ViewData["CanViewAllUsers"] = canEditPermissions || MultiModeContext.Current.Security.HasPermission(context, ObjectType.Users, ObjectPermission.View);
+                ViewData["CanCreateUsers"] = canEditPermissions || MultiModeContext.Current.Security.HasPermission(ObjectType.Users, ObjectPermission.Create);
+                ViewData["CanCreateGroups"] = canEditPermissions || MultiModeContext.Current.Security.HasPermission(ObjectType.UserManagementGroup, ObjectPermission.Create);
             }
             else
             {
@@ -104,7 +104,7 @@ namespace A4Survey.Controllers.Settings.Users
             return View();
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.View, Features.Permissions)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.View, Features.ViewUsersAndGroups)]
         public ActionResult GroupProperties(Int32? roleId, Int32 groupId = 0)
         {
             var model = new UserGroupModel();
@@ -120,7 +120,7 @@ namespace A4Survey.Controllers.Settings.Users
                 model.Name = userGroup.Name;
                 model.MfaActive = userGroup.MfaActive;
                 model.IsSystemGroup = userGroup.IsSystemGroup;
-                if (Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.MultiMode) && MultiModeContext.Current.Security.HasFeature(FeaturePermission.ApplicationPermissions))
+                if (Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.MultiMode) && MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_CAN_USE_USM))
                 {
                     model.Roles = String.Join(",", MultiModeContext.Current.User.GetRoles(userGroup.ExternalId).Select(r => r.Id));
                 }
@@ -133,8 +133,8 @@ namespace A4Survey.Controllers.Settings.Users
                 }
             }
 
-            model.CanModify = this.CanModifyPermissions() || MultiModeContext.Current.Security.HasPermission(ObjectType.User, ObjectPermission.Update);
-            model.CanViewRoles = Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.MultiMode) && MultiModeContext.Current.Security.HasFeature(FeaturePermission.ApplicationPermissions);
+            model.CanModify = this.CanModifyPermissions() || MultiModeContext.Current.Security.HasPermission(ObjectType.Users, ObjectPermission.Modify);
+            model.CanViewRoles = Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.MultiMode) && MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_CAN_USE_USM);
             model.MfaEnabled = DataContext.System.IsClientMfaActive(Session.ClientId);
 
             return View(model);
@@ -142,7 +142,7 @@ namespace A4Survey.Controllers.Settings.Users
 
         [HttpPost]
         [CloseDialogFilter]
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.Update, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.Modify, Features.ModifyUsersAndGroups)]
         public ActionResult GroupProperties(UserGroupModel model)
         {
             try
@@ -176,7 +176,7 @@ namespace A4Survey.Controllers.Settings.Users
             return View(model);
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.Update, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.Modify, Features.ModifyUsersAndGroups)]
         public ActionResult AddUsersToGroups(string userIds)
         {
             var model = new GroupsUsersModel
@@ -187,7 +187,7 @@ namespace A4Survey.Controllers.Settings.Users
         }
         [HttpPost]
         [CloseDialogFilter]
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.Update, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.Modify, Features.ModifyUsersAndGroups)]
         public ActionResult AddUsersToGroups(GroupsUsersModel model)
         {
             if (ModelState.IsValid)
@@ -206,7 +206,7 @@ namespace A4Survey.Controllers.Settings.Users
             return View(model);
         }
 
-        [ApplicationFeatureFilter(FeaturePermission.ApplicationPermissions, Features.Permissions)]
+        [ApplicationFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM, Features.ViewUsersAndGroups)]
         public ActionResult PermissionsEditor(Int32 groupId, String name, Boolean isGroup = false)
         {
             ValidateGroupPermission(groupId);
@@ -219,7 +219,7 @@ namespace A4Survey.Controllers.Settings.Users
 
         [HttpPost]
         [CloseDialogFilter]
-        [A4Survey.Filters.ApplicationFeatureFilter(FeaturePermission.ApplicationPermissions, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.ApplicationFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM, Features.ModifyUsersAndGroups)]
         public ActionResult PermissionsEditor(PermissionsModel model)
         {
             ValidateGroupPermission(model.UserGroupId);
@@ -238,7 +238,7 @@ namespace A4Survey.Controllers.Settings.Users
             return View(model);
         }
 
-        [ApplicationFeatureFilter(FeaturePermission.ApplicationPermissions, Features.Permissions)]
+        [ApplicationFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM, Features.ViewUsersAndGroups)]
         public ActionResult AuthenticationSettings()
         {
             var model = new AuthenticationSettingsModel
@@ -262,7 +262,7 @@ namespace A4Survey.Controllers.Settings.Users
                 }
                 else
                 {
-                    model.CanModify = this.CanModifyPermissions() || MultiModeContext.Current.Security.HasPermission(ObjectType.User, ObjectPermission.Update);
+                    model.CanModify = this.CanModifyPermissions() || MultiModeContext.Current.Security.HasPermission(ObjectType.Users, ObjectPermission.Modify);
                     model.MfaSettings = new Evsano.API.DTO.Security.MfaSettings
                     {
                         MfaActive = client.MfaActive,
@@ -288,7 +288,7 @@ namespace A4Survey.Controllers.Settings.Users
 
         [HttpPost]
         [CloseDialogFilter]
-        [ApplicationFeatureFilter(FeaturePermission.ApplicationPermissions, Features.ApplicationPermissionCanEdit)]
+        [ApplicationFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM, Features.ModifyUsersAndGroups)]
         public ActionResult AuthenticationSettings(AuthenticationSettingsModel model)
         {
             try
@@ -305,7 +305,7 @@ namespace A4Survey.Controllers.Settings.Users
             return View(model);
         }
 
-        [ApplicationFeatureFilter(FeaturePermission.ApplicationPermissions, Features.Permissions)]
+        [ApplicationFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM, Features.ViewUsersAndGroups)]
         public ActionResult PasswordPolicy()
         {
             var model = new PasswordPolicyModel(DataContext.System.GetClient(Session.ClientId, true));
@@ -314,7 +314,7 @@ namespace A4Survey.Controllers.Settings.Users
 
         [HttpPost]
         [CloseDialogFilter]
-        [ApplicationFeatureFilter(FeaturePermission.ApplicationPermissions, Features.ApplicationPermissionCanEdit)]
+        [ApplicationFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM, Features.ModifyUsersAndGroups)]
         public ActionResult PasswordPolicy(PasswordPolicyModel model)
         {
             if (ModelState.IsValid)
@@ -344,7 +344,7 @@ namespace A4Survey.Controllers.Settings.Users
             return new JsonNetGridActionResult(DataContext.Current.User.GetSurveys(tableParams, userId), true, "g");
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.Update, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.Modify, Features.ModifyUsersAndGroups)]
         public JsonNetActionResult RemoveUsersFromGroup(Int32 groupId, Int32[] userIds)
         {
             try
@@ -362,7 +362,7 @@ namespace A4Survey.Controllers.Settings.Users
             }
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.User, ObjectPermission.Delete, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.Users, ObjectPermission.Delete, Features.ModifyUsersAndGroups)]
         public JsonNetActionResult ActivateUsers(Int32[] ids)
         {
             try
@@ -377,7 +377,7 @@ namespace A4Survey.Controllers.Settings.Users
             }
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.User, ObjectPermission.Delete, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.Users, ObjectPermission.Delete, Features.ModifyUsersAndGroups)]
         public JsonNetActionResult DeactivateUsers(Int32[] ids)
         {
             try
@@ -392,7 +392,7 @@ namespace A4Survey.Controllers.Settings.Users
             }
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.User, ObjectPermission.Delete, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.Users, ObjectPermission.Delete, Features.ModifyUsersAndGroups)]
         public JsonNetActionResult DeleteUsers(Int32[] ids)
         {
             try
@@ -410,14 +410,14 @@ namespace A4Survey.Controllers.Settings.Users
             }
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.User, ObjectPermission.Create, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.Users, ObjectPermission.Create, Features.ModifyUsersAndGroups)]
         public ActionResult ImportUsers(String groupIds)
         {
             return View(new ImportFileModel("csv", groupIds));
         }
 
         [HttpPost]
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.User, ObjectPermission.Create, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.Users, ObjectPermission.Create, Features.ModifyUsersAndGroups)]
         public ActionResult ImportUsers(ImportFileModel model)
         {
             if (ModelState.IsValid)
@@ -562,14 +562,14 @@ namespace A4Survey.Controllers.Settings.Users
             return retVal;
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.View, Features.Permissions)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.View, Features.ViewUsersAndGroups)]
         public JsonNetActionResult LoadGroupPermissions(Int32 groupId)
         {
             var model = new PermissionsModel(groupId, String.Empty, DataContext.Current.Security.GetPermissions(groupId), false);
             return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(this.ControllerContext, "_GroupPermissionsPanel", model));
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.Update, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.Modify, Features.ModifyUsersAndGroups)]
         public ActionResult EditGroupUsers(Int32 groupId)
         {
             var userGroup = DataContext.Current.User.GetUserGroup(groupId);
@@ -582,7 +582,7 @@ namespace A4Survey.Controllers.Settings.Users
             return View(model);
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.Update, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.Modify, Features.ModifyUsersAndGroups)]
         public JsonNetActionResult UpdateGroupUsers(Int32 groupId, String userIds)
         {
             var ids = String.IsNullOrEmpty(userIds) ? Enumerable.Empty<Int32>() : userIds.Split(',').Select(str => Int32.Parse(str)).ToArray();
@@ -591,14 +591,14 @@ namespace A4Survey.Controllers.Settings.Users
             return new JsonNetActionResult(new { success = true });
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.View, Features.Permissions)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.View, Features.ViewUsersAndGroups)]
         public JsonNetActionResult GetUserGroups(Boolean hasUsersOnly = false)
         {
             var isMultiMode = Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.MultiMode);
             return new JsonNetActionResult(DataContext.Current.User.GetUserGroups(Session.User.Id, isMultiMode, null, hasUsersOnly));
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.View, Features.Permissions)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.View, Features.ViewUsersAndGroups)]
         public JsonNetGridActionResult GetUsers(DataTableParamsDTO tableParams, Int32? groupId = null, Boolean unassigned = false, Boolean sysadmins = false)
         {
             var isMultiMode = Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.MultiMode);
@@ -614,7 +614,7 @@ namespace A4Survey.Controllers.Settings.Users
             return new JsonNetGridActionResult(result);
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public ActionResult EditSysAdmin(Int32 userId)
         {
             var user = userId > 0 ? MultiModeContext.Current.User.GetUser(userId) : new Evsano.API.MultiMode.DTO.UserDTO();
@@ -623,7 +623,7 @@ namespace A4Survey.Controllers.Settings.Users
         }
 
         [HttpPost]
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public ActionResult EditSysAdmin(UserSettingsEditorModel model)
         {
             if (ModelState.IsValid)
@@ -657,13 +657,13 @@ namespace A4Survey.Controllers.Settings.Users
             return View(model);
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public ActionResult Groups()
         {
             return View();
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public ActionResult RoleProperties(Int32 roleId = 0)
         {
             var model = new RoleModel();
@@ -680,7 +680,7 @@ namespace A4Survey.Controllers.Settings.Users
 
         [HttpPost]
         [CloseDialogFilter]
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public ActionResult RoleProperties(RoleModel model)
         {
             if (ModelState.IsValid)
@@ -704,13 +704,13 @@ namespace A4Survey.Controllers.Settings.Users
             return View(model);
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public JsonNetActionResult GetRoles()
         {
             return new JsonNetActionResult(MultiModeContext.Current.User.GetRoles());
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public JsonNetGridActionResult GetGroups(DataTableParamsDTO tableParams, Int32? roleId = null)
         {
             IEnumerable<Int32> groupIds = null;
@@ -722,7 +722,7 @@ namespace A4Survey.Controllers.Settings.Users
             return new JsonNetGridActionResult(DataContext.Current.User.GetUserGroups(Session.User.Id, isMultiMode, tableParams, groupIds));
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.Update, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.Modify, Features.ModifyUsersAndGroups)]
         public JsonNetActionResult CopyGroup(Int32 groupId, String name)
         {
             try
@@ -738,7 +738,7 @@ namespace A4Survey.Controllers.Settings.Users
             }
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.Update, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.Modify, Features.ModifyUsersAndGroups)]
         public JsonNetActionResult DeleteGroup(Int32 groupId)
         {
             try
@@ -753,7 +753,7 @@ namespace A4Survey.Controllers.Settings.Users
             }
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public JsonNetActionResult DeleteGroups(Int32[] groupIds)
         {
             try
@@ -771,7 +771,7 @@ namespace A4Survey.Controllers.Settings.Users
             }
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public JsonNetActionResult CopyRole(Int32 sourceRoleId, String name)
         {
             ValidateRolePermission(sourceRoleId);
@@ -786,7 +786,7 @@ namespace A4Survey.Controllers.Settings.Users
             return new JsonNetActionResult(new { success = true, newName = roleName });
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public JsonNetActionResult DeleteRoles(Int32[] itemIds)
         {
             try
@@ -805,7 +805,7 @@ namespace A4Survey.Controllers.Settings.Users
             }
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public ActionResult AddGroupsToRoles(string groupIds)
         {
             ValidateGroupPermission(groupIds);
@@ -818,7 +818,7 @@ namespace A4Survey.Controllers.Settings.Users
 
         [HttpPost]
         [CloseDialogFilter]
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public ActionResult AddGroupsToRoles(RolesGroupsModel model)
         {
             ValidateGroupPermission(model.GroupIds);
@@ -838,7 +838,7 @@ namespace A4Survey.Controllers.Settings.Users
             return View(model);
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public JsonNetActionResult RemoveGroupsFromRole(Int32 roleId, Int32[] groupIds)
         {
             try
@@ -860,7 +860,7 @@ namespace A4Survey.Controllers.Settings.Users
             }
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public ActionResult EditRoleGroups(Int32 roleId)
         {
             ValidateRolePermission(roleId, false);
@@ -877,7 +877,7 @@ namespace A4Survey.Controllers.Settings.Users
             return View(model);
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public JsonNetActionResult UpdateRoleGroups(Int32 roleId, String groupIds)
         {
             var groups = String.IsNullOrEmpty(groupIds) ? Enumerable.Empty<Int32>() : groupIds.Split(',').Select(str => Int32.Parse(str)).ToArray();
@@ -891,7 +891,7 @@ namespace A4Survey.Controllers.Settings.Users
             return new JsonNetSuccessActionResult("");
         }
 
-        [MultiModeFeatureFilter(FeaturePermission.ApplicationPermissions)]
+        [MultiModeFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM)]
         public JsonNetActionResult DeleteSysAdmins(Int32[] ids)
         {
             try
@@ -917,7 +917,7 @@ namespace A4Survey.Controllers.Settings.Users
 
         #region Item Permissions
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.View, Features.Permissions)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.View, Features.ViewUsersAndGroups)]
         public ActionResult ItemPermissionsEditor(Int32 id, String name, ObjectTypes objectType, Int32? userGroupId = null)
         {
             var model = new ItemPermissionsModel(id, name, DataContext.Current.Security.GetItemPermissions(id, objectType), objectType);
@@ -930,7 +930,7 @@ namespace A4Survey.Controllers.Settings.Users
             return View(new ItemPermissionModel(allowed, denied, featuresAllowed, featuresDenied, objectType, exclusionMode, groupId, cssClass));
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.View, Features.Permissions)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.View, Features.ViewUsersAndGroups)]
         public JsonNetActionResult GetGroupItemPermissions(ObjectTypes objectType, Int32 groupId, Int32? folderId = null)
         {
             var featurePermission = DataContext.Current.Security.GetPermission(groupId, ObjectTypes.Feature, folderId).FirstOrDefault() ?? new VSM_UserGroupPermission
@@ -953,7 +953,7 @@ namespace A4Survey.Controllers.Settings.Users
         }
 
         [HttpPost]
-        [A4Survey.Filters.ApplicationFeatureFilter(FeaturePermission.ApplicationPermissions, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.ApplicationFeatureFilter(FeaturePermission.USM_CC_CAN_USE_USM, Features.ModifyUsersAndGroups)]
         public JsonNetActionResult UpdateItemPermissions(ObjectTypes objectType, IEnumerable<Permission> permissions, IEnumerable<Permission> features, Int32 itemId, IEnumerable<Int32> deletedGroups)
         {
             var groupIdsToUpdate = deletedGroups ?? Enumerable.Empty<Int32>();
@@ -983,7 +983,7 @@ namespace A4Survey.Controllers.Settings.Users
 
         #region Role Permissions
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.View, Features.Permissions)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.View, Features.ViewUsersAndGroups)]
         public JsonNetActionResult GetRoleNodes(Int32 roleId, String typeName = "CONTEXT", String id = null)
         {
             if (id == null)
@@ -993,7 +993,7 @@ namespace A4Survey.Controllers.Settings.Users
             return new JsonNetActionResult(MultiModeContext.Current.Security.GetRoleNodes(roleId, typeName, id));
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.View, Features.Permissions)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.View, Features.ViewUsersAndGroups)]
         public ActionResult RolePermissionsEditor(Int32 roleId, String name, String value = null)
         {
             ValidateRolePermission(roleId);
@@ -1001,7 +1001,7 @@ namespace A4Survey.Controllers.Settings.Users
             return View(model);
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.View, Features.Permissions)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.View, Features.ViewUsersAndGroups)]
         public JsonNetActionResult GetNodePermissions(Int32 roleId, String name, String value, String label, Boolean isRoot)
         {
             var permissions = MultiModeContext.Current.Security.GetRoleNodePermissions(roleId, name, value).OrderBy(x => x.ActionTypePosition).ThenBy(x => x.ActionTypeId).ThenBy(x => x.Level).ThenBy(x => x.Label);
@@ -1009,13 +1009,13 @@ namespace A4Survey.Controllers.Settings.Users
             return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(this.ControllerContext, "_RolePermissions", model));
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.View, Features.Permissions)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.View, Features.ViewUsersAndGroups)]
         public JsonNetActionResult GetFeatures(Int32 roleId, String name, String value)
         {
             return new JsonNetActionResult(MultiModeContext.Current.Security.GetRoleNodePermissions(roleId, name, value));
         }
 
-        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserGroup, ObjectPermission.Update, Features.ApplicationPermissionCanEdit)]
+        [A4Survey.Filters.UsersAndGroupsPermissionFilter(ObjectType.UserManagementGroup, ObjectPermission.Modify, Features.ModifyUsersAndGroups)]
         public JsonNetActionResult UpdateNodePermissions(Int32 roleId, String name, String value, Evsano.API.MultiMode.DTO.NodePermission[] nodes)
         {
             ValidateRolePermission(roleId);
