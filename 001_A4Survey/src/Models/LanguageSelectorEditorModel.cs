@@ -22,7 +22,7 @@ namespace A4Survey.Models
             BackgroundColor = Properties.GetPropertyValue("background-color", "inherit");
             SelectorType = manager.CurrentTheme.LanguageSelector;
             ShowLabelCheckBox = manager.CurrentTheme.LanguageSelectorShowLabel;
-            LanguageSelectorLabel = manager.CurrentTheme.GetTranslatableText(ThemeDefaultTextItem.LanguageSelectorLabel, language);
+            LanguageSelectorLabel = LookAndFeelHelpers.GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.LanguageSelector, language);
         }
         public ThemeProperties Properties { get; set; }
         public string BackgroundColor { get; set; }
@@ -36,11 +36,11 @@ namespace A4Survey.Models
         public PageBackgroundEditorModel(ITheme theme, string language)
         {
             ThemeManager manager = new ThemeManager(theme);
-            Properties = manager.GetThemeProperties(ThemeElementType.Page);
+            Properties = manager.GetThemeProperties(ThemeElementType.PageBackground);
 
             // The background image URL is stored as translatable text, so each language can have
             // its own image.
-            BackgroundUrl = manager.CurrentTheme.GetTranslatableText(ThemeDefaultTextItem.PageBackgroundImage, language);
+            BackgroundUrl = LookAndFeelHelpers.GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.PageBackground, language);
             BackgroundColor = Properties.GetPropertyValue("background-color", "inherit");
         }
         public ThemeProperties Properties { get; set; }
@@ -55,7 +55,7 @@ namespace A4Survey.Models
             ThemeManager manager = new ThemeManager(theme);
             Properties = manager.GetThemeProperties(ThemeElementType.Body);
 
-            BackgroundUrl = manager.CurrentTheme.GetTranslatableText(ThemeDefaultTextItem.BodyBackgroundImage, language);
+            BackgroundUrl = LookAndFeelHelpers.GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.BodyBackground, language);
             BackgroundColor = Properties.GetPropertyValue("background-color", "inherit");
         }
         public ThemeProperties Properties { get; set; }
@@ -70,7 +70,7 @@ namespace A4Survey.Models
             ThemeManager manager = new ThemeManager(theme);
             Properties = manager.GetThemeProperties(ThemeElementType.PageFooter);
             BackgroundColor = Properties.GetPropertyValue("background-color", "inherit");
-            FooterHTML = manager.CurrentTheme.GetTranslatableText(ThemeDefaultTextItem.PageFooterHtml, language);
+            FooterHTML = LookAndFeelHelpers.GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.PageFooter, language);
 
             // These flags are read from the theme passed in, not from manager.CurrentTheme.
             UsePageFooterMobile = theme.UsePageFooterMobile;
@@ -82,7 +82,7 @@ namespace A4Survey.Models
             {
                 MobileProperties = manager.GetThemeProperties(ThemeElementType.PageFooterMobile);
                 MobileBackgroundColor = MobileProperties.GetPropertyValue("background-color", "inherit");
-                MobileFooterHTML = manager.CurrentTheme.GetTranslatableText(ThemeDefaultTextItem.PageFooterHtmlMobile, language);
+                MobileFooterHTML = LookAndFeelHelpers.GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.PageFooterMobile, language);
             }
         }
         public ThemeProperties Properties { get; set; }
@@ -103,7 +103,7 @@ namespace A4Survey.Models
             ThemeManager manager = new ThemeManager(theme);
             Properties = manager.GetThemeProperties(ThemeElementType.PageHeader);
             BackgroundColor = Properties.GetPropertyValue("background-color", "inherit");
-            HeaderHTML = manager.CurrentTheme.GetTranslatableText(ThemeDefaultTextItem.PageHeaderHtml, language);
+            HeaderHTML = LookAndFeelHelpers.GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.PageHeader, language);
 
             UsePageHeaderMobile = theme.UsePageHeaderMobile;
 
@@ -112,7 +112,7 @@ namespace A4Survey.Models
             {
                 MobileProperties = manager.GetThemeProperties(ThemeElementType.PageHeaderMobile);
                 MobileBackgroundColor = MobileProperties.GetPropertyValue("background-color", "inherit");
-                MobileHeaderHTML = manager.CurrentTheme.GetTranslatableText(ThemeDefaultTextItem.PageHeaderHtmlMobile, language);
+                MobileHeaderHTML = LookAndFeelHelpers.GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.PageHeaderMobile, language);
             }
         }
         public ThemeProperties Properties { get; set; }
@@ -151,8 +151,8 @@ namespace A4Survey.Models
         {
             ThemeManager manager = new ThemeManager(theme);
             // Content properties are read only for min-height and are not kept on the model.
-            ThemeProperties contentProperties = manager.GetThemeProperties(ThemeElementType.Content);
-            ContainerProperties = manager.GetThemeProperties(ThemeElementType.Container);
+            ThemeProperties contentProperties = manager.GetThemeProperties(ThemeElementType.PageContent);
+            ContainerProperties = manager.GetThemeProperties(ThemeElementType.PageContentContainer);
             Properties = manager.GetThemeProperties(ThemeElementType.PageSetup);
             // No default is passed here, unlike the background-color reads elsewhere, so the
             // result for a missing width depends on the single-argument overload.
@@ -174,7 +174,7 @@ namespace A4Survey.Models
         public SurveyTitleEditorModel(ITheme theme)
         {
             ThemeManager manager = new ThemeManager(theme);
-            Properties = manager.GetThemeProperties(ThemeElementType.Title);
+            Properties = manager.GetThemeProperties(ThemeElementType.PageTitle);
         }
         public ThemeProperties Properties { get; set; }
     }
@@ -230,7 +230,7 @@ namespace A4Survey.Models
             ThemeManager manager = new ThemeManager(theme);
 
             Properties = manager.GetThemeProperties(ThemeElementType.QuestionBlock);
-            ContentProperties = manager.GetThemeProperties(ThemeElementType.QuestionBlockContent);
+            ContentProperties = manager.GetThemeProperties(ThemeElementType.QuestionBackground);
             // Only the two flags are guarded against a missing theme. The GetTranslatableText call
             // below still dereferences CurrentTheme, so a null theme fails there anyway.
             if (manager.CurrentTheme != null)
@@ -245,7 +245,7 @@ namespace A4Survey.Models
             // The third argument, false, is passed to every background image lookup in the
             // question models, unlike the page and body lookups, which use the two-argument
             // overload.
-            BackgroundImage = manager.CurrentTheme.GetTranslatableText(ThemeDefaultTextItem.QuestionBlockBackgroundImage, language, false);
+            BackgroundImage = LookAndFeelHelpers.GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.QuestionTextContainerBackground, language, false);
         }
         public ThemeProperties Properties { get; set; }
         public ThemeProperties ContentProperties { get; set; }
@@ -272,7 +272,7 @@ namespace A4Survey.Models
             }
             BackgroundWidth = Properties.GetPropertyValue("width");
             BackgroundColor = Properties.GetPropertyValue("background-color", "inherit");
-            BackgroundImage = manager.CurrentTheme.GetTranslatableText(ThemeDefaultTextItem.QuestionBlockBackgroundDefaultImage, language, false);
+            BackgroundImage = LookAndFeelHelpers.GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.QuestionBlockBackground, language, false);
         }
         public ThemeProperties Properties { get; set; }
         public bool SameAsPageBackground { get; set; }
@@ -305,7 +305,7 @@ namespace A4Survey.Models
             Properties = manager.GetThemeProperties(type);
             ContainerProperties = manager.GetThemeProperties(ThemeElementType.QuestionContent);
             BackgroundColor = ContainerProperties.GetPropertyValue("background-color", "inherit");
-            BackgroundImage = manager.CurrentTheme.GetTranslatableText(ThemeDefaultTextItem.QuestionContentBackgroundImage, language, false);
+            BackgroundImage = LookAndFeelHelpers.GetTranslatableText(manager.CurrentTheme, ThemeDefaultTextItem.QuestionText, language, false);
         }
         public ThemeProperties Properties { get; set; }
         public ThemeProperties ContainerProperties { get; set; }
@@ -317,7 +317,7 @@ namespace A4Survey.Models
         public QuestionChoicesEditorModel(ITheme theme, string language)
         {
             ThemeManager manager = new ThemeManager(theme);
-            Properties = manager.GetThemeProperties(ThemeElementType.SelectorLabel);
+            Properties = manager.GetThemeProperties(ThemeElementType.ChoiceText);
         }
         public ThemeProperties Properties { get; set; }
     }
@@ -382,7 +382,7 @@ namespace A4Survey.Models
             BackgroundColor = Properties.GetPropertyValue("background-color", "inherit");
             // The text is read from the theme directly rather than through manager.CurrentTheme,
             // as the other editors do.
-            ButtonText = theme.GetTranslatableText(ThemeDefaultTextItem.PrintResponsesText, language);
+            ButtonText = LookAndFeelHelpers.GetTranslatableText(theme, ThemeDefaultTextItem.PrintResponsesButton, language);
         }
         public ThemeProperties Properties { get; set; }
         public string BackgroundColor { get; set; }
@@ -398,14 +398,14 @@ namespace A4Survey.Models
         /// </summary>
         public PrintResponsesButtonControlModel(ITheme theme, ThemeElementDisplayPosition position, string language)
         {
-            ButtonText = theme.GetTranslatableText(ThemeDefaultTextItem.PrintResponsesText, language);
-            // Position keeps the enum member name as text, for example "TopNavigation".
+            ButtonText = LookAndFeelHelpers.GetTranslatableText(theme, ThemeDefaultTextItem.PrintResponsesButton, language);
+            // Position keeps the enum member name as text, for example "Top".
             Position = position.ToString();
             // Top navigation only shows the button for Left, Center or Right; any other location,
             // including the bottom ones, leaves it hidden here.
-            if (position == ThemeElementDisplayPosition.TopNavigation)
+            if (position == ThemeElementDisplayPosition.Top)
             {
-                Visible = (theme.PrintResponsesButtonVisible) && (theme.PrintResponsesButtonLocation == ThemeElementLocation.Left || theme.PrintResponsesButtonLocation == ThemeElementLocation.Center || theme.PrintResponsesButtonLocation == ThemeElementLocation.Right);
+                Visible = (theme.PrintResponsesButtonVisible) && (theme.PrintResponsesButtonLocation == ThemeElementLocation.TopLeft || theme.PrintResponsesButtonLocation == ThemeElementLocation.TopCenter || theme.PrintResponsesButtonLocation == ThemeElementLocation.TopRight);
             }
             else
             {
@@ -416,15 +416,15 @@ namespace A4Survey.Models
             // visibility. A location outside the six listed cases leaves TextAlign null.
             switch (theme.PrintResponsesButtonLocation)
             {
-                case ThemeElementLocation.Left:
+                case ThemeElementLocation.TopLeft:
                 case ThemeElementLocation.BottomLeft:
                     TextAlign = "left";
                     break;
-                case ThemeElementLocation.Center:
+                case ThemeElementLocation.TopCenter:
                 case ThemeElementLocation.BottomCenter:
                     TextAlign = "center";
                     break;
-                case ThemeElementLocation.Right:
+                case ThemeElementLocation.TopRight:
                 case ThemeElementLocation.BottomRight:
                     TextAlign = "right";
                     break;
