@@ -85,8 +85,8 @@ namespace A4Survey.Controllers.Project.CallBacks
 		public JsonNetGridActionResult GetCallbackAssignmentHistory(int projectId, DataTableParamsDTO tableParams)
 		{
 			var history = MultiModeContext.Current.CallBack[projectId]
-				.GetCaseActionHistory(CaseActionTypes.CallbackAssignment, tableParams);
-			foreach (var ca in history.Data)
+				.GetCaseActionHistory(CaseActionTypes.CBAssignment, tableParams);
+			foreach (CaseActionDTO ca in history.Data)
 			{
 				var caseFilterDetails = CaseFilterHelper.GetCaseFilterSummary(new CaseFilterModel(ca.CaseFilter));
 				ca.CaseFilterDetails = Labels.CaseFilterDetails + ": " +
@@ -148,7 +148,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 				var respondents = MultiModeContext.Current.CallBack[projectId].GetCasesSelection(tableParams, caseFilter.Convert()).Data;
 				Dictionary<string, string> columnsMapping = new Dictionary<string, string>();
 				DataTableConfigDTO tableColumnsConfig = DataContext.Current.Configuration.GetUserPageConfiguration<DataTableConfigDTO>(Session.User.Id,
-					0, UserPageConfigurationType.ProjectListCallbackFilters, 45);
+					0, UserPageConfigurationType.CallbackAssignment, 45);
 				if (tableColumnsConfig == null)
 				{
 					columnsMapping.Add("Id", "Id");
@@ -215,7 +215,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
             var workbook = new ReportDataService().ExportExcel<RespondentDTO>(callbackList, exportConfig);
 
-			var license = new License();
+			var license = new Aspose.Cells.License();
 			license.SetLicense("Aspose.Cells.lic");
 
 			OoxmlSaveOptions saveOptions = new OoxmlSaveOptions(SaveFormat.Xlsx);
@@ -234,7 +234,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 		public ActionResult HistoryCaseFilterDetails(int projectId, int id)
 		{
 			var ca =
-				MultiModeContext.Current.CallBack[projectId].GetCaseActionHistory(CaseActionTypes.CallbackAssignment,
+				MultiModeContext.Current.CallBack[projectId].GetCaseActionHistory(CaseActionTypes.CBAssignment,
 					new DataTableParamsDTO()).Data.Cast<CaseActionDTO>().FirstOrDefault(x => x.Id == id);
 			var model = new HistoryDetailModel();
 			if (ca != null)
@@ -248,7 +248,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 		public ActionResult HistoryDescriptionDetails(int projectId, int id)
 		{
 			var ca =
-				MultiModeContext.Current.CallBack[projectId].GetCaseActionHistory(CaseActionTypes.CallbackAssignment,
+				MultiModeContext.Current.CallBack[projectId].GetCaseActionHistory(CaseActionTypes.CBAssignment,
 					new DataTableParamsDTO()).Data.Cast<CaseActionDTO>().FirstOrDefault(x => x.Id == id);
 			var model = new HistoryDetailModel();
 			if (ca != null)
@@ -293,7 +293,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 				? new RuleModel(MultiModeContext.Current.CallBack[projectId].GetRule(ruleId))
 				: new RuleModel();
 			model.HasCAPI = generalSettings.CAPIEnabled && project.EnableCAPI;
-			model.HasA4S = StateManagement.Context.Current.Session.HasFlag(ApplicationMode.EVSANOSURVEY_CLOUD) && project.EnableA4S;
+			model.HasA4S = StateManagement.Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.EVSANOSURVEY_CLOUD) && project.EnableA4S;
 			return View(model);
 		}
 
@@ -381,7 +381,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
             var workbook = new ReportDataService().ExportExcel<RuleDTO>(ruleList, exportConfig);
 
-			var license = new License();
+			var license = new Aspose.Cells.License();
 			license.SetLicense("Aspose.Cells.lic");
 
 			OoxmlSaveOptions saveOptions = new OoxmlSaveOptions(SaveFormat.Xlsx);
@@ -475,7 +475,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 				: new ExtendedRuleModel();
 			model.Number = position > 0 ? position : model.Number;
 			model.HasCAPI = generalSettings.CAPIEnabled && project.EnableCAPI;
-			model.HasA4S = StateManagement.Context.Current.Session.HasFlag(ApplicationMode.EVSANOSURVEY_CLOUD) && project.EnableA4S;
+			model.HasA4S = StateManagement.Context.Current.Session.HasFlag(Evsano.Framework.ApplicationMode.EVSANOSURVEY_CLOUD) && project.EnableA4S;
             return View(model);
 		}
 
@@ -579,7 +579,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 
             var workbook = new ReportDataService().ExportExcel<ExtendedRuleDTO>(ruleList, exportConfig);
 
-			var license = new License();
+			var license = new Aspose.Cells.License();
 			license.SetLicense("Aspose.Cells.lic");
 
 			OoxmlSaveOptions saveOptions = new OoxmlSaveOptions(SaveFormat.Xlsx);
@@ -862,7 +862,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 		public JsonNetActionResult GetInterviewersForAutoComplete(int projectId)
 		{
 			ProjectDTO project = MultiModeContext.Current.Project.GetProject(projectId);
-			var interviewers = MultiModeContext.Current.CallBack[projectId].GetInterviewers(project.SampleAssignmentMode == SampleAssignmentModeType.SharedAssignment).ToList();
+			var interviewers = MultiModeContext.Current.CallBack[projectId].GetInterviewers(project.SampleAssignmentMode == SampleAssignmentModeType.Group).ToList();
 			interviewers.Insert(0, new InterviewerDTO { Id = "---", Name = Labels.SameRules });
 			interviewers.Insert(0, new InterviewerDTO { Id = "***", Name = Labels.All });
 			interviewers.Insert(0, new InterviewerDTO { Id = string.Empty, Name = Labels.SameInterviewer });
@@ -873,7 +873,7 @@ namespace A4Survey.Controllers.Project.CallBacks
 		public JsonNetActionResult GetCaseFilterInterviewersForAutoComplete(int projectId, bool isCallback = false)
 		{
 			var bQuotaSettings = MultiModeContext.Current.ProjectSettings[projectId].GetQuotaSettings();
-			var SharedAssignment = isCallback ? bQuotaSettings.SampleAssignmentMode == SampleAssignmentModeType.SharedAssignment : true;
+			var SharedAssignment = isCallback ? bQuotaSettings.SampleAssignmentMode == SampleAssignmentModeType.Group : true;
 			var interviewers = MultiModeContext.Current.CallBack[projectId].GetInterviewers(SharedAssignment).ToList();
 			if(isCallback)
 				interviewers.Insert(0, new InterviewerDTO { Id = "***", Name = Labels.AnyInterviewer });

@@ -62,7 +62,7 @@ namespace A4Survey.Controllers.Project.Data
 			{
 				ProjectId = projectId,
 				LanguageOptions = strLanguageOptions,
-				ContainsOpenEndQuestion = GetQuestions(projectId, OpenEndQuestionIncludeType.AllowInResponsesPage).Any(),
+				ContainsOpenEndQuestion = GetQuestions(projectId, OpenEndQuestionIncludeType.Yes).Any(),
 				CanCreate = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_CREATE_CODE),
 				CanModify = canModify,
 				CanDelete = globalPermissions.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_DELETE_CODE),
@@ -399,7 +399,7 @@ namespace A4Survey.Controllers.Project.Data
 					Code = s.Code,
 					Name = s.Label,
 					CanBeDeleted = s.CanDelete,
-					ObjectState = ObjectState.Update
+					ObjectState = ObjectState.Updated
 				}).ToList();
 			var codeModel = new CodeOpenEndCodingModel
 			{
@@ -423,14 +423,14 @@ namespace A4Survey.Controllers.Project.Data
 			{
 				var project = MultiModeContext.Current.Project.GetProject(model.ProjectId);
 
-				model.ListCode.Where(x => x.ObjectState == ObjectState.Create && !string.IsNullOrEmpty(x.Code))
+				model.ListCode.Where(x => x.ObjectState == ObjectState.New && !string.IsNullOrEmpty(x.Code))
 					.Select(s => new MultiModeChoiceDTO()
 					{
 						Code = s.Code,
 						Label = s.Name
 					}).ToList().ForEach(s => { MultiModeContext.Current.Questionnaire.AddVariableChoice(project.DefaultQuestionnaireId, model.QuestionName, string.Empty, s); });
 
-				model.ListCode.Where(x => x.ObjectState == ObjectState.Delete && !x.NewlyCreated).ToList().ForEach(s => { MultiModeContext.Current.Questionnaire.DeleteVariableChoice(project.DefaultQuestionnaireId, model.QuestionName, s.Code); });
+				model.ListCode.Where(x => x.ObjectState == ObjectState.Deleted && !x.NewlyCreated).ToList().ForEach(s => { MultiModeContext.Current.Questionnaire.DeleteVariableChoice(project.DefaultQuestionnaireId, model.QuestionName, s.Code); });
 
 				ViewBag.CloseDialog = true;
 			}
@@ -504,7 +504,7 @@ namespace A4Survey.Controllers.Project.Data
 		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
 		public JsonNetActionResult GetOpenEndQuestions(int projectId)
 		{
-			return new JsonNetGridActionResult(GetQuestions(projectId, OpenEndQuestionIncludeType.AllowInResponsesPage), true, "g");
+			return new JsonNetGridActionResult(GetQuestions(projectId, OpenEndQuestionIncludeType.Yes), true, "g");
 		}
 
 		[ProjectAuthorizationFilter(ObjectPermission.USM_CC_USE_DATA_CODIFICATION)]
@@ -656,7 +656,7 @@ namespace A4Survey.Controllers.Project.Data
 			if (caseFilter == null)
 			{
 				caseFilter = new CaseFilterModel(projectId, false);
-				caseFilter.RespondentCase = CaseEnumeration.AnyCase;
+				caseFilter.RespondentCase = CaseEnumeration.All;
 			}
 			caseFilter.ProjectId = projectId;
 
@@ -878,7 +878,7 @@ namespace A4Survey.Controllers.Project.Data
 			if (caseFilter == null)
 			{
 				caseFilter = new CaseFilterModel(projectId, false);
-				caseFilter.RespondentCase = CaseEnumeration.AnyCase;
+				caseFilter.RespondentCase = CaseEnumeration.All;
 			}
 			caseFilter.ProjectId = projectId;
 
@@ -1042,7 +1042,7 @@ namespace A4Survey.Controllers.Project.Data
 			if (caseFilter == null)
 			{
 				caseFilter = new CaseFilterModel();
-				caseFilter.RespondentCase = CaseEnumeration.AnyCase;
+				caseFilter.RespondentCase = CaseEnumeration.All;
 			}
 			caseFilter.ProjectId = projectId;
 
@@ -1077,7 +1077,7 @@ namespace A4Survey.Controllers.Project.Data
 			};
 			var project = reportDataService.ExportExcel<BrowseRespondentDTO>(respondents, config);
 
-			new License().SetLicense("Aspose.Cells.lic");
+			new Aspose.Cells.License().SetLicense("Aspose.Cells.lic");
 			var opts = new OoxmlSaveOptions(SaveFormat.Xlsx)
 			{
 				ExportCellName = true
@@ -1133,7 +1133,7 @@ namespace A4Survey.Controllers.Project.Data
 			var model = new SortSampleModel
 			{
 				ProjectId = projectId,
-				BrowseSortEnumValue = BrowseSortEnum.None
+				BrowseSortEnumValue = BrowseSortEnum.Random
 			};
 
 			return View(model);
@@ -1209,7 +1209,7 @@ namespace A4Survey.Controllers.Project.Data
 			};
 			var project = reportDataService.ExportExcel<ResponseDTO>(data, config);
 
-			new License().SetLicense("Aspose.Cells.lic");
+			new Aspose.Cells.License().SetLicense("Aspose.Cells.lic");
 			var opts = new OoxmlSaveOptions(SaveFormat.Xlsx)
 			{
 				ExportCellName = true
@@ -1292,7 +1292,7 @@ namespace A4Survey.Controllers.Project.Data
 
 		public void ExportToExcel(int projectId, int dataViewId)
 		{
-			var dataView = MultiModeContext.Current.Project.GetDataView(projectId, dataViewId, useExcelFormula: true);
+			var dataView = MultiModeContext.Current.Project.GetDataView(projectId, dataViewId, exportToExcel: true);
 
 			Response.ClearContent();
 			Response.AddHeader("content-disposition", "attachment; filename = TorriraDataView.xlsx");
@@ -1336,7 +1336,7 @@ namespace A4Survey.Controllers.Project.Data
 		public IEnumerable<MultiModeVariableDTO> GetQuestions(int projectId, OpenEndQuestionIncludeType type = OpenEndQuestionIncludeType.No)
 		{
 			var project = MultiModeContext.Current.Project.GetProject(projectId);
-			return MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, false, type, QuestionSelectorType.Question, false, false, projectId, true);
+			return MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, false, type, QuestionSelectorType.All, false, false, projectId, true);
 		}
 
 		#endregion
@@ -1359,21 +1359,21 @@ namespace A4Survey.Controllers.Project.Data
 		{
 			var selectedQuestions = DataContext.Current.Configuration.GetUserPageConfiguration<string>(
 				Session.User.Id, projectId,
-				UserPageConfigurationType.DataSelectedQuestionsForOpenEndCoding
+				UserPageConfigurationType.OpenEndCoding
 			);
 
-			return View("QuestionsSelector", GetQuestionsSelectorModel(projectId, selectedQuestions, OpenEndQuestionIncludeType.OnlyOpenEnds));
+			return View("QuestionsSelector", GetQuestionsSelectorModel(projectId, selectedQuestions, OpenEndQuestionIncludeType.Only));
 		}
 
 		public JsonNetActionResult GetOpenEndCodingPageConfiguration(int projectId)
 		{
-			return GetConfigurations(projectId, UserPageConfigurationType.DataSelectedQuestionsForOpenEndCoding, 10);
+			return GetConfigurations(projectId, UserPageConfigurationType.OpenEndCoding, 10);
 		}
 
 		public JsonNetActionResult UpdateOpenEndCodingPageConfiguration(int projectId, string config)
 		{
 			if (config != null)
-				DataContext.Current.Configuration.CreateOrUpdateConfiguration(UserPageConfigurationType.DataSelectedQuestionsForOpenEndCoding, Session.User.Id,
+				DataContext.Current.Configuration.CreateOrUpdateConfiguration(UserPageConfigurationType.OpenEndCoding, Session.User.Id,
 					projectId, null, JsonConvert.SerializeObject(config));
 
 			return GetValidSelectedQuestions(projectId, config, 10);
@@ -1384,7 +1384,7 @@ namespace A4Survey.Controllers.Project.Data
 			if (!string.IsNullOrWhiteSpace(selectedQuestions))
 			{
 				var project = MultiModeContext.Current.Project.GetProject(projectId);
-				var allQuestions = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, false, OpenEndQuestionIncludeType.No, QuestionSelectorType.Question, false, false, projectId, true);
+				var allQuestions = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, false, OpenEndQuestionIncludeType.No, QuestionSelectorType.All, false, false, projectId, true);
 				var questions = selectedQuestions.Split(',').Where(q => allQuestions.Select(v => v.Alias).Contains(q));
 				if (limit > 0)
 					questions = questions.Take(limit);
@@ -1410,7 +1410,7 @@ namespace A4Survey.Controllers.Project.Data
 		{
 			var selectedQuestions = DataContext.Current.Configuration.GetUserPageConfiguration<string>(
 				Session.User.Id, projectId,
-				UserPageConfigurationType.DataSelectedQuestionsForBrowsePage
+				UserPageConfigurationType.Browse
 			);
 
 			return View("QuestionsSelector", GetQuestionsSelectorModel(projectId, selectedQuestions, OpenEndQuestionIncludeType.No));
@@ -1418,13 +1418,13 @@ namespace A4Survey.Controllers.Project.Data
 
 		public JsonNetActionResult GetBrowsePageConfiguration(int projectId)
 		{
-			return GetConfigurations(projectId, UserPageConfigurationType.DataSelectedQuestionsForBrowsePage, 10);
+			return GetConfigurations(projectId, UserPageConfigurationType.Browse, 10);
 		}
 
 		public JsonNetActionResult UpdateBrowsePageConfiguration(int projectId, string config)
 		{
 			if (config != null)
-				DataContext.Current.Configuration.CreateOrUpdateConfiguration(UserPageConfigurationType.DataSelectedQuestionsForBrowsePage, Session.User.Id, projectId, null, JsonConvert.SerializeObject(config));
+				DataContext.Current.Configuration.CreateOrUpdateConfiguration(UserPageConfigurationType.Browse, Session.User.Id, projectId, null, JsonConvert.SerializeObject(config));
 
 			return GetValidSelectedQuestions(projectId, config, 10);
 		}
@@ -1433,7 +1433,7 @@ namespace A4Survey.Controllers.Project.Data
 		{
 			var selectedQuestions = DataContext.Current.Configuration.GetUserPageConfiguration<string>(
 				Session.User.Id, projectId,
-				UserPageConfigurationType.DataSelectedQuestionsForResponsesPage
+				UserPageConfigurationType.RespondentResponses
 			);
 
 			return View("QuestionsSelector", GetQuestionsSelectorModel(projectId, selectedQuestions, OpenEndQuestionIncludeType.No));
@@ -1441,13 +1441,13 @@ namespace A4Survey.Controllers.Project.Data
 
 		public JsonNetActionResult GetRespondentResponsesConfiguration(int projectId)
 		{
-			return GetConfigurations(projectId, UserPageConfigurationType.DataSelectedQuestionsForResponsesPage);
+			return GetConfigurations(projectId, UserPageConfigurationType.RespondentResponses);
 		}
 
 		public JsonNetActionResult UpdateRespondentResponsesConfiguration(int projectId, string config)
 		{
 			if (config != null)
-				DataContext.Current.Configuration.CreateOrUpdateConfiguration(UserPageConfigurationType.DataSelectedQuestionsForResponsesPage, Session.User.Id, projectId,
+				DataContext.Current.Configuration.CreateOrUpdateConfiguration(UserPageConfigurationType.RespondentResponses, Session.User.Id, projectId,
 					null, JsonConvert.SerializeObject(config));
 
 			return GetValidSelectedQuestions(projectId, config);
@@ -1467,7 +1467,7 @@ namespace A4Survey.Controllers.Project.Data
 			if (!string.IsNullOrWhiteSpace(selectedQuestions))
 			{
 				var project = MultiModeContext.Current.Project.GetProject(projectId);
-				var allQuestions = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, false, OpenEndQuestionIncludeType.No, QuestionSelectorType.Question, false, false, projectId, true);
+				var allQuestions = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, false, OpenEndQuestionIncludeType.No, QuestionSelectorType.All, false, false, projectId, true);
 				var questions = selectedQuestions.Split(',').Where(q => allQuestions.Select(v => v.Alias).Contains(q));
 				if (limit > 0)
 				{

@@ -76,7 +76,7 @@ namespace A4Survey.Controllers.Project.Quotas
                 ProjectId = projectId,
                 Active = settings.Active,
                 InPercent = settings.IsPercentage,
-                IsRoles = settings.SampleAssignmentMode == SampleAssignmentModeType.Roles,
+                IsRoles = settings.SampleAssignmentMode == SampleAssignmentModeType.Role,
                 RoleOptions = roleOptions,
                 ScheduleOptions = scheduleOptions,
                 IncQuestionOptions = questionOptions,
@@ -280,7 +280,7 @@ namespace A4Survey.Controllers.Project.Quotas
         {
             // A creation error is recorded in ModelState, but the JSON response still reports
             // success.
-            var strata = JsonConvert.DeserializeObject<IEnumerable<StratumCriterionDTO>>(serializedStrata).Select(s => new StratumDTO { Criterion = s.Criterion, Label = s.Label, ProjectId = projectId, Status = QuotaStatus.Active });
+            var strata = JsonConvert.DeserializeObject<IEnumerable<StratumCriterionDTO>>(serializedStrata).Select(s => new StratumDTO { Criterion = s.Criterion, Label = s.Label, ProjectId = projectId, Status = QuotaStatus.Open });
             try
             {
                 MultiModeContext.Current.Quotas[projectId].CreateStrata(strata);
@@ -445,7 +445,7 @@ namespace A4Survey.Controllers.Project.Quotas
         {
             IEnumerable<StratumCriterionDTO> strata = null;
             var project = MultiModeContext.Current.Project.GetProject(projectId);
-            var variables = MultiModeContext.Current.Questionnaire.GetVariables(project.DefaultQuestionnaireId, Evsano.API.Context.Session.Language).ToList();
+            var variables = MultiModeContext.Current.Questionnaire.GetVariables(project.DefaultQuestionnaireId, Session.Language).ToList();
             string criterion = null;
 
             // The basic builder takes precedence over the advanced text; when neither gives a
@@ -468,7 +468,7 @@ namespace A4Survey.Controllers.Project.Quotas
 
             if (!string.IsNullOrWhiteSpace(criterion))
             {
-                strata = MultiModeContext.Current.Quotas[projectId].GenerateMultipleStrata(criterion, variables, Evsano.API.Context.Session.Language);
+                strata = MultiModeContext.Current.Quotas[projectId].GenerateMultipleStrata(criterion, variables, Session.Language);
             }
 
             return new JsonNetActionResult(strata);
@@ -669,7 +669,7 @@ namespace A4Survey.Controllers.Project.Quotas
 
         public ActionResult ModifyObjectives(int projectId)
         {
-            var model = new ModifyObjectivesModel() { ProjectId = projectId, QuotaObjective = 0, QuotaApplyStatus = QuotaApplyStatus.Option1, QuotaActionStatus = QuotaActionStatus.Option1 };
+            var model = new ModifyObjectivesModel() { ProjectId = projectId, QuotaObjective = 0, QuotaApplyStatus = QuotaApplyStatus.SelectedRows, QuotaActionStatus = QuotaActionStatus.Equal };
             return View(model);
         }
 
@@ -679,11 +679,11 @@ namespace A4Survey.Controllers.Project.Quotas
         {
             if (ModelState.IsValid)
             {
-                // Option2 takes the ids from Stratas; any other choice takes them from
+                // AllRows takes the ids from Stratas; any other choice takes them from
                 // StratasSelected. Split always returns at least one element, so the length check
                 // never skips. An empty or non-numeric entry makes Convert.ToInt32 throw when
                 // UpdateStrataValues enumerates the ids.
-                var stratasVals = model.QuotaApplyStatus == QuotaApplyStatus.Option2 ? model.Stratas.Split(',') : model.StratasSelected.Split(',');
+                var stratasVals = model.QuotaApplyStatus == QuotaApplyStatus.AllRows ? model.Stratas.Split(',') : model.StratasSelected.Split(',');
                 if (stratasVals.Length > 0)
                 {
                     var stratas = stratasVals.Select(s => Convert.ToInt32(s));
@@ -791,7 +791,7 @@ namespace A4Survey.Controllers.Project.Quotas
         {
             var model = new ScheduleQuotasModel
             {
-                CanModifyScheduleQuotas = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.ProjectConfiguration, ObjectPermission.USM_CC_USE_QUOTA_SCH)
+                CanModifyScheduleQuotas = MultiModeContext.Current.Security.HasPermission(projectId, ObjectType.Project, ObjectPermission.USM_CC_USE_QUOTA_SCH)
             };
             return View(model);
         }
@@ -1010,7 +1010,7 @@ namespace A4Survey.Controllers.Project.Quotas
         public JsonNetActionResult InsertMultipleStrataFromWizard(int projectId, string serializedStrata)
         {
             // A missing objective in the wizard becomes 0. Each created stratum starts as Active.
-            var strata = JsonConvert.DeserializeObject<IEnumerable<StratumWizardCriterionDTO>>(serializedStrata).Select(s => new StratumDTO { Criterion = s.Criterion, Label = s.Label, ProjectId = projectId, Status = QuotaStatus.Active, Quota = s.Quota ?? 0 });
+            var strata = JsonConvert.DeserializeObject<IEnumerable<StratumWizardCriterionDTO>>(serializedStrata).Select(s => new StratumDTO { Criterion = s.Criterion, Label = s.Label, ProjectId = projectId, Status = QuotaStatus.Open, Quota = s.Quota ?? 0 });
             try
             {
                 MultiModeContext.Current.Quotas[projectId].CreateStrata(strata);
@@ -1028,7 +1028,7 @@ namespace A4Survey.Controllers.Project.Quotas
         {
             var model = MultiModeContext.Current.Project.GetProject(projectId);
             // Roles are managed only in Roles assignment mode; other projects are redirected home.
-            if (model.SampleAssignmentMode != SampleAssignmentModeType.Roles)
+            if (model.SampleAssignmentMode != SampleAssignmentModeType.Role)
             {
                 return RedirectToAction("Index", "Home");
             }
@@ -1071,7 +1071,7 @@ namespace A4Survey.Controllers.Project.Quotas
             {
                 try
                 {
-                    var role = new RoleDTO
+                    var role = new Evsano.API.Projects.DTO.RoleDTO
                     {
                         Id = model.Id,
                         Name = model.Name,
@@ -1133,7 +1133,7 @@ namespace A4Survey.Controllers.Project.Quotas
                 ExportExtraColumns = false,
                 TimeZone = Session.TimeZone
             };
-            Workbook workbook = reportService.ExportExcel<RoleDTO>(result, config);
+            Workbook workbook = reportService.ExportExcel<Evsano.API.Projects.DTO.RoleDTO>(result, config);
 
             Aspose.Cells.License license = new Aspose.Cells.License();
             license.SetLicense("Aspose.Cells.lic");
