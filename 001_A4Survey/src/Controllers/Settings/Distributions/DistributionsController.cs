@@ -2,55 +2,35 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Evsano.Database;
 using Evsano.API.DTO;
 using System.Web.Mvc;
 using System.Drawing;
 using Newtonsoft.Json;
 using Evsano.Data;
-using A4Survey.BusinessLogic;
 using Evsano.API.Security;
-using Evsano.Framework.DataTransferObjects;
 using A4Survey.Filters;
 using Evsano.API.Enums.Security;
 using Evsano.API.Exceptions;
 using Evsano.Utilities;
 using A4Survey.Helpers;
-using A4Survey.Helpers.Routing;
 using A4Survey.Results;
 using Evsano.API.Email;
 using Torrira.Util;
 using Evsano.Model.EvsanoDatabase;
 using Evsano.API.Enums.Client;
-using Evsano.API.Tokens;
 using A4Survey.Areas.Settings.Models;
-using Evsano.API.Paging;
 using Evsano.API.Survey;
-using Evsano.API.Util;
 using Evsano.Model.ClientDatabase;
 using ClientHelper = Torrira.Util.ClientHelper;
 using A4Survey.Areas.Admin.Models;
 using System.IO;
-using Evsano.API.Messages;
 using Torrira.Diagnostic;
-using A4Survey.Attributes;
 using Resources;
 using Evsano.Framework.Configuration;
 using Evsano.Framework.Utilities;
-using Evsano.API.Routing;
-using Evsano.Model.Evsano.NonTableEntities.Evsano;
-using VCode;
-using A4Survey.Connection;
-using A4Survey.SurveyEntities;
-using A4Survey.Survey;
-using Evsano.Distribution;
 using Torrira.EmailManagement.Business;
 using Torrira.EmailManagement.Business.Protocols.EmailClient;
-using Torrira.EM.BLL.ClientOperations;
-using Torrira.EM.Data.Entities;
-using Torrira.EmailManagement.Business.Protocols.EmailServer;
 using Torrira.SAT.BLL.SMS;
-using Torrira.EM.BLL.SystemOperations;
 using Evsano.API.Enums;
 
 namespace A4Survey.Controllers.Settings.Distributions
@@ -59,12 +39,12 @@ namespace A4Survey.Controllers.Settings.Distributions
     {
         #region Distribution Lists
 
-        [FeatureFilter(Features.SettingsDistributionLists)]
+        [FeatureFilter(Features.ViewDistributionLists)]
         public ActionResult Index()
         {
             DistributionListsModel model = new DistributionListsModel
             {
-                CanModify = DataContext.Current.Security.HasPermission(Features.SettingsDistributionListsModify, Session.User.Id)
+                CanModify = DataContext.Current.Security.HasPermission(Features.ModifyDistributionLists, Session.User.Id)
             };
 
             return View(model);
@@ -118,7 +98,7 @@ namespace A4Survey.Controllers.Settings.Distributions
             return View(model);
         }
 
-        [FeatureFilter(Features.SettingsDistributionListsModify)]
+        [FeatureFilter(Features.ModifyDistributionLists)]
         [HttpPost]
         public ActionResult EditDistributionList(DistributionListModel model)
         {
@@ -158,7 +138,7 @@ namespace A4Survey.Controllers.Settings.Distributions
             return new JsonNetActionResult(result);
         }
 
-        [FeatureFilter(Features.SettingsDistributionListsModify)]
+        [FeatureFilter(Features.ModifyDistributionLists)]
         public JsonNetActionResult DeleteDistributionLists(int[] listIds)
         {
             try
@@ -177,13 +157,13 @@ namespace A4Survey.Controllers.Settings.Distributions
 
         #region Exclusions
 
-        [FeatureFilter(Features.SettingsExclusionLists)]
+        [FeatureFilter(Features.ManageExclusionList)]
         public ActionResult Exclusions()
         {
             var model = new ExclusionsModel
             {
                 CustomFields = DataContext.Current.Distribute.GetExclusionsCustomFields(),
-                CanModifyExclusions = DataContext.Current.Security.HasPermission(Features.SettingsExclusionLists, Session.User.Id)
+                CanModifyExclusions = DataContext.Current.Security.HasPermission(Features.ManageExclusionList, Session.User.Id)
             };
             return View(model);
         }
@@ -210,7 +190,7 @@ namespace A4Survey.Controllers.Settings.Distributions
         }
 
         [HttpPost]
-        [FeatureFilter(Features.SettingsExclusionLists)]
+        [FeatureFilter(Features.ManageExclusionList)]
         public ActionResult EditExclusion(ExclusionListItemDTO item)
         {
             if (string.IsNullOrEmpty(item.Email) && string.IsNullOrEmpty(item.Phone))
@@ -268,7 +248,7 @@ namespace A4Survey.Controllers.Settings.Distributions
         }
 
         [HttpPost]
-        [FeatureFilter(Features.SettingsExclusionLists)]
+        [FeatureFilter(Features.ManageExclusionList)]
         public ActionResult CustomFields(ExclusionListCustomFieldDTO[] model)
         {
             foreach (var customField in model)
@@ -324,7 +304,7 @@ namespace A4Survey.Controllers.Settings.Distributions
         }
 
         [HttpPost]
-        [FeatureFilter(Features.SettingsExclusionLists)]
+        [FeatureFilter(Features.ManageExclusionList)]
         public ActionResult ImportExclusions(ImportExclusionListEmailModel model)
         {
             if (model.File != null && model.File.ContentLength > 0)
@@ -358,7 +338,7 @@ namespace A4Survey.Controllers.Settings.Distributions
             return new JsonNetGridActionResult(result);
         }
 
-        [FeatureFilter(Features.SettingsExclusionLists)]
+        [FeatureFilter(Features.ManageExclusionList)]
         public JsonNetActionResult DeleteExclusions(int[] itemIds)
         {
             foreach (var itemID in itemIds)
@@ -369,7 +349,7 @@ namespace A4Survey.Controllers.Settings.Distributions
             return new JsonNetActionResult(new { status = true });
         }
 
-        [FeatureFilter(Features.SettingsExclusionLists)]
+        [FeatureFilter(Features.ManageExclusionList)]
         public JsonNetActionResult UpdateExclusionsState(int[] itemIds, bool active)
         {
             foreach (var itemId in itemIds)
@@ -384,10 +364,10 @@ namespace A4Survey.Controllers.Settings.Distributions
 
         #region Incoming
 
-        [FeatureFilter(Features.SettingsIncoming)]
+        [FeatureFilter(Features.ViewDistributionConfiguration)]
         public ActionResult Incoming()
         {
-            var model = new IncomingModel { CanModifyIncoming = DataContext.Current.Security.HasPermission(Features.SettingsIncomingModify, Session.User.Id) };
+            var model = new IncomingModel { CanModifyIncoming = DataContext.Current.Security.HasPermission(Features.ModifyDistributionConfiguration, Session.User.Id) };
 
             return View(model);
         }
@@ -400,7 +380,7 @@ namespace A4Survey.Controllers.Settings.Distributions
         }
 
         [HttpPost]
-        [FeatureFilter(Features.SettingsIncomingModify)]
+        [FeatureFilter(Features.ModifyDistributionConfiguration)]
         public ActionResult IncomingMailEditor(IncomingMailEditorModel model)
         {
             model.ValidateModel(ModelState);
@@ -437,7 +417,7 @@ namespace A4Survey.Controllers.Settings.Distributions
             return new JsonNetGridActionResult(result);
         }
 
-        [FeatureFilter(Features.SettingsIncomingModify)]
+        [FeatureFilter(Features.ModifyDistributionConfiguration)]
         public JsonNetActionResult DeleteIncoming(int[] itemIds)
         {
             try
@@ -518,10 +498,10 @@ namespace A4Survey.Controllers.Settings.Distributions
 
         #region Outgoing
 
-        [FeatureFilter(Features.SettingsIncoming)]
+        [FeatureFilter(Features.ViewDistributionConfiguration)]
         public ActionResult Outgoing()
         {
-            var model = new OutgoingModel { CanModifyOutgoing = DataContext.Current.Security.HasPermission(Features.SettingsIncomingModify, Session.User.Id) };
+            var model = new OutgoingModel { CanModifyOutgoing = DataContext.Current.Security.HasPermission(Features.ModifyDistributionConfiguration, Session.User.Id) };
 
             return View(model);
         }
@@ -534,7 +514,7 @@ namespace A4Survey.Controllers.Settings.Distributions
         }
 
         [HttpPost]
-        [FeatureFilter(Features.SettingsIncomingModify)]
+        [FeatureFilter(Features.ModifyDistributionConfiguration)]
         public ActionResult OutgoingMailEditor(OutgoingMailEditorModel model, string submit)
         {
             try
@@ -592,7 +572,7 @@ namespace A4Survey.Controllers.Settings.Distributions
             return new JsonNetGridActionResult(result);
         }
 
-        [FeatureFilter(Features.SettingsIncomingModify)]
+        [FeatureFilter(Features.ModifyDistributionConfiguration)]
         public JsonNetActionResult DeleteOutgoing(int[] itemIds)
         {
             try
@@ -705,16 +685,16 @@ namespace A4Survey.Controllers.Settings.Distributions
 
         #region OutgoingSMS
 
-        [FeatureFilter(Features.SettingsIncoming)]
-        [LicenseFeatureFilter(FeatureType.SMSSurvey)]
+        [FeatureFilter(Features.ViewDistributionConfiguration)]
+        [LicenseFeatureFilter(FeatureType.SMS)]
         public ActionResult OutgoingSMS()
         {
-            var model = new OutgoingModel { CanModifyOutgoing = DataContext.Current.Security.HasPermission(Features.SettingsIncomingModify, Session.User.Id) };
+            var model = new OutgoingModel { CanModifyOutgoing = DataContext.Current.Security.HasPermission(Features.ModifyDistributionConfiguration, Session.User.Id) };
 
             return View(model);
         }
 
-        [LicenseFeatureFilter(FeatureType.SMSSurvey)]
+        [LicenseFeatureFilter(FeatureType.SMS)]
         public ActionResult OutgoingSMSEditor(int id = 0)
         {
             var model = id != 0 ? DataContext.System.GetOutgoingSMS(id, clientId: Session.ClientId) : null;
@@ -724,7 +704,7 @@ namespace A4Survey.Controllers.Settings.Distributions
         }
 
         [HttpPost]
-        [FeatureFilter(Features.SettingsIncomingModify)]
+        [FeatureFilter(Features.ModifyDistributionConfiguration)]
         public ActionResult OutgoingSMSEditor(OutgoingSMSEditorModel model)
         {
             try
@@ -732,7 +712,7 @@ namespace A4Survey.Controllers.Settings.Distributions
                 model.ValidateModel(ModelState);
                 if (ModelState.IsValid)
                 {
-                    string helpMessage = string.IsNullOrEmpty(model.HelpMessage) ? string.Empty : JsonConvert.SerializeObject(new Dictionary<SMSReplyMessageType, string> { { SMSReplyMessageType.HelpMessage, model.HelpMessage } });
+                    string helpMessage = string.IsNullOrEmpty(model.HelpMessage) ? string.Empty : JsonConvert.SerializeObject(new Dictionary<SMSReplyMessageType, string> { { SMSReplyMessageType.Help, model.HelpMessage } });
                     if (model.Id == 0)
                     {
                         DataContext.System.CreateOutgoingSMS(Session.ClientId, model.Number, model.Name, model.AccountType,
@@ -761,8 +741,8 @@ namespace A4Survey.Controllers.Settings.Distributions
             return new JsonNetGridActionResult(result);
         }
 
-        [LicenseFeatureFilter(FeatureType.SMSSurvey)]
-        [FeatureFilter(Features.SettingsIncomingModify)]
+        [LicenseFeatureFilter(FeatureType.SMS)]
+        [FeatureFilter(Features.ModifyDistributionConfiguration)]
         public JsonNetActionResult DeleteOutgoingSMS(int[] itemIds)
         {
             try
@@ -785,11 +765,11 @@ namespace A4Survey.Controllers.Settings.Distributions
             }
         }
 
-        public JsonNetActionResult TestOutgoingSMSConnection(int id, string fromPhone, string toPhone, string name, string authId, string authToken, SMSProviderType accountType = SMSProviderType.Twilio, TestConnectionActionTypes testConnectionType = TestConnectionActionTypes.Connect)
+        public JsonNetActionResult TestOutgoingSMSConnection(int id, string fromPhone, string toPhone, string name, string authId, string authToken, SMSProviderType accountType = SMSProviderType.Twilio, TestConnectionActionTypes testConnectionType = TestConnectionActionTypes.New)
         {
             bool connectionSuccess = false;
             string errorMessage = string.Empty;
-            if (testConnectionType == TestConnectionActionTypes.Edit)
+            if (testConnectionType == TestConnectionActionTypes.Existing)
             {
                 var outgoingSMSData = DataContext.System.GetOutgoingSMS(id, clientId: Session.ClientId);
 
@@ -804,7 +784,7 @@ namespace A4Survey.Controllers.Settings.Distributions
                 }
                 if (string.IsNullOrWhiteSpace(toPhone))
                 {
-                    return new JsonNetActionResult(new { connection = connectionSuccess, action = TestConnectionActionTypes.FieldTestToNumber, description = "" });
+                    return new JsonNetActionResult(new { connection = connectionSuccess, action = TestConnectionActionTypes.ShowModalPopupView, description = "" });
                 }
             }
             switch (accountType)
@@ -826,7 +806,7 @@ namespace A4Survey.Controllers.Settings.Distributions
                         connectionSuccess = mailjet.TestConnection(toPhone, out errorMessage);
                     }
                     break;
-                case SMSProviderType.SMSHub:
+                case SMSProviderType.TorriraSmsHub:
                     if (!string.IsNullOrEmpty(name) && !string.IsNullOrEmpty(authId) && !string.IsNullOrEmpty(authToken))
                     {
                         var smsHubSender = new TorriraSmsHubSenderService(DataContext.Current.TorriraSmsHubFacade);
@@ -838,7 +818,7 @@ namespace A4Survey.Controllers.Settings.Distributions
 
             string connectionMessage = connectionSuccess ? Labels.Succeeded : ErrorMessages.SMSConnectionError + "\r\n" + errorMessage;
 
-            if (testConnectionType != TestConnectionActionTypes.Connect)
+            if (testConnectionType != TestConnectionActionTypes.New)
             {
                 DataContext.System.UpdateOutgoingSMSLastConnection(id, connectionSuccess, connectionMessage);
             }
