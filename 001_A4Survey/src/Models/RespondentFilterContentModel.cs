@@ -13,7 +13,7 @@ namespace A4Survey.Models
 			this.RespondentFilter = new RespondentFilterDTO();
 			if (forDistributions)
 			{
-				this.RespondentFilter.ExclusionList.Type = ExclusionListType.Distribution;
+				this.RespondentFilter.ExclusionList.Type = ExclusionListType.Client;
 			}
 		}
 
