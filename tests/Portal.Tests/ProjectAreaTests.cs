@@ -155,6 +155,31 @@ namespace Portal.Tests
             }
         }
 
+        // The stored time slot counter of a case filter is read back from its SQL operator and written so again, and
+        // shown in the filter's summary; a filter held to a record limit counts no more cases than the limit, marked.
+        [Fact]
+        public void CaseFilterSummaryShowsTheStoredSlotCounterAndCapsTheCountAtTheLimit()
+        {
+            Torrira.Diagnostic.Logger.Initialize(Application.Unknown);
+            CommandCenterUser();
+            using (new CommandCenterApi(route => Languages(route) ?? new object[0]))
+            {
+                var model = new CaseFilterModel(new Evsano.API.Projects.DTO.CaseFilterDTO
+                {
+                    ProjectId = 7, TimeSlotId = "2", TimeSlotOperator = ">=", TimeSlotHitCount = "3"
+                });
+                model.CaseFilterType = CaseFilterTypeEnum.Max;
+                model.MaxRecords = 50;
+
+                Assert.Equal(TimeSlotFilterOperatorType.MoreThanOrEqual, model.TimeSlotOperator);
+                Assert.Equal(">=", model.Convert().TimeSlotOperator);
+                string summary = A4Survey.CaseFilterHelper.GetCaseFilterSummary(model, 80);
+                Assert.StartsWith("<div class=\"filter-summary\">50 " + Resources.Labels.Cases + " <b>(" + Resources.Labels.Max.ToUpper() + ")</b>", summary);
+                Assert.Contains("# 2 " + Resources.Types.TimeSlotFilterOperatorTypeMoreThanOrEqual + " 3", summary);
+                Assert.DoesNotContain("(MAX)", A4Survey.CaseFilterHelper.GetCaseFilterSummary(model, 20));
+            }
+        }
+
         // Job 36: the project's question autocomplete pairs each question's name as value and label, keeping only
         // questions with choices when asked to.
         [Fact]
