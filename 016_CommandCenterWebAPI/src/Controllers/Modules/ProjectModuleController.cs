@@ -27,22 +27,22 @@ namespace CommandCenter.WebAPI.Controllers.Modules
         {
             switch (module.Type)
             {
-                case CommandCenter.API.Enums.ModuleType.Cati:
+                case CommandCenter.API.Enums.ModuleType.CATI:
                     ModulesHelper.SaveCATIChanges(projectId, CurrentIdentity.DSUserId, CurrentIdentity.DirectoryServerClient, module);
                     break;
-                case CommandCenter.API.Enums.ModuleType.Capi:
+                case CommandCenter.API.Enums.ModuleType.CAPI:
                     ModulesHelper.SaveCAPIChanges(projectId, CurrentIdentity.DSUserId, CurrentIdentity.Name, CurrentIdentity.DirectoryServerClient, module);
                     break;
-                case CommandCenter.API.Enums.ModuleType.Cawi:
+                case CommandCenter.API.Enums.ModuleType.CAWI:
                     ModulesHelper.SaveCawiChanges(projectId, CurrentIdentity.DSUserId, CurrentIdentity.DirectoryServerClient, module);
                     break;
                 case CommandCenter.API.Enums.ModuleType.Pronto:
-                case CommandCenter.API.Enums.ModuleType.Acd:
-                case CommandCenter.API.Enums.ModuleType.AcdCati:
-                case CommandCenter.API.Enums.ModuleType.AcdManualAndAcdProject:
+                case CommandCenter.API.Enums.ModuleType.ACD:
+                case CommandCenter.API.Enums.ModuleType.AcdManual:
+                case CommandCenter.API.Enums.ModuleType.Manual:
                     ModulesHelper.SaveProntoChanges(projectId, CurrentIdentity.DSUserId, CurrentIdentity.DirectoryServerClient, module);
                     break;
-                case CommandCenter.API.Enums.ModuleType.A4s:
+                case CommandCenter.API.Enums.ModuleType.A4S:
                     ModulesHelper.SaveA4sChanges(projectId, CurrentIdentity.DSUserId, CurrentIdentity.Context, CurrentIdentity.DirectoryServerClient, module);
                     break;
             }
