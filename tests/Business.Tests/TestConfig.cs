@@ -2,6 +2,10 @@ using System;
 using System.Configuration;
 using System.Reflection;
 
+// The e-mail server's start (EmailServerTests) puts the central configuration in place of the settings that the
+// senders' tests read (SurveyEngine_Url): the classes run one after another, and Use() gives the settings back.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Business.Tests
 {
     /// <summary>
@@ -22,6 +26,7 @@ namespace Business.Tests
 
         internal static void Use()
         {
+            Evsano.Framework.Configuration.ConfigManager.ApplicationConfig = new Evsano.Framework.Configuration.ApplicationConfiguration();
         }
     }
 }
