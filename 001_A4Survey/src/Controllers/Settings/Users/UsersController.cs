@@ -29,6 +29,7 @@ using A4Survey.Areas.Settings.Models;
 using Torrira.Diagnostic;
 using Permission = Evsano.Data.Security.DTO.PermissionDTO;
 using RoleDTO = Evsano.API.MultiMode.DTO.RoleDTO;
+using RoleModel = A4Survey.Areas.Project.Models.RoleModel;
 using Torrira.Util;
 using A4Survey.StateManagement;
 
@@ -227,10 +228,10 @@ namespace A4Survey.Controllers.Settings.Users
             DataContext.Current.Security.SetPermission(model.UserGroupId, Evsano.API.Enums.Security.ObjectTypes.Library, null, model.LibraryPermissions.Allowed, model.LibraryPermissions.Denied);
             DataContext.Current.Security.SetPermission(model.UserGroupId, Evsano.API.Enums.Security.ObjectTypes.Survey, null, model.SurveyPermissions.Allowed, model.SurveyPermissions.Denied);
             DataContext.Current.Security.SetPermission(model.UserGroupId, Evsano.API.Enums.Security.ObjectTypes.Report, null, model.ReportPermissions.Allowed, model.ReportPermissions.Denied);
-            DataContext.Current.Security.SetPermission(model.UserGroupId, Evsano.API.Enums.Security.ObjectTypes.Topline, null, model.ReportPermissions.Allowed, model.ReportPermissions.Denied);
-            DataContext.Current.Security.SetPermission(model.UserGroupId, Evsano.API.Enums.Security.ObjectTypes.User, null, model.PanelAllowed, model.PanelDenied);
-            DataContext.Current.Security.SetPermission(model.UserGroupId, Evsano.API.Enums.Security.ObjectTypes.AdvancedAnalyticsReport, null, model.AdvancedAnalyticsPermissions.Allowed, model.AdvancedAnalyticsPermissions.Denied);
-            var users = DataContext.Current.User.GetUsers(model.UserGroupId);
+            DataContext.Current.Security.SetPermission(model.UserGroupId, Evsano.API.Enums.Security.ObjectTypes.Report, null, model.ReportPermissions.Allowed, model.ReportPermissions.Denied);
+            DataContext.Current.Security.SetPermission(model.UserGroupId, Evsano.API.Enums.Security.ObjectTypes.Panel, null, model.PanelAllowed, model.PanelDenied);
+            DataContext.Current.Security.SetPermission(model.UserGroupId, Evsano.API.Enums.Security.ObjectTypes.AdvancedAnalytics, null, model.AdvancedAnalyticsPermissions.Allowed, model.AdvancedAnalyticsPermissions.Denied);
+            var users = DataContext.Current.User.GetUsers(model.UserGroupId, false, false, false);
             foreach (var userId in users.Select(x => x.Id))
             {
                 PermissionCache.ClearUserPermissions(userId);
@@ -255,7 +256,7 @@ namespace A4Survey.Controllers.Settings.Users
             }
             else
             {
-                var saasFlag = DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.mfa.ToString(), false);
+                var saasFlag = DataContext.Current.Configuration.GetClientSetting(FeatureToggleKey.EnableMfa.ToString(), false);
                 if (!saasFlag)
                 {
                     ViewBag.CloseDialog = true;
@@ -972,7 +973,7 @@ namespace A4Survey.Controllers.Settings.Users
                 }
                 groupIdsToUpdate = groupIdsToUpdate.Union(permissions.Select(permission => permission.GroupId));
             }
-            foreach (var user in groupIdsToUpdate.SelectMany(groupId => DataContext.Current.User.GetUsers(groupId).Select(user => user.Id)))
+            foreach (var user in groupIdsToUpdate.SelectMany(groupId => DataContext.Current.User.GetUsers(groupId, false, false, false).Select(user => user.Id)))
             {
                 PermissionCache.ClearUserPermissions(user);
             }
