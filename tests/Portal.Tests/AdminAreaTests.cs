@@ -168,5 +168,21 @@ namespace Portal.Tests
             Assert.Equal(new[] { "Current.Attributes[0].Value", "Current.Email", "Current.Gender" }, ErrorsOf(true));
             Assert.Equal(new[] { "Current.Attributes[0].Value", "Current.Gender" }, ErrorsOf(false));
         }
+
+        // Job 14: permissions are changed only in the single or the multi-mode application; a session in neither
+        // may not change them, list every user or create users and groups.
+        [Fact]
+        public void UsersPageOutsideBothApplicationsOffersNoChanges()
+        {
+            var session = PortalTestContext.NewSession();
+            session.ApplicationMode = ApplicationMode.EvsanoSurvey;
+            var controller = Controller<A4Survey.Controllers.Settings.Users.UsersController>();
+
+            var view = Assert.IsType<ViewResult>(controller.Index());
+            foreach (var key in new[] { "CanModifyPermissions", "CanViewAllUsers", "CanCreateUsers", "CanCreateGroups" })
+            {
+                Assert.Equal(false, view.ViewData[key]);
+            }
+        }
     }
 }
