@@ -33,14 +33,14 @@ namespace A4Survey.Controllers.Project.Home
         #region Index
         public ActionResult Index()
         {
-            MultiModeContext.Current.Security.HasPermission(ObjectType.FeatureFramework, ObjectPermission.Read);
+            MultiModeContext.Current.Security.HasPermission(ObjectType.USM_CC_FEATURES, ObjectPermission.Read);
 
             ProjectsModel model = new ProjectsModel
             {
                 CanCreateProjects = MultiModeContext.Current.Security.HasPermission(ObjectType.Project,
                     ObjectPermission.Create),
 
-                HasPIIReadPermission = MultiModeContext.Current.Security.HasFeature(FeaturePermission.UPIIRead),
+                HasPIIReadPermission = MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_ReadPIIPerm),
                 CanAccessMarketSight = !string.IsNullOrWhiteSpace(Session.MarketSight.UserId),
                 MarketSightEnabled = !string.IsNullOrWhiteSpace(Session.MarketSight.AccountId),
                 ExpiringLicenseMessage = LicenseHelper.GetExpiringLicenseMessage()
@@ -69,7 +69,7 @@ namespace A4Survey.Controllers.Project.Home
                 model = new ProjectModel(MultiModeContext.Current.Project.GetProject(id));
             }
 
-            model.CanCreateA4SModule = A4Survey.StateManagement.Context.Current.Session.HasFlag(ApplicationMode.A4Survey);
+            model.CanCreateA4SModule = A4Survey.StateManagement.Context.Current.Session.HasFlag(ApplicationMode.A4S);
             model.CanCreateCAPIModule = systemSettings.CAPIEnabled;
             model.CanCreateProntoModule = systemSettings.ProntoEnabled;
             model.CanCreateManualModule = systemSettings.ManualEnabled;
@@ -323,7 +323,7 @@ namespace A4Survey.Controllers.Project.Home
                 }
             }
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetGridActionResult GetProjectStrata(int projectId, string selectedRows, DataTableParamsDTO tableParams)
@@ -787,7 +787,7 @@ namespace A4Survey.Controllers.Project.Home
 
             var variables = MultiModeContext.Current.Questionnaire.GetVariableNames(questionnaireId,
                 false,
-                OpenEndQuestionIncludeType.WordSummary,
+                OpenEndQuestionIncludeType.Yes,
                 QuestionSelectorType.All,
                 false,
                 false,
@@ -936,8 +936,8 @@ namespace A4Survey.Controllers.Project.Home
         #region Sample Management
         public ActionResult SampleInformation(int projectId)
         {
-            var sampleDistribution = MultiModeContext.Current.Project.GetSampleInformation(projectId, SampleInformationChartType.Distribution);
-            var sampleAvailability = MultiModeContext.Current.Project.GetSampleInformation(projectId, SampleInformationChartType.Availability);
+            var sampleDistribution = MultiModeContext.Current.Project.GetSampleInformation(projectId, SampleInformationChartType.SampleDistribution);
+            var sampleAvailability = MultiModeContext.Current.Project.GetSampleInformation(projectId, SampleInformationChartType.SampleAvailability);
             var projectCount = MultiModeContext.Current.Project.GetRespondentCount(projectId);
 
             SampleInformationModel model = new SampleInformationModel
@@ -954,17 +954,17 @@ namespace A4Survey.Controllers.Project.Home
         {
             var statisticsSampleInformationDTOs =
                 MultiModeContext.Current.Project.GetSampleInformation(projectId,
-                    SampleInformationChartType.Distribution);
+                    SampleInformationChartType.SampleDistribution);
 
             var chartSeriesData = GetGraphicalResults(statisticsSampleInformationDTOs);
             ChartData model = new ChartData
             {
-                Type = ChartType.BarVertical,
+                Type = ChartType.Column,
                 Series = new ChartSerie[]
                 {
                     new ChartSerie
                     {
-                        Type = ChartType.BarVertical,
+                        Type = ChartType.Column,
                         Name = Resources.Titles.SampleDistribution,
                         Data = chartSeriesData
                     }
@@ -977,17 +977,17 @@ namespace A4Survey.Controllers.Project.Home
         public JsonNetChartActionResult GetSampleInformationAvailabilityChartData(int projectId)
         {
             var statisticsSampleInformationDTOs =
-                MultiModeContext.Current.Project.GetSampleInformation(projectId, SampleInformationChartType.Availability);
+                MultiModeContext.Current.Project.GetSampleInformation(projectId, SampleInformationChartType.SampleAvailability);
 
             var chartSeriesData = GetGraphicalResults(statisticsSampleInformationDTOs);
             ChartData model = new ChartData
             {
-                Type = ChartType.BarVertical,
+                Type = ChartType.Column,
                 Series = new ChartSerie[]
                 {
                     new ChartSerie
                     {
-                        Type = ChartType.BarVertical,
+                        Type = ChartType.Column,
                         Name = Resources.Titles.SampleAvailability,
                         Data = chartSeriesData
                     }
@@ -1083,7 +1083,7 @@ namespace A4Survey.Controllers.Project.Home
         {
             var folders = MultiModeContext.Current.Project.GetFolders();
 
-            var rootFolder = folders.Where(x => x.ParentId == 0 && x.FolderType == FolderType.None).FirstOrDefault();
+            var rootFolder = folders.Where(x => x.ParentId == 0 && x.FolderType == 0).FirstOrDefault();
 
             if (rootFolder != null)
             {
@@ -1097,14 +1097,14 @@ namespace A4Survey.Controllers.Project.Home
         {
             MultiModeContext.Current.Project.StartFolder(folderId, applyProjectInsideFolder);
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult StopFolder(int folderId)
         {
             MultiModeContext.Current.Project.StopFolder(folderId);
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult DeleteFolders(IEnumerable<int> folderIds)
@@ -1114,7 +1114,7 @@ namespace A4Survey.Controllers.Project.Home
                 MultiModeContext.Current.Project.DeleteFolder(folderId);
             }
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult GetFolderModulesCount(int folderId)
@@ -1150,7 +1150,7 @@ namespace A4Survey.Controllers.Project.Home
                     item.WebSurveyId > 0 &&
                     DataContext.Current.Survey.SurveyExists(item.WebSurveyId) &&
                     DataContext.Current.Survey.GetSurveyStatus(item.WebSurveyId) != SurveyStatus.Deleted &&
-                        DataContext.Current.Security.HasPermission(Permissions.QuestionEditor, item.WebSurveyId, Session.User.Id);
+                        DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, item.WebSurveyId, Session.User.Id);
             }
 
             return new JsonNetGridActionResult(tableResult, true);
@@ -1160,28 +1160,28 @@ namespace A4Survey.Controllers.Project.Home
         {
             MultiModeContext.Current.Project.StartProject(projectId);
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult StartProjects(int[] projectIds)
         {
             MultiModeContext.Current.Project.StartProjects(projectIds);
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult StopProject(int projectId)
         {
             MultiModeContext.Current.Project.StopProject(projectId);
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult StopProjects(int[] projectIds)
         {
             MultiModeContext.Current.Project.StopProjects(projectIds);
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult DeleteProjects(int[] projectIds)
@@ -1191,7 +1191,7 @@ namespace A4Survey.Controllers.Project.Home
                 MultiModeContext.Current.Project.DeleteProject(projectId);
             }
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult GetStatisticsCAPIModulesForAutocomplete()
@@ -1237,14 +1237,14 @@ namespace A4Survey.Controllers.Project.Home
         {
             MultiModeContext.Current.Questionnaire.StartQuestionnaireFolder(folderId);
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult StopQuestionnaireFolder(int folderId)
         {
             MultiModeContext.Current.Questionnaire.StopQuestionnaireFolder(folderId);
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetGridActionResult GetQuestionnaires(DataTableParamsDTO tableParams, int folderId)
@@ -1256,21 +1256,21 @@ namespace A4Survey.Controllers.Project.Home
         {
             MultiModeContext.Current.Questionnaire.StartQuestionnaire(questionnaireId);
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult StopQuestionnaire(int questionnaireId)
         {
             MultiModeContext.Current.Questionnaire.StopQuestionnaire(questionnaireId);
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult LockQuestionnaire(int questionnaireId)
         {
             DataContext.Current.QuestionnaireManager.LockQuestionnaire(questionnaireId);
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult UnlockQuestionnaire(int questionnaireId)
@@ -1278,7 +1278,7 @@ namespace A4Survey.Controllers.Project.Home
             DataContext.Current.QuestionnaireManager.UnlockQuestionnaire(questionnaireId);
 
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult DeleteQuestionnaires(IEnumerable<int> questionnaireIds)
@@ -1288,7 +1288,7 @@ namespace A4Survey.Controllers.Project.Home
                 DataContext.Current.QuestionnaireManager.DeleteQuestionnaire(questionnaireId);
             }
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public ActionResult DownloadQuestionnaire(int questionnaireId)
@@ -1340,7 +1340,7 @@ namespace A4Survey.Controllers.Project.Home
                 DataContext.Current.QuestionnaireManager.DeleteIncludeFile(questionnaireId, filename);
             }
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult GetAssosicatedProjects(DataTableParamsDTO tableParams, int questionnaireId)
@@ -1422,7 +1422,7 @@ namespace A4Survey.Controllers.Project.Home
                 throw new ApplicationException(ex.Message);
             }
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
         #endregion
         #region Changes
@@ -1442,7 +1442,7 @@ namespace A4Survey.Controllers.Project.Home
                 MultiModeContext.Current.Questionnaire.CommitChanges(questionnaireId, changeIds);
             }
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult DiscardQuestionnaireChanges(int questionnaireId, int[] changeIds)
@@ -1459,7 +1459,7 @@ namespace A4Survey.Controllers.Project.Home
                 throw new ApplicationException(ex.Message);
             }
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
 
         public JsonNetActionResult UndiscardQuestionnaireChanges(int questionnaireId, int[] changeIds)
@@ -1476,7 +1476,7 @@ namespace A4Survey.Controllers.Project.Home
                 throw new ApplicationException(ex.Message);
             }
 
-            return new JsonNetSuccessActionResult();
+            return new JsonNetSuccessActionResult(string.Empty);
         }
         #endregion
         #endregion
@@ -1544,13 +1544,13 @@ namespace A4Survey.Controllers.Project.Home
 
             if (questionnaireId > 0)
             {
-                variables = MultiModeContext.Current.Questionnaire.GetVariableNames(questionnaireId, includeSystemVariables, OpenEndQuestionIncludeType.WordSummary, QuestionSelectorType.All, false, false, 0, false, DtsTypes.None);
+                variables = MultiModeContext.Current.Questionnaire.GetVariableNames(questionnaireId, includeSystemVariables, OpenEndQuestionIncludeType.Yes, QuestionSelectorType.All, false, false, 0, false, DtsTypes.None);
             }
             else if (useDefaultQuestionnaire || questionnaireId == 0)
             {
                 var project = MultiModeContext.Current.Project.GetProject(projectId);
 
-                variables = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, includeSystemVariables, OpenEndQuestionIncludeType.WordSummary, QuestionSelectorType.All, false, false, 0, false, DtsTypes.None);
+                variables = MultiModeContext.Current.Questionnaire.GetVariableNames(project.DefaultQuestionnaireId, includeSystemVariables, OpenEndQuestionIncludeType.Yes, QuestionSelectorType.All, false, false, 0, false, DtsTypes.None);
             }
 
             if (includeSystemVariables)
