@@ -9,7 +9,7 @@ namespace Portal.Tests
 {
     // A screen of the portal as the running portal renders it: the view engine of its start finds the page
     // by area and controller among the compiled views, runs the area's _ViewStart, and the page's layout.
-    public class ViewTests
+    public class ViewTests : IDisposable
     {
         static ViewTests()
         {
@@ -163,6 +163,41 @@ namespace Portal.Tests
             Assert.Contains(Resources.Labels.CreatePanel + "</a>", html);
             Assert.DoesNotContain("main-header", html);
             Assert.EndsWith("</html>\r\n", html);
+        }
+
+        public void Dispose()
+        {
+            Evsano.Framework.StateManagement.ApplicationCache.Initialize(null);
+        }
+
+        class Client : Torrira.StateManagement.IContextInfoProvider { public int ClientId => 3; public int UserId => 0; }
+
+        // The Reporting area's main page for a Command Center user (9) whose features, cached as the security facade
+        // caches them (so no request leaves), allow the project reports: the area header names the section and the
+        // page; the New menu offers only the report types the model allows.
+        [Fact]
+        public void ReportingPageHeaderNamesTheSectionAndThePage()
+        {
+            var state = new Torrira.StateManagement.InMemoryCacheProvider();
+            var session = new Torrira.StateManagement.InMemoryCacheProvider();
+            A4Survey.StateManagement.Context.Initialize(state, session);
+            Evsano.Data.MultiModeContext.Initialize(state, new Client(), session, "A4Survey");
+            Evsano.Framework.StateManagement.ApplicationCache.Initialize(new Torrira.StateManagement.InMemoryCacheProvider());
+            var user = A4Survey.StateManagement.Context.Current.Session;
+            user.ClientId = 3;
+            user.ApplicationMode = Evsano.Framework.ApplicationMode.CommandCenterActive;
+            user.CommandCenterUser.Id = 9;
+            var reporting = new Evsano.API.MultiMode.DTO.Permission { Name = Evsano.API.MultiMode.FeaturePermission.USM_CC_USE_REPORTING.ToString(), Value = 1 };
+            var features = new Evsano.API.MultiMode.DTO.PermissionObject { Id = 0, Name = Evsano.API.MultiMode.ObjectType.USM_CC_FEATURES.ToString(), Permissions = new System.Collections.Generic.List<Evsano.API.MultiMode.DTO.Permission> { reporting } };
+            Evsano.Framework.StateManagement.ApplicationCache.SetValue("UserMultiModePermissions_9",
+                new Evsano.API.MultiMode.DTO.UserPermissions { PermissionObjects = new System.Collections.Generic.List<Evsano.API.MultiMode.DTO.PermissionObject> { features } });
+
+            string html = Render("Reporting", "Project", "Index", new A4Survey.Areas.Reporting.Models.ReportsModel { CanCreateReports = true, HasAccessToCrossTab = true });
+            Assert.StartsWith("<!DOCTYPE html>", html);
+            Assert.Contains("<h2>" + Resources.Pages.ResourceManager.GetString("Reporting") + "</h2>", html);
+            Assert.Contains("<h2>" + Resources.Pages.ResourceManager.GetString("Reporting_Project_Index") + "</h2></div>", html);
+            Assert.Contains("<li ReportType=\"CrossTab\" cssClass=\"h-newReport\">", html);
+            Assert.Contains("<li ReportType=\"CallResult\" class=\"hidden\"", html);
         }
     }
 }
