@@ -15,13 +15,14 @@ using Resources;
 using A4Survey;
 using A4Survey.Filters;
 using A4Survey.Helpers;
+using A4Survey.Models;
 using A4Survey.Results;
 
 namespace TelvoTia.Controllers.Home
 {
     [EvsanoSurveyFilter]
     [SessionState(System.Web.SessionState.SessionStateBehavior.ReadOnly)]
-    public class ThemeController : Controller
+    public class ThemeController : A4Survey.Controllers.Controller
     {
         public ActionResult Editor(int themeId, int? surveyId = null)
         {
@@ -38,7 +39,7 @@ namespace TelvoTia.Controllers.Home
 
         public ActionResult GetPreviewSurveys()
         {
-            var result = DataContext.Current.Survey.GetSurveysForAutoComplete(Session.User.Id, includeAllSurveys: true)
+            var result = DataContext.Current.Survey.GetSurveysForAutoComplete(Session.User.Id, useS2: true)
                 .Select(t => new ThemeSurveyDTO
                 {
                     Id = t.Value,
@@ -79,7 +80,7 @@ namespace TelvoTia.Controllers.Home
 
         public ActionResult GetThemes()
         {
-            var result = DataContext.Current.Theme.GetLibraryThemes()
+            var result = DataContext.Current.Theme.GetLibraryThemes(useS2: true)
                 .Select(t =>
                 {
                     ThemeDTO theme = DataContext.Current.Theme.GetThemeForEditor(t.Id);
@@ -101,7 +102,7 @@ namespace TelvoTia.Controllers.Home
 
         public ActionResult GetCarouselToggleEnableStatus()
         {
-            var carouselFeatureToggled = DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.TelvoTia_ThemeEditor_EnableCarousel.ToString());
+            var carouselFeatureToggled = DataContext.Current.Configuration.GetClientSetting<bool>(FeatureToggleKey.EnableCarrousel.ToString());
 
             return new JsonNetActionResult(carouselFeatureToggled);
         }
