@@ -184,5 +184,24 @@ namespace Portal.Tests
                 Assert.Equal(false, view.ViewData[key]);
             }
         }
+
+        // Job 19: an upload the gallery cannot store goes back to the item editor with the reason, keeping what was
+        // entered so that it can be sent again.
+        [Fact]
+        public void GalleryUploadThatFailsReturnsToTheEditorWithWhatWasEntered()
+        {
+            PortalTestContext.NewSession();
+            var controller = Controller<A4Survey.Controllers.Library.MultimediaGalleryController>();
+
+            var result = controller.UploadNewMedia("Logo", "Blue logo", 3, 1, "Local", addNew: true);
+            Assert.Equal("ItemEditor", result.RouteValues["action"]);
+            Assert.Equal(0, result.RouteValues["fileId"]);
+            Assert.Equal("Logo", result.RouteValues["name"]);
+            Assert.Equal("Blue logo", result.RouteValues["description"]);
+            Assert.Equal(3, result.RouteValues["categoryId"]);
+            Assert.Equal(true, result.RouteValues["addNew"]);
+            Assert.False(string.IsNullOrEmpty((string)result.RouteValues["errorMessage"]));
+            Assert.False(result.RouteValues.ContainsKey("confirmMessage"));
+        }
     }
 }
