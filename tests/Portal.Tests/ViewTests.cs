@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
@@ -172,11 +173,9 @@ namespace Portal.Tests
 
         class Client : Torrira.StateManagement.IContextInfoProvider { public int ClientId => 3; public int UserId => 0; }
 
-        // The Reporting area's main page for a Command Center user (9) whose features, cached as the security facade
-        // caches them (so no request leaves), allow the project reports: the area header names the section and the
-        // page; the New menu offers only the report types the model allows.
-        [Fact]
-        public void ReportingPageHeaderNamesTheSectionAndThePage()
+        // A Command Center user (9) signed in to the portal, with the features the command center gives and its system
+        // settings, cached as the security and system facades cache them (so no request leaves).
+        static void CommandCenterUser(params Evsano.API.MultiMode.FeaturePermission[] granted)
         {
             var state = new Torrira.StateManagement.InMemoryCacheProvider();
             var session = new Torrira.StateManagement.InMemoryCacheProvider();
@@ -187,10 +186,19 @@ namespace Portal.Tests
             user.ClientId = 3;
             user.ApplicationMode = Evsano.Framework.ApplicationMode.CommandCenterActive;
             user.CommandCenterUser.Id = 9;
-            var reporting = new Evsano.API.MultiMode.DTO.Permission { Name = Evsano.API.MultiMode.FeaturePermission.USM_CC_USE_REPORTING.ToString(), Value = 1 };
-            var features = new Evsano.API.MultiMode.DTO.PermissionObject { Id = 0, Name = Evsano.API.MultiMode.ObjectType.USM_CC_FEATURES.ToString(), Permissions = new System.Collections.Generic.List<Evsano.API.MultiMode.DTO.Permission> { reporting } };
+            var features = new Evsano.API.MultiMode.DTO.PermissionObject { Id = 0, Name = Evsano.API.MultiMode.ObjectType.USM_CC_FEATURES.ToString(),
+                Permissions = granted.Select(f => new Evsano.API.MultiMode.DTO.Permission { Name = f.ToString(), Value = 1 }).ToList() };
             Evsano.Framework.StateManagement.ApplicationCache.SetValue("UserMultiModePermissions_9",
                 new Evsano.API.MultiMode.DTO.UserPermissions { PermissionObjects = new System.Collections.Generic.List<Evsano.API.MultiMode.DTO.PermissionObject> { features } });
+            Evsano.Framework.StateManagement.ApplicationCache.SetValue("MultiModeSystemSettings", new Evsano.API.MultiMode.DTO.SystemSettingsDTO());
+        }
+
+        // The Reporting area's main page for a user whose features allow the project reports: the area header names
+        // the section and the page; the New menu offers only the report types the model allows.
+        [Fact]
+        public void ReportingPageHeaderNamesTheSectionAndThePage()
+        {
+            CommandCenterUser(Evsano.API.MultiMode.FeaturePermission.USM_CC_USE_REPORTING);
 
             string html = Render("Reporting", "Project", "Index", new A4Survey.Areas.Reporting.Models.ReportsModel { CanCreateReports = true, HasAccessToCrossTab = true });
             Assert.StartsWith("<!DOCTYPE html>", html);
@@ -198,6 +206,19 @@ namespace Portal.Tests
             Assert.Contains("<h2>" + Resources.Pages.ResourceManager.GetString("Reporting_Project_Index") + "</h2></div>", html);
             Assert.Contains("<li ReportType=\"CrossTab\" cssClass=\"h-newReport\">", html);
             Assert.Contains("<li ReportType=\"CallResult\" class=\"hidden\"", html);
+        }
+
+        // The Project area's main page outside a project: the project header (with the route's controller and action
+        // for the page's scripts, and no project) names the area and the page.
+        [Fact]
+        public void ProjectPageHeaderCarriesThePageForItsScripts()
+        {
+            CommandCenterUser();
+            string html = Render("Project", "Tasks", "Index", new A4Survey.Areas.Project.Models.TaskLogModel());
+            Assert.Contains("<div id=\"survey-block\" data-controller=\"Tasks\" data-action=\"Index\" data-projectid=\"0\">", html);
+            Assert.Contains("<h2>" + Resources.Pages.ResourceManager.GetString("Project_Tasks_Index") + "</h2></div>", html);
+            Assert.DoesNotContain("project-data", html);
+            Assert.EndsWith("</html>\r\n", html);
         }
     }
 }
