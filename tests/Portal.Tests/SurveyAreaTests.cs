@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel.DataAnnotations;
+using System.Globalization;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
@@ -151,6 +153,63 @@ namespace Portal.Tests
             Assert.True(drillDown.DisplayOpenEndColumn);
             Assert.False(drillDown.DisplayOpenEndDisplayWhenColumn);
             Assert.True(drillDown.DisplayAvailableChoiceColumn);
+        }
+
+        // Job 22: a folder posted without a name is bound as MVC binds the form, not created, and the dialog stays
+        // open on the name error.
+        [Fact]
+        public void AFolderWithoutANameIsNotCreated()
+        {
+            var controller = new A4Survey.Controllers.Survey.Home.HomeController();
+            controller.ControllerContext = new ControllerContext(new Web(), new RouteData(), controller);
+            var binding = new ModelBindingContext
+            {
+                ModelMetadata = ModelMetadataProviders.Current.GetMetadataForType(null, typeof(SurveyFolderModel)),
+                ModelState = controller.ModelState,
+                ValueProvider = new NameValueCollectionValueProvider(new NameValueCollection { { "ParentId", "4" }, { "Name", "" } }, CultureInfo.InvariantCulture)
+            };
+            var folder = (SurveyFolderModel)new DefaultModelBinder().BindModel(controller.ControllerContext, binding);
+
+            var result = (ViewResult)controller.CreateFolder(folder);
+
+            Assert.Same(folder, result.Model);
+            Assert.Equal(4, folder.ParentId);
+            Assert.Single(controller.ModelState["Name"].Errors);
+            Assert.Null(controller.ViewBag.CloseDialog);
+        }
+
+        // Job 26: a strata file is read back by its bare file name only; any other name gets 404 and no file.
+        [Fact]
+        public void StrataFileRefusesANameWithAPath()
+        {
+            var controller = new A4Survey.Controllers.Survey.Quotas.QuotasController();
+            var web = new Web();
+            controller.ControllerContext = new ControllerContext(web, new RouteData(), controller);
+
+            foreach (var name in new[] { "../Web.config", "..", " " })
+            {
+                web.Response.StatusCode = 200;
+                controller.GetStrataFile(12, name);
+                Assert.Equal(404, web.Response.StatusCode);
+                Assert.Null(web.Response.ContentType);
+            }
+        }
+
+        // Job 28: texts go to the translation service in requests within its size limit (50000 characters by
+        // default), each text counted once per target language; empty texts keep their place; a text too big for
+        // a request of its own is refused.
+        [Fact]
+        public void AutoTranslationSplitsTextsIntoRequestsWithinTheLimit()
+        {
+            string a = new string('a', 20000), b = new string('b', 20000);
+            var chunks = TelvoTia.Helpers.AzureTranslationHelpers.GetChunkedDocument(new[] { a, null, b, "c" }, new[] { "fr" }).ToList();
+            Assert.Equal(new[] { new[] { a, null, b, "c" } }, chunks.Select(c => c.ToArray()));
+
+            chunks = TelvoTia.Helpers.AzureTranslationHelpers.GetChunkedDocument(new[] { a, null, b, "c" }, new[] { "fr", "es" }).ToList();
+            Assert.Equal(new[] { new[] { a, null }, new[] { b, "c" } }, chunks.Select(c => c.ToArray()));
+
+            Assert.Throws<MaximumRequestSizeExceededException>(() =>
+                TelvoTia.Helpers.AzureTranslationHelpers.GetChunkedDocument(new[] { new string('d', 30000) }, new[] { "fr", "es" }).ToList());
         }
     }
 }
