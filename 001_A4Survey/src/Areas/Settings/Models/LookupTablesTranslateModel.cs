@@ -23,7 +23,7 @@ namespace A4Survey.Areas.Settings.Models
                 .Select(language => new SelectListItem { Text = language.Label, Value = language.Value });
             // The first ToArray materialises the DTOs before projecting, so the SelectListItems
             // are built in memory rather than inside the query.
-            LookupTables = DataContext.Current.LookupTables.GetLookupTableDTOs()
+            LookupTables = DataContext.Current.LookupTables.GetLookupTables()
                 .ToArray()
                 .Select(lt => new SelectListItem { Text = lt.Name, Value = lt.Id.ToString() })
                 .ToArray();

@@ -429,7 +429,7 @@ namespace A4Survey.Areas.Settings.Models
         public PhoneTemplateVariableModel()
         {
             Digits = "";
-            ObjectState = ObjectState.Created;
+            ObjectState = ObjectState.New;
         }
 
         /// <summary>
@@ -461,9 +461,9 @@ namespace A4Survey.Areas.Settings.Models
             ZalviZo = dto.ZalviZo;
 
             // A new template (Id 0 or less) is always editable; an existing one is read-only
-            // without Manage permission. This must run before rules and variables are built, as
+            // without Modify permission. This must run before rules and variables are built, as
             // they copy IsReadOnly.
-            IsReadOnly = dto.Id > 0 && !MultiModeContext.Current.Security.HasPermission(Id, ObjectType.PhoneTemplate, ObjectPermission.Manage);
+            IsReadOnly = dto.Id > 0 && !MultiModeContext.Current.Security.HasPermission(Id, ObjectType.PhoneTemplate, ObjectPermission.Modify);
 
             Rules = new List<PhoneTemplateRuleModel>();
 
@@ -647,7 +647,7 @@ namespace A4Survey.Areas.Settings.Models
             // treated as the default rule.
             IsDefault = string.CompareOrdinal(Name, "Default") == 0;
             // Permission is checked against the owning template, not the rule.
-            IsReadOnly = !Evsano.Data.MultiModeContext.Current.Security.HasPermission(PhoneTemplateId, ObjectType.PhoneTemplate, ObjectPermission.Manage);
+            IsReadOnly = !Evsano.Data.MultiModeContext.Current.Security.HasPermission(PhoneTemplateId, ObjectType.PhoneTemplate, ObjectPermission.Modify);
 
             // dto.Variables must not be null. Variables with empty digits are skipped, e.g. $1
             // with "2" and $2 with "" give "$1 : 2 |". VariablesSummary stays null when nothing is
