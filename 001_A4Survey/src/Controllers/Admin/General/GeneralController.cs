@@ -30,6 +30,7 @@ using Torrira.SAT.BLL.DataServices;
 using Torrira.SAT.DAL.UnitOfWork;
 using Torrira.Util;
 using IUnitOfWork = Evsano.API.SAT.IUnitOfWork;
+using EFUnitOfWork = Torrira.SAT.DAL.UnitOfWork.EFUnitOfWork;
 
 namespace A4Survey.Controllers.Admin.General
 {
@@ -362,7 +363,7 @@ namespace A4Survey.Controllers.Admin.General
                     partitionCsb.DataSource = client.OperatingDatabaseServer.ServerName;
                     partitionCsb.InitialCatalog = model.DatabaseName;
                     partitionCsb.Password = model.DatabasePassword;
-                    partitionCsb.UserID = AcuityDbTypes.SourceContributionPartition.ToString() + model.SourceClientId.ToString();
+                    partitionCsb.UserID = AcuityDbTypes.SAT.ToString() + model.SourceClientId.ToString();
 
                     // Create TEST unit of work
                     preTestEnvironmentUnitOfWork = new EFUnitOfWork(partitionCsb.ToString());
@@ -400,7 +401,7 @@ namespace A4Survey.Controllers.Admin.General
 
                             // import the data from the TEST DB using the LIVE DB SP's.
                             QuestionnaireDataService qds = new QuestionnaireDataService(questionnaireContext, Session.User.Id);
-                            qds.Import(dataTable, QuestionnaireImportMode.Questionnaire);
+                            qds.Import(dataTable, QuestionnaireImportMode.Overwrite);
                         }
                         #endregion
                         #endregion
@@ -440,7 +441,7 @@ namespace A4Survey.Controllers.Admin.General
 
         public JsonNetActionResult GetAllSurveys(int clientId, string databaseName)
         {
-            IUnitOfWork originalUnit = new EFUnitOfWork(DataContext.Config.GetClientDBConnectionString(clientId, AcuityDbTypes.SourceContributionPartition, databaseName));
+            IUnitOfWork originalUnit = new EFUnitOfWork(DataContext.Config.GetClientDBConnectionString(clientId, AcuityDbTypes.SAT, databaseName));
             ContextProvider.SetTestEnvironment(originalUnit);
             try
             {
@@ -467,7 +468,7 @@ namespace A4Survey.Controllers.Admin.General
 
         public JsonNetActionResult ExportSurvey(int clientId, int surveyId, string databaseName)
         {
-            string connectionStringClient = DataContext.Config.GetClientDBConnectionString(clientId, AcuityDbTypes.SourceContributionPartition, databaseName);
+            string connectionStringClient = DataContext.Config.GetClientDBConnectionString(clientId, AcuityDbTypes.SAT, databaseName);
             Session.ClientId = clientId;
             string connectionStringProject = DataContext.Config.GetProjectDatabaseConnectionString(clientId, surveyId, databaseName);
             EFDataManager.InitializeConnectionStrings(connectionStringClient, connectionStringProject);
