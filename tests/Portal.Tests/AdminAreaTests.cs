@@ -138,21 +138,25 @@ namespace Portal.Tests
         }
 
         // Job 53: a panelist posted to the editor is checked as the panel requires (e-mail, gender, a required
-        // attribute); without access to personal data the private e-mail is not asked for.
+        // attribute); without access to personal data the private e-mail is not asked for; a malformed e-mail is
+        // refused even when not required, and the phone is checked only once the e-mail passes.
         [Fact]
         public void PanelistEditorAsksWhatThePanelRequires()
         {
             PortalTestContext.NewSession();
-            string[] ErrorsOf(bool personalData)
+            string[] ErrorsOf(bool personalData, string required = "Email, Gender", string email = null, string phone = null)
             {
                 var controller = Controller<PortalTestContext.PortalController>();
                 var form = new System.Collections.Specialized.NameValueCollection
                 {
-                    { "Current.RequiredFields", "Email, Gender" },
+                    { "Current.RequiredFields", required },
                     { "Current.HasAccessToPersonalData", personalData ? "true" : "false" },
                     { "Current.FirstName", "Ana" },
+                    { "Current.Email", email },
+                    { "Current.Phone", phone },
                     { "Current.Attributes[0].AttributeDefinitionId", "5" },
                     { "Current.Attributes[0].IsRequired", "true" },
+                    { "Current.Attributes[0].Value", required == "None" ? "North" : null },
                 };
                 var binding = new ModelBindingContext
                 {
@@ -167,6 +171,8 @@ namespace Portal.Tests
 
             Assert.Equal(new[] { "Current.Attributes[0].Value", "Current.Email", "Current.Gender" }, ErrorsOf(true));
             Assert.Equal(new[] { "Current.Attributes[0].Value", "Current.Gender" }, ErrorsOf(false));
+            Assert.Equal(new[] { "Current.Email" }, ErrorsOf(true, "None", "ana.example", "not a phone"));
+            Assert.Equal(new[] { "Current.Phone" }, ErrorsOf(true, "None", "ana@example.com", "not a phone"));
         }
 
         // Job 14: permissions are changed only in the single or the multi-mode application; a session in neither
