@@ -246,11 +246,16 @@ namespace A4Survey.Helpers
 		/// <summary>
 		/// Renders an actions dropdown; the whole group is hidden when visible is false or no
 		/// option is visible. enableMainButton, as the project questionnaires page names it (the
-		/// main button usable when one of its options is), is read as visible is.
+		/// main button usable when one of its options is), is read as visible is. htmlEncodeText, as the
+		/// project simulation page names it, writes the button's label HTML-encoded.
 		/// </summary>
-		public static MvcHtmlString RenderButtonDropDown(this HtmlHelper helper, IEnumerable<ButtonDropDownOptionModel> options, string label = null, string containerClasses = null, string style = null, bool visible = true, bool enableMainButton = true)
+		public static MvcHtmlString RenderButtonDropDown(this HtmlHelper helper, IEnumerable<ButtonDropDownOptionModel> options, string label = null, string containerClasses = null, string style = null, bool visible = true, bool enableMainButton = true, bool htmlEncodeText = false)
 		{
 			string buttonLabel = string.IsNullOrWhiteSpace(label) ? Labels.Actions : label;
+			if (htmlEncodeText)
+			{
+				buttonLabel = helper.Encode(buttonLabel);
+			}
 			StringBuilder sb = new StringBuilder();
 
 			sb.AppendFormat("<div class='button-group dropdown-container {0}' style='{1}'>\n", containerClasses, (visible && enableMainButton && options.Any(o => o.Visible)) ? "display:inline-block" : "display:none");
