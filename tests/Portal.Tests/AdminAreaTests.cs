@@ -209,5 +209,31 @@ namespace Portal.Tests
             Assert.False(string.IsNullOrEmpty((string)result.RouteValues["errorMessage"]));
             Assert.False(result.RouteValues.ContainsKey("confirmMessage"));
         }
+
+        // Job 10: the multi-mode contexts are for Command Center system administrators only, whatever the portal
+        // session's own rights.
+        [Fact]
+        public void ContextsNeedACommandCenterAdministrator()
+        {
+            var session = PortalTestContext.NewSession();
+            session.User.IsSysAdmin = true;
+            Assert.Throws<PermissionDeniedException>(() => Authorize(typeof(A4Survey.Controllers.Admin.General.MultiModeController), "ContextEditor"));
+            session.CommandCenterUser.IsSysAdmin = true;
+            Authorize(typeof(A4Survey.Controllers.Admin.General.MultiModeController), "ContextEditor");
+        }
+
+        // Job 18: a new e-mail template opens the library's template editor empty (id 0, no author yet).
+        [Fact]
+        public void NewEmailTemplateOpensAnEmptyEditor()
+        {
+            PortalTestContext.NewSession();
+            var controller = Controller<A4Survey.Controllers.Library.EmailTemplatesController>();
+
+            var view = Assert.IsType<PartialViewResult>(controller.TemplateEditor());
+            Assert.Equal("_TemplateEditor", view.ViewName);
+            var model = Assert.IsType<A4Survey.Areas.Library.Models.EmailTemplateEditorModel>(view.Model);
+            Assert.Equal(0, model.TemplateId);
+            Assert.Null(model.CreatedBy);
+        }
     }
 }
