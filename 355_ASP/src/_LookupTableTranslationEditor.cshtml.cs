@@ -11,7 +11,6 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using A4Survey.Areas.Settings.Models;
-    using A4Survey.Areas.Administration.Models;
     using A4Survey.Helpers; 
     
     /// <summary>

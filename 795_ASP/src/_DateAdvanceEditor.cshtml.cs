@@ -12,7 +12,6 @@ namespace ASP {
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
-    using WebMatrix.Data;
     
     
     #line 1 "..\..\Areas\Survey\Views\Questionnaire\AdvanceEditorsStructure\_DateAdvanceEditor.cshtml"
