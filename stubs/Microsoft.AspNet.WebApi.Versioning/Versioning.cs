@@ -126,6 +126,21 @@ namespace Microsoft.Web.Http.Versioning.Conventions
         private readonly List<IControllerConvention> conventions = new List<IControllerConvention>();
 
         public void Add(IControllerConvention convention) => conventions.Add(convention);
+
+        /// <summary>The versions the conventions give a controller (each applied until one says it applied).</summary>
+        public IList<ApiVersion> ApiVersionsOf(HttpControllerDescriptor controllerDescriptor)
+        {
+            var builder = new VersionsBuilder();
+            conventions.FirstOrDefault(convention => convention.Apply(builder, controllerDescriptor));
+            return builder.Versions;
+        }
+
+        private class VersionsBuilder : IControllerConventionBuilder
+        {
+            public readonly List<ApiVersion> Versions = new List<ApiVersion>();
+
+            public void HasApiVersion(ApiVersion apiVersion) => Versions.Add(apiVersion);
+        }
     }
 }
 
