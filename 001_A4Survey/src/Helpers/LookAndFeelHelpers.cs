@@ -7,7 +7,7 @@ namespace A4Survey.Helpers
     /// Reads a theme's texts for the look and feel editor models, as the survey engine's pages read them
     /// (the models call it by name, through a using static).
     /// </summary>
-    public static class LookAndFeelHelpers
+    public static partial class LookAndFeelHelpers
     {
         /// <summary>
         /// The theme's text for the item in the language; where the theme holds none and checkResourceTexts is set,
