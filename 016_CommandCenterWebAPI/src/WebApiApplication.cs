@@ -10,8 +10,9 @@ using System.Web.SessionState;
 namespace CommandCenter.WebAPI
 {
     /// <summary>
-    /// The Command Center Web API's start (Global.asax): its Web API routes and handlers, filters
-    /// and help-page route. CommandCenterConfig (the system Directory Server client and the data
+    /// The Command Center Web API's start (Global.asax): its help document (SwaggerConfig, first, as
+    /// the library's start would run it), its Web API routes and handlers, filters and help-page
+    /// route. CommandCenterConfig (the system Directory Server client and the data
     /// managers) is called here once it builds (see the project's left-out list); until then the
     /// Directory Server client is made when a request first needs it.
     /// </summary>
@@ -21,6 +22,7 @@ namespace CommandCenter.WebAPI
 
         protected void Application_Start()
         {
+            SwaggerConfig.Register();
             GlobalConfiguration.Configure(ConfigureWebApi);
             FilterConfig.RegisterGlobalMvcFilters(GlobalFilters.Filters);
             FilterConfig.RegisterGlobalHttpFilters(GlobalConfiguration.Configuration.Filters);
