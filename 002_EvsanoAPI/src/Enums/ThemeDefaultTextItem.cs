@@ -70,6 +70,11 @@ namespace Evsano.API.Enums
         DragDropFiles = 58,
         AcknowledgementButton = 59,
         SkipLink = 60,
+        // Texts the portal's theme converter names that no item of this version holds (new values).
+        StartText = 61,
+        HeaderImage = 62,
+        FooterImage = 63,
+        SURVEY_BACKGROUND = 64,
 
         /// <summary>
         /// Navigation bar items start at 200 so that per-page items can grow up to 199.

@@ -172,5 +172,12 @@ namespace Evsano.API.Enums
 		TableBorder = 80,
 		TextInput = 81,
 		TopTexts = 82,
+		// Elements the portal's theme converter names for settings and texts that no element of this version holds (new
+		// values): the start text, the page logo, the custom head, theme-wide settings (Default) and other texts (SURVEY).
+		Start = 83,
+		PageLogo = 84,
+		Head = 85,
+		Default = 86,
+		SURVEY = 87,
 	}
 }

@@ -109,7 +109,7 @@ namespace A4Survey.App_Start.Converters
             // translations of the others as they were.
             var language = Context.Current.Session.Language;
 
-            SetThemeText(th, appearance, ThemeDefaultTextItem.TitleText, ThemeElementType.Title.ToString(),
+            SetThemeText(th, appearance, ThemeDefaultTextItem.SurveyTitle, ThemeElementType.PageTitle.ToString(),
                 TEXT_PROPERTY,
                 language);
 
@@ -123,13 +123,13 @@ namespace A4Survey.App_Start.Converters
 
             // Progress Bar
             th.ProgressBarVisible =
-                IsVisible(appearance, ThemeElementType.Progress.ToString(), null);
+                IsVisible(appearance, ThemeElementType.ProgressBar.ToString(), null);
 
             // The first LOCATION definition of the progress element is the one used; later
             // duplicates are ignored.
             var progressBarlocationProp =
                 appearance.Definitions.FirstOrDefault(x =>
-                    x.Element == ThemeElementType.Progress.ToString() && x.Property == LOCATION);
+                    x.Element == ThemeElementType.ProgressBar.ToString() && x.Property == LOCATION);
             // A hidden bar always gets None, whatever location was sent. A visible bar defaults to
             // Top.
             th.ProgressBarLocation = !th.ProgressBarVisible
@@ -150,27 +150,27 @@ namespace A4Survey.App_Start.Converters
             // The flags are looked up with SHOW_TEXT or SHOW_PERCENTAGE as the element and the
             // progress element as parent, all with the VISIBLE property.
             th.ProgressBarShowLabel = IsVisible(appearance, SHOW_TEXT,
-                ThemeElementType.Progress.ToString());
+                ThemeElementType.ProgressBar.ToString());
             th.ProgressBarShowPercentage = IsVisible(appearance, SHOW_PERCENTAGE,
-                ThemeElementType.Progress.ToString());
+                ThemeElementType.ProgressBar.ToString());
 
-            SetThemeText(th, appearance, ThemeDefaultTextItem.ProgressText, ThemeElementType.Progress.ToString(),
+            SetThemeText(th, appearance, ThemeDefaultTextItem.Progress, ThemeElementType.ProgressBar.ToString(),
                 TEXT_PROPERTY,
                 language);
 
             // Navigation bar
             th.NavigationBarTopType =
-                GetButtonType(appearance, ThemeElementType.TopNavigationBar.ToString());
+                GetButtonType(appearance, ThemeElementType.NavigationBarTop.ToString());
             // Only the TYPE definition decides this; see GetButtonType for which values count as
             // images.
             th.NavigationBarBottomType =
-                GetButtonType(appearance, ThemeElementType.BottomNavigationBar.ToString());
+                GetButtonType(appearance, ThemeElementType.NavigationBarBottom.ToString());
 
             th.NavigationBarTopVisible =
-                IsVisible(appearance, ThemeElementType.TopNavigationBar.ToString(), null);
+                IsVisible(appearance, ThemeElementType.NavigationBarTop.ToString(), null);
 
             th.NavigationBarBottomVisible =
-                IsVisible(appearance, ThemeElementType.BottomNavigationBar.ToString(), null);
+                IsVisible(appearance, ThemeElementType.NavigationBarBottom.ToString(), null);
 
             // Buttons
             th.BackButtonVisible = th.NextButtonVisible = th.QuitButtonVisible = th.ClearButtonVisible = th.TerminateButtonVisible = true;
@@ -189,74 +189,74 @@ namespace A4Survey.App_Start.Converters
                 (byte)GetPosition(appearance, ThemeElementType.TerminateButton.ToString());
 
             // Button tooltips and texts
-            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopBackButtonText, ThemeElementType.BackButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.TopNavigationBar.ToString());
+            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopBackButton, ThemeElementType.BackButton.ToString(), TEXT_PROPERTY,
+                language, ThemeElementType.NavigationBarTop.ToString());
 
             // Texts and tooltips are looked up per bar through the parent argument. A button text
             // missing for one bar leaves that bar's stored text unchanged.
-            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopNextButtonText, ThemeElementType.NextButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.TopNavigationBar.ToString());
+            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopNextButton, ThemeElementType.NextButton.ToString(), TEXT_PROPERTY,
+                language, ThemeElementType.NavigationBarTop.ToString());
 
 
-            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopQuitButtonText, ThemeElementType.QuitButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.TopNavigationBar.ToString());
-            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopClearButtonText, ThemeElementType.ClearButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.TopNavigationBar.ToString());
-            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopTerminateButtonText, ThemeElementType.TerminateButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.TopNavigationBar.ToString());
+            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopQuitButton, ThemeElementType.QuitButton.ToString(), TEXT_PROPERTY,
+                language, ThemeElementType.NavigationBarTop.ToString());
+            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopClearButton, ThemeElementType.ClearButton.ToString(), TEXT_PROPERTY,
+                language, ThemeElementType.NavigationBarTop.ToString());
+            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopTerminateButton, ThemeElementType.TerminateButton.ToString(), TEXT_PROPERTY,
+                language, ThemeElementType.NavigationBarTop.ToString());
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopBackTooltip, ThemeElementType.BackButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.TopNavigationBar.ToString());
+                language, ThemeElementType.NavigationBarTop.ToString());
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopNextTooltip, ThemeElementType.NextButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.TopNavigationBar.ToString());
+                language, ThemeElementType.NavigationBarTop.ToString());
 
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopQuitTooltip, ThemeElementType.QuitButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.TopNavigationBar.ToString());
+                language, ThemeElementType.NavigationBarTop.ToString());
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopClearTooltip, ThemeElementType.ClearButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.TopNavigationBar.ToString());
+                language, ThemeElementType.NavigationBarTop.ToString());
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopTerminateTooltip, ThemeElementType.TerminateButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.TopNavigationBar.ToString());
+                language, ThemeElementType.NavigationBarTop.ToString());
 
             // --- BOTTOM
 
-            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomBackButtonText, ThemeElementType.BackButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.BottomNavigationBar.ToString());
+            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomBackButton, ThemeElementType.BackButton.ToString(), TEXT_PROPERTY,
+                language, ThemeElementType.NavigationBarBottom.ToString());
 
-            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomNextButtonText, ThemeElementType.NextButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.BottomNavigationBar.ToString());
+            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomNextButton, ThemeElementType.NextButton.ToString(), TEXT_PROPERTY,
+                language, ThemeElementType.NavigationBarBottom.ToString());
 
 
-            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomQuitButtonText, ThemeElementType.QuitButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.BottomNavigationBar.ToString());
-            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomClearButtonText, ThemeElementType.ClearButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.BottomNavigationBar.ToString());
-            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomTerminateButtonText, ThemeElementType.TerminateButton.ToString(), TEXT_PROPERTY,
-               language, ThemeElementType.BottomNavigationBar.ToString());
+            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomQuitButton, ThemeElementType.QuitButton.ToString(), TEXT_PROPERTY,
+                language, ThemeElementType.NavigationBarBottom.ToString());
+            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomClearButton, ThemeElementType.ClearButton.ToString(), TEXT_PROPERTY,
+                language, ThemeElementType.NavigationBarBottom.ToString());
+            SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomTerminateButton, ThemeElementType.TerminateButton.ToString(), TEXT_PROPERTY,
+               language, ThemeElementType.NavigationBarBottom.ToString());
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomBackTooltip, ThemeElementType.BackButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.BottomNavigationBar.ToString());
+                language, ThemeElementType.NavigationBarBottom.ToString());
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomNextTooltip, ThemeElementType.NextButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.BottomNavigationBar.ToString());
+                language, ThemeElementType.NavigationBarBottom.ToString());
 
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomQuitTooltip, ThemeElementType.QuitButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.BottomNavigationBar.ToString());
+                language, ThemeElementType.NavigationBarBottom.ToString());
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomClearTooltip, ThemeElementType.ClearButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.BottomNavigationBar.ToString());
+                language, ThemeElementType.NavigationBarBottom.ToString());
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomTerminateTooltip, ThemeElementType.TerminateButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.BottomNavigationBar.ToString());
+                language, ThemeElementType.NavigationBarBottom.ToString());
 
             // Custom inputs
             th.CustomInput = SetThemeBoolean(appearance,
-                ThemeElementType.StylableInput.ToString());
+                ThemeElementType.CustomInput.ToString());
 
-            // Radio buttons and check boxes follow the single StylableInput flag together; there
+            // Radio buttons and check boxes follow the single CustomInput flag together; there
             // is no separate setting for each.
-            th.RadioButton = th.CustomInput ? ThemeButtonType.Image : ThemeButtonType.HtmlInput;
-            th.CheckBoxButton = th.CustomInput ? ThemeButtonType.Image : ThemeButtonType.HtmlInput;
+            th.RadioButton = th.CustomInput ? ThemeButtonType.Image : ThemeButtonType.Button;
+            th.CheckBoxButton = th.CustomInput ? ThemeButtonType.Image : ThemeButtonType.Button;
 
             // Default Images
             SetThemeText(th, appearance, ThemeDefaultTextItem.HeaderImage, ThemeElementType.PageHeader.ToString(),
@@ -264,7 +264,7 @@ namespace A4Survey.App_Start.Converters
             // Image values are stored through the same text path as captions, per language.
             SetThemeText(th, appearance, ThemeDefaultTextItem.FooterImage, ThemeElementType.PageFooter.ToString(),
                 IMAGE_PROPERTY,language);
-            SetThemeText(th, appearance, ThemeDefaultTextItem.LogoImage, ThemeElementType.PageLogo.ToString(),
+            SetThemeText(th, appearance, ThemeDefaultTextItem.Logo, ThemeElementType.PageLogo.ToString(),
                 IMAGE_PROPERTY, language);
 
             // Tooltips are always switched on here, regardless of the definitions.
@@ -363,13 +363,13 @@ namespace A4Survey.App_Start.Converters
             var p = appearance.Definitions.FirstOrDefault(x =>
                 x.Element == element && x.Property == TYPE_PROPERTY);
             // Everything except "0" and "Button" counts as an image, including an empty string. A
-            // missing definition gives HtmlInput.
+            // missing definition gives Button.
             if (p != null && (p.Value != "0" && p.Value != "Button"))
             {
                 return ThemeButtonType.Image;
             }
 
-            return ThemeButtonType.HtmlInput;
+            return ThemeButtonType.Button;
         }
 
         /// <summary>
@@ -383,8 +383,8 @@ namespace A4Survey.App_Start.Converters
             // A button shows on a bar when a VISIBLE definition for it has that bar as parent and
             // is true. Example: true under the top bar only gives Top; true under both gives Both;
             // neither gives None.
-            bool isTop = IsVisible(appearance, element, ThemeElementType.TopNavigationBar.ToString());
-            bool isBottom = IsVisible(appearance, element, ThemeElementType.BottomNavigationBar.ToString());
+            bool isTop = IsVisible(appearance, element, ThemeElementType.NavigationBarTop.ToString());
+            bool isBottom = IsVisible(appearance, element, ThemeElementType.NavigationBarBottom.ToString());
             var position = ThemeElementDisplayPosition.None;
 
             if (isTop && isBottom)
@@ -538,8 +538,8 @@ namespace A4Survey.App_Start.Converters
                     if (elementType == ThemeElementType.BackButton || elementType == ThemeElementType.NextButton ||
                         elementType == ThemeElementType.QuitButton)
                     {
-                        AddConvertedProperty(properties, ThemeElementType.TopNavigationBar.ToString(), name, value);
-                        elementType = ThemeElementType.BottomNavigationBar;
+                        AddConvertedProperty(properties, ThemeElementType.NavigationBarTop.ToString(), name, value);
+                        elementType = ThemeElementType.NavigationBarBottom;
                     }
 
                     AddConvertedProperty(properties, elementType.ToString(), name, value);
@@ -678,27 +678,27 @@ namespace A4Survey.App_Start.Converters
                     case ThemeDefaultTextItem.StartText:
                         tet = ThemeElementType.Start;
                         break;
-                    case ThemeDefaultTextItem.TitleText:
-                        tet = ThemeElementType.Title;
+                    case ThemeDefaultTextItem.SurveyTitle:
+                        tet = ThemeElementType.PageTitle;
                         break;
-                    case ThemeDefaultTextItem.ProgressText:
-                        tet = ThemeElementType.Progress;
+                    case ThemeDefaultTextItem.Progress:
+                        tet = ThemeElementType.ProgressBar;
                         break;
-                    case ThemeDefaultTextItem.LogoImage:
+                    case ThemeDefaultTextItem.Logo:
                         tet = ThemeElementType.PageLogo;
                         break;
-                    case ThemeDefaultTextItem.CustomInputImage:
+                    case ThemeDefaultTextItem.CustomInput:
                         tet = ThemeElementType.CustomInput;
                         break;
-                    case ThemeDefaultTextItem.CheckBoxButtonImage:
+                    case ThemeDefaultTextItem.CheckBoxImage:
                         break;
                     case ThemeDefaultTextItem.RadioButtonImage:
                         break;
-                    case ThemeDefaultTextItem.NavigationBackText:
+                    case ThemeDefaultTextItem.BackButton:
                         break;
-                    case ThemeDefaultTextItem.NavigationNextText:
+                    case ThemeDefaultTextItem.NextButton:
                         break;
-                    case ThemeDefaultTextItem.NavigationQuitText:
+                    case ThemeDefaultTextItem.QuitButton:
                         break;
                 }
 
@@ -747,7 +747,7 @@ namespace A4Survey.App_Start.Converters
                 {
                     // START_QUESTION and END_QUESTION are sent as properties of the progress
                     // element with an empty parent.
-                    tp = new ThemePropertyDTO(ThemeElementType.Progress.ToString(), entry.Key, (string)entry.Value, string.Empty);
+                    tp = new ThemePropertyDTO(ThemeElementType.ProgressBar.ToString(), entry.Key, (string)entry.Value, string.Empty);
                 }
                 else if (entry.Key.EndsWith("ButtonVisible"))
                 {
@@ -769,7 +769,7 @@ namespace A4Survey.App_Start.Converters
                 var parent = string.Empty;
 
                 // The order matters because the tests use Contains and StartsWith. For example,
-                // "ProgressBarLocation" becomes Progress and "BackButtonDisplayPosition" becomes
+                // "ProgressBarLocation" becomes ProgressBar and "BackButtonDisplayPosition" becomes
                 // BackButton. A name matching none of them stays Default.
                 if (pi.Name.Contains(ThemeElementType.BackButton.ToString()))
                 {
@@ -783,9 +783,9 @@ namespace A4Survey.App_Start.Converters
                 {
                     type = ThemeElementType.NextButton;
                 }
-                else if (pi.Name.Contains(ThemeElementType.Progress.ToString()))
+                else if (pi.Name.Contains(ThemeElementType.ProgressBar.ToString()))
                 {
-                    type = ThemeElementType.Progress;
+                    type = ThemeElementType.ProgressBar;
                 }
                 else if (pi.Name.Contains(ThemeElementType.QuitButton.ToString()))
                 {
@@ -811,9 +811,9 @@ namespace A4Survey.App_Start.Converters
                 {
                     type = ThemeElementType.PageFooter;
                 }
-                else if (pi.Name.StartsWith(ThemeElementType.StylableInput.ToString()))
+                else if (pi.Name.StartsWith(ThemeElementType.CustomInput.ToString()))
                 {
-                    type = ThemeElementType.StylableInput;
+                    type = ThemeElementType.CustomInput;
                 }
 
                 // A value of exactly "Button" or "Image" marks the button type, whatever the
@@ -848,9 +848,9 @@ namespace A4Survey.App_Start.Converters
                 }
 
                 // Other "Visible" properties produce no definition; their state travels through
-                // the button-position keys instead. Progress is the exception, so
+                // the button-position keys instead. ProgressBar is the exception, so
                 // ProgressBarVisible reaches the editor.
-                if (!pi.Name.EndsWith("Visible") || type == ThemeElementType.Progress)
+                if (!pi.Name.EndsWith("Visible") || type == ThemeElementType.ProgressBar)
                 {
                     tp = new ThemePropertyDTO(type.ToString(), elementProperty, DecodeHtmlProperty(entry.Key, elementValue).ToString(), parent);
                 }
@@ -862,12 +862,12 @@ namespace A4Survey.App_Start.Converters
         {
             ThemePropertyDTO tp = null;
             var elementType = string.Empty;
-            var parent = ThemeElementType.BottomNavigationBar.ToString();
+            var parent = ThemeElementType.NavigationBarBottom.ToString();
             // Any key containing "Top" goes under the top bar; every other key defaults to the
             // bottom bar.
             if (key.Contains("Top") && key.EndsWith("ButtonVisible"))
             {
-                parent = ThemeElementType.TopNavigationBar.ToString();
+                parent = ThemeElementType.NavigationBarTop.ToString();
             }
 
             elementType = GetButtonElementType(key);
