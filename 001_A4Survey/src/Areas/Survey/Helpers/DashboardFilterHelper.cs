@@ -5,9 +5,7 @@ using Torrira.SAT.BLL;
 using Evsano.API.SAT;
 using Evsano.API.Enums;
 using Evsano.API.Logging;
-using System.Web.Http;
 using A4Survey.Filters;
-using System.Web.Http.Description;
 using A4Survey.Models;
 using Evsano.API.DTO.AdvancedAnalytics;
 using System.Net.Http;
@@ -59,9 +57,8 @@ namespace A4Survey.Areas.Survey.Helpers
             // Does nothing when there is no filter, no response filter or no conditions.
             if (filter?.ResponsesFilter?.Conditions != null)
             {
-                // One questionnaire context, without a transaction, serves all lookups and is
-                // disposed after the loop.
-                using (IQuestionnaireContext context = ContextProvider.GetQuestionnaireContext(clientId, surveyId, userId: userId, startTransaction: false))
+                // One questionnaire context serves all lookups and is disposed after the loop.
+                using (IQuestionnaireContext context = ContextProvider.GetQuestionnaireContext(clientId, surveyId, userId: userId))
                     foreach (var condition in filter.ResponsesFilter.Conditions)
                     {
                         // Resolves each condition's variable by name, overwriting any value

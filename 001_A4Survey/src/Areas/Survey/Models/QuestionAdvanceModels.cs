@@ -36,10 +36,10 @@ namespace A4Survey.Areas.Survey.Models
             var firstVariable = question.Variables.FirstOrDefault();
             if (firstVariable != null)
             {
-                // Only the first variable decides the type: VariableType value 1 maps to Float and
-                // anything else to Integer. With no variables, Type keeps the enum's default
-                // value.
-                Type = firstVariable.VariableType == 1 ? VariableType.Float : VariableType.Integer;
+                // Only the first variable decides the type: VariableType value 1 maps to Continuous
+                // (decimal values) and anything else to Discrete (whole values). With no variables,
+                // Type keeps the enum's default value.
+                Type = firstVariable.VariableType == 1 ? VariableType.Continuous : VariableType.Discrete;
             }
         }
 
@@ -269,7 +269,7 @@ namespace A4Survey.Areas.Survey.Models
             MaxFileSize = question.GetSetting<int>("MaxFileSize");
             AcceptedFileTypes = question.GetSetting<string>("AcceptedFileTypes");
 
-            CounterValue maxFileSizeLicensedValue = DataContext.Current.License.GetMaxValue(LicenseCounterType.FileUploadMaxSize);
+            CounterValue maxFileSizeLicensedValue = DataContext.Current.License.GetMaxValue(LicenseCounterType.MaxUploadFileSize);
             // 51200 is used only when the configuration has no "FileUploadMaxSize" entry.
             int maxFileSizeConfigureValue = ((IConfiguration)ConfigManager.ApplicationConfig).GetInt("FileUploadMaxSize", 51200);
             // The cap is the smaller of the configured value and the licensed value times 1024, so

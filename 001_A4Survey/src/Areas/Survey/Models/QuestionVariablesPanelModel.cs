@@ -48,7 +48,7 @@ namespace A4Survey.Areas.Survey.Models
                 foreach (QuestionVariablesPanelVariableItemModel item in Variables)
                 {
                     VariableColumn col = gw.FindColumnOfVariable(item.Variable);
-                    GridRow row = gw.FindRowOfVariable(item.Variable);
+                    VariableRow row = gw.FindRowOfVariable(item.Variable);
                     item.MinValue = col?.GetColumnTypeSettingValue<string>("MinValue");
                     item.MaxValue = col?.GetColumnTypeSettingValue<string>("MaxValue");
                 }
@@ -58,7 +58,7 @@ namespace A4Survey.Areas.Survey.Models
             {
                 // Precedence is computed, then open-end, then discrete, then date-time, then data
                 // type; an open-end discrete variable is shown as open-end.
-                if (variable.Variable.VariableTypeEnum == VariableType.ComputedVariable)
+                if (variable.Variable.VariableTypeEnum == VariableType.Computed)
                 {
                     variable.Type = Resources.Types.ComputedVariable;
                 }

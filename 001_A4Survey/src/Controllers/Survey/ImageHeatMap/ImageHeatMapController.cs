@@ -28,8 +28,8 @@ namespace A4Survey.Controllers.Survey.ImageHeatMap
 {
     [EvsanoSurveyFilter]
     [SurveyVersionFilter]
-    [FeatureToggleFilter(FeatureToggleKey.SurveyStatisticalAnalysis)]
-    [AdvancedAnalyticsAuthorizationFilter(AdvancedAnalytics.ImageHeatmap)]
+    [FeatureToggleFilter(FeatureToggleKey.Advanced_Analytics)]
+    [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ViewImageHeatMapDashboard)]
     public class ImageHeatMapController : Controller
     {
         #region Overview
@@ -93,9 +93,9 @@ namespace A4Survey.Controllers.Survey.ImageHeatMap
             {
                 SurveyId = surveyId,
                 SurveyIsActivated = survey.EvaluatedStatusEnum != SurveyStatus.Historical,
-                CanCreateDashboard = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ImageHeatmapCreateDashboard, Session.User.Id),
-                CanViewDashboard = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ImageHeatmapViewDashboard, Session.User.Id),
-                CanModifyStatus = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ImageHeatmapModifyStatus, Session.User.Id),
+                CanCreateDashboard = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.CreateImageHeatMapDashboard, Session.User.Id),
+                CanViewDashboard = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ViewImageHeatMapDashboard, Session.User.Id),
+                CanModifyStatus = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyImageHeatMapDashboard, Session.User.Id),
                 ImageHeatMapDashboardQuestionConfig = DataContext.Current.ImageHeatMapFacade.GetImageHeatMapDashboardConfiguration(Session.User.Id, surveyId),
                 Language = result.Language
             };

@@ -18,7 +18,7 @@ namespace A4Survey.Areas.Survey.Distribute.Models
         public EmailDistributionModel()
         { 
             AdvancedOptions = new EmailDistributionAdvancedOptionsDTO();
-            AvailableRecipientLists = DataContext.Current.Distribute.GetDistributionLists();
+            AvailableRecipientLists = DataContext.Current.Distribute.GetDistributionLists(ownerId: null);
             // Confirmation notifications go to nobody unless the form chooses recipients.
             NotificationRecipientType = EmailInvitationRecipientType.None;
         }

@@ -49,11 +49,11 @@ namespace A4Survey.Areas.Survey.Distribute.Models
 
         /// <summary>
         /// Each error is attached to its property name so the view shows it beside that field. A
-        /// Social pop-up skips all three checks.
+        /// Link pop-up skips all three checks.
         /// </summary>
         public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
         {
-            if (Type != DistributionPopUpType.Social)
+            if (Type != DistributionPopUpType.Link)
             {
                 if (Frequency == null)
                     yield return new ValidationResult(ErrorMessages.RequiredField, new[] { "Frequency" });

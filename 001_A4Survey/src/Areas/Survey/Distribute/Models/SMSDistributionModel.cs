@@ -22,7 +22,7 @@ namespace A4Survey.Areas.Survey.Distribute.Models
         { 
             MultimediaUrlLink = ConfigManager.ApplicationConfig.GetString("MultimediaVirtualPath");
             UseExclusionList = true;
-            AvailableRecipientLists = DataContext.Current.Distribute.GetDistributionLists();
+            AvailableRecipientLists = DataContext.Current.Distribute.GetDistributionLists(ownerId: null);
             NotificationRecipientType = EmailInvitationRecipientType.None;
         }
 
