@@ -177,5 +177,29 @@ namespace Portal.Tests
             Assert.Null(never.SurveyLastStopUser);
             Assert.Null(facade.GetSurveyLastStartDate(9, "Gone"));
         }
+
+        // Job 37: a module's theme goes back to the Command Center as an appearance whose elements carry the names the
+        // Command Center's appearance converter reads: the progress bar's settings and question range, and the navigation
+        // buttons' CSS under each bar's container. (The other way, ConvertToTheme, calls AntiXssEncoder, which Mono's
+        // System.Web lacks.)
+        [Fact]
+        public void ModuleThemeGoesBackToTheCommandCenterUnderItsElementNames()
+        {
+            PortalTestContext.NewSession();
+            var theme = new Torrira.SAT.DAL.Entities.Theme { ProgressBarVisible = true, ProgressBarLocation = ThemeElementDisplayPosition.Bottom };
+            theme.ThemeElementProperties.Add(new Torrira.SAT.DAL.Entities.ThemeElementProperty { ThemeElementType = (byte)ThemeElementType.BackButton, Name = "background-color", Value = "#336699" });
+            var values = new Dictionary<string, object> { { "START_QUESTION", "Q1" } };
+            var converter = new A4Survey.App_Start.Converters.ThemeConverter();
+
+            var appearance = converter.ConvertToAppearance(theme, "en");
+            var range = converter.ConvertToAppearance(values, new Dictionary<string, IDictionary<string, string>>(), new Dictionary<string, object>());
+
+            Assert.Contains(appearance.Definitions, d => d.Element == "ProgressBar" && d.Property == "VISIBLE" && d.Value == "True");
+            Assert.Contains(appearance.Definitions, d => d.Element == "ProgressBar" && d.Property == "LOCATION" && d.Value == "Bottom");
+            Assert.Equal(new[] { "NavigationBarBottomContainer", "NavigationBarTopContainer" }, appearance.CSS.Where(c => c.Property == "background-color").Select(c => c.Element).OrderBy(e => e));
+            var start = Assert.Single(range.Definitions);
+            Assert.Equal("ProgressBar", start.Element);
+            Assert.Equal("Q1", start.Value);
+        }
     }
 }

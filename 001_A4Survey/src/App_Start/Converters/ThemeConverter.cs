@@ -160,17 +160,17 @@ namespace A4Survey.App_Start.Converters
 
             // Navigation bar
             th.NavigationBarTopType =
-                GetButtonType(appearance, ThemeElementType.NavigationBarTop.ToString());
+                GetButtonType(appearance, ThemeElementType.NavigationBarTopContainer.ToString());
             // Only the TYPE definition decides this; see GetButtonType for which values count as
             // images.
             th.NavigationBarBottomType =
-                GetButtonType(appearance, ThemeElementType.NavigationBarBottom.ToString());
+                GetButtonType(appearance, ThemeElementType.NavigationBarBottomContainer.ToString());
 
             th.NavigationBarTopVisible =
-                IsVisible(appearance, ThemeElementType.NavigationBarTop.ToString(), null);
+                IsVisible(appearance, ThemeElementType.NavigationBarTopContainer.ToString(), null);
 
             th.NavigationBarBottomVisible =
-                IsVisible(appearance, ThemeElementType.NavigationBarBottom.ToString(), null);
+                IsVisible(appearance, ThemeElementType.NavigationBarBottomContainer.ToString(), null);
 
             // Buttons
             th.BackButtonVisible = th.NextButtonVisible = th.QuitButtonVisible = th.ClearButtonVisible = th.TerminateButtonVisible = true;
@@ -190,64 +190,64 @@ namespace A4Survey.App_Start.Converters
 
             // Button tooltips and texts
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopBackButton, ThemeElementType.BackButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.NavigationBarTop.ToString());
+                language, ThemeElementType.NavigationBarTopContainer.ToString());
 
             // Texts and tooltips are looked up per bar through the parent argument. A button text
             // missing for one bar leaves that bar's stored text unchanged.
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopNextButton, ThemeElementType.NextButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.NavigationBarTop.ToString());
+                language, ThemeElementType.NavigationBarTopContainer.ToString());
 
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopQuitButton, ThemeElementType.QuitButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.NavigationBarTop.ToString());
+                language, ThemeElementType.NavigationBarTopContainer.ToString());
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopClearButton, ThemeElementType.ClearButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.NavigationBarTop.ToString());
+                language, ThemeElementType.NavigationBarTopContainer.ToString());
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopTerminateButton, ThemeElementType.TerminateButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.NavigationBarTop.ToString());
+                language, ThemeElementType.NavigationBarTopContainer.ToString());
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopBackTooltip, ThemeElementType.BackButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.NavigationBarTop.ToString());
+                language, ThemeElementType.NavigationBarTopContainer.ToString());
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopNextTooltip, ThemeElementType.NextButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.NavigationBarTop.ToString());
+                language, ThemeElementType.NavigationBarTopContainer.ToString());
 
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopQuitTooltip, ThemeElementType.QuitButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.NavigationBarTop.ToString());
+                language, ThemeElementType.NavigationBarTopContainer.ToString());
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopClearTooltip, ThemeElementType.ClearButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.NavigationBarTop.ToString());
+                language, ThemeElementType.NavigationBarTopContainer.ToString());
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarTopTerminateTooltip, ThemeElementType.TerminateButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.NavigationBarTop.ToString());
+                language, ThemeElementType.NavigationBarTopContainer.ToString());
 
             // --- BOTTOM
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomBackButton, ThemeElementType.BackButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.NavigationBarBottom.ToString());
+                language, ThemeElementType.NavigationBarBottomContainer.ToString());
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomNextButton, ThemeElementType.NextButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.NavigationBarBottom.ToString());
+                language, ThemeElementType.NavigationBarBottomContainer.ToString());
 
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomQuitButton, ThemeElementType.QuitButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.NavigationBarBottom.ToString());
+                language, ThemeElementType.NavigationBarBottomContainer.ToString());
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomClearButton, ThemeElementType.ClearButton.ToString(), TEXT_PROPERTY,
-                language, ThemeElementType.NavigationBarBottom.ToString());
+                language, ThemeElementType.NavigationBarBottomContainer.ToString());
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomTerminateButton, ThemeElementType.TerminateButton.ToString(), TEXT_PROPERTY,
-               language, ThemeElementType.NavigationBarBottom.ToString());
+               language, ThemeElementType.NavigationBarBottomContainer.ToString());
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomBackTooltip, ThemeElementType.BackButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.NavigationBarBottom.ToString());
+                language, ThemeElementType.NavigationBarBottomContainer.ToString());
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomNextTooltip, ThemeElementType.NextButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.NavigationBarBottom.ToString());
+                language, ThemeElementType.NavigationBarBottomContainer.ToString());
 
 
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomQuitTooltip, ThemeElementType.QuitButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.NavigationBarBottom.ToString());
+                language, ThemeElementType.NavigationBarBottomContainer.ToString());
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomClearTooltip, ThemeElementType.ClearButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.NavigationBarBottom.ToString());
+                language, ThemeElementType.NavigationBarBottomContainer.ToString());
             SetThemeText(th, appearance, ThemeDefaultTextItem.NavigationBarBottomTerminateTooltip, ThemeElementType.TerminateButton.ToString(), TOOLTIP_PROPERTY,
-                language, ThemeElementType.NavigationBarBottom.ToString());
+                language, ThemeElementType.NavigationBarBottomContainer.ToString());
 
             // Custom inputs
             th.CustomInput = SetThemeBoolean(appearance,
@@ -383,8 +383,8 @@ namespace A4Survey.App_Start.Converters
             // A button shows on a bar when a VISIBLE definition for it has that bar as parent and
             // is true. Example: true under the top bar only gives Top; true under both gives Both;
             // neither gives None.
-            bool isTop = IsVisible(appearance, element, ThemeElementType.NavigationBarTop.ToString());
-            bool isBottom = IsVisible(appearance, element, ThemeElementType.NavigationBarBottom.ToString());
+            bool isTop = IsVisible(appearance, element, ThemeElementType.NavigationBarTopContainer.ToString());
+            bool isBottom = IsVisible(appearance, element, ThemeElementType.NavigationBarBottomContainer.ToString());
             var position = ThemeElementDisplayPosition.None;
 
             if (isTop && isBottom)
@@ -538,8 +538,8 @@ namespace A4Survey.App_Start.Converters
                     if (elementType == ThemeElementType.BackButton || elementType == ThemeElementType.NextButton ||
                         elementType == ThemeElementType.QuitButton)
                     {
-                        AddConvertedProperty(properties, ThemeElementType.NavigationBarTop.ToString(), name, value);
-                        elementType = ThemeElementType.NavigationBarBottom;
+                        AddConvertedProperty(properties, ThemeElementType.NavigationBarTopContainer.ToString(), name, value);
+                        elementType = ThemeElementType.NavigationBarBottomContainer;
                     }
 
                     AddConvertedProperty(properties, elementType.ToString(), name, value);
@@ -862,12 +862,12 @@ namespace A4Survey.App_Start.Converters
         {
             ThemePropertyDTO tp = null;
             var elementType = string.Empty;
-            var parent = ThemeElementType.NavigationBarBottom.ToString();
+            var parent = ThemeElementType.NavigationBarBottomContainer.ToString();
             // Any key containing "Top" goes under the top bar; every other key defaults to the
             // bottom bar.
             if (key.Contains("Top") && key.EndsWith("ButtonVisible"))
             {
-                parent = ThemeElementType.NavigationBarTop.ToString();
+                parent = ThemeElementType.NavigationBarTopContainer.ToString();
             }
 
             elementType = GetButtonElementType(key);
