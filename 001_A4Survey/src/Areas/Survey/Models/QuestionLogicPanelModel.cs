@@ -188,20 +188,20 @@ namespace A4Survey.Areas.Survey.Models
             // Convert return 0 or throw.
             int questionId = Convert.ToInt32(action.GetPropertyValue(BranchToProperties.Question));
 
-            // With no stored branching type the action is treated as skip logic; an unknown name
-            // makes Enum.Parse throw.
-            QuestionActionBranchingType branchingTypeEnum = Evsano.API.Enums.QuestionActionBranchingType.SkipLogic;
-            string branchingType = action.GetPropertyValue(BranchToProperties.BranchingType);
+            // With no stored branching type the action is treated as a branch to a question
+            // (ForwardAbsolute, as the branch editor shows it); an unknown name makes Enum.Parse throw.
+            QuestionActionBranchingType branchingTypeEnum = Evsano.API.Enums.QuestionActionBranchingType.ForwardAbsolute;
+            string branchingType = action.GetPropertyValue(BranchToProperties.BranchToType);
             if (branchingType != null)
             {
                 branchingTypeEnum = (QuestionActionBranchingType)Enum.Parse(typeof(QuestionActionBranchingType), branchingType);
             }
 
-            bool isAdvancedBranching = branchingTypeEnum == QuestionActionBranchingType.AdvancedBranching;
+            bool isAdvancedBranching = branchingTypeEnum == QuestionActionBranchingType.ForwardRelative;
 
             if (isAdvancedBranching)
             {
-                // In advanced branching the stored value is an offset, not an id, so it is shown
+                // In relative branching the stored value is an offset, not an id, so it is shown
                 // as, for example, "+3" instead of being looked up as a question.
                 this.QuestionName = "+" + questionId.ToString(); // Add a plus to indicate that the branching is relative.
             }
@@ -239,9 +239,9 @@ namespace A4Survey.Areas.Survey.Models
             if (condition != null)
             {
                 SyntaxType = (Evsano.API.Enums.SkipLogicSyntaxType)condition.SyntaxType;
-                // Classic syntax keeps structured conditions and leaves Syntax null; any other
+                // Normal syntax keeps structured conditions and leaves Syntax null; any other
                 // syntax keeps only the text and leaves Conditions null.
-                if (condition.SyntaxType == Evsano.API.Entities.SkipLogicSyntaxType.Classic)
+                if (SyntaxType == Evsano.API.Enums.SkipLogicSyntaxType.Normal)
                 {
                     this.Conditions = condition.SkipLogicConditions;
                 }
