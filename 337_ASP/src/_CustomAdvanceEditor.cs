@@ -26,7 +26,6 @@ namespace ASP
     #line hidden
     
     #line 3 "Areas/Survey/Views/Questionnaire/AdvanceEditors/_CustomAdvanceEditor.cshtml"
-    using Encoders = A4Survey.Encoders.Components;
     
     #line default
     #line hidden
@@ -144,7 +143,6 @@ namespace ASP
     #line hidden
     
     #line 3 "Areas/Survey/Views/Questionnaire/AdvanceEditors/_ChoiceAdvanceEditor.cshtml"
-    using Encoders = A4Survey.Encoders.Components;
     
     #line default
     #line hidden
