@@ -53,16 +53,16 @@ namespace TelvoTia.Areas.Survey.Models
 
             if (action != null && action.Action == QuestionActionType.BranchTo)
             {
-                var branchType = action.GetPropertyValue<BranchToProperties>(BranchToProperties.Type);
-                // A missing branch type defaults to Value; an unknown name makes Enum.Parse throw.
-                var val = (branchType != null) ? (QuestionActionBranchingType)Enum.Parse(typeof(QuestionActionBranchingType), branchType) : QuestionActionBranchingType.Value;
+                var branchType = action.GetPropertyValue<BranchToProperties>(BranchToProperties.BranchToType);
+                // A missing branch type defaults to ForwardAbsolute; an unknown name makes Enum.Parse throw.
+                var val = (branchType != null) ? (QuestionActionBranchingType)Enum.Parse(typeof(QuestionActionBranchingType), branchType) : QuestionActionBranchingType.ForwardAbsolute;
                 // Both start as the raw stored target; only the text may later be swapped for a
                 // name.
-                BranchQuestionValue = BranchQuestionText = action.GetPropertyValue<BranchToProperties>(BranchToProperties.QuestionObject);
+                BranchQuestionValue = BranchQuestionText = action.GetPropertyValue<BranchToProperties>(BranchToProperties.BranchTo);
 
-                // For page-id and value branches the target may be a question id, shown by the
-                // question's name.
-                if (val == QuestionActionBranchingType.PageId || val == QuestionActionBranchingType.Value)
+                // For absolute branches the target is a question id, shown by the question's name
+                // (as the question action summaries show it).
+                if (val == QuestionActionBranchingType.ForwardAbsolute || val == QuestionActionBranchingType.BackwardAbsolute)
                 {
                     var parsedQId = 0;
                     if (!string.IsNullOrEmpty(BranchQuestionText) && Int32.TryParse(BranchQuestionText, out parsedQId))
