@@ -28,6 +28,6 @@ namespace A4Survey.Areas.Survey.Models
         /// Each access builds a new blank row, so callers can change the result without affecting
         /// other callers.
         /// </summary>
-        public static PanelistDataRowModel Empty => new PanelistDataRowModel(string.Empty, string.Empty, QuestionActionValueType.None, false);
+        public static PanelistDataRowModel Empty => new PanelistDataRowModel(string.Empty, string.Empty, QuestionActionValueType.Absolute, false);
     }
 }
