@@ -718,6 +718,14 @@ namespace A4Survey.Helpers
         }
 
         /// <summary>
+        /// The same checkbox section, with the checkbox's attributes given as c, as the MFA check page names them.
+        /// </summary>
+        public static MvcHtmlString SectionCheckBoxFor<TModel>(this HtmlHelper<TModel> htmlHelper, Expression<Func<TModel, bool>> expression, string title, object c)
+        {
+            return htmlHelper.SectionCheckBoxFor(expression, title, null, c);
+        }
+
+        /// <summary>
         /// Generates a list of checkboxes using an enum
         /// </summary>
         /// <typeparam name="TModel">Model type.</typeparam>
