@@ -36,8 +36,8 @@ namespace A4Survey.Controllers.Reporting
                 CanCreateReports = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.Create, id, Session.User.Id),
                 
                 HasAccessToQuotas = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.Quota, id, Session.User.Id),
-                HasAccessToCrossTab = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.OpenEnd, id, Session.User.Id),
-                HasAccessToOpenEnd = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.CrossTab, id, Session.User.Id),
+                HasAccessToCrossTab = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.CrossTab, id, Session.User.Id),
+                HasAccessToOpenEnd = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.ReportingPermissions.OpenEnd, id, Session.User.Id),
             };
 
             return View(model);
