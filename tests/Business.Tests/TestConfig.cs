@@ -3,7 +3,8 @@ using System.Configuration;
 using System.Reflection;
 
 // The e-mail server's start (EmailServerTests) puts the central configuration in place of the settings that the
-// senders' tests read (SurveyEngine_Url): the classes run one after another, and Use() gives the settings back.
+// senders' tests read (SurveyEngine_Url), and a test that starts System.Web's configuration puts its own system in place
+// of this assembly's config: the classes run one after another, and Use() gives both back.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Business.Tests
@@ -14,18 +15,22 @@ namespace Business.Tests
     /// </summary>
     internal static class TestConfig
     {
+        private static readonly FieldInfo configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+        private static readonly object own;
+
         static TestConfig()
         {
             var map = new ExeConfigurationFileMap { ExeConfigFilename = new Uri(typeof(TestConfig).Assembly.CodeBase).LocalPath + ".config" };
-            Configuration own = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+            Configuration config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
             ConfigurationManager.GetSection("appSettings");
-            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            system.GetType().GetField("cfg", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(system, own);
+            own = configSystem.GetValue(null);
+            own.GetType().GetField("cfg", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(own, config);
             Torrira.Diagnostic.Logger.Initialize(Evsano.Framework.Application.EmailServer);
         }
 
         internal static void Use()
         {
+            configSystem.SetValue(null, own);
             Evsano.Framework.Configuration.ConfigManager.ApplicationConfig = new Evsano.Framework.Configuration.ApplicationConfiguration();
         }
     }
