@@ -52,5 +52,8 @@ namespace Evsano.API.Enums.Security
         ExpertTorriraEnabled = 36,
         DirectTorriraEnabled = 37,
         EnablePanelManagement = 38,
+        // The client toggle behind which the portal's SMS configuration editor offers Twilio (new value; off by default
+        // as the editor reads it).
+        OutboundTwilliio = 39,
     }
 }
