@@ -1,6 +1,7 @@
 // Stand-in for Aspose.Cells (paid licence, not to be used): the members the code calls. Workbooks are
-// read and written with the ClosedXML package (xlsx), or written as text (CSV); the old binary .xls
-// format is refused. The stand-in holds no licence: License.SetLicense always refuses.
+// read and written with the ClosedXML package (xlsx: values, styles, merged cells, widths and heights,
+// theme colours, pictures), or written as text (CSV); the old binary .xls format is refused. Charts
+// (Charts.cs) are only kept. The stand-in holds no licence: License.SetLicense always refuses.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -54,6 +55,7 @@ namespace Aspose.Cells
     public class Workbook : IDisposable
     {
         private readonly List<Worksheet> worksheets = new List<Worksheet>();
+        private readonly Dictionary<ThemeColorType, System.Drawing.Color> themeColors = new Dictionary<ThemeColorType, System.Drawing.Color>();
 
         /// <summary>A new workbook with one empty sheet.</summary>
         public Workbook()
@@ -82,6 +84,12 @@ namespace Aspose.Cells
             return new Style();
         }
 
+        /// <summary>A colour of the workbook's theme, written with the workbook.</summary>
+        public void SetThemeColor(ThemeColorType type, System.Drawing.Color color)
+        {
+            themeColors[type] = color;
+        }
+
         /// <summary>
         /// Writes the workbook in the format the options give: xlsx, or the first sheet as
         /// comma-separated text.
@@ -98,10 +106,24 @@ namespace Aspose.Cells
             using (var workbook = new XLWorkbook())
             {
                 var provider = (saveOptions as OoxmlSaveOptions)?.LightCellsDataProvider;
+                foreach (var color in themeColors)
+                {
+                    XLColor value = XLColor.FromColor(color.Value);
+                    switch (color.Key)
+                    {
+                        case ThemeColorType.Accent1: workbook.Theme.Accent1 = value; break;
+                        case ThemeColorType.Accent2: workbook.Theme.Accent2 = value; break;
+                        case ThemeColorType.Accent3: workbook.Theme.Accent3 = value; break;
+                        case ThemeColorType.Accent4: workbook.Theme.Accent4 = value; break;
+                        case ThemeColorType.Accent5: workbook.Theme.Accent5 = value; break;
+                        case ThemeColorType.Accent6: workbook.Theme.Accent6 = value; break;
+                    }
+                }
                 for (int i = 0; i < worksheets.Count; i++)
                 {
                     IXLWorksheet sheet = workbook.Worksheets.Add(worksheets[i].Name);
                     worksheets[i].Cells.Write(sheet);
+                    worksheets[i].Pictures.Write(sheet);
                     if (provider != null && provider.StartSheet(i))
                         WriteLightCells(provider, sheet);
                 }
@@ -224,26 +246,119 @@ namespace Aspose.Cells
 
         public Cells Cells { get; private set; }
 
+        /// <summary>Images placed on the sheet.</summary>
+        public Drawing.PictureCollection Pictures { get; } = new Drawing.PictureCollection();
+
+        /// <summary>Charts of the sheet (kept, not written: see Charts.cs).</summary>
+        public Charts.ChartCollection Charts { get; } = new Charts.ChartCollection();
+
         /// <summary>The column takes the width of its content when the workbook is saved.</summary>
         public void AutoFitColumn(int column)
         {
             Cells.autoFitColumns.Add(column);
+        }
+
+        /// <summary>
+        /// The columns that hold content now take the width of their content when the workbook is
+        /// saved; on an empty sheet nothing is fitted.
+        /// </summary>
+        public void AutoFitColumns()
+        {
+            for (int column = 0; column <= Cells.MaxColumn; column++)
+                Cells.autoFitColumns.Add(column);
         }
     }
 
     public class ImportTableOptions
     {
         public bool IsFieldNameShown { get; set; }
+
+        /// <summary>Whether rows are inserted for the table; the stand-in writes over the cells in any case.</summary>
+        public bool InsertRows { get; set; }
+
+        /// <summary>
+        /// Text values that read as numbers in the current culture are written as numbers. The
+        /// stand-in converts only when the caller sets it.
+        /// </summary>
+        public bool ConvertNumericData { get; set; }
     }
 
+    public enum BackgroundType
+    {
+        None,
+        Solid
+    }
+
+    public enum TextAlignmentType
+    {
+        General,
+        Center
+    }
+
+    public enum ThemeColorType
+    {
+        Accent1,
+        Accent2,
+        Accent3,
+        Accent4,
+        Accent5,
+        Accent6
+    }
+
+    public enum CellValueFormatStrategy
+    {
+        None
+    }
+
+    /// <summary>
+    /// The look of a cell or row: font, fill (the foreground colour, shown when the pattern is
+    /// solid), horizontal alignment and wrapping. A cell keeps a copy of the style it is given.
+    /// </summary>
     public class Style
     {
-        public Font Font { get; } = new Font();
+        public Font Font { get; private set; } = new Font();
+
+        public System.Drawing.Color BackgroundColor { get; set; }
+
+        public System.Drawing.Color ForegroundColor { get; set; }
+
+        public BackgroundType Pattern { get; set; }
+
+        public TextAlignmentType HorizontalAlignment { get; set; }
+
+        public bool IsTextWrapped { get; set; }
+
+        internal Style Copy()
+        {
+            var copy = (Style)MemberwiseClone();
+            copy.Font = new Font { IsBold = Font.IsBold, Size = Font.Size, Color = Font.Color };
+            return copy;
+        }
+
+        internal void ApplyTo(IXLStyle style)
+        {
+            if (Font.IsBold)
+                style.Font.Bold = true;
+            if (Font.Size > 0)
+                style.Font.FontSize = Font.Size;
+            if (!Font.Color.IsEmpty)
+                style.Font.FontColor = XLColor.FromColor(Font.Color);
+            if (Pattern == BackgroundType.Solid && !ForegroundColor.IsEmpty)
+                style.Fill.BackgroundColor = XLColor.FromColor(ForegroundColor);
+            if (HorizontalAlignment == TextAlignmentType.Center)
+                style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
+            if (IsTextWrapped)
+                style.Alignment.WrapText = true;
+        }
     }
 
     public class Font
     {
         public bool IsBold { get; set; }
+
+        public int Size { get; set; }
+
+        public System.Drawing.Color Color { get; set; }
     }
 
     public class StyleFlag
@@ -275,6 +390,9 @@ namespace Aspose.Cells
         internal readonly Dictionary<int, double> rowHeights = new Dictionary<int, double>();
         internal readonly Dictionary<int, double> columnWidths = new Dictionary<int, double>();
         internal readonly HashSet<int> autoFitColumns = new HashSet<int>();
+        internal readonly Dictionary<int, Style> rowStyles = new Dictionary<int, Style>();
+        internal readonly Dictionary<Tuple<int, int>, Style> cellStyles = new Dictionary<Tuple<int, int>, Style>();
+        private readonly List<int[]> merges = new List<int[]>();
 
         public Cells()
         {
@@ -285,6 +403,15 @@ namespace Aspose.Cells
 
         /// <summary>Height of the rows that are given none of their own.</summary>
         public double StandardHeight { get; set; }
+
+        /// <summary>Width of the columns that are given none of their own.</summary>
+        public double StandardWidth { get; set; }
+
+        /// <summary>Merges a block of cells into one, shown with the value of its top left cell.</summary>
+        public void Merge(int firstRow, int firstColumn, int totalRows, int totalColumns)
+        {
+            merges.Add(new[] { firstRow, firstColumn, totalRows, totalColumns });
+        }
 
         public void SetRowHeight(int row, double height)
         {
@@ -312,7 +439,13 @@ namespace Aspose.Cells
             foreach (DataRow dataRow in table.Rows)
             {
                 for (int c = 0; c < table.Columns.Count; c++)
-                    SetValue(row, firstColumn + c, dataRow[c] == DBNull.Value ? null : dataRow[c]);
+                {
+                    object value = dataRow[c] == DBNull.Value ? null : dataRow[c];
+                    double number;
+                    if (options != null && options.ConvertNumericData && value is string text && double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out number))
+                        value = number;
+                    SetValue(row, firstColumn + c, value);
+                }
                 row++;
             }
         }
@@ -367,8 +500,16 @@ namespace Aspose.Cells
             }
             if (StandardHeight > 0)
                 sheet.RowHeight = StandardHeight;
+            if (StandardWidth > 0)
+                sheet.ColumnWidth = StandardWidth;
             foreach (int row in boldRows)
                 sheet.Row(row + 1).Style.Font.Bold = true;
+            foreach (var style in rowStyles)
+                style.Value.ApplyTo(sheet.Row(style.Key + 1).Style);
+            foreach (var style in cellStyles)
+                style.Value.ApplyTo(sheet.Cell(style.Key.Item1 + 1, style.Key.Item2 + 1).Style);
+            foreach (int[] merge in merges)
+                sheet.Range(merge[0] + 1, merge[1] + 1, merge[0] + merge[2], merge[1] + merge[3]).Merge();
             foreach (var height in rowHeights)
                 sheet.Row(height.Key + 1).Height = height.Value;
             foreach (var width in columnWidths)
@@ -444,6 +585,32 @@ namespace Aspose.Cells
         public object Value
         {
             get { return cells != null ? cells.GetValue(row, column) : value; }
+            set { PutValue(value); }
+        }
+
+        /// <summary>The value as text.</summary>
+        public string GetStringValue(CellValueFormatStrategy strategy)
+        {
+            return Convert.ToString(Value) ?? string.Empty;
+        }
+
+        /// <summary>A copy of the cell's style (a plain style when it has none).</summary>
+        public Style GetStyle()
+        {
+            Style style;
+            return cells != null && cells.cellStyles.TryGetValue(Tuple.Create(row, column), out style) ? style.Copy() : new Style();
+        }
+
+        /// <summary>The cell keeps a copy of the style: later changes to it do not reach the cell.</summary>
+        public void SetStyle(Style style)
+        {
+            if (cells != null && style != null)
+                cells.cellStyles[Tuple.Create(row, column)] = style.Copy();
+        }
+
+        public void SetStyle(Style style, bool explicitFlag)
+        {
+            SetStyle(style);
         }
 
         public void PutValue(object value)
@@ -488,10 +655,15 @@ namespace Aspose.Cells
 
         internal Cells Cells { get; set; }
 
-        /// <summary>The style's bold font is applied to the row of the sheet.</summary>
+        /// <summary>
+        /// The style's bold font is applied to the row of the sheet; with StyleFlag.All, the whole
+        /// style (a copy of it).
+        /// </summary>
         public void ApplyStyle(Style style, StyleFlag flag)
         {
-            if (Cells != null && style != null && style.Font.IsBold)
+            if (Cells != null && style != null && flag != null && flag.All)
+                Cells.rowStyles[Index] = style.Copy();
+            else if (Cells != null && style != null && style.Font.IsBold)
                 Cells.boldRows.Add(Index);
         }
     }
