@@ -348,12 +348,6 @@ namespace A4Survey.Areas.Admin.Models
 
         public void ValidateModel(ModelStateDictionary modelState)
         {
-            // Only Plivo requires a sender number.
-            if (AccountType == Evsano.API.Email.SMSProviderType.Plivo)
-            {
-                if (string.IsNullOrEmpty(Number))
-                    modelState.AddModelError("Number", string.Format(Resources.ErrorMessages.FieldIsRequired, Resources.Labels.Number));
-            }
             // Same customer rule as for incoming mail: it applies only to system administrators.
             if (StateManagement.Context.Current.Session.User.IsSysAdmin)
             {
@@ -368,14 +362,6 @@ namespace A4Survey.Areas.Admin.Models
             else if (AccountType == API.Email.SMSProviderType.Twilio && Name.Length > 11)
             {
                 modelState.AddModelError("Name", string.Format(Resources.ErrorMessages.MaxFieldLengthExceeded, Resources.Labels.Name, "11"));
-            }
-
-            // An authentication id is required only for Plivo and TechIDC. The token below is
-            // required for every provider.
-            if (AccountType == Evsano.API.Email.SMSProviderType.Plivo || AccountType == Evsano.API.Email.SMSProviderType.TechIDC)
-            {
-                if (string.IsNullOrEmpty(AuthId))
-                    modelState.AddModelError("AuthId", string.Format(Resources.ErrorMessages.FieldIsRequired, Resources.Labels.AuthenticationId));
             }
 
             if (string.IsNullOrEmpty(AuthToken))
@@ -397,9 +383,6 @@ namespace A4Survey.Areas.Admin.Models
             {
                 if (!DataContext.Current.Configuration.GetClientSetting(API.Enums.Security.FeatureToggleKey.OutboundTwilliio.ToString(), false))
                     sMSProviders.Add(API.Email.SMSProviderType.Twilio);
-
-                if (!DataContext.Current.Configuration.GetClientSetting(API.Enums.Security.FeatureToggleKey.TechIDC.ToString(), false))
-                    sMSProviders.Add(API.Email.SMSProviderType.TechIDC);
             }
 
             return sMSProviders;
