@@ -17,6 +17,7 @@ namespace Evsano.API.Enums
         XML               = 8,
         PNT               = 9,
         InterviewerSQL    = 10,
-        Archive           = 11
+        Archive           = 11,
+        WebServerData     = 12
     }
 }

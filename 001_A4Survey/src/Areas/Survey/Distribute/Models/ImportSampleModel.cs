@@ -41,10 +41,10 @@ namespace A4Survey.Areas.Survey.Distribute.Models
         public LinkPanelistType LinkPanelistType { set; get; }
 
         /// <summary>
-        /// Required only when ImportationType is UpdateResponses or UpdateDemographies. It names
+        /// Required only when ImportationType is Update or InsertOrUpdate. It names
         /// the field used to match imported rows to existing ones.
         /// </summary>
-        [RequiredWhen("ImportationType", ImportationType.UpdateResponses, ImportationType.UpdateDemographies)] public string UpdateResponsesBase { set; get; }
+        [RequiredWhen("ImportationType", ImportationType.Update, ImportationType.InsertOrUpdate)] public string UpdateResponsesBase { set; get; }
 
         public List<SelectListItem> ImportVariables { get; set; }
         public string VariableName { set; get; }
@@ -108,12 +108,12 @@ namespace A4Survey.Areas.Survey.Distribute.Models
             Language = Context.Current.Session.Language;
 
             Format = format;
-            ImportationType = ImportationType.TakeAll;
+            ImportationType = ImportationType.Insert;
             FileDelimiter = ",";
-            DuplicateCodeBehavior = DuplicateCodeBehavior.Append;
-            DuplicateEmailType = DuplicateEmailsOptions.Skip;
+            DuplicateCodeBehavior = DuplicateCodeBehavior.Ignore;
+            DuplicateEmailType = DuplicateEmailsOptions.SkipRecord;
             // Only Excel and CSV default to a header row. Other formats keep it false.
-            if (format == ImportationFormat.Excel || format == ImportationFormat.Csv)
+            if (format == ImportationFormat.Excel || format == ImportationFormat.CSV)
             {
                 FirstLineContainsHeader = true;
             }
@@ -138,13 +138,13 @@ namespace A4Survey.Areas.Survey.Distribute.Models
             // Enum.Parse throws if the stored DataFormat does not match an ImportationFormat name
             // exactly, including its case.
             Format = (ImportationFormat)Enum.Parse(typeof(ImportationFormat), config.DataFormat);
-            // A stored Unknown type is shown as TakeAll so the type drop-down always has a valid
+            // A stored Unknown type is shown as Insert so the type drop-down always has a valid
             // selection.
-            ImportationType = config.ImportationType == ImportationType.Unknown ? ImportationType.TakeAll : config.ImportationType;
+            ImportationType = config.ImportationType == ImportationType.Unknown ? ImportationType.Insert : config.ImportationType;
             LinkPanelistType = config.LinkPanelistType;
             // The base field is kept only for the two update types. Otherwise it is blanked so the
             // RequiredWhen rule and the view ignore a stale value.
-            if (config.ImportationType == ImportationType.UpdateResponses || config.ImportationType == ImportationType.UpdateDemographies)
+            if (config.ImportationType == ImportationType.Update || config.ImportationType == ImportationType.InsertOrUpdate)
                 UpdateResponsesBase = config.UpdateResponsesBaseField;
             else
                 UpdateResponsesBase = string.Empty;
@@ -183,8 +183,8 @@ namespace A4Survey.Areas.Survey.Distribute.Models
             {
                 VariableName = config.GetStringParameter("VariableName", string.Empty);
                 DuplicateCodeBehavior = config.GetBoolParameter("AbortDuplicateCode", false)
-                    ? DuplicateCodeBehavior.AbortImportation
-                    : DuplicateCodeBehavior.Append;
+                    ? DuplicateCodeBehavior.Abort
+                    : DuplicateCodeBehavior.Ignore;
             }
 
             IsOfflineSurvey = DataContext.Current.Survey.IsOfflineSurvey(surveyId);
@@ -235,7 +235,7 @@ namespace A4Survey.Areas.Survey.Distribute.Models
             // Delimiter choices exist only for CSV and WebServerData. The two choices are comma
             // and semicolon, and comma is the default in the new-import constructor.
             if (
-                    Format == ImportationFormat.Csv
+                    Format == ImportationFormat.CSV
                         || Format == ImportationFormat.WebServerData
                )
             {
