@@ -64,7 +64,7 @@ namespace Evsano.BLL.Reporting
 
             dataSet.Tables.Add(GenerateSurveyStatusSummary(clientId, surveyId, language, filter, timeZoneInfo));
             dataSet.Tables.Add(GenerateDropOutResult(clientId, surveyId, language, filter, timeZoneInfo));
-            dataSet.Tables.Add(GenerateStatisticsResult(clientId, surveyId, language, filter, timeZoneInfo, DistributionType.InternetEmail));
+            dataSet.Tables.Add(GenerateStatisticsResult(clientId, surveyId, language, filter, timeZoneInfo, DistributionType.Email));
             dataSet.Tables.Add(GenerateStatisticsResult(clientId, surveyId, language, filter, timeZoneInfo, DistributionType.SMS));
             dataSet.Tables.Add(GenerateDailyTrackingResult(clientId, surveyId, language, timeZoneInfo, filter));
             dataSet.Tables.Add(GenerateDeviceResult(clientId, surveyId, language, filter, timeZoneInfo));
@@ -836,12 +836,12 @@ namespace Evsano.BLL.Reporting
 
             dataSet.Tables.Add(GeneratePanelImportationSummary(panelFacade.GetPanelistImportDetails(importationId), language, timeZone));
             dataSet.Tables.Add(GeneratePanelValidationTable("ImportationNoErrors",
-                                                            panelFacade.GetImportedPanelistsDTOs(importationId, PanelistStatus.Ready,
+                                                            panelFacade.GetImportedPanelistsDTOs(importationId, PanelistStatus.Valid,
                                                                                                  validationDTO.ValidSortColumn,
                                                                                                  validationDTO.ValidSortAscending), language,
                                                                                                  canReadPII: canReadPII));
             dataSet.Tables.Add(GeneratePanelValidationTable("ImportationWithErrors",
-                                                            panelFacade.GetImportedPanelistsDTOs(importationId, PanelistStatus.ReadyToMerge,
+                                                            panelFacade.GetImportedPanelistsDTOs(importationId, PanelistStatus.Error,
                                                                                                  validationDTO.ErrorsSortColumn,
                                                                                                  validationDTO.ErrorsSortAscending), language, true, canReadPII));
             dataSet.Tables.Add(GeneratePanelValidationTable("ImportationFileDuplicate",
