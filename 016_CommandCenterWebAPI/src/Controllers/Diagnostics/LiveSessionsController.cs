@@ -1,14 +1,13 @@
 using CommandCenter.API.Definition.Statistics;
 using CommandCenter.WebAPI.Converters;
 using CommandCenter.WebAPI.Filters;
-using CommandCenter.WebAPI.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Web.Http.Description;
 using Torrira.Common.Logging;
-using Torrira.Common.Monitoring;
+using Torrira.Service;
 using LiveSession = CommandCenter.API.Definition.Statistics.LiveSession;
 
 namespace CommandCenter.WebAPI.Controllers.Diagnostics
@@ -31,10 +30,8 @@ namespace CommandCenter.WebAPI.Controllers.Diagnostics
             }
 
 
-            SessionsDefinition sessionsDefinition = new SessionsDefinition();
-
             VxLogger.Instance.LogDebug($"LiveSessionsController.Get Retrieving active sessions for user {CurrentIdentity.Context}/{CurrentIdentity.DirectoryServerClient.UserName} with {listProjectIds.Count()} specific projects");
-            var sessions = sessionsDefinition.GetActiveSessionsFromEventServersForMonitoring(CurrentIdentity.DirectoryServerClient, CurrentIdentity.DirectoryServerClient.UserName, CurrentIdentity.Context, CurrentIdentity.TimeZone, listProjectIds);
+            var sessions = ActiveIntWebSessionsService.Instance.GetActiveIntWebSessionsServiceDataSet(CurrentIdentity.DirectoryServerClient.UserName, CurrentIdentity.Context, listProjectIds.ToArray());
             VxLogger.Instance.LogDebug($"LiveSessionsController.Get After retrieving active sessions for user {CurrentIdentity.Context}/{CurrentIdentity.DirectoryServerClient.UserName}");
 
             IEnumerable<LiveSession> liveSessions = Enumerable.Empty<LiveSession>();
