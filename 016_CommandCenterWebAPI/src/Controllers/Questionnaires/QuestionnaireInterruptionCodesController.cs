@@ -3,6 +3,7 @@ using CommandCenter.API.Definition;
 using Variable = CommandCenter.API.Definition.Variable;
 using CommandCenter.WebAPI.Filters;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -27,8 +28,7 @@ namespace CommandCenter.WebAPI.Controllers.Questionnaires
         public HttpResponseMessage Get(int questionnaireId)
         {
             //Load
-            var questionnaireData = QuestionnaireManager.GetQuestionnaire(questionnaireId);
-            var interruptionCodes = questionnaireData.GetInterruptionCodes().Rows.Cast<System.Data.DataRow>().Select(row => new Variable
+            var interruptionCodes = DataManager.QuestionnaireData.GetInterruptionCodes(questionnaireId).Rows.Cast<System.Data.DataRow>().Select(row => new Variable
             {
                 Name = row.Field<string>("code"),
                 Alias = row.Field<string>("CODETEXT")
