@@ -25,6 +25,10 @@ namespace Evsano.API.Exceptions
         public ItemAlreadyExistsException(Type itemType, string itemName)
             : base(string.Format("{0}'{1}' already exists.", itemType != null ? itemType.Name + " " : string.Empty, itemName))
         {
+            ItemName = itemName;
         }
+
+        /// <summary>The name that already stands (the exclusion list's duplicate field), as the portal's editors mark it.</summary>
+        public string ItemName { get; }
     }
 }

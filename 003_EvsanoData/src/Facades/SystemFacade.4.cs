@@ -632,6 +632,61 @@ namespace Evsano.Data.Facades
             return DataTableHelper.GetDataTableResult<API.Email.IncomingMailDTO>(tableParams, query, false, "Id", true);
         }
 
+        /// <summary>
+        /// The outgoing mail servers for the portal's grids, as GetIncomingMailConfigs lists the incoming ones: all of
+        /// them (system administration) or those of one client; a server without a client has no customer.
+        /// </summary>
+        public DataTableResultDTO GetOutgoingMailConfigs(DataTableParamsDTO tableParams, int? clientId = null)
+        {
+            var uof = EFDataManager.NewEvsanoModel(DataContext.Config.EvsanoDBConnectionString);
+            IQueryable<API.Email.OutgoingMailDTO> query = uof.OutgoingMailConfigurations
+                .Where(omc => clientId == null || omc.ClientId == clientId)
+                .Select(omc => new API.Email.OutgoingMailDTO()
+                {
+                    Id = omc.Id,
+                    Customer = omc.Client.Name,
+                    ClientId = omc.ClientId,
+                    ServerType = omc.ServerType,
+                    ServerAddress = omc.ServerAddress,
+                    ServerPort = omc.ServerPort,
+                    UseSSL = omc.UseSSL,
+                    Username = omc.Username,
+                    TenantID = omc.TenantID,
+                    LastConnectionStatus = omc.Connected,
+                    LastConnectionDate = omc.LastConnectionDate,
+                    Active = omc.Active,
+                    DisplayName = omc.DisplayName,
+                    DefaultConfiguration = omc.DefaultConfiguration
+                });
+            return DataTableHelper.GetDataTableResult<API.Email.OutgoingMailDTO>(tableParams, query, false, "Id", true);
+        }
+
+        /// <summary>
+        /// The outgoing SMS accounts for the portal's grids: all of them or those of one client. The last test
+        /// succeeded where it left no status message (UpdateOutgoingSMSLastConnection clears it on success); never
+        /// tested, no status.
+        /// </summary>
+        public DataTableResultDTO GetOutgoingSMSConfigs(DataTableParamsDTO tableParams, int? clientId = null)
+        {
+            var uof = EFDataManager.NewEvsanoModel(DataContext.Config.EvsanoDBConnectionString);
+            IQueryable<API.Email.OutgoingSMSDTO> query = uof.OutgoingSMSConfigurations
+                .Where(osc => clientId == null || osc.ClientId == clientId)
+                .Select(osc => new API.Email.OutgoingSMSDTO()
+                {
+                    Id = osc.Id,
+                    Client = osc.Client.Name,
+                    Account = osc.Account,
+                    Number = osc.Number,
+                    Name = osc.Name,
+                    AuthId = osc.AuthenticationId,
+                    AuthToken = osc.AuthenticationToken,
+                    LastConnectionStatus = osc.LastConnectionDate == null ? (bool?)null : osc.StatusMessage == null,
+                    LastConnectionDate = osc.LastConnectionDate,
+                    Active = osc.Active
+                });
+            return DataTableHelper.GetDataTableResult<API.Email.OutgoingSMSDTO>(tableParams, query, false, "Id", true);
+        }
+
         public virtual Evsano.Model.EvsanoDatabase.IncomingMailConfiguration GetIncomingMailbox(int id, Evsano.Model.EvsanoDatabase.IUnitOfWork uof = null, int? clientId = null)
         {
             var existingClient = (uof ?? EFDataManager.NewEvsanoModel(DataContext.Config.EvsanoDBConnectionString))

@@ -78,6 +78,12 @@ namespace Evsano.Data.Facades.Survey
                 ?? (string.IsNullOrEmpty(phone) ? null : items.FirstOrDefault(e => e.Phone == phone));
         }
 
+        /// <summary>The exclusion list item with this id (as GetExclusions lists it); null when none.</summary>
+        public ExclusionListItemDTO GetExclusion(int id)
+        {
+            return GetExclusions().FirstOrDefault(e => e.Id == id);
+        }
+
         public IEnumerable<ExclusionListItemDTO> GetExclusionsForExport(string search)
         {
             // A row whose Email or Phone is null throws here, because Contains is called on the

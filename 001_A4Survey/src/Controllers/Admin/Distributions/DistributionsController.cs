@@ -148,7 +148,7 @@ namespace A4Survey.Controllers.Admin.Distributions
             {
                 ClientHelper client;
                 // Every value other than Imap, including an unparsed one, is tested over POP3.
-                if (proto != Protocol.Imap)
+                if (proto != Protocol.IMAP)
                     client = new Pop3Helper(imc.ServerAddress, imc.ServerPort, imc.Username, imc.Password, imc.UseSSL);
                 else
                     client = new ImapHelper(imc.ServerAddress, imc.ServerPort, imc.Username, imc.Password, imc.UseSSL);
@@ -186,7 +186,7 @@ namespace A4Survey.Controllers.Admin.Distributions
         public ActionResult OutgoingMailEditor(int configId = 0, int clientId = 0)
         {
             // A configId of 0 opens an empty editor for a new server.
-            var outgoingMailConfiguration = configId == 0 ? null : DataContext.System.GetOutgoingMailbox(configId: configId, clientId: clientId);
+            var outgoingMailConfiguration = configId == 0 ? null : DataContext.System.GetOutgoingMailbox(configId, clientId: clientId);
             var viewModel = new OutgoingMailEditorModel(outgoingMailConfiguration);
             return View(viewModel);
         }
@@ -276,7 +276,7 @@ namespace A4Survey.Controllers.Admin.Distributions
                 imc = new OutgoingMailConfiguration()
                 {
                     ServerAddress = address,
-                    ServerTypeEnum = serverTypEnum,
+                    ServerType = (byte)serverTypEnum,
                     ServerPort = port,
                     Username = username,
                     Password = password,
@@ -292,7 +292,7 @@ namespace A4Survey.Controllers.Admin.Distributions
                 }
 
                 // AWS gets its region attached only when a region is given.
-                if (serverTypEnum == OutgoingServerType.Aws && !string.IsNullOrEmpty(region))
+                if (serverTypEnum == OutgoingServerType.AmazonSES && !string.IsNullOrEmpty(region))
                 {
                     imc.AmazonSesOutgoingMailConfiguration = new AmazonSesOutgoingMailConfiguration()
                     {
@@ -300,7 +300,7 @@ namespace A4Survey.Controllers.Admin.Distributions
                     };
                 }
                 // grabs a saved configuration from the database, which we want to update
-                else if (serverTypEnum == OutgoingServerType.Smtp && id > 0)
+                else if (serverTypEnum == OutgoingServerType.SMTP && id > 0)
                 {
                     imc = DataContext.System.GetOutgoingMailbox(id, clientId: clientId);
                 }
@@ -324,7 +324,7 @@ namespace A4Survey.Controllers.Admin.Distributions
                 {
                     error = emailSender.LastMessageResponse;
                 }
-                else if (serverTypEnum == OutgoingServerType.Smtp && !string.IsNullOrWhiteSpace(to))
+                else if (serverTypEnum == OutgoingServerType.SMTP && !string.IsNullOrWhiteSpace(to))
                 {
                     var message = new TorriraEmailMessage(
                         new TorriraEmailMessageHeader(imc.SenderEmailAddresses.First(),
@@ -402,7 +402,7 @@ namespace A4Survey.Controllers.Admin.Distributions
         {
             var outgoingSmsConfiguration = id == 0 ? null : DataContext.System.GetOutgoingSMS(id);
             // The client is looked up only for an existing configuration; a new one passes null.
-            var client = outgoingSmsConfiguration != null ? DataContext.System.GetClient(outgoingSmsConfiguration.ClientId) : null;
+            var client = outgoingSmsConfiguration != null ? DataContext.System.GetClient(outgoingSmsConfiguration.ClientId.Value) : null;
             var viewModel = new OutgoingSMSEditorModel(outgoingSmsConfiguration, client);
             return View(viewModel);
         }
@@ -512,8 +512,8 @@ namespace A4Survey.Controllers.Admin.Distributions
                         connectionState = service.TestConnection(toPhone, out details);
                     }
                     break;
-                case SMSProviderType.Torrira:
-                    // Torrira also needs a client id, used to resolve that client's data context and
+                case SMSProviderType.TorriraSmsHub:
+                    // The SMS hub also needs a client id, used to resolve that client's data context and
                     // its SMS hub facade.
                     if (clientId != null && !string.IsNullOrEmpty(name) && !string.IsNullOrEmpty(authId) && !string.IsNullOrEmpty(authToken))
                     {

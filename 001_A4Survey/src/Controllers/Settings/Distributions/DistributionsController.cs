@@ -310,7 +310,7 @@ namespace A4Survey.Controllers.Settings.Distributions
             if (model.File != null && model.File.ContentLength > 0)
             {
                 StreamReader reader = new StreamReader(model.File.InputStream);
-                var items = CsvHelper.ParseCSV<ExclusionListItemDTO>(reader);
+                var items = CsvHelper.ParseCSV<ExclusionListItemDTO>(reader, ',');
 
                 DataContext.Current.Distribute.ImportExclusions(items, Session.User.Id);
 
@@ -606,7 +606,7 @@ namespace A4Survey.Controllers.Settings.Distributions
                 config = new OutgoingMailConfiguration
                 {
                     ServerAddress = address,
-                    ServerTypeEnum = serverTypeEnum,
+                    ServerType = (byte)serverTypeEnum,
                     ServerPort = port,
                     Username = username.Trim(),
                     Password = password.Trim(),
@@ -623,7 +623,7 @@ namespace A4Survey.Controllers.Settings.Distributions
                 {
                     config.AmazonSesOutgoingMailConfiguration = new AmazonSesOutgoingMailConfiguration { Region = region };
                 }
-                else if (serverTypeEnum == OutgoingServerType.Torrira && id > 0)
+                else if (serverTypeEnum == OutgoingServerType.SMTP && id > 0)
                 {
                     config = DataContext.System.GetOutgoingMailbox(id, clientId: Session.ClientId);
                 }
@@ -642,7 +642,7 @@ namespace A4Survey.Controllers.Settings.Distributions
                 {
                     errorMessage = emailSender.LastMessageResponse;
                 }
-                else if (serverTypeEnum == OutgoingServerType.Torrira && !string.IsNullOrWhiteSpace(to))
+                else if (serverTypeEnum == OutgoingServerType.SMTP && !string.IsNullOrWhiteSpace(to))
                 {
                     var emailMessage = new TorriraEmailMessage(new TorriraEmailMessageHeader(config.SenderEmailAddresses.First(), "", new List<string>(), to.Trim(), "", null, null, null),
                         new TorriraEmailMessageContent("Test", "Test", "Test"));
