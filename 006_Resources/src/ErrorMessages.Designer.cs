@@ -135,6 +135,12 @@ namespace Resources {
             }
         }
         
+        public static string CantRetreiveSelectedVersion {
+            get {
+                return ResourceManager.GetString("CantRetreiveSelectedVersion", resourceCulture);
+            }
+        }
+        
         public static string CSVIgnoredValue {
             get {
                 return ResourceManager.GetString("CSVIgnoredValue", resourceCulture);
@@ -306,6 +312,12 @@ namespace Resources {
         public static string DeletePanelImportationStatusError {
             get {
                 return ResourceManager.GetString("DeletePanelImportationStatusError", resourceCulture);
+            }
+        }
+        
+        public static string DeployExportError {
+            get {
+                return ResourceManager.GetString("DeployExportError", resourceCulture);
             }
         }
         
@@ -1308,6 +1320,12 @@ namespace Resources {
         public static string RowValueIsInvalid {
             get {
                 return ResourceManager.GetString("RowValueIsInvalid", resourceCulture);
+            }
+        }
+        
+        public static string SelectedVersionDeployError {
+            get {
+                return ResourceManager.GetString("SelectedVersionDeployError", resourceCulture);
             }
         }
         

@@ -48,6 +48,12 @@ namespace Evsano.API.Enums
         Other = 40,
         FrequencyRead = 41,
         Program = 42,
-        GridColumnHeader = 43
+        GridColumnHeader = 43,
+
+        /// <summary>
+        /// A question's timer variable, which the question type change of the questionnaire editor never converts
+        /// (its morpher skips it); no other member of this version names it.
+        /// </summary>
+        Timer = 44
     }
 }
