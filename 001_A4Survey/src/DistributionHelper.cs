@@ -36,16 +36,16 @@ namespace A4Survey
 
             switch (distributionType)
             {
-                case DistributionPopUpType.Custom:
+                case DistributionPopUpType.Link:
                     popUp = $"<a href='{GetSurveyLinkForDistribution(clientId, surveyId, distributionId)}' target='_blank'>{linkText}</a>";
                     break;
                 case DistributionPopUpType.Dialog:
                     popUp = string.Format(Resources.Snippets.DialogDistributionPopUp, text, cancelText, GetSurveyLinkForDistribution(clientId, surveyId, distributionId), linkText, frequency);
                     break;
-                case DistributionPopUpType.TopNotificationBar:
+                case DistributionPopUpType.NotificationBarTop:
                     popUp = string.Format(Resources.Snippets.NotificationBarDistributionPopUp, text, cancelText, GetSurveyLinkForDistribution(clientId, surveyId, distributionId), linkText, frequency, "top", "bottom");
                     break;
-                case DistributionPopUpType.BottomNotificationBar:
+                case DistributionPopUpType.NotificationBarBottom:
                     popUp = string.Format(Resources.Snippets.NotificationBarDistributionPopUp, text, cancelText, GetSurveyLinkForDistribution(clientId, surveyId, distributionId), linkText, frequency, "bottom", "top");
                     break;
             }

@@ -12,5 +12,6 @@ namespace Evsano.API.Enums
         EmailAddress = 4,
         File = 5,
         FilterSet = 6,
+        None = 7,
     }
 }
