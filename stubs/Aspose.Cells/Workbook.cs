@@ -54,7 +54,7 @@ namespace Aspose.Cells
 
     public class Workbook : IDisposable
     {
-        private readonly List<Worksheet> worksheets = new List<Worksheet>();
+        private readonly WorksheetCollection worksheets = new WorksheetCollection();
         private readonly Dictionary<ThemeColorType, System.Drawing.Color> themeColors = new Dictionary<ThemeColorType, System.Drawing.Color>();
 
         /// <summary>A new workbook with one empty sheet.</summary>
@@ -74,10 +74,13 @@ namespace Aspose.Cells
             }
         }
 
-        public IList<Worksheet> Worksheets
+        public WorksheetCollection Worksheets
         {
             get { return worksheets; }
         }
+
+        /// <summary>The style of the cells given none of their own: its font name and size are the workbook's.</summary>
+        public Style DefaultStyle { get; set; }
 
         public Style CreateStyle()
         {
@@ -106,6 +109,13 @@ namespace Aspose.Cells
             using (var workbook = new XLWorkbook())
             {
                 var provider = (saveOptions as OoxmlSaveOptions)?.LightCellsDataProvider;
+                if (DefaultStyle != null)
+                {
+                    if (!string.IsNullOrEmpty(DefaultStyle.Font.Name))
+                        workbook.Style.Font.FontName = DefaultStyle.Font.Name;
+                    if (DefaultStyle.Font.Size > 0)
+                        workbook.Style.Font.FontSize = DefaultStyle.Font.Size;
+                }
                 foreach (var color in themeColors)
                 {
                     XLColor value = XLColor.FromColor(color.Value);
@@ -234,6 +244,18 @@ namespace Aspose.Cells
         }
     }
 
+    /// <summary>The sheets of a workbook, in order.</summary>
+    public class WorksheetCollection : List<Worksheet>
+    {
+        /// <summary>A new empty sheet of that name, added after the others.</summary>
+        public Worksheet Add(string sheetName)
+        {
+            var sheet = new Worksheet(sheetName, new Cells());
+            Add(sheet);
+            return sheet;
+        }
+    }
+
     public class Worksheet
     {
         internal Worksheet(string name, Cells cells)
@@ -292,7 +314,8 @@ namespace Aspose.Cells
     public enum TextAlignmentType
     {
         General,
-        Center
+        Center,
+        Top
     }
 
     public enum ThemeColorType
@@ -326,12 +349,14 @@ namespace Aspose.Cells
 
         public TextAlignmentType HorizontalAlignment { get; set; }
 
+        public TextAlignmentType VerticalAlignment { get; set; }
+
         public bool IsTextWrapped { get; set; }
 
         internal Style Copy()
         {
             var copy = (Style)MemberwiseClone();
-            copy.Font = new Font { IsBold = Font.IsBold, Size = Font.Size, Color = Font.Color };
+            copy.Font = new Font { IsBold = Font.IsBold, Size = Font.Size, Color = Font.Color, Name = Font.Name };
             return copy;
         }
 
@@ -341,6 +366,8 @@ namespace Aspose.Cells
                 style.Font.Bold = true;
             if (Font.Size > 0)
                 style.Font.FontSize = Font.Size;
+            if (!string.IsNullOrEmpty(Font.Name))
+                style.Font.FontName = Font.Name;
             if (!Font.Color.IsEmpty)
                 style.Font.FontColor = XLColor.FromColor(Font.Color);
             if (Pattern == BackgroundType.Solid && !ForegroundColor.IsEmpty)
@@ -349,6 +376,8 @@ namespace Aspose.Cells
                 style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
             if (IsTextWrapped)
                 style.Alignment.WrapText = true;
+            if (VerticalAlignment == TextAlignmentType.Top)
+                style.Alignment.Vertical = XLAlignmentVerticalValues.Top;
         }
     }
 
@@ -359,11 +388,16 @@ namespace Aspose.Cells
         public int Size { get; set; }
 
         public System.Drawing.Color Color { get; set; }
+
+        public string Name { get; set; }
     }
 
     public class StyleFlag
     {
         public bool All { get; set; }
+
+        /// <summary>Only the bold setting of the style applies.</summary>
+        public bool FontBold { get; set; }
     }
 
     /// <summary>The rows of a sheet, by zero-based index.</summary>
@@ -654,6 +688,15 @@ namespace Aspose.Cells
         public int Index { get; internal set; }
 
         internal Cells Cells { get; set; }
+
+        /// <summary>A copy of the row's style (a plain style when it has none; bold when the row was made bold).</summary>
+        public Style GetStyle()
+        {
+            Style style;
+            if (Cells != null && Cells.rowStyles.TryGetValue(Index, out style))
+                return style.Copy();
+            return new Style { Font = { IsBold = Cells != null && Cells.boldRows.Contains(Index) } };
+        }
 
         /// <summary>
         /// The style's bold font is applied to the row of the sheet; with StyleFlag.All, the whole

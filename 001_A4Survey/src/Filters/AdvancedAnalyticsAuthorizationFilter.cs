@@ -40,7 +40,7 @@ namespace A4Survey.Filters
                     .IsUserAdministrator(userId)
                     || DataContext.Current.Security
                     .HasPermission(
-                       AdvancedAnalytics.ViewPanelist, userId);
+                       PanelPermissions.ViewPanelist, userId);
                     break;
                 }
                 else if (requiredPermission.Equals(AdvancedAnalytics.EditCharts))

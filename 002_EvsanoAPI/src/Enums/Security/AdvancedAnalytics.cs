@@ -48,5 +48,11 @@ namespace Evsano.API.Enums.Security
         ViewConversationDriversDashboard = 0x00100000,
         ViewEngagementDashboard = 0x00200000,
         ViewSentimentDashboard = 0x00400000,
+        /// <summary>
+        /// Markers the portal's analytics filter reads (new values; no permission editor grants their bits):
+        /// CanAccessPanelist asks for the panelist view right, EditCharts for the EditCharts feature.
+        /// </summary>
+        CanAccessPanelist = 0x20000000,
+        EditCharts = 0x40000000,
     }
 }

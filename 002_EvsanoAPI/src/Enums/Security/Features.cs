@@ -52,5 +52,10 @@ namespace Evsano.API.Enums.Security
         PII_Read = 268435456,
         SurveySimulation = 536870912,
         ViewUsers = 1073741824,
+        /// <summary>
+        /// The feature the portal's analytics filter asks for with AdvancedAnalytics.EditCharts (new value). Every other
+        /// bit is taken: it has the sign bit, which no permission editor grants, so only administrators hold it.
+        /// </summary>
+        EditCharts = unchecked((int)0x80000000),
     }
 }

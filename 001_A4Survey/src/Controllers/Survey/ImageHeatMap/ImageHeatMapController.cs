@@ -68,7 +68,7 @@ namespace A4Survey.Controllers.Survey.ImageHeatMap
 
         public JsonNetGridActionResult GetQuestionsForImageHeatMap(int surveyId, DataTableParamsDTO tableParams , string language = "en")
         {
-            var questions = DataContext.Current.ImageHeatMapFacade.GetQuestionForImageHeatMap(surveyId, language);
+            var questions = DataContext.Current.ImageHeatMapFacade.GetQuestionForImageHeatMap(surveyId, language, DataContext.Current.Security.CanReadPII(Session.User.Id));
             foreach (var question in questions)
             {
                 var questionVariable = question.Variables.GetEnumerator();
@@ -87,12 +87,12 @@ namespace A4Survey.Controllers.Survey.ImageHeatMap
         private ImageHeatMapModel GetImageHeatMapModel(int surveyId)
         {
             var survey = DataContext.Current.Survey.GetSurvey(surveyId);
-            var reportConfig = DataContext.Current.Analyze.Configurations.GetOrCreateReportConfiguration(Session.User.Id, surveyId,ReportConfigurationType.AdvandcedAnalytics);
+            var reportConfig = DataContext.Current.Analyze.Configurations.GetOrCreateReportConfiguration(Session.User.Id, surveyId,ReportConfigurationType.AdvancedAnalytics);
             var result = JsonConvert.DeserializeObject<ResultsOptions>(reportConfig.Settings);
             return new ImageHeatMapModel
             {
                 SurveyId = surveyId,
-                SurveyIsActivated = survey.EvaluatedStatusEnum != SurveyStatus.Historical,
+                SurveyIsActivated = survey.EvaluatedStatusEnum != SurveyStatus.Archived,
                 CanCreateDashboard = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.CreateImageHeatMapDashboard, Session.User.Id),
                 CanViewDashboard = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ViewImageHeatMapDashboard, Session.User.Id),
                 CanModifyStatus = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyImageHeatMapDashboard, Session.User.Id),
@@ -110,14 +110,14 @@ namespace A4Survey.Controllers.Survey.ImageHeatMap
         {
             var status = DataContext.Current.Analyze.GetClientReplicationStatus(surveyId);
 
-            if (status == ReplicationStatus.Optimizing ||
-                status == ReplicationStatus.Optimized)
+            if (status == ReplicationStatus.SurveyActive ||
+                status == ReplicationStatus.SurveyInactive)
             {
                 // Return empty message if survey is good to proceed
                 return Content(string.Empty);
             }
 
-            if (status != ReplicationStatus.Building)
+            if (status != ReplicationStatus.ClientInactive)
             {
                 DataContext.System.ReActivateReplicationOnSurvey(Session.ClientId, surveyId);
             }
@@ -135,7 +135,7 @@ namespace A4Survey.Controllers.Survey.ImageHeatMap
         {
             if (updateConfig)
             {
-                DataContext.Current.ImageHeatMapFacade.UpdateImageHeatMapDashboardConfiguration(Session.User.Id, surveyId, isImageHeatMapDashboardExpanded: true, variableId);
+                DataContext.Current.ImageHeatMapFacade.UpdateImageHeatMapDashboardConfiguration(Session.User.Id, surveyId, isVisible: true, variableId);
             }
             var imageHeatmapDashboard = new ImageHeatmapDashboardDTO();
             var heatmapResponseItems = DataContext.Current.ImageHeatMapFacade.GetHeatMapResponses(surveyId, questionName);
@@ -232,7 +232,7 @@ namespace A4Survey.Controllers.Survey.ImageHeatMap
                             }
                             else
                             {
-                                DataContext.Current.ImageHeatMapFacade.CreateOrUpdateDashboardStatus(surveyId, variableId,questionId, true, DashboardStatus.Updated.ToString(), true, imageBase64Data, DashboardStatus.Updated.ToString());
+                                DataContext.Current.ImageHeatMapFacade.CreateOrUpdateDashboardStatus(surveyId, variableId,questionId, true, DashboardStatus.Completed.ToString(), true, imageBase64Data, DashboardStatus.Completed.ToString());
                             }
                         }
                     }
@@ -256,9 +256,9 @@ namespace A4Survey.Controllers.Survey.ImageHeatMap
             //delete the Temp files after they are usefull
             try
             {
-                File.Delete(tempPath + imageName + ".jpg");
-                File.Delete(tempPath + imageName + ".json");
-                File.Delete(tempPath + imageName + "_output.png");
+                System.IO.File.Delete(tempPath + imageName + ".jpg");
+                System.IO.File.Delete(tempPath + imageName + ".json");
+                System.IO.File.Delete(tempPath + imageName + "_output.png");
             }
             catch (Exception ex)
             {

@@ -46,11 +46,11 @@ namespace A4Survey.Controllers.Survey.TextHighlighter
         public ActionResult VerifySurveyStatus(int surveyId)
         {
             var replicationStatus = DataContext.Current.Analyze.GetClientReplicationStatus(surveyId);
-            if (replicationStatus == ReplicationStatus.ReSubscribed || replicationStatus == ReplicationStatus.SnapshotAgentStarted)
+            if (replicationStatus == ReplicationStatus.SurveyActive || replicationStatus == ReplicationStatus.SurveyInactive)
             {
                 return Content(String.Empty);
             }
-            if(replicationStatus != ReplicationStatus.Dbremoved)
+            if(replicationStatus != ReplicationStatus.ClientInactive)
                 DataContext.System.ReActivateReplicationOnSurvey(Session.ClientId, surveyId);
           
 
@@ -68,7 +68,7 @@ namespace A4Survey.Controllers.Survey.TextHighlighter
                 textHighlighterQuestion.DashboardLastUpdateDateTime = TimeZoneInfo.ConvertTimeFromUtc(textHighlighterDashboardStatus.ModifiedOn, Session.TimeZone).ToString("MM/dd/yyyy hh:mm:ss tt");
             }
 
-            DataTableResultDTO result = DataTableHelper.GetDataTableResult(tableParams, textHighlighterDashboardQuestions, hasNullableColumns: false, defaultSortColumn: "Id", useDefaultDateTimeFormat: true);
+            DataTableResultDTO result = DataTableHelper.GetDataTableResult(tableParams, textHighlighterDashboardQuestions, false, defaultSortColumn: "Id");
             return new JsonNetGridActionResult(result);
         }
 
@@ -78,7 +78,7 @@ namespace A4Survey.Controllers.Survey.TextHighlighter
             return new TextHighlighterModel()
             {
                 SurveyId = surveyId,
-                SurveyIsActivated = survey.EvaluatedStatusEnum != Evsano.API.Enums.SurveyStatus.InDesign,
+                SurveyIsActivated = survey.EvaluatedStatusEnum != Evsano.API.Enums.SurveyStatus.Stopped,
                 CanViewDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ViewTextHighlighterDashboard, Session.User.Id),
                 CanCreateDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.CreateTextHighlighterDashboard, Session.User.Id),
                 CanModifyStatus = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ModifyTextHighlighterDashboard, Session.User.Id),

@@ -10,6 +10,9 @@ namespace Evsano.Data.Reports
         QuickResultV5 = 2,
         Participation = 3,
         Report = 4,
+        // The analytics dashboards' own results settings (the language they show) that the portal's analytics
+        // controllers keep per user and survey (new value).
+        AdvancedAnalytics = 5,
     }
 
     /// <summary>

@@ -38,5 +38,26 @@ namespace Evsano.Data.Facades.Survey.Analyze
                 return (int)command.ExecuteScalar() > 0;
             }
         }
+
+        /// <summary>
+        /// Where the survey's reporting replication stands, read as the task server reads it before a report
+        /// (TaskFactory.VerifyTaskDataIsUpToDate): ClientInactive while the client's replication is off, SurveyActive
+        /// while the survey's is on, else DataOutOfDate when the reporting data lags the responses, SurveyInactive
+        /// when it does not.
+        /// </summary>
+        public Evsano.API.Enums.ReplicationStatus GetClientReplicationStatus(int surveyId)
+        {
+            if (!DataContext.System.ClientReplicationIsActive(ClientId))
+            {
+                return Evsano.API.Enums.ReplicationStatus.ClientInactive;
+            }
+            if (DataContext.System.SurveyReplicationIsActive(ClientId, surveyId))
+            {
+                return Evsano.API.Enums.ReplicationStatus.SurveyActive;
+            }
+            return DataContext.System.SurveyReportingDataIsOutOfDate(ClientId, surveyId)
+                ? Evsano.API.Enums.ReplicationStatus.DataOutOfDate
+                : Evsano.API.Enums.ReplicationStatus.SurveyInactive;
+        }
     }
 }
