@@ -32,7 +32,6 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using System.Web.WebPages.Html;
-    using System.Web.Http;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;

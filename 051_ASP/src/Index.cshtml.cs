@@ -1,29 +1,14 @@
 namespace ASP
 {
     using A4Survey;
-    using A4Survey.AcuServiceReference;
-    using A4Survey.Areas.Administration.Models;
     using A4Survey.Areas.Project.Models;
-    using A4Survey.Areas.Project.Resources;
-    using A4Survey.Common;
-    using A4Survey.Common.Clarabridge;
-    using A4Survey.Common.Csr;
-    using A4Survey.Common.Helpers;
-    using A4Survey.Formtag;
     using A4Survey.Filters;
     using A4Survey.Models;
-    using A4Survey.Properties;
-    using A4Survey.Resources;
     using Evsano.API;
-    using Evsano.API.Administration;
     using Evsano.API.Projects;
-    using Evsano.API.Users;
     using Evsano.Resources;
-    using Microsoft.AspNet.FriendlyUrls.Resolvers;
     using System;
     using System.Data.SqlClient;
-    using System.DirectoryServices;
-    using System.DirectoryServices.AccountManagement;
     using System.IO.Compression;
     using System.Runtime.Serialization.Json;
     using System.Security;
@@ -548,7 +533,7 @@ WriteLiteral(" class=\"h-newExtraction\"");
 WriteLiteral(">");
 
 
-                                             Write(Html.ActionLink(Resources.Types.DtsTypesCsvEx, "ExtractionWizard", new { projectId, dtsType = DtsTypes.CsvExtended }));
+                                             Write(Html.ActionLink(Resources.Types.DtsTypesCsvEx, "ExtractionWizard", new { projectId, dtsType = DtsTypes.CsvEx }));
 
 WriteLiteral("</li>\r\n                    <li");
 

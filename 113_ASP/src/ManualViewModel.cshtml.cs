@@ -452,7 +452,7 @@ WriteLiteral("\r\n\r\n");
             
             #line 74 "..\..\Areas\Project\Views\Modules\ManualViewModel.cshtml"
                     
-                        if (Model.ProjectSampleAssignmenMode == Evsano.API.MultiMode.SampleAssignmentModeType.ByGroups)
+                        if (Model.ProjectSampleAssignmenMode == Evsano.API.MultiMode.SampleAssignmentModeType.Group)
                         {
                             
             

@@ -53,17 +53,13 @@ namespace ASP {
     #line hidden
     
     using Evsano.API.MultiMode;
-    using Evsano.API.MultiMode.Datasets;
-    using Evsano.API.MultiMode.Extensions;
     
     #line 9 "..\..\Areas\Project\Views\Home\QuestionnaireChanges.cshtml"
-    using Evsano.Presenter.Survey;
     
     #line default
     #line hidden
     
     using global::Resources;
-    using System.Web.Mvc.UI.Alerts;
     
     #line 10 "..\..\Areas\Project\Views\Home\QuestionnaireChanges.cshtml"
     using Resources;
@@ -71,11 +67,6 @@ namespace ASP {
     #line default
     #line hidden
     
-    using global::Resources.EditMode;
-    using global::Resources.Js;
-    using global::Resources.ListMode;
-    using global::Resources.Questionnaire;
-    using global::Resources.Survey;
     
     #line 11 "..\..\Areas\Project\Views\Home\QuestionnaireChanges.cshtml"
     using System.Web.UI;
@@ -462,7 +453,7 @@ WriteLiteral("        ");
             #line 62 "..\..\Areas\Project\Views\Home\QuestionnaireChanges.cshtml"
    // Emits security information for the current session's client at questionnaire scope. This
    // relies on a session being present in Context.Current when the page renders.
-   Write(Html.SecurityInfo(A4Survey.StateManagement.Context.Current.Session.ClientId, ObjectType.Questionnaire));
+   Write(Html.SecurityInfo(A4Survey.StateManagement.Context.Current.Session.ClientId, ObjectType.QUESTIONNAIRE));
 
             
             #line default

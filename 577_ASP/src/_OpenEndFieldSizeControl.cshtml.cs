@@ -5,7 +5,7 @@ namespace ASP
     #line hidden
     using A4Survey;
     
-    using Evsano.Resources;
+    using A4Survey.Helpers;
     
     using System.Data.Entity;
     using System.Data.Entity.SqlServer;

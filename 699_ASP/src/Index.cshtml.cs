@@ -1,6 +1,3 @@
-using TelvoTia.Services.Environment;
-using Evsano.AccessControlServices;
-using Evsano.DataAccess.EventRepository;
 
 namespace ASP
 {
@@ -18,21 +15,13 @@ namespace ASP
     using System.Web.Security;
     using System.Web.Mvc.Html;
     using System.Net.Http.Headers;
-    using Evsano.AccessControlServices;
     using TelvoTia;
-    using TelvoTia.Services;
-    using TelvoTia.Services.Environment;
-    using TelvoTia.Framework;
-    using TelvoTia.Services.Schedule;
-    using Evsano.DataAccess.EventRepository;
-    using Evsano.Resources;
+    using Evsano.API.Projects;
     using Evsano.API;
     using System.Web.Optimization;
     using A4Survey.Areas.Project.Models;
-    using Evsano.API.Controllers;
     using System.Web.Script.Serialization;
     using Evsano;
-    using TelvoTia.Attributes;
 
 #line default
 #line hidden
@@ -43,19 +32,16 @@ namespace ASP
 #line hidden
 
     #line 3 "..\..\Areas\Project\Views\Importation\Index.cshtml"
-    using TelvoTia.Services.Environment;
 
 #line default
 #line hidden
 
     #line 4 "..\..\Areas\Project\Views\Importation\Index.cshtml"
-    using Evsano.AccessControlServices;
 
 #line default
 #line hidden
 
     #line 5 "..\..\Areas\Project\Views\Importation\Index.cshtml"
-    using Evsano.DataAccess.EventRepository;
 
 #line default
 #line hidden
@@ -659,7 +645,7 @@ WriteLiteral(" data-type=\"");
 
             
             #line 110 "..\..\Areas\Project\Views\Importation\Index.cshtml"
-                                                   Write((int)DtsTypes.Case360);
+                                                   Write((int)DtsTypes.CommandCenter);
 
             
             #line default
@@ -674,9 +660,6 @@ WriteLiteral(">");
 
             
             #line 110 "..\..\Areas\Project\Views\Importation\Index.cshtml"
-                                                                                             // The Case360 entry is shown with the
-                                                                                             // DtsTypesCommandCenter text, so the visible label
-                                                                                             // and the enum member name differ for this item.
                                                                                              Write(Types.DtsTypesCommandCenter);
 
             
@@ -690,7 +673,7 @@ WriteLiteral(" data-type=\"");
 
             
             #line 111 "..\..\Areas\Project\Views\Importation\Index.cshtml"
-                                                   Write((int)DtsTypes.CSV);
+                                                   Write((int)DtsTypes.Csv);
 
             
             #line default
@@ -718,7 +701,7 @@ WriteLiteral(" data-type=\"");
 
             
             #line 112 "..\..\Areas\Project\Views\Importation\Index.cshtml"
-                                                   Write((int)DtsTypes.Text);
+                                                   Write((int)DtsTypes.Txt);
 
             
             #line default
@@ -746,7 +729,7 @@ WriteLiteral(" data-type=\"");
 
             
             #line 113 "..\..\Areas\Project\Views\Importation\Index.cshtml"
-                                                   Write((int)DtsTypes.XML);
+                                                   Write((int)DtsTypes.Xml);
 
             
             #line default

@@ -15,11 +15,8 @@ namespace ASP {
     using System.ComponentModel.DataAnnotations;
     using Evsano.API.MultiMode;
     using A4Survey.StateManagement;
-    using A4Survey.DataAccess;
     using A4Survey.Models;
     using A4Survey.Helpers;
-    using Evsano.Common;
-    using A4Survey.Logging;
     
     /// <summary>
     /// Lookup table list page: it renders a header, a toolbar and an empty container that client
@@ -282,7 +279,7 @@ WriteLiteral("        ");
             #line 42 "..\..\Areas\Settings\Views\MultiMode\LongTables.cshtml"
    // Security info is built for the current session's client and the LongTables object type, apart
    // from the model.
-   Write(Html.SecurityInfo(A4Survey.StateManagement.Context.Current.Session.ClientId, ObjectType.LongTables));
+   Write(Html.SecurityInfo(A4Survey.StateManagement.Context.Current.Session.ClientId, ObjectType.USM_CC_LONGTABLE_MANAGER));
 
             
             #line default

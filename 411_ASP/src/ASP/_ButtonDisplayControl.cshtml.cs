@@ -11,7 +11,6 @@ namespace ASP
     using System.Web.UI;
     
     #line 1 "..\..\Areas\Home\Views\Shared\ThemeEditor\Controls\_ButtonDisplayControl.cshtml"
-    using TelvoTia.Code;
     
     #line default
     #line hidden
@@ -35,7 +34,7 @@ namespace ASP
   
     // Any NavigationBarType other than Top is treated as Bottom. The result prefixes ids, so the
     // top and bottom bars can both be on one page without clashing.
-    string position = Model.NavigationBarType == NavigationBarType.Top ? "Top" : "Bottom";
+    string position = Model.NavigationBarType == Evsano.API.Enums.ThemeElementType.NavigationBarTop ? "Top" : "Bottom";
     // This is the key for both radio inputs and their labels. For example, Top with ButtonName
     // "Next" gives "TopNext", so the ids are "TopNextShow" and "TopNextHide".
     string klass = position + Model.ButtonName;
