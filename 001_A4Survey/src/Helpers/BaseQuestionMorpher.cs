@@ -46,7 +46,7 @@ namespace A4Survey.Helpers
             variable.HasOpenEnd = false;
 
             // The order of the branches below matters. A Slider counts as numeric only when the
-            // variable was already Number, because VariableTypeEnum is read before it is
+            // variable was already Continuous, because VariableTypeEnum is read before it is
             // overwritten.
             if (type.Name == "OpenEndAnswer")
             {
@@ -56,9 +56,9 @@ namespace A4Survey.Helpers
                 // zero setting still gives 1, so MaxMention is never below 1.
                 variable.MaxMention = System.Math.Max(1, question.GetSetting<int>("MaxCodedAnswers"));
             }
-            else if ((type.Name == "Slider" && variable.VariableTypeEnum == VariableType.Number) || type.Name == "StarRatingGrid" || type.Name == "RunningTotal" || type.QuestionTypeGroup.Name == "TextTypes" || type.Name == "FileUpload")
+            else if ((type.Name == "Slider" && variable.VariableTypeEnum == VariableType.Continuous) || type.Name == "StarRatingGrid" || type.Name == "RunningTotal" || type.QuestionTypeGroup.Name == "TextTypes" || type.Name == "FileUpload")
             {
-                variable.VariableTypeEnum = VariableType.Number;
+                variable.VariableTypeEnum = VariableType.Continuous;
             }
             else
             {
@@ -67,9 +67,9 @@ namespace A4Survey.Helpers
                 // at least one choice with OpenEnd set. With no choice list the result is false.
                 variable.HasOpenEnd = context.Variables.CanHaveOpenEnd(variable) && variable.ChoiceList != null ? variable.ChoiceList.Choices.Any(c => c.OpenEnd != 0) : false;
                 // A Carrousel is multi-answer only when its question's
-                // CarrouselChoiceListAnswerType setting matches the MultipleChoice column type
+                // CarrouselChoiceListAnswerType setting matches the CheckBox column type
                 // name. Otherwise it stays single mention.
-                var isCarrouselMultiple = type.Name == "Carrousel" && variable.Question?.GetSetting<string>("CarrouselChoiceListAnswerType") == ColumnType.MultipleChoice.ToString();
+                var isCarrouselMultiple = type.Name == "Carrousel" && variable.Question?.GetSetting<string>("CarrouselChoiceListAnswerType") == ColumnType.CheckBox.ToString();
                 if (type.Name == "CheckBox" || type.Name == "ImageSelector" || type.Name == "NumericRanking" || type.Name == "DragDropRanking" || isCarrouselMultiple)
                 {
                     // Multi-answer types allow one mention per non-exclusive choice. For example,
@@ -89,17 +89,17 @@ namespace A4Survey.Helpers
             {
                 variable.DataTypeEnum = VariableDataType.Binary;
             }
-            else if (type.Name == "NumericAnswer" || type.Name == "RunningTotal" || (type.Name == "Slider" && variable.VariableTypeEnum == VariableType.Number))
+            else if (type.Name == "NumericAnswer" || type.Name == "RunningTotal" || (type.Name == "Slider" && variable.VariableTypeEnum == VariableType.Continuous))
             {
                 variable.DataTypeEnum = VariableDataType.Numeric;
             }
             else if (type.Name == "FileUpload")
             {
-                variable.DataTypeEnum = VariableDataType.Blob;
+                variable.DataTypeEnum = VariableDataType.File;
             }
             else
             {
-                variable.DataTypeEnum = VariableDataType.Alphanumeric;
+                variable.DataTypeEnum = VariableDataType.Text;
             }
         }
 
@@ -138,7 +138,7 @@ namespace A4Survey.Helpers
             // rows. It also gives the fallback label, such as "Row 2", when a variable has no text
             // in the default language.
             int rank = 1;
-            foreach (var variable in question.Variables.Where(v => v.VariableTypeEnum != VariableType.Label))
+            foreach (var variable in question.Variables.Where(v => v.VariableTypeEnum != VariableType.GridColumnHeader))
             {
                 rows.Add(new VariableRow
                 {
@@ -156,7 +156,7 @@ namespace A4Survey.Helpers
             // Color and ImageUrl are cleared from every choice of the non-label variables. A
             // choice list shared by several variables is visited once per variable, which does no
             // harm because removing a setting twice has the same effect.
-            foreach (var var in question.Variables.Where(v => v.ChoiceList != null && (v.VariableTypeEnum != VariableType.Label)).Select(v => v.ChoiceList.Choices))
+            foreach (var var in question.Variables.Where(v => v.ChoiceList != null && (v.VariableTypeEnum != VariableType.GridColumnHeader)).Select(v => v.ChoiceList.Choices))
             {
                 foreach (var choice in var)
                 {
@@ -214,25 +214,25 @@ namespace A4Survey.Helpers
             // column types fall back to CheckBox.
             switch (columnType)
             {
-                case ColumnType.MultipleChoice:
+                case ColumnType.CheckBox:
                     type = context.QuestionTypes.GetByName("CheckBox");
                     break;
-                case ColumnType.DropDown:
+                case ColumnType.DropDownList:
                     type = context.QuestionTypes.GetByName("DropDownList");
                     break;
-                case ColumnType.Picture:
+                case ColumnType.ImageSelector:
                     type = context.QuestionTypes.GetByName("ImageSelector");
                     break;
-                case ColumnType.Number:
+                case ColumnType.NumericAnswer:
                     type = context.QuestionTypes.GetByName("NumericAnswer");
                     break;
-                case ColumnType.SingleChoice:
+                case ColumnType.RadioButton:
                     type = context.QuestionTypes.GetByName("RadioButton");
                     break;
-                case ColumnType.Scale:
+                case ColumnType.Slider:
                     type = context.QuestionTypes.GetByName("Slider");
                     break;
-                case ColumnType.Rate:
+                case ColumnType.StarRating:
                     type = context.QuestionTypes.GetByName("StarRatingGrid");
                     break;
                 case ColumnType.Text:
@@ -257,29 +257,29 @@ namespace A4Survey.Helpers
 
             // Several question types share one column type, for example DateTimeAnswer,
             // EmailAddressAnswer and OpenEndAnswer all map to Text. The mapping therefore does not
-            // round-trip with ConvertVariableTypeToColumnType. Unlisted types become SingleChoice.
+            // round-trip with ConvertVariableTypeToColumnType. Unlisted types become RadioButton.
             switch (questionType.Name)
             {
                 case "CheckBox":
-                    colType = ColumnType.MultipleChoice;
+                    colType = ColumnType.CheckBox;
                     break;
                 case "RadioButton":
-                    colType = ColumnType.SingleChoice;
+                    colType = ColumnType.RadioButton;
                     break;
                 case "DropDownList":
-                    colType = ColumnType.DropDown;
+                    colType = ColumnType.DropDownList;
                     break;
                 case "Slider":
-                    colType = ColumnType.Scale;
+                    colType = ColumnType.Slider;
                     break;
                 case "ImageSelector":
-                    colType = ColumnType.Picture;
+                    colType = ColumnType.ImageSelector;
                     break;
                 case "TextAnswer":
                     colType = ColumnType.Text;
                     break;
                 case "NumericAnswer":
-                    colType = ColumnType.Number;
+                    colType = ColumnType.NumericAnswer;
                     break;
                 case "DateTimeAnswer":
                     colType = ColumnType.Text;
@@ -291,19 +291,19 @@ namespace A4Survey.Helpers
                     colType = ColumnType.Text;
                     break;
                 case "StarRatingGrid":
-                    colType = ColumnType.Rate;
+                    colType = ColumnType.StarRating;
                     break;
                 case "RunningTotal":
-                    colType = ColumnType.Number;
+                    colType = ColumnType.NumericAnswer;
                     break;
                 case "ImageChoiceGrid":
-                    colType = ColumnType.Picture;
+                    colType = ColumnType.ImageSelector;
                     break;
                 case "ChoiceGrid":
-                    colType = ColumnType.MultipleChoice;
+                    colType = ColumnType.CheckBox;
                     break;
                 default:
-                    colType = ColumnType.SingleChoice;
+                    colType = ColumnType.RadioButton;
                     break;
             }
             return colType;

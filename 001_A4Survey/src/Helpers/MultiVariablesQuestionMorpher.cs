@@ -52,10 +52,10 @@ namespace A4Survey.Helpers
 
             // The first non-label variable survives. If there is none, firstVariable is null,
             // ConvertVariableType returns at once, and every non-label variable is deleted.
-            firstVariable = question.Variables.Where(v => v.VariableTypeEnum != VariableType.Label).FirstOrDefault();
+            firstVariable = question.Variables.Where(v => v.VariableTypeEnum != VariableType.GridColumnHeader).FirstOrDefault();
             ConvertVariableType(firstVariable, question, type);
             // Label variables are never deleted or converted here.
-            var variablesToDelete = question.Variables.Where(v => v != firstVariable && v.VariableTypeEnum != VariableType.Label).ToArray();
+            var variablesToDelete = question.Variables.Where(v => v != firstVariable && v.VariableTypeEnum != VariableType.GridColumnHeader).ToArray();
 
             foreach (var variable in variablesToDelete)
             {
@@ -134,7 +134,7 @@ namespace A4Survey.Helpers
                     ChangeQuestionVariablesType(question, type);
                     // Star rating and running total grids use no choice lists, so each list is
                     // released and deleted once no variable references it.
-                    foreach (var variable in question.Variables.Where(v => v.VariableTypeEnum != VariableType.Label))
+                    foreach (var variable in question.Variables.Where(v => v.VariableTypeEnum != VariableType.GridColumnHeader))
                     {
                         DisassociateChoiceListFromVariable(variable);
                     }
@@ -287,7 +287,7 @@ namespace A4Survey.Helpers
             var gridWrapper = new GridWrapper(context, question, context.QuestionnaireVersion.SurveyOption.DefaultLanguage);
             // The Text setting of each non-label variable is filled from the label of its grid
             // row. Variables that have no row are left unchanged.
-            foreach (var variable in question.Variables.Where(v => v.VariableTypeEnum != VariableType.Label))
+            foreach (var variable in question.Variables.Where(v => v.VariableTypeEnum != VariableType.GridColumnHeader))
             {
                 var textSetting = context.Variables.GetSettingDefinition("Text");
                 var row = gridWrapper.FindRowOfVariable(variable);
@@ -309,7 +309,7 @@ namespace A4Survey.Helpers
         /// <param name="type"></param>
         private void ChangeQuestionVariablesType(IQuestion question, IQuestionType type)
         {
-            foreach (var variable in question.Variables.Where(v => v.VariableTypeEnum != VariableType.Label))
+            foreach (var variable in question.Variables.Where(v => v.VariableTypeEnum != VariableType.GridColumnHeader))
             {
                 ConvertVariableType(variable, question, type);
             }
@@ -324,7 +324,7 @@ namespace A4Survey.Helpers
             // Variables are walked from last to first, so among variables sharing one list, the
             // first one is the last visited. By then it is the only one left with that list and
             // keeps it, while the later ones each get a new list.
-            foreach (var variable in question.Variables.Reverse().Where(v => v.VariableTypeEnum != VariableType.Label))
+            foreach (var variable in question.Variables.Reverse().Where(v => v.VariableTypeEnum != VariableType.GridColumnHeader))
             {
                 if (variable.ChoiceList == null || 
                     (variable.ChoiceList != null && question.Variables.Any(v => v.ChoiceList == variable.ChoiceList && v.Id != variable.Id)))
@@ -348,7 +348,7 @@ namespace A4Survey.Helpers
         private void BindSameChoiceListToQuestionVariables(IQuestion question)
         {
             IChoiceList sharedChoiceList = null;
-            foreach (var variable in question.Variables.Where(v => v.VariableTypeEnum != VariableType.Label))
+            foreach (var variable in question.Variables.Where(v => v.VariableTypeEnum != VariableType.GridColumnHeader))
             {
                 if (variable.ChoiceList != null)
                 {
@@ -373,7 +373,7 @@ namespace A4Survey.Helpers
                 sharedChoiceList = context.ChoiceLists.CreateChoiceList(context.QuestionnaireVersion);
             }
 
-            foreach (var variable in question.Variables.Where(v => v.VariableTypeEnum != VariableType.Label))
+            foreach (var variable in question.Variables.Where(v => v.VariableTypeEnum != VariableType.GridColumnHeader))
             {
                 variable.ChoiceList = sharedChoiceList;
             }

@@ -60,16 +60,16 @@ namespace A4Survey.Helpers
             {
                 case "ImageChoiceGrid":
                 case "ChoiceGrid":
-                    // ChoiceGrid gives a Radio column when leaving RadioButton and a CheckBox
-                    // column otherwise. ImageChoiceGrid always gives an Image column.
+                    // ChoiceGrid gives a RadioButton column when leaving RadioButton and a CheckBox
+                    // column otherwise. ImageChoiceGrid always gives an ImageSelector column.
                     newColumnType = question.Type.Name.Equals("ChoiceGrid")
-                        ? (previousType.Name == "RadioButton" ? ColumnType.Radio : ColumnType.CheckBox)
-                        : ColumnType.Image;
+                        ? (previousType.Name == "RadioButton" ? ColumnType.RadioButton : ColumnType.CheckBox)
+                        : ColumnType.ImageSelector;
                     ConvertVariableTypeToColumnType(mainVariable, question, newColumnType);
                     CreateNewGridForQuestion(question);
                     break;
                 case "NetPromoter":
-                    newColumnType = ColumnType.Radio;
+                    newColumnType = ColumnType.RadioButton;
                     ConvertVariableTypeToColumnType(mainVariable, question, newColumnType);
                     CreateNewGridForQuestion(question);
                     break;
@@ -79,7 +79,7 @@ namespace A4Survey.Helpers
                     CreateNewGridForQuestion(question);
                     break;
                 case "RunningTotal":
-                    newColumnType = ColumnType.Numeric;
+                    newColumnType = ColumnType.NumericAnswer;
                     ConvertVariableTypeToColumnType(mainVariable, question, newColumnType);
                     CreateNewGridForQuestion(question);
                     break;

@@ -3,6 +3,8 @@ using System.Linq;
 using System.Web.Mvc;
 using Evsano.API.Entities;
 using Evsano.Data;
+using Evsano.API.SurveyControls;
+using MelviVio.Web.Controls.Manager;
 
 namespace A4Survey.Helpers
 {
@@ -22,6 +24,19 @@ namespace A4Survey.Helpers
         public static MvcHtmlString GetChoiceTranslatableSetting(IChoice choice, string name, string language)
         {
             return Markup(choice.GetTranslatableSetting(name, language));
+        }
+
+        /// <summary>
+        /// A question as the survey engine's control of its type renders it with no respondent (the preview data
+        /// provider), as the look and feel preview zone renders its questions: the editor's question panels and the
+        /// library browser's preview show it. Without a language, the questionnaire's default language (or the
+        /// language of the question's first text) is used. Written from its callers (the questionnaire controller).
+        /// </summary>
+        public static MvcHtmlString RenderQuestion(IQuestion question, string language = null)
+        {
+            var control = QuestionTypeManagerFactory.Instance.GetManager(question.Type).GetStandardControl();
+            control.Initialize(new PreviewControlDataProvider(question, language));
+            return MvcHtmlString.Create(control.Render());
         }
 
         private static MvcHtmlString Markup(string value)

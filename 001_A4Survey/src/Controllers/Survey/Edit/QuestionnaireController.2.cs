@@ -3,12 +3,11 @@ using Evsano.API.Enums;
 using Evsano.API.Enums.Security;
 using Evsano.API.Entities;
 using Evsano.API.Questionnaire_Model.DTO;
-using Evsano.Model.Questionnaire;
 using A4Survey.Areas.Survey.Models;
+using TelvoTia.Areas.Survey.Models;
 using A4Survey.Controllers.Survey;
 using A4Survey.Filters;
 using A4Survey.Helpers;
-using A4Survey.Models.Entities;
 using A4Survey.Results;
 using A4Survey.StateManagement;
 using Newtonsoft.Json;
@@ -30,7 +29,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
         #region Slider Style Editor
 
-        [SurveyAuthorizationFilter(Permissions.Edit_Questionnaire)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public ActionResult AddSliderStyle(int surveyId, int questionId, int styleId)
         {
             SliderStyleEditorContentModel verbatimEditorModel;
@@ -50,7 +49,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
         #region General Editor
 
-        [SurveyAuthorizationFilter(Permissions.Edit_Questionnaire)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public ActionResult ChoiceListTable(int surveyId, int choiceListId, bool load = true, string shared = "")
         {
             ChoiceListTableModel model = null;
@@ -73,7 +72,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return PartialView(model);
         }
 
-        [SurveyAuthorizationFilter(Permissions.Edit_SelectionLogic)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         [ValidateInput(false)]
         public ActionResult ChoiceSkipLogic(int surveyId, int choiceListId, int choiceId, string skipLogic, string displayLogic)
         {
@@ -94,7 +93,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return PartialView("Logic/_ChoiceSkipLogicEdition", model);
         }
 
-        [HttpPost, ValidateInput(false), SurveyAuthorizationFilter(Permissions.ADD_LIST_CHOICE)]
+        [HttpPost, ValidateInput(false), SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult ChoiceOptions(int surveyId, int questionId, int choiceId, string data)
         {
             ChoiceListTableChoiceModel model = null;
@@ -116,7 +115,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [ValidateInput(false), SurveyAuthorizationFilter(Permissions.ADD_LIST_CHOICE)]
+        [ValidateInput(false), SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public ActionResult ChoiceListTableChoiceOptions(int surveyId, int questionId, int choiceListId, int choiceId, bool isPersisted, bool loadEntity)
         {
             ChoiceListTableChoiceModel model = null;
@@ -152,7 +151,7 @@ namespace A4Survey.Controllers.Survey.Edit
         #endregion
 
         #region Skip Logic Editor
-        [SurveyAuthorizationFilter(Permissions.Edit_SkipLogic)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public ActionResult QuestionSkipLogicEditor(int surveyId, int questionId, bool autoSave, bool loadContent)
         {
             var ctx = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id);
@@ -163,7 +162,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return PartialView(model);
         }
 
-        [HttpPost, SurveyAuthorizationFilter(Permissions.Edit_SkipLogic), ValidateInput(false)]
+        [HttpPost, SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire), ValidateInput(false)]
         public JsonNetActionResult QuestionSkipLogic(int surveyId, int questionId, bool autoSave, string askLogic, string skipLogic)
         {
             var ctx = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id);
@@ -174,7 +173,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return new JsonNetActionResult(ControllerContext.RenderRazorViewToString("Logic/_QuestionSkipLogicEdition", model));
         }
 
-        [SurveyAuthorizationFilter(Permissions.Edit_Questionnaire)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult ActivateDeactivateQuestion(int surveyId, int questionId)
         {
             if (questionId == 0)
@@ -216,7 +215,7 @@ namespace A4Survey.Controllers.Survey.Edit
         #endregion
 
         #region Logic Action Editor
-        [SurveyAuthorizationFilter(Permissions.Edit_QuestionAction)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public ActionResult BranchToAndExitSurveyEditor(int surveyId, int questionId, int actionId, bool useActionContent, QuestionActionType actionType, bool autoSave, bool isPostAnswer = false)
         {
             var ctx = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id);
@@ -233,7 +232,7 @@ namespace A4Survey.Controllers.Survey.Edit
                         new QuestionActionProperty
                         {
                             Name = "Relative",
-                            Value = QuestionActionBranchingType.QuestionEditable.ToString()
+                            Value = QuestionActionBranchingType.ForwardAbsolute.ToString()
                         }
                     }
                 }
@@ -260,7 +259,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return new JsonNetActionResult(ControllerContext.RenderRazorViewToString("Logic/_BranchToAndExitSurveyEdition", new QuestionBranchRuleModel(ctx, action, question, false, false, isPostAnswer)));
         }
 
-        [SurveyAuthorizationFilter(Permissions.Edit_QuestionAction)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public ActionResult LogicActionEditor(int surveyId, int questionId, int actionId, bool useActionContent, QuestionActionType actionType, bool autoSave, bool isPostAnswer = false)
         {
             var ctx = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id);
@@ -291,7 +290,7 @@ namespace A4Survey.Controllers.Survey.Edit
             var action = JsonConvert.DeserializeObject<IQuestionAction>(editData, new Evsano.Model.SAT.Converters.JsonActionConverter(ctx));
             action.Id = actionId;
 
-            if (action.Action == QuestionActionType.NavigateTo)
+            if (action.Action == QuestionActionType.SendEmail)
             {
                 action.DecodeActionProperty("Body");
             }
@@ -305,7 +304,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return PartialView("Logic/SelectionActionEditor", new Evsano.API.SurveyEngine.SelectionDefinition());
         }
 
-        [HttpPost, ValidateInput(false), SurveyAuthorizationFilter(Permissions.Edit_QuestionAction)]
+        [HttpPost, ValidateInput(false), SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult SelectionActionEditor(string jsonDefinition)
         {
             var action = JsonConvert.DeserializeObject<Evsano.API.SurveyEngine.SelectionDefinition>(jsonDefinition) ?? new Evsano.API.SurveyEngine.SelectionDefinition();
@@ -349,12 +348,12 @@ namespace A4Survey.Controllers.Survey.Edit
             {
                 var originalTheme = ctx.QuestionnaireVersion.Theme;
                 theme = ctx.Themes.CreateTheme(block.Name, Session.User.Id);
-                ctx.AppendChangeLogWithDescription(Evsano.Model.ClientDatabase.ChangeLogEventType.Modify,
-                    Evsano.Model.ClientDatabase.ChangeLogObjectType.Theme, block.Id, block.Name, string.Format("##ChangeLog_BlockThemeCreate:{0}##", block.Name));
+                ctx.AppendChangeLogWithDescription(Evsano.Model.ClientDatabase.ChangeLogEventType.Update,
+                    Evsano.Model.ClientDatabase.ChangeLogObjectType.Block, block.Id, block.Name, string.Format("##ChangeLog_BlockThemeCreate:{0}##", block.Name));
                 ctx.Themes.DeleteDefaultThemeItems(theme);
                 theme.CopyFromTheme(originalTheme, ctx.QuestionnaireVersion.Languages, ctx.QuestionnaireVersion.SurveyOption.DefaultLanguage);
-                ctx.AppendChangeLogWithDescription(Evsano.Model.ClientDatabase.ChangeLogEventType.Modify,
-                    Evsano.Model.ClientDatabase.ChangeLogObjectType.Theme, block.Id, block.Name, string.Format("##ChangeLog_BlockThemeCopyFromQuestionnaire:{0}##", block.Name));
+                ctx.AppendChangeLogWithDescription(Evsano.Model.ClientDatabase.ChangeLogEventType.Update,
+                    Evsano.Model.ClientDatabase.ChangeLogObjectType.Block, block.Id, block.Name, string.Format("##ChangeLog_BlockThemeCopyFromQuestionnaire:{0}##", block.Name));
                 block.Theme = theme;
                 block.UseDefaultTheme = false;
                 ctx.SaveChanges();
@@ -386,7 +385,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     }
 
                     var flagParam = options.Select(t => (byte)t).ToArray();
-                    res = ctx.Questions.SearchIndexedProperties(criteria, new List<byte>(flagParam)).Select(it => new SearchResult(it)).ToArray();
+                    res = ctx.Questions.SearchIndexedProperties(criteria, new List<byte>(flagParam)).Select(it => new SearchResult(it.QuestionId, it.QuestionName, ((Evsano.Model.SAT.Enums.IndexedObjectType)it.IndexedObjectType).ToString(), it.Value)).ToArray();
                 }
             }
             return new JsonNetActionResult(res);
@@ -394,7 +393,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
         #region Slider Style Editor
 
-        [SurveyAuthorizationFilter(Permissions.Edit_Questionnaire)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public int UpdateSliderStyle(int surveyId, IDictionary<string, object> settings)
         {
             try
@@ -456,7 +455,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [SurveyAuthorizationFilter(Permissions.Edit_Questionnaire)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public int DeleteSliderStyle(int surveyId, int sliderStyleId)
         {
             using (var ctx = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id))

@@ -13,6 +13,7 @@ using Evsano.API.Entities;
 using Evsano.API.Enums.Security;
 using Evsano.API.Exceptions;
 using A4Survey.Areas.Survey.Models;
+using TelvoTia.Areas.Survey.Models;
 using Evsano.API.SAT;
 using Evsano.Model.SAT.Enums;
 using Resources;
@@ -33,14 +34,14 @@ namespace A4Survey.Controllers.Survey.Edit
     public partial class QuestionnaireController : Controller
     {
         #region GET Requests
-        [SurveyAuthorizationFilter(Permissions.NavQuestionnaire)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public JsonNetActionResult GetQuestionnaireStructure(int surveyId, QuestionnaireBlockStructureOptionsModel options = null)
         {
             var questionnaireContext = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id);
             return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(ControllerContext, "_QuestionnairePanel", new QuestionnaireStructureModel(questionnaireContext.QuestionnaireVersion, options)));
         }
 
-        [SurveyAuthorizationFilter(Permissions.NavQuestionnaire)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public JsonNetActionResult GetBlockItems(int surveyId, int blockId)
         {
             string blockPanelHtml = string.Empty;
@@ -48,13 +49,13 @@ namespace A4Survey.Controllers.Survey.Edit
             var block = questionnaireContext.Blocks.GetById(blockId);
             if (block != null)
             {
-                blockPanelHtml = AjaxHelpers.RenderRazorViewToString(ControllerContext, "_BlockPanel", new QuestionnaireBlockModel(block));
+                blockPanelHtml = AjaxHelpers.RenderRazorViewToString(ControllerContext, "_BlockPanel", new QuestionnaireBlockModel(block, null));
             }
 
             return new JsonNetActionResult(blockPanelHtml);
         }
 
-        [SurveyAuthorizationFilter(Permissions.NavQuestionnaire)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public JsonNetActionResult GetBlockStructureItems(int surveyId, int blockId, int[] openQuestions = null, QuestionnaireBlockStructureOptionsModel options = null)
         {
             string blockStructureHtml = string.Empty;
@@ -74,7 +75,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return new JsonNetActionResult(blockStructureHtml);
         }
 
-        [SurveyAuthorizationFilter(Permissions.NavQuestionSummary)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public JsonNetActionResult GetQuestionText(int surveyId, int questionId)
         {
             string questionText = string.Empty;
@@ -88,7 +89,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return new JsonNetActionResult(questionText);
         }
 
-        [SurveyAuthorizationFilter(Permissions.NavQuestionnaire)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public JsonNetActionResult GetEditBlockPanel(int surveyId, int blockId)
         {
             string editBlockPanelHtml = string.Empty;
@@ -104,7 +105,7 @@ namespace A4Survey.Controllers.Survey.Edit
         #endregion
 
         #region POST Requests
-        [SurveyAuthorizationFilter(Permissions.NavQuestionnaireAdd)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult AddBlock(int surveyId, int? previousBlockId, int? position)
         {
             IBlock block = null;
@@ -116,7 +117,7 @@ namespace A4Survey.Controllers.Survey.Edit
                 return new JsonNetActionResult(new
                 {
                     blockId = block.Id,
-                    blockPanel = AjaxHelpers.RenderRazorViewToString(ControllerContext, "_BlockPanel", new QuestionnaireBlockModel(block)),
+                    blockPanel = AjaxHelpers.RenderRazorViewToString(ControllerContext, "_BlockPanel", new QuestionnaireBlockModel(block, null)),
                     blockStructurePanel = GetBlockValues(surveyId, block.Id)
                 });
             }
@@ -142,7 +143,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return block;
         }
 
-        [SurveyAuthorizationFilter(Permissions.NavQuestionnaireAdd)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult CopyBlock(int surveyId, int blockId, int? previousBlockId, int? atPosition, int nbQuestions)
         {
             try
@@ -176,7 +177,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     return new JsonNetActionResult(new
                     {
                         blockId = newBlock.Id,
-                        blockPanel = AjaxHelpers.RenderRazorViewToString(ControllerContext, "_BlockPanel", new QuestionnaireBlockModel(newBlock)),
+                        blockPanel = AjaxHelpers.RenderRazorViewToString(ControllerContext, "_BlockPanel", new QuestionnaireBlockModel(newBlock, null)),
                         blockStructurePanel = GetBlockValues(surveyId, newBlock.Id)
                     });
                 }
@@ -188,7 +189,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [SurveyAuthorizationFilter(Permissions.NavQuestionnaireAdd)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult SplitBlock(int surveyId, int questionId, string newBlockName)
         {
             try
@@ -219,7 +220,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     return new JsonNetActionResult(new
                     {
                         blockId = newBlock.Id,
-                        blockPanel = AjaxHelpers.RenderRazorViewToString(ControllerContext, "_BlockPanel", new QuestionnaireBlockModel(newBlock))
+                        blockPanel = AjaxHelpers.RenderRazorViewToString(ControllerContext, "_BlockPanel", new QuestionnaireBlockModel(newBlock, null))
                     });
                 }
             }
@@ -230,7 +231,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [SurveyAuthorizationFilter(Permissions.NavQuestionnaireAdd)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult DeleteBlock(int surveyId, int blockId, IntegrityCheckType checkType)
         {
             var warnings = new List<string>();
@@ -243,7 +244,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     {
                         warnings = questionnaireContext.Blocks.Delete(block, checkType);
                         AddAdvanceSettingMessage(warnings, checkType);
-                        if (checkType != IntegrityCheckType.CheckButDontDelete)
+                        if (checkType != IntegrityCheckType.Simulate)
                         {
                             questionnaireContext.SaveChanges();
                         }
@@ -303,10 +304,10 @@ namespace A4Survey.Controllers.Survey.Edit
                 {
                     block = CreateBlock(questionnaireContext, previousBlockId, atPosition);
 
-                    QuestionBrowserSections sectionEnum = QuestionBrowserSections.PrivateLibrary;
+                    QuestionBrowserSections sectionEnum = QuestionBrowserSections.MyLibrary;
                     Enum.TryParse(section, out sectionEnum);
                     IEnumerable<IQuestion> questions = null;
-                    if (sectionEnum == QuestionBrowserSections.PrivateLibrary)
+                    if (sectionEnum == QuestionBrowserSections.MyLibrary)
                     {
                         questions = questionnaireContext.Questions.GetLibraryQuestionsByCategory(categoryId);
                     }
@@ -325,7 +326,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
                     var dataService = new QuestionnaireDataService(questionnaireContext, StateManagement.Context.Current.Session.User.Id, false, nbQuestionsToImport > IMPORT_MEMORY_MODE_MIN_ITEMS, nbQuestions);
                     var data = dataService.ExportBlockItems(questionnaireContext.QuestionnaireVersion, questions);
-                    var importedQuestions = dataService.ImportQuestions(data, block);
+                    var importedQuestions = dataService.ImportQuestions(data, block, 0);
                     questionnaireContext.SaveChanges();
 
                     var loggedQuestions = new List<int>();
@@ -336,7 +337,7 @@ namespace A4Survey.Controllers.Survey.Edit
                         {
                             loggedQuestions.Add(newQ.Id);
                             questionnaireContext.AppendChangeLogWithDescription(
-                                ChangeLogEventType.ItemCopied, ChangeLogObjectType.Item, newQ.Id, newQ.Name,
+                                ChangeLogEventType.Copy, ChangeLogObjectType.Question, newQ.Id, newQ.Name,
                                 $"##ChangeLog_QuestionCopyFromLibrary:{newQ.Name};{importedQ.Name}##"
                                 );
                         }
@@ -346,7 +347,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     return new JsonNetActionResult(new
                     {
                         blockId = block.Id,
-                        blockPanel = AjaxHelpers.RenderRazorViewToString(ControllerContext, "_BlockPanel", new QuestionnaireBlockModel(block)),
+                        blockPanel = AjaxHelpers.RenderRazorViewToString(ControllerContext, "_BlockPanel", new QuestionnaireBlockModel(block, null)),
                         blockStructurePanel = GetBlockValues(surveyId, block.Id)
                     });
                 }
@@ -358,7 +359,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [SurveyAuthorizationFilter(Permissions.NavQuestionnaireAdd)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult MoveBlock(int surveyId, int blockId, int? previousBlockId, int? nextBlockId, bool moveUp)
         {
             try
@@ -370,12 +371,12 @@ namespace A4Survey.Controllers.Survey.Edit
                     if (moveUp && nextBlockId.HasValue)
                     {
                         var nextBlock = questionnaireContext.Blocks.GetById(nextBlockId.Value);
-                        EntitySortingHelper.MoveUp(block, nextBlock);
+                        EntitySortingHelper.MoveUp(block, nextBlock, EntitySortingHelper.MoveTo.Over);
                     }
                     else if (!moveUp && previousBlockId.HasValue)
                     {
                         var previousBlock = questionnaireContext.Blocks.GetById(previousBlockId.Value);
-                        EntitySortingHelper.MoveDown(block, previousBlock);
+                        EntitySortingHelper.MoveDown(block, previousBlock, EntitySortingHelper.MoveTo.Below);
                     }
 
                     questionnaireContext.SaveChanges();
@@ -389,7 +390,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [SurveyAuthorizationFilter(Permissions.NavQuestionnaireAdd)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         [SkipValidateJsonXss]
         public JsonNetActionResult UpdateQuestion(int surveyId, int id, string name, IDictionary<string, object> settings, IDictionary<string, object> translatableSettings)
         {
@@ -418,11 +419,9 @@ namespace A4Survey.Controllers.Survey.Edit
                         var oldName = question.Name;
                         if (settings.ContainsKey("DisabledDates"))
                         {
-                            var disabledDates = JsonConvert.DeserializeObject<DisabledDate>((string)settings["DisabledDates"], new DisabledDateConverter(settings["DateFormat"].ToString()));
+                            var disabledDates = JsonConvert.DeserializeObject<Evsano.API.SurveyEngine.DisabledDatesDefinition>((string)settings["DisabledDates"]);
                             int dayOfWeekCount = Enum.GetValues(typeof(DayOfWeek)).Length;
-                            if (disabledDates.ToString().Split(',').Select(x => x.Trim()).
-                                Where(x => !x.StartsWith("[") & !Regex.IsMatch(x, "^\\d+")).Count() == dayOfWeekCount
-                               )
+                            if (disabledDates?.Weekdays != null && disabledDates.Weekdays.Select(x => x.Trim().ToLowerInvariant()).Distinct().Count() == dayOfWeekCount)
                             {
                                 throw new ApplicationException(ErrorMessages.DisableAllDatesError);
                             }
@@ -450,11 +449,11 @@ namespace A4Survey.Controllers.Survey.Edit
 
                         if (oldName != name)
                         {
-                            questionnaireContext.AppendChangeLogWithDescription(ChangeLogEventType.ItemRename, ChangeLogObjectType.Item, question.Id, oldName, $"##ChangeLog_QuestionRename:{oldName};{name}##");
+                            questionnaireContext.AppendChangeLogWithDescription(ChangeLogEventType.Update, ChangeLogObjectType.Question, question.Id, oldName, $"##ChangeLog_QuestionRename:{oldName};{name}##");
 
                         }
 
-                        if (manager is LookupTable && ((LookupTable)manager).TableReferenceChange)
+                        if (manager is MelviVio.Web.Controls.Manager.LookupTable && ((MelviVio.Web.Controls.Manager.LookupTable)manager).TableReferenceChange)
                         {
                             DataContext.Current.LookupTables.UpdateQuestionnaireReferences(surveyId, questionnaireContext.Questions.GetAllLookupTableReferences().ToList());
                         }
@@ -472,7 +471,7 @@ namespace A4Survey.Controllers.Survey.Edit
                             : string.Empty;
                         string advanceBanner = string.Empty;
                         string npsHtml = string.Empty;
-                        if (question.Type.Name == QuestionTypes.QuestionNetPromoterScore.ToString()) //If converting to NPS, rendering the NPS preview order
+                        if (question.Type.Name == QuestionTypes.NetPromoter.ToString()) //If converting to NPS, rendering the NPS preview order
                         {
                             npsHtml = AjaxHelpers.RenderRazorViewToString(ControllerContext, "_BlockItemPanelNpsPreview", new BlockItemPanelNpsPreviewModel(question, questionnaireContext));
                         }

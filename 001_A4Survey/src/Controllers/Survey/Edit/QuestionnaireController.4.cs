@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using System.Web.Http;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Actions;
@@ -13,8 +12,8 @@ using Evsano.API.Indexers;
 using Evsano.API.SAT;
 using Evsano.Model.ClientDatabase;
 using Evsano.Model.SAT.Converters;
-using A4Survey.Areas.Survey.Extensions;
 using A4Survey.Areas.Survey.Models;
+using TelvoTia.Areas.Survey.Models;
 using A4Survey.Filters;
 using A4Survey.Helpers;
 using A4Survey.Results;
@@ -25,15 +24,12 @@ using Torrira.SAT.BLL;
 using MelviVio.Web.Controls;
 using MelviVio.Web.Controls.Grids;
 using MelviVio.Web.Controls.Manager;
-using MelviVio.Web.Controls.Question;
 
 namespace A4Survey.Controllers.Survey.Edit
 {
-    [EvsanoSurveyFilter]
-    [SurveyVersionFilter]
-    public class QuestionnaireController : Controller
+    public partial class QuestionnaireController : Controller
     {
-        [SurveyAuthorizationFilter(Permissions.Can_Edit_Survey)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult UpdateQuestionName(int surveyId, int id, string name)
         {
             try
@@ -85,7 +81,7 @@ namespace A4Survey.Controllers.Survey.Edit
                             using (var indexer = new QuestionIndexer(context))
                                 indexer.CreateIndexedQuestionProperties(question);
 
-                            context.AppendChangeLogWithDescription(ChangeLogEventType.Modify, ChangeLogObjectType.Question, question.Id, originalName, $"##ChangeLog_QuestionRename:{originalName};{name}##");
+                            context.AppendChangeLogWithDescription(ChangeLogEventType.Update, ChangeLogObjectType.Question, question.Id, originalName, $"##ChangeLog_QuestionRename:{originalName};{name}##");
                             context.SaveChanges();
                         }
                         return new JsonNetActionResult(new { success = true, name }, true);
@@ -103,7 +99,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.Can_Edit_Survey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult RenameQuestionUnderlyingVariables(int surveyId, int id, string name)
         {
             using (var context = ContextProvider.GetQuestionnaireContext(this.Context.Session.ClientId, surveyId, this.Context.Session.User.Id))
@@ -142,7 +138,7 @@ namespace A4Survey.Controllers.Survey.Edit
         /// <param name="previousBlockItemId">The BlockItemId that the entity should be positioned after</param>
         /// <param name="nextBlockItemId">The BlockItemId that the entity should be positioned before</param>
         /// <param name="moveUp">Should it be positioned before or after the block item</param>
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.Can_Edit_Survey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult MoveBlockItem(int surveyId, int blockItemId, int currentBlockId, int destinationBlockId, int? previousBlockItemId, int? nextBlockItemId, bool moveUp)
         {
             try
@@ -203,7 +199,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.Can_Edit_Survey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult MoveSelectedItems(int surveyId, int[] blockItemIds, int moveToBlockId, string moveLocation, int? moveToBlockItemId)
         {
             int position;
@@ -239,7 +235,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
 
 
-                    var moveSelection = EntitySortingHelper.MoveTo.Before;
+                    var moveSelection = EntitySortingHelper.MoveTo.Over;
                     Enum.TryParse<EntitySortingHelper.MoveTo>(moveLocation, out moveSelection);
 
                     position = 0;
@@ -261,7 +257,7 @@ namespace A4Survey.Controllers.Survey.Edit
                         EntitySortingHelper.MoveDownAllUnder(moveToBlockItem, 1);
                         moveToBlockItem.Position++;
 
-                        if (moveSelection == EntitySortingHelper.MoveTo.After)
+                        if (moveSelection == EntitySortingHelper.MoveTo.Below)
                         {
                             EntitySortingHelper.Swap(blockItem, moveToBlockItem);
                             moveToBlockItem = blockItem;
@@ -280,7 +276,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.Can_Edit_Survey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult UpdateAction(int surveyId, int questionId, string actionObject)
         {
             try
@@ -316,7 +312,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     context.SaveChanges();
                     if (questionAction != null)
                     {
-                        var title = questionAction.Action == QuestionActionType.Skip || questionAction.Action == QuestionActionType.Prefill
+                        var title = questionAction.Action == QuestionActionType.BranchTo || questionAction.Action == QuestionActionType.ExitSurvey
                             ? Resources.Labels.BranchRules
                             : Resources.Labels.AdvancedLogic;
                         var actions = new List<LogicDisplay>
@@ -347,7 +343,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.Can_Edit_Survey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult UpdateSkipLogic(int surveyId, int questionId, string askLogicData, string skipLogicData)
         {
             try
@@ -423,7 +419,7 @@ namespace A4Survey.Controllers.Survey.Edit
             if (source != null) { addChangeLog(question, source); }
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.Can_View_Survey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ViewQuestionnaire)]
         public JsonNetActionResult GetQuestionsContent(int surveyId, IList<string> questionIds)
         {
             try
@@ -459,7 +455,7 @@ namespace A4Survey.Controllers.Survey.Edit
         /// <summary>
         /// Delete the element. Could be a question, block, or header information
         /// </summary>
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.Can_Edit_Survey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult DeleteBlockItems(int surveyId, int[] blockItemIds, IntegrityCheckType checkType)
         {
             var messageSuccess = new List<string>();
@@ -478,7 +474,7 @@ namespace A4Survey.Controllers.Survey.Edit
                         }
                     }
 
-                    if (checkType != IntegrityCheckType.ForceCheck)
+                    if (checkType != IntegrityCheckType.Conflicts)
                     {
                         context.SaveChanges();
                     }
@@ -496,7 +492,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }, true);
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.Can_Edit_Survey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult ActivateDeactivateQuestions(int surveyId, int[] questionIds, bool activate)
         {
             try
@@ -525,7 +521,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return new JsonNetActionResult(new { success = true }, true);
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.Can_Edit_Survey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult DeleteSkipLogic(int surveyId, int blockItemId)
         {
             try
@@ -552,7 +548,7 @@ namespace A4Survey.Controllers.Survey.Edit
         }
 
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.Can_Edit_Survey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult DeleteBlockSkipLogic(int surveyId, int blockId)
         {
             try
@@ -576,7 +572,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return new JsonNetActionResult(null, true);
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.Can_Edit_Survey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult DeleteActionLogic(int surveyId, int actionId)
         {
             IVariable variable = null;
@@ -588,10 +584,10 @@ namespace A4Survey.Controllers.Survey.Edit
                     var question = context.Questions.GetQuestionByActionId(surveyId, actionId);
                     if (questionAction != null)
                     {
-                        var isComputeAction = questionAction.Action == Evsano.API.Enums.QuestionActionType.Compute;
+                        var isComputeAction = questionAction.Action == Evsano.API.Enums.QuestionActionType.ComputeVariable;
                         if (isComputeAction)
                         {
-                            variable = context.Variables.GetByName(surveyId, questionAction.GetPropertyValue(ComputeVariableProperties.VariablesTargeted));
+                            variable = context.Variables.GetByName(surveyId, questionAction.GetPropertyValue(ComputeVariableProperties.VariableName));
                             context.VerifyQuestionnaireIntegrityBeforeDelete(surveyId, null, Enumerable.Empty<int>(), new[] { variable });
                         }
                         context.QuestionActions.Delete(questionAction);

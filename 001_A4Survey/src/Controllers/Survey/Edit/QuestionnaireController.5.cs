@@ -2,13 +2,9 @@ namespace A4Survey.Controllers.Survey.Edit
 {
     using A4Survey.Areas.Survey.Models;
     using A4Survey.Helpers;
-    using A4Survey.Models.Base;
-    using A4Survey.Models.Charts;
-    using A4Survey.Models.Questionnaire;
     using A4Survey.Results;
     using A4Survey.StateManagement;
     using Evsano.API;
-    using Evsano.API.Components;
     using Evsano.API.Entities;
     using Evsano.API.Enums;
     using Evsano.API.SAT;
@@ -17,14 +13,10 @@ namespace A4Survey.Controllers.Survey.Edit
     using Evsano.Model.SAT;
     using Evsano.Model.SAT.Converters;
     using Evsano.Model.SAT.Enums;
-    using Evsano.Model.SAT.Models;
     using Torrira.SAT.BLL;
     using Torrira.SAT.BLL.DataServices;
-    using Torrira.SAT.BLL.Providers;
-    using Torrira.SAT.BLL.Utilities;
     using Evsano.API.Enums.Security;
     using Evsano.API.Utilities;
-    using Evsano.API.Repositories;
     using A4Survey.Filters;
     using System;
     using System.Collections;
@@ -37,7 +29,7 @@ namespace A4Survey.Controllers.Survey.Edit
     using System.Web.Mvc;
     using Torrira.Diagnostic;
 
-    public partial class QuestionnaireController : Controller
+    public partial class QuestionnaireController
     {
         #region Private methods
 
@@ -45,10 +37,10 @@ namespace A4Survey.Controllers.Survey.Edit
         /// Adds the conflicts note only for a block-item delete check, and only when at least one
         /// conflict was found, so an empty list stays empty.
         /// </summary>
-        [SurveyAuthorizationFilter(Permissions.SurveyEditorOptionsSurveySettingsUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         private void AddAdvanceSettingMessage(List<string> conflicts, IntegrityCheckType checkType)
         {
-            if (checkType == IntegrityCheckType.DeleteBlockItem)
+            if (checkType == IntegrityCheckType.Conflicts)
             {
                 if (conflicts.Count > 0)
                     conflicts.Add(Resources.InlineTexts.DeleteWithConflictsNote);
@@ -62,7 +54,7 @@ namespace A4Survey.Controllers.Survey.Edit
         /// Copies one question from a bank, test, custom or public-library source into the block. A
         /// new question panel is rendered for the client, along with its id and type name.
         /// </summary>
-        [SurveyAuthorizationFilter(Permissions.SurveyEditorOptionsSurveySettingsUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult CreateBlockItem(int surveyId, int blockId, int sourceId, string section, int? previousItemId, int? atPosition, int nbQuestions)
         {
             // Everything below uses this one context. The import, save and translation copy all go
@@ -95,9 +87,9 @@ namespace A4Survey.Controllers.Survey.Edit
 
                 switch (sectionEnum)
                 {
-                    case QuestionBrowserSections.QuestionBank:
-                    case QuestionBrowserSections.Test:
-                    case QuestionBrowserSections.Custom:
+                    case QuestionBrowserSections.MyLibrary:
+                    case QuestionBrowserSections.Questionnaires:
+                    case QuestionBrowserSections.Blocks:
                         // Bank, test and custom questions live in this questionnaire's own
                         // context, so they are found by id there.
                         source = context.Questions.GetById(sourceId);
@@ -140,7 +132,7 @@ namespace A4Survey.Controllers.Survey.Edit
                 // Only copies from the question bank or the public library get the
                 // copy-from-library change-log entry. Test and custom copies are logged by nothing
                 // here.
-                if (sectionEnum == QuestionBrowserSections.QuestionBank || sectionEnum == QuestionBrowserSections.PublicLibrary)
+                if (sectionEnum == QuestionBrowserSections.MyLibrary || sectionEnum == QuestionBrowserSections.PublicLibrary)
                     context.AppendChangeLogWithDescription(ChangeLogEventType.Create, ChangeLogObjectType.Question, q.Id, q.Name, string.Format("##ChangeLog_QuestionCopyFromLibrary:{0};{1}##", q.Name, source.Name));
 
                 // The returned html is the panel for the new question alone. The client inserts it
@@ -154,7 +146,7 @@ namespace A4Survey.Controllers.Survey.Edit
         /// Inserts a page break into the block at an explicit position, or after the given previous
         /// item.
         /// </summary>
-        [SurveyAuthorizationFilter(Permissions.SurveyEditorOptionsSurveySettingsUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult CreatePageBreak(int surveyId, int blockId, int? previousItemId, int? atPosition)
         {
             using (IQuestionnaireContext context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id))
@@ -183,7 +175,7 @@ namespace A4Survey.Controllers.Survey.Edit
         /// target item. The panels are returned together with the value and action data for each
         /// copied question.
         /// </summary>
-        [SurveyAuthorizationFilter(Permissions.SurveyEditorOptionsSurveySettingsUpdate)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult CopyBlockItems(int surveyId, int blockId, int[] blockItemIds, string moveLocation, int? moveToBlockItemId, int nbQuestions,int nbTimes)
         {
             try
@@ -224,9 +216,9 @@ namespace A4Survey.Controllers.Survey.Edit
                         else
                         {
                             position = moveToBlockItem.Position;
-                            // AtTargetPosition is the fallback when moveLocation does not parse,
+                            // Over is the fallback when moveLocation does not parse,
                             // because TryParse is given this starting value.
-                            EntitySortingHelper.MoveTo moveTo = EntitySortingHelper.MoveTo.AtTargetPosition;
+                            EntitySortingHelper.MoveTo moveTo = EntitySortingHelper.MoveTo.Over;
 
                             Enum.TryParse(moveLocation, out moveTo);
 
@@ -237,7 +229,7 @@ namespace A4Survey.Controllers.Survey.Edit
                             // After the target, the copies fill 6..11. Otherwise the target itself
                             // also moves down by nbItems (5 to 11), and the copies fill 5..10 in
                             // front of it.
-                            if (moveTo == EntitySortingHelper.MoveTo.AfterTargetPosition)
+                            if (moveTo == EntitySortingHelper.MoveTo.Below)
                                 position = position + 1;
                             else
                                 moveToBlockItem.Position = moveToBlockItem.Position + nbItems;
@@ -311,7 +303,7 @@ namespace A4Survey.Controllers.Survey.Edit
         /// Returns the basic editor for the question's type. It is rendered HTML wrapped in JSON,
         /// or the structure partial view when getStructureView is set.
         /// </summary>
-        [SurveyAuthorizationFilter(Permissions.SurveyEditorQuestionViewing)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public ActionResult GetQuestionEditor(int surveyId, int questionId, bool getStructureView = false)
         {
             string view = string.Empty;
@@ -571,7 +563,7 @@ namespace A4Survey.Controllers.Survey.Edit
         /// Returns the advanced editor for the question's type, in the same two output forms as
         /// GetQuestionEditor.
         /// </summary>
-        [SurveyAuthorizationFilter(Permissions.SurveyEditorQuestionViewing)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public ActionResult GetQuestionAdvanceEditor(int surveyId, int questionId, bool getStructureView = false)
         {
             string view = string.Empty;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Web;
-using System.Web.Http;
 using System.Web.Mvc;
 using Evsano.API;
 using Evsano.API.Entities;
@@ -12,59 +11,29 @@ using Evsano.API.Enums;
 using Evsano.API.Enums.Actions;
 using Evsano.API.Enums.Client;
 using Evsano.API.Enums.Security;
-using Evsano.API.Enums.Training;
 using Evsano.API.Exceptions;
 using Evsano.API.Panel;
 using Evsano.API.SAT;
 using Evsano.API.SurveyEngine;
 using Evsano.Data;
-using Evsano.Data.IO;
-using Evsano.Data.PropertiesSerializer;
-using Evsano.Framework.Common;
-using Evsano.Framework.Common.Collections;
-using Evsano.Framework.Common.Collections.EntityList;
-using Evsano.Framework.Common.Exceptions;
-using Evsano.Framework.Common.Resources;
 using Evsano.Framework.Configuration;
 using A4Survey.Areas.Survey.Models;
 using A4Survey.Filters;
 using A4Survey.Helpers;
-using A4Survey.Helpers.Alerts;
-using A4Survey.Helpers.FileHelpers;
-using A4Survey.Helpers.Filters.Attributes;
-using A4Survey.Models.Interfaces;
-using A4Survey.Resources;
 using A4Survey.Results;
-using A4Survey.Services;
 using Torrira.Business;
 using Torrira.Diagnostic;
-using Torrira.ExportTool;
-using Torrira.Integrations.Core;
 using Torrira.Notifications.Core;
 using Evsano.Model.ClientDatabase;
-using MelviVio.Proxy;
 using Torrira.SAT.BLL;
 using Torrira.SAT.DAL.Entities;
-using Torrira.SurveyEngine.BLL.DataSourcesManagement;
 using Torrira.SurveyEngine.BLL.QuestionnaireManagement.Logic.Action;
-using Torrira.SurveyEngine.BLL.UserSettings;
 using MelviVio.Web.Controls;
 using MelviVio.Web.Controls.Grids;
-using Torrira.SurveyEngine.Parser.Parser;
-using Torrira.Utilities.Application;
 using Newtonsoft.Json;
-using Evsano.API.SurveyEngine.SurveyVersionWarnings;
-using Evsano.Model.SAT.Models;
 using Evsano.Model.SAT;
 using Evsano.Model.SAT.Enums;
-using Evsano.Business.Configurations;
-using Torrira.Api.Model.JsonParameters;
-using Torrira.Model.Utilities;
-using VxOpenAPI.Utilities;
-using Torrira.SAT.BLL.PreScreenerManagement;
 using Twilio;
-using Evsano.API.Exceptions.QuestionFormulaValidator;
-using Evsano.API.SAT.QuestionnaireContext;
 
 namespace A4Survey.Controllers.Survey.Edit
 {
@@ -74,7 +43,7 @@ namespace A4Survey.Controllers.Survey.Edit
         {
             using (var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id))
             {
-                return new JsonNetActionResult(context.QuestionnaireVersion.Languages.Select(l => new bi<string, string>(l.Language, LanguageHelpers.GetLanguageLabel(l.Language))));
+                return new JsonNetActionResult(context.QuestionnaireVersion.Languages.Select(l => new Evsano.API.DTO.ValueLabelDTO<string> { Value = l.Language, Label = LanguageHelpers.GetLanguageLabel(l.Language) }));
             }
         }
 
@@ -158,14 +127,14 @@ namespace A4Survey.Controllers.Survey.Edit
 
             if (!ConfigManager.ApplicationConfig.IsSaaS)
             {
-                var action = new ActionExecuteSQLQuery(DataSourceType.MSSQL, connectionString);
+                var action = new ActionExecuteSQLQuery(DataSourceType.SQLServer, connectionString);
                 data = action.ExecuteQuery(sql);
             }
 
             return new JsonNetActionResult(data);
         }
 
-        [SurveyAuthorizationFilterAttribute(Permissions.UpdateSurveyStructure)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public string GetTextHighlightStopwords(int surveyId, int questionId)
         {
             var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id);
@@ -174,13 +143,13 @@ namespace A4Survey.Controllers.Survey.Edit
             return JsonConvert.SerializeObject(advanceModel.Stopwords);
         }
 
-        [SurveyAuthorizationFilter(Permissions.UpdateSurveyStructure)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public string GetLatestSavedTextHighlightStatus(int surveyId, int questionId)
         {
             var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id);
             var question = context.Questions.GetById(questionId);
             var choiceList = question.Variables.FirstOrDefault().ChoiceList;
-            var result = new List<fp<string, string>>();
+            var result = new List<Evsano.API.DTO.ValueLabelDTO<string>>();
             if (choiceList != null)
             {
                 var languge = context.QuestionnaireVersion.SurveyOption.DefaultLanguage;
@@ -188,7 +157,7 @@ namespace A4Survey.Controllers.Survey.Edit
                 var value = choiceList.Choices.ToList().Select(x => x.Value).ToArray();
                 for (var i = 0; i < text.Length; i++)
                 {
-                    var t = new fp<string, string>(text[i], value[i]);
+                    var t = new Evsano.API.DTO.ValueLabelDTO<string> { Label = text[i], Value = value[i] };
                     result.Add(t);
                 }
             }
@@ -241,7 +210,7 @@ namespace A4Survey.Controllers.Survey.Edit
             var items = new Dictionary<string, string>();
             foreach (RowType type in Enum.GetValues(typeof(RowType)))
             {
-                if (type != RowType.None)
+                if (type != RowType.Unknown)
                 {
                     items.Add(((int)type).ToString(), Resources.Types.ResourceManager.GetString(type.ToString()));
                 }
@@ -313,11 +282,11 @@ namespace A4Survey.Controllers.Survey.Edit
         private static bool checkIfShouldDeleteVariable(IQuestionnaireContext context, IVariable variable, IQuestion question)
         {
 
-            if (variable.VariableTypeEnum != VariableType.Computed || context.QuestionActions.ComputeVariableExistForQuestion(question.Id, variable.Name) || variable.Question.Type.Name == QuestionTypes.Feedback.ToString())
+            if (variable.VariableTypeEnum != VariableType.Computed || context.QuestionActions.ComputeVariableExistForQuestion(question.Id, variable.Name) || variable.Question.Type.Name == QuestionTypes.NetPromoter.ToString())
             {
                 if (variable.VariableTypeEnum == VariableType.Computed)
                 {
-                    if (variable.Question.Type.Name == QuestionTypes.Feedback.ToString())
+                    if (variable.Question.Type.Name == QuestionTypes.NetPromoter.ToString())
                         return variable.Question.Settings.FirstOrDefault(setting => setting.QuestionSettingDefinition.Name == "HasFeedbackQuestion").Value == "False";
                 }
                 return false;
@@ -335,8 +304,8 @@ namespace A4Survey.Controllers.Survey.Edit
                 {
                     case QuestionActionType.BranchTo:
 
-                        var questionName0 = action.GetPropertyValue(BranchToProperties.QuestionID);
-                        if (action.GetPropertyValue(BranchToProperties.BranchingType) != QuestionActionBranchingType.BranchToListVariable.ToString())
+                        var questionName0 = action.GetPropertyValue(BranchToProperties.Question);
+                        if (action.GetPropertyValue(BranchToProperties.Relative) != QuestionActionBranchingType.ForwardRelative.ToString())
                         {
                             var questionId0 = 0;
                             IQuestion branchingQuestion = null;
@@ -356,7 +325,7 @@ namespace A4Survey.Controllers.Survey.Edit
                         break;
                     case QuestionActionType.ExitSurvey:
                         var enumAction = ExitSurveyValues.None;
-                        if (Enum.TryParse(action.GetPropertyValue(ExitSurveyProperties.Type), out enumAction))
+                        if (Enum.TryParse(action.GetPropertyValue(ExitSurveyProperties.Status), out enumAction))
                         {
                             translatedAction = Resources.Types.ResourceManager.GetString("ActionExitType" + enumAction.ToValueString());
                         }
@@ -368,14 +337,14 @@ namespace A4Survey.Controllers.Survey.Edit
                         translatedAction = action.GetPropertyValue(SendEmailProperties.Subject);
                         if (string.IsNullOrEmpty(translatedAction))
                         {
-                            translatedAction = Resources.Labels.To + ": " + action.GetPropertyValue(SendEmailProperties.Receiver);
+                            translatedAction = Resources.Labels.To + ": " + action.GetPropertyValue(SendEmailProperties.To);
                         }
                         break;
                     case QuestionActionType.SetLoopRow:
-                        translatedAction = action.GetPropertyValue(SetLoopRowProperties.VariableName);
+                        translatedAction = action.GetPropertyValue(SetLoopRowProperties.LoopingRoster);
                         break;
                     case QuestionActionType.SetVariableValue:
-                        var questionName5 = action.GetPropertyValue(SetVariableValueProperties.VariableID);
+                        var questionName5 = action.GetPropertyValue(SetVariableValueProperties.VariableId);
                         var questionId5 = 0;
                         IVariable variable = null;
                         if (!string.IsNullOrEmpty(questionName5) && int.TryParse(questionName5, out questionId5))
@@ -385,12 +354,12 @@ namespace A4Survey.Controllers.Survey.Edit
                         translatedAction = variable != null ? variable.Name : string.Empty;
                         break;
                     case QuestionActionType.Selection:
-                        var selection = TorriraSerializer.Deserialize<SelectionDefinition>(action.GetPropertyValue(SelectionProperties.Selection));
+                        var selection = TorriraSerializer.Deserialize<SelectionDefinition>(action.GetPropertyValue(SelectionProperties.JSONDefinition));
                         translatedAction = (selection != null && selection.Variables.Count > 0) ?
                         string.Join(", ", selection.Variables.Select(x => x.VariableName)) : string.Empty;
                         break;
                     case QuestionActionType.SetPanelistData:
-                        var dataName = action.GetPropertyValue(SetPanelistDataProperties.DataDefinitinName);
+                        var dataName = action.GetPropertyValue(SetPanelistDataProperties.PanelId);
                         int defId = 0;
                         PanelNameDTO datadef = null;
                         if (int.TryParse(dataName, out defId))
@@ -401,17 +370,17 @@ namespace A4Survey.Controllers.Survey.Edit
                             }
                         }
                         break;
-                    case QuestionActionType.ExecuteSQLQuery:
+                    case QuestionActionType.ExecuteSQL:
                         var mapping = string.IsNullOrEmpty(action.GetPropertyValue(ExecuteSQLProperties.Mapping)) ?
                             new ActionExecuteSQLResultMapping() : JsonConvert.DeserializeObject<ActionExecuteSQLResultMapping>(action.GetPropertyValue(ExecuteSQLProperties.Mapping));
                         translatedAction = string.Join(", ", mapping.Mapping.Select(m => m.VariableName));
                         break;
-                    case QuestionActionType.MobileRecordAudio:
-                        var type = action.GetPropertyValue(MobileAudioRecordingProperties.RecordingType);
+                    case QuestionActionType.MobileAudioRecording:
+                        var type = action.GetPropertyValue(MobileAudioRecordingProperties.Mode);
                         translatedAction = Resources.Labels.ResourceManager.GetString(type);
                         break;
                     case QuestionActionType.ExecUrl:
-                        translatedAction = action.GetPropertyValue(ExecUrlProperties.TargetURL);
+                        translatedAction = action.GetPropertyValue(ExecUrlProperties.TargetUrl);
                         break;
                 }
             }
@@ -426,12 +395,12 @@ namespace A4Survey.Controllers.Survey.Edit
 
         private void ValidateMaxQuestionsLimit(IQuestionnaireContext questionnaireContext, int? baseQuestionCount = null, int addedQuestionCount = 1)
         {
-            var licenseInfo = DataContext.Current.License.GetMaxValue(LicenseCounterType.MaxSurveyQuestion);
+            var licenseInfo = DataContext.Current.License.GetMaxValue(LicenseCounterType.MaxQuestions);
             if (!baseQuestionCount.HasValue)
                 baseQuestionCount = questionnaireContext.Questions.GetQuestionCount();
             if (!licenseInfo.IsUnlimited && baseQuestionCount + addedQuestionCount > licenseInfo.Value)
             {
-                throw new OutOfLicenseException(LicenseCounterType.MaxSurveyQuestion,licenseInfo.Value);
+                throw new OutOfLicenseException(LicenseCounterType.MaxQuestions,licenseInfo.Value);
             }
         }
 
@@ -444,7 +413,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [SurveyAuthorizationFilter(Permissions.ViewSurveyStructure)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public string GetQuestionnaireInitialData(int surveyId)
         {
             var values = new List<QuestionnaireValueItem>();
@@ -465,7 +434,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
             foreach (var questionType in context.QuestionTypes.GetQuestionTypes().ToArray())
             {
-                values.Add(new QuestionnaireValueItem(questionType.Name, questionType.Id.ToString(), Resources.Types.ResourceManager.GetString("QuestionTypes" + questionType.Name), QuestionnaireValueType.QuestionType));
+                values.Add(new QuestionnaireValueItem(questionType.Name, questionType.Id.ToString(), Resources.Types.ResourceManager.GetString("QuestionTypes" + questionType.Name), QuestionnaireValueType.QuestionType, 0, 0));
             }
         }
 
@@ -478,13 +447,13 @@ namespace A4Survey.Controllers.Survey.Edit
                 if (block != null)
                 {
                     GetValuesForBlock(questionnaireContext, values, block, true);
-                    GetQuestionnaireActions(questionnaireContext, values, blockId);
+                    GetQuestionnaireActions(questionnaireContext, values, blockId, null);
                 }
             }
             return JsonConvert.SerializeObject(values);
         }
 
-        [SurveyAuthorizationFilter(Permissions.ViewSurveyStructure)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public string GetQuestionValues(int surveyId, int questionId)
         {
             var values = new List<QuestionnaireValueItem>();

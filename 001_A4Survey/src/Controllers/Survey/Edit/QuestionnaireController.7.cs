@@ -4,7 +4,6 @@ using Evsano.API.Enums;
 using Evsano.API.Exceptions;
 using Evsano.API.Panel;
 using Evsano.API.SAT;
-using Evsano.API.SurveyEngine.Parser;
 using Evsano.Data;
 using Evsano.Model.SAT.Converters;
 using Evsano.Model.SAT.Enums;
@@ -18,33 +17,16 @@ using System.Text.RegularExpressions;
 using Torrira.SAT.DAL.Entities;
 using Torrira.SAT.BLL;
 using Evsano.Resources;
-using Evsano.API.Helpers;
-using Torrira.API.Editor;
 using Evsano.API.Enums.Actions;
-using Torrira.Utilities;
-using Evsano.API.ConfigurationSettings;
 using A4Survey.Results;
 using Evsano.API.Enums.Security;
 using Evsano.API.Library;
-using Evsano.API.SQL.Builders;
-using Torrira.SAT.BLL.Editor;
-using Evsano.API.SurveyEngine.ActionExecuteSQLResultMapping;
-using PanelistPropertyType = Evsano.API.Enums.PanelistPropertyType;
 using System.Data;
 using Newtonsoft.Json;
-using Torrira.Working.Panel.Management;
-using Torrira.API.Entities.Panel;
-using Torrira.SAT.BLL.Editor.DTO;
-using Torrira.Notifications.Core.Response;
-using Torrira.Standard.DataManagement.Resources;
-using Torrira.Notifications.Core.Objects;
-using Evsano.API.Trigger;
 
 
 namespace A4Survey.Controllers.Survey.Edit
 {
-    [EvsanoSurveyFilter]
-    [SurveyVersionFilterAttribute]
     public partial class QuestionnaireController : Controller
     {
         public class SearchResult
@@ -291,7 +273,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [SurveyAuthorizationFilter(Permissions.SurveyViewData)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public string GetVariableChoices(int surveyId, int choiceListId, string variableName, int questionId, int blockId)
         {
             List<QuestionnaireValueItem> values = new List<QuestionnaireValueItem>();
@@ -314,7 +296,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return JsonConvert.SerializeObject(values);
         }
 
-        [SurveyAuthorizationFilter(Permissions.SurveyViewData)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public string GetQuestionnaireActions(int surveyId)
         {
             List<QuestionnaireValueItem> values = new List<QuestionnaireValueItem>();
@@ -367,7 +349,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
         #region GetQuestionCategories
 
-        [SurveyAuthorizationFilter(Permissions.SurveyViewData)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public string GetQuestionCategories(int surveyId)
         {
             IEnumerable<ICategory> categories = null;
@@ -391,7 +373,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
         #region SystemChoices
 
-        [SurveyAuthorizationFilter(Permissions.SurveyViewData)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public string GetSystemChoices(int surveyId)
         {
             List<SystemChoice> list = new List<SystemChoice>();
@@ -470,7 +452,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     }
                     else
                     {
-                        variable = context.Variables.CreateVariable(question, VariableType.ComputeVariable, variableName);
+                        variable = context.Variables.CreateVariable(question, VariableType.Computed, variableName);
                         context.SaveChanges(true, false);
                     }
                     result = variable.Id;
@@ -485,13 +467,13 @@ namespace A4Survey.Controllers.Survey.Edit
 
         #region ComputeVariableActions
 
-        [SurveyAuthorizationFilter(Permissions.SurveyEditQuestionnaireOther)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult RenameComputeVariableOfNonPersistedAction(int surveyId, int questionId, int variableId, string variableName)
         {
             using (IQuestionnaireContext context = ContextProvider.GetQuestionnaireContext(base.Context.Session.ClientId, surveyId, base.Context.Session.User.Id, false))
             {
                 var variable = context.Variables.GetById(variableId);
-                if (variable != null && variable.VariableTypeEnum == VariableType.ComputeVariable && variable.QuestionId == questionId)
+                if (variable != null && variable.VariableTypeEnum == VariableType.Computed && variable.QuestionId == questionId)
                 {
                     variable.Name = variableName.ToUpper();
                     context.SaveChanges(true, false);
@@ -510,7 +492,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     foreach (EditComputeVariableItem item in JsonConvert.DeserializeObject<IEnumerable<EditComputeVariableItem>>(computeVariablesData).Where(x => !string.IsNullOrEmpty(x.NewName) && !x.Deleted).ToArray<EditComputeVariableItem>())
                     {
                         var variable = context.Variables.GetByName(surveyId, item.NewName);
-                        if (variable != null && variable.VariableTypeEnum == VariableType.ComputeVariable && variable.QuestionId == questionId)
+                        if (variable != null && variable.VariableTypeEnum == VariableType.Computed && variable.QuestionId == questionId)
                         {
                             variable.Name = item.Name.ToUpper();
                         }
@@ -522,7 +504,7 @@ namespace A4Survey.Controllers.Survey.Edit
         }
 
 
-        [SurveyAuthorizationFilter(Permissions.SurveyEditQuestionnaireOther)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult DeleteComputeVariablesOfNonPersistedAction(int surveyId, int questionId, string variableName)
         {
             using (var context = ContextProvider.GetQuestionnaireContext(Context.Session.ClientId, surveyId, Context.Session.User.Id, false))
@@ -536,7 +518,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     }
                 }
             }
-            return new JsonNetActionResult(string.Empty, true, "G", allowGet: false, indent: false);
+            return new JsonNetActionResult(string.Empty, true, "G");
         }
 
         #endregion
@@ -544,7 +526,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
         #region CopyActions
 
-        [SurveyAuthorizationFilter(Permissions.SurveyEditQuestionnaireOther)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult CreateComputeVariableActionCopy(int surveyId, int questionId, int actionId, string variableName)
         {
             JsonNetActionResult result = null;
@@ -586,7 +568,7 @@ namespace A4Survey.Controllers.Survey.Edit
                 string newVarName = !string.IsNullOrEmpty(baseName) ? context.Questions.GetNewVariableName(context.QuestionnaireId, baseName, question.Variables.Select(x => x.Name).ToArray()) : null;
                 if (!string.IsNullOrEmpty(newVarName))
                 {
-                    variable = context.Variables.CreateVariable(question, VariableType.ComputeVariable, newVarName);
+                    variable = context.Variables.CreateVariable(question, VariableType.Computed, newVarName);
                     context.SaveChanges(true, false);
                 }
             }

@@ -1,7 +1,7 @@
 using A4Survey.Areas.Survey.Models;
+using TelvoTia.Areas.Survey.Models;
 using A4Survey.Filters;
 using A4Survey.Helpers;
-using A4Survey.Properties;
 using A4Survey.Results;
 using A4Survey.StateManagement;
 using Evsano.API;
@@ -11,13 +11,10 @@ using Evsano.API.Enums.Security;
 using Evsano.API.Indexers;
 using Evsano.API.Library;
 using Evsano.API.SAT;
-using Evsano.API.Surveys.DTO;
-using Evsano.Data.DataContext;
 using Evsano.Model.ClientDatabase;
+using Evsano.Data;
 using Evsano.Model.SAT.Converters;
 using A4Survey.Helpers;
-using A4Survey.Helpers.Json;
-using A4Survey.ViewModels;
 using Torrira.Diagnostic;
 using Torrira.SAT.BLL;
 using Newtonsoft.Json;
@@ -28,20 +25,15 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Script.Serialization;
-using Torrira.Business.DataProcessing.SurveyEngine;
-using Torrira.Business.DataProcessing.SurveyEngine.Parsing;
-using Torrira.Business.DataProcessing.SurveyEngine.Xml;
 using MelviVio.Web.Controls.Converters;
-using MelviVio.Web.Controls.Editors;
 using Evsano.API.Enums;
-using Evsano.API.Entities.Enums;
 using Evsano.API.Enums.Actions;
 
 namespace A4Survey.Controllers.Survey.Edit
 {
     public partial class QuestionnaireController
     {
-        [SurveyAuthorizationFilter(Permissions.PERM_QUESTIONS_MANAGE)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult ChangeQuestionType(int surveyId, int id, string questionType)
         {
             using (var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id))
@@ -86,7 +78,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return null;
         }
 
-        [SurveyAuthorizationFilter(Permissions.PERM_QUESTIONS_MANAGE)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult AddQuestionsToLibrary(int surveyId, int[] blockItemIds, string name, int categoryId)
         {
             var createdQuestions = new List<string>();
@@ -109,7 +101,7 @@ namespace A4Survey.Controllers.Survey.Edit
                                 library.QuestionCategoryId = categoryId;
                             }
 
-                            context.SaveChanges(commit: true, removeChangeLogs: false);
+                            context.SaveChanges();
                             createdQuestions.Add(library.Name);
                         }
                     }
@@ -121,7 +113,7 @@ namespace A4Survey.Controllers.Survey.Edit
                 throw new ApplicationException(ec.Message);
             }
 
-            return new JsonNetActionResult(string.Join(", ", createdQuestions), allowGet: true);
+            return new JsonNetActionResult(string.Join(", ", createdQuestions));
         }
 
         public int GetChoiceListCount(int surveyId, int choiceListId)
@@ -132,7 +124,7 @@ namespace A4Survey.Controllers.Survey.Edit
             }
         }
 
-        [SurveyAuthorizationFilter(Permissions.PERM_VARIABLES)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public JsonNetActionResult GetChoiceListContent(int surveyId, int choiceListId)
         {
             using (var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id))
@@ -146,7 +138,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return null;
         }
 
-        [SurveyAuthorizationFilter(Permissions.PERM_VARIABLES)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public JsonNetActionResult GetLargeChoiceListChoices(int surveyId, int choiceListId)
         {
             using (var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id))
@@ -160,7 +152,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return null;
         }
 
-        [SurveyAuthorizationFilter(Permissions.PERM_VARIABLES)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public JsonNetActionResult GetLargeChoiceListEditor(int surveyId, int variableId, int questionId)
         {
             using (var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id))
@@ -192,12 +184,12 @@ namespace A4Survey.Controllers.Survey.Edit
             {
                 switch (questionSection)
                 {
-                    case QuestionBrowserSections.Library:
-                    case QuestionBrowserSections.Variables:
+                    case QuestionBrowserSections.MyLibrary:
+                    case QuestionBrowserSections.Questionnaires:
                     case QuestionBrowserSections.Blocks:
                         question = questionnaireContext.Questions.GetById(questionId);
                         break;
-                    case QuestionBrowserSections.Collaborate:
+                    case QuestionBrowserSections.PublicLibrary:
                         context = context ?? ContextProvider.GetPublicContentContext();
                         question = context.GetQuestionById(questionId);
                         break;
@@ -223,16 +215,16 @@ namespace A4Survey.Controllers.Survey.Edit
                     IEnumerable<QuestionDTO> questions = Enumerable.Empty<QuestionDTO>();
                     switch (questionSection)
                     {
-                        case QuestionBrowserSections.Variables:
+                        case QuestionBrowserSections.Questionnaires:
                             questions = context.Blocks.GetById(id)
                                 .Items.OfType<IQuestion>().OrderBy(q => q.Position).Select(q =>
                                     new QuestionDTO { Id = q.Id, Questionnaire = q.Block.Questionnaire.Questionnaire.Name, Block = q.Block.Name, Name = q.Name, Type = q.Type.Name }).ToArray();
                             break;
-                        case QuestionBrowserSections.Collaborate:
+                        case QuestionBrowserSections.PublicLibrary:
                             questions = ContextProvider.GetPublicContentContext().GetQuestionsByCategory(id).Select(q =>
                             new QuestionDTO { Id = q.Id, Category = q.QuestionCategory.Name, Name = q.Name, Type = q.Type.Name }).ToArray();
                             break;
-                        case QuestionBrowserSections.Library:
+                        case QuestionBrowserSections.MyLibrary:
                             questions = context.Questions.GetLibraryQuestionsByCategory(id).Select(q =>
                             new QuestionDTO { Id = q.Id, Category = q.QuestionCategory.Name, Name = q.Name, Type = q.Type.Name }).ToArray();
                             break;
@@ -254,14 +246,14 @@ namespace A4Survey.Controllers.Survey.Edit
                 questions = ContextProvider.GetQuestionnaireContext(Context.Current.Session.ClientId, surveyId, Context.Session.User.Id).Questions.SearchQuestions(text, Context.Current.Session.User.Id)
                     .Concat(ContextProvider.GetPublicContentContext().SearchQuestions(text));
             }
-            else if (questionSection == QuestionBrowserSections.Collaborate)
+            else if (questionSection == QuestionBrowserSections.PublicLibrary)
             {
                 questions = ContextProvider.GetPublicContentContext().SearchQuestions(text);
             }
             else if (questionSection == QuestionBrowserSections.Blocks)
             {
                 questions = ContextProvider.GetQuestionnaireContext(Context.Current.Session.ClientId, surveyId, Context.Session.User.Id)
-                   .Questions.SearchQuestions(text, questionnaire, -1, questionSection, userId: Context.Current.Session.User.Id, categoryId: id);
+                   .Questions.SearchQuestions(text, questionnaire, -1, questionSection, userId: Context.Current.Session.User.Id, id: id);
             }
             else
             {
@@ -280,7 +272,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return new JsonNetActionResult(DataContext.Current.LookupTables.GetLookupTableRows(tableParams, tableId, filter));
         }
 
-        [SurveyAuthorizationFilter(Permissions.PERM_VARIABLES)]
+        [SurveyAuthorizationFilter(Permissions.ViewQuestionnaire)]
         public ActionResult BlockSkipLogicEditor(int surveyId, int blockId, bool autoSave, string skipLogic)
         {
             var context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id);
@@ -289,7 +281,7 @@ namespace A4Survey.Controllers.Survey.Edit
         }
 
 
-        [SurveyAuthorizationFilter(Permissions.PERM_QUESTIONS_MANAGE)]
+        [SurveyAuthorizationFilter(Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult UpdateBlock(int surveyId, int id, string name, IDictionary<string, object> settings, IList<IDictionary<string, object>> questionsRandomizations)
         {
             string result = string.Empty;
@@ -324,7 +316,7 @@ namespace A4Survey.Controllers.Survey.Edit
                                 block.AutoPageBreakAfterQuestion = Convert.ToBoolean(settings["autoPageBreak"]);
                             }
 
-                            if (settings.ContainsKey("autoAdvance") && context.QuestionnaireVersion.SurveyOption.SurveyAutoAdvanceMode == SurveyAutoAdvanceMode.Off)
+                            if (settings.ContainsKey("autoAdvance") && (Evsano.API.Settings.SurveyAutoAdvanceModes)context.QuestionnaireVersion.SurveyOption.SurveyAutoAdvanceMode == Evsano.API.Settings.SurveyAutoAdvanceModes.ByBlock)
                             {
                                 block.AutoAdvance = Convert.ToBoolean(settings["autoAdvance"]);
                             }
@@ -401,7 +393,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return new JsonNetActionResult(new
             {
                 message = result
-            }, allowGet: true);
+            });
         }
 
         public JsonNetActionResult GetSkipLogicTextualCondition(int surveyId, string skiplogicJSON)
@@ -444,7 +436,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     foreach (var actionDTO in actions)
                     {
                         string actionName = string.Empty;
-                        string key = actionDTO.GetPropertyValue<SelectionProperties>(SelectionProperties.SelectionProperty);
+                        string key = actionDTO.GetPropertyValue<SelectionProperties>(SelectionProperties.JSONDefinition);
                         Evsano.API.SurveyEngine.SelectionDefinition selDefinition = Newtonsoft.Json.JsonConvert.DeserializeObject<Evsano.API.SurveyEngine.SelectionDefinition>(key);
                         if (selDefinition.Selections.Count > 0)
                         {
@@ -468,7 +460,7 @@ namespace A4Survey.Controllers.Survey.Edit
                 throw new ApplicationException(ec.Message);
             }
 
-            return new JsonNetActionResult(selectionActions, allowGet: true);
+            return new JsonNetActionResult(selectionActions);
         }
 
         public JsonNetActionResult GetVariableChoiceValues(int surveyId, string variableName)
@@ -506,7 +498,7 @@ namespace A4Survey.Controllers.Survey.Edit
                 throw new ApplicationException(ec.Message);
             }
 
-            return new JsonNetActionResult(choices, allowGet: true);
+            return new JsonNetActionResult(choices);
         }
 
         #region ActionLogic StateHolder
@@ -540,7 +532,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
                 if (action != null)
                 {
-                    if (action.Action == Evsano.API.Enums.QuestionActionType.Email)
+                    if (action.Action == Evsano.API.Enums.QuestionActionType.SendEmail)
                     {
                         action.EncodeActionProperty("Body");
                     }

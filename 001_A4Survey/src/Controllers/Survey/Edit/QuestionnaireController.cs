@@ -26,7 +26,7 @@ using System.Text;
 using System.Threading;
 using System.Web;
 using System.Web.Mvc;
-using Resources = Evsano.Resources.ErrorMessages;
+using ErrorMessages = Evsano.Resources.ErrorMessages;
 
 namespace A4Survey.Controllers.Survey.Edit
 {
@@ -42,7 +42,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
         #region Functions
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.BrowseSurvey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ViewQuestionnaire)]
         [UpdateLastSurveyFilter]
         public ActionResult Edit(int surveyId)
         {
@@ -55,7 +55,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return View(model);
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.BrowseSurvey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ViewQuestionnaire)]
         public ActionResult Print(int surveyId)
         {
             QuestionnairePrintModel model = null;
@@ -67,7 +67,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return View(model);
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.BrowseSurvey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ViewQuestionnaire)]
         public ActionResult ViewStructure(int surveyId, string listQuestions, string optionsJSON)
         {
             IQuestionnaireContext context = ContextProvider.GetQuestionnaireContext(Context.Session.ClientId, surveyId, Context.Session.User.Id);
@@ -87,7 +87,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return View("PrintStructure", model);
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.BrowseSurvey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ViewQuestionnaire)]
         public void PrintStructure(int surveyId, string listQuestions, string optionsJSON)
         {
             IQuestionnaireContext context = ContextProvider.GetQuestionnaireContext(Context.Session.ClientId, surveyId, Context.Session.User.Id);
@@ -200,7 +200,7 @@ namespace A4Survey.Controllers.Survey.Edit
                 Response.Flush();
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.BrowseSurvey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ViewQuestionnaire)]
         public JsonNetActionResult GetSurveyVersions(int surveyId, DataTableParamsDTO tableParams)
         {
             // The "Evsano_Versions" setting caps how many published versions are listed, with a
@@ -268,7 +268,7 @@ namespace A4Survey.Controllers.Survey.Edit
             return new JsonNetActionResult(dataResult, true);
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.RestoreVersion)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public JsonNetActionResult RestoreSurveyVersion(int surveyId, int versionNb)
         {
             IQuestionnaireVersion selectedVersion = null;
@@ -279,7 +279,7 @@ namespace A4Survey.Controllers.Survey.Edit
             {
                 // Restoring also requires UpdateSurvey. Without it, 0 is returned instead of an
                 // error.
-                if (DataContext.Current.Security.HasPermission(Permissions.UpdateSurvey, surveyId, Session.User.Id))
+                if (DataContext.Current.Security.HasPermission(Permissions.Modify, surveyId, Session.User.Id))
                 {
                     using (Evsano.API.SAT.IQuestionnaireContext context = ContextProvider.GetQuestionnaireContext(Session.ClientId, surveyId, Context.Session.User.Id))
                     {
@@ -303,11 +303,11 @@ namespace A4Survey.Controllers.Survey.Edit
             {
                 Torrira.Diagnostic.Logger.Error(e, "Could not restore questionnaire version {0} : {1}", versionNb.ToString(), e.ToString());
                 // The full exception is logged, and the client gets only a generic message.
-                throw new Exception(Resources.SelectedVersionDeployError);
+                throw new Exception(ErrorMessages.SelectedVersionDeployError);
             }
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.BrowseSurvey)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ViewQuestionnaire)]
         public void ExportSurveyVersion(int surveyId, int id = 0)
         {
             Aspose.Cells.License licence = new Aspose.Cells.License();
@@ -360,7 +360,7 @@ namespace A4Survey.Controllers.Survey.Edit
                 Torrira.Diagnostic.Logger.Error(e);
                 // If the version lookup itself failed, its message is passed on. Any later failure
                 // is reported with the generic export message.
-                throw new Exception(selectedVersion == null ? e.Message : Resources.DeployExportError);
+                throw new Exception(selectedVersion == null ? e.Message : ErrorMessages.DeployExportError);
             }
         }
 
@@ -383,7 +383,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
             if (questionnaireVersion == null)
             {
-                throw new ApplicationException(Resources.CantRetreiveSelectedVersion);
+                throw new ApplicationException(ErrorMessages.CantRetreiveSelectedVersion);
             }
 
             return questionnaireVersion;
@@ -396,14 +396,14 @@ namespace A4Survey.Controllers.Survey.Edit
             return View(model);
         }
 
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ImportChoicesList)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public ActionResult ImportChoices(int lastCode = 0)
         {
             return View(new ImportChoicesModel(string.Empty, false, lastCode));
         }
 
         [HttpPost]
-        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ImportChoicesList)]
+        [SurveyAuthorizationFilter(Evsano.API.Enums.Security.Permissions.ModifyQuestionnaire)]
         public ActionResult ImportChoices(HttpPostedFileBase file, bool overwrite, int lastCode = 0)
         {
             List<ValueLabelDTO<string>> importedRows = new List<ValueLabelDTO<string>>();
@@ -412,11 +412,11 @@ namespace A4Survey.Controllers.Survey.Edit
             // with no rows.
             if (file == null)
             {
-                ModelState.AddModelError("", Resources.FileRequired);
+                ModelState.AddModelError("", ErrorMessages.FileRequired);
             }
             else if (!ImportHelper.ValidateContentType(file, "csv"))
             {
-                ModelState.AddModelError("", Resources.CSVWrongFileExtension);
+                ModelState.AddModelError("", ErrorMessages.WrongFileExtension);
             }
             else
             {

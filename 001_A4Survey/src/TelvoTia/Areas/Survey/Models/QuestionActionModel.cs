@@ -9,6 +9,7 @@ using Evsano.Data;
 using Resources;
 using System.Linq;
 using Evsano.API.Enums.Actions;
+using A4Survey.StateManagement;
 
 namespace TelvoTia.Areas.Survey.Models
 {
@@ -19,7 +20,7 @@ namespace TelvoTia.Areas.Survey.Models
     {
         public QuestionActionModel(IQuestionnaireContext context, IQuestionAction action, IQuestion question, bool autoSave, bool newAction, bool isPostAnswer = true)
         {
-            CanModify = DataContext.Current.Security.HasPermission(Permissions.SurveysLogic, context.QuestionnaireId, Context.Current.Session.User.Id);
+            CanModify = DataContext.Current.Security.HasPermission(Permissions.ModifyQuestionnaire, context.QuestionnaireId, Context.Current.Session.User.Id);
 
             Action = action;
 
@@ -35,7 +36,7 @@ namespace TelvoTia.Areas.Survey.Models
             // null action throws there.
             IsComputeVariable = action != null && action.Action.Equals(QuestionActionType.ComputeVariable);
 
-            HasPanelAccess = DataContext.Current.License.HasFeature(FeatureType.Panels);
+            HasPanelAccess = DataContext.Current.License.HasFeature(FeatureType.Panel);
             
             // Offline status is looked up per questionnaire.
             IsOffline = DataContext.Current.Survey.IsOfflineSurvey(context.QuestionnaireId);
@@ -44,7 +45,7 @@ namespace TelvoTia.Areas.Survey.Models
             // the others keep defaults.
             ComputeVariableModel = new ComputeVariableActionModel(action, IsComputeVariable);
 
-            SelectionModel = new SelectionActionModel(action, action.Action.Equals(QuestionActionType.ApplySelection));
+            SelectionModel = new SelectionActionModel(action, action.Action.Equals(QuestionActionType.Selection));
 
             SendEmailModel = new SendEmailActionModel(action, action.Action.Equals(QuestionActionType.SendEmail));
 
@@ -119,7 +120,7 @@ namespace TelvoTia.Areas.Survey.Models
             // Unloaded models default to raw text.
             if (!load)
             {
-                ValueType = QuestionActionValueType.RawText;
+                ValueType = QuestionActionValueType.Absolute;
             }
             else
             {
@@ -130,7 +131,7 @@ namespace TelvoTia.Areas.Survey.Models
                 // A missing or unknown stored value type falls back to raw text.
                 if (!System.Enum.TryParse<QuestionActionValueType>(action.GetPropertyValue<ComputeVariableProperties>(ComputeVariableProperties.ValueType), out QuestionActionValueType valueType))
                 {
-                    ValueType = QuestionActionValueType.RawText;
+                    ValueType = QuestionActionValueType.Absolute;
                 }
                 else
                 {
@@ -176,7 +177,7 @@ namespace TelvoTia.Areas.Survey.Models
                 return;
             }
 
-            var definition = action.GetPropertyValue<SelectionProperties>(SelectionProperties.Type);
+            var definition = action.GetPropertyValue<SelectionProperties>(SelectionProperties.JSONDefinition);
             SelectionDefinition = definition;
 
             var affectedRow = action.GetPropertyValue<SelectionProperties>(SelectionProperties.AffectedRow);
