@@ -1,4 +1,5 @@
 using Evsano.API.Library;
+using Evsano.API.SAT;
 using Evsano.Data.DataGrid;
 using A4Survey.Filters;
 using A4Survey.Helpers;
@@ -139,8 +140,8 @@ namespace A4Survey.Controllers.Library
         }
 
         /// <summary>
-        /// A positive themeId copies an existing theme into the library. Otherwise, only in design
-        /// mode, the theme is built from the module's appearance. Outside design mode nothing is
+        /// A positive themeId copies an existing theme into the library. Otherwise, only with the
+        /// Command Center on, the theme is built from the module's appearance. Without it nothing is
         /// saved and success is false.
         /// </summary>
         public ActionResult SaveTemplate(int themeId, int projectId, int moduleId, string name, bool useS2 , int? categoryId)
@@ -151,7 +152,7 @@ namespace A4Survey.Controllers.Library
             {
                 theme = DataContext.Current.Theme.AddThemeToLibrary(themeId, name, categoryId, useS2, Session.User.Id);
             }
-            else if(StateManagement.Context.Current.Session.HasFlag(ApplicationMode.Design))
+            else if(StateManagement.Context.Current.Session.HasFlag(ApplicationMode.CommandCenterActive))
             {
                 var appearanceDto = MultiModeContext.Current.Module[projectId].GetAppearance(moduleId);
                 theme = new A4Survey.App_Start.Converters.ThemeConverter().ConvertToTheme(appearanceDto);
@@ -162,7 +163,7 @@ namespace A4Survey.Controllers.Library
                 }
             }
            // In the themeId branch, success is the value returned by AddThemeToLibrary; in the
-           // design branch, it is whether the conversion gave a theme.
+           // module branch, it is whether the conversion gave a theme.
            return new JsonNetActionResult(new { success = theme != null });
         }
 
