@@ -71,5 +71,18 @@ namespace Portal.Tests
             Assert.Equal(new[] { "Name", "Query" }, controller.ModelState.Where(e => e.Value.Errors.Count > 0).Select(e => e.Key).OrderBy(k => k).ToArray());
             Assert.Equal(Resources.ErrorMessages.RequiredField, controller.ModelState["Name"].Errors[0].ErrorMessage);
         }
+
+        // Job 17: a template is made from a module's appearance only with the Command Center on; without it nothing
+        // is saved and the answer says so.
+        [Fact]
+        public void TemplateFromAModuleNeedsTheCommandCenter()
+        {
+            var session = PortalTestContext.NewSession();
+            session.ApplicationMode = Evsano.Framework.ApplicationMode.EvsanoSurvey;
+            var controller = Controller<A4Survey.Controllers.Library.SurveyTemplatesController>();
+
+            var result = Assert.IsType<A4Survey.Results.JsonNetActionResult>(controller.SaveTemplate(0, 3, 5, "Blue", false, null));
+            Assert.Equal(false, Value(result.Data, "success"));
+        }
     }
 }
