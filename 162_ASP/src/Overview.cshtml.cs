@@ -2,6 +2,7 @@ using Resources;
 using System.Web;
 using System.Web.Helpers;
 using System.Web.Mvc;
+using System.Web.Mvc.Html;
 using System.Web.Optimization;
 using System.Web.UI;
 using System.Web.WebPages;
@@ -11,10 +12,10 @@ using A4Survey.Areas.Panel.ViewModels;
 namespace ASP
 {
     /// <summary>
-    /// Razor view class for the panel overview page, strongly typed to PanelViewModel; every Model
+    /// Razor view class for the panel overview page, strongly typed to PanelOverviewViewModel; every Model
     /// access below reads that view model.
     /// </summary>
-    public class _Page_Areas_Panel_Views_Home_Overview_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Panel.ViewModels.PanelViewModel>
+    public class _Page_Areas_Panel_Views_Home_Overview_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Panel.ViewModels.PanelOverviewViewModel>
     {
         public _Page_Areas_Panel_Views_Home_Overview_cshtml()
         {

@@ -1,15 +1,11 @@
 namespace ASP {
     using System;
-    using System.Data.Linq;
     using System.Runtime.CompilerServices;
     using System.Security.Authentication;
     using System.Timers;
     using System.Web;
     using System.Web.Configuration;
     using System.Web.Hosting;
-    using System.Web.Http;
-    using System.Web.Http.Dependencies;
-    using System.Web.Http.Filters;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Async;
@@ -23,7 +19,7 @@ namespace ASP {
     using System.Web.WebPages.Html;
     using System.Web.WebPages.Scope;
     using TelvoTia;
-    using TelvoTia.Areas.Survey.Models;
+    using A4Survey.Areas.Survey.Models;
     using A4Survey.Helpers;
     using Evsano.API.Settings;
     using Resources;
@@ -33,7 +29,7 @@ namespace ASP {
     #line 2 "..\..\..\..\Areas\Survey\Views\Settings\Access.cshtml"
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.18.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/Settings/Access.cshtml")]
-    public class _Page_Areas_Survey_Views_Settings_Access_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.SettingsAccessModel> {
+    public class _Page_Areas_Survey_Views_Settings_Access_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.SettingsAccessModel> {
         public _Page_Areas_Survey_Views_Settings_Access_cshtml() {
         }
         protected global_asax ApplicationInstance {
@@ -97,7 +93,7 @@ WriteLiteral(" ");
 WriteLiteral("</label>\r\n                    <label>");
 
 
-                      Write(Html.RadioButtonFor(model => model.Mode, SurveyAccessModes.Closed, ViewHelpers.GetHtmlAttributes(Html, "h-disablePinControls", Model.IsReadonly)));
+                      Write(Html.RadioButtonFor(model => model.Mode, SurveyAccessModes.InvitationOnly, ViewHelpers.GetHtmlAttributes(Html, "h-disablePinControls", Model.IsReadonly)));
 
 WriteLiteral(" ");
 
@@ -113,7 +109,7 @@ WriteLiteral("</label>\r\n");
 WriteLiteral("                        <label>");
 
 
-                          Write(Html.RadioButtonFor(model => model.Mode, SurveyAccessModes.SAMLAuthentication, ViewHelpers.GetHtmlAttributes(Html, "h-isSAMLAuthentification h-disablePinControls", Model.IsReadonly)));
+                          Write(Html.RadioButtonFor(model => model.Mode, SurveyAccessModes.SAML, ViewHelpers.GetHtmlAttributes(Html, "h-isSAMLAuthentification h-disablePinControls", Model.IsReadonly)));
 
 WriteLiteral(" ");
 
@@ -134,7 +130,7 @@ WriteLiteral("                    ");
 WriteLiteral("                        <label>");
 
 
-                          Write(Html.RadioButtonFor(model => model.Mode, SurveyAccessModes.CustomHandler, ViewHelpers.GetHtmlAttributes(Html, Model.CustomAccessModeCssClasses, Model.IsReadonly)));
+                          Write(Html.RadioButtonFor(model => model.Mode, SurveyAccessModes.Custom, ViewHelpers.GetHtmlAttributes(Html, Model.CustomAccessModeCssClasses, Model.IsReadonly)));
 
 
                                                                                                                                                                                                  Write(Model.CustomAccessModeLabel);
@@ -180,7 +176,7 @@ WriteLiteral(":\r\n                </div>\r\n                <div class=\"field\
 "abel>");
 
 
-                      Write(Html.RadioButtonFor(model => model.AutoGeneratePIN, false, ViewHelpers.GetHtmlAttributes(Html, "v-generatePinControl", Model.IsReadonly || Model.Mode == SurveyAccessModes.Closed)));
+                      Write(Html.RadioButtonFor(model => model.AutoGeneratePIN, false, ViewHelpers.GetHtmlAttributes(Html, "v-generatePinControl", Model.IsReadonly || Model.Mode == SurveyAccessModes.InvitationOnly)));
 
 
                                                                                                                                                                                                                       Write(Labels.No);
@@ -189,7 +185,7 @@ WriteLiteral("</label>\r\n                    <span class=\"v-disableableParentG
 "         <label>");
 
 
-                          Write(Html.RadioButtonFor(model => model.AutoGeneratePIN, true, ViewHelpers.GetHtmlAttributes(Html, "h-toggleDisableableSection v-generatePinControl", Model.IsReadonly || Model.Mode == SurveyAccessModes.Closed)));
+                          Write(Html.RadioButtonFor(model => model.AutoGeneratePIN, true, ViewHelpers.GetHtmlAttributes(Html, "h-toggleDisableableSection v-generatePinControl", Model.IsReadonly || Model.Mode == SurveyAccessModes.InvitationOnly)));
 
 WriteLiteral(" ");
 
@@ -206,7 +202,7 @@ WriteLiteral("                            ");
 WriteLiteral(": ");
 
 
-                        Write(Html.TextBoxFor(model => model.PINGenerationMask, ViewHelpers.GetHtmlAttributes(Html, "small v-generatePinControl", Model.IsReadonly || ((!Model.AutoGeneratePIN) && (Model.Mode == SurveyAccessModes.Closed)))));
+                        Write(Html.TextBoxFor(model => model.PINGenerationMask, ViewHelpers.GetHtmlAttributes(Html, "small v-generatePinControl", Model.IsReadonly || ((!Model.AutoGeneratePIN) && (Model.Mode == SurveyAccessModes.InvitationOnly)))));
 
 WriteLiteral("\r\n                            <div class=\"error\">");
 
