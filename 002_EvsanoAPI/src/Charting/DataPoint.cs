@@ -72,7 +72,13 @@ namespace Evsano.API.Charting
 
         Line,
 
-        Doughnut
+        Doughnut,
+
+        // Charts the portal's NPS export draws through its chart provider with no kind above (new values): bars
+        // standing up (the provider's own kind, apart from Column) and one bar split by share.
+        VerticalBarChart,
+
+        HorizontalStackedBarChart
     }
 
     public class ChartSerie

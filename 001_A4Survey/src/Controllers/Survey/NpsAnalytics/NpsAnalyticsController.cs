@@ -1,38 +1,26 @@
 using Evsano.API;
 using Evsano.API.Analyze;
 using Evsano.API.Analyze.DTO;
-using Evsano.API.Analyze.DTO.SPSS;
 using Evsano.API.DTO;
 using Evsano.API.DTO.AdvancedAnalytics;
 using Evsano.API.DTO.NpsAnalytics;
-using Evsano.API.Entities.Reporting;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Security;
 using Evsano.Data;
 using Evsano.Data.Converters;
 using Evsano.Data.DataGrid;
-using Evsano.Data.DataGrid.Helpers;
 using Evsano.Data.Helpers;
-using Evsano.Framework.Web.Html;
 using Evsano.Model.SAT.Enums;
-using GalsavioAction.API;
 using Lorvelin.Model.ClientReportingDatabase;
 using Aspose.Cells;
-using A4Survey.API.Services;
 using Newtonsoft.Json;
-using A4Survey.Areas.Folders.Core.Models.Display;
 using A4Survey.Areas.Survey.Analyze.Models;
 using A4Survey.Areas.Survey.Helpers;
 using A4Survey.Areas.Survey.Models;
 using Torrira.Diagnostic;
-using Vx.Logs.Domain.Enum;
-using Vx.Logs.Domain.Models;
 using A4Survey.Filters;
 using A4Survey.Helpers;
-using A4Survey.Models.ViewData.Miscellaneous;
-using A4Survey.Models.ViewData.Scripting;
 using A4Survey.Results;
-using A4Survey.Services;
 using Resources;
 using System;
 using System.Collections.Generic;
@@ -42,18 +30,7 @@ using System.Linq;
 using System.Web.Mvc;
 using System.Web.Mvc.Html;
 using Evsano.API.DTO.AdvancedAnalytics;
-using Evsano.API.DTO.DynamicReporting.GenerateReport;
 using NpsFeedbackQuestion = Evsano.API.DTO.NpsAnalytics.NpsFeedbackQuestion;
-using A4Survey.Controllers.Base.Security;
-using A4Survey.Areas.Survey.Models.Analytics;
-using A4Survey.Areas.Survey.Models.Analytics.Type;
-using A4Survey.Areas.Survey.Models.Analytics.Type.ViewData;
-using A4Survey.Pages;
-using Evsano.Data.Configuration;
-using A4Survey.API.DependencyInjection;
-using Torrira.Data.Dependency;
-using A4Survey.Services.Transform.Charts;
-using A4Survey.Services.Analytics.MultiScope.Models;
 
 namespace A4Survey.Controllers.Survey.NpsAnalytics
 {
@@ -63,8 +40,8 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
     /// endpoints.
     /// </summary>
     [EvsanoSurveyFilter, SurveyVersionFilter]
-    [FeatureToggleFilter(FeatureToggleKey.NpsAnalytics)]
-    [AdvancedAnalyticsAuthorizationFilter(AdvancedAnalytics.CanSaveDashboard)]
+    [FeatureToggleFilter(FeatureToggleKey.EnableCoPilot)]
+    [AdvancedAnalyticsAuthorizationFilter(AdvancedAnalytics.CreateNpsDashboard)]
     public class NpsAnalyticsController : Controller
     {
         public ActionResult Index(int surveyId)
@@ -75,7 +52,7 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
         [UpdateLastSurveyFilter]
         public ActionResult NpsAnalyticsResults(int surveyId)
         {
-            bool canModifyStatus = DataContext.Current.Security.HasPermission(Permissions.ModifySurveyStatus, surveyId, Session.User.Id);
+            bool canModifyStatus = DataContext.Current.Security.HasPermission(Permissions.ModifyStatus, surveyId, Session.User.Id);
             var model = GetNpsAnalyticsModel(surveyId, canModifyStatus);
 
             // Leave access log for non archived surveys
@@ -87,7 +64,7 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
             model.AdvancedFilters = new AdvancedFiltersModel();
             model.AdvancedFilters.Filter = model.AdvancedFilters.Filter != null ? model.AdvancedFilters.Filter : new FilterDTO();
             model.AdvancedFilters.Filter.ResponsesFilter = new FilterDefinitionDTO();
-            model.AdvancedFilters.DashboardType = DashboardTypeEnum.NpsAnalytics;
+            model.AdvancedFilters.DashboardType = DashboardTypeEnum.NPS;
 
             return View(model);
         }
@@ -98,11 +75,11 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
             // While replication is New or InProgress, an empty response is returned so the page
             // shows no warning yet. Any other status besides Completed restarts replication for
             // this client before the warning partial is rendered.
-            if (replicationStatus == ReplicationStatus.InProgress || replicationStatus == ReplicationStatus.New)
+            if (replicationStatus == ReplicationStatus.SurveyActive || replicationStatus == ReplicationStatus.SurveyInactive)
             {
                 return Content(string.Empty);
             }
-            else if (replicationStatus != ReplicationStatus.Completed)
+            else if (replicationStatus != ReplicationStatus.ClientInactive)
             {
                 DataContext.System.ReActivateReplicationOnSurvey(Session.ClientId, surveyId);
             }
@@ -116,14 +93,14 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
 
         public JsonNetGridActionResult GetQuestionsForNpsAnalytics(int surveyId, DataTableParamsDTO tableParams, string language)
         {
-            var allQuestions = DataContext.Current.NpsAnalytics.GetResultsDisplayedQuestionsAnalytics(surveyId, language);
+            var allQuestions = DataContext.Current.NpsAnalytics.GetResultsDisplayedQuestionsAnalytics(surveyId, language, DataContext.Current.Security.CanReadPII(Session.User.Id));
             // This runs over every displayed question, not only NPS ones. It fills HasDashboard,
             // DashboardStatus and the sentiment and topic flags before rows are filtered.
             CheckAndUpdateTheDashboardStatus(allQuestions, surveyId);
 
             // Only NPS-type questions become grid rows. The open-ended questions appear only as
             // LinkedQuestions under their parent row.
-            IQueryable<NpsDashBoardQuestion> parentQuestions = allQuestions.Where(q => q.Type == QuestionTypes.NPS);
+            IQueryable<NpsDashBoardQuestion> parentQuestions = allQuestions.Where(q => q.Type == QuestionTypes.NetPromoter);
 
             var survey = DataContext.Current.Survey.GetSurvey(surveyId);
 
@@ -132,7 +109,7 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
                 foreach (var npsQuestion in parentQuestions)
                 {
                     // This logic is added to get all associated open ended questions based on question configuration.
-                    npsQuestion.LinkedQuestions = allQuestions.Where(q => q.SourceKey == npsQuestion.SourceKey && q.Variables.All(v => v.Type == VariableType.OpenEnded));
+                    npsQuestion.LinkedQuestions = allQuestions.Where(q => q.SourceKey == npsQuestion.SourceKey && q.Variables.All(v => v.Type == VariableType.OpenEnd));
                 }
             }
 
@@ -167,7 +144,7 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
 
             var nPSDashboardDTO = new NpsDashboardDTO();
 
-            var npsScoreData = NpsAnalyticsHelper.GetNpsScoreData(DataContext.Current.NpsAnalytics.GetNpsStatistics(surveyId, variableName, filterAnalytics, Session.TimeZone, Session.ClientId));
+            var npsScoreData = Evsano.Data.Helpers.NpsAnalyticsHelper.GetNpsScoreData(DataContext.Current.NpsAnalytics.GetNpsStatistics(surveyId, variableName, filterAnalytics, Session.TimeZone, Session.ClientId));
             nPSDashboardDTO.NpsScore = npsScoreData;
             var distributionChartItems = DataContext.Current.NpsAnalytics.GetDistributionChartInfo(surveyId, variableName, filterAnalytics, Session.TimeZone, Session.ClientId);
             nPSDashboardDTO.DistributionChartItems = distributionChartItems;
@@ -260,8 +237,8 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
                 SurveyId = surveyId,
                 SurveyIsActivated = survey.EvaluatedStatusEnum != SurveyStatus.Archived,
                 CanModifyStatus = canModifyStatus,
-                CanCreateDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.CanEdit, Session.User.Id),
-                CanViewDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.CanRead, Session.User.Id),
+                CanCreateDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.CreateNpsDashboard, Session.User.Id),
+                CanViewDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ViewNpsDashboard, Session.User.Id),
                 NPSDashboardQuestionConfig = DataContext.Current.NpsAnalytics.GetNPSDashboardConfiguration(Session.User.Id, surveyId),
             };
             return resultsModel;
@@ -276,7 +253,7 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
         {
             // Replication languages can change after completed replication for any reason
             // Display first language if results are configured for an unavailable language
-            if (!DataContext.Current.Analyze.GetAvailableLanguages(surveyId).Any(lang => lang.Equals(options.Language, StringComparison.CurrentCultureIgnoreCase)))
+            if (!DataContext.Current.Survey.GetAvailableLanguages(surveyId).Any(lang => lang.Equals(options.Language, StringComparison.CurrentCultureIgnoreCase)))
             {
                 options.Language = DataContext.Current.Analyze.GetSurveyDefaultLanguage(surveyId);
                 DataContext.Current.Analyze.Configurations.UpdateReportLanguage(configuration.Id, options.Language);
@@ -286,7 +263,7 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
 
         private IEnumerable<SelectListItem> GetAvailableLanguages(int surveyId)
         {
-            return DataContext.Current.Analyze.GetAvailableLanguages(surveyId).Select(lang => new SelectListItem
+            return DataContext.Current.Survey.GetAvailableLanguages(surveyId).Select(lang => new SelectListItem
             {
                 Value = lang,
                 Text = LanguageHelpers.GetLanguageLabel(lang)
@@ -309,7 +286,7 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
                         status = dashboardExists.Status;
                     }
 
-                    DataContext.Current.SentimentData.SetDashboardStatus(surveyId, question.Name, false, status);
+                    DataContext.Current.SentimentData.SetDashboardStatus(surveyId, question.Name, false, status, null);
                 }
 
                 // This reads the dashboard again, after the possible status update above, so the
@@ -333,7 +310,7 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
             var dashboardExists = DataContext.Current.NpsAnalytics.DoesDashboardExistForQuestion(surveyId, questionName);
             //If not , then  re-set the status as "Completed", to re-execute the dashboard
             if (!dashboardExists.IsDashboardExist)
-                DataContext.Current.SentimentData.SetDashboardStatus(surveyId, questionName, true, "Completed");
+                DataContext.Current.SentimentData.SetDashboardStatus(surveyId, questionName, true, "Completed", null);
         }
     }
 }

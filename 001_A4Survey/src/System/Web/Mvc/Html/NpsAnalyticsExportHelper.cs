@@ -151,7 +151,7 @@ namespace System.Web.Mvc.Html
             // The null, null, 0 arguments match the other data calls in this class. The score,
             // distribution and trend tables all take the same extra arguments.
             var npsScoreWidgetData =  DataContext.Current.NpsAnalytics.GetNpsStatistics(surveyId, variableName, null, null, 0);
-            var npsScoreData = NpsAnalyticsHelper.GetNpsScoreData(npsScoreWidgetData);
+            var npsScoreData = Evsano.Data.Helpers.NpsAnalyticsHelper.GetNpsScoreData(npsScoreWidgetData);
 
             ExportSectionHeader(sheet, Labels.NpsScore, ref currentRow, GetSectionStyle(wb));
             sheet.Cells["A" + currentRow.ToString()].PutValue(Labels.Responses);
@@ -167,12 +167,12 @@ namespace System.Web.Mvc.Html
 
             sheet.Cells[string.Format("A{0}", currentRow)].PutValue(npsScoreData.TotalResponses);
             sheet.Cells[string.Format("B{0}", currentRow)].PutValue(npsScoreData.NpsScore);
-            sheet.Cells[string.Format("C{0}", currentRow)].PutValue(GetNpsCategoryCount(npsScoreData.NpsScoreItemsList, Evsano.API.Enums.NpsAnalytics.NpsCategory.Positive));
-            sheet.Cells[string.Format("D{0}", currentRow)].PutValue(GetNpsCategoryPecentage(npsScoreData, Evsano.API.Enums.NpsAnalytics.NpsCategory.Positive));
-            sheet.Cells[string.Format("E{0}", currentRow)].PutValue(GetNpsCategoryCount(npsScoreData.NpsScoreItemsList, Evsano.API.Enums.NpsAnalytics.NpsCategory.Neutral));
-            sheet.Cells[string.Format("F{0}", currentRow)].PutValue(GetNpsCategoryPecentage(npsScoreData, Evsano.API.Enums.NpsAnalytics.NpsCategory.Neutral));
-            sheet.Cells[string.Format("G{0}", currentRow)].PutValue(GetNpsCategoryCount(npsScoreData.NpsScoreItemsList, Evsano.API.Enums.NpsAnalytics.NpsCategory.Negative));
-            sheet.Cells[string.Format("H{0}", currentRow)].PutValue(GetNpsCategoryPecentage(npsScoreData, Evsano.API.Enums.NpsAnalytics.NpsCategory.Negative));
+            sheet.Cells[string.Format("C{0}", currentRow)].PutValue(GetNpsCategoryCount(npsScoreData.NpsScoreItemsList, Evsano.API.Enums.NpsAnalytics.NpsCategory.Promoters));
+            sheet.Cells[string.Format("D{0}", currentRow)].PutValue(GetNpsCategoryPecentage(npsScoreData, Evsano.API.Enums.NpsAnalytics.NpsCategory.Promoters));
+            sheet.Cells[string.Format("E{0}", currentRow)].PutValue(GetNpsCategoryCount(npsScoreData.NpsScoreItemsList, Evsano.API.Enums.NpsAnalytics.NpsCategory.Passives));
+            sheet.Cells[string.Format("F{0}", currentRow)].PutValue(GetNpsCategoryPecentage(npsScoreData, Evsano.API.Enums.NpsAnalytics.NpsCategory.Passives));
+            sheet.Cells[string.Format("G{0}", currentRow)].PutValue(GetNpsCategoryCount(npsScoreData.NpsScoreItemsList, Evsano.API.Enums.NpsAnalytics.NpsCategory.Detractors));
+            sheet.Cells[string.Format("H{0}", currentRow)].PutValue(GetNpsCategoryPecentage(npsScoreData, Evsano.API.Enums.NpsAnalytics.NpsCategory.Detractors));
 
             currentRow = currentRow + 2;
             sheet.Pictures.Add(currentRow, 1, imgStream);
@@ -509,13 +509,13 @@ namespace System.Web.Mvc.Html
                 int height = 17;
                 switch (chartType)
                 {
-                    case ChartType.HorizontalBarChart:
+                    case ChartType.Bar:
                         height = 1;
                         break;
                     case ChartType.VerticalBarChart:
                         height = 7;
                         break;
-                    case ChartType.VerticalColumnChart:
+                    case ChartType.Column:
                         height = 10;
                         break;
                     case ChartType.HorizontalStackedBarChart:
