@@ -179,5 +179,11 @@ namespace Evsano.API.Enums
 		Head = 85,
 		Default = 86,
 		SURVEY = 87,
+
+		/// <summary>
+		/// The space of the print responses button, whose editor (PrintResponsesButtonEditorModel) the look and feel
+		/// editor opens for it; no other member of this version names it.
+		/// </summary>
+		PrintResponsesButton_Space = 88,
 	}
 }
