@@ -108,7 +108,7 @@ namespace WebApi.Tests
         [InlineData("projects/5/dataviews/3", "DataView", typeof(AuthenticationHandler))]
         [InlineData("phonetemplates/4/test", "PhoneTemplateTest", typeof(AuthenticationHandler))]         // 14 phone templates
         [InlineData("phonetemplates/4", "PhoneTemplate", typeof(AuthenticationHandler))]
-        [InlineData("diagnostics/sessions/recorded/8", "RecordedSession", typeof(AuthenticationHandler))] // 16 diagnostics
+        [InlineData("diagnostics/sessions/live", "LiveSessions", typeof(AuthenticationHandler))]         // 16 diagnostics
         [InlineData("monitoring/createsession", "CreateSession", typeof(AuthenticationHandler))]
         [InlineData("messages/inbox/unread", "MessagesUnreadCount", typeof(AuthenticationHandler))]       // 18 messages
         [InlineData("messages/inbox/0f8fad5b-d9cb-469f-a165-70867728950e", "MessageInbox", typeof(AuthenticationHandler))]
