@@ -14,19 +14,6 @@ namespace ASP
     using A4Survey.Helpers;
     using A4Survey.Areas.Survey.Distribute.Models;
     using A4Survey.Models;
-    using A4Survey.Models.BusinessRules;
-    using A4Survey.Models.Messaging;
-    using A4Survey.Models.Permissions;
-    using Acuity.Survey;
-    using Acuity.Survey.Campaign;
-    using Acuity.Survey.Campaign.Models;
-    using Acuity.Survey.CSV;
-    using Acuity.Survey.Response;
-    using Acuity.Survey.Survey;
-    using Acuity.Survey.Survey.Models;
-    using Acuity.Survey.Survey.Question;
-    using TelvoTia.Resources;
-    using TelvoTia.Resources.Shared;
     
     #line 1 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
     
@@ -79,49 +66,41 @@ namespace ASP
     #line hidden
     
     #line 10 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
-    using A4Survey.Models.Messaging;
     
     #line default
     #line hidden
     
     #line 11 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
-    using A4Survey.Models.Permissions;
     
     #line default
     #line hidden
     
     #line 12 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
-    using Acuity.Survey.Campaign;
     
     #line default
     #line hidden
     
     #line 13 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
-    using Acuity.Survey.CSV;
     
     #line default
     #line hidden
     
     #line 14 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
-    using Acuity.Survey.Response;
     
     #line default
     #line hidden
     
     #line 15 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
-    using Acuity.Survey.Survey;
     
     #line default
     #line hidden
     
     #line 16 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
-    using Acuity.Survey.Survey.Models;
     
     #line default
     #line hidden
     
     #line 17 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_FirstLineContainsHeaderControl.cshtml"
-    using Acuity.Survey.Survey.Question;
     
     #line default
     #line hidden

@@ -58,10 +58,10 @@ WriteLiteral("display:");
 
             
             #line 9 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_NumberOfCasesControl.cshtml"
-                                        // The case count is shown only for a Sample import. The
+                                        // The case count is shown only for an Insert import. The
                                         // update-responses control uses the opposite test, so
                                         // exactly one of the two is displayed.
-                                        Write(Model.ImportationType == ImportationType.Sample? "block" : "none");
+                                        Write(Model.ImportationType == ImportationType.Insert? "block" : "none");
 
             
             #line default

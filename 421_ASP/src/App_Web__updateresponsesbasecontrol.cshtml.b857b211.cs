@@ -59,10 +59,10 @@ WriteLiteral("display:");
             
             #line 8 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_UpdateResponsesBaseControl.cshtml"
                                        // This is the inverse of the NumberOfCases test, so the key
-                                       // selector shows for every import type except Sample.
+                                       // selector shows for every import type except Insert.
                                        // Changing one condition without the other would show both
                                        // fields or neither.
-                                       Write(Model.ImportationType != ImportationType.Sample? "block" : "none");
+                                       Write(Model.ImportationType != ImportationType.Insert? "block" : "none");
 
             
             #line default

@@ -100,7 +100,7 @@ WriteLiteral("</label>\r\n            <label>");
 
             
             #line 16 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_ConfirmEmailControl.cshtml"
-              Write(Html.RadioButtonDisableableFor(x => x.RecipientType, EmailInvitationRecipientType.Lists, Model.ReadOnly, new { @class = "h-recipientType", id = "RecipientType_Lists", value = "lists" }));
+              Write(Html.RadioButtonDisableableFor(x => x.RecipientType, EmailInvitationRecipientType.RecipientLists, Model.ReadOnly, new { @class = "h-recipientType", id = "RecipientType_Lists", value = "lists" }));
 
             
             #line default
@@ -192,7 +192,7 @@ WriteLiteral(" style=\"display: ");
             #line 33 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_ConfirmEmailControl.cshtml"
                       // This uses the same rule as the addresses block, keyed on Lists, so the two
                       // blocks are never both shown.
-                      Write(Model.RecipientType == EmailInvitationRecipientType.Lists? "block" : "none");
+                      Write(Model.RecipientType == EmailInvitationRecipientType.RecipientLists? "block" : "none");
 
             
             #line default

@@ -10,66 +10,13 @@ using System.Web.UI;
 using A4Survey;
 using A4Survey.Areas;
 using A4Survey.Areas.Survey;
-using A4Survey.Areas.Survey.Cody;
 using A4Survey.Areas.Survey.Distribute;
 using A4Survey.Areas.Survey.Distribute.Models;
-using A4Survey.Areas.Survey.Dna;
-using A4Survey.Areas.Survey.Designer;
 using A4Survey.Areas.Survey.Models;
-using A4Survey.Areas.Survey.Models.BulkImport;
-using A4Survey.Areas.Survey.Models.PreviewPostback;
-using A4Survey.Areas.Survey.Models.PreviewPostback.SurveySettingsModels;
-using A4Survey.Areas.Survey.Models.RedirectQuestion;
-using A4Survey.Areas.Survey.Models.ResponseCounter;
-using A4Survey.Areas.Survey.Models.Review;
-using A4Survey.Areas.Survey.Models.Review.Elements;
-using A4Survey.Areas.Survey.Models.Scaling;
-using A4Survey.Areas.Survey.Models.Statistics;
-using A4Survey.Areas.Survey.Models.Statistics.Data;
-using A4Survey.Areas.Survey.Models.Statistics.Views;
-using A4Survey.Areas.Survey.Models.Tabulation;
-using A4Survey.Areas.Survey.Models.View;
-using A4Survey.Areas.Survey.Quick;
-using A4Survey.Areas.Survey.Quotas;
-using A4Survey.Areas.Survey.Question;
-using A4Survey.Areas.Survey.Question.Models;
-using A4Survey.Areas.Survey.Repeater;
 using Evsano.Resources;
-using A4Survey.Areas.Survey.SAGE;
-using A4Survey.Areas.Survey.SAGE.Enums;
-using A4Survey.Areas.Survey.SAGE.Survey;
-using A4Survey.Areas.Survey.Theme;
-using A4Survey.Areas.Survey.Theme.Models;
-using A4Survey.Areas.Survey.Survey;
-using A4Survey.Areas.Survey.Survey.Models.View;
-using A4Survey.Areas.Survey.Survey.Other;
-using A4Survey.Areas.Survey.Filtering;
-using A4Survey.Areas.Survey.Survey.Other.SDAT;
-using A4Survey.Attributes;
-using A4Survey.Configuration;
-using A4Survey.Framework.Json;
-using A4Survey.Framework.Json.Net;
-using A4Survey.Framework.Mvc;
-using A4Survey.Framework.Mvc.Templates;
 using A4Survey.Helpers;
-using A4Survey.Manager;
 using Evsano.API;
 using Evsano.API.Enums;
-using Evsano.ListLibrary;
-using Evsano.ListLibrary.Validation;
-using Evsano.Managers;
-using Evsano.Security.Role;
-using A4Survey.Areas.Survey.SurveySelect;
-using A4Survey.Areas.Survey.States.Managers;
-using A4Survey.Questions.Models.Coding;
-using A4Survey.Questions.Models.OpenEnded;
-using A4Survey.Questions.Models.Single_Punch;
-using A4Survey.Questions.Models.DRC;
-using A4Survey.Questions.Models.Base;
-using A4Survey.Questions.Models.Ranking;
-using A4Survey.Questions.Models.Multiple_Response;
-using A4Survey.Questions.Models.Numeric;
-using A4Survey.Questions.Models.Grid;
 
 #line 3 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_ImportationTypeControl.cshtml"
 using A4Survey.Areas.Survey.Distribute.Models;
@@ -84,7 +31,6 @@ using Evsano.API.Enums;
 #line hidden
 
 #line 5 "..\..\Areas\Survey\Views\Distribute\ImportSampleEditors\Controls\_ImportationTypeControl.cshtml"
-using Evsano.Security.Role;
 
 #line default
 #line hidden
@@ -108,7 +54,7 @@ namespace ASP {
     
     /// <summary>
     /// Renders the import-type drop-down. Its value decides whether the inactive and PIN sections
-    /// start visible, because those partials compare it with ImportationType.External.
+    /// start visible, because those partials compare it with ImportationType.Insert.
     /// </summary>
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public class _Page_Areas_Survey_Views_Distribute_ImportSampleEditors_Controls__ImportationTypeControl_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Distribute.Models.ImportSampleModel> {

@@ -531,7 +531,7 @@ WriteLiteral(">\r\n                                            <label>");
 
             
             #line 69 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-                                        Write(Html.RadioButtonDisableableFor(x => x.RecipientType, EmailInvitationRecipientType.EmailAddresses, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_Addresses", @for = "addresses" }));
+                                        Write(Html.RadioButtonDisableableFor(x => x.RecipientType, EmailInvitationRecipientType.EmailAddress, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_Addresses", @for = "addresses" }));
 
             
             #line default
@@ -549,7 +549,7 @@ WriteLiteral("</label>\r\n                                            <label>");
 
             
             #line 70 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-                                        Write(Html.RadioButtonDisableableFor(x => x.RecipientType, EmailInvitationRecipientType.DistributionLists, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_Lists", @for = "lists" }));
+                                        Write(Html.RadioButtonDisableableFor(x => x.RecipientType, EmailInvitationRecipientType.RecipientLists, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_Lists", @for = "lists" }));
 
             
             #line default
@@ -567,7 +567,7 @@ WriteLiteral("</label>\r\n                                            <label>");
 
             
             #line 71 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-                                        Write(Html.RadioButtonDisableableFor(x => x.RecipientType, EmailInvitationRecipientType.RespondentSample, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_RespondentSample", @for = "sample" }));
+                                        Write(Html.RadioButtonDisableableFor(x => x.RecipientType, EmailInvitationRecipientType.RespondentFilter, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_RespondentSample", @for = "sample" }));
 
             
             #line default
@@ -592,7 +592,7 @@ WriteAttribute("style", Tuple.Create(" style=\"", 5814), Tuple.Create("\"", 5914
 , Tuple.Create(Tuple.Create("", 5822), Tuple.Create("display:", 5822), true)
             
             #line 73 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-, Tuple.Create(Tuple.Create(" ", 5830), Tuple.Create<System.Object, System.Int32>(Model.RecipientType == EmailInvitationRecipientType.EmailAddresses ? "block" : "none"
+, Tuple.Create(Tuple.Create(" ", 5830), Tuple.Create<System.Object, System.Int32>(Model.RecipientType == EmailInvitationRecipientType.EmailAddress ? "block" : "none"
             
             #line default
             #line hidden
@@ -669,7 +669,7 @@ WriteAttribute("style", Tuple.Create(" style=\"", 6843), Tuple.Create("\"", 6948
 , Tuple.Create(Tuple.Create("", 6851), Tuple.Create("display:", 6851), true)
             
             #line 80 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-, Tuple.Create(Tuple.Create(" ", 6859), Tuple.Create<System.Object, System.Int32>(Model.RecipientType == EmailInvitationRecipientType.DistributionLists ? "block" : "none"
+, Tuple.Create(Tuple.Create(" ", 6859), Tuple.Create<System.Object, System.Int32>(Model.RecipientType == EmailInvitationRecipientType.RecipientLists ? "block" : "none"
             
             #line default
             #line hidden
@@ -743,7 +743,7 @@ WriteAttribute("style", Tuple.Create(" style=\"", 8066), Tuple.Create("\"", 8173
 , Tuple.Create(Tuple.Create("", 8074), Tuple.Create("display:", 8074), true)
             
             #line 89 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-, Tuple.Create(Tuple.Create(" ", 8082), Tuple.Create<System.Object, System.Int32>(Model.RecipientType == EmailInvitationRecipientType.RespondentSample ? "block" : "none"
+, Tuple.Create(Tuple.Create(" ", 8082), Tuple.Create<System.Object, System.Int32>(Model.RecipientType == EmailInvitationRecipientType.RespondentFilter ? "block" : "none"
             
             #line default
             #line hidden
@@ -832,7 +832,7 @@ WriteAttribute("style", Tuple.Create(" style=\"", 9258), Tuple.Create("\"", 9365
 , Tuple.Create(Tuple.Create("", 9266), Tuple.Create("display:", 9266), true)
             
             #line 99 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-, Tuple.Create(Tuple.Create(" ", 9274), Tuple.Create<System.Object, System.Int32>(Model.RecipientType == EmailInvitationRecipientType.RespondentSample ? "none" : "block"
+, Tuple.Create(Tuple.Create(" ", 9274), Tuple.Create<System.Object, System.Int32>(Model.RecipientType == EmailInvitationRecipientType.RespondentFilter ? "none" : "block"
             
             #line default
             #line hidden
@@ -1619,7 +1619,7 @@ WriteAttribute("style", Tuple.Create(" style=\"", 20454), Tuple.Create("\"", 205
 , Tuple.Create(Tuple.Create("", 20462), Tuple.Create("display:", 20462), true)
             
             #line 205 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-, Tuple.Create(Tuple.Create(" ", 20470), Tuple.Create<System.Object, System.Int32>(Model.Schedule == InvitationSchedule.Scheduled ? "block" : "none"
+, Tuple.Create(Tuple.Create(" ", 20470), Tuple.Create<System.Object, System.Int32>(Model.Schedule == InvitationSchedule.Specific ? "block" : "none"
             
             #line default
             #line hidden
@@ -1716,7 +1716,7 @@ WriteLiteral("                                    ");
 
             
             #line 215 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-               Write(Html.EnumDropDownListDisableableFor(x => x.ReminderSchedule, new[] { InvitationSchedule.Immediately }, Model.DistributionId.HasValue, new { @class = "h-schedule-select" }));
+               Write(Html.EnumDropDownListDisableableFor(x => x.ReminderSchedule, new[] { InvitationSchedule.RightNow }, Model.DistributionId.HasValue, new { @class = "h-schedule-select" }));
 
             
             #line default
@@ -1729,7 +1729,7 @@ WriteAttribute("style", Tuple.Create(" style=\"", 21880), Tuple.Create("\"", 219
 , Tuple.Create(Tuple.Create("", 21888), Tuple.Create("display:", 21888), true)
             
             #line 216 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-, Tuple.Create(Tuple.Create(" ", 21896), Tuple.Create<System.Object, System.Int32>(Model.ReminderSchedule == InvitationSchedule.Scheduled ? "block" : "none"
+, Tuple.Create(Tuple.Create(" ", 21896), Tuple.Create<System.Object, System.Int32>(Model.ReminderSchedule == InvitationSchedule.Specific ? "block" : "none"
             
             #line default
             #line hidden
@@ -2272,7 +2272,7 @@ WriteLiteral(">\r\n                                            <label>");
 
             
             #line 286 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-                                        Write(Html.RadioButtonDisableableFor(x => x.NotificationRecipientType, EmailInvitationRecipientType.EmailAddresses, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_Addresses", @for = "addresses" }));
+                                        Write(Html.RadioButtonDisableableFor(x => x.NotificationRecipientType, EmailInvitationRecipientType.EmailAddress, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_Addresses", @for = "addresses" }));
 
             
             #line default
@@ -2290,7 +2290,7 @@ WriteLiteral("</label>\r\n                                            <label>");
 
             
             #line 287 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-                                        Write(Html.RadioButtonDisableableFor(x => x.NotificationRecipientType, EmailInvitationRecipientType.DistributionLists, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_Lists", @for = "lists" }));
+                                        Write(Html.RadioButtonDisableableFor(x => x.NotificationRecipientType, EmailInvitationRecipientType.RecipientLists, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_Lists", @for = "lists" }));
 
             
             #line default
@@ -2327,7 +2327,7 @@ WriteAttribute("style", Tuple.Create(" style=\"", 30139), Tuple.Create("\"", 302
 , Tuple.Create(Tuple.Create("", 30147), Tuple.Create("display:", 30147), true)
             
             #line 289 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-, Tuple.Create(Tuple.Create(" ", 30155), Tuple.Create<System.Object, System.Int32>(Model.NotificationRecipientType == EmailInvitationRecipientType.EmailAddresses ? "block" : "none"
+, Tuple.Create(Tuple.Create(" ", 30155), Tuple.Create<System.Object, System.Int32>(Model.NotificationRecipientType == EmailInvitationRecipientType.EmailAddress ? "block" : "none"
             
             #line default
             #line hidden
@@ -2395,7 +2395,7 @@ WriteAttribute("style", Tuple.Create(" style=\"", 31051), Tuple.Create("\"", 311
 , Tuple.Create(Tuple.Create("", 31059), Tuple.Create("display:", 31059), true)
             
             #line 295 "..\..\Areas\Survey\Views\Distribute\EmailDistributionWizard.cshtml"
-, Tuple.Create(Tuple.Create(" ", 31067), Tuple.Create<System.Object, System.Int32>(Model.NotificationRecipientType == EmailInvitationRecipientType.DistributionLists ? "block" : "none"
+, Tuple.Create(Tuple.Create(" ", 31067), Tuple.Create<System.Object, System.Int32>(Model.NotificationRecipientType == EmailInvitationRecipientType.RecipientLists ? "block" : "none"
             
             #line default
             #line hidden

@@ -16,23 +16,12 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using Evsano;
-    using Evsano.Enums;
     using TelvoTia;
-    using TelvoTia.Analysis.Enums;
     using A4Survey.Controllers;
-    using TelvoTia.Distribute.Models;
-    using TelvoTia.Enums;
     using A4Survey.Helpers;
-    using A4Survey.Helpers.Areas.Survey;
-    using A4Survey.Helpers.Layout;
-    using A4Survey.Helpers.Web;
-    using TelvoTia.Layout;
-    using TelvoTia.ServiceConnections;
     using A4Survey.StateManagement;
-    using TelvoTia.Translations;
     
     #line 2 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-    using Evsano.API.Analysis;
     
     #line default
     #line hidden
@@ -45,23 +34,17 @@ namespace ASP
     #line default
     #line hidden
     using Evsano.API.Enums;
-    using TelvoTia.Layout.Enums;
-    using TelvoTia.Areas.Survey.Distribute.Controllers;
     using Evsano.API;
     
     #line 3 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-    using A4Survey.Helpers.Extensions;
     
     #line default
     #line hidden
     
     #line 4 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-    using A4Survey.Helpers.UI;
     
     #line default
     #line hidden
-    using TelvoTia.Translations.A4ResourcesExtension;
-    using TimeZone = A4Survey.StateManagement.TimeZone;
     using Context = A4Survey.StateManagement.Context;
     
     #line 6 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
@@ -419,7 +402,7 @@ Write(Html.HiddenFor(x => x.SurveyId));
             WriteLiteral(">\r\n                                            <label>");
             
             #line 74 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-                                               Write(Html.RadioButtonDisableableFor(x => x.RecipientType, SMSInvitationRecipientType.Addresses, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_Addresses", data_section = "numbers" } ));
+                                               Write(Html.RadioButtonDisableableFor(x => x.RecipientType, SMSInvitationRecipientType.Numbers, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_Addresses", data_section = "numbers" } ));
 
             
             #line default
@@ -435,7 +418,7 @@ Write(Html.HiddenFor(x => x.SurveyId));
             WriteLiteral("</label>\r\n                                            <label>");
             
             #line 75 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-                                               Write(Html.RadioButtonDisableableFor(x => x.RecipientType, SMSInvitationRecipientType.RespondentSample, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_RespondentSample", data_section = "sample" }));
+                                               Write(Html.RadioButtonDisableableFor(x => x.RecipientType, SMSInvitationRecipientType.RespondentFilter, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_RespondentSample", data_section = "sample" }));
 
             
             #line default
@@ -460,7 +443,7 @@ Write(Html.HiddenFor(x => x.SurveyId));
             #line hidden
             
             #line 77 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-                             , Tuple.Create(Tuple.Create(" ", 4797), Tuple.Create<System.Object, System.Int32>((Model.RecipientType == SMSInvitationRecipientType.Addresses ? "block" : "none")
+                             , Tuple.Create(Tuple.Create(" ", 4797), Tuple.Create<System.Object, System.Int32>((Model.RecipientType == SMSInvitationRecipientType.Numbers ? "block" : "none")
             
             #line default
             #line hidden
@@ -524,7 +507,7 @@ Write(Html.HiddenFor(x => x.SurveyId));
             #line hidden
             
             #line 84 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-                             , Tuple.Create(Tuple.Create(" ", 5852), Tuple.Create<System.Object, System.Int32>((Model.RecipientType == SMSInvitationRecipientType.RespondentSample ? "block" : "none")
+                             , Tuple.Create(Tuple.Create(" ", 5852), Tuple.Create<System.Object, System.Int32>((Model.RecipientType == SMSInvitationRecipientType.RespondentFilter ? "block" : "none")
             
             #line default
             #line hidden
@@ -782,7 +765,7 @@ Write(Html.HiddenFor(x => x.SurveyId));
             #line hidden
             
             #line 133 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-                                      , Tuple.Create(Tuple.Create(" ", 10699), Tuple.Create<System.Object, System.Int32>((Model.Schedule == InvitationSchedule.Scheduled ? "block" : "none")
+                                      , Tuple.Create(Tuple.Create(" ", 10699), Tuple.Create<System.Object, System.Int32>((Model.Schedule == InvitationSchedule.Specific ? "block" : "none")
             
             #line default
             #line hidden
@@ -1091,7 +1074,7 @@ Write(Html.HiddenFor(x => x.SurveyId));
             WriteLiteral("</label>\r\n                                        <label>");
             
             #line 190 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-                                           Write(Html.RadioButtonDisableableFor(x => x.NotificationRecipientType, EmailInvitationRecipientType.Lists, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_Lists", data_section = "lists" }));
+                                           Write(Html.RadioButtonDisableableFor(x => x.NotificationRecipientType, EmailInvitationRecipientType.RecipientLists, Model.Disabled, new { @class = "h-recipientType", id = "RecipientType_Lists", data_section = "lists" }));
 
             
             #line default
@@ -1174,7 +1157,7 @@ Write(Html.HiddenFor(x => x.SurveyId));
             #line hidden
             
             #line 198 "..\..\Areas\Survey\Views\Distribute\SMSDistribution\SMSDistributionWizard.cshtml"
-                             , Tuple.Create(Tuple.Create(" ", 17547), Tuple.Create<System.Object, System.Int32>((Model.NotificationRecipientType == EmailInvitationRecipientType.Lists ? "block" : "none")
+                             , Tuple.Create(Tuple.Create(" ", 17547), Tuple.Create<System.Object, System.Int32>((Model.NotificationRecipientType == EmailInvitationRecipientType.RecipientLists ? "block" : "none")
             
             #line default
             #line hidden
