@@ -166,8 +166,66 @@ namespace Portal.Tests
             Assert.EndsWith("</html>\r\n", html);
         }
 
+        // A client's panel database with its panels in memory (the portal reads it through Entity Framework).
+        class Panels : System.Runtime.Remoting.Proxies.RealProxy
+        {
+            readonly object rows;
+            public Panels(params Evsano.Model.Panel.Panel[] panels) : base(typeof(Evsano.Model.Panel.IUnitOfWork)) { rows = new Rows<Evsano.Model.Panel.Panel>(panels).GetTransparentProxy(); }
+            public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg) => Return(msg, rows);
+        }
+
+        class Rows<T> : System.Runtime.Remoting.Proxies.RealProxy
+        {
+            readonly IQueryable<T> rows;
+            public Rows(T[] rows) : base(typeof(Evsano.Model.IRepository<T>)) { this.rows = rows.AsQueryable(); }
+            public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+            {
+                var call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
+                return Return(msg, call.MethodBase.DeclaringType.IsAssignableFrom(typeof(IQueryable<T>)) ? call.MethodBase.Invoke(rows, call.Args) : rows);
+            }
+        }
+
+        static System.Runtime.Remoting.Messaging.IMessage Return(System.Runtime.Remoting.Messaging.IMessage msg, object value)
+        {
+            var call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
+            return new System.Runtime.Remoting.Messaging.ReturnMessage(value, null, 0, call.LogicalCallContext, call);
+        }
+
+        class PanelClient : Evsano.Data.DataContext
+        {
+            readonly Evsano.Data.Facades.Panel.PanelFacade panel;
+            public PanelClient(params Evsano.Model.Panel.Panel[] panels) : base(3) { panel = new Evsano.Data.Facades.Panel.PanelFacade(this, (Evsano.Model.Panel.IUnitOfWork)new Panels(panels).GetTransparentProxy()); }
+            public override Evsano.Data.Facades.Panel.PanelFacade Panel => panel;
+        }
+
+        // The panel area's main page before a panel is picked: the panel header (no panel, so no panel menu); the totals
+        // the panel home controller reads (a missing count shows as 0), the SMS distributions table only where the
+        // licence has SMS.
+        [Fact]
+        public void PanelOverviewShowsThePanelTotals()
+        {
+            var state = new Torrira.StateManagement.InMemoryCacheProvider();
+            Evsano.Data.DataContext.Initialize(state, new Client(), new Torrira.StateManagement.InMemoryCacheProvider(), "A4Survey");
+            state.SetValue("DataContext_3", new PanelClient(new Evsano.Model.Panel.Panel { Id = 5, Name = "Consumers" }));
+            PortalTestContext.NewSession().ClientId = 3;
+            // The header links home through the request the host hands in.
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
+            var totals = new Evsano.API.Panel.PanelSurveyTotalsDTO { TotalSurveys = 4, TotalCases = 120 };
+
+            string html = Render("Panel", "Home", "Overview", new A4Survey.Areas.Panel.ViewModels.PanelOverviewViewModel { Totals = totals });
+            Assert.Contains("data-controller=\"Home\" data-action=\"Overview\" data-panelid=\"0\">", html);
+            Assert.DoesNotContain("Consumers", html);
+            Assert.Contains(Resources.Labels.AllPanelSurveys + ": 4)</div>", html);
+            Assert.Contains("<div class=\"stats\">120</div>", html);
+            Assert.Contains("<div class=\"stats\">0</div>", html);
+            Assert.DoesNotContain("h-smsDistributionTable", html);
+            Assert.EndsWith("</html>\r\n", html);
+        }
+
         public void Dispose()
         {
+            HttpContext.Current = null;
+            Evsano.Data.DataContext.Initialize(null, null, null, null);
             Evsano.Framework.StateManagement.ApplicationCache.Initialize(null);
         }
 
