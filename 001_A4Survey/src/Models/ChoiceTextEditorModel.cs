@@ -14,10 +14,10 @@ namespace A4Survey.Models
         {
             ThemeManager manager = new ThemeManager(theme);
             Properties = manager.GetThemeProperties(ThemeElementType.ChoiceText);
-            // The hover colour is taken from the sub-question table column header element.
-            ThemeProperties HoverProperties = manager.GetThemeProperties(ThemeElementType.SubQuestionTableColumnHeader);
-            ThemeProperties ChoiceIdentationProperties = manager.GetThemeProperties(ThemeElementType.ChoiceIdentation);
-            ThemeProperties PaddingBetweenChoicesGroupsProperties = manager.GetThemeProperties(ThemeElementType.PaddingBetweenChoicesGroups);
+            // The hover colour is taken from the choice text hover element.
+            ThemeProperties HoverProperties = manager.GetThemeProperties(ThemeElementType.ChoiceTextHover);
+            ThemeProperties ChoiceIdentationProperties = manager.GetThemeProperties(ThemeElementType.ChoiceContainer);
+            ThemeProperties PaddingBetweenChoicesGroupsProperties = manager.GetThemeProperties(ThemeElementType.ChoiceList);
 
             HoverColor = HoverProperties.GetPropertyValue("background-color", "inherit");
             // Spacing defaults to "10" when unset. PaddingBetweenChoices reads margin-top from the

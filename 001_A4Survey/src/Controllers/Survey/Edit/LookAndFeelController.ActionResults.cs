@@ -19,6 +19,7 @@ using A4Survey.App_Start.Converters;
 using A4Survey.Filters;
 using A4Survey.Helpers;
 using A4Survey.Models;
+using TelvoTia.Models;
 using A4Survey.Results;
 using Torrira.Diagnostic;
 using Torrira.SAT.BLL.DataServices;
@@ -87,9 +88,9 @@ namespace A4Survey.Controllers.Survey.Edit
         {
             var timestamp = DateTime.Now.Ticks.ToString();
 
-            ThemePreviewZoneSource source = publicTheme ? ThemePreviewZoneSource.Public : ThemePreviewZoneSource.Client;
+            ThemePreviewZoneSource source = publicTheme ? ThemePreviewZoneSource.PublicLibrary : ThemePreviewZoneSource.MyLibrary;
 
-            var result = LookAndFeelHelpers.CreateThumbnail(Session.ClientId, themeId, surveyId, source == ThemePreviewZoneSource.Public, Session.Language, timestamp, forceUpdate);
+            var result = LookAndFeelHelpers.CreateThumbnail(Session.ClientId, themeId, surveyId, source == ThemePreviewZoneSource.PublicLibrary, Session.Language, timestamp, forceUpdate);
             return new JsonNetActionResult(result);
         }
         public ActionResult GetLibraryBrowserTemplates(int nbItems, string section, int categoryId)
@@ -98,27 +99,27 @@ namespace A4Survey.Controllers.Survey.Edit
             var publicContentContext = new Lazy<IQuestionnairePublicContentContext>(() =>  ContextProvider.GetPublicContentContext());
             var timestamp = DateTime.Now.Ticks.ToString();
 
-            if (section.Equals(ThemePreviewZoneSource.Public.ToString()))
+            if (section.Equals(ThemePreviewZoneSource.PublicLibrary.ToString()))
             {
                 themeEnumerable = publicContentContext.Value.GetThemesIdAndName(categoryId);
             }
             else
             {
-                themeEnumerable = DataContext.Current.Theme.GetLibraryThemes(cache: false, categoryId: categoryId);
+                themeEnumerable = DataContext.Current.Theme.GetLibraryThemes(false, categoryId);
             }
 
             var itemCollection = new List<BrowserLibraryItemDTO>();
 
             foreach (Evsano.API.Themes.LibraryThemeDTO entry in themeEnumerable)
             {
-                var themetype = entry.ClientId == 0 || entry.ClientId == Session.ClientId ? ThemePreviewZoneSource.Client : ThemePreviewZoneSource.Public;
+                var themetype = entry.ClientId == 0 || entry.ClientId == Session.ClientId ? ThemePreviewZoneSource.MyLibrary : ThemePreviewZoneSource.PublicLibrary;
                 
                 // check if theme exists
-                if (!((themetype == ThemePreviewZoneSource.Client && DataContext.Current.Theme.GetTheme(entry.Id) != null) ||
+                if (!((themetype == ThemePreviewZoneSource.MyLibrary && DataContext.Current.Theme.GetTheme(entry.Id) != null) ||
                     publicContentContext.Value.GetThemeById(entry.Id) != null))
                     continue;
 
-                var thumbnailPath = (LookAndFeelHelpers.CreateThumbnail(Session.ClientId, entry.Id, 0, themetype == ThemePreviewZoneSource.Public, Session.Language, timestamp, false));
+                var thumbnailPath = (LookAndFeelHelpers.CreateThumbnail(Session.ClientId, entry.Id, 0, themetype == ThemePreviewZoneSource.PublicLibrary, Session.Language, timestamp, false));
                 var item = new BrowserLibraryItemDTO()
                 {
                     Name = entry.Name,
@@ -196,15 +197,15 @@ namespace A4Survey.Controllers.Survey.Edit
 
                 //For buttons, we test which button to use
                 case ThemeElementType.NextButton:
-                    editorModelObject = new ButtonEditorModel(theme, ThemeElementType.NextButton, ThemeElementType.ExecutedNextButton, language);
+                    editorModelObject = new ButtonEditorModel(theme, ThemeElementType.NextButton, ThemeElementType.NavigationNextButton, language);
                     editorModelType = "Button";
                     break;
-                case ThemeElementType.PreviousButton:
-                    editorModelObject = new ButtonEditorModel(theme, ThemeElementType.PreviousButton, ThemeElementType.ExecutedPreviousButton, language);
+                case ThemeElementType.BackButton:
+                    editorModelObject = new ButtonEditorModel(theme, ThemeElementType.BackButton, ThemeElementType.NavigationBackButton, language);
                     editorModelType = "Button";
                     break;
-                case ThemeElementType.FinishButton:
-                    editorModelObject = new ButtonEditorModel(theme, ThemeElementType.FinishButton, ThemeElementType.ExecutedFinishButton, language);
+                case ThemeElementType.QuitButton:
+                    editorModelObject = new ButtonEditorModel(theme, ThemeElementType.QuitButton, ThemeElementType.NavigationQuitButton, language);
                     editorModelType = "Button";
                     break;
                 case ThemeElementType.PrintResponsesButton:
@@ -213,7 +214,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     break;
 
                 // Misc
-                case ThemeElementType.SkipShortcutLink:
+                case ThemeElementType.SurveyShortcuts:
                     editorModelObject = new SurveyShortcutsEditorModel(theme);
                     editorModelType = themeElementType;
                     break;
@@ -235,43 +236,43 @@ namespace A4Survey.Controllers.Survey.Edit
                     break;
 
                 // Question Specific
-                case ThemeElementType.CardSort_QuestionBackground:
+                case ThemeElementType.CardSort:
                     editorModelObject = new CardSortEditorModel(theme);
                     editorModelType = "CardSort";
                     break;
-                case ThemeElementType.MCQ_MultipleSelection:
+                case ThemeElementType.CheckBox:
                     editorModelObject = new CheckboxEditorModel(theme, language);
                     editorModelType = "CheckBox";
                     break;
-                case ThemeElementType.ChoiceText_QuestionBackground:
+                case ThemeElementType.ChoiceText:
                     editorModelObject = new ChoiceTextEditorModel(theme);
                     editorModelType = "ChoiceText";
                     break;
-                case ThemeElementType.DragDropRanking_QuestionBackground:
+                case ThemeElementType.DragDropRanking:
                     editorModelObject = new DragDropRankingEditorModel(theme);
                     editorModelType = "DragDropRanking";
                     break;
-                case ThemeElementType.MCQ_DropDown:
+                case ThemeElementType.DropDown:
                     editorModelObject = new DropDownEditorModel(theme);
                     editorModelType = "DropDown";
                     break;
-                case ThemeElementType.Grid_QuestionBackground:
+                case ThemeElementType.Grid:
                     editorModelObject = new GridEditorModel(theme);
                     editorModelType = "Grid";
                     break;
-                case ThemeElementType.LookupTable_QuestionBackground:
+                case ThemeElementType.LookupTable:
                     editorModelObject = new LookupTableEditorModel(theme);
                     editorModelType = "LookupTable";
                     break;
-                case ThemeElementType.Image:
+                case ThemeElementType.SelectedImageChoice:
                     editorModelObject = new ImageEditorModel(theme);
                     editorModelType = "Image";
                     break;
-                case ThemeElementType.ImageMap:
+                case ThemeElementType.SelectedImageArea:
                     editorModelObject = new ImageAreaEditorModel(theme);
                     editorModelType = "ImageArea";
                     break;
-                case ThemeElementType.MCQ_SingleSelection:
+                case ThemeElementType.RadioButton:
                     editorModelObject = new RadioButtonEditorModel(theme, language);
                     editorModelType = "RadioButton";
                     break;
@@ -284,7 +285,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     editorModelObject = new TextareaEditorModel(theme);
                     editorModelType = "TextArea";
                     break;
-                case ThemeElementType.TextBox:
+                case ThemeElementType.EditBox:
                     editorModelObject = new TextboxEditorModel(theme);
                     editorModelType = "TextBox";
                     break;
@@ -302,7 +303,7 @@ namespace A4Survey.Controllers.Survey.Edit
                     editorModelObject = new PageBackgroundEditorModel(theme, language);
                     editorModelType = "PageBackground";
                     break;
-                case ThemeElementType.Body_PageBackground:
+                case ThemeElementType.Body:
                     editorModelObject = new BodyEditorModel(theme, language);
                     editorModelType = "Body";
                     break;
@@ -314,19 +315,19 @@ namespace A4Survey.Controllers.Survey.Edit
                     editorModelObject = new PageHeaderEditorModel(theme, language);
                     editorModelType = "PageHeader";
                     break;
-                case ThemeElementType.PageLayout:
+                case ThemeElementType.PageSetup:
                     editorModelObject = new PageSetupEditorModel(theme);
                     editorModelType = "PageSetup";
                     break;
-                case ThemeElementType.SurveyTitle:
+                case ThemeElementType.PageTitle:
                     editorModelObject = new SurveyTitleEditorModel(theme);
                     editorModelType = "SurveyTitle";
                     break;
-                case ThemeElementType.Survey_QuestionBackground:
+                case ThemeElementType.QuestionBackground:
                     editorModelObject = new QuestionBackgroundEditorModel(theme, language);
                     editorModelType = "QuestionBackground";
                     break;
-                case ThemeElementType.QuestionBlock_QuestionBackground:
+                case ThemeElementType.QuestionBlock:
                     editorModelObject = new QuestionBlockBackgroundEditorModel(theme, language);
                     editorModelType = "QuestionBlock";
                     break;
@@ -371,10 +372,10 @@ namespace A4Survey.Controllers.Survey.Edit
             string partialPreviewView = string.Empty;
             if (!Enum.TryParse(previewSource, out ThemePreviewZoneSource source))
             {
-                source = ThemePreviewZoneSource.Unknown;
+                source = ThemePreviewZoneSource.None;
             }
             ITheme theme = null;
-            if(source == ThemePreviewZoneSource.Public)
+            if(source == ThemePreviewZoneSource.PublicLibrary)
             {
                 theme = ContextProvider.GetPublicContentContext().GetThemeById(themeId);
             }
@@ -416,7 +417,7 @@ namespace A4Survey.Controllers.Survey.Edit
         public JsonNetActionResult GetThemePreview()
         {
             var contextPublic = ContextProvider.GetPublicContentContext();
-            var manThemes = DataContext.Current.Theme.GetLibraryThemes(cache: false).Select(t => new Evsano.API.Surveys.DTO.LibraryThemeDTO
+            var manThemes = DataContext.Current.Theme.GetLibraryThemes(false).Select(t => new Evsano.API.Surveys.DTO.LibraryThemeDTO
             {
                 Id = t.Id,
                 Name = t.Name,
@@ -525,12 +526,12 @@ namespace A4Survey.Controllers.Survey.Edit
             var block =  context.Blocks.GetBlockForTheme(themeId);
             if (block != null)
             {
-                context.AppendChangeLogWithDescription(Evsano.Model.ClientDatabase.ChangeLogEventType.Modified, Evsano.Model.ClientDatabase.ChangeLogObjectType.Block, block.Id, block.Name, "##ChangeLog_BlockThemeUpdate:"+block.Name+"##");
+                context.AppendChangeLogWithDescription(Evsano.Model.ClientDatabase.ChangeLogEventType.Update, Evsano.Model.ClientDatabase.ChangeLogObjectType.Block, block.Id, block.Name, "##ChangeLog_BlockThemeUpdate:"+block.Name+"##");
             }
             else
             {
                 var questionnaire = context.Questionnaire;
-                context.AppendChangeLogWithDescription(Evsano.Model.ClientDatabase.ChangeLogEventType.Modified, Evsano.Model.ClientDatabase.ChangeLogObjectType.Questionnaire, questionnaire.Id, context.Questionnaire.Name, "##ChangeLog_QuestionnaireThemeUpdate:" + questionnaire.Name + "##");
+                context.AppendChangeLogWithDescription(Evsano.Model.ClientDatabase.ChangeLogEventType.Update, Evsano.Model.ClientDatabase.ChangeLogObjectType.Questionnaire, questionnaire.Id, context.Questionnaire.Name, "##ChangeLog_QuestionnaireThemeUpdate:" + questionnaire.Name + "##");
             }
         }
         private void ApplyLibraryTheme(IQuestionnaireContext context, ITheme currentTheme, int templateId, string templateSource)
@@ -540,7 +541,7 @@ namespace A4Survey.Controllers.Survey.Edit
 
             if (Enum.TryParse(templateSource, out ThemePreviewZoneSource source))
             {
-                var isPublic = source == ThemePreviewZoneSource.Public;
+                var isPublic = source == ThemePreviewZoneSource.PublicLibrary;
                 ITheme theme = null;
                 if (!isPublic)
                 {
