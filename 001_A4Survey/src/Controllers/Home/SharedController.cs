@@ -23,6 +23,7 @@ using Evsano.Framework.Security;
 using Evsano.Model.ClientDatabase;
 using Evsano.API.Security;
 using A4Survey.Filters;
+using A4Survey.Helpers;
 using A4Survey.Models;
 using A4Survey.Results;
 using A4Survey.StateManagement;
@@ -37,6 +38,7 @@ using Torrira.Notifications.Services;
 using Evsano.Framework;
 using System.IO;
 using Evsano.API.Projects;
+using Resources;
 using ScheduleType = Evsano.API.Enums.ScheduleType;
 
 namespace A4Survey.Controllers.Home
@@ -46,7 +48,7 @@ namespace A4Survey.Controllers.Home
         protected static Regex htmlTagsPattern = new Regex("<(.|\n)*?>");
 
         [HttpGet]
-        [UsersAndGroupsPermissionFilter(ObjectType.User, ObjectPermission.WriteOwn, Features.AccessSettings)]
+        [UsersAndGroupsPermissionFilter(ObjectType.Users, ObjectPermission.Modify, Features.ModifyUsersAndGroups)]
         public ActionResult EditProfile(int userId, bool newUser = false, int defaultGroupId = 0)
         {
             return RedirectToAction("UserProfile", new { userId = userId, newUser = newUser, profileDisplayMode = false, defaultGroupId = defaultGroupId });
@@ -55,9 +57,9 @@ namespace A4Survey.Controllers.Home
         private void ValidateUserProfilePermissions()
         {
             var security = DataContext.Get(Session.ClientId).Security;
-            var ClientObjectPermissions = security.GetFeaturePermissions(ObjectTypes.Client, Session.User.Id);
-            if (!Session.HasFlag(ApplicationMode.MultiMode) && !security.HasPermission(Features.AccessSettings, ClientObjectPermissions, Session.User.Id)
-                || Session.HasFlag(ApplicationMode.MultiMode) && !MultiModeContext.Current.Security.HasPermission(ObjectType.AccessSettings, ObjectPermission.WriteOwn))
+            var ClientObjectPermissions = security.GetFeaturePermissions(ObjectTypes.Feature, Session.User.Id);
+            if (!Session.HasFlag(ApplicationMode.MultiMode) && !security.HasPermission(Features.ModifyUsersAndGroups, ClientObjectPermissions, Session.User.Id)
+                || Session.HasFlag(ApplicationMode.MultiMode) && !MultiModeContext.Current.Security.HasPermission(ObjectType.Users, ObjectPermission.Modify))
             {
                 throw new PermissionDeniedException();
             }
@@ -78,8 +80,8 @@ namespace A4Survey.Controllers.Home
                 ValidateUserProfilePermissions();
             }
 
-            var user = newUser ? new User() : DataContext.Current.User.GetUserEntity(userId);
-            var userLogin = newUser ? new UserLogin() : DataContext.System.GetUser(Session.ClientId, userId);
+            var user = newUser ? new Evsano.Model.ClientDatabase.User() : DataContext.Current.User.GetUserEntity(userId);
+            var userLogin = newUser ? new Evsano.Model.EvsanoDatabase.UserLogin() : DataContext.System.GetUser(Session.ClientId, userId);
 
             if (user != null)
             {
@@ -88,7 +90,7 @@ namespace A4Survey.Controllers.Home
 
                 if (!newUser && userLogin != null)
                 {
-                    if (DataContext.Current.Security.HasPermission(Features.PublicAPI, userId) && userId == Session.User.Id)
+                    if (DataContext.Current.Security.HasPermission(Features.APIAccess, userId) && userId == Session.User.Id)
                     {
                         var authorizationTicket = new AuthorizationTicket(Session.ClientId, userId, userLogin.APIToken);
                         APIAccessKey = SecurityTicketEncrypter.Instance.EncryptClientTicket(authorizationTicket);
@@ -129,11 +131,11 @@ namespace A4Survey.Controllers.Home
                 {
                     if (StateManagement.Context.Current.Session.HasFlag(ApplicationMode.MultiMode))
                     {
-                        model.CanModify = MultiModeContext.Current.Security.HasPermission(user.ExternalId.Value, ObjectType.AccessSettings, ObjectPermission.Administrate) || MultiModeContext.Current.Security.HasFeature(FeaturePermission.Administrate);
+                        model.CanModify = MultiModeContext.Current.Security.HasPermission(user.ExternalId.Value, ObjectType.Users, ObjectPermission.FullControl) || MultiModeContext.Current.Security.HasFeature(FeaturePermission.USM_CC_CAN_USE_USM);
                     }
                     else
                     {
-                        model.CanModify = DataContext.Current.Security.HasPermission(Features.MultiModeInviteContacts | Features.AccessSettings, StateManagement.Context.Current.Session.User.Id);
+                        model.CanModify = DataContext.Current.Security.HasPermission(Features.ModifyUsersAndGroups, StateManagement.Context.Current.Session.User.Id);
                     }
                 }
                 if (!string.IsNullOrWhiteSpace(Session.MarketSight.AccountId))
@@ -199,7 +201,7 @@ namespace A4Survey.Controllers.Home
                             userModel.Title, userModel.FirstName, userModel.LastName, userModel.Description, userModel.Language,
                             userModel.TimeZone, userModel.Active, Session.User.Id, userModel.UseADAuthentication.GetValueOrDefault(), userModel.MustChangePassword,
                             userModel.PasswordNeverExpires, userModel.RemoteAgentPhoneNumber, audioMonitoringProject, null, null,
-                            marketsightActive: userModel.MarketSightActive);
+                            marketSightActive: userModel.MarketSightActive);
                     }
                     else
                     {
@@ -248,7 +250,7 @@ namespace A4Survey.Controllers.Home
                 catch (ItemAlreadyExistsException)
                 {
                     closeAdminDialog = false;
-                    ModelState.AddModelError(string.IsNullOrEmpty(userModel.Username) ? "Email" : "Username", ErrorMessages.MarketSightUserNameAlreadyInUse);
+                    ModelState.AddModelError(string.IsNullOrEmpty(userModel.Username) ? "Email" : "Username", ErrorMessages.UsernameAlreadyExist);
                 }
                 catch (ApplicationException ax)
                 {
@@ -266,7 +268,7 @@ namespace A4Survey.Controllers.Home
         public JsonNetActionResult GenerateAPIAcessKey()
         {
             string encryptedClientTicket = null;
-            if (DataContext.Current.Security.HasPermission(Features.PublicAPI, Session.User.Id))
+            if (DataContext.Current.Security.HasPermission(Features.APIAccess, Session.User.Id))
             {
                 // Use encription on client
                 var authorizationTicket = new AuthorizationTicket(Session.ClientId, Session.User.Id, Convert.ToBase64String(Guid.NewGuid().ToByteArray()));
@@ -277,12 +279,12 @@ namespace A4Survey.Controllers.Home
 
         //-------- Link Manager for HTML Editor Controls users
 
-        public ActionResult MediaSelector(int selectedItemId = 0, MediaType mediaType = MediaType.Images, string errorMessage = null)
+        public ActionResult MediaSelector(int selectedItemId = 0, MediaType mediaType = MediaType.Image, string errorMessage = null)
         {
             IMultimediaFacade sectionFacade = DataContext.Current.Multimedia;
             var categories = sectionFacade.GetMultimediaCategories().ToArray();
 
-            string webPath = sectionFacade.GetWebPath(Session.ClientId, Session.User.Id);
+            string webPath = sectionFacade.GetWebPath(Session.ClientId, Session.User.Id, 0);
             var maxRequestLength = (ConfigurationManager.GetSection("system.web/httpRuntime") as System.Web.Configuration.HttpRuntimeSection).MaxRequestLength;
             var model = new MediaSelectorModel(categories, mediaType, false, webPath, selectedItemId, maxRequestLength);
 
@@ -294,24 +296,24 @@ namespace A4Survey.Controllers.Home
             return View(model);
         }
 
-        [LibraryAuthorizationFilter(Libraries.Image)]
+        [LibraryAuthorizationFilter(Libraries.ViewImageLibrary)]
         public JsonNetActionResult GetMultimediaFiles(int? categoryId, MediaType mediaType, string search, int pageStart, int pageLength)
         {
             var result = DataContext.Current.Multimedia.GetMultimediaFiles(Session.User.Id, mediaType, categoryId, search,
-                                                    pageStart, pageLength, mediaType == MediaType.Videos);
+                                                    pageStart, pageLength, mediaType == MediaType.Video);
 
             return new JsonNetActionResult(result);
         }
 
-        [LibraryAuthorizationFilter(Libraries.Image)]
+        [LibraryAuthorizationFilter(Libraries.ViewImageLibrary)]
         public JsonNetActionResult GetMultimediaFilesCount(int? categoryId, MediaType mediaType, string search)
         {
-            var result = DataContext.Current.Multimedia.GetMultimediaFilesCount(Session.User.Id, mediaType, categoryId, search, mediaType == MediaType.Videos);
+            var result = DataContext.Current.Multimedia.GetMultimediaFilesCount(Session.User.Id, mediaType, categoryId, search, mediaType == MediaType.Video);
             return new JsonNetActionResult(result);
         }
 
         [HttpPost]
-        [LibraryAuthorizationFilter(Libraries.AddImage)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         [SkipValidateJsonAntiForgeryToken]
         public JsonNetActionResult UpdloadFileFromRichTextEditor(HttpPostedFileBase @file, int mediaTypeId, bool overwriteExistingFile = false)
         {
@@ -365,7 +367,7 @@ namespace A4Survey.Controllers.Home
 
             return new JsonNetActionResult(new
             {
-                url = $"{DataContext.Current.Multimedia.GetWebPath(Session.ClientId, Session.User.Id)}{fileFullName}"
+                url = $"{DataContext.Current.Multimedia.GetWebPath(Session.ClientId, Session.User.Id, 0)}{fileFullName}"
             });
         }
 
@@ -384,7 +386,7 @@ namespace A4Survey.Controllers.Home
             }
         }
 
-        [LibraryAuthorizationFilter(Libraries.AddImage)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         public RedirectToRouteResult UploadNewMedia(string Name, string Description, int CategoryId, int MediaTypeId,
                                           string Location, HttpPostedFileBase file = null, string ExternalUrl = null)
         {
@@ -417,7 +419,7 @@ namespace A4Survey.Controllers.Home
             return RedirectToAction("MediaSelector", "Shared", new { selectedItemId = newFileId, mediaType = mediaType });
         }
 
-        [LibraryAuthorizationFilter(Libraries.AddImage)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         public RedirectToRouteResult UpdateMedia(int FileId, string Name, int MediaTypeId, int CategoryId,
                                          string Description, string Location, HttpPostedFileBase file = null, string ExternalUrl = null)
         {
@@ -452,7 +454,7 @@ namespace A4Survey.Controllers.Home
         /// <summary>
         /// Returns the image id for the image file name.
         /// </summary>
-        [LibraryAuthorizationFilter(Libraries.Image)]
+        [LibraryAuthorizationFilter(Libraries.ViewImageLibrary)]
         [SkipValidateJsonAntiForgeryToken]
         public JsonNetActionResult VerifyFileNameIdExists(string fileName)
         {
@@ -461,7 +463,7 @@ namespace A4Survey.Controllers.Home
             return new JsonNetActionResult(result);
         }
 
-        public ActionResult MediaExternalSelector(int selectedItemId = 0, MediaType mediaType = MediaType.Images, string errorMessage = null, bool includeBaseCategory = false)
+        public ActionResult MediaExternalSelector(int selectedItemId = 0, MediaType mediaType = MediaType.Image, string errorMessage = null, bool includeBaseCategory = false)
         {
             var categories = MultiModeContext.Current.Media.GetImageCategories(includeBaseCategory);
 
@@ -483,7 +485,7 @@ namespace A4Survey.Controllers.Home
             return new JsonNetActionResult(new { Categories = categories.Where(x => !x.IsBaseCategory), AllCategories = categories });
         }
 
-        [LibraryAuthorizationFilter(Libraries.Image)]
+        [LibraryAuthorizationFilter(Libraries.ViewImageLibrary)]
         public JsonNetActionResult GetExternalMultimediaFiles(int? categoryId, MediaType mediaType, string search,
                                             int pageStart, int pageLength, int pageIndex = 0)
         {
@@ -491,14 +493,14 @@ namespace A4Survey.Controllers.Home
             return new JsonNetActionResult(result);
         }
 
-        [LibraryAuthorizationFilter(Libraries.Image)]
+        [LibraryAuthorizationFilter(Libraries.ViewImageLibrary)]
         public JsonNetActionResult GetExternalMultimediaFilesCount(int? categoryId, MediaType mediaType, string search)
         {
             var result = MultiModeContext.Current.Media.GetImages(categoryId ?? 0, 0, 0, search).Count();
             return new JsonNetActionResult(result);
         }
 
-        [LibraryAuthorizationFilter(Libraries.AddImage)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         public RedirectToRouteResult UploadNewExternalMedia(string Name, string Description, int CategoryId, int MediaTypeId,
                                           string Location, HttpPostedFileBase file = null, string ExternalUrl = null)
         {
@@ -526,7 +528,7 @@ namespace A4Survey.Controllers.Home
             return RedirectToAction("MediaExternalSelector", "Shared", new { selectedItemId = newFileId, mediaType = mediaType, includeBaseCategory = true });
         }
 
-        [LibraryAuthorizationFilter(Libraries.AddImage)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         public RedirectToRouteResult UpdateExternalMedia(int FileId, string Name, int MediaTypeId, int CategoryId,
                                        string Description, string Location, HttpPostedFileBase file = null, string ExternalUrl = null)
         {
@@ -555,14 +557,14 @@ namespace A4Survey.Controllers.Home
         /// <summary>
         /// Returns the image id for the image file name.
         /// </summary>
-        [LibraryAuthorizationFilter(Libraries.Image)]
+        [LibraryAuthorizationFilter(Libraries.ViewImageLibrary)]
         public JsonNetActionResult VerifyExternalFileNameIdExists(string fileName)
         {
             var result = MultiModeContext.Current.Media.GetImages(0, int.MaxValue, 0).FirstOrDefault(x => x.Name.Equals(fileName, StringComparison.OrdinalIgnoreCase));
             return new JsonNetActionResult(result?.Id ?? 0);
         }
 
-        [LibraryAuthorizationFilter(Libraries.AddImage)]
+        [LibraryAuthorizationFilter(Libraries.ModifyImageLibrary)]
         public JsonNetActionResult DeleteExternalImage(int imageId)
         {
             MultiModeContext.Current.Media.DeleteImage(imageId);
@@ -579,11 +581,6 @@ namespace A4Survey.Controllers.Home
             {
                 count = MultiModeContext.Current.Messaging.GetMessagesCount();
             }
-            else if (DataContext.Current.License.HasFeature(FeatureType.AcuityMessage))
-            {
-                var client = DataContext.Get(Session.ClientId);
-                count = client.Message.GetOfflineMessagesUnreadCount(Session.User.Id);
-            }
             return new JsonNetActionResult(count);
         }
 
@@ -598,9 +595,7 @@ namespace A4Survey.Controllers.Home
             return View(new TaskHistoryModel(extractionId, name));
         }
 
-        [SurveyAuthorizationFilter(Permissions.ManageExportAll | Permissions.ManageExportOwn | Permissions.ManageExportGroup
-                                    | Permissions.ManageImportAll | Permissions.ManageImportOwn | Permissions.ManageImportGroup
-                                    | Permissions.FullVisibility)]
+        [SurveyAuthorizationFilter(Permissions.ExtractResults)]
         public JsonNetGridActionResult GetTaskHistory(DataTableParamsDTO tableParams, int taskId)
         {
             return new JsonNetGridActionResult(DataContext.Current.Task.GetTaskHistory(tableParams, taskId, Session.Language));
@@ -622,7 +617,7 @@ namespace A4Survey.Controllers.Home
                            (sa ? (int)ScheduleWeekdays.Saturday : 0)),
                 FrequenceInterval = interval ?? 0,
                 Frequence = frequence,
-                ScheduleType = repeat ? Evsano.API.Schedule.ScheduleType.Recurrent : Evsano.API.Schedule.ScheduleType.OneTime,
+                ScheduleType = repeat ? Evsano.API.Schedule.ScheduleType.Recurring : Evsano.API.Schedule.ScheduleType.Once,
                 HourInterval = hours ?? 0
             };
 
@@ -663,12 +658,12 @@ namespace A4Survey.Controllers.Home
 
                 // If schedule does not have the initial date, set the status being reschedule to recalculate the initial/next date
                 var runTime = model.GetInitialScheduleDate(Context.Session.TimeZone);
-                var scheduleType = runTime.HasValue ? ScheduleType.Automatic : ScheduleType.Manual;
-                var status = runTime.HasValue ? TaskStatus.Rescheduled : task.StatusEnum;
+                var scheduleType = runTime.HasValue ? ScheduleType.Recurring : ScheduleType.NotScheduled;
+                var status = runTime.HasValue ? TaskStatus.Pending : task.StatusEnum;
 
                 DataContext.Current.Task.UpdateTask(Session.User.Id, model.SurveyId, model.Id, task.Name, string.Empty,
                     scheduleType, runTime, status, Serializer.Serialize(savedConfig), savedConfig.GetType().ToString(),
-                    TaskApplication.Export, savedConfig.DataFormat, null, Session.TimeZone);
+                    TaskApplication.ResultExtraction, savedConfig.DataFormat, null, Session.TimeZone);
 
                 ViewBag.CloseDialog = true;
             }
@@ -676,7 +671,7 @@ namespace A4Survey.Controllers.Home
             return View(model);
         }
 
-        [SurveyAuthorizationFilter(Permissions.Distribute)]
+        [SurveyAuthorizationFilter(Permissions.ViewDistribution)]
         public ActionResult DistributionScheduleEditor(int surveyId, int distributionId)
         {
             var distribution = DataContext.Current.Distribute.GetDistribution(distributionId);
@@ -687,11 +682,11 @@ namespace A4Survey.Controllers.Home
             distributionSchedule = distributionSchedule ?? new ScheduleDefinition(Context.Current.Session.TimeZone);
 
             return View("ScheduleEditor", new ScheduleDefinitionModel(surveyId, distributionId, distributionName, distributionSchedule,
-                ConfigManager.ApplicationConfig.IsSaaS, ScheduleForType.Distribution, "DistributionScheduleEditor"));
+                ConfigManager.ApplicationConfig.IsSaaS, ScheduleForType.Email, "DistributionScheduleEditor"));
         }
 
         [HttpPost]
-        [SurveyAuthorizationFilter(Permissions.Distribute | Permissions.ManageDistribution)]
+        [SurveyAuthorizationFilter(Permissions.ModifyDistribution)]
         public ActionResult DistributionScheduleEditor(ScheduleDefinitionModel model)
         {
             var distribution = DataContext.Current.Distribute.GetDistribution(model.Id);
@@ -707,8 +702,8 @@ namespace A4Survey.Controllers.Home
                 var schedule = JsonConvert.SerializeObject(model.Schedule);
 
                 var runTime = model.GetInitialScheduleDate(Context.Session.TimeZone);
-                var scheduleType = runTime.HasValue ? ScheduleType.Automatic : ScheduleType.Manual;
-                var status = runTime.HasValue ? TaskStatus.Rescheduled : (TaskStatus)distribution.Status;
+                var scheduleType = runTime.HasValue ? ScheduleType.OneTimeOnly : ScheduleType.NotScheduled;
+                var status = runTime.HasValue ? TaskStatus.Scheduled : (TaskStatus)distribution.Status;
 
                 DataContext.Current.Distribute.UpdateDistributionStatus(Session.User.Id, distribution.Id, status, runTime, scheduleType, schedule);
                 ViewBag.CloseDialog = true;
@@ -717,7 +712,7 @@ namespace A4Survey.Controllers.Home
             return View("ScheduleEditor", model);
         }
 
-        [SurveyAuthorizationFilter(Permissions.ManageImportAll | Permissions.ManageImportOwn | Permissions.FullVisibility | Permissions.ManageImportGroup)]
+        [SurveyAuthorizationFilter(Permissions.ImportSample)]
         public ActionResult ImportScheduleEditor(int surveyId, int importId)
         {
             var task = DataContext.Current.Task.GetTask(importId);
@@ -738,7 +733,7 @@ namespace A4Survey.Controllers.Home
         }
 
         [HttpPost]
-        [SurveyAuthorizationFilter(Permissions.ManageImportAll | Permissions.ManageImportOwn | Permissions.FullVisibility | Permissions.ManageImportGroup)]
+        [SurveyAuthorizationFilter(Permissions.ImportSample)]
         public ActionResult ImportScheduleEditor(ScheduleDefinitionModel model)
         {
             var task = DataContext.Current.Task.GetTask(model.Id);
@@ -753,12 +748,12 @@ namespace A4Survey.Controllers.Home
 
                 // If schedule does not have the initial date, set the status being reschedule to recalculate the initial/next date
                 var runTime = model.GetInitialScheduleDate(Context.Session.TimeZone);
-                var scheduleType = runTime.HasValue ? ScheduleType.Automatic : ScheduleType.Manual;
-                var status = runTime.HasValue ? TaskStatus.Rescheduled : task.StatusEnum;
+                var scheduleType = runTime.HasValue ? ScheduleType.Recurring : ScheduleType.NotScheduled;
+                var status = runTime.HasValue ? TaskStatus.Pending : task.StatusEnum;
 
                 DataContext.Current.Task.UpdateTask(Session.User.Id, model.SurveyId, model.Id, task.Name, task.Description,
                     scheduleType, runTime, status, Serializer.Serialize(savedConfig), savedConfig.GetType().ToString(),
-                    TaskApplication.Import, savedConfig.DataFormat, null, Session.TimeZone);
+                    TaskApplication.SampleImportation, savedConfig.DataFormat, null, Session.TimeZone);
 
                 ViewBag.CloseDialog = true;
             }
@@ -780,7 +775,7 @@ namespace A4Survey.Controllers.Home
             }
         }
 
-        [PanelAuthorizationFilter(PanelPermissions.DistributeSample)]
+        [PanelAuthorizationFilter(PanelPermissions.ModifySample)]
         public ActionResult PanelSampleScheduleEditor(int taskId)
         {
             var task = DataContext.Current.Task.GetTask(taskId);
@@ -802,7 +797,7 @@ namespace A4Survey.Controllers.Home
         }
 
         [HttpPost]
-        [PanelAuthorizationFilter(PanelPermissions.ManageSample)]
+        [PanelAuthorizationFilter(PanelPermissions.ModifySample)]
         public ActionResult PanelSampleScheduleEditor(ScheduleDefinitionModel model)
         {
             var task = DataContext.Current.Task.GetTask(model.Id);
@@ -817,8 +812,8 @@ namespace A4Survey.Controllers.Home
 
                 // If schedule does not have the initial date, set the status being reschedule to recalculate the initial/next date
                 var runTime = model.GetInitialScheduleDate(Context.Session.TimeZone);
-                var scheduleType = runTime.HasValue ? ScheduleType.Automatic : ScheduleType.Manual;
-                var status = runTime.HasValue ? TaskStatus.Rescheduled : task.StatusEnum;
+                var scheduleType = runTime.HasValue ? ScheduleType.Recurring : ScheduleType.NotScheduled;
+                var status = runTime.HasValue ? TaskStatus.Pending : task.StatusEnum;
 
                 DataContext.Current.Task.UpdateTaskConfig(model.Id, Session.User.Id, Serializer.Serialize(taskConfig));
 
@@ -903,7 +898,7 @@ namespace A4Survey.Controllers.Home
         {   // assemble enum as items list, pass it to the grid
             var items = Enum.GetValues(typeof(DispositionCode))
                 .Cast<DispositionCode>()
-                .Where(x => x != DispositionCode.NotSet)
+                .Where(x => x != DispositionCode.Empty)
                 .Select(p => new
                 {
                     id = (int)p,
