@@ -20,7 +20,6 @@ namespace ASP {
     #line hidden
     
     #line 14 "..\..\Areas\admin\Views\Distributions\IncomingMailEditor.cshtml"
-    using TelvoTia.Code;
     
     #line default
     #line hidden
@@ -49,7 +48,6 @@ namespace ASP {
     #line hidden
     
     #line 12 "..\..\Areas\admin\Views\Distributions\IncomingMailEditor.cshtml"
-    using TelvoTia.Areas.Admin;
     
     #line default
     #line hidden

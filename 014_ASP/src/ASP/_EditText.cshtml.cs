@@ -17,7 +17,6 @@ namespace ASP
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Settings/Views/MultiMode/_EditText.cshtml")]
-    [System.Web.WebPages.PageVisualStudioSettingsAttribute()]
     public class _Page_Areas_Settings_Views_MultiMode__EditText_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Settings.Models.LongTableModel>
     {
         public _Page_Areas_Settings_Views_MultiMode__EditText_cshtml()
