@@ -44,7 +44,7 @@ namespace A4Survey.Controllers.Home
                 var confirmedResponse = (httpResponse != null && !string.IsNullOrEmpty(result)) ? JsonConvert.DeserializeObject<DeviceConfirmationResult>(result) : null;
                 var confirmationMessage = confirmedResponse == null || confirmedResponse.registrationStatus == DeviceConfirmationCode.Failed ? ErrorMessages.DeviceRegistrationFailed : InlineTexts.DeviceRegistrationCompleted;
 
-                return View("Confirmation", confirmationMessage);
+                return View("Confirmation", (object)confirmationMessage);
             }
             catch (InvalidHttpNotificationException)
             {
