@@ -84,5 +84,21 @@ namespace Portal.Tests
             var result = Assert.IsType<A4Survey.Results.JsonNetActionResult>(controller.SaveTemplate(0, 3, 5, "Blue", false, null));
             Assert.Equal(false, Value(result.Data, "success"));
         }
+
+        // Job 2: the schedule editors' summary is given for a schedule of each kind of task they edit (exports, imports,
+        // distributions, panel samples), each with its own action label.
+        [Fact]
+        public void ScheduleSummaryIsGivenForEachKindOfTask()
+        {
+            PortalTestContext.NewSession();
+            var controller = Controller<A4Survey.Controllers.Home.SharedController>();
+
+            foreach (Evsano.API.Schedule.ScheduleForType type in System.Enum.GetValues(typeof(Evsano.API.Schedule.ScheduleForType)))
+            {
+                var data = controller.GetScheduleSummary(new System.DateTime(2026, 3, 2, 9, 0, 0), Evsano.API.Schedule.ScheduleFrequence.Weekly, true,
+                    type, 1, null, null, true, false, false, false, true, false, false).Data;
+                Assert.NotEqual(Resources.Labels.None, (string)Value(data, "Summary"));
+            }
+        }
     }
 }
