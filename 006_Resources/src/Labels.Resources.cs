@@ -11642,5 +11642,59 @@ namespace Resources {
                 return ResourceManager.GetString("SearchProjectPublish", resourceCulture);
             }
         }
+        
+        public static string ValidPeriodFrom {
+            get {
+                return ResourceManager.GetString("ValidPeriodFrom", resourceCulture);
+            }
+        }
+        
+        public static string ValidPeriodTo {
+            get {
+                return ResourceManager.GetString("ValidPeriodTo", resourceCulture);
+            }
+        }
+        
+        public static string Both {
+            get {
+                return ResourceManager.GetString("Both", resourceCulture);
+            }
+        }
+        
+        public static string LanguageSelector {
+            get {
+                return ResourceManager.GetString("LanguageSelector", resourceCulture);
+            }
+        }
+        
+        public static string PageTitle {
+            get {
+                return ResourceManager.GetString("PageTitle", resourceCulture);
+            }
+        }
+        
+        public static string ProgressBar {
+            get {
+                return ResourceManager.GetString("ProgressBar", resourceCulture);
+            }
+        }
+        
+        public static string QuestionText {
+            get {
+                return ResourceManager.GetString("QuestionText", resourceCulture);
+            }
+        }
+        
+        public static string Shortcut {
+            get {
+                return ResourceManager.GetString("Shortcut", resourceCulture);
+            }
+        }
+        
+        public static string Tooltips {
+            get {
+                return ResourceManager.GetString("Tooltips", resourceCulture);
+            }
+        }
     }
 }

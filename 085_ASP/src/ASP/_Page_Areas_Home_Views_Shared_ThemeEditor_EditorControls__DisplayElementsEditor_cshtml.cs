@@ -20,7 +20,7 @@ namespace ASP {
     #line hidden
     
     #line 2 "..\..\Areas\Home\Views\Shared\ThemeEditor\EditorControls\_DisplayElementsEditor.cshtml"
-    using A4Survey.Resources;
+    using Resources;
     
     #line default
     #line hidden
