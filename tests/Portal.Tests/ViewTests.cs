@@ -51,7 +51,9 @@ namespace Portal.Tests
             ViewEngineResult found = engine.FindView(context, view, null, false);
             Assert.NotNull(found.View);
             var viewData = new ViewDataDictionary(model);
-            found.View.Render(new ViewContext(context, found.View, viewData, new TempDataDictionary(), writer), writer);
+            // Client validation, unobtrusive, as the portal's Web.config turns it on.
+            var viewContext = new ViewContext(context, found.View, viewData, new TempDataDictionary(), writer) { ClientValidationEnabled = true, UnobtrusiveJavaScriptEnabled = true };
+            found.View.Render(viewContext, writer);
             return writer.ToString();
         }
 
@@ -166,18 +168,23 @@ namespace Portal.Tests
             Assert.EndsWith("</html>\r\n", html);
         }
 
-        // A client's panel database with its panels in memory (the portal reads it through Entity Framework).
-        class Panels : System.Runtime.Remoting.Proxies.RealProxy
+        // A client's databases with their rows in memory (the portal reads them through Entity Framework): each repository
+        // of a unit of work holds the given rows of its type.
+        class Database : System.Runtime.Remoting.Proxies.RealProxy
         {
-            readonly object rows;
-            public Panels(params Evsano.Model.Panel.Panel[] panels) : base(typeof(Evsano.Model.Panel.IUnitOfWork)) { rows = new Rows<Evsano.Model.Panel.Panel>(panels).GetTransparentProxy(); }
-            public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg) => Return(msg, rows);
+            readonly object[] rows;
+            public Database(Type unitOfWork, object[] rows) : base(unitOfWork) { this.rows = rows; }
+            public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+            {
+                var type = ((System.Reflection.MethodInfo)((System.Runtime.Remoting.Messaging.IMethodCallMessage)msg).MethodBase).ReturnType.GetGenericArguments()[0];
+                return Return(msg, ((System.Runtime.Remoting.Proxies.RealProxy)Activator.CreateInstance(typeof(Rows<>).MakeGenericType(type), new object[] { rows })).GetTransparentProxy());
+            }
         }
 
         class Rows<T> : System.Runtime.Remoting.Proxies.RealProxy
         {
             readonly IQueryable<T> rows;
-            public Rows(T[] rows) : base(typeof(Evsano.Model.IRepository<T>)) { this.rows = rows.AsQueryable(); }
+            public Rows(object[] rows) : base(typeof(Evsano.Model.IRepository<T>)) { this.rows = rows.OfType<T>().ToList().AsQueryable(); }
             public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
             {
                 var call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
@@ -191,11 +198,23 @@ namespace Portal.Tests
             return new System.Runtime.Remoting.Messaging.ReturnMessage(value, null, 0, call.LogicalCallContext, call);
         }
 
-        class PanelClient : Evsano.Data.DataContext
+        class ClientData : Evsano.Data.DataContext
         {
-            readonly Evsano.Data.Facades.Panel.PanelFacade panel;
-            public PanelClient(params Evsano.Model.Panel.Panel[] panels) : base(3) { panel = new Evsano.Data.Facades.Panel.PanelFacade(this, (Evsano.Model.Panel.IUnitOfWork)new Panels(panels).GetTransparentProxy()); }
-            public override Evsano.Data.Facades.Panel.PanelFacade Panel => panel;
+            readonly object[] rows;
+            public ClientData(object[] rows) : base(3) { this.rows = rows; }
+            public override Evsano.Data.Facades.Panel.PanelFacade Panel => new Evsano.Data.Facades.Panel.PanelFacade(this, Of<Evsano.Model.Panel.IUnitOfWork>());
+            public override Evsano.Data.Facades.Survey.SurveyFacade Survey => new Evsano.Data.Facades.Survey.SurveyFacade(this, Of<Evsano.Model.Client.IUnitOfWork>());
+            T Of<T>() => (T)new Database(typeof(T), rows).GetTransparentProxy();
+        }
+
+        // The signed-in user of client 3, whose databases hold these rows; the request the host hands in.
+        static void SignedInClient(params object[] rows)
+        {
+            var state = new Torrira.StateManagement.InMemoryCacheProvider();
+            Evsano.Data.DataContext.Initialize(state, new Client(), new Torrira.StateManagement.InMemoryCacheProvider(), "A4Survey");
+            state.SetValue("DataContext_3", new ClientData(rows));
+            PortalTestContext.NewSession().ClientId = 3;
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
         }
 
         // The panel area's main page before a panel is picked: the panel header (no panel, so no panel menu); the totals
@@ -204,12 +223,7 @@ namespace Portal.Tests
         [Fact]
         public void PanelOverviewShowsThePanelTotals()
         {
-            var state = new Torrira.StateManagement.InMemoryCacheProvider();
-            Evsano.Data.DataContext.Initialize(state, new Client(), new Torrira.StateManagement.InMemoryCacheProvider(), "A4Survey");
-            state.SetValue("DataContext_3", new PanelClient(new Evsano.Model.Panel.Panel { Id = 5, Name = "Consumers" }));
-            PortalTestContext.NewSession().ClientId = 3;
-            // The header links home through the request the host hands in.
-            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
+            SignedInClient(new Evsano.Model.Panel.Panel { Id = 5, Name = "Consumers" });
             var totals = new Evsano.API.Panel.PanelSurveyTotalsDTO { TotalSurveys = 4, TotalCases = 120 };
 
             string html = Render("Panel", "Home", "Overview", new A4Survey.Areas.Panel.ViewModels.PanelOverviewViewModel { Totals = totals });
@@ -219,6 +233,24 @@ namespace Portal.Tests
             Assert.Contains("<div class=\"stats\">120</div>", html);
             Assert.Contains("<div class=\"stats\">0</div>", html);
             Assert.DoesNotContain("h-smsDistributionTable", html);
+            Assert.EndsWith("</html>\r\n", html);
+        }
+
+        // A page of the survey area for a user with no survey yet: the survey header (no survey in the route, none
+        // recently opened) over the survey's access settings, the survey's mode picked among the access modes.
+        [Fact]
+        public void SurveyAccessPageShowsTheSurveysAccessMode()
+        {
+            Torrira.Diagnostic.Logger.Initialize(Evsano.Framework.Application.Unknown); // as EvsanoConfig does at the start
+            SignedInClient(new Evsano.Model.ClientDatabase.Survey { Id = 8, Name = "Wave 1" });
+            var model = new A4Survey.Areas.Survey.Models.SettingsAccessModel { QuestionnaireId = 8, Mode = Evsano.API.Settings.SurveyAccessModes.InvitationOnly };
+
+            string html = Render("Survey", "Settings", "Access", model);
+            Assert.Contains("data-controller=\"Settings\" data-action=\"Access\" data-surveyid=\"0\">", html);
+            Assert.DoesNotContain("Wave 1", html);
+            Assert.Contains("name=\"QuestionnaireId\" type=\"hidden\" value=\"8\"", html);
+            Assert.Contains("<input checked=\"checked\" class=\"h-disablePinControls\" id=\"Mode\" name=\"Mode\" type=\"radio\" value=\"InvitationOnly\" />", html);
+            Assert.Contains("type=\"radio\" value=\"Open\" />", html);
             Assert.EndsWith("</html>\r\n", html);
         }
 
