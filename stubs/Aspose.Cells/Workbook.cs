@@ -157,6 +157,12 @@ namespace Aspose.Cells
             }
         }
 
+        /// <summary>Writes the workbook in the format given, with that format's default options.</summary>
+        public void Save(Stream stream, SaveFormat saveFormat)
+        {
+            Save(stream, saveFormat == SaveFormat.CSV ? (SaveOptions)new TxtSaveOptions(saveFormat) : new OoxmlSaveOptions(saveFormat));
+        }
+
         public void Save(string fileName, SaveOptions saveOptions)
         {
             using (var stream = File.Create(fileName))

@@ -9,6 +9,9 @@ namespace Evsano.API.Enums
         DataNotAvailable = 1,
         CreationInProgress = 2,
         AlreadyCreated = 3,
-        NoResponseAvailable = 4
+        NoResponseAvailable = 4,
+        // A question with responses and no dashboard yet, whose dashboard can be created (new value, the state the
+        // portal's advanced analytics page names).
+        CanBeGenerate = 5
     }
 }

@@ -23,7 +23,6 @@ using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Client;
 using Evsano.API.Enums.Security;
-using Evsano.API.Enums.Survey;
 using Evsano.Data;
 using Evsano.Data.Converters;
 using Evsano.Data.DataGrid;
@@ -47,7 +46,7 @@ using static Torrira.Diagnostic.Logger;
 
 namespace A4Survey.Controllers.Survey.AdvancedAnalytics
 {
-    [EvsanoSurveyFilter, SurveyVersionFilter, FeatureToggleFilter(FeatureToggleKey.Analyze), AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.Any)]
+    [EvsanoSurveyFilter, SurveyVersionFilter, FeatureToggleFilter(FeatureToggleKey.EnableCoPilot), AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ViewDashboard)]
     public class AdvancedAnalyticsController: Controller
     {
         public const string EnCultureDateTime = "MM/dd/yyyy h:mm tt";
@@ -61,7 +60,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
         [UpdateLastSurveyFilter()]
         public ActionResult TextAndSentimentAnalysis(int surveyId, int defaultVariableId = 0)
         {
-            var canModifySurvey = DataContext.Current.Security.HasPermission(Permissions.ModifySurveyPublicationSettings, surveyId, Session.User.Id);
+            var canModifySurvey = DataContext.Current.Security.HasPermission(Permissions.ModifyStatus, surveyId, Session.User.Id);
             var model = GetAdvancedAnalyticsModel(surveyId, canModifySurvey);
             model.DefaultVariableId = defaultVariableId;
 
@@ -85,7 +84,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
 
             var model = new LogicEditorModel()
             {
-                SkipLogic = filter.ResponsesFilter ?? new Torrira.SAT.DAL.Entities.SkipLogic()
+                SkipLogic = (Evsano.API.Entities.ISkipLogic)filter.ResponsesFilter ?? new Torrira.SAT.DAL.Entities.SkipLogic()
             };
 
             var viewData = new Dictionary<string, object>
@@ -93,19 +92,23 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
                 { "HasMultipleHeaders", true }
             };
 
-            return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(this.ControllerContext, "Logic/_LogicEditor", model, viewData));
+            foreach (var entry in viewData)
+            {
+                ViewData[entry.Key] = entry.Value;
+            }
+            return new JsonNetActionResult(AjaxHelpers.RenderRazorViewToString(this.ControllerContext, "Logic/_LogicEditor", model));
         }
         public ActionResult VerifySurveyStatus(int surveyId)
         {
             ReplicationStatus status = DataContext.Current.Analyze.GetClientReplicationStatus(surveyId);
-            var verification = status == ReplicationStatus.Paused || status == ReplicationStatus.InProgress;
+            var verification = status == ReplicationStatus.SurveyActive || status == ReplicationStatus.SurveyInactive;
             if (verification)
             {
                 return Content(string.Empty);
             }
             else
             {
-                if (status != ReplicationStatus.Fail)
+                if (status != ReplicationStatus.ClientInactive)
                 {
                     DataContext.System.ReActivateReplicationOnSurvey(Session.ClientId, surveyId);
                 }
@@ -144,15 +147,15 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
                 TextAnalysisQuestionConfig = DataContext.Current.AdvancedAnalytics.GetTextAnalysisConfiguration(Session.User.Id, surveyId),
                 SurveyIsActivated = survey.EvaluatedStatusEnum != SurveyStatus.Deleted,
                 CanModifyStatus = canModifyStatus,
-                CanModifyDashboards = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboards, Session.User.Id),
-                CanCreateDashboards = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.CreateDashboards, Session.User.Id),
-                CanViewDashboards = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ViewDashboards, Session.User.Id)
+                CanModifyDashboards = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboard, Session.User.Id),
+                CanCreateDashboards = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.CreateDashboard, Session.User.Id),
+                CanViewDashboards = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ViewDashboard, Session.User.Id)
             };
         }
 
         private IEnumerable<SelectListItem> GetAvailableLanguages(int surveyId)
         {
-            return DataContext.Current.Analyze.GetAvailableLanguages(surveyId).Select(lang => new SelectListItem
+            return DataContext.Current.Survey.GetAvailableLanguages(surveyId).Select(lang => new SelectListItem
             {
                 Value = lang,
                 Text = LanguageHelpers.GetLanguageLabel(lang)
@@ -166,7 +169,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
         public JsonNetGridActionResult GetQuestionsForAdvancedAnalytics(int surveyId, DataTableParamsDTO tableParams, string language)
         {
             var questions = DataContext.Current.AdvancedAnalytics.GetResultsDisplayedQuestionsAnalytics(surveyId, language, false);
-            var npsQuestions = questions.Where(q => q.Type == QuestionTypes.NetPromoterScore);
+            var npsQuestions = questions.Where(q => q.Type == QuestionTypes.NetPromoter);
             if (npsQuestions.Any())
             {
                 questions = questions.Except(npsQuestions);
@@ -184,7 +187,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
         {
             var dashboard = DataContext.Current.AdvancedAnalytics.DoesDashboardExistForQuestion(question, surveyId, question.Name);
             var origQuestion = DataContext.Current.Question.GetQuestion(question.SourceKey);
-            if (origQuestion == null || origQuestion.Variables.Any(variable => variable.Name == question.Variables.FirstOrDefault().Name && !variable.HasOpenEnd && variable.VariableTypeEnum == VariableType.Numeric))
+            if (origQuestion == null || origQuestion.Variables.Any(variable => variable.Name == question.Variables.FirstOrDefault().Name && !variable.HasOpenEnd && variable.VariableTypeEnum == VariableType.Continuous))
             {
                 return false;
             }
@@ -193,7 +196,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
         }
         private void UpdateTextForNpsFeedbackQuestions(int surveyId,IQueryable<DashboardQuestion> npsQuestions, IQueryable<DashboardQuestion> questions)
         {
-            var navigationQuestions = questions.Where(qn => npsQuestions.Any() && npsQuestions.Any(npsQn => qn.SourceKey == npsQn.SourceKey) && qn.Variables.Any() && qn.Variables.All(v => v.Type == VariableType.Open));
+            var navigationQuestions = questions.Where(qn => npsQuestions.Any() && npsQuestions.Any(npsQn => qn.SourceKey == npsQn.SourceKey) && qn.Variables.Any() && qn.Variables.All(v => v.Type == VariableType.OpenEnd));
             if (!navigationQuestions.Any())
             {
                 return;
@@ -253,7 +256,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
         }
         public JsonNetGridActionResult UpdateDashboardStatus(int surveyId, string questionName, bool isDashboardCreated, string status)
         {
-            DataContext.Current.SentimentData.SetDashboardStatus(surveyId, questionName, isDashboardCreated, status);
+            DataContext.Current.SentimentData.SetDashboardStatus(surveyId, questionName, isDashboardCreated, status, null);
             return new JsonNetGridActionResult(new { success = true });
         }
         public JsonNetGridActionResult GetOpenEndAnswers(int surveyId, int variableId, DataTableParamsDTO tableParams, string topicName, FilterAnalytics filterAnalytics, int filterVariableId = 0)
@@ -287,7 +290,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
                     {
                         initalStatus = status.Status;
                     }
-                    DataContext.Current.SentimentData.SetDashboardStatus(surveyId, q.Name, false, initalStatus);
+                    DataContext.Current.SentimentData.SetDashboardStatus(surveyId, q.Name, false, initalStatus, null);
                 }
                 var dashboard = DataContext.Current.AdvancedAnalytics.DoesDashboardExistForQuestion(q, surveyId, q.Name);
 
@@ -310,7 +313,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
         /// </summary>
         private string ValidateResultsDisplayLanguage(int surveyId, ReportConfiguration configuration, ResultsOptions options)
         {
-            var availableLanguages = DataContext.Current.Analyze.GetAvailableLanguages(surveyId);
+            var availableLanguages = DataContext.Current.Survey.GetAvailableLanguages(surveyId);
             var resultsLanguageIsValid = availableLanguages.Any(lang => lang.Equals(options.Language, StringComparison.CurrentCultureIgnoreCase));
             if (!resultsLanguageIsValid)
             {
@@ -325,16 +328,16 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
             DashboardAvailbilityStatus status;
             if (dashboard == null || dashboard.ResultCount == 0)
             {
-                status = DashboardAvailbilityStatus.NoResponse;
+                status = DashboardAvailbilityStatus.NoResponseAvailable;
             }
             else if (dashboard.IsDashboardExist)
             {
-                status = DashboardAvailbilityStatus.HasDashboard;
+                status = DashboardAvailbilityStatus.AlreadyCreated;
             }
             else
             {
                 var hasResponse = DataContext.Current.Question.QuestionHasResponse(surveyId, variableName);
-                status = hasResponse ? DashboardAvailbilityStatus.CanBeGenerate : DashboardAvailbilityStatus.DoesnotHaveTextAnalysisQuestion;
+                status = hasResponse ? DashboardAvailbilityStatus.CanBeGenerate : DashboardAvailbilityStatus.DataNotAvailable;
             }
             return new JsonNetGridActionResult(status.ToString());
         }
@@ -350,7 +353,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
 
         public JsonNetActionResult GetOnDemandDashboardQuestionResults(int surveyId, string questionName, int variableId, string updatedDate, string language, bool hasLanguageDetect = false, bool hasTopicAnalysis = false)
         {
-            if (!DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.CreateDashboards, Session.User.Id))
+            if (!DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.CreateDashboard, Session.User.Id))
             {
                 return new JsonNetGridActionResult(new { success = false });
             }
@@ -373,9 +376,9 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
                 sentimentReq.HasSentimentAnalysis = false;
                 sentimentReq.HasTopicAPI = hasTopicAnalysis;
                 sentimentReq.Responses = topicResponses;
-                sentimentReq.SurveyMode = SentimentMode.Immediate.ToString();
+                sentimentReq.SurveyMode = SentimentMode.RealTimeSA.ToString();
                 sentimentReq.SurveyName = DataContext.Current.Survey.GetSurvey(surveyId).Name;
-                sentimentReq.Source = SentimentAuthHelper.GetSentimentStoreApi();
+                sentimentReq.Source = Evsano.Data.SentimentAnalysis.SentimentAuthHelper.GetSentimentStoreApi();
                 sentimentReq.CompletedResponsesCount = topicResponses.Count();
                 sentimentReq.Email = responses.Count() == 0 || !hasRemainingLicenseForRealTimeSA ? userEmail : ""; // User Notification Email
                 sentimentReq.SurveyId = surveyId;
@@ -389,7 +392,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
             /* Set DashboardStatus as Completed if All responses are cleared*/
             if (DataContext.Current.AdvancedAnalytics.CheckForAllResponsesCleared(surveyId, questionName))
             {
-                DataContext.Current.SentimentData.SetDashboardStatus(surveyId, questionName, false, DashboardStatus.Completed.ToString());
+                DataContext.Current.SentimentData.SetDashboardStatus(surveyId, questionName, false, DashboardStatus.Completed.ToString(), null);
             }
             DataContext.Current.SentimentData.SetLanguageDetect(surveyId, variableId, hasLanguageDetect);
             if (string.IsNullOrEmpty(language))
@@ -409,15 +412,15 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
                 sentiment.HasSentimentAnalysis = true;
                 sentiment.HasTopicAPI = hasTopicAnalysis;
                 sentiment.Responses = responses;
-                sentiment.SurveyMode = SentimentMode.Immediate.ToString();
-                sentiment.Source = SentimentAuthHelper.GetSentimentStoreApi();
+                sentiment.SurveyMode = SentimentMode.RealTimeSA.ToString();
+                sentiment.Source = Evsano.Data.SentimentAnalysis.SentimentAuthHelper.GetSentimentStoreApi();
                 sentiment.CompletedResponsesCount = responses.Count();
                 sentiment.Email = userEmail;                                  // User Notification Email
                 sentiment.SurveyId = surveyId;
                 sentiment.SurveyName = surveyName;
                 Task.Run(async () => { await SentimentAPIAdapter.ExecuteSentimentAPI(sentiment, clientId, userId); });
             }
-            return new JsonNetActionResult(new { success = true, status = DashboardStatus.NotStarted.ToString() });
+            return new JsonNetActionResult(new { success = true, status = DashboardStatus.Initiated.ToString() });
         }
 
         private void UpdateSentimentDataQuestionNameFromResponses(List<ResponsesDTO> responses, SentimentData sentimentObject)
@@ -464,7 +467,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
                 if (filterAnalytics.Id == 0)
                 { // fix for deleted dashboards
                     AdvancedAnalyticsHelper.RecreateTopicDataFromSentimentData(surveyId, variableId, DataContext.Current, Session.TimeZone);
-                    var topics = DataContext.Current.AdvancedAnalytics.GetDashboardTopicTableData(surveyId, variableId).OrderByDescending(t => t.Positive + t.Negative + t.Neutral).ToList();
+                    var topics = DataContext.Current.AdvancedAnalytics.GetDashboardTopicTableData(surveyId, variableId, null).OrderByDescending(t => t.Positive + t.Negative + t.Neutral).ToList();
                     TempData["EnlargedTopicData"] = null;
                     chartData.Topics = topics;
                 }
@@ -492,7 +495,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
             var dashboard = DataContext.Current.AdvancedAnalytics.DoesDashboardExistForQuestion(null, surveyId, questionName);
             chartData.BatchUpdate = dashboard.BatchStatus;
             chartData.TopicBatchStatus = dashboard.TopicBatchStatus;
-            chartData.HasRemainingLicense = DataContext.Current.License.Check(LicenseCounterType.ProcessNumber, 1);
+            chartData.HasRemainingLicense = DataContext.Current.License.Check(LicenseCounterType.Ai1, 1);
             return new JsonNetGridActionResult(chartData);
         }
 
@@ -629,7 +632,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
             currentDataContext.SentimentData.SaveSentimentData(responseList);
             if (isDashboardStatusUpdateReq)
             {
-                currentDataContext.SentimentData.SetDashboardStatus(responseList.SurveyId, responseList.QuestionName, true, DashboardStatus.Updated.ToString());
+                currentDataContext.SentimentData.SetDashboardStatus(responseList.SurveyId, responseList.QuestionName, true, DashboardStatus.Completed.ToString(), null);
             }
         }
 
@@ -692,7 +695,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
                 QuestionName = questionName,
                 SentimentCategory = sentimentCategory,
                 TopicSearch = topicSearch,
-                CanModifyDashboard = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboards, Session.User.Id)
+                CanModifyDashboard = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboard, Session.User.Id)
             };
             var filterAnalytics = new FilterAnalytics()
             {
@@ -720,7 +723,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
             }
             return View(viewName, editModel);
         }
-        [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboards)]
+        [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboard)]
         public JsonNetActionResult UpdateOpenAndAnswers(List<ResponseAnalytics> responseData, int surveyId, int variableId, string questionName, FilterAnalytics filterAnalytics, int questionId, string topicName = "", bool isResponseEdited = false)
         {
 
@@ -753,7 +756,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
             {
                 if (string.IsNullOrEmpty(response.ResponseText) || string.IsNullOrWhiteSpace(response.ResponseText))
                 {
-                    DataContext.Current.SentimentData.SaveSentimentWithEmptyResponses(surveyId, variableId, questionName, response.RespondentId, (int) QuestionTypes.OpenEnd, (int) SurveyMode.Immediate, defaultLanguage, "", false, false);
+                    DataContext.Current.SentimentData.SaveSentimentWithEmptyResponses(surveyId, variableId, questionName, response.RespondentId, (int) QuestionTypes.OpenEndAnswer, (int) SentimentMode.RealTimeSA, defaultLanguage, "", false, false);
                 }
                 else
                 {
@@ -771,7 +774,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
                 sentiment.QuestionId = variableId;
                 sentiment.QuestionName = questionName;
                 sentiment.Responses = resps;
-                sentiment.SurveyMode = SentimentMode.Batch.ToString();
+                sentiment.SurveyMode = SentimentMode.BatchUpdate.ToString();
                 sentiment.Source = ConfigManager.ApplicationConfig.GetString("SentimentStoreUrl", "https://sentiment-store.example/SentimentAnalysis.WebAPI/sentiment/store");
                 sentiment.QuestionVersion = 0;
                 sentiment.HasLanguageDetect = hasMsa;
@@ -783,14 +786,14 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
             }
         }
 
-        [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboards)]
+        [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboard)]
         public JsonNetActionResult EditSentimentPerformance(SentimentEditModel data)
         {
             DataContext.Current.AdvancedAnalytics.SetSentimentPerformanceConfig(data);
             return new JsonNetActionResult(new { success = true });
         }
 
-        [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboards)]
+        [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboard)]
         public JsonNetActionResult CombineTopics(int surveyId, int[] topicsIds, string[] topicsNames, string[] keywordsNames, int variableId, int positiveCount, int negativeCount, int neutralCount, int[] combinedTopicIds)
         {
             var enlargedTopicData = TempData["EnlargedTopicData"] as List<string>;
@@ -860,14 +863,14 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
             return View("Topics", editModel);
         }
 
-        [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboards)]
+        [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboard)]
         public JsonNetActionResult SaveOrUpdateWordCloudConfig(EditWordCloudModel data)
         {
             DataContext.Current.AdvancedAnalytics.SaveOrUpdateWordCloudConfig(data);
             return new JsonNetActionResult(new { success = true });
         }
 
-        [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboards)]
+        [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboard)]
         public JsonNetActionResult RollbackTopicCombination(int surveyId, int variableId, int topicId, string topicsKeywords)
         {
             var enlargedTopicData = TempData["EnlargedTopicData"] as List<string>;
@@ -882,7 +885,7 @@ namespace A4Survey.Controllers.Survey.AdvancedAnalytics
             return new JsonNetActionResult(topicsEdit);
         }
 
-        [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboards)]
+        [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyDashboard)]
         public JsonNetActionResult DeleteTopics(int surveyId, int variableId, int[] topicsIds, int[] combinedTopicIds)
         {
             var enlargedTopicData = TempData["EnlargedTopicData"] as List<string>;

@@ -41,7 +41,7 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
     /// </summary>
     [EvsanoSurveyFilter, SurveyVersionFilter]
     [FeatureToggleFilter(FeatureToggleKey.EnableCoPilot)]
-    [AdvancedAnalyticsAuthorizationFilter(AdvancedAnalytics.CreateNpsDashboard)]
+    [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.CreateNpsDashboard)]
     public class NpsAnalyticsController : Controller
     {
         public ActionResult Index(int surveyId)
@@ -237,8 +237,8 @@ namespace A4Survey.Controllers.Survey.NpsAnalytics
                 SurveyId = surveyId,
                 SurveyIsActivated = survey.EvaluatedStatusEnum != SurveyStatus.Archived,
                 CanModifyStatus = canModifyStatus,
-                CanCreateDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.CreateNpsDashboard, Session.User.Id),
-                CanViewDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ViewNpsDashboard, Session.User.Id),
+                CanCreateDashboards = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.CreateNpsDashboard, Session.User.Id),
+                CanViewDashboards = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ViewNpsDashboard, Session.User.Id),
                 NPSDashboardQuestionConfig = DataContext.Current.NpsAnalytics.GetNPSDashboardConfiguration(Session.User.Id, surveyId),
             };
             return resultsModel;

@@ -23,7 +23,7 @@ using System.Web.Mvc.Html;
 namespace A4Survey.Controllers.Survey.TextHighlighter
 {
     [EvsanoSurveyFilter, SurveyVersionFilter]
-    [AdvancedAnalyticsAuthorizationFilter(AdvancedAnalytics.ViewTextHighlighterDashboard)]
+    [AdvancedAnalyticsAuthorizationFilter(Evsano.API.Enums.Security.AdvancedAnalytics.ViewTextHighlighterDashboard)]
     public class TextHighlighterController : Controller
     {
         private bool allowUseWithoutLicense = true;
@@ -79,9 +79,9 @@ namespace A4Survey.Controllers.Survey.TextHighlighter
             {
                 SurveyId = surveyId,
                 SurveyIsActivated = survey.EvaluatedStatusEnum != Evsano.API.Enums.SurveyStatus.Stopped,
-                CanViewDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ViewTextHighlighterDashboard, Session.User.Id),
-                CanCreateDashboards = DataContext.Current.Security.HasPermission(AdvancedAnalytics.CreateTextHighlighterDashboard, Session.User.Id),
-                CanModifyStatus = DataContext.Current.Security.HasPermission(AdvancedAnalytics.ModifyTextHighlighterDashboard, Session.User.Id),
+                CanViewDashboards = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ViewTextHighlighterDashboard, Session.User.Id),
+                CanCreateDashboards = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.CreateTextHighlighterDashboard, Session.User.Id),
+                CanModifyStatus = DataContext.Current.Security.HasPermission(Evsano.API.Enums.Security.AdvancedAnalytics.ModifyTextHighlighterDashboard, Session.User.Id),
                 TextHighlighterConfiguration =DataContext.Current.TextHighlighter.GetTextHighlighterConfiguration(surveyId, Session.User.Id)
             };
         }

@@ -106,7 +106,7 @@ namespace System.Web.Mvc.Html
 
         private void AddSentimentTrendWidgetInfo(int surveyId, int variableId, Workbook wb, Aspose.Cells.Worksheet sheet, MemoryStream imgStream, FilterAnalytics filterAnalytics, TimeZoneInfo timeZoneInfo, ref int currentRow)
         {
-            var sentimentTrend = DataContext.Current.AdvancedAnalytics.GetSentimentTrendData(surveyId, variableId, filterAnalytics, timeZoneInfo, (int)GraphType.Line);
+            var sentimentTrend = DataContext.Current.AdvancedAnalytics.GetSentimentTrendData(surveyId, variableId, filterAnalytics, timeZoneInfo, (int)Evsano.API.Charting.ChartType.Line);
 
             ExportSectionHeader(sheet,global::Resources.Labels.SentimentTrend, ref currentRow, GetSectionStyle(wb));
 

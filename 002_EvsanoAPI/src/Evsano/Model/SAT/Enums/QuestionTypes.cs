@@ -250,6 +250,11 @@ namespace Evsano.Model.SAT.Enums
         IntegerList = 48,
         YesNo = 49,
         LabelScaleGrid = 50,
-        Scale = 51
+        Scale = 51,
+        /// <summary>
+        /// The question type the portal's advanced analytics question list leaves out (new value); no question of this
+        /// version has it.
+        /// </summary>
+        Navigation = 52
     }
 }
