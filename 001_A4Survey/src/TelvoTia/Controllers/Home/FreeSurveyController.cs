@@ -8,6 +8,8 @@ using Evsano.Framework.Configuration;
 using Resources;
 using A4Survey.Models.FreeSurvey;
 using A4Survey.Filters;
+using A4Survey.Helpers;
+using A4Survey.Results;
 using System.Web.Mvc.Html;
 using Torrira.SAT.BLL;
 using Evsano.Data;
@@ -39,9 +41,9 @@ namespace TelvoTia.Controllers.Home
 
             if (string.IsNullOrWhiteSpace(adminUsername)) { throw new Exception(); }
 
-            var admin = DataContext.Get(clientId).User.GetUser(loginName: adminUsername, isAdmin: true);
+            var admin = DataContext.Get(clientId).User.GetUser(adminUsername, false);
 
-            if (admin == null) { throw new Exception(); }
+            if (admin == null || !DataContext.Get(clientId).Security.IsUserAdministrator(admin.Id)) { throw new Exception(); }
 
             return admin;
         }
@@ -57,9 +59,9 @@ namespace TelvoTia.Controllers.Home
 
         private ActivateModel CreateActivateModel(int clientId, int surveyId, string surveyName)
         {
-            var resultsUrl = new Uri(new Uri(SitesInfo.Current.TelvoTiaUrl), Url.Action("Results", new { id = surveyName })).ToString();
-            var previewUrl = SitesInfo.Current.GetSurveyEngineUrl() + "?st=" + Evsano.Utilities.Encrypter.GetEncryptedSurveyToken(clientId, surveyId) + "&m=0&nocookie";
-            var takeUrl = SitesInfo.Current.GetSurveyEngineUrl() + "?st=" + Evsano.Utilities.Encrypter.GetEncryptedSurveyToken(clientId, surveyId) + "&m=2&nocookie";
+            var resultsUrl = new Uri(new Uri(SitesInfo.Current.A4SurveyUrl), Url.Action("Results", new { id = surveyName })).ToString();
+            var previewUrl = SitesInfo.Current.GetSurveyEngineUrl(false) + "?st=" + Evsano.Utilities.Encrypter.GetEncryptedSurveyToken(clientId, surveyId) + "&m=0&nocookie";
+            var takeUrl = SitesInfo.Current.GetSurveyEngineUrl(false) + "?st=" + Evsano.Utilities.Encrypter.GetEncryptedSurveyToken(clientId, surveyId) + "&m=2&nocookie";
 
             var hideCodeSnippetProp = DataContext.Get(clientId).Survey.GetSurveyCustomProperties(surveyId)
                 .Where(s => s.Name == "FreeSurvey_HideCodeSnippet")
@@ -120,7 +122,7 @@ namespace TelvoTia.Controllers.Home
 
             var encryptedReference = Encrypter.Encrypt(email + ";" + surveyName);
             
-            var activateUrl = new Uri(new Uri(SitesInfo.Current.TelvoTiaUrl), Url.Action("Activate", new { token = encryptedReference })).ToString();
+            var activateUrl = new Uri(new Uri(SitesInfo.Current.A4SurveyUrl), Url.Action("Activate", new { token = encryptedReference })).ToString();
 
             var emailTemplateName = ConfigManager.ApplicationConfig.GetString("FreeSurvey_EmailTemplate", "FreeSurveyTemplate");
 
@@ -134,7 +136,7 @@ namespace TelvoTia.Controllers.Home
 
             var model = new RegisterModel { Email = email };
 
-            return JsonNet(model);
+            return new JsonNetActionResult(model);
         }
 
         public ActionResult Activate(string token)
