@@ -23,7 +23,6 @@ namespace ASP
     #line hidden
     
     #line 20 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-    using Evsano.API.Models;
     
     #line default
     #line hidden
@@ -37,7 +36,6 @@ namespace ASP
     using Evsano.API.Projects;
     
     #line 1 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-    using A4Survey.Extensions;
     
     #line default
     #line hidden
@@ -293,7 +291,7 @@ WriteLiteral(" class=\"h-newPronto\"");
 WriteAttribute("prontoType", Tuple.Create("\r\n                                prontoType=", 7311), Tuple.Create("", 7401)
             
             #line 25 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-, Tuple.Create(Tuple.Create("", 7356), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.SmartVoiceSurvey)
+, Tuple.Create(Tuple.Create("", 7356), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.Predictive)
 , 7356), false)
 );
 
@@ -320,7 +318,7 @@ WriteLiteral(" class=\"h-newPronto\"");
 WriteAttribute("prontoType", Tuple.Create("\r\n                                prontoType=", 7644), Tuple.Create("", 7737)
             
             #line 28 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-, Tuple.Create(Tuple.Create("", 7689), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.DirectMailSurvey)
+, Tuple.Create(Tuple.Create("", 7689), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.NonPredictive)
 , 7689), false)
 );
 
@@ -374,7 +372,7 @@ WriteLiteral(" class=\"h-newPronto\"");
 WriteAttribute("prontoType", Tuple.Create("\r\n                                prontoType=", 8310), Tuple.Create("", 8393)
             
             #line 34 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-, Tuple.Create(Tuple.Create("", 8355), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.Effector)
+, Tuple.Create(Tuple.Create("", 8355), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.IVR)
 , 8355), false)
 );
 
@@ -401,7 +399,7 @@ WriteLiteral(" class=\"h-newPronto\"");
 WriteAttribute("prontoType", Tuple.Create("\r\n                                prontoType=", 8629), Tuple.Create("", 8722)
             
             #line 37 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-, Tuple.Create(Tuple.Create("", 8674), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.SmartVoiceSurveyInbound)
+, Tuple.Create(Tuple.Create("", 8674), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.IVRMMOutbound)
 , 8674), false)
 );
 
@@ -428,7 +426,7 @@ WriteLiteral(" class=\"h-newPronto\"");
 WriteAttribute("prontoType", Tuple.Create("\r\n                                prontoType=", 8968), Tuple.Create("", 9060)
             
             #line 40 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-, Tuple.Create(Tuple.Create("", 9013), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.SmartVoiceSurveyInboundMM)
+, Tuple.Create(Tuple.Create("", 9013), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.IVRMMInbound)
 , 9013), false)
 );
 
@@ -455,7 +453,7 @@ WriteLiteral(" class=\"h-newPronto\"");
 WriteAttribute("prontoType", Tuple.Create("\r\n                                prontoType=", 9305), Tuple.Create("", 9388)
             
             #line 43 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-, Tuple.Create(Tuple.Create("", 9350), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.SmartACD)
+, Tuple.Create(Tuple.Create("", 9350), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.ACD)
 , 9350), false)
 );
 
@@ -482,7 +480,7 @@ WriteLiteral(" class=\"h-newPronto\"");
 WriteAttribute("prontoType", Tuple.Create("\r\n                                prontoType=", 9624), Tuple.Create("", 9710)
             
             #line 46 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-, Tuple.Create(Tuple.Create("", 9669), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.PredictiveHybrid)
+, Tuple.Create(Tuple.Create("", 9669), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.Hybrid)
 , 9669), false)
 );
 
@@ -563,7 +561,7 @@ WriteLiteral(" class=\"h-newPronto\"");
 WriteAttribute("prontoType", Tuple.Create("\r\n                                prontoType=", 10620), Tuple.Create("", 10706)
             
             #line 54 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-, Tuple.Create(Tuple.Create("", 10665), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.SmartVoiceSurveyLine)
+, Tuple.Create(Tuple.Create("", 10665), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.Manual)
 , 10665), false)
 );
 
@@ -590,7 +588,7 @@ WriteLiteral(" class=\"h-newPronto\"");
 WriteAttribute("prontoType", Tuple.Create("\r\n                                prontoType=", 10940), Tuple.Create("", 11023)
             
             #line 57 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-, Tuple.Create(Tuple.Create("", 10985), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.Effector)
+, Tuple.Create(Tuple.Create("", 10985), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.IVR)
 , 10985), false)
 );
 
@@ -617,7 +615,7 @@ WriteLiteral(" class=\"h-newPronto\"");
 WriteAttribute("prontoType", Tuple.Create("\r\n                                prontoType=", 11259), Tuple.Create("", 11351)
             
             #line 60 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-, Tuple.Create(Tuple.Create("", 11304), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.SmartVoiceSurveyInboundMM)
+, Tuple.Create(Tuple.Create("", 11304), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.IVRMMInbound)
 , 11304), false)
 );
 
@@ -644,7 +642,7 @@ WriteLiteral(" class=\"h-newPronto\"");
 WriteAttribute("prontoType", Tuple.Create("\r\n                                prontoType=", 11596), Tuple.Create("", 11679)
             
             #line 63 "..\..\Areas\Project\Views\Modules\Index.cshtml"
-, Tuple.Create(Tuple.Create("", 11641), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.SmartACD)
+, Tuple.Create(Tuple.Create("", 11641), Tuple.Create<System.Object, System.Int32>(Convert.ToInt32(ProntoModuleType.ACD)
 , 11641), false)
 );
 
