@@ -141,7 +141,7 @@ WriteLiteral("                ");
            // Start question of the progress bar. The visible autocomplete binds to
            // ProgressionStartQuestion.Name and the id binds to ProgressionStartQuestion.Id. Both
            // must stay bound so the chosen question posts back by id as well as by name.
-           Write(Html.SectionAutoCompleteFor(model => model.ProgressionStartQuestion.Name, model => model.ProgressionStartQuestion.Id, Resources.InlineTexts.ProgressBarStartQuestionInfo, Html.GetHtmlAttributes("h-questionsAutocomplete", readOnly: Model.IsReadonly)));
+           Write(Html.SectionAutoCompleteFor(model => model.ProgressionStartQuestion.Name, model => model.ProgressionStartQuestion.Id, Resources.InlineTexts.ProgressBarStartQuestionInfo, Html.GetHtmlAttributes("h-questionsAutocomplete", @readonly: Model.IsReadonly)));
 
             
             #line default
@@ -154,7 +154,7 @@ WriteLiteral("                ");
             #line 32 "..\..\Areas\Survey\Views\Settings\Questionnaire.cshtml"
            // End question, bound the same way as the start question. Both autocompletes share the
            // h-questionsAutocomplete class, which script uses to attach question lookup.
-           Write(Html.SectionAutoCompleteFor(model => model.ProgressionEndQuestion.Name, model => model.ProgressionEndQuestion.Id, Resources.InlineTexts.ProgressBarEndQuestionInfo, Html.GetHtmlAttributes("h-questionsAutocomplete", readOnly: Model.IsReadonly)));
+           Write(Html.SectionAutoCompleteFor(model => model.ProgressionEndQuestion.Name, model => model.ProgressionEndQuestion.Id, Resources.InlineTexts.ProgressBarEndQuestionInfo, Html.GetHtmlAttributes("h-questionsAutocomplete", @readonly: Model.IsReadonly)));
 
             
             #line default
@@ -224,7 +224,7 @@ WriteLiteral(">\r\n                        <div>\r\n                            
                               // The value true stands for the default quit action. The value false
                               // selects branching to a chosen question. Both radios write to the
                               // same bool.
-                              Write(Html.RadioButtonFor(model => model.QuitButtonIsExitSurvey, true, Html.GetHtmlAttributes(readOnly: Model.IsReadonly)));
+                              Write(Html.RadioButtonFor(model => model.QuitButtonIsExitSurvey, true, Html.GetHtmlAttributes(@readonly: Model.IsReadonly)));
 
             
             #line default
@@ -255,7 +255,7 @@ WriteLiteral(">");
                                      // h-disableableSection branch-target field next to it.
                                      // Removing the class or the wrapper leaves that field always
                                      // in one state.
-                                     Write(Html.RadioButtonFor(model => model.QuitButtonIsExitSurvey, false, Html.GetHtmlAttributes("h-toggleDisableableSection h-quitButtonAction", readOnly: Model.IsReadonly)));
+                                     Write(Html.RadioButtonFor(model => model.QuitButtonIsExitSurvey, false, Html.GetHtmlAttributes("h-toggleDisableableSection h-quitButtonAction", @readonly: Model.IsReadonly)));
 
             
             #line default
@@ -282,7 +282,7 @@ WriteLiteral("                                ");
                            // Branch target for the quit button. As with the progress-bar
                            // questions, the name goes in a text box while the id goes in the
                            // hidden field below.
-                           Write(Html.TextBoxFor(x => x.QuitButtonBranchToQuestion.Name, Html.GetHtmlAttributes("h-questionsAutocomplete", readOnly: Model.IsReadonly)));
+                           Write(Html.TextBoxFor(x => x.QuitButtonBranchToQuestion.Name, Html.GetHtmlAttributes("h-questionsAutocomplete", @readonly: Model.IsReadonly)));
 
             
             #line default
@@ -367,7 +367,7 @@ WriteLiteral(">\r\n                        <div>\r\n                            
                               // The three auto-advance radios bind to one SurveyAutoAdvanceMode
                               // value. Enabled defers the choice to each block's own setting. The
                               // other two force the mode for the whole survey.
-                              Write(Html.RadioButtonFor(model => model.SurveyAutoAdvanceMode, Evsano.API.Settings.SurveyAutoAdvanceModes.Enabled, Html.GetHtmlAttributes(readOnly: Model.IsReadonly)));
+                              Write(Html.RadioButtonFor(model => model.SurveyAutoAdvanceMode, Evsano.API.Settings.SurveyAutoAdvanceModes.ByBlock, Html.GetHtmlAttributes(@readonly: Model.IsReadonly)));
 
             
             #line default
@@ -386,7 +386,7 @@ WriteLiteral("</label>\r\n                        </div>\r\n                    
 
             
             #line 63 "..\..\Areas\Survey\Views\Settings\Questionnaire.cshtml"
-                              Write(Html.RadioButtonFor(model => model.SurveyAutoAdvanceMode, Evsano.API.Settings.SurveyAutoAdvanceModes.EnabledForSurvey, Html.GetHtmlAttributes(readOnly: Model.IsReadonly)));
+                              Write(Html.RadioButtonFor(model => model.SurveyAutoAdvanceMode, Evsano.API.Settings.SurveyAutoAdvanceModes.Enabled, Html.GetHtmlAttributes(@readonly: Model.IsReadonly)));
 
             
             #line default
@@ -405,7 +405,7 @@ WriteLiteral("</label>\r\n                        </div>\r\n                    
 
             
             #line 66 "..\..\Areas\Survey\Views\Settings\Questionnaire.cshtml"
-                              Write(Html.RadioButtonFor(model => model.SurveyAutoAdvanceMode, Evsano.API.Settings.SurveyAutoAdvanceModes.DisabledForSurvey, Html.GetHtmlAttributes(readOnly: Model.IsReadonly)));
+                              Write(Html.RadioButtonFor(model => model.SurveyAutoAdvanceMode, Evsano.API.Settings.SurveyAutoAdvanceModes.Disabled, Html.GetHtmlAttributes(@readonly: Model.IsReadonly)));
 
             
             #line default
@@ -450,7 +450,7 @@ WriteLiteral("                ");
            // The PII list is disabled when the user cannot read PII as well as when the page is
            // read-only. A user allowed to edit but not to read PII therefore cannot change which
            // variables are marked.
-           Write(Html.SectionAutoCompleteFor(model => model.PIIVariables, "Variables", Resources.Labels.SetVariables, htmlAttributes: Html.GetHtmlAttributes("h-piiVariablesMultiselect", readOnly: !Model.CanReadPII || Model.IsReadonly)));
+           Write(Html.SectionAutoCompleteFor(model => model.PIIVariables, "Variables", Resources.Labels.SetVariables, htmlAttributes: Html.GetHtmlAttributes("h-piiVariablesMultiselect", @readonly: !Model.CanReadPII || Model.IsReadonly)));
 
             
             #line default
@@ -511,7 +511,7 @@ WriteLiteral("                ");
             #line 83 "..\..\Areas\Survey\Views\Settings\Questionnaire.cshtml"
            // Excluded variables for viewing responses use the same rule as the PII list: editing
            // requires both PII read access and a page that is not read-only.
-           Write(Html.SectionAutoCompleteFor(model => model.ViewResponsesExcludedVariables, "Variables", Resources.Labels.ExcludedVariables, htmlAttributes: Html.GetHtmlAttributes("h-viewResponsesExcludedVariableAuto", readOnly: !Model.CanReadPII || Model.IsReadonly)));
+           Write(Html.SectionAutoCompleteFor(model => model.ViewResponsesExcludedVariables, "Variables", Resources.Labels.ExcludedVariables, htmlAttributes: Html.GetHtmlAttributes("h-viewResponsesExcludedVariableAuto", @readonly: !Model.CanReadPII || Model.IsReadonly)));
 
             
             #line default
