@@ -18,7 +18,7 @@ namespace ASP
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/AdvancedAnalytics/TextAndSentimentAnalysis.cshtml")]
-    public class _Page_Areas_Survey_Views_AdvancedAnalytics_TextAndSentimentAnalysis_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.AdvancedAnalyticsModels>
+    public class _Page_Areas_Survey_Views_AdvancedAnalytics_TextAndSentimentAnalysis_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.AdvancedAnalyticsModels>
     {
         public _Page_Areas_Survey_Views_AdvancedAnalytics_TextAndSentimentAnalysis_cshtml()
         {

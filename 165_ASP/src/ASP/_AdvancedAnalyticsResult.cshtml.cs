@@ -4,12 +4,7 @@ namespace ASP {
     using System.Web;
     using System.Web.UI;
     using A4Survey.Areas.Survey.Models;
-    using A4Survey.Core;
     using A4Survey.Helpers;
-    using A4Survey.Helpers.Grid;
-    using A4Survey.Encryption;
-    using A4Survey.ErrorHandling;
-    using A4Survey.Database;
     using A4Survey.StateManagement;
     using A4Survey;
     using Evsano.API;
@@ -18,7 +13,6 @@ namespace ASP {
     using Resources;
     
     #line 1 "..\..\Areas\Survey\Views\AdvancedAnalytics\_AdvancedAnalyticsResult.cshtml"
-    using App_Start;
     
     #line default
     #line hidden
@@ -27,8 +21,6 @@ namespace ASP {
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
     using System.Web.Routing;
-    using WebMatrix.Data;
-    using WebMatrix.WebData;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "4.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/AdvancedAnalytics/_AdvancedAnalyticsResult.cshtml")]
@@ -135,7 +127,7 @@ WriteLiteral("                ");
 
             
             #line 25 "..\..\Areas\Survey\Views\AdvancedAnalytics\_AdvancedAnalyticsResult.cshtml"
-           Write(Html.Partial("Controls/_DashboardFilterSentimentType", new AdvancedFiltersModel{ DashboardType = DashboardTypeEnum.TextAndSentimentAnalysis}));
+           Write(Html.Partial("Controls/_DashboardFilterSentimentType", new AdvancedFiltersModel{ DashboardType = DashboardTypeEnum.TextAnalysis}));
 
             
             #line default

@@ -18,7 +18,6 @@ namespace ASP
     #line hidden
 
     #line 2 "..\..\Areas\Survey\Views\AdvancedAnalytics\_Dashboard.cshtml"
-    using TelvoTia.Global;
 
     #line default
     #line hidden
@@ -30,7 +29,6 @@ namespace ASP
     #line hidden
 
     #line 4 "..\..\Areas\Survey\Views\AdvancedAnalytics\_Dashboard.cshtml"
-    using A4Survey.Models.ReportConfiguration;
 
     #line default
     #line hidden
@@ -49,12 +47,10 @@ namespace ASP
     using System.Web.Mvc.Html;
     using System.Web.Optimization;
     using System.Web.Routing;
-    using WebMatrix.Data;
-    using WebMatrix.WebData;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "3.8.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/AdvancedAnalytics/_Dashboard.cshtml")]
-    public class _Page_Areas_Survey_Views_AdvancedAnalytics__Dashboard_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.AdvancedAnalyticsModels>
+    public class _Page_Areas_Survey_Views_AdvancedAnalytics__Dashboard_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.AdvancedAnalyticsModels>
     {
         public _Page_Areas_Survey_Views_AdvancedAnalytics__Dashboard_cshtml()
         {

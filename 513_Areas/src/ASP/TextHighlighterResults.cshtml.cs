@@ -2,7 +2,6 @@ namespace ASP
 {
     using System;
     using TelvoTia.Models;
-    using TelvoTia.Common.Lib;
     using System.IO;
     using System.Web;
     using System.Web.Helpers;
@@ -14,39 +13,17 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using TelvoTia;
-    using TelvoTia.API;
-    using TelvoTia.Areas.API.Controllers;
-    using TelvoTia.Areas.API.Models;
-    using TelvoTia.Areas.Core.Controllers;
-    using TelvoTia.Areas.Core.Models;
-    using TelvoTia.Areas.Core.Models.Account;
-    using TelvoTia.Areas.Core.Models.Common;
-    using TelvoTia.Areas.Core.Models.Common.Navigation;
-    using TelvoTia.Areas.Core.Models.Common.Notifications;
-    using TelvoTia.Areas.Core.Models.Common.User;
-    using TelvoTia.Areas.Core.Models.Common.WidgetBuilder;
-    using TelvoTia.Areas.Core.Models.Forms;
-    using TelvoTia.Areas.Core.Models.Home;
-    using TelvoTia.Areas.Core.Models.Maintenance;
-    using TelvoTia.Areas.Core.Models.ProxyLogin;
-    using TelvoTia.Areas.Core.Models.Setup;
-    using TelvoTia.Areas.Core.Models.UserLog;
-    using TelvoTia.Areas.Survey.Controllers;
     using TelvoTia.Areas.Survey.Models;
     using System.Security.Principal;
     using System.Security.Authentication;
-    using TelvoTia.Security.Providers;
     using Evsano;
-    using Evsano.API.Cache;
-    using Evsano.API.Cache.Types;
     using Evsano.API.Security;
     using Evsano.Resources;
-    using TelvoTia.Areas.Core.Models.Home.Dashboard;
 
     [System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/TextHighlighter/TextHighlighterResults.cshtml")]
-    public class _Page_Areas_Survey_Views_TextHighlighter_TextHighlighterResults_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.TextHighlighterModel>
+    public class _Page_Areas_Survey_Views_TextHighlighter_TextHighlighterResults_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.TextHighlighterModel>
     {
         public _Page_Areas_Survey_Views_TextHighlighter_TextHighlighterResults_cshtml()
         {
