@@ -28,7 +28,6 @@ namespace ASP
     #line hidden
     
     #line 3 "..\..\Areas\Survey\Views\Theme\Appearance.cshtml"
-    using A4Survey.Models.Project.Theme;
     
     #line default
     #line hidden

@@ -29,7 +29,6 @@ namespace ASP
     #line hidden
     
     #line 3 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-    using A4.Framework.Resources;
     
     #line default
     #line hidden
@@ -41,7 +40,6 @@ namespace ASP
     #line hidden
     
     #line 5 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-    using A4Survey.Code;
     
     #line default
     #line hidden
@@ -53,7 +51,6 @@ namespace ASP
     #line hidden
     
     #line 7 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-    using A4Survey.Helpers.CampaignHelpers;
     
     #line default
     #line hidden

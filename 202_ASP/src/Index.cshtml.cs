@@ -4,8 +4,6 @@ namespace ASP
 {
     #line hidden
     using TelvoTia;
-    using TelvoTia.Areas.Account.Models;
-    using TelvoTia.Areas.Panel.Models.Panel.Builder;
     using A4Survey.Helpers;
     using A4Survey.Models;
     using Resources;
@@ -26,7 +24,6 @@ namespace ASP
     #line hidden
     
     #line 3 "..\..\Areas\Panel\Views\Panelists\Index.cshtml"
-    using TelvoTia.Models.Surveys;
 
     #line default
     #line hidden
@@ -38,19 +35,16 @@ namespace ASP
     #line hidden
     
     #line 5 "..\..\Areas\Panel\Views\Panelists\Index.cshtml"
-    using TelvoTia.Core.Services;
 
     #line default
     #line hidden
     
     #line 6 "..\..\Areas\Panel\Views\Panelists\Index.cshtml"
-    using TelvoTia.Helpers.ModelState;
 
     #line default
     #line hidden
     
     #line 7 "..\..\Areas\Panel\Views\Panelists\Index.cshtml"
-    using TelvoTia.Middlewares;
 
     #line default
     #line hidden

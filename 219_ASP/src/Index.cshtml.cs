@@ -4,12 +4,8 @@ using System.Web.Mvc.Ajax;
 using System.Web.Mvc.Html;
 using System.Web.Optimization;
 using System.Web.Routing;
-using TelvoTia.Core;
-using TelvoTia.Core.Models;
 using A4Survey.Models;
 using A4Survey.Helpers;
-using TelvoTia.Prioritization;
-using TelvoTia.Resources;
 
 namespace ASP
 {

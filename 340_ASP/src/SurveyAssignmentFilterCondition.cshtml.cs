@@ -13,8 +13,6 @@ namespace ASP
 	using System.Web.UI;
 	using A4Survey;
 	using A4Survey.Models;
-	using A4Survey.Models.View;
-	using Evsano.Licensing;
 	
 	#line 1 "Areas\Panel\Views\Panelists\EditorTemplates\SurveyAssignmentFilterCondition.cshtml"
 	
@@ -26,15 +24,10 @@ namespace ASP
 	using System.Net.Http.Headers;
 	using Evsano.API.Panel.Enums;
 	using SurveyAssignmentFilterConditionTypes = Evsano.API.Panel.Enums.SurveyAssignmentFilterConditionTypes;
-	using Evsano.API.Panel.PanelistFilterDefinition;
-	using Evsano.License.Modules;
 	using Evsano.Resources;
-	using Evsano.Security;
-	using Evsano.SystemFunctions;
 	using A4Survey.Areas.Panel.Models;
 	
 	#line 11 "Areas\Panel\Views\Panelists\EditorTemplates\SurveyAssignmentFilterCondition.cshtml"
-	using Evsano.API.Extensions;
 	
 	#line default
 	#line hidden

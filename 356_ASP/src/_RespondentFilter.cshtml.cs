@@ -5,7 +5,6 @@ namespace ASP
     using System.Net.Http;
     using System.Web;
     using System.Web.Helpers;
-    using System.Web.Http;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
@@ -14,7 +13,6 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
-    using TelvoTia.Configuration;
     using A4Survey.Models;
     
     #line 1 "..\..\Areas\Survey\Views\Shared\_RespondentFilter.cshtml"

@@ -15,23 +15,15 @@ namespace ASP
     using TelvoTia;
     using A4Survey.Areas.Survey;
     using A4Survey.Areas.Survey.Analyze;
-    using A4Survey.Areas.Survey.Build.Models;
-    using TelvoTia.Business.Analyze;
-    using Evsano.API.Analyze.Criteria;
     using A4Survey.Controllers;
     using Evsano.API.Analyze.DTO;
-    using TelvoTia.Extensions;
     using A4Survey.Helpers;
     using A4Survey.Models;
-    using TelvoTia.Services;
     using A4Survey.StateManagement;
-    using TelvoTia.StaticCache;
     using A4Survey.Areas.Survey.Analyze.Models;
     using Evsano.Resources;
-    using Web.Core.Helpers;
     
     #line 1 "..\..\Areas\Survey\Views\Analyze\EditorTemplates\ParticipationSummaryModel.cshtml"
-    using TelvoTia.StaticCache;
     
     #line default
     #line hidden

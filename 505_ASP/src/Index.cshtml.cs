@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Net.Http;
 using System.Web;
 using System.Web.Helpers;
-using System.Web.Http;
 using System.Web.Mvc;
 using System.Web.Mvc.Ajax;
 using System.Web.Mvc.Html;
@@ -19,27 +18,11 @@ using A4Survey;
 using A4Survey.Areas.Project.Models;
 using Evsano.API;
 using Evsano.API.Enums;
-using Evsano.API.Exports;
-using Evsano.API.Groups;
-using Evsano.API.Logs;
-using Evsano.API.Permissions;
 using Evsano.API.Projects;
-using Evsano.API.Scripts;
-using Evsano.API.Storages;
-using Evsano.API.Sys;
-using Evsano.API.Tasks;
-using Evsano.API.Users;
-using Evsano.API.Uploads;
-using Evsano.ExportHandlers;
 using Evsano.Resources;
-using A4Survey.App_GlobalResources;
-using A4Survey.Authorization;
 using A4Survey.Controllers;
-using A4Survey.Handlers;
 using A4Survey.Helpers;
-using A4Survey.Identity;
 using A4Survey.Models;
-using A4Survey.Services;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -68,7 +51,6 @@ using A4Survey.Controllers;
 #line default
 #line hidden
 #line 5 "C:\Acuity 4\Co\A4Survey\Areas\Project\Views\CallBacks\Index.cshtml"
-using A4Survey.Identity;
 
 #line default
 #line hidden

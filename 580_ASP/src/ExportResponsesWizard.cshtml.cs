@@ -94,7 +94,6 @@ namespace ASP
     #line hidden
     
     #line 13 "..\..\Areas\Survey\Views\Analyze\ExportResponsesWizard.cshtml"
-    using Evsano.Data.Enums;
     
     #line default
     #line hidden

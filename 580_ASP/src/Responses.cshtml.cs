@@ -76,13 +76,11 @@ namespace ASP
     using System.Web.WebPages.Html;
     
     #line 10 "..\..\Areas\Survey\Views\Analyze\Responses.cshtml"
-    using Evsano.Data.Enums;
     
     #line default
     #line hidden
     
     #line 11 "..\..\Areas\Survey\Views\Analyze\Responses.cshtml"
-    using Evsano.Models;
     
     #line default
     #line hidden

@@ -50,7 +50,6 @@ namespace ASP {
     #line hidden
     
     #line 46 ".\Areas\Survey\Views\Analyze\Results.cshtml"
-    using App.Extensions;
     
     #line default
     #line hidden
@@ -62,13 +61,11 @@ namespace ASP {
     #line hidden
     
     #line 49 ".\Areas\Survey\Views\Analyze\Results.cshtml"
-    using Torrira.Business.DataProcessing.Charting;
     
     #line default
     #line hidden
     
     #line 50 ".\Areas\Survey\Views\Analyze\Results.cshtml"
-    using Torrira.Business.Model;
     
     #line default
     #line hidden

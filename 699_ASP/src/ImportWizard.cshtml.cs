@@ -26,18 +26,15 @@ namespace ASP
     #line hidden
     
     #line 3 "..\..\Areas\Project\Views\Importation\ImportWizard.cshtml"
-    using Common.Extensions;
     
     #line default
     #line hidden
-    using Common.Extensions.MVC;
     
     #line 4 "..\..\Areas\Project\Views\Importation\ImportWizard.cshtml"
     using Resources;
     
     #line default
     #line hidden
-    using a4dataService.Extensions.CollectionExtensions;
     
     public class _Page_Areas_Project_Views_Importation_ImportWizard_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Project.Models.TaskModel>
     {

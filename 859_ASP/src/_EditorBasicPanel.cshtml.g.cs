@@ -3,7 +3,6 @@
 namespace ASP {
     using System.Web;
     using System.Web.Helpers;
-    using System.Web.Http;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;
@@ -14,7 +13,6 @@ namespace ASP {
     using System.Web.WebPages;
     using A4Survey;
     using A4Survey.Controllers;
-    using A4Survey.DSSupport;
     
     #nullable restore
     using A4Survey.Models;
@@ -25,7 +23,6 @@ namespace ASP {
     #nullable disable
     
     #nullable restore
-    using A4Survey.Utilities;
     
     #line default
     #line hidden
@@ -65,7 +62,6 @@ namespace ASP {
     #nullable disable
     
     #nullable restore
-    using Evsano.DBAccess;
     
     #line default
     #line hidden
@@ -73,14 +69,12 @@ namespace ASP {
     #nullable disable
     
 #line 1 "C:\Program Files (x86)\Acuity4.0\A4Survey\Areas\Home\Views\Shared\ThemeEditor\_EditorBasicPanel.cshtml"
-using Evsano.Helpers.WebHelpers.HtmlHelperExtensions;
 
 #line default
 #line hidden
 #nullable disable
 
 #nullable restore
-using Evsano.Localization.Helpers;
 
 #line default
 #line hidden
@@ -119,7 +113,6 @@ using System.Web.Routing;
 #nullable disable
 
 #nullable restore
-using A4Survey.Extensions;
 
 #line default
 #line hidden

@@ -19,7 +19,6 @@ namespace ASP {
     using Evsano.API.Enums;
     
     #line 2 "..\..\Areas\Home\Views\Shared\ThemeEditor\_PreviewZone.cshtml"
-    using Evsano.API.Questions;
     
     #line default
     #line hidden

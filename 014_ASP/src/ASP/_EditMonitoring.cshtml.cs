@@ -11,7 +11,6 @@ namespace ASP
     using A4Survey.Areas.Project.Models;
     using Resources;
     using A4Survey.Helpers;
-    using Resources.Extensions;
     
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]

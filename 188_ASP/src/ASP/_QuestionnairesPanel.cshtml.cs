@@ -90,11 +90,8 @@ namespace ASP
     #line default
     #line hidden
     using A4Survey;
-    using A4Survey.CloudURL;
-    using A4Survey.ContentIndexing;
     using A4Survey.Helpers;
     using A4Survey.Models;
-    using A4Survey.Properties;
     
     #line 1 "..\..\Views\Shared\LibraryBrowser\_QuestionnairesPanel.cshtml"
     using Evsano.API.Survey;

@@ -10,15 +10,8 @@ namespace ASP
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
-    using Acuity;
-    using Acuity.Parsing.DataStructures;
-    using Acuity.Resources;
     using ASP;
-    using Microsoft.WindowsAzure.Storage;
-    using Torrira.Logging;
     using Torrira.SAT.BLL;
-    using Torrira.SAT.BLL.ADConnect;
-    using Torrira.TestFramework;
     
     
     #line 2 "..\..\Areas\Library\Views\Templates\Index.cshtml"
@@ -26,11 +19,7 @@ namespace ASP
     
     #line default
     #line hidden
-    using A4Survey.Classes.Library;
     using A4Survey.Controllers;
-    using A4Survey.Enums;
-    using A4Survey.Responsive_Files;
-    using Torrira.IPolicyClaimsAuthorize;
     
     #line 1 "..\..\Areas\Library\Views\Templates\Index.cshtml"
     using Torrira.Resources;

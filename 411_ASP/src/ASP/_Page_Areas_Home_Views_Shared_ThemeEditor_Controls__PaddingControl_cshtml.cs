@@ -24,9 +24,6 @@ namespace ASP
     using System.Web.Mvc.Html;
     using System.Web.Helpers;
     using System.Web.WebPages;
-    using Acuity.Survey.Libraries;
-    using Acuity.Survey.Web.Areas.Home.Filters;
-    using Acuity.Survey.Web.Common;
     using A4Survey;
     using A4Survey.Models;
     using Evsano;

@@ -13,11 +13,7 @@ namespace ASP
 	using System.Web.WebPages;
     using A4Survey;
     using A4Survey.Controllers;
-    using A4Survey.Helper_Classes;
-    using A4Survey.Hubs;
-    using A4Survey.Mobile;
     using A4Survey.Models;
-    using A4Survey.Translations;
     using A4Survey.Areas.Settings.Models;
 
 

@@ -1,7 +1,6 @@
 namespace ASP
 {
     using A4Survey.Areas.Settings.Models;
-    using A4Survey.Common.Models;
     using A4Survey.Models;
     using System;
     using System.Linq;
@@ -16,7 +15,6 @@ namespace ASP
     using System.Web.WebPages;
     
     #line 1 "..\..\Areas\Settings\Views\Users\EditorTemplates\_SurveyPermissions.cshtml"
-    using A4Survey.Common;
     
     #line default
     #line hidden
@@ -26,10 +24,8 @@ namespace ASP
     
     #line default
     #line hidden
-    using Evsano.Resources;
     
     #line 3 "..\..\Areas\Settings\Views\Users\EditorTemplates\_SurveyPermissions.cshtml"
-    using App_GlobalResources;
     
     #line default
     #line hidden
@@ -39,10 +35,8 @@ namespace ASP
     
     #line default
     #line hidden
-    using Resources.Lang;
     
     #line 5 "..\..\Areas\Settings\Views\Users\EditorTemplates\_SurveyPermissions.cshtml"
-    using Resources.Objects;
     
     #line default
     #line hidden

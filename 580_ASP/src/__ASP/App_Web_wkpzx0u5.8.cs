@@ -118,7 +118,6 @@ namespace ASP {
     using System.Web.Security;
     using System.Web.SessionState;
     using System.Web.UI;
-    using System.Web.UI.DataVisualization.Charting;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
@@ -135,25 +134,14 @@ namespace ASP {
     #line default
     #line hidden
     using Evsano.API.Analyze.DTO;
-    using Evsano.API.Analyze.Models;
-    using Evsano.API.Surveys.DTO;
-    using Evsano.API.Surveys.Models;
-    using Evsano.Common;
-    using Evsano.Common.DataModel;
     using Evsano.Data;
-    using Evsano.Data.DataModel;
     using Evsano.Data.Helpers;
-    using Evsano.Data.LINQWrapper;
     
     #line 1 "..\..\Areas\Survey\Views\Analyze\_Participation.cshtml"
     using Evsano.Resources;
     
     #line default
     #line hidden
-    using Evsano.User.Common;
-    using Evsano.Website;
-    using Elmah;
-    using Kendo.Mvc.Extensions;
     using Newtonsoft.Json;
     using Torrira.Business.DataProcessing;
     

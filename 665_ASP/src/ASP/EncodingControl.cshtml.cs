@@ -11,26 +11,12 @@ namespace ASP {
     using System.Web.WebPages;
     using A4Survey;
     using A4Survey.Areas.Project;
-    using A4Survey.Areas.Project.Controllers;
     using A4Survey.Areas.Project.Models;
     using A4Survey.Controllers;
     using A4Survey.Helpers;
-    using A4Survey.Hubs;
     using A4Survey.Models;
-    using A4Survey.Shared;
     using Evsano.API.Interfaces;
-    using Evsano.API.Model;
-    using Evsano.M1;
-    using Evsano.M1.Attributes;
-    using Evsano.M1.Logic;
-    using Evsano.M1.Metadata;
     using Evsano.Resources;
-    using Evsano.Resources.Fonts;
-    using Evsano.Resources.Helpers;
-    using Evsano.Resources.Localization;
-    using Evsano.Services;
-    using PagedList;
-    using Evsano.BizLayer;
     
     #line 7 "..\..\Areas\Project\Views\Extraction\ExtractionEditors\Controls\EncodingControl.cshtml"
     using System.Web.Mvc.Html;
