@@ -100,5 +100,25 @@ namespace Portal.Tests
                 Assert.NotEqual(Resources.Labels.None, (string)Value(data, "Summary"));
             }
         }
+
+        // Jobs 11 and 16: an Exchange Online server (the one the e-mail server's sender factory signs in with a tenant)
+        // posted without its tenant, user name and password is refused with each; its address is the Outlook one.
+        [Fact]
+        public void ExchangeOnlineServerNeedsItsTenantAndSignIn()
+        {
+            PortalTestContext.NewSession();
+            var controller = Controller<PortalTestContext.PortalController>();
+            var form = new System.Collections.Specialized.NameValueCollection { { "DisplayName", "Office" }, { "ServerType", "ExchangeOnlineSMTP" }, { "ServerAddress", "smtp.office365.com" } };
+            var binding = new ModelBindingContext
+            {
+                ModelMetadata = ModelMetadataProviders.Current.GetMetadataForType(null, typeof(A4Survey.Areas.Admin.Models.OutgoingMailEditorModel)),
+                ValueProvider = new NameValueCollectionValueProvider(form, System.Globalization.CultureInfo.InvariantCulture),
+                ModelState = controller.ModelState,
+                FallbackToEmptyPrefix = true,
+            };
+            ModelBinders.Binders.DefaultBinder.BindModel(controller.ControllerContext, binding);
+
+            Assert.Equal(new[] { "Password", "TenantID", "UserName" }, controller.ModelState.Where(e => e.Value.Errors.Count > 0).Select(e => e.Key).OrderBy(k => k).ToArray());
+        }
     }
 }

@@ -450,7 +450,7 @@ namespace Evsano.Data.Facades
             // Other configurations are un-defaulted before the new one is created. The returned
             // flag is what is stored as DefaultConfiguration.
             isSetDefault = UnsetDefaultOutgoingMailConfiguration(uof, clientId, active, isSetDefault);
-            bool isOfficeServer = (serverType == API.Email.OutgoingServerType.Office365);
+            bool isOfficeServer = (serverType == API.Email.OutgoingServerType.ExchangeOnlineSMTP);
             // create a new record
             Evsano.Model.EvsanoDatabase.OutgoingMailConfiguration config =
                 new Evsano.Model.EvsanoDatabase.OutgoingMailConfiguration()
@@ -515,7 +515,7 @@ namespace Evsano.Data.Facades
 
             if (config != null)
             {
-                bool isOfficeServer = (serverType == API.Email.OutgoingServerType.Office365);
+                bool isOfficeServer = (serverType == API.Email.OutgoingServerType.ExchangeOnlineSMTP);
                 config.ClientId = clientId;
                 config.ServerType = (byte)serverType;
                 config.ServerAddress = isOfficeServer & String.IsNullOrWhiteSpace(serverAddress) ? DefaultOutlookSmtpAddress : serverAddress;

@@ -29,7 +29,7 @@ namespace A4Survey.Areas.Admin.Models
         {
             if (outgoing != null)
             {
-                var isOutlookProvider = outgoing.ServerTypeEnum == API.Email.OutgoingServerType.Office365;
+                var isOutlookProvider = outgoing.ServerTypeEnum == API.Email.OutgoingServerType.ExchangeOnlineSMTP;
                 Id = outgoing.Id;
                 ClientId = outgoing.ClientId;
 
@@ -150,7 +150,7 @@ namespace A4Survey.Areas.Admin.Models
                 if (string.IsNullOrWhiteSpace(Region))
                     yield return new ValidationResult(string.Format(Resources.ErrorMessages.FieldIsRequired, Resources.Labels.Region), new[] { "Region" });
             }
-            else if (ServerType == API.Email.OutgoingServerType.Office365)
+            else if (ServerType == API.Email.OutgoingServerType.ExchangeOnlineSMTP)
             {
                 if (string.IsNullOrWhiteSpace(Username))
                     yield return new ValidationResult(string.Format(Resources.ErrorMessages.FieldIsRequired, Resources.Labels.UserName), new[] { "UserName" });
