@@ -39,7 +39,6 @@ namespace ASP
     #line hidden
     
     #line 8 "..\..\Areas\Survey\Views\Theme\Appearance.cshtml"
-    using TemplateHelpers = global::A4Survey.Helpers.TemplateHelpers;
     
     #line default
     #line hidden
