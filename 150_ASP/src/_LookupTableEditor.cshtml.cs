@@ -26,7 +26,6 @@ namespace ASP {
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
-    using WebMatrix.Data;
     
     
     

@@ -11,7 +11,6 @@ using A4Survey.Areas.Survey.Models;
 #line hidden
     
     #line 15 "..\..\Areas\Survey\Views\Questionnaire\Editors\_SignatureEditor.cshtml"
-using A4Survey.Code;
 
 #line default
 #line hidden
@@ -22,13 +21,11 @@ using A4Survey.Code;
 #line hidden
     
     #line 17 "..\..\Areas\Survey\Views\Questionnaire\Editors\_SignatureEditor.cshtml"
-using Evsano.Resources.Language;
 
 #line default
 #line hidden
     
     #line 18 "..\..\Areas\Survey\Views\Questionnaire\Editors\_SignatureEditor.cshtml"
-using Evsano.Resources.Language.Localizer;
 
 #line default
 #line hidden
@@ -40,13 +37,11 @@ using A4Survey;
 #line hidden
     
     #line 20 "..\..\Areas\Survey\Views\Questionnaire\Editors\_SignatureEditor.cshtml"
-using Evsano.API.Model.Trend.Filter;
 
 #line default
 #line hidden
     
     #line 21 "..\..\Areas\Survey\Views\Questionnaire\Editors\_SignatureEditor.cshtml"
-using Evsano.API.Model;
 
 #line default
 #line hidden

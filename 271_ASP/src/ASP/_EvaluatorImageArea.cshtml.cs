@@ -22,7 +22,6 @@ namespace ASP
     #line hidden
     
     #line 4 "..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_EvaluatorImageArea.cshtml"
-    using TelvoTia.Compilers;
     
     #line default
     #line hidden
@@ -34,7 +33,6 @@ namespace ASP
     #line hidden
     
     #line 6 "..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_EvaluatorImageArea.cshtml"
-    using TelvoTia.Areas.Survey.Controllers;
     
     #line default
     #line hidden
@@ -50,10 +48,8 @@ namespace ASP
     
     #line default
     #line hidden
-    using WebMatrix.Data;
-    using WebMatrix.WebData;
     
-    public class _Page_Areas_Survey_Views_Questionnaire_ReservedControls__EvaluatorImageArea_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.EvaluatorImageAreaModel>
+    public class _Page_Areas_Survey_Views_Questionnaire_ReservedControls__EvaluatorImageArea_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.EvaluatorImageAreaModel>
     {
         public _Page_Areas_Survey_Views_Questionnaire_ReservedControls__EvaluatorImageArea_cshtml()
         {

@@ -23,7 +23,6 @@ namespace ASP
     #line hidden
     
     #line 3 "..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_HeatMapSelectorEditor.cshtml"
-    using TelvoTia.Compilers;
     
     #line default
     #line hidden
@@ -35,7 +34,6 @@ namespace ASP
     #line hidden
     
     #line 5 "..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_HeatMapSelectorEditor.cshtml"
-    using TelvoTia.Areas.Survey.Controllers;
     
     #line default
     #line hidden
@@ -51,10 +49,8 @@ namespace ASP
     
     #line default
     #line hidden
-    using WebMatrix.Data;
-    using WebMatrix.WebData;
     
-    public class _Page_Areas_Survey_Views_Questionnaire_ReservedControls__HeatMapSelectorEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.HeatMapSelectorModel>
+    public class _Page_Areas_Survey_Views_Questionnaire_ReservedControls__HeatMapSelectorEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.HeatMapSelectorModel>
     {
         public _Page_Areas_Survey_Views_Questionnaire_ReservedControls__HeatMapSelectorEditor_cshtml()
         {

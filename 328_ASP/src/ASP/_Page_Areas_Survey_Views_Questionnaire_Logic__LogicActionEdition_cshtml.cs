@@ -16,7 +16,6 @@ namespace ASP
     using A4Survey;
     
     #line 4 "..\..\Areas\Survey\Views\Questionnaire\Logic\_LogicActionEdition.cshtml"
-    using A4Survey.Areas.Survey.Controllers;
     
     #line default
     #line hidden
@@ -49,7 +48,7 @@ namespace ASP
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/Questionnaire/Logic/_LogicActionEdition.cshtml")]
-    public class _Page_Areas_Survey_Views_Questionnaire_Logic__LogicActionEdition_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.QuestionActionModel>
+    public class _Page_Areas_Survey_Views_Questionnaire_Logic__LogicActionEdition_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.QuestionActionModel>
     {
         public _Page_Areas_Survey_Views_Questionnaire_Logic__LogicActionEdition_cshtml()
         {
