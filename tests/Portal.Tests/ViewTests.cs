@@ -254,6 +254,18 @@ namespace Portal.Tests
             Assert.EndsWith("</html>\r\n", html);
         }
 
+        // The Home area's sign-in check (MFA): the code is asked for the user's e-mail, shown masked, in the sign-in frame.
+        [Fact]
+        public void MfaPageAsksTheCodeSentToTheMaskedEmail()
+        {
+            SignedInClient();
+            string html = Render("Home", "Account", "ValidateMfa", new A4Survey.Models.ValidateMfaModel { Email = "ana.ruiz@example.com" });
+            Assert.Contains(string.Format(Resources.BlockTexts.MfaLabel, "a******z@example.com"), html);
+            Assert.DoesNotContain("ana.ruiz", html);
+            Assert.Contains("name=\"MfaCode[5]\"", html);
+            Assert.StartsWith("<!DOCTYPE html>", html);
+        }
+
         public void Dispose()
         {
             HttpContext.Current = null;

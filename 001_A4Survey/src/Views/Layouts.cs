@@ -56,6 +56,10 @@ namespace ASP
     [PageVirtualPath("~/Areas/Home/Views/Shared/_Layout.cshtml")]
     public class _Page_Areas_Home_Views_Shared__Layout_cshtml : AreaLayoutPage { }
 
+    // The frame of the sign-in pages (the MFA check page names it).
+    [PageVirtualPath("~/Areas/Home/Views/Shared/_LoginLayout.cshtml")]
+    public class _Page_Areas_Home_Views_Shared__LoginLayout_cshtml : AreaLayoutPage { }
+
     [PageVirtualPath("~/Areas/Library/Views/Shared/_Layout.cshtml")]
     public class _Page_Areas_Library_Views_Shared__Layout_cshtml : AreaLayoutPage { }
 
