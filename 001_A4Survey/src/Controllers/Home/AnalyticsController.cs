@@ -48,11 +48,11 @@ namespace A4Survey.Controllers.Home
 
                 // A dataset is published only when all cases are extracted or the item is live; in
                 // every other case nothing is published.
-                if (model.CasesExtractionType == MarketSightCasesExtractionType.ExtractAll || isCurrent == SurveyStatus.Live)
+                if (model.CasesExtractionType == MarketSightCasesExtractionType.All || isCurrent == SurveyStatus.Live)
                 {
-                    // Survey and client metadata are always included; ReplaceDataset is added only
-                    // when the model asks for it.
-                    MarketSightExtractionType extractionType = MarketSightExtractionType.ExtractSurveyMetadata | MarketSightExtractionType.ExtractClientMetadata;
+                    // Variables and cases are always replaced; ReplaceDataset (giving ReplaceAll,
+                    // a new dataset) is added only when the model asks for it.
+                    MarketSightExtractionType extractionType = MarketSightExtractionType.ReplaceBoth;
 
                     if (model.ReplaceDataset)
                     {
