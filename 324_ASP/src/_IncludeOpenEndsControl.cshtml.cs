@@ -57,7 +57,7 @@ WriteLiteral("\r\n\r\n");
 #line 17 "..\..\Areas\Project\Views\Extraction\ExtractionEditors\Controls\_IncludeOpenEndsControl.cshtml"
  // The disposition choices and field size appear only for Text tasks. For any other DtsType, just
  // the checkbox is rendered.
- if (Model.DtsType == DtsTypes.Text)
+ if (Model.DtsType == DtsTypes.Txt)
 {
 
 #line default
