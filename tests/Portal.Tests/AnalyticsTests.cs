@@ -66,5 +66,31 @@ namespace Portal.Tests
             Assert.Equal(new[] { "Praise", longName }, workbook.Worksheets.Select(w => w.Name));
             Assert.Equal(1, workbook.Worksheets[1].Cells["B3"].Value);
         }
+
+        // Job 30: creating a sentiment dashboard asks for confirmation in the survey's languages, offered by their codes
+        // in upper case.
+        [Fact]
+        public void DashboardCreationOffersTheSurveyLanguages()
+        {
+            var controller = new A4Survey.Controllers.Survey.AdvancedAnalytics.AdvancedAnalyticsController();
+
+            var dialog = Assert.IsType<Evsano.API.DTO.AdvancedAnalytics.DashboardConfirmDialog>(controller.ConfirmDashboardCreate("Sentiment", true, "en,fr-ca").Model);
+
+            Assert.Equal(new[] { "EN", "FR-CA" }, dialog.SurveyLanguages);
+            Assert.True(dialog.HasLanguageDetect);
+        }
+
+        // Job 7: a dataset goes to MarketSight only with all its cases or while the item is live; completed cases of a
+        // survey not live publish nothing and the dialog is shown again.
+        [Fact]
+        public void MarketSightPublishesCompletedCasesOnlyOfALiveItem()
+        {
+            var controller = new A4Survey.Controllers.Home.AnalyticsController();
+            var model = new A4Survey.Areas.Home.Models.PublishInMarketSightModel(12, (int)SurveyStatus.Active, false) { CasesExtractionType = MarketSightCasesExtractionType.CompletedOnly };
+
+            var result = Assert.IsType<ViewResult>(controller.PublishInMarketSight(model));
+
+            Assert.Same(model, result.Model);
+        }
     }
 }
