@@ -3,43 +3,17 @@
 namespace ASP
 {
     using A4Survey;
-    using A4Survey.Areas.Survey.Controllers;
     using A4Survey.Areas.Survey.Models;
-    using A4Survey.Enums;
     using A4Survey.Helpers;
+    using System.Web.Mvc.Html;
     using A4Survey.Models;
-    using A4Survey.Models.Entities;
-    using A4Survey.Router;
-    using A4Survey.ViewModels;
     using Evsano.API.Entities;
-    using Evsano.Framework.Commands;
-    using Evsano.Framework.Configurations;
-    using Evsano.Framework.Contracts.IClients.EnterpriseAdmin;
-    using Evsano.Framework.Exceptions;
-    using Evsano.Framework.Helpers;
-    using Evsano.Framework.Models;
-    using Evsano.Framework.Telemetry;
-    using Evsano.Framework.Telemetry.Enums;
-    using Evsano.Framework.Utils;
-    using Evsano.Helpers.Extensions;
     using Evsano.Model;
-    using Evsano.Model.Components;
-    using Evsano.Model.DataModel;
-    using Evsano.Model.Entities;
-    using Evsano.Model.QDM;
     using Evsano.Model.SAT.Enums;
     using Evsano.Resources;
-    using Models.Responses;
-    using SAT.API.Enums;
-    using SAT.API.Helpers;
-    using SAT.Models.Expression;
-    using Syroot.BinaryData;
     using System;
     using System.Data;
     using System.Text;
-    using MelviVio.Web.Controls.Questionnaire.Enums;
-    using WebMatrix.Data;
-    using WebMatrix.WebData;
     
     #line 1 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
     using A4Survey;
@@ -49,7 +23,6 @@ namespace ASP
     
     
     #line 2 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using A4Survey.Areas.Survey.Controllers;
     
     #line default
     #line hidden
@@ -63,7 +36,6 @@ namespace ASP
     
     
     #line 4 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using A4Survey.Enums;
     
     #line default
     #line hidden
@@ -84,21 +56,18 @@ namespace ASP
     
     
     #line 7 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using A4Survey.Models.Entities;
     
     #line default
     #line hidden
     
     
     #line 8 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using A4Survey.Router;
     
     #line default
     #line hidden
     
     
     #line 9 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using A4Survey.ViewModels;
     
     #line default
     #line hidden
@@ -112,70 +81,60 @@ namespace ASP
     
     
     #line 11 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Framework.Commands;
     
     #line default
     #line hidden
     
     
     #line 12 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Framework.Configurations;
     
     #line default
     #line hidden
     
     
     #line 13 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Framework.Contracts.IClients.EnterpriseAdmin;
     
     #line default
     #line hidden
     
     
     #line 14 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Framework.Exceptions;
     
     #line default
     #line hidden
     
     
     #line 15 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Framework.Helpers;
     
     #line default
     #line hidden
     
     
     #line 16 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Framework.Models;
     
     #line default
     #line hidden
     
     
     #line 17 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Framework.Telemetry;
     
     #line default
     #line hidden
     
     
     #line 18 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Framework.Telemetry.Enums;
     
     #line default
     #line hidden
     
     
     #line 19 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Framework.Utils;
     
     #line default
     #line hidden
     
     
     #line 20 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Helpers.Extensions;
     
     #line default
     #line hidden
@@ -189,28 +148,24 @@ namespace ASP
     
     
     #line 22 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Model.Components;
     
     #line default
     #line hidden
     
     
     #line 23 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Model.DataModel;
     
     #line default
     #line hidden
     
     
     #line 24 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Model.Entities;
     
     #line default
     #line hidden
     
     
     #line 25 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Evsano.Model.QDM;
     
     #line default
     #line hidden
@@ -231,35 +186,30 @@ namespace ASP
     
     
     #line 28 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Models.Responses;
     
     #line default
     #line hidden
     
     
     #line 29 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using SAT.API.Enums;
     
     #line default
     #line hidden
     
     
     #line 30 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using SAT.API.Helpers;
     
     #line default
     #line hidden
     
     
     #line 31 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using SAT.Models.Expression;
     
     #line default
     #line hidden
     
     
     #line 32 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using Syroot.BinaryData;
     
     #line default
     #line hidden
@@ -323,21 +273,18 @@ namespace ASP
     
     
     #line 42 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using MelviVio.Web.Controls.Questionnaire.Enums;
     
     #line default
     #line hidden
     
     
     #line 43 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using WebMatrix.Data;
     
     #line default
     #line hidden
     
     
     #line 44 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-    using WebMatrix.WebData;
     
     #line default
     #line hidden
@@ -1220,7 +1167,7 @@ WriteLiteral("                        ");
 
             
             #line 145 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-                   Write(QuestionnaireHelpers.RenderQuestion(blockItem, false));
+                   Write(QuestionnaireHelpers.RenderQuestion(blockItem));
 
             
             #line default
@@ -1453,7 +1400,7 @@ WriteLiteral("                    ");
 
             
             #line 182 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-               Write(Html.Partial("Logic/_QuestionSkipLogicBanner", new SkipLogicBannerModel(blockItem)));
+               Write(Html.Partial("Logic/_QuestionSkipLogicBanner", new TelvoTia.Areas.Survey.Models.SkipLogicBannerModel(blockItem)));
 
             
             #line default
@@ -1492,7 +1439,7 @@ WriteLiteral("                </div>\r\n            </div>\r\n");
 
             
             #line 189 "..\..\Areas\Survey\Views\Questionnaire\_BlockItemPanel.cshtml"
-            if (blockItem.Type.Name == Evsano.Model.SAT.Enums.QuestionTypes.NPS.ToString())
+            if (blockItem.Type.Name == Evsano.Model.SAT.Enums.QuestionTypes.NetPromoter.ToString())
             {
 
             

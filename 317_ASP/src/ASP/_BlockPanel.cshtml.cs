@@ -168,7 +168,7 @@ WriteLiteral("                                ");
 
             
             #line 24 "..\..\Areas\Survey\Views\Questionnaire\_BlockPanel.cshtml"
-                           Write(Html.Partial("Logic/_QuestionSkipLogicBanner", new A4Survey.Areas.Survey.Models.SkipLogicBannerModel(this.Model.Block)));
+                           Write(Html.Partial("Logic/_QuestionSkipLogicBanner", new TelvoTia.Areas.Survey.Models.SkipLogicBannerModel(this.Model.Block)));
 
             
             #line default
@@ -535,7 +535,7 @@ WriteLiteral(">");
 
             
             #line 62 "..\..\Areas\Survey\Views\Questionnaire\_BlockPanel.cshtml"
-                                                                                   Write(A4Survey.Helpers.IconsHelpers.RenderIcon(Html, "trash", "", "", A4Survey.Helpers.IconStyle.inline));
+                                                                                   Write(A4Survey.Helpers.IconsHelpers.RenderIcon(Html, "trash", "", "", A4Survey.Helpers.IconStyle.None));
 
             
             #line default

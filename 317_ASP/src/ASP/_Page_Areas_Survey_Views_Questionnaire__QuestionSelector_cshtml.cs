@@ -1,6 +1,6 @@
 namespace ASP {
-    using A4Survey.Areas.Survey.Controllers;
     using A4Survey.Areas.Survey.Models;
+    using System.Web.Mvc.Html;
     using System;
     
     

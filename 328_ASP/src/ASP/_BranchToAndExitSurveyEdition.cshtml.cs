@@ -15,13 +15,11 @@ namespace ASP {
     using System.Web.UI;
     using System.Web.WebPages;
     using System.Web.WebPages.Html;
-    using WebMatrix.Data;
-    using WebGrease;
     
     #line default
     #line hidden
     
-    public class _Page_Areas_Survey_Views_Questionnaire_Logic__BranchToAndExitSurveyEdition_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.QuestionBranchRuleModel> {
+    public class _Page_Areas_Survey_Views_Questionnaire_Logic__BranchToAndExitSurveyEdition_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.QuestionBranchRuleModel> {
         public _Page_Areas_Survey_Views_Questionnaire_Logic__BranchToAndExitSurveyEdition_cshtml() {
         }
         protected global_asax ApplicationInstance {
@@ -295,7 +293,7 @@ WriteLiteral(" data-name=\"Relative\"");
 WriteLiteral(" class=\"phantom-element v-actionProperty\"");
 
 WriteAttribute("value", Tuple.Create(" value=\"", 2577), Tuple.Create("\"", 2661)
-, Tuple.Create(Tuple.Create("", 2585), Tuple.Create<System.Object, System.Int32>(action.GetPropertyValue<Evsano.API.Enums.Actions.BranchToProperties>(Evsano.API.Enums.Actions.BranchToProperties.BranchingType) ?? "ForwardAbsolute"
+, Tuple.Create(Tuple.Create("", 2585), Tuple.Create<System.Object, System.Int32>(action.GetPropertyValue<Evsano.API.Enums.Actions.BranchToProperties>(Evsano.API.Enums.Actions.BranchToProperties.Relative) ?? "ForwardAbsolute"
 , 2585), false)
 );
 
@@ -493,7 +491,7 @@ WriteLiteral("                            ");
 WriteLiteral("</option>   \r\n                        <option");
 
 WriteAttribute("value", Tuple.Create(" value=\"", 5094), Tuple.Create("\"", 5145)
-, Tuple.Create(Tuple.Create("", 5102), Tuple.Create<System.Object, System.Int32>(Evsano.API.Enums.DispositionCode.QuotaFull.ToValueString()
+, Tuple.Create(Tuple.Create("", 5102), Tuple.Create<System.Object, System.Int32>(Evsano.API.Enums.DispositionCode.OutOfQuota.ToValueString()
 , 5102), false)
 );
 
@@ -501,7 +499,7 @@ WriteLiteral(" ");
 
             
             #line 83 "..\..\..\..\..\Areas\Survey\Views\Questionnaire\Logic\_BranchToAndExitSurveyEdition.cshtml"
-                                                                                    Write(disposition == (int)Evsano.API.Enums.DispositionCode.QuotaFull ? "selected=\"selected\"" : string.Empty);
+                                                                                    Write(disposition == (int)Evsano.API.Enums.DispositionCode.OutOfQuota ? "selected=\"selected\"" : string.Empty);
 
             
             #line default
@@ -512,7 +510,7 @@ WriteLiteral("                            ");
 
             
             #line 84 "..\..\..\..\..\Areas\Survey\Views\Questionnaire\Logic\_BranchToAndExitSurveyEdition.cshtml"
-                       Write(Resources.Types.ResourceManager.GetString(Evsano.API.Enums.DispositionCode.QuotaFull.ToString()));
+                       Write(Resources.Types.ResourceManager.GetString(Evsano.API.Enums.DispositionCode.OutOfQuota.ToString()));
 
             
             #line default

@@ -15,13 +15,11 @@ namespace ASP {
     using A4Survey.Areas.Survey.Models;
     
     #line 2 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ComputeVariableEditor.cshtml"
-    using Evsano.API.Questionnaire;
     
     #line default
     #line hidden
     
     #line 3 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ComputeVariableEditor.cshtml"
-    using Evsano.Members;
     
     #line default
     #line hidden
@@ -55,13 +53,11 @@ namespace ASP {
     #line hidden
     
     #line 9 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ComputeVariableEditor.cshtml"
-    using A4Survey.Areas.Survey.Controllers;
     
     #line default
     #line hidden
     
     #line 10 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ComputeVariableEditor.cshtml"
-    using Evsano.Framework.HtmlHelpers;
     
     #line default
     #line hidden
@@ -72,7 +68,7 @@ namespace ASP {
     #line default
     #line hidden
     
-    public class _Page_Areas_Survey_Views_Questionnaire_Logic__ComputeVariableEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.ComputeVariableActionModel> {
+    public class _Page_Areas_Survey_Views_Questionnaire_Logic__ComputeVariableEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.ComputeVariableActionModel> {
         
         #line hidden
         
@@ -247,7 +243,7 @@ WriteLiteral("\"");
 WriteAttribute("value", Tuple.Create(" \r\n            value=\"", 1183), Tuple.Create("\"", 1238)
             
             #line 28 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ComputeVariableEditor.cshtml"
-, Tuple.Create(Tuple.Create("", 1205), Tuple.Create<System.Object, System.Int32>(QuestionActionValueType.Value
+, Tuple.Create(Tuple.Create("", 1205), Tuple.Create<System.Object, System.Int32>(QuestionActionValueType.Absolute
             
             #line default
             #line hidden
@@ -258,7 +254,7 @@ WriteLiteral(" ");
 
             
             #line 28 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ComputeVariableEditor.cshtml"
-Write(action.ValueType == QuestionActionValueType.Value ? "checked=\"checked\"" : string.Empty);
+Write(action.ValueType == QuestionActionValueType.Absolute ? "checked=\"checked\"" : string.Empty);
 
             
             #line default
@@ -336,7 +332,7 @@ WriteAttribute("class", Tuple.Create(" class=\"", 1820), Tuple.Create("\"", 1959
 , Tuple.Create(Tuple.Create(" ", 1851), Tuple.Create("v-variableValueTypeSection", 1852), true)
             
             #line 40 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ComputeVariableEditor.cshtml"
-, Tuple.Create(Tuple.Create(" ", 1878), Tuple.Create<System.Object, System.Int32>((!action.ValueType.Equals(QuestionActionValueType.Value))? "hidden" : string.Empty
+, Tuple.Create(Tuple.Create(" ", 1878), Tuple.Create<System.Object, System.Int32>((!action.ValueType.Equals(QuestionActionValueType.Absolute))? "hidden" : string.Empty
             
             #line default
             #line hidden

@@ -1,5 +1,6 @@
 namespace ASP
 {
+    using System.Web.Mvc.Html;
     
     
     /// <summary>
