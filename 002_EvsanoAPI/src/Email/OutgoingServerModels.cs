@@ -95,7 +95,6 @@ namespace Evsano.API.Email
     {
         SMTP,
         AmazonSES,
-        ExchangeOnlineSMTP,
-        Office365 = 3,
+        ExchangeOnlineSMTP
     }
 }
