@@ -371,7 +371,7 @@ WriteLiteral("                        ");
 
             
             #line 48 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-                   Write(Html.SectionTextBoxFor(x => x.Name, label: Resources.Labels.ModuleName, htmlAttributes: Html.GetHtmlAttributes("input-name", Model.IsReadOnly, false, null)));
+                   Write(Html.SectionTextBoxFor(x => x.Name, title: Resources.Labels.ModuleName, htmlAttributes: Html.GetHtmlAttributes("input-name", Model.IsReadOnly, false, null)));
 
             
             #line default
@@ -382,7 +382,7 @@ WriteLiteral("                        ");
 
             
             #line 51 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-                   Write(Html.SectionTextBoxFor(x => x.OriginatingPhoneNumber, label: Resources.Labels.OriginatingPhoneNumber, htmlAttributes: Html.GetHtmlAttributes("input-phone", false, false, null)));
+                   Write(Html.SectionTextBoxFor(x => x.OriginatingPhoneNumber, title: Resources.Labels.OriginatingPhoneNumber, htmlAttributes: Html.GetHtmlAttributes("input-phone", false, false, null)));
 
             
             #line default
@@ -393,7 +393,7 @@ WriteLiteral("                        ");
 
             
             #line 54 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-                   Write(Html.SectionTextBoxFor(x => x.PhoneTemplate, label: Resources.Labels.PhoneTemplate, htmlAttributes: Html.GetHtmlAttributes("h-phoneTemplate-autocomplete", Model.IsReadOnly, false, null)));
+                   Write(Html.SectionTextBoxFor(x => x.PhoneTemplate, title: Resources.Labels.PhoneTemplate, htmlAttributes: Html.GetHtmlAttributes("h-phoneTemplate-autocomplete", Model.IsReadOnly, false, null)));
 
             
             #line default
@@ -415,7 +415,7 @@ WriteLiteral("                        ");
 
             
             #line 57 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-                   Write(Html.SectionTextBoxFor(x => x.MaxAgents, label: Resources.Labels.MaxAgents, disabled: null, htmlAttributes: null));
+                   Write(Html.SectionTextBoxFor(x => x.MaxAgents, title: Resources.Labels.MaxAgents, sectionClasses: null, htmlAttributes: null));
 
             
             #line default
@@ -426,7 +426,7 @@ WriteLiteral("                        ");
 
             
             #line 59 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-                   Write(Html.SectionTextBoxFor(x => x.MaxLines, label: Resources.Labels.MaxLines, disabled: null, htmlAttributes: null));
+                   Write(Html.SectionTextBoxFor(x => x.MaxLines, title: Resources.Labels.MaxLines, sectionClasses: null, htmlAttributes: null));
 
             
             #line default
@@ -437,7 +437,7 @@ WriteLiteral("                        ");
 
             
             #line 61 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-                   Write(Html.SectionAutoCompleteFor(x => x.ProntoName, x => x.ProntoNo, label: Resources.Labels.TelephonyServer, htmlAttributes: Html.GetHtmlAttributes("h-prontoServers-autocomplete", Model.IsReadOnly, false, null)));
+                   Write(Html.SectionAutoCompleteFor(x => x.ProntoName, x => x.ProntoNo, title: Resources.Labels.TelephonyServer, htmlAttributes: Html.GetHtmlAttributes("h-prontoServers-autocomplete", Model.IsReadOnly, false, null)));
 
             
             #line default
@@ -448,7 +448,7 @@ WriteLiteral("                        ");
 
             
             #line 63 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-                   Write(Html.SectionTextBoxFor(x => x.CaseServerName, label: Resources.Labels.NumberServer, htmlAttributes: Html.GetHtmlAttributes("h-numberServers-autocomplete", Model.IsReadOnly, false, null)));
+                   Write(Html.SectionTextBoxFor(x => x.CaseServerName, title: Resources.Labels.NumberServer, htmlAttributes: Html.GetHtmlAttributes("h-numberServers-autocomplete", Model.IsReadOnly, false, null)));
 
             
             #line default
@@ -479,9 +479,9 @@ WriteLiteral("\r\n\r\n");
 
             
             #line 68 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-                         if (Model.ProjectSampleAssignmenMode == SampleAssignmentModeType.sampleGrouping)
+                         if (Model.ProjectSampleAssignmenMode == SampleAssignmentModeType.Group)
                         {
-                       Write(Html.SectionTextBoxFor(x => x.InterviewerGroup, label: Resources.Labels.SampleGroup, htmlAttributes: Html.GetHtmlAttributes(Model.IsReadOnly)));
+                       Write(Html.SectionTextBoxFor(x => x.InterviewerGroup, title: Resources.Labels.SampleGroup, htmlAttributes: Html.GetHtmlAttributes(Model.IsReadOnly)));
                         }
 
             
@@ -493,7 +493,7 @@ WriteLiteral("                        ");
 
             
             #line 71 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-                   Write(Html.SectionTextBoxFor(x => x.PhoneFieldName, label: Resources.Labels.PhoneFieldName, htmlAttributes: Html.GetHtmlAttributes(Model.IsReadOnly)));
+                   Write(Html.SectionTextBoxFor(x => x.PhoneFieldName, title: Resources.Labels.PhoneFieldName, htmlAttributes: Html.GetHtmlAttributes(Model.IsReadOnly)));
 
             
             #line default
@@ -610,7 +610,7 @@ WriteLiteral("                        ");
 
             
             #line 90 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-                   Write(Html.SectionTextBoxFor(x => x.Advanced.NbRingBeforeNoAnswer, label: Resources.Labels.NbRingBeforeNoAnswer, disabled: null, htmlAttributes: null));
+                   Write(Html.SectionTextBoxFor(x => x.Advanced.NbRingBeforeNoAnswer, title: Resources.Labels.NbRingBeforeNoAnswer, sectionClasses: null, htmlAttributes: null));
 
             
             #line default
@@ -742,7 +742,7 @@ WriteLiteral("                        ");
 
             
             #line 112 "..\..\Areas\Project\Views\Modules\HybridViewModel.cshtml"
-                   Write(Html.SectionTextBoxFor(x => x.Advanced.MaxTimeBeforeDrop, label: Resources.Labels.MaxTimeBeforeDrop, disabled: null, htmlAttributes: null));
+                   Write(Html.SectionTextBoxFor(x => x.Advanced.MaxTimeBeforeDrop, title: Resources.Labels.MaxTimeBeforeDrop, sectionClasses: null, htmlAttributes: null));
 
             
             #line default
