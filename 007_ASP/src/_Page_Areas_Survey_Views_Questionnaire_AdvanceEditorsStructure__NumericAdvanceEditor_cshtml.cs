@@ -4,7 +4,7 @@ namespace ASP
     /// Numeric question editor: short text, minimum, maximum, error message and width rows, in that
     /// order, with no heading and no display options.
     /// </summary>
-    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditorsStructure__NumericAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.NumericQuestionAdvanceModel>
+    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditorsStructure__NumericAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.NumericQuestionAdvanceModel>
     {
         public _Page_Areas_Survey_Views_Questionnaire_AdvanceEditorsStructure__NumericAdvanceEditor_cshtml()
         {

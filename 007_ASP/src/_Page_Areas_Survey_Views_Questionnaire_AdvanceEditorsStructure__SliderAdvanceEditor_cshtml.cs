@@ -4,7 +4,7 @@ namespace ASP
     /// Slider editor: the numeric editor's rows plus a step row, which sits between the error
     /// message and the width.
     /// </summary>
-    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditorsStructure__SliderAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.SliderQuestionAdvanceModel>
+    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditorsStructure__SliderAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.SliderQuestionAdvanceModel>
     {
         public _Page_Areas_Survey_Views_Questionnaire_AdvanceEditorsStructure__SliderAdvanceEditor_cshtml()
         {

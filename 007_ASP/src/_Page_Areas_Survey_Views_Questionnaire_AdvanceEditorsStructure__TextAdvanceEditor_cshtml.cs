@@ -4,7 +4,7 @@ namespace ASP
     /// Text question editor: short text, text format, line-count bounds, length bounds, error
     /// message and width rows, with no heading.
     /// </summary>
-    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditorsStructure__TextAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.TextQuestionAdvanceModel>
+    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditorsStructure__TextAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.TextQuestionAdvanceModel>
     {
         public _Page_Areas_Survey_Views_Questionnaire_AdvanceEditorsStructure__TextAdvanceEditor_cshtml()
         {

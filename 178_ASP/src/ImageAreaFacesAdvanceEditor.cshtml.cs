@@ -16,7 +16,6 @@ namespace ASP {
     #line default
     #line hidden
     using A4Survey.Helpers;
-    using A4Survey.Helpers.UserAcl;
     using Resources;
     
     /// <summary>

@@ -32,7 +32,7 @@ using Resources;
 namespace ASP {
 [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.WebPages.Razor", "3.8.0.0")]
 [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
-public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__DateAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<DateQuestionAdvanceModel> {
+public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__DateAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.DateQuestionAdvanceModel> {
 
 protected global_asax ApplicationInstance {
 	get {

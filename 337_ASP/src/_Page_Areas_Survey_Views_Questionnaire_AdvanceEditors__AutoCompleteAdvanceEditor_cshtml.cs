@@ -13,12 +13,9 @@ using ASP;
 using Evsano.API.Enums;
 using Resources;
 using Labels = Resources.Labels;
-using TelvoTia.Areas.Survey.Controllers;
 using TelvoTia.Areas.Survey.Models;
-using Evsano.API.Bindings;
 using Evsano.Framework;
 using Evsano.Model;
-using Evsano.Model.Questionnaire;
 
 namespace ASP {
     using System.Linq;
@@ -35,7 +32,7 @@ namespace ASP {
     /// script picks up its value under that name; renaming a data-name changes which setting the
     /// value is stored as.
     /// </summary>
-    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__AutoCompleteAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.AutoCompleteQuestionAdvanceModel> {
+    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__AutoCompleteAdvanceEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.AutoCompleteQuestionAdvanceModel> {
         public _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__AutoCompleteAdvanceEditor_cshtml() {
         }
         protected global_asax ApplicationInstance {

@@ -9,7 +9,7 @@ namespace ASP
     /// Razor view for the card sort question's advanced editor; the card and choice layout sections
     /// depend on UseS2.
     /// </summary>
-    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__CardSortAdvanceEditor_cshtml : WebViewPage<CardSortQuestionAdvanceModel>
+    public class _Page_Areas_Survey_Views_Questionnaire_AdvanceEditors__CardSortAdvanceEditor_cshtml : WebViewPage<A4Survey.Areas.Survey.Models.CardSortQuestionAdvanceModel>
     {
         public override void Execute()
         {

@@ -14,7 +14,6 @@ namespace ASP
     using System.Web.Mvc;
     using System.Web.Mvc.Html;
     using System.Web.WebPages;
-    using A4Survey.Areas.Survey.Controllers;
     using A4Survey.Areas.Survey.Models;
     using A4Survey.Controllers;
     using A4Survey.Helpers;

@@ -23,10 +23,7 @@ namespace ASP {
     using Evsano.API.Enums.Settings;
     using Evsano.API.Entities;
     using Torrira.SAT.DAL.Entities;
-    using A4Survey.App_GlobalResources;
-    using Current=A4Survey.Current;
     using Resources;
-    using A4Survey.Areas.Survey.Models.AppearanceSetting;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "4.0.0.0")]

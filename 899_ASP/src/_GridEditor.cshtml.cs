@@ -12,14 +12,12 @@ namespace ASP
     using System.Web.Security;
     using System.Web.UI;
     using System.Web;
-    using Evsano.MVC.Extensions;
 #line 1 "D:\Projects\Acuity\DEV\DialerApi\Dialer_DEV\Dialer\S2\Areas\Survey\Views\Questionnaire\Editors\_GridEditor.cshtml"
     using A4Survey.Areas.Survey.Models;
 
 #line default
 #line hidden
 
-    using MelviVio.Web.Controls.Designer.VemDesigner;
     using MelviVio.Web.Controls.Grids;
     using MelviVio.Web.Controls;
     using Torrira.SAT.DAL.Entities;

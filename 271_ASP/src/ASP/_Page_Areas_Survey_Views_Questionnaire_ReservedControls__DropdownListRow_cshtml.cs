@@ -14,9 +14,6 @@ namespace ASP
     using System.Web.Razor;
     using System.Web.Helpers;
     using System.Web.Hosting;
-    using System.Web.Http;
-    using System.Web.Http.Hosting;
-    using System.Web.Http.WebHost;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;

@@ -10,7 +10,6 @@ using A4Survey.Areas.Survey.Models;
 using A4Survey.Helpers;
 using Evsano.API.Enums;
 using Evsano.API.Entities;
-using Evsano.Framework.ShortNameDictionary;
 using Newtonsoft.Json;
 using Resources;
 using Torrira.SAT.DAL.Entities;

@@ -23,7 +23,6 @@ namespace ASP
     #line hidden
     
     #line 4 "..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_TextHighlightContent.cshtml"
-    using TelvoTia.Compilers;
     
     #line default
     #line hidden
@@ -35,7 +34,6 @@ namespace ASP
     #line hidden
     
     #line 6 "..\..\Areas\Survey\Views\Questionnaire\ReservedControls\_TextHighlightContent.cshtml"
-    using TelvoTia.Areas.Survey.Controllers;
     
     #line default
     #line hidden
@@ -52,8 +50,6 @@ namespace ASP
     #line default
     #line hidden
     using System.Text.RegularExpressions;
-    using WebMatrix.Data;
-    using WebMatrix.WebData;
     
     public class _Page_Areas_Survey_Views_Questionnaire_ReservedControls__TextHighlightContent_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.TextHighlightContentModel>
     {

@@ -11,7 +11,6 @@ namespace ASP
     using System.Web.WebPages;
     using Evsano.API.Entities;
     using Evsano.API.Enums;
-    using Evsano.Model.Respondent;
     using Evsano.API;
     using A4Survey.Helpers;
     
@@ -674,7 +673,6 @@ namespace ASP
     #line hidden
     
     #line 1 "..\..\Areas\Survey\Views\Questionnaire\_Logic\_BranchSimpleLogic.cshtml"
-    using TelvoTia.Resources;
     
     #line default
     #line hidden
@@ -693,7 +691,6 @@ namespace ASP
     #line hidden
     using System.Web.Mvc.Html;
     using Evsano.API;
-    using Evsano.Model.Respondent;
     
     #line 4 "..\..\Areas\Survey\Views\Questionnaire\_Logic\_BranchSimpleLogic.cshtml"
     using A4Survey.Helpers;

@@ -5,7 +5,7 @@ namespace ASP {
     /// <summary>
     /// _Page_Areas_Survey_Views_Questionnaire_Logic__ExecUrlEditor_cshtml
     /// </summary>
-    public class _Page_Areas_Survey_Views_Questionnaire_Logic__ExecUrlEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.ExecUrlModel> {
+    public class _Page_Areas_Survey_Views_Questionnaire_Logic__ExecUrlEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.ExecUrlModel> {
         
         #line hidden
         

@@ -19,8 +19,6 @@ namespace ASP
     using A4Survey;
     using A4Survey.Areas.Survey.Models;
     using Evsano.API;
-    using Evsano.Models;
-    using A4Survey.Extensions;
     using Evsano.Framework;
     using A4Survey.Models;
     using Evsano.Model;
@@ -30,7 +28,7 @@ namespace ASP
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.WebPages.Razor", "3.0.0.0")]
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/Questionnaire/Logic/_SetPanelistDataEditor.cshtml")]
-    public class _Page_Areas_Survey_Views_Questionnaire_Logic__SetPanelistDataEditor_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.SetPanelistDataActionModel>
+    public class _Page_Areas_Survey_Views_Questionnaire_Logic__SetPanelistDataEditor_cshtml : System.Web.Mvc.WebViewPage<TelvoTia.Areas.Survey.Models.SetPanelistDataActionModel>
     {
 
 #line hidden

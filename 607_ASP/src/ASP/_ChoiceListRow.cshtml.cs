@@ -16,8 +16,6 @@ namespace ASP
     using A4Survey;
     using A4Survey.Helpers;
     using A4Survey.Models;
-    using Model.Enums;
-    using ListBoxMultiple;
 
     #line 2 "..\..\Areas\Survey\Views\Questionnaire\Controls\_ChoiceListRow.cshtml"
     using Evsano.API.Entities;
@@ -28,16 +26,13 @@ namespace ASP
     using Evsano.Resources;
     using A4Survey.Areas.Survey.Models;
     using System.Web.WebPages.Html;
-    using A4Survey.Helpers.Template;
 
     #line 11 "..\..\Areas\Survey\Views\Questionnaire\Controls\_ChoiceListRow.cshtml"
-    using A4Survey.Helpers.Export;
 
     #line default
     #line hidden
 
     #line 12 "..\..\Areas\Survey\Views\Questionnaire\Controls\_ChoiceListRow.cshtml"
-    using Data.Enums;
 
     #line default
     #line hidden
@@ -54,19 +49,16 @@ namespace ASP
     #line hidden
 
     #line 15 "..\..\Areas\Survey\Views\Questionnaire\Controls\_ChoiceListRow.cshtml"
-    using Evsano.Model.Entities;
 
     #line default
     #line hidden
 
     #line 16 "..\..\Areas\Survey\Views\Questionnaire\Controls\_ChoiceListRow.cshtml"
-    using Evsano.API.Helpers;
 
     #line default
     #line hidden
 
     #line 17 "..\..\Areas\Survey\Views\Questionnaire\Controls\_ChoiceListRow.cshtml"
-    using A4Survey.Areas.Survey.Models.Questionnaire;
 
     #line default
     #line hidden
