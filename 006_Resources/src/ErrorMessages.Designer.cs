@@ -1688,5 +1688,53 @@ namespace Resources {
                 return ResourceManager.GetString("PasswordChangedTooRecently", resourceCulture);
             }
         }
+        
+        public static string CreateDashboardPermissionDenied {
+            get {
+                return ResourceManager.GetString("CreateDashboardPermissionDenied", resourceCulture);
+            }
+        }
+        
+        public static string NoPermissionForDashboardUpdate {
+            get {
+                return ResourceManager.GetString("NoPermissionForDashboardUpdate", resourceCulture);
+            }
+        }
+        
+        public static string CreateDashboardLimitReached {
+            get {
+                return ResourceManager.GetString("CreateDashboardLimitReached", resourceCulture);
+            }
+        }
+        
+        public static string ErrorWhileUpdatingDashboard {
+            get {
+                return ResourceManager.GetString("ErrorWhileUpdatingDashboard", resourceCulture);
+            }
+        }
+        
+        public static string QuestionResponsesAnalysisInProgress {
+            get {
+                return ResourceManager.GetString("QuestionResponsesAnalysisInProgress", resourceCulture);
+            }
+        }
+        
+        public static string DashboardCreationAndRetryError {
+            get {
+                return ResourceManager.GetString("DashboardCreationAndRetryError", resourceCulture);
+            }
+        }
+        
+        public static string ErrorAnalysingTopicsNeedtoReenableAgain {
+            get {
+                return ResourceManager.GetString("ErrorAnalysingTopicsNeedtoReenableAgain", resourceCulture);
+            }
+        }
+        
+        public static string ViewDashboardPermissionDenied {
+            get {
+                return ResourceManager.GetString("ViewDashboardPermissionDenied", resourceCulture);
+            }
+        }
     }
 }

@@ -2534,5 +2534,11 @@ namespace Resources {
                 return ResourceManager.GetString("ImportedItems", resourceCulture);
             }
         }
+        
+        public static string DashboardNoResponseUpdateStatus {
+            get {
+                return ResourceManager.GetString("DashboardNoResponseUpdateStatus", resourceCulture);
+            }
+        }
     }
 }

@@ -11696,5 +11696,23 @@ namespace Resources {
                 return ResourceManager.GetString("Tooltips", resourceCulture);
             }
         }
+        
+        public static string PNG {
+            get {
+                return ResourceManager.GetString("PNG", resourceCulture);
+            }
+        }
+        
+        public static string JPEG {
+            get {
+                return ResourceManager.GetString("JPEG", resourceCulture);
+            }
+        }
+        
+        public static string Excel {
+            get {
+                return ResourceManager.GetString("Excel", resourceCulture);
+            }
+        }
     }
 }
