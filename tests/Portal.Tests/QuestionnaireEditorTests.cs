@@ -37,5 +37,18 @@ namespace Portal.Tests
             Assert.Equal(new[] { "Red", "Blue" }, rows.Select(r => (string)r["Label"]));
             Assert.All(rows, r => Assert.Equal("", (string)r["Value"]));
         }
+
+        // Job 23: a choices import posted without a file gives the page back with a model error and no choices.
+        [Fact]
+        public void ImportingChoicesWithoutAFileGivesAnError()
+        {
+            var controller = new QuestionnaireController();
+
+            var result = (ViewResult)controller.ImportChoices(null, false, 3);
+
+            Assert.Equal(Resources.ErrorMessages.FileRequired, controller.ModelState[""].Errors.Single().ErrorMessage);
+            Assert.Equal("", ((ImportChoicesModel)result.Model).Data);
+            Assert.Equal(3, ((ImportChoicesModel)result.Model).LastCode);
+        }
     }
 }
