@@ -938,7 +938,7 @@ WriteLiteral("\r\n\r\n        var filteredActionDropdown = `<div id=\"filteredAc
                    new ButtonDropDownOptionModel(Resources.Labels.SendConfirmationLink,Model.CanModify, new { @class = "v-toolBarButtonForFilteredRecords", data_action = "sendConfirmationLink" }),
                    new ButtonDropDownOptionModel(Resources.Labels.PointTransactions,true, new { @class = "v-toolBarButtonForFilteredRecords", data_action = "pointtransactions" })
                  },
-                Resources.Labels.Filtered, "button-group-actions",attrs: null,hasSeparator:true,iconCss:"filter"));
+                Resources.Labels.Filtered, "button-group-actions",icon:"filter"));
 
 #line default
 #line hidden
@@ -957,7 +957,7 @@ WriteLiteral(" </div>`;\r\n\r\n        var selectedActionDropdown = `<div id=\"s
                    new ButtonDropDownOptionModel(Resources.Labels.SendConfirmationLink,Model.CanModify, new { @class = "v-toolBarButtonForSelectedRecords", data_action = "sendConfirmationLink" }),
                    new ButtonDropDownOptionModel(Resources.Labels.PointTransactions,true, new { @class = "v-toolBarButtonForSelectedRecords", data_action = "pointtransactions" })
                  },
-                Resources.Labels.Selected,"button-group-actions",attrs: null,hasSeparator:true,iconCss:"select"));
+                Resources.Labels.Selected,"button-group-actions",icon:"select"));
 
 #line default
 #line hidden
@@ -1025,7 +1025,7 @@ WriteLiteral("            ");
                new ButtonDropDownOptionModel(true,Model.CanModify)
            },
            Resources.Labels.All,
-           "button-group-actions",attrs:null,hasSeparator:true,iconCss:"users"));
+           "button-group-actions",icon:"users"));
 
 #line default
 #line hidden
