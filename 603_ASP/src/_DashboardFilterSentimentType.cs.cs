@@ -12,20 +12,10 @@ namespace ASP
     using System.Web.UI;
     using System.Web.WebPages;
     using System.Xml.XPath;
-    using Acuity.BusinessLogic;
-    using Evsano.DataAccess;
-    using Evsano.DataAccess.Survey;
-    using Evsano.DataAccess.Survey.GeologicalHierarchy;
     using Evsano.API.Enums;
-    using Evsano.API.Providers.Interfaces;
-    using Evsano.BusinessLogic;
-    using Evsano.BusinessLogic.Survey;
-    using Evsano.BusinessLogic.Survey.GeologicalHierarchy;
     using Evsano.Model;
-    using Evsano.Model.Survey;
     using Evsano.Resources;
     using A4Survey;
-    using Dundas.Charting.WebControl;
     
     /// <summary>
     /// Renders the sentiment dropdown from an AdvancedFiltersModel; Model must be non-null because
@@ -46,7 +36,7 @@ WriteLiteral("<div");
 
 WriteAttribute("class", Tuple.Create(" class=\"", 92), Tuple.Create("\"", 201)
 , Tuple.Create(Tuple.Create("", 100), Tuple.Create("form-group", 100), true)
-, Tuple.Create(Tuple.Create(" ", 110), Tuple.Create<System.Object, System.Int32>((Model.DashboardType == DashboardTypeEnum.Desktop ? "sentiment-type-ddl dis-n" : string.Empty)
+, Tuple.Create(Tuple.Create(" ", 110), Tuple.Create<System.Object, System.Int32>((Model.DashboardType == DashboardTypeEnum.NPS ? "sentiment-type-ddl dis-n" : string.Empty)
 , 111), false)
 );
 
