@@ -322,9 +322,9 @@ WriteLiteral("    ");
 
             
             #line 55 "..\..\Areas\Project\Views\Diagnostics\CAPISyncHistory.cshtml"
-// Module marker for this page. Its value is the CAPISyncHistory enum member's string form, written
+// Module marker for this page. Its value is the CAPI enum member's string form, written
 // to a hidden input named PageModuleEnabled.
-Write(Html.Hidden("PageModuleEnabled", ModuleEnabled.CAPISyncHistory));
+Write(Html.Hidden("PageModuleEnabled", ModuleEnabled.CAPI));
 
             
             #line default
@@ -356,13 +356,12 @@ WriteLiteral("            ");
             #line 59 "..\..\Areas\Project\Views\Diagnostics\CAPISyncHistory.cshtml"
        // The class values h-clear and h-exportExcel are the hooks the client binds to. Clear all
        // is meant to go through the confirmation texts defined above before anything is deleted.
-       Write(Html.RenderButtonDropDown(optionsList: new[] {new ButtonDropDownOptionModel(Resources.Labels.ClearAll, 
+       Write(Html.RenderButtonDropDown(options: new[] {new ButtonDropDownOptionModel(Resources.Labels.ClearAll, 
 					new {@class = "h-clear"}),
 
 					new ButtonDropDownOptionModel(Resources.Labels.Export,
 					new {@class = "h-exportExcel button-exportexcel"})},
-                style: "button-group-actions", 
-				isButton: true));
+                style: "button-group-actions"));
 
             
             #line default
