@@ -271,5 +271,25 @@ namespace A4Survey.Areas.Project.Models
         public ResponsesSubsetType ResponsesSubsetType { get; set; }
 
         public IEnumerable<SelectListItem> QuestionnaireLanguages { get; set; }
+
+        /// <summary>
+        /// The encodings the extraction editor offers for Encoding (EncodingControl): the members of EncodingType,
+        /// labelled with their translated texts and valued with the names the extraction settings store for them
+        /// (Windows-1252, Unicode, UTF-8 or ASCII, as the portal's and the Web API's extraction converters write them).
+        /// </summary>
+        public IEnumerable<SelectListItem> EncodingList
+        {
+            get
+            {
+                var names = new Dictionary<EncodingType, string>
+                {
+                    { EncodingType.Windows1252, "Windows-1252" },
+                    { EncodingType.Unicode, "Unicode" },
+                    { EncodingType.UTF8, "UTF-8" },
+                    { EncodingType.ASCII, "ASCII" },
+                };
+                return names.Select(n => new SelectListItem { Value = n.Value, Text = Resources.TypeTranslator.TranslateEnum(n.Key) ?? n.Value }).ToList();
+            }
+        }
     }
 }
