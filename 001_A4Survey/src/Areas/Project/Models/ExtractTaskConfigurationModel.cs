@@ -234,6 +234,24 @@ namespace A4Survey.Areas.Project.Models
 
         public string OpenEndDisposition { get; set; }
 
+        /// <summary>
+        /// OpenEndDisposition as the open-ends control's radio list shows and posts it (TxtIncludeOpenEnd, the members
+        /// of the TXT adaptor's OpenEndDisposition, which parses the stored member name); a task that stores none
+        /// shows the first, OnSeparateLine.
+        /// </summary>
+        public TxtIncludeOpenEnd OpenEndDispositionValue
+        {
+            get
+            {
+                TxtIncludeOpenEnd value;
+                return Enum.TryParse(OpenEndDisposition, out value) ? value : default(TxtIncludeOpenEnd);
+            }
+            set
+            {
+                OpenEndDisposition = value.ToString();
+            }
+        }
+
         public int OpenEndLenght { get; set; }
 
         public bool TripleS { get; set; }
