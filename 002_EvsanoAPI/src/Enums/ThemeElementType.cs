@@ -163,27 +163,27 @@ namespace Evsano.API.Enums
 		RadioButtonSelected = 253,
 		RadioButtonUnselected = 254,
 		Selection = 255,
-		SocialsButton = 74,
-		StandardListBorder = 75,
-		StarRatingTextInputBackground = 76,
-		StarRatingTextInputLarge = 77,
-		StarSliderTextAreaScrollBar = 78,
-		SummaryGridScroller = 79,
-		TableBorder = 80,
-		TextInput = 81,
-		TopTexts = 82,
+		SocialsButton = 75,
+		StandardListBorder = 76,
+		StarRatingTextInputBackground = 77,
+		StarRatingTextInputLarge = 78,
+		StarSliderTextAreaScrollBar = 79,
+		SummaryGridScroller = 80,
+		TableBorder = 81,
+		TextInput = 82,
+		TopTexts = 83,
 		// Elements the portal's theme converter names for settings and texts that no element of this version holds (new
 		// values): the start text, the page logo, the custom head, theme-wide settings (Default) and other texts (SURVEY).
-		Start = 83,
-		PageLogo = 84,
-		Head = 85,
-		Default = 86,
-		SURVEY = 87,
+		Start = 84,
+		PageLogo = 85,
+		Head = 86,
+		Default = 87,
+		SURVEY = 88,
 
 		/// <summary>
 		/// The space of the print responses button, whose editor (PrintResponsesButtonEditorModel) the look and feel
 		/// editor opens for it; no other member of this version names it.
 		/// </summary>
-		PrintResponsesButton_Space = 88,
+		PrintResponsesButton_Space = 89,
 	}
 }
