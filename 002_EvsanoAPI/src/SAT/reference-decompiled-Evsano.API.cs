@@ -1153,6 +1153,11 @@ namespace Evsano.Data
 		POST = 1,
 		PUT = 2,
 		PATCH = 3,
-		DELETE = 4
+		DELETE = 4,
+
+		/// <summary>
+		/// The OPTIONS method, which the call-a-URL action editor offers; the survey engine sends the name as the verb.
+		/// </summary>
+		OPTIONS = 5
 	}
 }
