@@ -543,7 +543,7 @@ WriteLiteral(">\r\n            <option");
 WriteAttribute("value", Tuple.Create(" value=\"", 3706), Tuple.Create("\"", 3753)
             
             #line 60 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-, Tuple.Create(Tuple.Create("", 3714), Tuple.Create<System.Object, System.Int32>(((Evsano.Data.HttpRequestMethod.Get).ToString())
+, Tuple.Create(Tuple.Create("", 3714), Tuple.Create<System.Object, System.Int32>(((Evsano.Data.HttpRequestMethod.GET).ToString())
             
             #line default
             #line hidden
@@ -556,7 +556,7 @@ WriteLiteral(" ");
                                                                               // The verb option text is the enum name itself
                                                                               // rather than a resource string, so the list reads
                                                                               // the same in every language.
-                                                                              Write(Model.Verb == Evsano.Data.HttpRequestMethod.Get ? "selected=\"selected\"" : string.Empty);
+                                                                              Write(Model.Verb == Evsano.Data.HttpRequestMethod.GET ? "selected=\"selected\"" : string.Empty);
 
 #line default
 #line hidden
@@ -564,7 +564,7 @@ WriteLiteral(" ");
 WriteLiteral(">");
 
 #line 60 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-                                                                                                                                                                                                     Write(Evsano.Data.HttpRequestMethod.Get);
+                                                                                                                                                                                                     Write(Evsano.Data.HttpRequestMethod.GET);
 
 #line default
 #line hidden
@@ -574,7 +574,7 @@ WriteLiteral("</option>\r\n            <option");
 WriteAttribute("value", Tuple.Create(" value=\"", 3847), Tuple.Create("\"", 3895)
             
             #line 61 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-, Tuple.Create(Tuple.Create("", 3855), Tuple.Create<System.Object, System.Int32>(((Evsano.Data.HttpRequestMethod.Post).ToString())
+, Tuple.Create(Tuple.Create("", 3855), Tuple.Create<System.Object, System.Int32>(((Evsano.Data.HttpRequestMethod.POST).ToString())
             
             #line default
             #line hidden
@@ -584,7 +584,7 @@ WriteAttribute("value", Tuple.Create(" value=\"", 3847), Tuple.Create("\"", 3895
 WriteLiteral(" ");
 
 #line 61 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-                                                                                Write(Model.Verb == Evsano.Data.HttpRequestMethod.Post ? "selected=\"selected\"" : string.Empty);
+                                                                                Write(Model.Verb == Evsano.Data.HttpRequestMethod.POST ? "selected=\"selected\"" : string.Empty);
 
 #line default
 #line hidden
@@ -592,7 +592,7 @@ WriteLiteral(" ");
 WriteLiteral(">");
 
 #line 61 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-                                                                                                                                                                                       Write(Evsano.Data.HttpRequestMethod.Post);
+                                                                                                                                                                                       Write(Evsano.Data.HttpRequestMethod.POST);
 
 #line default
 #line hidden
@@ -602,7 +602,7 @@ WriteLiteral("</option>\r\n            <option");
 WriteAttribute("value", Tuple.Create(" value=\"", 3992), Tuple.Create("\"", 4040)
             
             #line 62 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-, Tuple.Create(Tuple.Create("", 4000), Tuple.Create<System.Object, System.Int32>(((Evsano.Data.HttpRequestMethod.Patch).ToString())
+, Tuple.Create(Tuple.Create("", 4000), Tuple.Create<System.Object, System.Int32>(((Evsano.Data.HttpRequestMethod.PATCH).ToString())
             
             #line default
             #line hidden
@@ -612,7 +612,7 @@ WriteAttribute("value", Tuple.Create(" value=\"", 3992), Tuple.Create("\"", 4040
 WriteLiteral(" ");
 
 #line 62 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-                                                                                 Write(Model.Verb == Evsano.Data.HttpRequestMethod.Patch ? "selected=\"selected\"" : string.Empty);
+                                                                                 Write(Model.Verb == Evsano.Data.HttpRequestMethod.PATCH ? "selected=\"selected\"" : string.Empty);
 
 #line default
 #line hidden
@@ -620,7 +620,7 @@ WriteLiteral(" ");
 WriteLiteral(">");
 
 #line 62 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-                                                                                                                                                                                         Write(Evsano.Data.HttpRequestMethod.Patch);
+                                                                                                                                                                                         Write(Evsano.Data.HttpRequestMethod.PATCH);
 
 #line default
 #line hidden
@@ -630,7 +630,7 @@ WriteLiteral("</option>\r\n            <option");
 WriteAttribute("value", Tuple.Create(" value=\"", 4139), Tuple.Create("\"", 4190)
             
             #line 63 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-, Tuple.Create(Tuple.Create("", 4147), Tuple.Create<System.Object, System.Int32>(((Evsano.Data.HttpRequestMethod.Delete).ToString())
+, Tuple.Create(Tuple.Create("", 4147), Tuple.Create<System.Object, System.Int32>(((Evsano.Data.HttpRequestMethod.DELETE).ToString())
             
             #line default
             #line hidden
@@ -640,7 +640,7 @@ WriteAttribute("value", Tuple.Create(" value=\"", 4139), Tuple.Create("\"", 4190
 WriteLiteral(" ");
 
 #line 63 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-                                                                                  Write(Model.Verb == Evsano.Data.HttpRequestMethod.Delete ? "selected=\"selected\"" : string.Empty);
+                                                                                  Write(Model.Verb == Evsano.Data.HttpRequestMethod.DELETE ? "selected=\"selected\"" : string.Empty);
 
 #line default
 #line hidden
@@ -648,7 +648,7 @@ WriteLiteral(" ");
 WriteLiteral(">");
 
 #line 63 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-                                                                                                                                                                                            Write(Evsano.Data.HttpRequestMethod.Delete);
+                                                                                                                                                                                            Write(Evsano.Data.HttpRequestMethod.DELETE);
 
 #line default
 #line hidden
@@ -658,7 +658,7 @@ WriteLiteral("</option>\r\n            <option");
 WriteAttribute("value", Tuple.Create(" value=\"", 4291), Tuple.Create("\"", 4344)
             
             #line 64 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-, Tuple.Create(Tuple.Create("", 4299), Tuple.Create<System.Object, System.Int32>(((Evsano.Data.HttpRequestMethod.Options).ToString())
+, Tuple.Create(Tuple.Create("", 4299), Tuple.Create<System.Object, System.Int32>(((Evsano.Data.HttpRequestMethod.OPTIONS).ToString())
             
             #line default
             #line hidden
@@ -668,7 +668,7 @@ WriteAttribute("value", Tuple.Create(" value=\"", 4291), Tuple.Create("\"", 4344
 WriteLiteral(" ");
 
 #line 64 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-                                                                                   Write(Model.Verb == Evsano.Data.HttpRequestMethod.Options ? "selected=\"selected\"" : string.Empty);
+                                                                                   Write(Model.Verb == Evsano.Data.HttpRequestMethod.OPTIONS ? "selected=\"selected\"" : string.Empty);
 
 #line default
 #line hidden
@@ -676,7 +676,7 @@ WriteLiteral(" ");
 WriteLiteral(">");
 
 #line 64 "..\..\Areas\Survey\Views\Questionnaire\Logic\_ExecUrlEditor.cshtml"
-                                                                                                                                                                                               Write(Evsano.Data.HttpRequestMethod.Options);
+                                                                                                                                                                                               Write(Evsano.Data.HttpRequestMethod.OPTIONS);
 
 #line default
 #line hidden

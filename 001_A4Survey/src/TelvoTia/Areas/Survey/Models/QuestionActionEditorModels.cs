@@ -1,13 +1,19 @@
+using System;
 using Evsano.API.Entities;
+using Evsano.API.Enums;
+using Evsano.API.Enums.Actions;
+using Evsano.API.Enums.Security;
 using Evsano.API.SAT;
+using Evsano.Data;
 
 namespace TelvoTia.Areas.Survey.Models
 {
     // The action editor models that QuestionActionModel builds, one per action type, beside the ones of this
     // namespace (SetLoopRowActionModel, ComputeVariableActionModel ...). Written from QuestionActionModel, their only
     // caller: the editor views that would show them (Logic/_SetVariableValueEditor, _ExecuteSQLEditor,
-    // _ParseTextVariableEditor, _CreatePanelistEditor, _MobileAudioRecordingEditor) are in no folder, and the two that
-    // are (_ExecUrlEditor, _SetPanelistDataEditor) stay out of the portal, so no member of them is read.
+    // _ParseTextVariableEditor, _CreatePanelistEditor, _MobileAudioRecordingEditor) are in no folder, and
+    // _SetPanelistDataEditor stays out of the portal, so no member of those is read; ExecUrlModel holds what
+    // _ExecUrlEditor reads.
 
     /// <summary>
     /// Set-variable-value settings of the question action editor.
@@ -30,13 +36,89 @@ namespace TelvoTia.Areas.Survey.Models
     }
 
     /// <summary>
-    /// Call-a-URL settings of the question action editor.
+    /// Call-a-URL settings of the question action editor (Logic/_ExecUrlEditor): the stored properties the survey
+    /// engine's call-a-URL action reads (ExecUrlProperties), and the names of the variables that receive the
+    /// response's status code, body and duration. A new action (not loaded) keeps the defaults: no authentication,
+    /// GET, asynchronous, no timeout.
     /// </summary>
     public class ExecUrlModel
     {
         public ExecUrlModel(IQuestionnaireContext context, IQuestionAction action, bool load = false)
         {
+            isEditing = load;
+            if (!load)
+            {
+                return;
+            }
+
+            Enum.TryParse(action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.AuthenticationMethod), out AuthenticationMethod authenticationMethod);
+            AuthenticationMethod = authenticationMethod;
+            UserName = action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.Username);
+            Password = action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.Password);
+            ApiKeyName = action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.ApiKeyName);
+            ApiKeyValue = action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.ApiKeyValue);
+            Enum.TryParse(action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.ApiKeyLocation), out ApiKeyLocation apiKeyLocation);
+            ApiKeyLocation = apiKeyLocation;
+            TargetUrl = action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.TargetUrl);
+            Enum.TryParse(action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.Verb), out HttpRequestMethod verb);
+            Verb = verb;
+            CustomHeaders = action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.CustomHeaders);
+            Command = action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.Command);
+            Enum.TryParse(action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.RequestMode), out RequestMode requestMode);
+            RequestMode = requestMode;
+            int.TryParse(action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.RequestTimeout), out int requestTimeout);
+            RequestTimeout = requestTimeout;
+
+            RequestStatusCodeVariableId = action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.RequestStatusCodeVariableId);
+            RequestStatusCodeVariableName = GetVariableName(context, RequestStatusCodeVariableId);
+            RequestResponseVariableId = action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.RequestResponseVariableId);
+            RequestResponseVariableName = GetVariableName(context, RequestResponseVariableId);
+            RequestDurationVariableId = action.GetPropertyValue<ExecUrlProperties>(ExecUrlProperties.RequestDurationVariableId);
+            RequestDurationVariableName = GetVariableName(context, RequestDurationVariableId);
         }
+
+        private static string GetVariableName(IQuestionnaireContext context, string variableId)
+        {
+            return int.TryParse(variableId, out int id) ? context.Variables.GetById(id)?.Name : null;
+        }
+
+        public bool isEditing { get; set; }
+
+        public AuthenticationMethod AuthenticationMethod { get; set; }
+
+        public string UserName { get; set; }
+
+        public string Password { get; set; }
+
+        public string ApiKeyName { get; set; }
+
+        public string ApiKeyValue { get; set; }
+
+        public ApiKeyLocation ApiKeyLocation { get; set; }
+
+        public string TargetUrl { get; set; }
+
+        public HttpRequestMethod Verb { get; set; }
+
+        public string CustomHeaders { get; set; }
+
+        public string Command { get; set; }
+
+        public RequestMode RequestMode { get; set; }
+
+        public int RequestTimeout { get; set; }
+
+        public string RequestStatusCodeVariableId { get; set; }
+
+        public string RequestStatusCodeVariableName { get; set; }
+
+        public string RequestResponseVariableId { get; set; }
+
+        public string RequestResponseVariableName { get; set; }
+
+        public string RequestDurationVariableId { get; set; }
+
+        public string RequestDurationVariableName { get; set; }
     }
 
     /// <summary>
