@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.Script.Serialization;
+using A4Survey.Areas.Survey.Models;
 using Evsano.API.Entities;
 using Evsano.API.Enums;
 using Evsano.API.Enums.Actions;
 using Evsano.API.Enums.Security;
 using Evsano.API.SAT;
+using Evsano.API.SurveyEngine;
 using Evsano.Data;
 
 namespace TelvoTia.Areas.Survey.Models
@@ -11,9 +16,8 @@ namespace TelvoTia.Areas.Survey.Models
     // The action editor models that QuestionActionModel builds, one per action type, beside the ones of this
     // namespace (SetLoopRowActionModel, ComputeVariableActionModel ...). Written from QuestionActionModel, their only
     // caller: the editor views that would show them (Logic/_SetVariableValueEditor, _ExecuteSQLEditor,
-    // _ParseTextVariableEditor, _CreatePanelistEditor, _MobileAudioRecordingEditor) are in no folder, and
-    // _SetPanelistDataEditor stays out of the portal, so no member of those is read; ExecUrlModel holds what
-    // _ExecUrlEditor reads.
+    // _ParseTextVariableEditor, _CreatePanelistEditor, _MobileAudioRecordingEditor) are in no folder, so no member of those is
+    // read; ExecUrlModel and SetPanelistDataActionModel hold what _ExecUrlEditor and _SetPanelistDataEditor read.
 
     /// <summary>
     /// Set-variable-value settings of the question action editor.
@@ -142,13 +146,42 @@ namespace TelvoTia.Areas.Survey.Models
     }
 
     /// <summary>
-    /// Set-panelist-data settings of the question action editor.
+    /// Set-panelist-data settings of the question action editor (Logic/_SetPanelistDataEditor): the panel (its stored
+    /// id and its name) and one row per panelist attribute set, read from the JSON definition the survey engine's
+    /// panel actions read (PanelistDataDefinition). Setting data enforces no required attribute, so no row is marked
+    /// required; a new action (not loaded) has no panel and no row.
     /// </summary>
     public class SetPanelistDataActionModel
     {
         public SetPanelistDataActionModel(IQuestionAction action, bool load = false)
         {
+            DataRows = new List<PanelistDataRowModel>();
+            if (!load)
+            {
+                return;
+            }
+
+            PanelId = action.GetPropertyValue<SetPanelistDataProperties>(SetPanelistDataProperties.PanelId);
+            if (int.TryParse(PanelId, out int panelId))
+            {
+                PanelName = DataContext.Current.Panel.GetPanelName(panelId)?.Name;
+            }
+
+            var definition = action.GetPropertyValue<SetPanelistDataProperties>(SetPanelistDataProperties.JSONDefinition);
+            if (!string.IsNullOrEmpty(definition))
+            {
+                DataRows = new JavaScriptSerializer().Deserialize<PanelistDataDefinition>(definition).PanelistDatas
+                    .Select(d => new PanelistDataRowModel(d.AttributeName, d.Value, d.ValueType, false)).ToList();
+            }
         }
+
+        public bool EnforceRequiredAttributes { get; set; }
+
+        public string PanelId { get; set; }
+
+        public string PanelName { get; set; }
+
+        public IList<PanelistDataRowModel> DataRows { get; set; }
     }
 
     /// <summary>
