@@ -50,7 +50,7 @@ WriteLiteral("\r\n");
             
             #line 6 "..\..\..\..\Views\Shared\Logic\_LogicEditor.cshtml"
   
-    var isBasicLogic = Model.SkipLogic.SkipLogicSyntaxType == SkipLogicSyntaxType.Basic;
+    var isBasicLogic = Model.SkipLogic.SkipLogicSyntaxType == SkipLogicSyntaxType.Normal;
     var isAdvancedLogic = !isBasicLogic;
 
             
@@ -551,7 +551,7 @@ WriteLiteral("\r\n");
             #line hidden
             
             #line 91 "..\..\..\..\Views\Shared\Logic\_LogicEditor.cshtml"
-                 if (ViewHelpers.HasFeature(FeatureType.UseCustomLogic))
+                 if (ViewHelpers.HasFeature(FeatureType.AdvancedLogic))
                 {
 
             

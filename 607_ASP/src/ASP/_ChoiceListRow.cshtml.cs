@@ -23,7 +23,6 @@ namespace ASP
     #line default
     #line hidden
     using Evsano.API.Enums;
-    using Evsano.Resources;
     using A4Survey.Areas.Survey.Models;
     using System.Web.WebPages.Html;
 
@@ -104,7 +103,7 @@ WriteLiteral("\r\n");
             // whatever its syntax type. For example, skip logic of another syntax type with two
             // conditions still yields true, while a VerifyTrue rule with empty syntax and no
             // conditions yields false.
-            bool hasLogic = ((choice.SkipLogic != null && (choice.SkipLogic.SkipLogicSyntaxType == SkipLogicSyntaxType.VerifyTrue && !string.IsNullOrEmpty(choice.SkipLogic.Syntax) || choice.SkipLogic.SkipLogicConditions.Count() > 0)) || (choice.DisplayLogic != null && (choice.DisplayLogic.SkipLogicSyntaxType == SkipLogicSyntaxType.VerifyTrue && !string.IsNullOrEmpty(choice.DisplayLogic.Syntax) || choice.DisplayLogic.SkipLogicConditions.Count() > 0)));
+            bool hasLogic = ((choice.SkipLogic != null && (choice.SkipLogic.SkipLogicSyntaxType == SkipLogicSyntaxType.Advanced && !string.IsNullOrEmpty(choice.SkipLogic.Syntax) || choice.SkipLogic.SkipLogicConditions.Count() > 0)) || (choice.DisplayLogic != null && (choice.DisplayLogic.SkipLogicSyntaxType == SkipLogicSyntaxType.Advanced && !string.IsNullOrEmpty(choice.DisplayLogic.Syntax) || choice.DisplayLogic.SkipLogicConditions.Count() > 0)));
 
             
             #line default
