@@ -187,7 +187,7 @@ WriteLiteral("\r\n\r\n        <div");
 // only when Type is MultipleChoice.
 WriteAttribute("class", Tuple.Create(" class=\"", 215), Tuple.Create("\"", 323)
 , Tuple.Create(Tuple.Create("", 223), Tuple.Create("v-choiceListEditorContainer", 223), true)
-, Tuple.Create(Tuple.Create(" ", 250), Tuple.Create<System.Object, System.Int32>((Model.Type == Evsano.API.Enums.VariableType.MultipleChoice ? "" : "hidden")
+, Tuple.Create(Tuple.Create(" ", 250), Tuple.Create<System.Object, System.Int32>((Model.Type == Evsano.API.Enums.VariableType.OpenEnd ? "" : "hidden")
 , 251), false)
 );
 
@@ -209,7 +209,7 @@ WriteLiteral("\r\n        </div>\r\n\r\n        <div");
 // both this container and the choice list above.
 WriteAttribute("class", Tuple.Create(" class=\"", 435), Tuple.Create("\"", 553)
 , Tuple.Create(Tuple.Create("", 443), Tuple.Create("v-continuousVariableEditorContainer", 443), true)
-, Tuple.Create(Tuple.Create(" ", 478), Tuple.Create<System.Object, System.Int32>((Model.Type == Evsano.API.Enums.VariableType.ContinuousVariable ? "" : "hidden")
+, Tuple.Create(Tuple.Create(" ", 478), Tuple.Create<System.Object, System.Int32>((Model.Type == Evsano.API.Enums.VariableType.Continuous ? "" : "hidden")
 , 479), false)
 );
 
