@@ -152,7 +152,7 @@ WriteLiteral(" type=\"radio\"");
 WriteLiteral(" name=\"ChoiceGridType\"");
 
 WriteAttribute("value", Tuple.Create(" value=\"", 1076), Tuple.Create("\"", 1136)
-, Tuple.Create(Tuple.Create("", 1084), Tuple.Create<System.Object, System.Int32>(ColumnType.AnswerGrid
+, Tuple.Create(Tuple.Create("", 1084), Tuple.Create<System.Object, System.Int32>(ColumnType.CheckBox
 , 1084), false)
 );
 
@@ -176,7 +176,7 @@ WriteLiteral(" type=\"radio\"");
 WriteLiteral(" name=\"ChoiceGridType\"");
 
 WriteAttribute("value", Tuple.Create(" value=\"", 1340), Tuple.Create("\"", 1403)
-, Tuple.Create(Tuple.Create("", 1348), Tuple.Create<System.Object, System.Int32>(ColumnType.ChoiceGrid
+, Tuple.Create(Tuple.Create("", 1348), Tuple.Create<System.Object, System.Int32>(ColumnType.RadioButton
 , 1348), false)
 );
 
