@@ -454,7 +454,7 @@ WriteAttribute("class", Tuple.Create(" class=\"", 4083), Tuple.Create("\"", 4218
 , Tuple.Create(Tuple.Create("", 4091), Tuple.Create("v-displayTicksPanel", 4091), true)
             
             #line 36 ""
-, Tuple.Create(Tuple.Create(" ", 4110), Tuple.Create<System.Object, System.Int32>(Model.Type == VariableType.Double && Model.DisplayTicks ? string.Empty : " hidden"
+, Tuple.Create(Tuple.Create(" ", 4110), Tuple.Create<System.Object, System.Int32>(Model.Type == VariableType.Continuous && Model.DisplayTicks ? string.Empty : " hidden"
 , 4111), false)
 );
 
