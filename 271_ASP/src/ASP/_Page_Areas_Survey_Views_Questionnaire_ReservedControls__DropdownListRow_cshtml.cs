@@ -70,7 +70,6 @@ namespace ASP
     /// shows visible editable settings, hidden randomization, elimination and shared-list values,
     /// and edit and delete controls.
     /// </summary>
-    [System.Runtime.Versioning.TargetFrameworkAttribute(".NETFramework,Version=v4.8", FrameworkDisplayName=".NET Framework 4.8")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Areas/Survey/Views/Questionnaire/ReservedControls/_DropdownListRow.cshtml")]
     public class _Page_Areas_Survey_Views_Questionnaire_ReservedControls__DropdownListRow_cshtml : System.Web.Mvc.WebViewPage<A4Survey.Areas.Survey.Models.DropdownListRowModel>
     {
