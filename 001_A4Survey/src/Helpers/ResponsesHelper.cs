@@ -40,8 +40,8 @@ namespace A4Survey.Helpers
 
 
             // Special rendering depending on variable and question type
-            if (variable.VariableTypeEnum == VariableType.MasterQuestion ||
-                (variable.VariableTypeEnum == VariableType.DataQuestion &&
+            if (variable.VariableTypeEnum == VariableType.Normal ||
+                (variable.VariableTypeEnum == VariableType.Data &&
                 (questionType.Name == "RespondentLanguage" ||
                  questionType.Name == "RespondentTimeZone")))
             {
@@ -111,7 +111,7 @@ namespace A4Survey.Helpers
                 }
             }
 
-            return variableText.StripHtmlTags(false, false);
+            return Html.StripHtmlTags(variableText, false, false);
         }
 
         private static string GetOpenEndAnswerCode(int clientId, int userId, IVariable variable, string language)
@@ -166,7 +166,7 @@ namespace A4Survey.Helpers
 
                     foreach (IChoice choice in choiceList.Choices)
                     {
-                        string choiceText = choice.GetText(language).StripHtmlTags(false, false);
+                        string choiceText = Html.StripHtmlTags(choice.GetText(language), false, false);
                         sb.AppendFormat("<option value=\"{0}\" {1}>{2}</option>", choice.Value, value.Equals(choice.Value, StringComparison.InvariantCultureIgnoreCase) ? "selected" : string.Empty, choiceText);
                     }
 
@@ -417,9 +417,9 @@ namespace A4Survey.Helpers
                 {
                     ResponseMentionDTO mention = responses.FirstOrDefault(m => m.Value == choice.Value);
 
-                    string translatableChoiceText = choice.GetText(language).StripHtmlTags(false, false);
+                    string translatableChoiceText = Html.StripHtmlTags(choice.GetText(language), false, false);
                     bool isChecked = false;
-                    bool hasOpenEnd = !ignoreChoiceOpenEnd && choice.OpenEnd != ChoiceOpenEnd.None;
+                    bool hasOpenEnd = !ignoreChoiceOpenEnd && choice.OpenEnd != OpenEndType.None;
                     string openEndValue = string.Empty;
 
                     if (mention != null)
