@@ -198,9 +198,8 @@ WriteLiteral("    ");
 
             
             #line 29 "..\..\Areas\Settings\Views\Diagnostics\RequestLogs.cshtml"
-// Passes only LogLevelType.Critical with true, so the client receives details for that single log
-// level rather than the whole enum.
-Write(Html.RenderJavascriptEnumDetails(new[] { LogLevelType.Critical }, true));
+// Another version left its Critical level out of the list; this version's LogLevelType has none, so all its levels go.
+Write(Html.RenderJavascriptEnumDetails<LogLevelType>(null, true));
 
 #line default
 #line hidden
