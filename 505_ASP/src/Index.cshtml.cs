@@ -421,7 +421,7 @@ WriteLiteral("    ");
 // Enum details are written inside the scripts section so the client code can turn enum values into
 // labels. The arrays and the trailing true are passed straight to the helper, and it decides what
 // they mean.
-Write(Html.RenderJavascriptEnumDetails<TimeSlotModeEnum>(new[] { TimeSlotModeEnum.NotSpecified, TimeSlotModeEnum.Anytime }));
+Write(Html.RenderJavascriptEnumDetails<TimeSlotModeEnum>(new[] { TimeSlotModeEnum.All }));
 
 #line default
 #line hidden
@@ -430,7 +430,7 @@ WriteLiteral("\r\n");
 WriteLiteral("    ");
 
 #line 67 "C:\Acuity 4\Co\A4Survey\Areas\Project\Views\CallBacks\Index.cshtml"
-Write(Html.RenderJavascriptEnumDetails<DialingModeEnum>(new[] { DialingModeEnum.NotSpecified }, true));
+Write(Html.RenderJavascriptEnumDetails<DialingModeEnum>(new[] { DialingModeEnum.All }, true));
 
 #line default
 #line hidden
@@ -481,7 +481,7 @@ WriteLiteral("            ");
                 new ButtonDropDownOptionModel(Resources.Labels.History, new { @class = "h-callbackAssignmentHistory" }),
                 new ButtonDropDownOptionModel(true, true),
                 new ButtonDropDownOptionModel(Resources.Labels.Export, new { @class = "h-exportRespondents button-export" })
-            }, cssClass: "button-group-actions"));
+            }, containerClasses: "button-group-actions"));
 
 #line default
 #line hidden
@@ -524,7 +524,7 @@ WriteLiteral(">\r\n");
     // so it can pass as a plain route value to the CaseFilters controller. Model.CaseFilter is
     // also dereferenced for its Summary just below, so a null CaseFilter would fail there even
     // though serialization here would yield "null".
-    Html.RenderAction("_CaseFilter", "CaseFilters", new { ProjectType = "Project", ProjectId = Model.ProjectId, IsCallBackFilter = true, Value = JsonConvert.SerializeObject(Model.CaseFilter), FilterType = CaseFilterTypeEnum.Assignment });
+    Html.RenderAction("_CaseFilter", "CaseFilters", new { ProjectType = "Project", ProjectId = Model.ProjectId, IsCallBackFilter = true, Value = JsonConvert.SerializeObject(Model.CaseFilter), FilterType = CaseFilterTypeEnum.Callback });
 
 #line default
 #line hidden
