@@ -276,7 +276,7 @@ WriteLiteral("    ");
             #line 42 "/Areas/Reporting/Views/Survey/Index.cshtml"
 // The same three report types offered in the New menu are exported to the scripts; adding a report
 // type to the menu without adding it here leaves the scripts without its details.
-Write(EnumHelpers.RenderJavascriptEnumDetails(Html, new []{A4SReportType.QuotaReport, A4SReportType.CrossTab, A4SReportType.OpenEnd}, true)
+Write(EnumHelpers.RenderJavascriptEnumDetails(Html, new []{A4SReportType.Quotas, A4SReportType.CrossTab, A4SReportType.OpenEnd}, true)
 );
 
             
