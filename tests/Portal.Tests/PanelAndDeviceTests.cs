@@ -52,20 +52,6 @@ namespace Portal.Tests
             ApplicationCache.Initialize(null);
         }
 
-        // The controller after the authorization filters that it and the action declare (MVC's own
-        // AuthorizeAttribute aside).
-        static T Authorized<T>(T controller, string action) where T : Controller
-        {
-            controller.ControllerContext = new ControllerContext(new Web(), new RouteData(), controller);
-            var descriptor = new ReflectedControllerDescriptor(typeof(T)).GetCanonicalActions().First(a => a.ActionName == action);
-            var authorization = new AuthorizationContext(controller.ControllerContext, descriptor);
-            foreach (var filter in FilterProviders.Providers.GetFilters(controller.ControllerContext, descriptor).Select(f => f.Instance).OfType<IAuthorizationFilter>().Where(f => !(f is AuthorizeAttribute)))
-            {
-                filter.OnAuthorization(authorization);
-            }
-            return controller;
-        }
-
         // Job 6: the device confirmation link is checked by the panel Web API (the Evsano_WebAPIUrl setting points it
         // at this machine), the link's values handed on encoded; the page shows whether the device was registered.
         [Fact]
@@ -118,7 +104,7 @@ namespace Portal.Tests
         public void SamplesAreRefusedToAClientWhoseLicenceLacksThePanel()
         {
             SignedInClient();
-            Assert.Throws<PermissionDeniedException>(() => Authorized(new A4Survey.Controllers.Panel.SamplesController(), "Index"));
+            Assert.Throws<PermissionDeniedException>(() => ProjectAreaTests.Authorized(new A4Survey.Controllers.Panel.SamplesController(), "Index"));
         }
 
         // Job 55: a stored exportation of some attributes, opened as a copy, is a new task named as its copy that
@@ -159,7 +145,7 @@ namespace Portal.Tests
         {
             var client = SignedInClient();
             client.ClientSettings.Add(new Evsano.Model.ClientDatabase.ClientSetting { Key = "EnableThemeEditorMod", Value = "true" });
-            var controller = Authorized(new TelvoTia.Controllers.Home.ThemeController(), "Editor");
+            var controller = ProjectAreaTests.Authorized(new TelvoTia.Controllers.Home.ThemeController(), "Editor");
 
             var model = Assert.IsType<A4Survey.Models.ThemeEditorModel>(Assert.IsType<ViewResult>(controller.Editor(12, 4)).Model);
 

@@ -73,7 +73,7 @@ namespace Portal.Tests
 
         // The controller as a request for project 7 reaches it, after the authorization filters it and the action
         // declare (MVC's own AuthorizeAttribute aside).
-        static T Authorized<T>(T controller, string action) where T : Controller
+        internal static T Authorized<T>(T controller, string action) where T : Controller
         {
             var values = new System.Collections.Specialized.NameValueCollection { { "projectId", "7" } };
             controller.ValueProvider = new NameValueCollectionValueProvider(values, System.Globalization.CultureInfo.InvariantCulture);
